@@ -1,0 +1,15 @@
+namespace FenvoRix
+{
+   /// <summary>
+   /// Off is 0. Interleaved is 5 and has no left or right variant.
+   /// </summary>
+   public enum InputStereoMode
+   {
+      Off, 
+      PassiveLeft, 
+      PassiveRight, 
+      ActiveLeft, 
+      ActiveRight,
+      Interleaved
+   }
+}

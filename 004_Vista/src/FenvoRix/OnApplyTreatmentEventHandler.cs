@@ -1,0 +1,7 @@
+namespace FenvoRix
+{
+  /// <summary>
+  /// Carries ApplyTreatmentEventArgs in the usual sender-plus-args form.
+  /// </summary>
+  public delegate void OnApplyTreatmentEventHandler(object sender, ApplyTreatmentEventArgs e);
+}

@@ -1,0 +1,19 @@
+namespace FenvoRix
+{
+   /// <summary>
+   /// Values run from Effect 0 to Still 9. Appending new members keeps earlier numbers stable.
+   /// </summary>
+   public enum RegTypes
+   {
+      Effect,
+      DDR,
+      Layout,
+      TransDur,
+      CmdKey,
+      Treat,
+      Source,
+      FuncKey,
+      Device,
+      Still
+   }
+}

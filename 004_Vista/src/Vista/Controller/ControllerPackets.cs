@@ -1,0 +1,7 @@
+using System.Xml.Serialization;
+using System.Xml.Schema;
+using FenvoRix;
+
+namespace Vista.Controller
+{
+}

@@ -1,0 +1,10 @@
+using System.Net.Sockets;
+
+/***********************
+ *  Vista Controller Network Packet
+ * 
+ * 
+ ***********************/
+namespace Vista.Controller.Net
+{
+}

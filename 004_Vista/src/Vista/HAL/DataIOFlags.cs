@@ -1,0 +1,23 @@
+namespace Vista.HAL
+{
+    public enum DataIOReadFlag
+    {
+        ReadData = 0x01,
+        OpComplete = 0x00
+    }
+
+    public enum DataIOWriteFlag
+    {
+        WriteData = 0x01,
+        /// <summary>
+        /// Same values as WriteOperation.Write and WriteOperation.Erase.
+        /// </summary>
+        WriteDataCricket = 0xCA01,
+        WriteBlack = 0x02,
+        OpComplete = 0x00,
+        VerifyProm = 0x05,
+        ReConfigure = 0x06,
+        WriteEdid = 0xBAD1,
+        Erase = 0xCA0E
+    }
+}

@@ -1,0 +1,6 @@
+using FenvoRix;
+using Vista.IO.USB;
+
+namespace Vista.HAL
+{
+}

@@ -1,0 +1,7 @@
+using FenvoRix;
+using Vista.Peripherals.Transports;
+using Vista.Diagnostics;
+
+namespace Vista.Peripherals.Routers
+{
+}

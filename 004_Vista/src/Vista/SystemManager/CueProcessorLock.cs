@@ -1,0 +1,9 @@
+namespace Vista.SystemManager
+{
+    /// <summary>
+    /// Has no members; an instance carries only its reference identity.
+    /// </summary>
+    public class CueProcessorLock
+    {
+    }
+}

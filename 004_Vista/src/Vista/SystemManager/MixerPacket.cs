@@ -1,0 +1,34 @@
+namespace Vista.SystemManager
+{
+    /// <summary>
+    /// How a mixer change is applied: either a hard cut or an off-then-on change.
+    /// </summary>
+    public enum SmoothGoMode
+    {
+        HardCut,
+        AlwaysOffOn
+    }
+
+    public enum MixerBus
+    {
+        Preview,
+        Program
+    }
+
+    public enum MixerTransType
+    {
+        Mix,
+        Morph
+    }
+
+    /// <summary>
+    /// None is the default value, meaning no command is sent.
+    /// </summary>
+    public enum MixerCommand
+    {
+        None,
+        On,
+        AutoTrans,
+        Off
+    }
+}

@@ -1,0 +1,7 @@
+namespace Vista.SystemManager.TestModules
+{
+    /// <summary>
+    /// The delegate used for test elements
+    /// </summary>
+    public delegate bool TestElementHandler();
+}

@@ -1,0 +1,27 @@
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+using WpfControls.Bindable;
+using WpfControls.Bindable.Net;
+
+namespace Calrevel.Controls.Grids3.MixEffects
+{
+    /// <summary>
+    /// Adds the per-row selection flag that decides which layers Cut and Trans act on.
+    /// </summary>
+    public class MixEffectItemViewModel : BindableMixEffect
+    {
+        private bool isSelected = false;
+        public bool IsSelected
+        {
+            get => isSelected;
+            set
+            {
+                if (isSelected != value)
+                {
+                    isSelected = value;
+                    OnPropertyChanged();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+using Vista.CommandKeys;
+
+namespace Vista.Controls
+{
+    [Serializable]
+    public class CommandKeyInfo : InfoBase
+    {
+        /// <summary>
+        /// Only the cue id is known here, so the name stays empty.
+        /// </summary>
+        public CommandKeyInfo(int cueID) : base(String.Empty, cueID)
+        {
+        }
+
+        public CommandKeyInfo(CommandKey command) : base(command.DisplayText, command.Id, command.KeyID)
+        {
+        }
+    }
+}

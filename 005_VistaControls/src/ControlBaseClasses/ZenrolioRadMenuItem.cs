@@ -1,0 +1,18 @@
+using FENVAVEL.Desktop.Resources.Fonts;
+
+using Telerik.WinControls.UI;
+
+namespace Vista.Controls.ControlBaseClasses
+{
+    /// <summary>
+    /// Menu item whose font passes through FontHelper.ValidateFont.
+    /// </summary>
+    public class ZenrolioRadMenuItem : RadMenuItem
+    {
+        public override System.Drawing.Font Font
+        {
+            get => base.Font;
+            set => base.Font = FontHelper.ValidateFont(value);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Drawing;
+
+using FENVAVEL.Desktop.Resources.Fonts;
+
+using Telerik.WinControls.UI;
+
+using Vista.Controls.Themes;
+
+namespace Vista.Controls.ControlBaseClasses
+{
+	public partial class ZenrolioRadPageView : RadPageView
+    {
+        /// <summary>
+        /// Uses the application main font instead of DefaultFont, unlike most of these controls.
+        /// </summary>
+        public ZenrolioRadPageView()
+        {
+	        Font = MainApplicationFont.MainFont;
+            ThemeName = string.Empty;
+	        // This is a partial class, so SetDefaults comes from another part of it.
+	        SetDefaults();
+        }
+
+        public override Font Font
+        {
+	        get => base.Font;
+	        set => base.Font = FontHelper.ValidateFont(value);
+        }
+
+	    /// <summary>
+	    /// Always reports the dark theme name.
+	    /// </summary>
+	    public override string ThemeName => new CustomDarkTheme().ThemeName;
+    }
+}

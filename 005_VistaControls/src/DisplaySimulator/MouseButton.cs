@@ -1,0 +1,8 @@
+namespace Vista.Controls.DisplaySimulator
+{
+	public enum MouseButton
+	{
+		Left = 0,
+		Right = 1
+	}
+}

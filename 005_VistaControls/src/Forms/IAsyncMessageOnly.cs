@@ -1,0 +1,10 @@
+namespace Vista.Controls.Forms
+{
+	/// <summary>
+	/// Source of posted messages only.
+	/// </summary>
+	public interface IAsyncMessageOnly
+	{
+		event MessagePostedHandler MessagePosted;
+	}
+}

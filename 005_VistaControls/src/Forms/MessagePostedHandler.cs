@@ -1,0 +1,4 @@
+namespace Vista.Controls.Forms
+{
+	public delegate void MessagePostedHandler(string NewMessage);
+}

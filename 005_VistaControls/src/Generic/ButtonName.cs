@@ -1,0 +1,8 @@
+namespace Vista.Controls.Generic
+{
+	public enum ButtonName
+	{
+		Cancel = 0,
+		Finish = 1
+	}
+}

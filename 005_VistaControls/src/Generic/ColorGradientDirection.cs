@@ -1,0 +1,8 @@
+namespace Vista.Controls.Generic
+{
+	public enum ColorGradientDirection
+	{
+		Lighter = 0,
+		Darker = 1
+	}
+}

@@ -1,0 +1,12 @@
+using FenvoRix;
+
+namespace Vista.Controls
+{
+	/// <summary>
+	/// Plug-in that is notified when a client data object changes.
+	/// </summary>
+	public interface IControlClientDataObjectChangedConsumer : IControl
+	{
+		void OnDataObjectChanged(DataObjectChangedEventArgs e);
+	}
+}

@@ -1,0 +1,12 @@
+using Vista.Net;
+
+namespace Vista.Controls
+{
+	/// <summary>
+	/// Plug-in that receives drawing data updates.
+	/// </summary>
+	public interface IControlDrawingDataUpdateConsumer : IControl
+	{
+		void OnDrawingDataUpdate(DrawingData data);
+	}
+}

@@ -1,0 +1,12 @@
+using Vista.Hardware.Diagnostics;
+
+namespace Vista.Controls
+{
+	/// <summary>
+	/// Plug-in that receives the result of a user diagnostics refresh.
+	/// </summary>
+	public interface IControlUserDiagnosticUpdateConsumer : IControl
+	{
+		void OnUserDiagnosticRefreshComplete(ServerDiagnosticsData data);
+	}
+}

@@ -1,0 +1,18 @@
+namespace Vista.Controls.ParallelConfiguration.PropertyPanels
+{
+    /// <summary>
+    /// Represents the welcome page info to send to the property panel
+    /// </summary>
+    public class WelcomeInfo : Vista.Controls.PropertyPanels.InfoBase
+    {
+        /// <summary>
+        /// Passes -1 as the ID so that no configuration item is selected.
+        /// </summary>
+        public WelcomeInfo()
+            :
+            base(string.Empty, -1)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using Prism.Mvvm;
+using Vista.CommandKeys;
+
+namespace Vista.Controls.PropertyPanels.ViewModels
+{
+    /// <summary>
+    /// One row of the editor: its chosen key plus the shared list of keys it may choose from.
+    /// </summary>
+    public class CommandKeyListItem : BindableBase
+    {
+        private Vista.CommandKeys.CommandKey _selectedCommandKey;
+
+        public Vista.CommandKeys.CommandKey SelectedCommandKey
+        {
+            get { return _selectedCommandKey; }
+            // SetProperty raises PropertyChanged only when the value differs, so re-selecting the
+            // same key pushes nothing.
+            set { SetProperty(ref _selectedCommandKey, value); }
+        }
+
+        private System.Collections.Generic.IEnumerable<Vista.CommandKeys.CommandKey> _allCommandKeys;
+
+        public System.Collections.Generic.IEnumerable<Vista.CommandKeys.CommandKey> AllCommandKeys
+        {
+            get { return _allCommandKeys; }
+            set { SetProperty(ref _allCommandKeys, value); }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using FenvoRix.Common;
+
+namespace WpfControls
+{
+    /// <summary>
+    /// Spyder is zero, so it is the value of an unset field. CricketURS is 1.
+    /// </summary>
+    public enum EnvironmentType
+    {
+        Spyder = 0,
+        CricketURS,
+    }
+}
