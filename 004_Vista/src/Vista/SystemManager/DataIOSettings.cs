@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.IO;
 using Vista.Runtime.Serialization;
 using Vista.Diagnostics;
-using Vista.Imaging.FPGA;
 
 namespace Vista.SystemManager
 {
@@ -88,19 +87,19 @@ namespace Vista.SystemManager
 		public int WriteImageSleepAfterImage = 0;	// ms
 		public int WriteImageSleepAfterFreeze = 250;	// ms; give time for device to actually see the write and freeze.
 		
-		public int WriteImageDelayBeforePollControlLocal;
+		public int WriteImageDelayBeforePollControlLocal = 0;
 		public int WriteImageDelayBeforePollControlRemote;
 		public int WriteImageDelayBeforePollLayer;
 		public int WriteImageDelayBeforePollOutput;
 		public int WriteImageDelayBeforePollOutputDX4;
 
-		public int WriteImagePollCountControlLocal;
+		public int WriteImagePollCountControlLocal = 500;
 		public int WriteImagePollCountControlRemote;
 		public int WriteImagePollCountLayer;
 		public int WriteImagePollCountOutput;
 		public int WriteImagePollCountOutputDX4;
 
-		public int WriteImageDelayBetweenPollsControlLocal;
+		public int WriteImageDelayBetweenPollsControlLocal = 10;
 		public int WriteImageDelayBetweenPollsControlRemote;
 		public int WriteImageDelayBetweenPollsLayer;
 		public int WriteImageDelayBetweenPollsOutput;
@@ -118,6 +117,17 @@ namespace Vista.SystemManager
 		public int ReadImageDelayBeforePoll = 1;
 		public int ReadImagePollCount = 3;
 		public int ReadImageDelayBetweenPolls = 1;
+		public int ReadImageDelayBeforePollControlLocal = 0;
+		public int ReadImageDelayBetweenPollsControlLocal = 10;
+		/// <summary>
+		/// With a 10 ms gap between polls, 500 polls allow about 5 seconds of polling, plus the
+		/// time each poll takes.
+		/// </summary>
+		public int ReadImagePollCountControlLocal = 500;
+		//QueryHardwareInfo Settings
+		public int QueryHardwareInfoDelayBeforePollControlLocal = 0;
+		public int QueryHardwareDelayBetweenPollsControlLocal = 10;
+		public int QueryHardwarePollCountControlLocal = 500;
 		//Sample Settings
 		public int SamplePollCount;
 		public int SampleDelayBetweenPolls;
@@ -135,6 +145,24 @@ namespace Vista.SystemManager
 		public int UpdaterDelayForJumpToMainProms = 13000;
 		#endregion
 		
+		#region Image input settings
+		public int DefaultCheckerboardSize = 0;
+		// Cricket defaults
+		public int CricketMaxInputWidth = 2048;
+		// Spider0806 defaults
+		public int SpiderMaxInputWidth = 4096;
+		/// <summary>
+		/// These fields only hold values; nothing shown in VICalculations reads them.
+		/// </summary>
+		public int CricketMaxInputHeight = 1152;
+		public bool UsePixelRepeat;
+		public bool FreezeViOnLoad;
+		public bool AverageTopAndBottomRows;
+
+		public bool AlwaysDefaultFieldRate;
+		public bool MaintainDefaultAR;
+		#endregion
+
 		#region path Loopback start offsets
 		public int PathLoopbackDVISXGAH = 4, PathLoopbackDVISXGAV = 1;
 		public int PathLoopbackDVIUXGAH = 4, PathLoopbackDVIUXGAV = 1;

@@ -5,11 +5,9 @@ using System.Linq;
 using System.Threading;
 
 using FenvoRix;
-using FenvoRix.Definitions;
 using Vista.Diagnostics;
 using Vista.Peripherals.Routers;
 using Vista.SystemManager.CommandProcessor;
-using Vista.SystemManager.CommandProcessor.Internal;
 using Vista.SystemManager.Cricket.LE;
 
 namespace Vista.SystemManager

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Vista.SystemManager;
 
-using Vista.SystemManager.DataSource;
 
 namespace Vista.SystemManager
 {

@@ -5,8 +5,6 @@ using Vista.Diagnostics;
 using Vista.SystemManager.Cricket.LE;
 using Vista.SystemManager.Cricket.LE.Packets;
 using Vista.SystemManager.Spider;
-using Vista.SystemManager.Cricket.LE.IO;
-using Vista.VDM.DataStructures;
 using FenvoRix;
 using Vista.HAL;
 using Vista.IO.USB;
@@ -14,6 +12,8 @@ using Vista.SystemManager.Diagnostics;
 
 namespace Vista.SystemManager
 {
+    public enum DataIOAction { WriteImage, ReadImage, WriteProm, VerifyProm, ReadEdid, WriteEdid }
+
 	///<summary>
 	///Interface which all data io communications must follow
 	///</summary>

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.Remoting.Messaging;
 using FenvoRix;
-using Vista.Controllers;
 using Vista.Drawing;
 using Vista.SystemManager;
 

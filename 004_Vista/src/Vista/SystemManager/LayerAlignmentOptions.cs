@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using FenvoRix;
 using System.Drawing;
-using Vista.Runtime.Common.Utility;
 
 namespace Vista.SystemManager
 {

@@ -1,3 +1,4 @@
+using Calrevel.SystemManager;
 namespace Vista.SystemManager
 {
     using System;

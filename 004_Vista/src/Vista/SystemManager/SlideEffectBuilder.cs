@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FenvoRix;
-using FenvoRix.Net;
 using Vista.Diagnostics;
 using Vista.SystemManager.CommandProcessor;
 

@@ -2,10 +2,6 @@ using System;
 using FenvoRix;
 
 using Vista.SystemManager;
-using Vista.SystemManager.DataSource;
-using Vista.SystemManager.Types;
-using Vista.SystemManager.DeviceHandlers;
-using Vista.SystemManager.DataSource.Folder;
 
 namespace Vista.SystemManager
 {

@@ -10,13 +10,9 @@ using System.Runtime.Remoting.Channels;
 using System.Threading;
 using System.Diagnostics;
 using System.Windows;
-using Vista.Controller.MidiUSB;
 using FenvoRix;
 using Vista.Controller;
-using Vista.Controller.Serial;
 using Vista.Controller.Net;
-using Vista.Controller.Keybook;
-using Vista.Controller.Configuration;
 using Vista.HAL.Spider;
 using Vista.Peripherals.Transports;
 using Vista.SystemManager.FrontPanel.Cricket.LE;
@@ -29,6 +25,7 @@ using Vista.SystemManager.Diagnostics;
 using Vista.Peripherals.Routers;
 using Vista.Peripherals.MachineControl;
 using Vista.QFT;
+using Calrevel.SystemManager;
 
 namespace Vista.SystemManager
 {

@@ -3,30 +3,19 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data.Linq;
 using FenvoRix;
-using FenvoRix.Graphics;
 using Vista.Diagnostics;
-using Vista.DBLib;
-using FenvoRix.Collections;
 using Vista.Peripherals;
 using Vista.Peripherals.Routers;
-using Vista.Peripherals.SternParsek;
 using System.Xml.Serialization;
 using Vista.SystemManager;
 using System.IO;
 using System.Windows;
 using Vista.Extensions;
 using System.Windows.Media.Media3D;
-using Vista.Peripherals.Projectors;
 using Path = System.IO.Path;
 using System.Linq;
-using Vista.DBLib.Entity;
-using Vista.SystemManager.Cricket.Interfaces;
 using Vista.SystemManager.Cricket.LE;
-using Vista.SystemManager.Interfaces;
 using System.Security.Policy;
-using Vista.SystemManager.LockKeys;
-using Vista.SystemManager.Manager;
-using Vista.SystemManager.Workspace;
 
 namespace Vista.SystemManager
 {

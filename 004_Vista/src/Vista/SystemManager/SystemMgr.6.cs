@@ -4,26 +4,16 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using System.Drawing;
-using Vista.Peripherals.Fusion;
 using Vista.HAL;
 using Vista.HAL.Spider;
 using Vista.Peripherals.Routers;
 using Vista.Diagnostics;
 using Vista.Controller;
-using Vista.Peripherals.Wedge;
-using FenvoRix.Net;
 using Vista.Peripherals;
-using Vista.HAL.Engine;
-using FenvoRix.Logging;
 using Vista.IO.USB;
 using Vista.SystemManager.Cricket;
 using Vista.SystemManager.Cricket.LE;
-using Vista.Plugins;
-using Vista.Peripherals.GPI;
-using FenvoRix.FSHelpers;
-using Vista.SystemManager.Asyncronous;
 using Vista.Drawing;
-using FenvoRix.Utility;
 using Vista.Extensions;
 
 namespace Vista.SystemManager

@@ -9,22 +9,14 @@ using System.Threading;
 using FenvoRix;
 using Vista.Controller.Net;
 using Vista.Diagnostics;
-using Vista.Framework;
-using Vista.Input;
 using Vista.Licensing;
-using Vista.NetServer;
-using Vista.Peripherals.Inputs.AJA;
-using Vista.Peripherals.Inputs.Dvi;
 using Vista.Peripherals.MachineControl;
 using Vista.Peripherals.Routers;
-using Vista.Platform;
 using Vista.QFT;
-using Vista.Runtime.Configuration;
 using Vista.Runtime.Serialization;
-using Vista.Runtime.Diagnostics.Performance;
 using Vista.SystemManager.Diagnostics;
 using Vista.SystemManager.FrontPanel;
-using Vista.UIDesign;
+using Calrevel.SystemManager;
 
 namespace Vista.SystemManager
 {

@@ -9,6 +9,7 @@ using Vista.Diagnostics;
 using Vista.HAL.Spider;
 using Vista.Licensing;
 using Vista.QFT;
+using Calrevel.HAL.Spider;
 
 namespace Vista.SystemManager
 {

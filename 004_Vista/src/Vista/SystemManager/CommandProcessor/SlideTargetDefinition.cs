@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Vista.VistaSMPGUI;
 using FenvoRix;
 using Vista.Runtime.Serialization;
 using Vista.SystemManager.Net;

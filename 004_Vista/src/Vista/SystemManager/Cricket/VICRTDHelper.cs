@@ -4,7 +4,6 @@ using Vista.HAL;
 using Vista.Diagnostics;
 using System.Threading;
 using Vista.SystemManager.Cricket.LE.Packets;
-using Vista.Peripherals.Input.Graphics.Models.Cheetah;
 
 namespace Vista.SystemManager.Cricket
 {

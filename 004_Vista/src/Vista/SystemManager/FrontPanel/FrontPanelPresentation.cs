@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using Vista.Controller;
 using Vista.Controller.Modules;
-using Vista.SystemManager.FrontPanel.Bindable;
 
 namespace Vista.SystemManager.FrontPanel
 {

@@ -7,10 +7,7 @@ using System.Windows;
 using FenvoRix;
 using Vista.SystemManager.Diagnostics;
 using Vista.QFT;
-using Vista.QFT.CommonTypes;
 using Vista.Diagnostics;
-using Vista.Utilities.PropertyPersistor;
-using Vista.Database.Config;
 using Vista.SystemManager.FrontPanel;
 using System.Linq;
 

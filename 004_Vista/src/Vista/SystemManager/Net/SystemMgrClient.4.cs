@@ -13,7 +13,6 @@ namespace Vista.SystemManager.Net {
     using Vista.QFT;
 
 using Vista.SystemManager;
-    using Vista.SystemManager.Plugin;
 
     public partial class SystemMgrClient {
         /**

@@ -7,6 +7,7 @@ using FenvoRix;
 using Vista.Peripherals;
 using Vista.Peripherals.MachineControl;
 using Vista.Peripherals.Routers;
+using Calrevel.SystemManager;
 
 namespace Vista.SystemManager.Net {
 	/// <summary>

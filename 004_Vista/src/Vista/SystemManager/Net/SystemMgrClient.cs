@@ -5,19 +5,9 @@ using System.Drawing.Printing;
 using System.Windows;
 using System.Security.Cryptography.X509Certificates;
 using FenvoRix;
-using FenvoRix.Remoting;
 using Vista.Diagnostics;
 using Vista.QFT;
-using Vista.QFT.SettingsXML;
-using Vista.QFT.SettingsXML.ACVM;
-using Vista.SystemManager.ApplicationState;
-using Vista.SystemManager.Drawing;
 using Vista.SystemManager.FrontPanel;
-using Vista.SystemManager.Hardware;
-using Vista.SystemManager.Source;
-using Vista.SystemManager.Upgrades;
-using VistaData;
-using VistaDataQuery;
 
 
 namespace Vista.SystemManager.Net

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data.Common;
 using Vista.HAL;
 using Vista.HAL.Spider;
+using Calrevel.HAL.Spider;
+using Vista.SystemManager.Spider.TestModules;
 
 namespace Vista.SystemManager.TestModules
 {

@@ -2,6 +2,7 @@ using System;
 using Vista.SystemManager.Cricket;
 using Vista.HAL;
 using Vista.HAL.Spider;
+using Vista.SystemManager.Spider.TestModules;
 
 namespace Vista.SystemManager.TestModules
 {

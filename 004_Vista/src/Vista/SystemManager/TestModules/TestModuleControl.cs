@@ -3,6 +3,7 @@ using System.Threading;
 using Vista.Diagnostics;
 using Vista.HAL;
 using Vista.HAL.Spider;
+using Vista.SystemManager.Spider.TestModules;
 
 namespace Vista.SystemManager.TestModules
 {

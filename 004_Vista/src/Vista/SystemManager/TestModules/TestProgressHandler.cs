@@ -1,3 +1,4 @@
+using Vista.SystemManager.Spider.TestModules;
 namespace Vista.SystemManager.TestModules
 {
     /// <summary>

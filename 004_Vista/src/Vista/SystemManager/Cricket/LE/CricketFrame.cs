@@ -14,8 +14,6 @@ using FenvoRix;
 using Vista.Diagnostics;
 using Vista.HAL;
 using Vista.HAL.Cricket;
-using Vista.OpenGL;
-using Vista.OSSpecific;
 using Vista.SystemManager.Cricket.LE.Packets;
 using Vista.SystemManager.Cricket.LE.SourceMonitor;
 using Vista.SystemManager.FrontPanel;

@@ -15,7 +15,6 @@ namespace Vista.SystemManager.Cricket.LE
     using Vista.Net;
     using Vista.Peripherals.Routers;
     using Vista.SystemManager.Cricket.LE.Packets;
-    using Vista.SystemManager.DataIOProcessing;
     using Vista.SystemManager.FrontPanel;
 
     public class HALCricket : HALCricketBase, IHalCrosspoint, IFrontPanelHardwareProvider, ICricketUpdaterHalProvider

@@ -4,7 +4,6 @@ using System.Linq;
 using Vista.SystemManager.Cricket;
 using Vista.SystemManager.Cricket.LE.Packets;
 using Vista.HAL;
-using Vista.Cricket;
 
 namespace Vista.SystemManager.Diagnostics.Cricket
 {

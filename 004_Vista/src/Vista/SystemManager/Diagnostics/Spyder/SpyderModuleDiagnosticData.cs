@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Vista.HAL;
 using Vista.HAL.Spider;
+using Calrevel.HAL.Spider;
 
 namespace Vista.SystemManager.Diagnostics.Spyder
 {

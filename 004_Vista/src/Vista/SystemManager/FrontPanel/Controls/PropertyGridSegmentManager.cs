@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Vista.SystemManager.FrontPanel.Bindable;
 using Vista.Diagnostics;
 using FenvoRix;
 using System.ComponentModel;

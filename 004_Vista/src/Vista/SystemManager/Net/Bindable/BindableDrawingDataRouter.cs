@@ -8,17 +8,9 @@ using System.Windows;
 using System.Windows.Controls;
 using FenvoRix;
 using FenvoRix.Bindable;
-using FenvoRix.Commands;
-using Vista.Controls.Extensions;
-using Vista.DeveloperRegistration;
 using Vista.Extensions;
-using Vista.FrameWork.Commands;
 using Vista.Peripherals.Routers;
 using Vista.Peripherals.Routers.Bindable;
-using Vista.SystemManager.DataSource.Folder;
-using Vista.SystemManager.Net.Controls.Dialogs;
-using Vista.SystemManager.Reporting;
-using Vista.UserControlled.Logic;
 
 namespace Vista.SystemManager.Net.Bindable
 {

@@ -11,6 +11,8 @@ using System.Runtime.Serialization.Formatters;
 #region Using - Project Specific
 using Vista.HAL.Spider;
 using Vista.Diagnostics;
+using Calrevel.HAL.Spider;
+using Vista.SystemManager.TestModules;
 #endregion //Using - Project Specific
 
 namespace Vista.SystemManager.Spider.TestModules

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Vista.CMS;
 using Vista.HAL;
 using Vista.HAL.Spider;
 

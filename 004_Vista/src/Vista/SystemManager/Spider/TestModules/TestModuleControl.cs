@@ -1,14 +1,9 @@
 using System;
-using FenvoRix.Product.DIO;
-using FenvoRix.Product.Controller;
 using Vista.HAL;
 using Vista.Diagnostics;
-using Vista.SystemModules;
-using FenvoRix.IO;
 using System.Threading;
 using Vista.HAL.Spider;
 using FenvoRix;
-using FenvoRix.Product.Spider;
 
 
 namespace Vista.SystemManager.Spider.TestModules

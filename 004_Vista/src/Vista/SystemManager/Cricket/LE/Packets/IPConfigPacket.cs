@@ -5,7 +5,6 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 
     using FenvoRix;
     using Vista.HAL;
-    using Vista.BusinessLogic;
 
     #endregion
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using FenvoRix;
 using Vista.Drawing;
 using Vista.Extensions;
-using Vista.Utilities;
 using Vista.SystemManager.Cricket.LE.SourceMonitor;
 
 namespace Vista.SystemManager.Cricket.LE.Packets

@@ -9,7 +9,6 @@ namespace Vista.SystemManager.Cricket.LE.Packets
     using Vista.HAL;
     using FenvoRix;
     using Vista.Extensions;
-    using Vista.BusinessLogic;
     using Vista.Drawing;
 
     #endregion

@@ -1,0 +1,14 @@
+namespace Vista.SystemManager.Net
+{
+    /// <summary>
+    /// Which system manager a SystemMgrClient call goes to: the one in this process (Local), the
+    /// one on the connected server (Remote), or both. None means no server is chosen yet.
+    /// </summary>
+    public enum AccessType
+    {
+        None = 0,
+        Local = 1,
+        Remote = 2,
+        Both = Local | Remote
+    }
+}
