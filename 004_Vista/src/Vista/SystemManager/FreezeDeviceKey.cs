@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Common = FenvoRix;
 
 
 namespace Vista.SystemManager

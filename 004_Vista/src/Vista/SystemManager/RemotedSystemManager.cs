@@ -14,6 +14,7 @@ using System.Runtime.Serialization.Formatters;
 #region Using - Project Specific
 using Vista.HAL.Spider;
 using Vista.Diagnostics;
+using Common = FenvoRix;
 #endregion //Using - Project Specific
 
 namespace Vista.SystemManager

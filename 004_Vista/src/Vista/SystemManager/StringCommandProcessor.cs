@@ -12,6 +12,7 @@ using Vista.HAL;
 using Vista.HAL.Spider;
 using Vista.SystemManager.Net;
 using Vista.Diagnostics;
+using Common = FenvoRix;
 
 namespace Vista.SystemManager
 {

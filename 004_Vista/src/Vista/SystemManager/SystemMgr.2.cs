@@ -26,6 +26,7 @@ using Vista.Peripherals.Routers;
 using Vista.Peripherals.MachineControl;
 using Vista.QFT;
 using Calrevel.SystemManager;
+using Common = FenvoRix;
 
 namespace Vista.SystemManager
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using Vista.Diagnostics;
 using FenvoRix;
+using Common = FenvoRix;
 
 namespace Vista.SystemManager.Net
 {

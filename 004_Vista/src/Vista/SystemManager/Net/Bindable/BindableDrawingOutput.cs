@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
+using Common = FenvoRix;
 
 namespace Vista.SystemManager.Net.Bindable
 {

@@ -2,6 +2,7 @@ using System;
 using Vista.HAL;
 using System.Drawing;
 using Vista.Diagnostics;
+using Common = FenvoRix;
 
 namespace Vista.SystemManager.Cricket.LE.Packets
 {
