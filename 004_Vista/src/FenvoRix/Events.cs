@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using FenvoRix;
-using Vista.VistaControls.Linq;
 
 
 namespace FenvoRix

@@ -1,10 +1,7 @@
 using System;
 using System.Drawing;
-using FenvoRix.Collections;
 using Vista.Diagnostics;
-using Vista.Diagnostics.Source;
 using Vista.IO;
-using Vista.Samp;
 using Vista.Drawing;
 
 namespace FenvoRix {

@@ -6,7 +6,6 @@ namespace FenvoRix {
     using Vista.SystemManager.Cricket.LE;
     using System.Threading;
     using System.Drawing;
-    using Vista.Devices.Video;
     using System.IO;
     
     

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Drawing;
-using Calrevel.Diagnostics;
+using Vista.Diagnostics;
 
 
 namespace FenvoRix
@@ -248,7 +248,7 @@ namespace FenvoRix
 
         public virtual EdidData ReadEdidData()
         {
-            return new EdidData(Calrevel.Properties.Resources.DefaultEdid_Spyder_Digital);
+            return new EdidData(Vista.Properties.Resources.DefaultEdid_Spyder_Digital);
         }
 
         public virtual void WriteEdidData(EdidData data)

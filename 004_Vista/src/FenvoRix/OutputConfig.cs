@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Collections;
 using Vista.Drawing;
-using Vista.Drawing.VisualElements;
 
 namespace FenvoRix
 {

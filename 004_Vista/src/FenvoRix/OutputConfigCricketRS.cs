@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
-using Vista.SystemManager.Cricket.RS;
 using Vista.Diagnostics;
 
 namespace FenvoRix

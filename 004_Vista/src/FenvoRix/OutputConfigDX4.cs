@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using FenvoRix.Bindable;
 using System.Linq;
 
-using Vista.Hardware;
 using Vista.Runtime.Serialization;
 using Vista.Diagnostics;
 

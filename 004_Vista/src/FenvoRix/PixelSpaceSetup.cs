@@ -1,4 +1,3 @@
-using VistaDataObjects;
 using System.Drawing;
 
 namespace FenvoRix

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using Vista.Controller;
 using Vista.Controller.Modules;
 using Vista.SystemManager;
-using Vista.Resources;
 using Vista.Runtime.Serialization;
 
 namespace FenvoRix

@@ -6,8 +6,8 @@ using System.Drawing.Imaging;
 using System.Collections;
 using System.Threading.Tasks;
 
-using Calrevel.Diagnostics;
-using Calrevel.Runtime.Serialization;
+using Vista.Diagnostics;
+using Vista.Runtime.Serialization;
 using System.Threading;
 
 namespace FenvoRix

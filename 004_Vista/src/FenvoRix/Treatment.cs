@@ -1,8 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Data.Linq;
-using Vista.KeySource;
-using Vista.Synchronization;
 
 namespace FenvoRix
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using FenvoRix.Data.Analog;
 
 namespace FenvoRix
 {

@@ -7,18 +7,18 @@ using System.IO;
 using System.Threading;
 
 using FenvoRix;
-using Calrevel.Diagnostics;
-using Calrevel.Drawing;
-using Calrevel.HAL;
-using Calrevel.HAL.Spider;
-using Calrevel.IO.USB;
-using Calrevel.SystemManager.Cricket.LE;
-using Calrevel.Timers;
+using Vista.Diagnostics;
+using Vista.Drawing;
+using Vista.HAL;
+using Vista.HAL.Spider;
+using Vista.IO.USB;
+using Vista.SystemManager.Cricket.LE;
+using Vista.Timers;
 
-using Calrevel.Drawing.Drawing2D;
+using Vista.Drawing.Drawing2D;
 
 
-namespace Calrevel.SystemManager
+namespace Vista.SystemManager
 {
     public class DataIOProcessor
     {
@@ -205,7 +205,7 @@ namespace Calrevel.SystemManager
 
             DataIOPacket pkt = new DataIOPacket();
             pkt.Type = PacketType.ImageIO;
-            pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteData;
+            pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteData;
             pkt.RowAddr = (ushort)startPos.Y;
             pkt.StartColAddr = (ushort)startPos.X;
 
@@ -678,7 +678,7 @@ namespace Calrevel.SystemManager
 
             DataIOPacket pkt = new DataIOPacket();
             pkt.Type = PacketType.ImageIO;
-            pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteData;
+            pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteData;
 
             BitmapData imgData = null;
             int fatalErrors = 0;
@@ -1037,11 +1037,11 @@ namespace Calrevel.SystemManager
                 pkt.Type = PacketType.ImageIO;
                 if (msg.Action == DataIOAction.VerifyProm)
                 {
-                    pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.VerifyProm;
+                    pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.VerifyProm;
                 }
                 else
                 {
-                    pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteData;
+                    pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteData;
                 }
                 // The row field carries the total packet count and the column field carries this
                 // packet's index, so the device can see position and end.
@@ -1173,8 +1173,8 @@ namespace Calrevel.SystemManager
 
                     DataIOPacket pkt = new DataIOPacket();
                     pkt.Type = PacketType.ImageIO;
-                    pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.OpComplete;
-                    pkt.ReadFlag = Calrevel.HAL.DataIOReadFlag.ReadData;
+                    pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.OpComplete;
+                    pkt.ReadFlag = Vista.HAL.DataIOReadFlag.ReadData;
                     pkt.RowAddr = (ushort)i;
                     pkt.StartColAddr = (ushort)(currentPixel * 4);
                     pkt.Location = (ushort)msg.Page;
@@ -1247,7 +1247,7 @@ namespace Calrevel.SystemManager
             TraceQueue.Trace(message);
 
             DataIOPacket packet = new DataIOPacket();
-            packet.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteBlack;
+            packet.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteBlack;
             packet.RowAddr = 0;
             packet.StartColAddr = 0;
             packet.Type = PacketType.ImageIO;
@@ -1296,11 +1296,11 @@ namespace Calrevel.SystemManager
             pkt.Type = PacketType.ImageIO;
             if (verify)
             {
-                pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.VerifyProm;
+                pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.VerifyProm;
             }
             else
             {
-                pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteData;
+                pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteData;
             }
             pkt.RowAddr = (ushort)pktCount;
             pkt.StartColAddr = (ushort)pktNum;
@@ -1370,7 +1370,7 @@ namespace Calrevel.SystemManager
             packet.Location = (ushort)msg.Page; // EDID STORAGE 
             // The word count is fixed at 128 regardless of the array length given to SetDataBytes.
             packet.NumOfWords = 128;  // EDID = 128 BYTES ALL THE TIME  (Ver1Rev3)
-            packet.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteEdid; // WRITE EDID DATAFLAG
+            packet.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteEdid; // WRITE EDID DATAFLAG
             packet.Type = PacketType.ImageIO;
             packet.RowAddr = 0;
             packet.SetDataBytes(bytes, 0, bytes.Length);
@@ -1392,9 +1392,9 @@ namespace Calrevel.SystemManager
 
             DataIOPacket packet = new DataIOPacket();
             packet.Location = (ushort)msg.Page; // EDID STORAGE
-            packet.WriteFlag = Calrevel.HAL.DataIOWriteFlag.OpComplete;
+            packet.WriteFlag = Vista.HAL.DataIOWriteFlag.OpComplete;
             packet.NumOfWords = 128;  // EDID = 128 BYTES ALL THE TIME  (Ver1Rev3)
-            packet.ReadFlag = Calrevel.HAL.DataIOReadFlag.ReadData;
+            packet.ReadFlag = Vista.HAL.DataIOReadFlag.ReadData;
             packet.Type = PacketType.ImageIO;
             packet.RowAddr = 0;
 
@@ -1402,7 +1402,7 @@ namespace Calrevel.SystemManager
                                                     settings.ReadEdidPollCount);
             // Anything but ReadDone counts as a failure, including polling that ran out without
             // completion.
-            if (response < 0 || packet.ReadFlag != Calrevel.HAL.DataIOReadFlag.ReadDone)
+            if (response < 0 || packet.ReadFlag != Vista.HAL.DataIOReadFlag.ReadDone)
             {
                 return null;
             }
@@ -1747,7 +1747,7 @@ namespace Calrevel.SystemManager
                     }
                 }
                 type++;
-                if (Enum.IsDefined(typeof(Calrevel.SystemManager.FBTestType), type) == false)
+                if (Enum.IsDefined(typeof(Vista.SystemManager.FBTestType), type) == false)
                 {
                     type = FBTestType.RampUp;
                 }
@@ -1977,8 +1977,8 @@ namespace Calrevel.SystemManager
 
                     DataIOPacket pkt = new DataIOPacket();
                     pkt.Type = PacketType.ImageIO;
-                    pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.OpComplete;
-                    pkt.ReadFlag = Calrevel.HAL.DataIOReadFlag.ReadData;
+                    pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.OpComplete;
+                    pkt.ReadFlag = Vista.HAL.DataIOReadFlag.ReadData;
                     pkt.RowAddr = (ushort)i;
                     pkt.StartColAddr = (ushort)(currentPixel * 4);
                     // Thumbnails always read from location 1 (BufferY), whatever page is current.
@@ -2295,7 +2295,7 @@ namespace Calrevel.SystemManager
                 if (result == true)
                 {
                     // FINISHED THE OPERATION
-                    if (ioPacket.WriteFlag == Calrevel.HAL.DataIOWriteFlag.OpComplete)
+                    if (ioPacket.WriteFlag == Vista.HAL.DataIOWriteFlag.OpComplete)
                     {
                         return polls;
                     }
@@ -2351,7 +2351,7 @@ namespace Calrevel.SystemManager
                 if (result == true)
                 {
                     // FINISHED THE OPERATION
-                    if (pkt.ReadFlag == Calrevel.HAL.DataIOReadFlag.ReadDone)
+                    if (pkt.ReadFlag == Vista.HAL.DataIOReadFlag.ReadDone)
                     {
                         return polls;
                     }
@@ -2387,7 +2387,7 @@ namespace Calrevel.SystemManager
 
             if (fromProm)
             {
-                pkt.AccessType = Calrevel.HAL.Spider.PromAccess.Read;
+                pkt.AccessType = Vista.HAL.Spider.PromAccess.Read;
 
                 bool writeRetVal = usb.WritePacket(pkt, frameID, portID, PacketType.Calibration);
                 if (writeRetVal == false)
@@ -2407,7 +2407,7 @@ namespace Calrevel.SystemManager
                     if (result == true)
                     {
                         // FINISHED THE OPERATION - CHECK THE PROM READ FLAG
-                        if (pkt.AccessType == Calrevel.HAL.Spider.PromAccess.None)
+                        if (pkt.AccessType == Vista.HAL.Spider.PromAccess.None)
                         {
                             return true;
                         }
@@ -2433,7 +2433,7 @@ namespace Calrevel.SystemManager
             {
                 // READ FROM FPGA
 
-                pkt.AccessType = Calrevel.HAL.Spider.PromAccess.None;
+                pkt.AccessType = Vista.HAL.Spider.PromAccess.None;
 
                 bool result = usb.GetPacket(pkt, frameID, portID, PacketType.Calibration);
                 if (result == true)
@@ -2456,11 +2456,11 @@ namespace Calrevel.SystemManager
             // CalToPromDelayAfterWrite and does not poll.
             if (toProm)
             {
-                pkt.AccessType = Calrevel.HAL.Spider.PromAccess.Write;
+                pkt.AccessType = Vista.HAL.Spider.PromAccess.Write;
             }
             else
             {
-                pkt.AccessType = Calrevel.HAL.Spider.PromAccess.None;
+                pkt.AccessType = Vista.HAL.Spider.PromAccess.None;
             }
 
             bool writeRetVal = usb.WritePacket(pkt, frameID, portID, PacketType.Calibration);
@@ -2502,8 +2502,8 @@ namespace Calrevel.SystemManager
             for (int j = 0; j < packetsPerImageRow; j++)
             {
                 DataIOPacket pkt = new DataIOPacket();
-                pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.OpComplete;
-                pkt.ReadFlag = Calrevel.HAL.DataIOReadFlag.ReadData;
+                pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.OpComplete;
+                pkt.ReadFlag = Vista.HAL.DataIOReadFlag.ReadData;
                 pkt.RowAddr = (ushort)row;
                 pkt.StartColAddr = (ushort)(currentPixel * 4);
                 pkt.Location = (ushort)page;
@@ -2565,7 +2565,7 @@ namespace Calrevel.SystemManager
                 pkt.FrameID = (byte)frameID;
                 pkt.PortID = (byte)portID;
                 pkt.Type = PacketType.ImageIO;
-                pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteData;
+                pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteData;
                 pkt.RowAddr = (ushort)row;
                 pkt.StartColAddr = (ushort)(currentPixel * 4);
                 while ((currentPixel < pixels.Count) && (pixelsInPacket < (DataIOPacket.MAX_NUMWORDS - 1)))
@@ -2671,7 +2671,7 @@ namespace Calrevel.SystemManager
                     int pixelsInPacket = 0;
 
                     DataIOPacket pkt = new DataIOPacket();
-                    pkt.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteDataCricket; 
+                    pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteDataCricket; 
                     pkt.RowAddr = (ushort)(vstart + i);
                     pkt.StartColAddr = (ushort)(currentPixel*4);
                     pkt.Location = (ushort)page;
@@ -2721,7 +2721,7 @@ namespace Calrevel.SystemManager
 
             DataIOPacket packet = new DataIOPacket();
             packet.Type = PacketType.ImageIO;
-            packet.WriteFlag = Calrevel.HAL.DataIOWriteFlag.ReConfigure;
+            packet.WriteFlag = Vista.HAL.DataIOWriteFlag.ReConfigure;
             packet.Location = 100;
 
             int response = WriteDataIOPacket(usb, frameID, portID, PacketType.ImageIO, packet, 0, 0, 0);
@@ -2750,7 +2750,7 @@ namespace Calrevel.SystemManager
                 // The column address is in bytes, 2 per word. Reversed tables start 512 words
                 // further in, at byte 1024.
                 packet.StartColAddr = reverse == true ? (ushort)((o + 512) * 0x02) : (ushort)(o * 0x02);
-                packet.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteData;
+                packet.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteData;
                 
                 int size = 0;
                 while (size < 246 && o < table.Length)
@@ -2963,7 +2963,7 @@ namespace Calrevel.SystemManager
             {
                 DataIOPacket packet = new DataIOPacket();
                 packet.Type = PacketType.ImageIO;
-                packet.WriteFlag = Calrevel.HAL.DataIOWriteFlag.WriteData;
+                packet.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteData;
                 packet.Location = (ushort)lutLocation;
                 // Spider channels address by row plus a byte column, 2 bytes per word. Other
                 // channels put the word offset in RowAddr.

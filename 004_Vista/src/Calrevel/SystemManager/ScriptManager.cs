@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using System.Linq;
 
 using FenvoRix;
-using Calrevel.Diagnostics;
-using Calrevel.Extensions;
-using Calrevel.Runtime.Serialization;
-using Calrevel.SystemManager.Cricket.LE;
+using Vista.Diagnostics;
+using Vista.Extensions;
+using Vista.Runtime.Serialization;
+using Vista.SystemManager.Cricket.LE;
 
-namespace Calrevel.SystemManager
+namespace Vista.SystemManager
 {
     [Serializable]
     public class ScriptManager
@@ -922,7 +922,7 @@ namespace Calrevel.SystemManager
 
         ///<summary>Called when the systems master clock signals an update.</summary>
         ///<param name="sender">The clock that caused the update.</param>
-        ///<param name="e">Cast this parameter to a <see cref="Calrevel.SystemManager.ClockUpdateEventArgs">ClockUpdateEventArgs</see> to access event data for this method.</param>
+        ///<param name="e">Cast this parameter to a <see cref="Vista.SystemManager.ClockUpdateEventArgs">ClockUpdateEventArgs</see> to access event data for this method.</param>
         private void systemTimeChanged(object sender, EventArgs e)
         {
             // Count is read without the lock as a cheap early exit. The lock below still guards

@@ -3,11 +3,11 @@ using System.Collections;
 using FenvoRix;
 using System.Threading;
 using System.Collections.Generic;
-using Calrevel.Diagnostics;
-using Calrevel.HAL;
-using Calrevel.HAL.Spider;
+using Vista.Diagnostics;
+using Vista.HAL;
+using Vista.HAL.Spider;
 
-namespace Calrevel.SystemManager
+namespace Vista.SystemManager
 {
     /// <summary>
     /// Runs a reflash or erase across a set of module channels: moves every module into boot proms,

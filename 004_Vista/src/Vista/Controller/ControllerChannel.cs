@@ -4,9 +4,6 @@ using Vista.IO.USB;
 using Vista.HAL;
 using Vista.Diagnostics;
 using Vista.SystemManager.Spider;
-using Vista.VDM.DataStructures;
-using Vista.SystemManager.Spider.VS.ServerAMP.SM;
-using Vista.SystemManager.Spider.VS.ServerAMP.SM.Spider_NC;
 using Vista.Controller.Packets;
 
 namespace Vista.Controller

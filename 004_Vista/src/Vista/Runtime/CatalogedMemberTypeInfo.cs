@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Xml.Serialization;
 using System.Runtime.Versioning;
 using Vista.Runtime.Serialization;
-using Vista.Runtime.Utility;
 
 namespace Vista.Runtime
 {

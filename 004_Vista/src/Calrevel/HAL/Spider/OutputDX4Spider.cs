@@ -5,10 +5,10 @@ using System.Diagnostics;
 using System.IO.Ports;
 
 using FenvoRix;
-using Calrevel.Diagnostics;
-using Calrevel.SystemManager;
+using Vista.Diagnostics;
+using Vista.SystemManager;
 
-namespace Calrevel.HAL.Spider
+namespace Vista.HAL.Spider
 {
     public class OutputDX4Spider : OutputBaseDX4, IDataIOChannel
     {

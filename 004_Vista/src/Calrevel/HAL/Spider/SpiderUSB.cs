@@ -4,12 +4,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using FenvoRix;
-using Calrevel.Diagnostics;
-using Calrevel.IO.USB;
-using Calrevel.IO.USB.Implementation.WinUSB;
-using Calrevel.SystemManager;
+using Vista.Diagnostics;
+using Vista.IO.USB;
+using Vista.SystemManager;
 
-namespace Calrevel.HAL.Spider
+namespace Vista.HAL.Spider
 {
     [Serializable]
     public class SpiderUSB : USBInterface, IUSBLoopback
@@ -246,7 +245,7 @@ namespace Calrevel.HAL.Spider
         {
         }
 
-		private Common.FieldRate localFieldRate = FieldRate.NTSC;
+		private FenvoRix.FieldRate localFieldRate = FieldRate.NTSC;
         public SpiderUSB(int deviceID)
             : base(deviceID)
         {			
@@ -272,10 +271,10 @@ namespace Calrevel.HAL.Spider
 		/// <returns></returns>
 		public override bool Startup()
 		{
-			return Startup(0,Common.FieldRate.FR_60);		
+			return Startup(0,FenvoRix.FieldRate.FR_60);		
 		}
 
-		public bool Startup(int frameID, int deviceID, Common.FieldRate rate)
+		public bool Startup(int frameID, int deviceID, FenvoRix.FieldRate rate)
 		{
 			return Startup(frameID, deviceID, rate, true);
 		}
@@ -287,7 +286,7 @@ namespace Calrevel.HAL.Spider
 		/// communication is set up. Only frame 0 polls interrupts and queries all control modules.
 		/// Other frames enable genlock and then leave master mode. The create argument is not read.
 		/// </summary>
-		public bool Startup(int frameID, int deviceID, Common.FieldRate rate, bool create)
+		public bool Startup(int frameID, int deviceID, FenvoRix.FieldRate rate, bool create)
 		{
 			this.deviceID = deviceID;
 			this.localFieldRate = rate;
@@ -335,7 +334,7 @@ namespace Calrevel.HAL.Spider
 			return true;
 		}
 
-		public bool Startup(int frameID, Common.FieldRate rate)
+		public bool Startup(int frameID, FenvoRix.FieldRate rate)
 		{
 			return Startup(frameID, 0, rate);
 		}

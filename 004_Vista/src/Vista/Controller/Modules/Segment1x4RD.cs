@@ -1,6 +1,5 @@
 using System.Text;
 using FenvoRix;
-using Vista.Forms;
 
 namespace Vista.Controller.Modules
 {

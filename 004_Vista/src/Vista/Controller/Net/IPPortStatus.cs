@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Vista.Controller.Schedule;
 
 namespace Vista.Controller.Net
 {

@@ -6,7 +6,6 @@ using System.Threading;
 using Vista.Diagnostics;
 using Vista.SystemManager.Cricket;
 using Vista.SystemManager.Cricket.LE.Packets;
-using Vista.Runtime.Services;
 using Vista.IO.USB;
 using Vista.SystemManager.Cricket.LE;
 

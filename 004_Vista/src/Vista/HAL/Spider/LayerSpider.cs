@@ -7,7 +7,6 @@ using System.Windows;
 using Vista;
 using FenvoRix;
 using Vista.Diagnostics;
-using Vista.mcCore;
 using Vista.SystemManager;
 
 namespace Vista.HAL.Spider

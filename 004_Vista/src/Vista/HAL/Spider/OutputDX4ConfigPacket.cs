@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Vista.CMS;
 using FenvoRix;
 
 namespace Vista.HAL.Spider

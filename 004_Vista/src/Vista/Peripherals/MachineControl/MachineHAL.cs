@@ -6,9 +6,7 @@ using System.Runtime;
 using FenvoRix;
 using Vista.Peripherals.Transports;
 using Vista.Diagnostics;
-using Vista.Data;
 using Vista.Runtime.Serialization;
-using Vista.Runtime.ComponentModel;
 using System.Linq;
 using System.Collections.Generic;
 
@@ -87,7 +85,7 @@ namespace Vista.Peripherals.MachineControl
 
         #region Events
 
-        public event Common.ClockSourceEventHandler ClockSourceUpdate;
+        public event FenvoRix.ClockSourceEventHandler ClockSourceUpdate;
 
         protected void OnClockSourceUpdate( ClockSourceEventArgs e )
         {

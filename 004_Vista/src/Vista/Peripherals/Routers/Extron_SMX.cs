@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Vista.Diagnostics;
-using Vista.Peripherals.Monitors;
 using Vista.Peripherals.Transports;
 
 namespace Vista.Peripherals.Routers

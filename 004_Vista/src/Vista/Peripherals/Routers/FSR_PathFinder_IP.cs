@@ -3,7 +3,6 @@ using Vista.Peripherals.Transports;
 using Vista.Diagnostics;
 using System.Net.Sockets;
 using System.Net;
-using Vista.Peripherals.Transports.DataStreaming;
 
 namespace Vista.Peripherals.Routers
 {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 
 using Vista.Diagnostics;
-using Vista.Peripherals.PortConfig;
 using Vista.Peripherals.Transports;
 
 namespace Vista.Peripherals.Routers

@@ -1,6 +1,5 @@
 using System;
 using Vista.Diagnostics;
-using Vista.Peripherals.Monitors;
 using Vista.Peripherals.Transports;
 
 namespace Vista.Peripherals.Routers

@@ -2,12 +2,10 @@ namespace Vista.Peripherals.Routers
 {
     using System;
 
-    using Vista.Control.Delta;
 	using Vista.Diagnostics;
 	using Vista.Peripherals.Transports;
 
 	using System.Net;
-	using Vista.Peripherals.Pipes;
 
 
 	/// <summary>

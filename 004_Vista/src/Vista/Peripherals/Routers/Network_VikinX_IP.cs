@@ -1,6 +1,5 @@
 using System;
 using Vista.Diagnostics;
-using Vista.Peripherals.PortConfig;
 using Vista.Peripherals.Transports;
 using System.Net;
 

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Management;
 
-using Vista.Peripherals.Devices;
 using Vista.Peripherals.Transports;
 using Vista.Diagnostics;
 

@@ -1,6 +1,4 @@
 using Vista.Peripherals.Transports;
-using Vista.Peripherals.Events;
-using Vista.Peripherals.Exceptions;
 
 namespace Vista.Peripherals.Routers
 {

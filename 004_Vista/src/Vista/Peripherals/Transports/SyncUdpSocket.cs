@@ -3,8 +3,6 @@ using System.Net.Sockets;
 using System.Net;
 using Vista.Peripherals.Transports;
 using Vista.Diagnostics;
-using Vista.Runtime.Threading;
-using Vista.Runtime.Tasks;
 using System.Threading;
 
 namespace Vista.Peripherals.Transports

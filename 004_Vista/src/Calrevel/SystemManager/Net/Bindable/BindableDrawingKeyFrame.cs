@@ -5,16 +5,15 @@ using System.ComponentModel;
 
 using FenvoRix;
 using FenvoRix.Bindable;
-using Calrevel.Peripherals.Routers;
-using Calrevel.Diagnostics;
-using Calrevel.UI.Controls;
-using Calrevel.Extensions;
+using Vista.Peripherals.Routers;
+using Vista.Diagnostics;
+using Vista.Extensions;
 
 /// <summary>
 /// Contains shared code for bindable objects that represent objects within the .net runtime that
 /// have global scope
 /// </summary>
-namespace Calrevel.SystemManager.Net.Bindable
+namespace Vista.SystemManager.Net.Bindable
 {
     /// <summary>
     /// Wraps a DrawingKeyFrame for data binding. Each setter writes through to the wrapped object
