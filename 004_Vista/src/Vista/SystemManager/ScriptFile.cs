@@ -1,4 +1,3 @@
-using Calrevel.SystemManager;
 namespace Vista.SystemManager
 {
     using System;

@@ -25,7 +25,6 @@ using Vista.SystemManager.Diagnostics;
 using Vista.Peripherals.Routers;
 using Vista.Peripherals.MachineControl;
 using Vista.QFT;
-using Calrevel.SystemManager;
 using Common = FenvoRix;
 
 namespace Vista.SystemManager

@@ -16,7 +16,6 @@ using Vista.QFT;
 using Vista.Runtime.Serialization;
 using Vista.SystemManager.Diagnostics;
 using Vista.SystemManager.FrontPanel;
-using Calrevel.SystemManager;
 
 namespace Vista.SystemManager
 {
@@ -792,13 +791,4 @@ namespace Vista.SystemManager
         public SystemMgr() : this(@"c:\SystemSettings.xml") { }
         #endregion
     }
-
-    #region Delegates
-    /// <summary>
-    /// Event handler that is fired when an object changes.
-    /// </summary>
-    /// <param name="dataObj">The data object.</param>
-    /// <param name="e">Underlying event arguments.</param>
-    public delegate void DataObjectChangeHandler(Object dataObj, EventArgs e);
-    #endregion
 }

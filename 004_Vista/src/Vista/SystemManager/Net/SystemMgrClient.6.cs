@@ -7,7 +7,6 @@ using FenvoRix;
 using Vista.Peripherals;
 using Vista.Peripherals.MachineControl;
 using Vista.Peripherals.Routers;
-using Calrevel.SystemManager;
 
 namespace Vista.SystemManager.Net {
 	/// <summary>

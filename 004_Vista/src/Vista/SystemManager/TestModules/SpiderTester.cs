@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using Vista.HAL;
 using Vista.HAL.Spider;
-using Calrevel.HAL.Spider;
 using Vista.SystemManager.Spider.TestModules;
 
 namespace Vista.SystemManager.TestModules

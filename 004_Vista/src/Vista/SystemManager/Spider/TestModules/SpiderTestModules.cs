@@ -11,7 +11,6 @@ using System.Runtime.Serialization.Formatters;
 #region Using - Project Specific
 using Vista.HAL.Spider;
 using Vista.Diagnostics;
-using Calrevel.HAL.Spider;
 using Vista.SystemManager.TestModules;
 #endregion //Using - Project Specific
 
