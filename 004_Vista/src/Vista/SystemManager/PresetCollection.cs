@@ -18,7 +18,7 @@ namespace Vista.SystemManager
 			this.AddRange(items);
 		}
 
-		public PresetCollection(Preset[] items)
+		public PresetCollection(BasicPreset[] items)
 		{
 			this.AddRange(items);
 		}
@@ -48,11 +48,11 @@ namespace Vista.SystemManager
 		}
 
 		/// <summary>
-		/// Each Preset is wrapped in a new PresetItem, so the list never holds a Preset directly.
+		/// Each BasicPreset is wrapped in a new PresetItem, so the list never holds a preset directly.
 		/// </summary>
-		public virtual void AddRange(Preset[] items)
+		public virtual void AddRange(BasicPreset[] items)
 		{
-			foreach (Preset item in items)
+			foreach (BasicPreset item in items)
 			{
 				this.List.Add(new PresetItem(item));
 			}

@@ -209,9 +209,9 @@ namespace Vista.SystemManager.Diagnostics.Cricket
                     source.LastTestRunInfo.Add(string.Format("CPLD Version: {0}.{1}", cp.CPLDRevision, cp.CPLDBuild), DiagnosticStatus.Normal);
                     source.LastTestRunInfo.Add(string.Format("Power Version: {0}.{1}", cp.ZM7308Revision, cp.ZM7308Build), DiagnosticStatus.Normal);
                 }
-                else if (rawStatusPacket is Vista.SystemManager.Cricket.LE.Packets.XPStatusPacket)
+                else if (rawStatusPacket is Vista.SystemManager.Cricket.SharedPackets.XPStatusPacket)
                 {
-                    Vista.SystemManager.Cricket.LE.Packets.XPStatusPacket cp = (Vista.SystemManager.Cricket.LE.Packets.XPStatusPacket)rawStatusPacket;
+                    Vista.SystemManager.Cricket.SharedPackets.XPStatusPacket cp = (Vista.SystemManager.Cricket.SharedPackets.XPStatusPacket)rawStatusPacket;
                     source.LastTestRunInfo.Add(string.Format("CPLD Version: {0}.{1}", cp.CPLDRevision, cp.CPLDBuild), DiagnosticStatus.Normal);
                     source.LastTestRunInfo.Add(string.Format("Power Version: {0}.{1}", cp.ZM7308Revision, cp.ZM7308Build), DiagnosticStatus.Normal);
                 }

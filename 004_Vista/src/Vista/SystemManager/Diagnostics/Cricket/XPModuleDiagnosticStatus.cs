@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 namespace Vista.SystemManager.Diagnostics.Cricket
 {
-    using CricketLE = Vista.SystemManager.Cricket.LE.Packets;
+    using CricketLE = Vista.SystemManager.Cricket.SharedPackets;
 
     [System.Serializable]
     public class XPModuleDiagnosticStatus : CricketModuleDiagnosticData
