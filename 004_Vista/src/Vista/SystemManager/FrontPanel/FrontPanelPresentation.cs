@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using Vista.Controller;
 using Vista.Controller.Modules;
+using Vista.SystemManager.FrontPanel.Bindable;
 
 namespace Vista.SystemManager.FrontPanel
 {

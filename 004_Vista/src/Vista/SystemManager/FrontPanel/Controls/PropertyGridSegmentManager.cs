@@ -5,6 +5,7 @@ using System.Reflection;
 using Vista.Diagnostics;
 using FenvoRix;
 using System.ComponentModel;
+using Vista.SystemManager.FrontPanel.Bindable;
 
 namespace Vista.SystemManager.FrontPanel.Controls
 {
