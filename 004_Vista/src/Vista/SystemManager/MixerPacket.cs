@@ -9,18 +9,6 @@ namespace Vista.SystemManager
         AlwaysOffOn
     }
 
-    public enum MixerBus
-    {
-        Preview,
-        Program
-    }
-
-    public enum MixerTransType
-    {
-        Mix,
-        Morph
-    }
-
     /// <summary>
     /// None is the default value, meaning no command is sent.
     /// </summary>
