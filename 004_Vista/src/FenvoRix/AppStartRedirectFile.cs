@@ -44,7 +44,7 @@ namespace FenvoRix {
         public void SetServerPathString(EnvironmentType type) {
             int version, major, minor;
             VersionPathUtility.GetLocalVersion(out version, out major, out minor);
-            string pathPrefix = type == EnvironmentType.Server ? "URS" : "Spyder";
+            string pathPrefix = type == EnvironmentType.CricketURS ? "URS" : "Spyder";
             // The result reads as prefix plus a dotted version, for example "URS 4.1.2", and
             // PathIsRelative marks it as relative.
             ServerPath = string.Format("{0} {1}.{2}.{3}", pathPrefix, version, major, minor);

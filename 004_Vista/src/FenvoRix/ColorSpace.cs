@@ -10,6 +10,7 @@ namespace FenvoRix
       BETA50,
       M_II,
       EBU,
-      S_272
+      S_272,
+      S_470M
    }
 }

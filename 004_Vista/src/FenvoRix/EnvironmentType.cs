@@ -7,6 +7,9 @@ namespace FenvoRix
    {
       Cricket,
       Spyder,
-      Unknown
+      Unknown,
+      CricketURS,
+      Simulator,
+      Advanced
    }
 }

@@ -156,7 +156,7 @@ namespace FenvoRix {
 
             // Mode None drops the pair entirely; any paired mode other than Separate keeps only
             // the first output of the pair.
-            if (PairModeAB != DX4OutputPairMode.None)
+            if (PairModeAB != DX4OutputPairMode.Off)
             {
                 if (r1 != Rectangle.Empty) ret.Add(0, r1);
                 if ((r2 != Rectangle.Empty) &&
@@ -165,11 +165,11 @@ namespace FenvoRix {
             }
 
             // 4 outputs only, so check mode.
-            if (RotationMode != RotationMode.Normal) return ret;
+            if (RotationMode != RotationMode.Off) return ret;
 
             // Outputs C and D are reached only when rotation is Normal, so a rotated module
             // reports at most keys 0 and 1.
-            if (PairModeCD != DX4OutputPairMode.None)
+            if (PairModeCD != DX4OutputPairMode.Off)
             {
                 if (r3 != Rectangle.Empty) ret.Add(2, r3);
                 if ((r4 != Rectangle.Empty) &&

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Vista.Extensions;
 
 namespace FenvoRix
 {
@@ -296,7 +297,6 @@ namespace FenvoRix
                 // NONE is grouped with 30Hz, so with no input rate only formats whose second name
                 // piece is "30" or "60" report as lockable. No format in this factory list has
                 // such a name, though a VerticalRefreshRate of FR_30 or FR_60 can still match.
-                case FieldRate.NONE:
                 case FieldRate.FR_30:
                     if(chars[1]=="30" ||chars[1]=="60")
                         return true;
@@ -315,7 +315,7 @@ namespace FenvoRix
         public string ToString(FactoryOutputFormat outputFormat)
         {
             OutputConfigBase numbers = this[outputFormat];
-            return string.Format("{0} x {1} @ {2}Hz", numbers.HActive, numbers.VActive, numbers.RefreshRate.ToFloat());
+            return string.Format("{0} x {1} @ {2}Hz", numbers.HActive, numbers.VActive, numbers.RefreshRate.GetRefreshRate());
         }
     }
 }

@@ -193,7 +193,7 @@ namespace FenvoRix
             int activeHoriz, activeVert;
 
             // A 90 or 270 degree rotation swaps active width and height, while 180 keeps them.
-            if (Rotation == RotationMode.None || Rotation == RotationMode.Rotate180)
+            if (Rotation == RotationMode.Off || Rotation == RotationMode.Rotate180)
             {
                 activeHoriz = OutputFormat.HActive;
                 activeVert = OutputFormat.VActive;

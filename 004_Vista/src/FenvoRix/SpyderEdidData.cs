@@ -64,7 +64,7 @@ namespace FenvoRix
       try
       {
         Assembly exe = Assembly.GetExecutingAssembly();
-        byte[] resourceEdidData = Properties.Resources.DefaultEdid_Spyder_Digital;
+        byte[] resourceEdidData = Vista.Properties.Resources.DefaultEdid_Spyder_Digital;
         // Returns false for a missing resource or any load exception; FactoryDefault ignores this
         // result.
         if( resourceEdidData != null )

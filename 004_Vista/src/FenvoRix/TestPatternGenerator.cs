@@ -645,7 +645,7 @@ namespace FenvoRix
             // ok, if pluge is asked, draw it in the bottom section...
             if (plugeMode != TestPatternPluge.Off)
             {
-                if (plugeMode == TestPatternPluge.CalrevelPluge)
+                if (plugeMode == TestPatternPluge.VistaPluge)
                 {
                     drawCalrevelPluge();
                 }
@@ -1009,7 +1009,7 @@ namespace FenvoRix
             float ilHeight;
             string s;
 
-            if (gammaMode == GammaModes.On)
+            if (gammaMode == GammaModes.Traditional)
             {
                 drawVPixelOnOff();
                 c = Color.Black;
@@ -1376,7 +1376,7 @@ namespace FenvoRix
             }
             else if (def.Default == TestPatternDefaults.ColorBarsPluge)
             {  
-                PlugeMode = TestPatternPluge.CalrevelPluge;
+                PlugeMode = TestPatternPluge.VistaPluge;
                 IsGridEnabled = false;
                 this.Mode = TestPatternMode.VColorBars;
             }

@@ -34,7 +34,7 @@ namespace FenvoRix
                     if (image != null)
                     {
                         ImageBrush brush = new ImageBrush(image);
-                        if (kf.BorderTileMode == TileMode.Tile)
+                        if (kf.BorderTileMode == TextureTileMode.Tile)
                         {
                             // Absolute units make each tile the image's own size; relative units
                             // would scale one tile to the whole fill area.
@@ -54,7 +54,7 @@ namespace FenvoRix
                     if (image != null)
                     {
                         ImageBrush brush = new ImageBrush(image);
-                        if (kf.BorderTileMode == TileMode.Tile)
+                        if (kf.BorderTileMode == TextureTileMode.Tile)
                         {
                             brush.Viewport = new System.Windows.Rect(0, 0, image.Width, image.Height);
                             brush.ViewportUnits = BrushMappingMode.Absolute;
@@ -94,7 +94,7 @@ namespace FenvoRix
             {
                 Vista.Diagnostics.TraceQueue.Trace(
                     "Failed to get embedded resource for TextureType " + type.ToString() + ": " + ex.Message,
-                    Diagnostics.TracingLevel.Warning);
+                    Vista.Diagnostics.TracingLevel.Warning);
             }
             return null;
         }
@@ -146,7 +146,7 @@ namespace FenvoRix
             {
                 Vista.Diagnostics.TraceQueue.Trace(
                     "Failed to generate texture image from supplied stream: " + ex.Message,
-                    Diagnostics.TracingLevel.Warning);
+                    Vista.Diagnostics.TracingLevel.Warning);
             }
             return null;
         }

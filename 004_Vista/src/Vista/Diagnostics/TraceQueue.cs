@@ -320,7 +320,7 @@ namespace Vista.Diagnostics
 			if (eventQueue == null)
 				return;			// if there's no queue, return.
 			// Levels at or below the filter pass. A filter of None blocks every event.
-			if (Condition && traceFilter != TracingLevel.None && Level <= traceFilter)
+			if (Condition && traceFilter != TracingLevel.Off && Level <= traceFilter)
 			{
 				// Create a Stack Trace only when forced by user, or if there is no Sender available.  Both
 				// will populate the Stack field, but ForceStackTrace will clear the Sender, where as not

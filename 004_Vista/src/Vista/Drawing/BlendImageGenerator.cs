@@ -207,10 +207,10 @@ namespace Vista.Drawing
                    // and untouched areas stay fully opaque black.
                    g.Clear(Color.Black);
                 }
-                if ((options & BlendImageOptions.Blend) > 0) generateBlend(bmap);
+                if ((options & BlendImageOptions.GenerateBlend) > 0) generateBlend(bmap);
                 // The black level runs after the blend, so where both cover a pixel the grey
                 // replaces the blend alpha.
-                if ((options & BlendImageOptions.BlackLevel) > 0) generateBlackLevel(bmap);
+                if ((options & BlendImageOptions.GenerateBlackLevel) > 0) generateBlackLevel(bmap);
 
                 
                 

@@ -42,7 +42,7 @@ namespace Vista.HAL.Spider
 
 		public void HideWindows()
 		{
-			SetWindowsSize(Size.Empty);
+			SetWindowsSize(System.Drawing.Size.Empty);
 		}
 	}
 }

@@ -148,7 +148,7 @@ namespace Vista.HAL.Spider
                 this[17] = (ushort)DX4OutputPairMode.ActiveStereo;
 
             // Any rotation forces the C/D pair to Unconnected whatever PairModeCD says.
-            if (config.RotationMode != RotationMode.Normal)
+            if (config.RotationMode != RotationMode.Off)
                 this[18] = (ushort) DX4OutputPairMode.Unconnected;
             else if (config.PairModeCD == DX4OutputPairMode.Unconnected)
                 this[18] = (ushort)DX4OutputPairMode.Unconnected;
@@ -194,7 +194,7 @@ namespace Vista.HAL.Spider
                 this[43] = (ushort)Math.Max(config.OutputDHOffset, 0);
             // Words 44 to 47 form the bounding box of both pairs. Math.Min(0, ...) makes the
             // top-left at most 0, so a positive offset still gives 0.
-            if (config.RotationMode == RotationMode.Normal || config.RotationMode == RotationMode.Rotate180)
+            if (config.RotationMode == RotationMode.Off || config.RotationMode == RotationMode.Rotate180)
             {
                 this[44] = (ushort)Math.Min(0, Math.Min(config.OutputAStart.Y, config.OutputCStart.Y) - frameAOR.Y);
                 this[45] = (ushort)Math.Min(0, Math.Min(config.OutputAStart.X, config.OutputCStart.X) - frameAOR.X);

@@ -381,7 +381,7 @@ namespace Vista.IO.USB
 		/// </summary>
 		public virtual bool GetPacket(Packet pkt, byte frameID, byte port, PacketType type, byte val1, byte val2, byte val3)
 		{
-			return GetPacket(pkt, frameID, port, type, val1, val2, val3, 16);
+			return GetPacket(pkt, frameID, port, type, val1, val2, val3, (byte)16);
 		}
 		public bool GetPacket(Packet pkt, byte frameID, byte port, PacketType type, byte val1, byte val2, byte val3, byte size)
 		{

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Management;
 
+using Vista.Peripherals.Transports;
 using Vista.Diagnostics;
 
 namespace Vista.Peripherals.Routers

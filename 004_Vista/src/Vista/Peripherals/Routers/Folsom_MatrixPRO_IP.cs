@@ -135,7 +135,7 @@ namespace Vista.Peripherals.Routers
 
                         // The terminator byte itself is not stored; a Size match stops once
                         // RxTermVal bytes have been collected.
-                        if ((RxTermType == TerminationType.Size && i == RxTermVal) ||
+                        if ((RxTermType == TerminationType.Length && i == RxTermVal) ||
                             (RxTermType == TerminationType.Value && (int)c == RxTermVal))
                             return true;
 

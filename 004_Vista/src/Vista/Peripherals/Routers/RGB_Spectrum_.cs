@@ -271,7 +271,7 @@ namespace Vista.Peripherals.Routers
                         {
                             // With no terminator, RxTermVal is a byte count: success once that
                             // many bytes are stored, checked when the next byte arrives.
-                            if (RxTermType == TerminationType.None && position == RxTermVal)
+                            if (RxTermType == TerminationType.Length && position == RxTermVal)
                             {
                                 return true;
                             }
