@@ -45,7 +45,7 @@ namespace Vista.SystemManager.Net.Bindable
         /// <summary>
         /// Static, so a single value is shared by every instance of this wrapper.
         /// </summary>
-        static GetKeyHandler<RouterPatch> gs;
+        static ListItemIDHandler<RouterPatch> gs;
         /// <summary>
         /// Patch information.
         /// </summary>
