@@ -401,11 +401,27 @@ namespace Vista.SystemManager
 
         #region Running
 
-        /// <summary>Whether the layer already shows the element's content for the cue offset.</summary>
-        protected abstract bool isContentMatched(SystemMgr sys, LayerBase layer, int cueOffset);
+        /// <summary>
+        /// Whether the layer already shows the element's content for the cue offset: the source
+        /// in force at the offset, with no still loaded over it.
+        /// </summary>
+        protected virtual bool isContentMatched(SystemMgr sys, LayerBase layer, int cueOffset)
+        {
+            string source = GetDrivingSourceNameAtCueOffset(sys, cueOffset);
+            return layer != null && !string.IsNullOrEmpty(source) && layer.CurSource == source &&
+                string.IsNullOrEmpty(layer.LoadedStill);
+        }
 
         /// <summary>Puts the element's content for the cue offset on the layer (and its slaves).</summary>
-        protected abstract bool loadContent(SystemMgr sys, LayerBase layer, int cueOffset);
+        protected virtual bool loadContent(SystemMgr sys, LayerBase layer, int cueOffset)
+        {
+            string source = GetDrivingSourceNameAtCueOffset(sys, cueOffset);
+            if (sys == null || layer == null || string.IsNullOrEmpty(source))
+            {
+                return false;
+            }
+            return sys.SelectSource(source, layer) == SourceSelectionResult.Success;
+        }
 
         /// <summary>Whether a slave layer already shows what the slave should show.</summary>
         protected virtual bool isSlaveContentMatched(SystemMgr sys, LayerBase masterLayer, LayerBase slaveLayer,

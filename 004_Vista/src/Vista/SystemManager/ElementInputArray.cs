@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Management;
-using Xceed.Compression;
 
 namespace Vista.SystemManager
 {

@@ -57,7 +57,7 @@ namespace Vista.SystemManager.Net.Bindable
         }
         [System.Runtime.Serialization.DataMember]
         [Category("General")]
-        public FenvoRix.MachineStatus Status
+        public Vista.Peripherals.MachineControl.MachineStatus Status
         {
             get
             {

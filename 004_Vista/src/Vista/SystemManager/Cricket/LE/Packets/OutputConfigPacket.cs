@@ -3,7 +3,6 @@ using FenvoRix;
 using Vista.HAL;
 using ChangeMonitoringPacket = Vista.HAL.ChangeMonitoringPacket;
 using Packet = Vista.HAL.Packet;
-using PixelFormat = FenvoRix.PixelFormat;
 
 namespace Vista.SystemManager.Cricket.LE.Packets
 {
