@@ -462,7 +462,7 @@ namespace Vista.Peripherals.MachineControl
 
             timer = null;
 
-            SourceMaster.Destroy();
+            SR208.Destroy();
         }
 
         private void createMachinesFromDataList()

@@ -469,6 +469,74 @@ namespace Vista.Peripherals.Transports
 		}
 		#endregion
 
+		#region Port Addressed Transfers
+		/// <summary>
+		/// Text of the last failure of a port addressed Transmit or Retrieve; empty after one
+		/// that succeeded.
+		/// </summary>
+		public string LastErrorMessage { get; private set; }
+
+		/// <summary>
+		/// Sends the buffer to each of the given ports (port numbers as text), one after the
+		/// other; false when a port is not a number or any transfer fails.
+		/// </summary>
+		public bool Transmit(byte[] TransmitBuffer, params string[] Ports)
+		{
+			LastErrorMessage = string.Empty;
+			if (Ports == null || Ports.Length == 0)
+			{
+				LastErrorMessage = "No SR208 port given for transmit.";
+				return false;
+			}
+
+			bool success = true;
+			foreach (string portText in Ports)
+			{
+				int port;
+				if (!int.TryParse(portText, out port))
+				{
+					LastErrorMessage = "Invalid SR208 port: " + portText;
+					return false;
+				}
+
+				lock (SyncRoot)
+				{
+					Port = port;
+					if (!((ITransport)this).Transmit(TransmitBuffer))
+					{
+						LastErrorMessage = string.Format("SR208 transmit on port {0} failed.", port);
+						success = false;
+					}
+				}
+			}
+			return success;
+		}
+
+		/// <summary>
+		/// Sends TxData to the first of the given ports and reads its reply into RxData, up to
+		/// the terminating byte value or the timeout.
+		/// </summary>
+		public bool Retrieve(byte[] TxData, byte[] RxData, int TerminationValue, int Timeout, params string[] Ports)
+		{
+			LastErrorMessage = string.Empty;
+			int port;
+			if (Ports == null || Ports.Length == 0 || !int.TryParse(Ports[0], out port))
+			{
+				LastErrorMessage = "No valid SR208 port given for retrieve.";
+				return false;
+			}
+
+			lock (SyncRoot)
+			{
+				Port = port;
+				if (((ITransport)this).Retrieve(TxData, RxData, TerminationType.Value, TerminationValue, Timeout))
+					return true;
+			}
+			LastErrorMessage = string.Format("SR208 retrieve on port {0} failed.", port);
+			return false;
+		}
+		#endregion
+
 		#region ITransport Implementation
 		/// <summary>
 		/// For interface documentation, see ITransport class documentation.
