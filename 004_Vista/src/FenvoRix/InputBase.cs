@@ -80,7 +80,7 @@ namespace FenvoRix
         /// <summary>
         /// Measures the input now and applies the format found.
         /// </summary>
-        public void AutoSync()
+        public virtual void AutoSync()
         {
             autoSync(true);
         }

@@ -880,7 +880,7 @@ namespace Vista.SystemManager
                     return false;
                 }
             }
-            else if ((outConfig.OutputType == OutputModuleType.SpyderUniversal) || (outConfig.OutputType == OutputModuleType.None))
+            else if ((outConfig.OutputType == OutputModuleType.SpyderUniversal) || (outConfig.OutputType == OutputModuleType.OutputBase))
             {
 
                 if (outConfig.IsDualLinkBandwidth())

@@ -333,7 +333,7 @@ namespace Vista.SystemManager
                 // the direct patch check does not work in preview as it will be on output.  Use preview to check
                 // the state
 
-                MixerBus routerBus = cueOffset == 0 || sys.PreviewOnlyScriptingEnabled ? MixerBus.PVW : MixerBus.PGM;
+                MixerBus routerBus = cueOffset == 0 || sys.PreviewOnlyScriptingEnabled ? MixerBus.Preview : MixerBus.Program;
                 if (RouterPatchHelper.SourcePatchIsValid(sys, routerBus, layer.LayerID) == false)
                 {
                     // In memory patch doesn't match source.  Return that layer

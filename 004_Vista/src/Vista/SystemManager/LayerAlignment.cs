@@ -287,7 +287,7 @@ namespace Vista.SystemManager
                     layer.KeyFrame.HPos += options.HOffset;
                     layer.KeyFrame.VPos += options.VOffset;
                 }
-                else if (options.OffsetType == LayerOffsetType.PixelCoordinates)
+                else if (options.OffsetType == LayerOffsetType.Pixels)
                 {
                     rect = layer.PixelSpace.Rect;
                     float hOffset = getRelativeOffset(rect.Width, (int)options.HOffset);
@@ -1521,7 +1521,7 @@ namespace Vista.SystemManager
 			int numLayers = options.LayerCount;
 			List<int> layerIDs = options.LayerIDs;
 
-			if (options.VResizeSetting == LayerAlignmentVResizing.LetterboxWithinPixelSpace)
+			if (options.VResizeSetting == LayerAlignmentVResizing.FitToPixelSpace)
 			{
 				aspectRatio = -1f;
 				return false;
@@ -1587,7 +1587,7 @@ namespace Vista.SystemManager
 
 				KeyFrame keyFrame = layer.KeyFrame;
 				//make same
-				if (options.HResizeSetting == LayerAlignmentHResizing.MakeSameWidth)
+				if (options.HResizeSetting == LayerAlignmentHResizing.FirstLayer)
 				{
 					return keyFrame.HSize;
 				}

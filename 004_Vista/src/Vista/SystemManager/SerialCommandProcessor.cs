@@ -271,7 +271,7 @@ namespace Vista.SystemManager
                 if (replyBuffer != null && replyBuffer.Length > 0)
                     entry.Client.Send(replyBuffer);
 
-                if (commandError != StringCommandError.None)
+                if (commandError != StringCommandError.Success)
                 {
                     TraceQueue.Trace("Received " + commandError.ToString() + " failure code from current command processor",
                         TracingLevel.Warning, this);
@@ -333,7 +333,7 @@ namespace Vista.SystemManager
                                     serialPort.Write(bytesToSend, 0, bytesToSend.Length);
                                 }
 
-                                if (commandError != StringCommandError.None)
+                                if (commandError != StringCommandError.Success)
                                 {
                                     TraceQueue.Trace("Received " + commandError.ToString() + " failure code from current command processor",
                                         TracingLevel.Warning, this);

@@ -23,6 +23,8 @@ namespace Vista.SystemManager
         protected SystemMgr sys;
 
         // commands
+        /// <summary>The most parts a command is split into.</summary>
+        protected const int maxArgCount = MAX_VALUES_IN_COMMAND_STRING;
         protected SortedList<int, SlideLayoutEntry> lastUsedSlideLayers = new SortedList<int, SlideLayoutEntry>();
         protected readonly SortedList<int, AlignmentEffect> alignmentEffectLookup = new SortedList<int, AlignmentEffect>();
         
@@ -3654,7 +3656,7 @@ namespace Vista.SystemManager
                 byte cloneMode = 0;
                 // Clone codes: none 0, offset 1, mirror 2. Crop anchor codes: input centre 0,
                 // layer centre 1.
-                if (kf.CloneMode == CloneMode.None)
+                if (kf.CloneMode == CloneMode.Off)
                     cloneMode = 0;
                 else if (kf.CloneMode == CloneMode.Offset)
                     cloneMode = 1;
@@ -3664,7 +3666,7 @@ namespace Vista.SystemManager
                 byte cropMode = 0;
                 if (kf.CropAnchor == CropAnchorTypes.InputCenter)
                     cropMode = 0;
-                else if (kf.CropAnchor == CropAnchorTypes.LayerCenter)
+                else if (kf.CropAnchor == CropAnchorTypes.WindowCenter)
                     cropMode = 1;
 
                 // The field order below is the response format clients parse, and every field, the
@@ -3819,7 +3821,7 @@ namespace Vista.SystemManager
                 // Layers of other types are always reported as having no signal.
                 ConnectionStatus conStatus = layer is LayerSpider 
                 	? (ConnectionStatus)((LayerSpider)layer).ConnectionStatus
-                	: ConnectionStatus.NoSignal;
+                	: ConnectionStatus.Disconnected;
                 
                 StringBuilder sb = new StringBuilder();
                 // Construct response data string.

@@ -294,7 +294,7 @@ namespace Vista.SystemManager
 		{
 			try
 			{
-				if (mode == RestartMode.RestartSystem)
+				if (mode == RestartMode.PowerOff)
 				{
 					// Perform the restart...
 					exitWindows(EWX_POWEROFF | EWX_FORCEIFHUNG);

@@ -124,8 +124,8 @@ namespace Vista.SystemManager
             IFrontPanelHardwareProvider hardware = hal as IFrontPanelHardwareProvider;
             if (hardware != null)
                 hardware.UpdateFrontPanel(display);
-            if (FrontPanelUpdated != null)
-                FrontPanelUpdated(this, display);
+            if (FrontPanelChanged != null)
+                FrontPanelChanged(this, display);
         }
         #endregion
         void halCricket_InputConfigApplied(InputCricket input, InputConfig config)
@@ -223,14 +223,14 @@ namespace Vista.SystemManager
 						PlayItems.Clear();
 						regDataMap.ClearRegisterList(RegTypes.DDR);
 					}
-					if((clearTypes & DataTypes.LayerSettings) > 0)
+					if((clearTypes & DataTypes.InputConfigs) > 0)
 						InputConfigs.Clear();
 					if((clearTypes & DataTypes.Sources) > 0)
 					{
 						Sources.Clear();
 						regDataMap.ClearRegisterList(RegTypes.Source);
 					}
-					if((clearTypes & DataTypes.Images) > 0)
+					if((clearTypes & DataTypes.Stills) > 0)
 					{
 						ClearImages();
 						regDataMap.ClearRegisterList(RegTypes.Still);
@@ -240,7 +240,7 @@ namespace Vista.SystemManager
 						Treatments.Clear();
 						regDataMap.ClearRegisterList(RegTypes.Treat);
 					}
-					if((clearTypes & DataTypes.Scripts) > 0)
+					if((clearTypes & DataTypes.CommandKeys) > 0)
 					{
 						scriptMgr.ClearAll();
 						regDataMap.ClearRegisterList(RegTypes.CmdKey);
@@ -255,7 +255,7 @@ namespace Vista.SystemManager
 					}
 					// LayerSettings and FrameConfigs have no register list, so only their
 					// collections are cleared.
-					if((clearTypes & DataTypes.Presets) > 0 && basicPresets != null)
+					if((clearTypes & DataTypes.BasicPresets) > 0 && basicPresets != null)
 					{
 						basicPresets.Clear();
 					}

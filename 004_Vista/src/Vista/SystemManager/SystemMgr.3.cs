@@ -69,8 +69,8 @@ namespace Vista.SystemManager
         /// </summary>
         protected void fireVerticalInterval(object sender, EventArgs e)
         {
-            if (mj != null)
-                mj(sender, new EventArgs());
+            if (VerticalInterval != null)
+                VerticalInterval(sender, new EventArgs());
         }
         #endregion
 
@@ -89,7 +89,7 @@ namespace Vista.SystemManager
         /// </summary>
         public virtual void ClearVerticalInterruptEvents()
         {
-            mj = null;
+            VerticalInterval = null;
         }
 
         /// <summary>
@@ -142,8 +142,8 @@ namespace Vista.SystemManager
                         diagnosticMonitor.UpdateNextModuleAsync();
 
                     // Notify event listeners that the time has changed
-                    if (mk != null)
-                        mk(null, null);
+                    if (TimeChanged != null)
+                        TimeChanged(null, null);
                 }
                 catch (ThreadAbortException)
                 {
@@ -944,11 +944,11 @@ namespace Vista.SystemManager
         /// </summary>
         protected void onInputConfigLoaded(object sender, EventArgs e)
         {
-            if (mn != null)
+            if (InputConfigLoaded != null)
             {
                 try
                 {
-                    mn(sender, e);
+                    InputConfigLoaded(sender, e);
                 }
                 catch
                 {
@@ -963,11 +963,11 @@ namespace Vista.SystemManager
         /// </summary>
         private void layer_StillLoaded(object sender, EventArgs e)
         {
-            if (mv != null)
+            if (StillLoaded != null)
             {
                 try
                 {
-                    mv(sender, e);
+                    StillLoaded(sender, e);
                 }
                 catch
                 {
@@ -982,11 +982,11 @@ namespace Vista.SystemManager
         /// </summary>
         private void autoSyncComplete(object sender, EventArgs e)
         {
-            if (mo != null)
+            if (AutoSyncComplete != null)
             {
                 try
                 {
-                    mo(sender, e);
+                    AutoSyncComplete(sender, e);
 
                     // Call ConfigSourceMode if auto sync was last action on last config layer
                     if (ConfigHelperIsSourceConfigMode())
@@ -1015,12 +1015,12 @@ namespace Vista.SystemManager
         /// </summary>
         private void effectCompleted(object sender, EventArgs e)
         {
-            if (mm != null)
+            if (EffectComplete != null)
             {
                 // The direct cast throws if the sender is not a LayerBase, and this handler has no
                 // catch.
                 LayerBase layer = (LayerBase)sender;
-                mm(layer, EventArgs.Empty);
+                EffectComplete(layer, EventArgs.Empty);
             }
         }
         #endregion        
@@ -1382,11 +1382,11 @@ namespace Vista.SystemManager
         /// </summary>
         private void outputConfigApplied(object sender, EventArgs e)
         {
-            if (mp != null)
+            if (OutputConfigLoaded != null)
             {
                 try
                 {
-                    mp(sender, e);
+                    OutputConfigLoaded(sender, e);
                 }
                 catch
                 {

@@ -212,8 +212,8 @@ namespace Vista.SystemManager
                     layer.AutoSync();
                 }
 
-                if (mw != null) {
-                    mw(layer, EventArgs.Empty);
+                if (SourceSelected != null) {
+                    SourceSelected(layer, EventArgs.Empty);
                 }
 
                 #endregion
@@ -356,7 +356,7 @@ namespace Vista.SystemManager
                             else if (inputConfigCopy.StereoMode == InputStereoMode.Interleaved) {
                                 TraceQueue.Trace("Mode not supported in X20 hardware.  Select active mode instead.", TracingLevel.Warning, this);
                             }
-                            else if (inputConfigCopy.StereoMode == InputStereoMode.None) {
+                            else if (inputConfigCopy.StereoMode == InputStereoMode.Off) {
                                 #region Clear Stereo Mode
                                 // With stereo off, a paired layer still showing a right-eye config
                                 // is hidden so a stale eye does not stay on screen.

@@ -78,9 +78,9 @@ namespace Vista.SystemManager
 
         public virtual void OnPixelSpacesChanged()
         {
-            if (mq != null)
+            if (PixelSpacesChanged != null)
             {
-                mq(null, EventArgs.Empty);
+                PixelSpacesChanged(null, EventArgs.Empty);
             }
         }
 
@@ -128,7 +128,7 @@ namespace Vista.SystemManager
         /// </summary>
         public virtual void CreateDemoHALFromConfiguration()
         {
-            if (configFile.HalType != SystemConfigFile.HalTypes.Virtual)
+            if (configFile.HalType != HardwareType.Virtual)
             {
                 return;
             }
@@ -1046,9 +1046,9 @@ namespace Vista.SystemManager
 
             TraceQueue.Trace("Raising Data Object Changed Event " + this.dataObjectVersion, TracingLevel.Information,this);
 
-            if (mr != null)
+            if (DataObjectChanged != null)
             {
-                mr(this, e);
+                DataObjectChanged(this, e);
             }
         }
 
@@ -1058,7 +1058,7 @@ namespace Vista.SystemManager
         /// </summary>
         public virtual void PerformDrawingDataChanged()
         {
-            if (mt != null)
+            if (DrawingDataChanged != null)
             {
                 if (drawingDataCache == null)
                 {
@@ -1068,15 +1068,15 @@ namespace Vista.SystemManager
                 {
                     drawingDataCache.Update(this);
                 }
-                mt(this, drawingDataCache);
+                DrawingDataChanged(this, drawingDataCache);
             }
         }
 
         public virtual void PerformScriptRun(int scriptID, int cue, bool complete)
         {
-            if (my != null)
+            if (ScriptRun != null)
             {
-                my(this, scriptID, cue, complete);
+                ScriptRun(this, scriptID, cue, complete);
             }
         }
 
@@ -1087,9 +1087,9 @@ namespace Vista.SystemManager
                 scriptMgr.IncrementVersion(scriptID);
             }
 
-            if (mz != null)
+            if (ScriptModified != null)
             {
-                mz(this, scriptID);
+                ScriptModified(this, scriptID);
             }
         }
 
@@ -1144,10 +1144,10 @@ namespace Vista.SystemManager
         {
             try
             {
-                if (ml != null)
+                if (Progress != null)
                 {
                     ProgressEventArgs pe = (ProgressEventArgs)e;
-                    ml(this, pe);
+                    Progress(this, pe);
                 }
             }
             catch
@@ -1168,9 +1168,9 @@ namespace Vista.SystemManager
                 return;
             }
 
-            if (mt != null)
+            if (DrawingDataChanged != null)
             {
-                mt(sender, e);
+                DrawingDataChanged(sender, e);
             }
         }
         #endregion

@@ -880,7 +880,7 @@ namespace Vista.SystemManager
                 {
                     SetMixerBus(device, bus, dur);
                 }
-                else if (device.Type == DeviceTypes.SLYR)
+                else if (device.Type == DeviceTypes.LYR)
                 {
                     SetLayerBus(device.TopLayer, bus, dur);
                 }

@@ -324,9 +324,9 @@ namespace Vista.SystemManager
 
 		private void qftServer_FileChanged(object sender, FileChangedArgs e)
 		{
-			if (this.na != null)
+			if (this.FileChanged != null)
 			{
-				this.na(this, e);
+				this.FileChanged(this, e);
 			}
 		}
 

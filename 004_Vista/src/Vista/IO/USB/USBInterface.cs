@@ -366,6 +366,13 @@ namespace Vista.IO.USB
 		}
 
 
+		/// <summary>
+		/// Reads a packet with all three values 0.
+		/// </summary>
+		public bool GetPacket(Packet pkt, int frameID, int port, PacketType type)
+		{
+			return GetPacket(pkt, frameID, port, type, 0, 0, 0);
+		}
 		public bool GetPacket(Packet pkt, int frameID, int port, PacketType type, int val1, int val2, int val3)
 		{
 			// Wider arguments are cut to bytes, so values above 255 wrap, for example frame 260
@@ -490,6 +497,13 @@ namespace Vista.IO.USB
 			}
 		}
 
+		/// <summary>
+		/// Writes a packet with all three values 0.
+		/// </summary>
+		public bool WritePacket(Packet pkt, int frameID, int port, PacketType type)
+		{
+			return WritePacket(pkt, frameID, port, type, 0, 0, 0);
+		}
 		public bool WritePacket(Packet pkt, int frameID, int port, PacketType type, int val1, int val2, int val3)
 		{
 			return WritePacket(pkt, (byte)frameID, (byte)port, type, (byte)val1, (byte)val2, (byte)val3);

@@ -837,7 +837,7 @@ namespace Vista.SystemManager.Cricket
 
                 // Port 14 is used for video slots and 10 for the rest, matching GetFlashPort. The
                 // packet's FrameID carries the slot number, not the frame.
-                int DataIORegisterPort = slot.SlotType == CricketSlotType.Video ? 14 : 10;
+                int DataIORegisterPort = slot.SlotType == CricketSlotType.Input ? 14 : 10;
                 DataIOPacket powerChipUpdatePacket = new DataIOPacket()
                 {
                     FrameID = (byte)slot.SlotID,
@@ -1130,7 +1130,7 @@ namespace Vista.SystemManager.Cricket
             CricketSlot slot = channel as CricketSlot;
             if (slot != null)
             {
-                return slot.SlotType == CricketSlotType.Video ? 14 : 10;
+                return slot.SlotType == CricketSlotType.Input ? 14 : 10;
             }
             return -1;
         }

@@ -106,7 +106,7 @@ namespace Vista.SystemManager.Diagnostics
                 // worker and no frames.
                 running = true;
                 this.sys = sys;
-                if (sys == null || sys.HAL == null || sys.HAL.Frames == null || sys.HardwareType == Common.HardwareType.Unknown)
+                if (sys == null || sys.HAL == null || sys.HAL.Frames == null || sys.HardwareType == Common.HardwareType.Virtual)
                 {
                     return false;
                 }

@@ -17,28 +17,32 @@ namespace Vista.SystemManager.Net
     {
         #region --- Events ---
         #region --- DataObject events ---
+        private EventHandler remoteEvent;
+        private TracingEventHandler remoteTracePosted;
+        private BackupRestoreEventHandler backupRestoreStatusPosted;
+
         /// <summary>
         /// Subscriptions are combined into the private delegate field. Removing a handler that was
         /// never added leaves it unchanged.
         /// </summary>
         public event EventHandler RemoteEvent
         {
-            add { this.ew += value; }
-            remove { this.ew -= value; }
+            add { this.remoteEvent += value; }
+            remove { this.remoteEvent -= value; }
         }
         #endregion
 
         #region --- remote event relays ---
         public event TracingEventHandler RemoteTracePosted
         {
-            add { this.ex += value; }
-            remove { this.ex -= value; }
+            add { this.remoteTracePosted += value; }
+            remove { this.remoteTracePosted -= value; }
         }
 
         public event BackupRestoreEventHandler BackupRestoreStatusPosted
         {
-            add { this.ey += value; }
-            remove { this.ey -= value; }
+            add { this.backupRestoreStatusPosted += value; }
+            remove { this.backupRestoreStatusPosted -= value; }
         }
         #endregion
 
@@ -213,35 +217,35 @@ namespace Vista.SystemManager.Net
             trace("SMC Call to 'localSystemMgr_AutoSyncComplete'.", TracingLevel.Information, this);
             // Relays only when someone has subscribed. Sender and arguments pass through
             // unchanged.
-            if (dq != null)
+            if (LocalAutoSyncComplete != null)
             {
-                dq(sender, e);
+                LocalAutoSyncComplete(sender, e);
             }
         }
 
         private void localSystemMgr_EffectComplete(object sender, EventArgs e)
         {
             trace("SMC Call to 'localSystemMgr_EffectComplete'.", TracingLevel.Information, this);
-            if (em != null)
+            if (EffectComplete != null)
             {
-                em(sender, e);
+                EffectComplete(sender, e);
             }
         }
 
         private void localSystemMgr_InputConfigLoaded(object sender, EventArgs e)
         {
             trace("SMC Call to 'localSystemMgr_InputConfigLoaded'.", TracingLevel.Information, this);
-            if (en != null)
+            if (InputConfigLoaded != null)
             {
-                en(sender, e);
+                InputConfigLoaded(sender, e);
             }
         }
         private void localSystemMgr_OutputConfigLoaded(object sender, EventArgs e)
         {
             trace("SMC Call to 'localSystemMgr_OutputConfigLoaded'. ", TracingLevel.Information, this);
-            if (dt != null)
+            if (LocalOutputConfigLoaded != null)
             {
-                dt(sender, e);
+                LocalOutputConfigLoaded(sender, e);
             }
         }
 
@@ -254,9 +258,9 @@ namespace Vista.SystemManager.Net
             {
                 string path = lb.LoadedStill;
                 trace("SMC Call to 'localSystemMgr_StillLoaded'. " + path, TracingLevel.Information, this);
-                if (dv != null)
+                if (LocalStillLoaded != null)
                 {
-                    dv(path, e);
+                    LocalStillLoaded(path, e);
                 }                
             }            
         }
@@ -265,9 +269,9 @@ namespace Vista.SystemManager.Net
         {
             // The sender must be a boxed int or this cast throws before anything is relayed.
             trace("SMC Call to 'localSystemMgr_SourceSelected'. " + ((int)sender).ToString(), TracingLevel.Information, this);
-            if (dy != null)
+            if (LocalSourceSelected != null)
             {
-                dy(sender, e);
+                LocalSourceSelected(sender, e);
             }
         }
 
@@ -282,9 +286,9 @@ namespace Vista.SystemManager.Net
         public void PS_pixelSpacesChanged(object sender, EventArgs e)
         {
             trace("SMC Call to 'PS_pixelSpacesChamged'.", TracingLevel.Information, this);
-            if (el != null)
+            if (PixelSpacesChanged != null)
             {
-                el(sender, e);
+                PixelSpacesChanged(sender, e);
             }
         }
 

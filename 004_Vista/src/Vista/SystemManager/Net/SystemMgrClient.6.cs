@@ -106,12 +106,12 @@ namespace Vista.SystemManager.Net {
 				// et fires only on a real script change, but er fires every time for the local
 				// side so a cue change alone still notifies listeners.
 				if (old != viewScriptID) {
-					if (et != null) {
-						this.et(this, scriptID);
+					if (LocalScriptModified != null) {
+						this.LocalScriptModified(this, scriptID);
 					}
 				}
-				if (er != null) {
-					this.er(this, viewScriptID, viewCue, true);
+				if (LocalScriptRun != null) {
+					this.LocalScriptRun(this, viewScriptID, viewCue, true);
 				}
 			}
 			if (currentAccessType == AccessType.Remote || currentAccessType == AccessType.Both) {
@@ -120,8 +120,8 @@ namespace Vista.SystemManager.Net {
 				if (old != viewScriptID) {
 					this.OnRemoteScriptModified(scriptID);
 				}
-				if (es != null) {
-					es(this, viewScriptID, viewCue, true);
+				if (RemoteScriptRun != null) {
+					RemoteScriptRun(this, viewScriptID, viewCue, true);
 				}
 			}
 		}

@@ -756,8 +756,8 @@ namespace Vista.SystemManager.Net
             // pass up to UI
             try
             {
-                if (dn != null)
-                    this.dn(this, EventArgs.Empty);
+                if (ServerListChanged != null)
+                    this.ServerListChanged(this, EventArgs.Empty);
             }
             catch
             {
@@ -778,8 +778,8 @@ namespace Vista.SystemManager.Net
 
                     // The disconnect happens before listeners are told, so handlers already see
                     // the Local access type and no remote manager.
-                    if (this.ev != null)
-                        ev(this, e);
+                    if (this.ConnectionLost != null)
+                        ConnectionLost(this, e);
                 }
             }
             catch
@@ -793,8 +793,8 @@ namespace Vista.SystemManager.Net
         {
             try
             {
-                if (this.ex != null)
-                    this.ex(sender, e);
+                if (this.remoteTracePosted != null)
+                    this.remoteTracePosted(sender, e);
             }
             catch (Exception alertError)
             {
@@ -812,38 +812,38 @@ namespace Vista.SystemManager.Net
             {
                 if (args.Type == ServerEventTypes.AutoSyncComplete)
                 {
-                    if (dz != null)
-                        dz(sender, e);
+                    if (RemoteAutoSyncComplete != null)
+                        RemoteAutoSyncComplete(sender, e);
                 }
                 else if (args.Type == ServerEventTypes.EffectComplete)
                 {
-                    if (ec != null)
-                        ec(sender, e);
+                    if (RemoteEffectComplete != null)
+                        RemoteEffectComplete(sender, e);
                 }
                 else if (args.Type == ServerEventTypes.InputConfigLoaded)
                 {
-                    if (ed != null)
-                        ed(sender, e);
+                    if (RemoteInputConfigLoaded != null)
+                        RemoteInputConfigLoaded(sender, e);
                 }
                 else if (args.Type == ServerEventTypes.OutputConfigLoaded)
                 {
-                    if (ee != null)
-                        ee(sender, e);
+                    if (RemoteOutputConfigLoaded != null)
+                        RemoteOutputConfigLoaded(sender, e);
                 }
                 else if (args.Type == ServerEventTypes.StillLoaded)
                 {
-                    if (this.eg != null)
-                        this.eg(sender, e);
+                    if (this.RemoteStillLoaded != null)
+                        this.RemoteStillLoaded(sender, e);
                 }
                 else if (args.Type == ServerEventTypes.PixelSpacesChanged)
                 {
-                    if (ef != null)
-                        ef(sender, e);
+                    if (RemotePixelSpacesChanged != null)
+                        RemotePixelSpacesChanged(sender, e);
                 }
                 else if (args.Type == ServerEventTypes.SourceSelected)
                 {
-                    if (ej != null)
-                        ej(sender, e);
+                    if (RemoteSourceSelected != null)
+                        RemoteSourceSelected(sender, e);
                 }
                 else if (args.Type == ServerEventTypes.ScriptModified)
                 {
@@ -867,8 +867,8 @@ namespace Vista.SystemManager.Net
                     // Unknown event types are still forwarded, so listeners can handle types this
                     // switch does not name.
                     trace("SMC Unrecognized UDP Event", TracingLevel.Warning);
-                    if (ew != null)
-                        ew(sender, e);
+                    if (remoteEvent != null)
+                        remoteEvent(sender, e);
                 }
             }
             catch
@@ -897,8 +897,8 @@ namespace Vista.SystemManager.Net
         {
             try
             {
-                if (ei != null)
-                    ei(this, display);
+                if (RemoteFrontPanelUpdate != null)
+                    RemoteFrontPanelUpdate(this, display);
             }
             catch (Exception e)
             {
@@ -939,8 +939,8 @@ namespace Vista.SystemManager.Net
         {
             try
             {
-                if (dx != null)
-                    dx(this, display);
+                if (LocalFrontPanelUpdate != null)
+                    LocalFrontPanelUpdate(this, display);
             }
             catch (Exception e)
             {
@@ -977,8 +977,8 @@ namespace Vista.SystemManager.Net
                 if (scriptID == viewScriptID)
                     viewCue = cue;
 
-                if (es != null)
-                    es(sender, scriptID, cue, complete);
+                if (RemoteScriptRun != null)
+                    RemoteScriptRun(sender, scriptID, cue, complete);
             }
             catch
             {
@@ -997,7 +997,7 @@ namespace Vista.SystemManager.Net
                 return;
 
             // Automatically pull the files from the server if there is a change
-            if (e.Type == QFT.FileChangeType.Added || e.Type == QFT.FileChangeType.Changed)
+            if (e.Type == QFT.FileChangeType.Created || e.Type == QFT.FileChangeType.Changed)
             {
                 // The pull runs on a thread pool thread, so the UDP event thread is not blocked by
                 // file transfer. Deletions and other change types are not pulled.

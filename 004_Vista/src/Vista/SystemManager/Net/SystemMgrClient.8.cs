@@ -923,9 +923,9 @@ namespace Vista.SystemManager.Net
                 viewCue = cue;
             }
 
-            if (er != null)
+            if (LocalScriptRun != null)
             {
-                er(sender, scriptID, cue, complete);
+                LocalScriptRun(sender, scriptID, cue, complete);
             }
         }
 
@@ -1296,9 +1296,9 @@ namespace Vista.SystemManager.Net
 
         private void localSystemMgr_FileChanged(object sender, FileChangedArgs e)
         {
-            if (eo != null)
+            if (LocalFileChanged != null)
             {
-                eo(sender, e);
+                LocalFileChanged(sender, e);
             }
         }
 

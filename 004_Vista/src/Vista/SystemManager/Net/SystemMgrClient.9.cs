@@ -53,7 +53,7 @@ namespace Vista.SystemManager.Net
                             return false;
                         }
                         // The progress callback is optional, so a null handler is skipped.
-                        if (ey != null) ey(this.CurrentServer, 100, "Pulling file from server");
+                        if (backupRestoreStatusPosted != null) backupRestoreStatusPosted(this.CurrentServer, 100, "Pulling file from server");
 
                         // Server's backup command returns path to backup. We need to 
                         // convert this to a path relative to RBaseDirectory, then pull 
@@ -390,7 +390,7 @@ namespace Vista.SystemManager.Net
                 if ((types & DataTypes.InputConfigs) > 0) InputConfigs = null;
                 if ((types & DataTypes.Sources) > 0) Sources = null;
                 if ((types & DataTypes.Treatments) > 0) Treatments = null;
-                if ((types & DataTypes.Scripts) > 0)
+                if ((types & DataTypes.CommandKeys) > 0)
                 {
                     // Command keys and their pages are cleared along with scripts, because a
                     // script change also touches them.
@@ -403,7 +403,7 @@ namespace Vista.SystemManager.Net
                     FunctionKeys = null;
                     FunctionKeyPages = null;
                 }
-                if ((types & (DataTypes.Audio | DataTypes.UIMetering | DataTypes.Metering)) > 0) RegMap = null;
+                if ((types & DataTypes.RegisterListTypes) > 0) RegMap = null;
                 // Diagnostics are cleared only on an exact All, not on any combination of flags.
                 if (types == DataTypes.All) DiagnosticData = null;
             }

@@ -933,7 +933,7 @@ namespace Vista.SystemManager.Cricket.LE
             }
 
             bool success = true;
-            if (slot.SlotType == CricketSlotType.In)
+            if (slot.SlotType == CricketSlotType.Input)
             {
                 // The wrong key count aborts programming before any port is written, so a slot is
                 // never partly programmed because of a short list.

@@ -97,7 +97,7 @@ namespace Vista.SystemManager.Cricket.LE
 
             // Rotation is honoured only in the perspective modes. In every other mode it is
             // treated as Off, so that changing mode alone can trigger a rebuild.
-            bool perspectiveMode = mode == OutputMode.Natural || mode == OutputMode.PassiveLeft || mode == OutputMode.PassiveRight || mode == OutputMode.ActiveStereo;
+            bool perspectiveMode = mode == OutputMode.Normal || mode == OutputMode.PassiveLeft || mode == OutputMode.PassiveRight || mode == OutputMode.ActiveStereo;
             if (oc is OutputConfigCricketLE)
             {
                 if (perspectiveMode)
@@ -298,7 +298,7 @@ namespace Vista.SystemManager.Cricket.LE
                 return HdcpLinkStatus.HdcpModeNotEnabled;
             if (stat != null)
             {
-                if (stat.HdcpConnection == HdcpOutputConnectionStatus.NoConnectionDetected)
+                if (stat.HdcpConnection == HdcpOutputConnectionStatus.NotConnected)
                     return HdcpLinkStatus.NoConnectionDetected;
                 if (stat.HdcpAuthenticated)
                     return HdcpLinkStatus.Authenticated;                

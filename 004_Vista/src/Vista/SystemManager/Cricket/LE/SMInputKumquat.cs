@@ -394,7 +394,7 @@ namespace Vista.SystemManager.Cricket.LE
                     // subcarrier lock; any rate other than NTSC maps to PAL.
                     if (frcStatus.SVid_Signal == InputSVidSignal.Composite && !frcStatus.SVid_FreeRunMode && frcStatus.SVid_FscLocked)
                     {
-                        if (frcStatus.SVid_Rate == InputSVidRate.NTSC)
+                        if (frcStatus.SVid_Rate == InputSVidRate.Freq60)
                         {
                             results.BestMatch = formatList.InputConfigFromFormat(formatList[VideoFormatType.VF_NTSC601_30]);
                         }
@@ -412,7 +412,7 @@ namespace Vista.SystemManager.Cricket.LE
                 {
                     if (frcStatus.SVid_Signal == InputSVidSignal.SVideo && !frcStatus.SVid_FreeRunMode && frcStatus.SVid_FscLocked)
                     {
-                        if (frcStatus.SVid_Rate == InputSVidRate.NTSC)
+                        if (frcStatus.SVid_Rate == InputSVidRate.Freq60)
                         {
                             results.BestMatch = formatList.InputConfigFromFormat(formatList[VideoFormatType.VF_NTSC601_30]);
                         }
@@ -602,7 +602,7 @@ namespace Vista.SystemManager.Cricket.LE
             {
                 cfg.HdcpEnable = true;
 
-                if (mode == HDCPMode.Active)
+                if (mode == HDCPMode.Enabled)
                 {
                     cfg.HdcpRepeaterMode = true;
                 }

@@ -422,7 +422,7 @@ namespace Vista.SystemManager.Diagnostics.Spyder
             I2CTestResult i2cStatus = this.statusPacket.EepromICTest;
 
             string message = "Communication Test: " + i2cStatus.ToString();
-            DiagnosticStatus status = i2cStatus == I2CTestResult.Success ? DiagnosticStatus.Normal : DiagnosticStatus.Warning;
+            DiagnosticStatus status = i2cStatus == I2CTestResult.Passed ? DiagnosticStatus.Normal : DiagnosticStatus.Warning;
             source.LastTestRunInfo.Add(message, status);
 
             // Converts Celsius to Fahrenheit for display. For example, a raw value of 66 shows as
@@ -437,7 +437,7 @@ namespace Vista.SystemManager.Diagnostics.Spyder
         {
             I2CTestResult i2cStatus = this.statusPacket.EepromICTest;
             string message = "Communication Test: " + i2cStatus;
-            DiagnosticStatus status = i2cStatus == I2CTestResult.Success ? DiagnosticStatus.Normal : DiagnosticStatus.Warning;
+            DiagnosticStatus status = i2cStatus == I2CTestResult.Passed ? DiagnosticStatus.Normal : DiagnosticStatus.Warning;
             source.LastTestRunInfo.Add(message, status);
 
             if (this.identPacket == null)

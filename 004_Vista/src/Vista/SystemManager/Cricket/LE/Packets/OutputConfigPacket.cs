@@ -280,7 +280,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 			// Bypass (disable for stills because we re-write the outputconfig data from the RTD each time we capture a new still)
 			if (output.StillLoaded)
 				this[60] = 5;
-			else if (cfig.Mode == OutputMode.Disabled || cfig.Mode == OutputMode.PassiveLeft ||
+			else if (cfig.Mode == OutputMode.Normal || cfig.Mode == OutputMode.PassiveLeft ||
 			         cfig.Mode == OutputMode.PassiveRight)
 				this[60] = 0;
 			else if (cfig.Mode == OutputMode.ActiveStereo)

@@ -107,7 +107,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 
                 // Only when rotated are slots 6-34 rewritten to full-raster regions, and slot 38
                 // below goes to 256 to match.
-                if (config.Rotation != RotationMode.Normal)
+                if (config.Rotation != RotationMode.Off)
                 {
                     this[6] = 0;
                     this[10] = 0;
@@ -130,7 +130,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 
                 this[36] = 256;
                 this[37] = 0;
-                this[38] = (ushort)(config.Rotation == RotationMode.Normal ? 0 : 256);
+                this[38] = (ushort)(config.Rotation == RotationMode.Off ? 0 : 256);
                 this[39] = 256;
                 return;
             }
@@ -170,7 +170,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
                 this[31] = (ushort)programActiveRgn.Width;
                 this[35] = (ushort)programActiveRgn.Height;
 
-                if (config.Rotation != RotationMode.Normal)
+                if (config.Rotation != RotationMode.Off)
                 {
                     this[6] = 0;
                     this[10] = 0;
@@ -183,9 +183,9 @@ namespace Vista.SystemManager.Cricket.LE.Packets
                 }
                 // The 36-38 group flips with rotation: normal gives 256, 256, 0 and rotated gives
                 // 0, 0, 256.
-                this[36] = (ushort)(config.Rotation == RotationMode.Normal ? 256 : 0);
-                this[37] = (ushort)(config.Rotation == RotationMode.Normal ? 256 : 0);
-                this[38] = (ushort)(config.Rotation == RotationMode.Normal ? 0 : 256);
+                this[36] = (ushort)(config.Rotation == RotationMode.Off ? 256 : 0);
+                this[37] = (ushort)(config.Rotation == RotationMode.Off ? 256 : 0);
+                this[38] = (ushort)(config.Rotation == RotationMode.Off ? 0 : 256);
                 this[39] = 256;
                 return;
             }

@@ -230,7 +230,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
                     // The hardware clone must always lie to the right of the layer, so a clone on
                     // the left is either swapped with the layer or suppressed, depending on the
                     // gap.
-                    if (kf.CloneMode != CloneMode.None)
+                    if (kf.CloneMode != CloneMode.Off)
                     {
                         //If the clone is to the left of us, then....
                         if (cloneRect.X < rect.X)

@@ -91,7 +91,7 @@ namespace Vista.SystemManager.Diagnostics.Cricket.LE
         {
             // When HDCP is disabled, the connection and authentication lines are left out. The
             // retries and detail lines below are still added.
-            if (statusPacket.HdcpConnectionState == OutputStatusPacket.HdcpConnectionStates.HdcpDisabled)
+            if (statusPacket.HdcpConnectionState == HdcpOutputConnectionState.Not_Connected)
                 source.LastTestRunInfo.Add("HDCP Status: Disabled or no output device(s) connected", DiagnosticStatus.Normal);
             else
             {
