@@ -11,6 +11,7 @@ namespace FenvoRix
       M_II,
       EBU,
       S_272,
-      S_470M
+      S_470M,
+      xvYCC
    }
 }

@@ -14,5 +14,7 @@ namespace FenvoRix
       /// The Analog DVI input.
       /// </summary>
       AnalogDVI,
+
+      OddInput,
    }
 }

@@ -10,6 +10,7 @@ namespace FenvoRix
       PassiveRight, 
       ActiveLeft, 
       ActiveRight,
-      Interleaved
+      Interleaved,
+      TwoDimensional
    }
 }

@@ -34,4 +34,15 @@ namespace FenvoRix
         X20_0808,
         X20_1608
     }
+
+    public static class SpyderModelsExtensions
+    {
+        /// <summary>
+        /// True for the X20 frames (Cricket hardware), false for the Spyder models.
+        /// </summary>
+        public static bool IsX20Frame(this SpyderModels model)
+        {
+            return model == SpyderModels.X20_0808 || model == SpyderModels.X20_1608;
+        }
+    }
 }

@@ -5,8 +5,6 @@ using Vista.Peripherals.MachineControl;
 using FenvoRix;
 using Vista.IO.USB;
 using Vista.Diagnostics;
-using Xceed.FileSystem;
-using Xceed.Zip;
 
 namespace Vista.HAL.Spider
 {

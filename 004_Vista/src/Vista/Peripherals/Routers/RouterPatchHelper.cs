@@ -148,7 +148,7 @@ namespace Vista.Peripherals.Routers
 				bool includeAnalog = connector == InputConnector.Composite || connector == InputConnector.SVid ||
 				connector == InputConnector.SDI || 
 				(connector == InputConnector.Unknown && (analogPatchMode == RouterX20AnalogPatch.Both || 
-				analogPatchMode == RouterX20AnalogPatch.Composite));
+				analogPatchMode == RouterX20AnalogPatch.BNC));
 				bool includeDigital = connector == InputConnector.DVI || 
 				(connector == InputConnector.Unknown && (analogPatchMode == RouterX20AnalogPatch.DVI || 
 				analogPatchMode == RouterX20AnalogPatch.Both));
