@@ -334,7 +334,7 @@ namespace Vista.SystemManager
                 }
 
                 // Use the InputSources dictionary to name all the input configs
-                foreach (InputConfig ic in inputConfigs)
+                foreach (InputConfig ic in inputConfigs.Values)
                 {
                     if (inputSources.ContainsKey(ic.ID))
                     {

@@ -89,9 +89,9 @@ namespace Vista.SystemManager.Cricket.LE
 
         protected override bool canPollForAutoSyncTimingChange()
         {
-            // Polling for timing changes is off without a config or when full-timing auto sync
-            // already handles it.
-            if (ic == null || ic.AutoSync == SyncType.FullTimingAutoSync)
+            // Polling for timing changes is off without a config or when the input is only synced
+            // by hand.
+            if (ic == null || ic.AutoSync == AutoSyncMode.Manual)
             {
                 return false;
             }
