@@ -24,6 +24,12 @@ namespace FenvoRix
         protected InputConfig ic = new InputConfig();
         protected VideoFormatSortedList formatList;
 
+        /// <summary>
+        /// Inputs whose hardware reports timing changes itself clear this so Startup does not
+        /// start the poll thread.
+        /// </summary>
+        protected bool startAutoSyncPollingThreadOnStartup = true;
+
         private Thread timingPollThread;
         private volatile bool polling;
         private readonly object autoSyncLock = new object();
@@ -44,6 +50,11 @@ namespace FenvoRix
         public event EventHandler InputConfigLoaded;
 
         /// <summary>
+        /// Raised when an auto-sync found a signal and applied its format.
+        /// </summary>
+        public event EventHandler AutoSyncComplete;
+
+        /// <summary>
         /// The configuration the input runs with; ApplyInputConfig copies into it.
         /// </summary>
         public InputConfig InputConfig
@@ -58,6 +69,8 @@ namespace FenvoRix
         public virtual void Startup()
         {
             Shutdown();
+            if (!startAutoSyncPollingThreadOnStartup)
+                return;
 
             polling = true;
             timingPollThread = new Thread(new ThreadStart(timingPollEntry));
@@ -165,6 +178,10 @@ namespace FenvoRix
                     clearFrameBuffers();
                 ApplyInputConfig(synced);
             }
+
+            EventHandler handler = AutoSyncComplete;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -44,5 +44,14 @@ namespace FenvoRix
         {
             return model == SpyderModels.X20_0808 || model == SpyderModels.X20_1608;
         }
+
+        /// <summary>
+        /// True for the Spyder models (Spider hardware); false for X20 frames, custom, virtual
+        /// and unknown frames.
+        /// </summary>
+        public static bool IsSpyderFrame(this SpyderModels model)
+        {
+            return model >= SpyderModels.Spyder_380 && model <= SpyderModels.Spyder_204;
+        }
     }
 }

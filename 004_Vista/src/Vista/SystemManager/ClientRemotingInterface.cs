@@ -328,7 +328,9 @@ namespace Vista.SystemManager
                     if(state.RemoteEP==null)
                         state.RemoteEP = new IPEndPoint(0,0);
 
-                    srcbytes        = handler.EndReceiveFrom(ar, ref state.RemoteEP);
+                    EndPoint remoteEP = state.RemoteEP;
+                    srcbytes        = handler.EndReceiveFrom(ar, ref remoteEP);
+                    state.RemoteEP  = remoteEP;
                 }
                 catch(Exception ex)
                 {

@@ -86,7 +86,7 @@ namespace Vista.SystemManager
             {
                 if (FrameConfig == null || FrameConfig.Model == SpyderModels.Unknown)
                 {
-                    return HardwareType.Unknown;
+                    return HardwareType.Virtual;
                 }
                 return FrameConfig.Model.IsX20Frame() ? HardwareType.Cricket : HardwareType.Spider0806;
             }

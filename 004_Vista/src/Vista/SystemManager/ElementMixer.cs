@@ -9,6 +9,7 @@ using Vista.Diagnostics;
 using Vista.Peripherals.Routers;
 using Vista.SystemManager.CommandProcessor;
 using Vista.SystemManager.Cricket.LE;
+using Vista.SystemManager.Net;
 
 namespace Vista.SystemManager
 {

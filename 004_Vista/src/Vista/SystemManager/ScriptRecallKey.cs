@@ -143,7 +143,7 @@ namespace Vista.SystemManager
             }
 
             // Without hardware abstraction configured, nothing is sent.
-            if (sys.ConfigFile.HalType == HalType.None)
+            if (sys.ConfigFile.HalType == HardwareType.Virtual)
             {
                 return;
             }

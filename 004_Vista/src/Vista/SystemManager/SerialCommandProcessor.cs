@@ -49,7 +49,7 @@ namespace Vista.SystemManager
                     this.sys = sys;
                     SystemConfigFile config = sys.ConfigFile;
 
-                    if (config.SerialControlPort != FenvoRix.SerialPort.None)
+                    if (config.SerialControlPort != ExternalControlPort.None)
                     {
                         serialPort = new System.IO.Ports.SerialPort(config.SerialControlPort.ToString(),
                             config.SerialControlBaudRate,

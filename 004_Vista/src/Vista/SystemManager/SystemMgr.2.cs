@@ -338,7 +338,7 @@ namespace Vista.SystemManager
 				{
 					try
 					{
-						SourceMaster masterSwitcher = SourceMaster.Create();
+						SR208 masterSwitcher = SR208.Create();
 						masterSwitcher.MasterIP = IPAddress.Parse(configFile.MasterSourceMasterIP);
 						masterSwitcher.SlaveIP = IPAddress.Parse(configFile.SlaveSourceMasterIP);
 					}
@@ -542,9 +542,8 @@ namespace Vista.SystemManager
 			foreach(OutputBase output in hal.Outputs)
 			{
 				OutputSpider outSpider = output as OutputSpider;
-				// Only Spider outputs outside Generic mode are reapplied, because Generic mode
-				// outputs 0.
-				if(outSpider != null && outSpider.Config != null && outSpider.Config.Mode != OutputConfigMode.Generic)	// Generic mode outputs 0, so no need to reapply
+				// Every configured Spider output is reapplied so the gamma change reaches it.
+				if(outSpider != null && outSpider.Config != null)
 					outSpider.ApplyOutputConfig(outSpider.Config);
 			}
 

@@ -677,7 +677,7 @@ namespace Vista.SystemManager
                 EnsureAlwaysRelativeLayersOnlyDefinedOnce();
 
                 // Temporary fix for TFS id 12616, "Spyder1.5 sets wrong stereo mode in input when load persitance setting xml"
-                foreach (InputConfig cfg in InputConfigs) {
+                foreach (InputConfig cfg in InputConfigs.Values) {
                     // Loaded right-eye stereo modes are mapped to their left-eye counterparts,
                     // active to active and passive to passive; left modes pass through unchanged.
                     if (cfg.StereoMode == InputStereoMode.ActiveRight) {

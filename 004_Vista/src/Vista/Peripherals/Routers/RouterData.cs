@@ -16,7 +16,7 @@ namespace Vista.Peripherals.Routers
     public class RouterData
     {
         private int outputs = 1;
-        private int[] crosspoints = new int[1];
+        private List<int> crosspoints = new List<int>(new int[1]);
         private SortedList<int, RouterPatch> patch = new SortedList<int, RouterPatch>();
 
         public RouterData()
@@ -47,6 +47,11 @@ namespace Vista.Peripherals.Routers
             Inputs = router.Inputs;
             Outputs = router.Outputs;
 
+            Stackable = router.Stackable;
+            SerialRouter = router is SerialRouterBase;
+            IPRouter = router is IPRouter;
+            LevelControlledRouter = router is ILevelControlledRouter;
+
             if (router is SerialRouterBase)
                 Port = ((SerialRouterBase)router).Port;
             IPRouter ipRouter = router as IPRouter;
@@ -74,7 +79,7 @@ namespace Vista.Peripherals.Routers
             short[] liveCrosspoints = router.Crosspoints;
             if (liveCrosspoints != null)
             {
-                for (int output = 0; output < crosspoints.Length && output < liveCrosspoints.Length; output++)
+                for (int output = 0; output < crosspoints.Count && output < liveCrosspoints.Length; output++)
                     crosspoints[output] = liveCrosspoints[output];
             }
         }
@@ -98,6 +103,14 @@ namespace Vista.Peripherals.Routers
         public int ControlLevel { get; set; }
         public int LevelCount { get; set; }
         public int Inputs { get; set; }
+        /// <summary>The driver talks over a serial port (Port is the port number).</summary>
+        public bool SerialRouter { get; set; }
+        /// <summary>The driver talks over IP (IPAddress and Port).</summary>
+        public bool IPRouter { get; set; }
+        /// <summary>The driver switches one level of a multi-level router (ControlLevel, LevelCount).</summary>
+        public bool LevelControlledRouter { get; set; }
+        /// <summary>The driver can collect several switches and send them at once.</summary>
+        public bool Stackable { get; set; }
 
         /// <summary>
         /// Number of outputs; setting it resizes Crosspoints, keeping the routes of the outputs
@@ -109,28 +122,26 @@ namespace Vista.Peripherals.Routers
             set
             {
                 outputs = Math.Max(0, value);
-                if (crosspoints == null || crosspoints.Length != outputs)
-                {
-                    int[] resized = new int[outputs];
-                    if (crosspoints != null)
-                        Array.Copy(crosspoints, resized, Math.Min(crosspoints.Length, outputs));
-                    crosspoints = resized;
-                }
+                if (crosspoints == null)
+                    crosspoints = new List<int>();
+                while (crosspoints.Count < outputs)
+                    crosspoints.Add(0);
+                if (crosspoints.Count > outputs)
+                    crosspoints.RemoveRange(outputs, crosspoints.Count - outputs);
             }
         }
 
         /// <summary>
         /// Input currently routed to each output, indexed by output.
         /// </summary>
-        public int[] Crosspoints
+        [RegularXmlArray(typeof(int))]
+        public List<int> Crosspoints
         {
             get { return crosspoints; }
             set
             {
-                int[] resized = new int[outputs];
-                if (value != null)
-                    Array.Copy(value, resized, Math.Min(value.Length, outputs));
-                crosspoints = resized;
+                crosspoints = value == null ? new List<int>() : new List<int>(value);
+                Outputs = outputs;
             }
         }
 
@@ -223,6 +234,10 @@ namespace Vista.Peripherals.Routers
             ControlLevel = source.ControlLevel;
             LevelCount = source.LevelCount;
             Inputs = source.Inputs;
+            SerialRouter = source.SerialRouter;
+            IPRouter = source.IPRouter;
+            LevelControlledRouter = source.LevelControlledRouter;
+            Stackable = source.Stackable;
             Outputs = source.Outputs;
             Crosspoints = source.Crosspoints;
 

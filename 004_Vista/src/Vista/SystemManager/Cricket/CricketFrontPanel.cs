@@ -98,6 +98,38 @@ namespace Vista.SystemManager.Cricket
             }
         }
 
+        /// <summary>
+        /// The four lines of text the LCD of the 4x4 segment shows; its 80 display characters
+        /// are four lines of 20. Empty when there is no 4x4 segment.
+        /// </summary>
+        public string Current4x4TextLine1 { get { return get4x4Line(0); } }
+        public string Current4x4TextLine2 { get { return get4x4Line(1); } }
+        public string Current4x4TextLine3 { get { return get4x4Line(2); } }
+        public string Current4x4TextLine4 { get { return get4x4Line(3); } }
+
+        private string get4x4Line(int line)
+        {
+            const int lines = 4;
+            lock (writeLock)
+            {
+                foreach (Segment segment in segments)
+                {
+                    if (segment.SegmentType != SegmentType.Segment4x4)
+                    {
+                        continue;
+                    }
+                    string text = segment.GetDisplayText() ?? string.Empty;
+                    int width = text.Length / lines;
+                    if (width == 0)
+                    {
+                        return string.Empty;
+                    }
+                    return text.Substring(line * width, width).TrimEnd();
+                }
+            }
+            return string.Empty;
+        }
+
         /// <summary>Shows the presentation: each segment takes the keys and text of its port.</summary>
         public void UpdateFrontPanel(FrontPanelPresentation presentation)
         {

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using Vista.Diagnostics;
+using Vista.Licensing;
 
 namespace Vista.SystemManager.Net
 {
@@ -140,6 +141,27 @@ namespace Vista.SystemManager.Net
             }
             input = routes[output];
             return true;
+        }
+
+        /// <summary>Runs a cue of a script on the server (RSC).</summary>
+        public bool ScriptRecallCue(int scriptID, int cueID)
+        {
+            return GenericStringRetrieve(string.Format("RSC {0} {1}", scriptID, cueID)) == UdpCommandResponse.None;
+        }
+
+        /// <summary>
+        /// Reads the license hardware signature of the server (RHI); null when the server does
+        /// not answer or the answer cannot be read.
+        /// </summary>
+        public LicenseHardwareInformation RequestHardwareInformation()
+        {
+            string response;
+            if (GenericStringRetrieve(out response, "RHI") != UdpCommandResponse.None)
+            {
+                return null;
+            }
+            LicenseHardwareInformation info = new LicenseHardwareInformation();
+            return info.Deserialize(response) ? info : null;
         }
 
         public UdpCommandResponse GenericStringRetrieve(string command)

@@ -16,6 +16,7 @@ using Vista.HAL;
 using Vista.HAL.Cricket;
 using Vista.SystemManager.Cricket.LE.Packets;
 using Vista.SystemManager.Cricket.LE.SourceMonitor;
+using XPStatusPacket = Vista.SystemManager.Cricket.SharedPackets.XPStatusPacket;
 using Vista.SystemManager.FrontPanel;
 
 namespace Vista.SystemManager.Cricket.LE
@@ -333,7 +334,7 @@ namespace Vista.SystemManager.Cricket.LE
                 if (pkt.ModType == ModuleType.CricketCP)
                 {
                     cpPacket = new CPStatusPacket();
-                    if (!usb.GetPacket(cpPacket, pkt.SlotID, pkt.PortID, PacketType.Status, 0, 0, 0))
+                    if (!usb.GetPacket(cpPacket, (int)pkt.SlotID, (int)pkt.PortID, PacketType.Status, 0, 0, 0))
                     {
                         TraceQueue.Trace("Failed to get CP Status packet.", TracingLevel.Warning, this);
                         continue;
@@ -346,7 +347,7 @@ namespace Vista.SystemManager.Cricket.LE
                 else if (pkt.ModType == ModuleType.CricketXP)
                 {
                     xpPacket = new XPStatusPacket();
-                    if (!usb.GetPacket(xpPacket, pkt.SlotID, pkt.PortID, PacketType.Status, 0, 0, 0))
+                    if (!usb.GetPacket(xpPacket, (int)pkt.SlotID, (int)pkt.PortID, PacketType.Status, 0, 0, 0))
                     {
                         TraceQueue.Trace("Failed to get XP Status packet.", TracingLevel.Warning, this);
                         continue;
@@ -406,7 +407,7 @@ namespace Vista.SystemManager.Cricket.LE
             // Sums the inputs of the frames listed before this one to find where this frame's
             // inputs and layers begin in the HAL lists. This assumes hal.Frames is ordered by
             // frame and contains this frame.
-            foreach(var frame in hal.Frames)
+            foreach(CricketFrame frame in hal.Frames)
             {
                 if (frame.FrameID == FrameID) break;
 

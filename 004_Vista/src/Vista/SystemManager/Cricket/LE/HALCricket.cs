@@ -486,7 +486,7 @@ namespace Vista.SystemManager.Cricket.LE
             // The video crosspoint output is the layer's offset within its frame. Layers on Bus0
             // use the second bank, so they are shifted up by InputCount.
             videoCrosspointOutput = layer.LayerID - frame.FirstLayerID;
-            if(layer.ActiveBus == CricketUSB.BusMode.Bus0)
+            if(layer.ActiveBus == MixerBus.Preview)
             {
                 videoCrosspointOutput += frame.InputCount;
             }

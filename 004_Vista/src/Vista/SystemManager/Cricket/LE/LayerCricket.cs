@@ -740,7 +740,7 @@ namespace Vista.SystemManager.Cricket.LE
         public override void CaptureThumbnail(string fileName)
         {
             // Ensure the capture is OK with HDCP requirements.
-            if (this.sys != null && this.sys.ConfigFile != null && this.sys.ConfigFile.HDCPMode == default(HDCPModeType))
+            if (this.sys != null && this.sys.ConfigFile != null && this.sys.ConfigFile.HDCPMode == HDCPMode.Enabled)
             {
                 TraceQueue.Trace("Thumbnail capture is unavailable when HDCP mode is enabled.", TracingLevel.Warning, this);
                 return;
@@ -1301,7 +1301,7 @@ namespace Vista.SystemManager.Cricket.LE
 
                 // Check for notification that the hardware is running in the requested
                 // mode and that the RTD packet has been updated with the frozen settings.
-                if (this.ActiveBus == PortType.VideoCard)
+                if (this.ActiveBus == MixerBus.Preview)
                 {
                     curStillMode = this.xpRtd.GetStillMode(xPPacketIndex);
                     dataChanged = this.xpRtd.DataChanged;

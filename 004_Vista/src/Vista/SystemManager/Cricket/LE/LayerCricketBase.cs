@@ -496,7 +496,7 @@ namespace Vista.SystemManager.Cricket.LE
             {
                 // A separate linear key source, or a keyer mode other than linear-key keying, is
                 // treated as hardware-capable before any border settings are examined.
-                if ((this.CurrentLinearKeyInput != this.CurrentInput) || this.ic.KeyerMode != Common.InputKeyerMode.LinearKeyKeying)
+                if ((this.CurrentLinearKeyInput != this.CurrentInput) || (this.ic.KeyerMode != Common.KeyerMode.Cut && this.ic.KeyerMode != Common.KeyerMode.Fill))
                 {
                     return true;
                 }
@@ -515,16 +515,16 @@ namespace Vista.SystemManager.Cricket.LE
                 return true;
             }
 
-            // A fill source with zero thickness and zero inside softness draws nothing, so it does
-            // not count against hardware generation.
-            if (kf.BorderFillSource != Common.BorderSource.Off)
+            // Only a solid colour fill can be drawn in hardware; a textured fill with zero
+            // thickness and zero inside softness draws nothing, so it does not count against it.
+            if (kf.BorderFillSource != Common.TextureFillSource.SolidColor)
             {
                 if (kf.BorderThickness > 0 || kf.BorderInsideSoftness > 0)
                 {
                     return false;
                 }
             }
-            if (kf.BorderShapeSource != Common.ShapeSource.Off)
+            if (kf.BorderShapeSource != Common.ShapeSource.Rectangle)
             {
                 return false;
             }

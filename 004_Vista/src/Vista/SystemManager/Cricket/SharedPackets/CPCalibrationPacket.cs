@@ -193,9 +193,9 @@ namespace Vista.SystemManager.Cricket.SharedPackets
 
             // Copies only as many hardware colours as both the palette and the list allow, so a
             // shorter list leaves later entries unset.
-            for (int i = 0; i < Math.Min(ColorPaletteEntries, ColorPalette.HardwareColors.Count); i++)
+            for (int i = 0; i < Math.Min(ColorPaletteEntries, CricketColorPalette.HardwareColors.Count); i++)
             {
-                SetColorPaletteEntry(i, ColorPalette.HardwareColors[i]);
+                SetColorPaletteEntry(i, CricketColorPalette.HardwareColors[i]);
             }
 		}
 		/// <summary>

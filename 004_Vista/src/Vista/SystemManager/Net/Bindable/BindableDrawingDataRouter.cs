@@ -423,5 +423,18 @@ namespace Vista.SystemManager.Net.Bindable
             Crosspoints.UpdateList(copyFrom.Crosspoints);
         }
 
+        /// <summary>
+        /// Brings the bound patch list in line with the router's patches, matching entries by the
+        /// ID the finder gives: existing wrappers are updated in place, new patches get a wrapper
+        /// and wrappers of patches that are gone are removed.
+        /// </summary>
+        private void updateList(IList<RouterPatch> source, ObservableCollection<BindableRouterPatch> target,
+            ListItemIDHandler<RouterPatch> idFinder)
+        {
+            target.UpdateList<BindableRouterPatch, RouterPatch>(source,
+                item => idFinder(item.BaseObject), idFinder,
+                (sourceItem, targetItem) => targetItem.CopyFrom(sourceItem));
+        }
+
     }
 }

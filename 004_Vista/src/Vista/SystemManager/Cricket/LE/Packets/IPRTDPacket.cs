@@ -138,7 +138,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
             }
             
             //we need to make sure identical sizes do not overlap since we swapped the positions and if they're on the same layer, it will not be treated with priority and will cause an overlap.
-            if (kf.CloneMode != MultipleSize.None)
+            if (kf.CloneMode != CloneMode.Off)
             {
                 if (sizing.X < absolute.X)
                 {

@@ -288,7 +288,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 
                     // Any of these conditions drops the border width to 0, but the border colour
                     // and edge words are still written.
-                    if (kf.BorderOutsideSoftness > 0 || kf.Zoom > 1f || config.KeyerMode != KeyMode.Internal || hasBorderBitmap
+                    if (kf.BorderOutsideSoftness > 0 || kf.Zoom > 1f || config.KeyerMode != KeyerMode.Off || hasBorderBitmap
                         || l.CurrentLinearKeyInput != null && l.CurrentLinearKeyInput != l.CurrentInput)
                     {
                         borderWidth = 0;
@@ -493,7 +493,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
                     this[startIndex + 24] &= 0x0F;
                     this[startIndex + 24] |= (ushort)(maxVert << 4);
 
-                    if (!l.IsFrozen && l.BitmapBorderCurrentState == BitmapBorderProcessState.READY)
+                    if (!l.IsFrozen && l.BitmapBorderCurrentState == LayerCricket.BitmapBorderState.None)
                     {
                         // Set after the vertical limit so that only the mode nibble changes and
                         // the limit stays in place.
