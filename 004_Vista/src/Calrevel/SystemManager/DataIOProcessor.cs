@@ -308,7 +308,7 @@ namespace Vista.SystemManager
 
             // Normal mode captures one RGB frame. Mode None also captures a second alpha frame;
             // NormalNoAlpha does not.
-            if (mode == StillImageCaptureMethod.None || mode == StillImageCaptureMethod.NormalNoAlpha)
+            if (mode == StillImageCaptureMethod.NormalWithAlpha || mode == StillImageCaptureMethod.NormalNoAlpha)
             {
                 Size captureSize;
 
@@ -360,7 +360,7 @@ namespace Vista.SystemManager
                 percentComplete = 75;
 
                 // IF ALPHA CHANNEL CAPTURE MODE (DEFAULT)
-                if (mode == StillImageCaptureMethod.None)
+                if (mode == StillImageCaptureMethod.NormalWithAlpha)
                 {
                     // SET THE STILL SERVER TO THE ALPHA DISPLAY MODE FOR FRAME CAPTURING
                     if (stillManager.SetMode(StillServerDisplayMode.NormalAlpha) == false)

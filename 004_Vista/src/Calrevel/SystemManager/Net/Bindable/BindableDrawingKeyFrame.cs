@@ -87,7 +87,7 @@ namespace Vista.SystemManager.Net.Bindable
                     // full screen. Any other scale routes through the window bus. The scale test
                     // is an exact float comparison.
                     MixerBus dstBus = ps == null || ps.Scale == 1f ?
-                        MixerBus.FullScreen : MixerBus.Window;
+                        MixerBus.Program : MixerBus.Preview;
 
                     IsPatchValid = RouterPatchHelper.SourcePatchIsValid(pd, dstBus, LayerID);
                 }
