@@ -72,7 +72,7 @@ namespace Vista.Runtime.Serialization
                 try
                 {
                     object value = getValue(member, graph);
-                    writeValue(state, member.Name, value, memberType, member, null, throwErrors, depth, path);
+                    writeValue(state, member.Name, value, memberType, member, null, null, throwErrors, depth, path);
                 }
                 catch (Exception ex)
                 {
@@ -83,7 +83,7 @@ namespace Vista.Runtime.Serialization
             }
         }
 
-        private static void writeValue(SerializerState state, string name, object value, Type declaredType, MemberInfo member, object key, bool throwErrors, int depth, List<object> path)
+        private static void writeValue(SerializerState state, string name, object value, Type declaredType, MemberInfo member, object key, Type declaredKeyType, bool throwErrors, int depth, List<object> path)
         {
             if (value == null || depth > MaxDepth || isExcludedType(value.GetType()))
                 return;
@@ -98,7 +98,6 @@ namespace Vista.Runtime.Serialization
             if (key != null)
             {
                 writer.WriteAttributeString(KeyAttribute, TypeConverter.ToString(key));
-                Type declaredKeyType = getKeyType(member, declaredType);
                 if (declaredKeyType == null || declaredKeyType != key.GetType())
                     writer.WriteAttributeString(KeyTypeAttribute, typeName(key.GetType()));
             }
@@ -114,9 +113,10 @@ namespace Vista.Runtime.Serialization
                 case InstanceTypes.Dictionary:
                     {
                         Type valueType = getElementType(member, type);
+                        Type keyType = getKeyType(member, type);
                         path.Add(value);
                         foreach (DictionaryEntry entry in (IDictionary)value)
-                            writeValue(state, ItemElement, entry.Value, valueType, member, entry.Key, throwErrors, depth + 1, path);
+                            writeValue(state, ItemElement, entry.Value, valueType, member, entry.Key, keyType, throwErrors, depth + 1, path);
                         path.RemoveAt(path.Count - 1);
                     }
                     break;
@@ -127,7 +127,7 @@ namespace Vista.Runtime.Serialization
                         Type itemType = getElementType(member, type);
                         path.Add(value);
                         foreach (object item in (IEnumerable)value)
-                            writeValue(state, ItemElement, item, itemType, member, null, throwErrors, depth + 1, path);
+                            writeValue(state, ItemElement, item, itemType, member, null, null, throwErrors, depth + 1, path);
                         path.RemoveAt(path.Count - 1);
                     }
                     break;
