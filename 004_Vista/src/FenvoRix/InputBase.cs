@@ -57,7 +57,7 @@ namespace FenvoRix
         /// </summary>
         public virtual void Startup()
         {
-            Shutdown();
+            stopPolling();
 
             polling = true;
             timingPollThread = new Thread(new ThreadStart(timingPollEntry));
@@ -67,6 +67,11 @@ namespace FenvoRix
         }
 
         public virtual void Shutdown()
+        {
+            stopPolling();
+        }
+
+        private void stopPolling()
         {
             polling = false;
             if (timingPollThread != null)
