@@ -6,6 +6,7 @@ namespace FenvoRix
    public enum DX4OutputPairMode
    {
       Off = 0,
+      Unconnected = 1,
       Mirror = 2,
       Separate = 3,
       Twin = 4,

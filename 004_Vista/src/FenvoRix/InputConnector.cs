@@ -5,6 +5,6 @@ namespace FenvoRix
    /// </summary>
    public enum InputConnector
    {
-      HD15, DVI, SDI, Composite, SVid, Unknown
+      HD15, DVI, SDI, Composite, SVid, Unknown, HDMI
    }
 }

@@ -11,6 +11,7 @@ namespace FenvoRix
       ActiveLeft, 
       ActiveRight,
       Interleaved,
-      TwoDimensional
+      TwoDimensional,
+      Global
    }
 }

@@ -12,6 +12,7 @@ namespace FenvoRix
         PassiveLeft,
         PassiveRight,
         ActiveStereo,
-        SourceMon
+        SourceMon,
+        Optioplex
     }
 }

@@ -13,6 +13,7 @@ namespace FenvoRix
       negHposV,
       TriLevel,
       Stereo,
-      StereoInverted
+      StereoInverted,
+      Undefined
    }
 }

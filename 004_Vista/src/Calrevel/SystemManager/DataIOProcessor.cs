@@ -16,6 +16,7 @@ using Vista.SystemManager.Cricket.LE;
 using Vista.Timers;
 
 using Vista.Drawing.Drawing2D;
+using Transforms = Vista.Drawing.Drawing2D.Transforms;
 
 
 namespace Vista.SystemManager
@@ -149,8 +150,8 @@ namespace Vista.SystemManager
             // Each pixel takes two 16-bit words, so the packet count is the word total divided by
             // MAX_NUMWORDS, rounded up.
             int     pixelSize = (pixels.Count * 2);
-            int     packetCount = (pixelSize / DataIOPacket.MAX_NUMWORDS);
-            if ((pixelSize % DataIOPacket.MAX_NUMWORDS) > 0)
+            int     packetCount = (pixelSize / DataIOPacket.MAXDATASIZE);
+            if ((pixelSize % DataIOPacket.MAXDATASIZE) > 0)
             {
                 packetCount++;
             }
@@ -667,7 +668,7 @@ namespace Vista.SystemManager
             // Pixels per packet are rounded down to a multiple of the column boundary, at two
             // words per pixel. For example, with 246 words and a boundary of 4, 246 / 8 = 30, and
             // 30 * 4 = 120 pixels.
-            int writePixelsPerPacket = ((DataIOPacket.MAX_NUMWORDS / (writePixelBoundaryMultiple * 2)) * writePixelBoundaryMultiple);
+            int writePixelsPerPacket = ((DataIOPacket.MAXDATASIZE / (writePixelBoundaryMultiple * 2)) * writePixelBoundaryMultiple);
             int writePixelSize = writePixelsPerPacket * 2;
 
             int packetsPerRow = transfer.Width / writePixelsPerPacket;
@@ -1006,8 +1007,8 @@ namespace Vista.SystemManager
             if ((bytesRead % 2) > 0)
                 imageLength++;
 
-            int packetCount = imageLength / DataIOPacket.MAX_NUMWORDS;
-            if ((imageLength % DataIOPacket.MAX_NUMWORDS) > 0)
+            int packetCount = imageLength / DataIOPacket.MAXDATASIZE;
+            if ((imageLength % DataIOPacket.MAXDATASIZE) > 0)
             {
                 packetCount++;
             }
@@ -1049,7 +1050,7 @@ namespace Vista.SystemManager
                 pkt.StartColAddr = (ushort)i;
                 pkt.Location = (ushort)msg.Page;
 
-                while (bufferIndex < bytesRead && index < DataIOPacket.MAX_NUMWORDS)
+                while (bufferIndex < bytesRead && index < DataIOPacket.MAXDATASIZE)
                 {
                     byte msb, lsb;
                     // Words are little-endian: the first byte of each pair is the low byte.
@@ -1152,8 +1153,8 @@ namespace Vista.SystemManager
             // Each pixel is read back as two words. For example, 1280 pixels need 2560 words,
             // which is 11 packets of 246.
             int totalPixels = result.Width * 2;
-            int packetsPerImageRow = totalPixels / DataIOPacket.MAX_NUMWORDS;
-            if ((totalPixels % DataIOPacket.MAX_NUMWORDS) > 0)
+            int packetsPerImageRow = totalPixels / DataIOPacket.MAXDATASIZE;
+            if ((totalPixels % DataIOPacket.MAXDATASIZE) > 0)
             {
                 packetsPerImageRow++;
             }
@@ -1178,7 +1179,7 @@ namespace Vista.SystemManager
                     pkt.RowAddr = (ushort)i;
                     pkt.StartColAddr = (ushort)(currentPixel * 4);
                     pkt.Location = (ushort)msg.Page;
-                    pkt.NumOfWords = DataIOPacket.MAX_NUMWORDS;
+                    pkt.NumOfWords = DataIOPacket.MAXDATASIZE;
 
                     int response = channel.ReadDataIOPacket(pkt, settings.ReadImageDelayBeforePoll, settings.ReadImageDelayBetweenPolls, settings.ReadImagePollCount);
                     if (response < 0)
@@ -1201,7 +1202,7 @@ namespace Vista.SystemManager
                     // currentPixel does not advance, so the next packet rereads the same columns.
                     if (response < 0) continue;
 
-                    while (currentPixel < result.Width && pixelsInPacket < (DataIOPacket.MAX_NUMWORDS - 1))
+                    while (currentPixel < result.Width && pixelsInPacket < (DataIOPacket.MAXDATASIZE - 1))
                     {
                         ushort lsw = pkt.GetData(pixelsInPacket++);
                         ushort msw = pkt.GetData(pixelsInPacket++);
@@ -1402,7 +1403,7 @@ namespace Vista.SystemManager
                                                     settings.ReadEdidPollCount);
             // Anything but ReadDone counts as a failure, including polling that ran out without
             // completion.
-            if (response < 0 || packet.ReadFlag != Vista.HAL.DataIOReadFlag.ReadDone)
+            if (response < 0 || packet.ReadFlag != Vista.HAL.DataIOReadFlag.OpComplete)
             {
                 return null;
             }
@@ -1956,8 +1957,8 @@ namespace Vista.SystemManager
             Thread.Sleep(33);
 
             int totalPixels = imageData.Width * 2;
-            int packetsPerImageRow = totalPixels / DataIOPacket.MAX_NUMWORDS;
-            if ((totalPixels % DataIOPacket.MAX_NUMWORDS) > 0)
+            int packetsPerImageRow = totalPixels / DataIOPacket.MAXDATASIZE;
+            if ((totalPixels % DataIOPacket.MAXDATASIZE) > 0)
             {
                 packetsPerImageRow++;
             }
@@ -1983,7 +1984,7 @@ namespace Vista.SystemManager
                     pkt.StartColAddr = (ushort)(currentPixel * 4);
                     // Thumbnails always read from location 1 (BufferY), whatever page is current.
                     pkt.Location = 1;  // BufferY
-                    pkt.NumOfWords = DataIOPacket.MAX_NUMWORDS;
+                    pkt.NumOfWords = DataIOPacket.MAXDATASIZE;
 
                     int response = layer.ReadDataIOPacket(pkt, settings.ReadImageDelayBeforePoll, settings.ReadImageDelayBetweenPolls, settings.ReadImagePollCount);
                     if (response < 0)
@@ -2004,7 +2005,7 @@ namespace Vista.SystemManager
 
                     if (response < 0) continue;
 
-                    while (currentPixel < imageData.Width && pixelsInPacket < (DataIOPacket.MAX_NUMWORDS - 1))
+                    while (currentPixel < imageData.Width && pixelsInPacket < (DataIOPacket.MAXDATASIZE - 1))
                     {
                         ushort lsw = pkt.GetData(pixelsInPacket++);
                         ushort msw = pkt.GetData(pixelsInPacket++);
@@ -2351,7 +2352,7 @@ namespace Vista.SystemManager
                 if (result == true)
                 {
                     // FINISHED THE OPERATION
-                    if (pkt.ReadFlag == Vista.HAL.DataIOReadFlag.ReadDone)
+                    if (pkt.ReadFlag == Vista.HAL.DataIOReadFlag.OpComplete)
                     {
                         return polls;
                     }
@@ -2492,8 +2493,8 @@ namespace Vista.SystemManager
             ArrayList responsePixels = new ArrayList();
 
             int totalPixels = width * 2;
-            int packetsPerImageRow = totalPixels / DataIOPacket.MAX_NUMWORDS;
-            if ((totalPixels % DataIOPacket.MAX_NUMWORDS) > 0)
+            int packetsPerImageRow = totalPixels / DataIOPacket.MAXDATASIZE;
+            if ((totalPixels % DataIOPacket.MAXDATASIZE) > 0)
             {
                 packetsPerImageRow++;
             }
@@ -2507,7 +2508,7 @@ namespace Vista.SystemManager
                 pkt.RowAddr = (ushort)row;
                 pkt.StartColAddr = (ushort)(currentPixel * 4);
                 pkt.Location = (ushort)page;
-                pkt.NumOfWords = DataIOPacket.MAX_NUMWORDS;
+                pkt.NumOfWords = DataIOPacket.MAXDATASIZE;
 
                 int response = ReadDataIOPacket(usb, frameID, portID, PacketType.ImageIO, pkt, settings.SampleDelayBeforePoll, settings.SampleDelayBetweenPolls, settings.SamplePollCount);
                 if (response < 0)
@@ -2517,7 +2518,7 @@ namespace Vista.SystemManager
 
                 int pixelsInPacket = 0;
                 // Each pixel is two words, low word first, combined into one 32-bit value.
-                while (pixelsInPacket < (DataIOPacket.MAX_NUMWORDS - 1) && currentPixel < start + width)
+                while (pixelsInPacket < (DataIOPacket.MAXDATASIZE - 1) && currentPixel < start + width)
                 {
                     uint word = pkt.GetData(pixelsInPacket++);
                     word |= (uint)pkt.GetData(pixelsInPacket++) << 16;
@@ -2549,8 +2550,8 @@ namespace Vista.SystemManager
         public static bool SetLineFromPixelArray(SpiderUSB usb, int frameID, int portID, int page, int row, int start, ArrayList pixels)
         {
             int pixelSize = (pixels.Count * 2);
-            int packetCount = (pixelSize / DataIOPacket.MAX_NUMWORDS);
-            if ((pixelSize % DataIOPacket.MAX_NUMWORDS) > 0)
+            int packetCount = (pixelSize / DataIOPacket.MAXDATASIZE);
+            if ((pixelSize % DataIOPacket.MAXDATASIZE) > 0)
             {
                 packetCount++; //  Use plus one to catch the last packet
             }
@@ -2568,7 +2569,7 @@ namespace Vista.SystemManager
                 pkt.WriteFlag = Vista.HAL.DataIOWriteFlag.WriteData;
                 pkt.RowAddr = (ushort)row;
                 pkt.StartColAddr = (ushort)(currentPixel * 4);
-                while ((currentPixel < pixels.Count) && (pixelsInPacket < (DataIOPacket.MAX_NUMWORDS - 1)))
+                while ((currentPixel < pixels.Count) && (pixelsInPacket < (DataIOPacket.MAXDATASIZE - 1)))
                 {
                     if (pixels[currentPixel] is Pixel10Bit)
                     {
@@ -2654,8 +2655,8 @@ namespace Vista.SystemManager
             output.SetFrameBuffer(page, true, false);
             
             int totalPixels = width * 2;
-            int packetsPerImageRow = totalPixels / DataIOPacket.MAX_NUMWORDS;
-            if ((totalPixels % DataIOPacket.MAX_NUMWORDS) > 0)
+            int packetsPerImageRow = totalPixels / DataIOPacket.MAXDATASIZE;
+            if ((totalPixels % DataIOPacket.MAXDATASIZE) > 0)
             {
                 packetsPerImageRow++;
             }
@@ -2675,7 +2676,7 @@ namespace Vista.SystemManager
                     pkt.RowAddr = (ushort)(vstart + i);
                     pkt.StartColAddr = (ushort)(currentPixel*4);
                     pkt.Location = (ushort)page;
-                    while (currentPixel < width && pixelsInPacket < DataIOPacket.MAX_NUMWORDS-1)
+                    while (currentPixel < width && pixelsInPacket < DataIOPacket.MAXDATASIZE-1)
                     {
                         pkt.SetData(pixelsInPacket++, (ushort)(color.Word32 & 0xFFFF));
                         pkt.SetData(pixelsInPacket++, (ushort)((color.Word32 >> 16) & 0xFFFF));

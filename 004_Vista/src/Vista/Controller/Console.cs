@@ -153,7 +153,7 @@ namespace Vista.Controller
         /// </summary>
         public int PropertyLayer = 2;
 
-        public LayerAdjustTypes PropertyLayerMode = LayerAdjustTypes.Position;
+        public LayerAdjustTypes PropertyLayerMode = LayerAdjustTypes.SizePosition;
 
         #endregion
 
@@ -545,7 +545,7 @@ namespace Vista.Controller
         {
             short iVal = (short)val;
 
-            if (this.PropertyLayerMode == LayerAdjustTypes.Position)
+            if (this.PropertyLayerMode == LayerAdjustTypes.SizePosition)
             {
                 LayerBase layer = this.sys.GetLayer(this.PropertyLayer);
                 if (layer != null)
@@ -5426,7 +5426,7 @@ namespace Vista.Controller
             FenvoRix.LayerBase layer =
                 this.sys.GetLayer(this.PropertyLayer);
 
-            if (this.PropertyLayerMode == LayerAdjustTypes.Position)
+            if (this.PropertyLayerMode == LayerAdjustTypes.SizePosition)
             {
                 row1[0] = "Size";
                 row1[1] = "H-Pos";

@@ -33,7 +33,9 @@ namespace Vista.HAL
         CricketOutput = 0x1A4,  // 420
         CricketXP = 0x1F4,  // 500
         CricketInput = 0x1FE,   //510
-        CricketFRC = 0x208      // 520
+        CricketFRC = 0x208,      // 520
+        // No module answered: the type word reads back all ones.
+        None = 0xFFFF
     }
 
 

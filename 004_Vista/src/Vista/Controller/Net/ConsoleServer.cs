@@ -480,7 +480,7 @@ namespace Vista.Controller.Net
 					icp.BlinkRate = 0x05;
 					icp.DimLevel = 40;
 					icp.HWVersion = 0;
-					icp.ModuleType = (short)300;
+					icp.ModuleType = (ushort)300;
 					icp.SerialNum = 1;
 					icp.LCDBackLight = 24;
 					icp.LCDContrast = 64;

@@ -8,6 +8,7 @@ using Vista.SystemManager.Cricket;
 using Vista.SystemManager.Cricket.LE.Packets;
 using Vista.IO.USB;
 using Vista.SystemManager.Cricket.LE;
+using XPStatusPacket = Vista.SystemManager.Cricket.SharedPackets.XPStatusPacket;
 
 namespace Vista.HAL.Cricket
 {
@@ -118,7 +119,7 @@ namespace Vista.HAL.Cricket
         /// </summary>
         public override bool GetPacket(Packet pkt, byte frameID, byte port, PacketType type, byte val1, byte val2, byte val3)
         {
-            return GetPacket(pkt, frameID, port, type, val1, val2, val3, 0);
+            return GetPacket(pkt, frameID, port, type, val1, val2, val3, (byte)0);
         }
 
         #region --- High-level functions ---
@@ -266,7 +267,7 @@ namespace Vista.HAL.Cricket
             if (slotID < 8)
             {
                 CPStatusPacket pkt = new CPStatusPacket();
-                if (base.GetPacket(pkt, (byte)slotID, 10, PacketType.Status, 0, 0, 0))
+                if (base.GetPacket(pkt, slotID, 10, PacketType.Status, 0, 0, 0))
                 {
                     revision = pkt.ZM7308Revision;
                     build = pkt.ZM7308Build;
@@ -276,7 +277,7 @@ namespace Vista.HAL.Cricket
             else
             {
                 XPStatusPacket pkt = new XPStatusPacket();
-                if (base.GetPacket(pkt, (byte)slotID, 14, PacketType.Status, 0, 0, 0))
+                if (base.GetPacket(pkt, slotID, 14, PacketType.Status, 0, 0, 0))
                 {
                     revision = pkt.ZM7308Revision;
                     build = pkt.ZM7308Build;
@@ -312,7 +313,7 @@ namespace Vista.HAL.Cricket
             if (slotID < 8)
             {
                 CPStatusPacket pkt = new CPStatusPacket();
-                if (base.GetPacket(pkt, (byte)slotID, 10, PacketType.Status, 0, 0, 0))
+                if (base.GetPacket(pkt, slotID, 10, PacketType.Status, 0, 0, 0))
                 {
                     revision = pkt.CPLDRevision;
                     build = pkt.CPLDBuild;
@@ -322,7 +323,7 @@ namespace Vista.HAL.Cricket
             else
             {
                 XPStatusPacket pkt = new XPStatusPacket();
-                if (base.GetPacket(pkt, (byte)slotID, 14, PacketType.Status, 0, 0, 0))
+                if (base.GetPacket(pkt, slotID, 14, PacketType.Status, 0, 0, 0))
                 {
                     revision = pkt.CPLDRevision;
                     build = pkt.CPLDBuild;
@@ -348,7 +349,7 @@ namespace Vista.HAL.Cricket
             if (slotID < 8)
             {
                 CPStatusPacket pkt = new CPStatusPacket();
-                if (base.GetPacket(pkt, (byte)slotID, 10, PacketType.Status, 0, 0, 0))
+                if (base.GetPacket(pkt, slotID, 10, PacketType.Status, 0, 0, 0))
                 {
                     return pkt.RunningFromMainFlash;
                 }
@@ -356,7 +357,7 @@ namespace Vista.HAL.Cricket
             else
             {
                 XPStatusPacket pkt = new XPStatusPacket();
-                if (base.GetPacket(pkt, (byte)slotID, 14, PacketType.Status, 0, 0, 0))
+                if (base.GetPacket(pkt, slotID, 14, PacketType.Status, 0, 0, 0))
                     return pkt.RunningFromMainFlash;
                 else
                     return null;
@@ -504,7 +505,7 @@ namespace Vista.HAL.Cricket
             if (slotID < 8)
             {
                 CPStatusPacket pkt = new CPStatusPacket();
-                if (base.GetPacket(pkt, (byte)slotID, 10, PacketType.Status, 0, 0, 0))
+                if (base.GetPacket(pkt, slotID, 10, PacketType.Status, 0, 0, 0))
                 {
                     isLocked = pkt.ProtectedFlashLocked;
                     return true;
@@ -513,7 +514,7 @@ namespace Vista.HAL.Cricket
             else
             {
                 XPStatusPacket pkt = new XPStatusPacket();
-                if (base.GetPacket(pkt, (byte)slotID, 14, PacketType.Status, 0, 0, 0))
+                if (base.GetPacket(pkt, slotID, 14, PacketType.Status, 0, 0, 0))
                 {
                     isLocked = pkt.ProtectedFlashLocked;
                     return true;

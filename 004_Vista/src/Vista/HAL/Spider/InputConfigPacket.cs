@@ -252,7 +252,7 @@ namespace Vista.HAL.Spider
             this[44] = ic.KeyColor.R;
             this[45] = ic.KeyColor.G;
             this[46] = ic.KeyColor.B;
-			this[47] = (ic.Connector == FenvoRix.InputConnector.HD15_Analog && statPacket != null) ? statPacket.HD15HFreq : (ushort)0;
+			this[47] = (ic.Connector == FenvoRix.InputConnector.HD15 && statPacket != null) ? statPacket.HD15HFreq : (ushort)0;
             // Luma keying sends KeyGain; every other mode sends KeyColorGain.
             this[48] = (ic.KeyerMode == FenvoRix.KeyerMode.Luma) ? ic.KeyGain : ic.KeyColorGain;
             this[49] = ic.KeyClip;

@@ -56,7 +56,7 @@ namespace Vista.HAL.Spider
                 }
                 else if (this.ic.Connector == InputConnector.DVI)
                 {
-                    if (stat.DVIStatus != DVIStatus.NoStats)
+                    if (stat.DVIStatus != DVIStatus.NoSignal)
                         return ConnectionStatus.Connected;
                     else
                         return ConnectionStatus.Disconnected;
@@ -348,7 +348,7 @@ namespace Vista.HAL.Spider
             {
                 // No sync reports all zeros with success, so the caller sees "measured, nothing
                 // there" rather than a failure.
-                if (stat.HD15SyncStatus == HD15SyncStatus.StatusNoSync)
+                if (stat.HD15SyncStatus == HD15SyncStatus.NoSync)
                 {
                     hfreq = 0;
                     vtotal = 0;
@@ -383,7 +383,7 @@ namespace Vista.HAL.Spider
             bool success = usb.GetPacket(stat, frameID, portID, PacketType.Status, 0, 0, 0);
             if (success)
             {
-                if (stat.DVIStatus == DVIStatus.NoStats)
+                if (stat.DVIStatus == DVIStatus.NoSignal)
                 {
                     hActive = 0;
                     vActive = 0;
@@ -411,7 +411,7 @@ namespace Vista.HAL.Spider
             bool success = usb.GetPacket(stat, frameID, portID, PacketType.Status, 0, 0, 0);
             if (success)
             {
-                if (stat.SDIStatus == SDIStatus.NoStats)
+                if (stat.SDIStatus == SDIStatus.NoSignal)
                 {
                     // -1 stands for no SDI standard detected.
                     code = -1;

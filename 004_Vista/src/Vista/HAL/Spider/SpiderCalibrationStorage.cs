@@ -120,7 +120,7 @@ namespace Vista.HAL.Spider
                 }
 
                 //control calibration
-                if (ident.ModType == ModuleType.Control)
+                if (ident.ModType == ModuleType.Control8x)
                 {
                     //create calibration packet
                     control = new ControlCalibrationPacket();
@@ -136,7 +136,7 @@ namespace Vista.HAL.Spider
                     InputCalibrationPacket calpacket = new InputCalibrationPacket();
 
                     //get packet from module
-                    usb.GetPacket(calpacket, ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
+                    usb.GetPacket(calpacket, (int)ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
 
                     //add calibration packet to list
                     inputCalList.Add(ident.PortID, calpacket);
@@ -149,7 +149,7 @@ namespace Vista.HAL.Spider
                     OutputCalibrationPacket calpacket = new OutputCalibrationPacket();
 
                     //get packet from module
-                    usb.GetPacket(calpacket, ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
+                    usb.GetPacket(calpacket, (int)ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
 
                     //add calibration packet to list
                     outputCalList.Add(ident.PortID, calpacket);
@@ -175,16 +175,16 @@ namespace Vista.HAL.Spider
                     continue;
 
                 //control calibration
-                if (ident.ModType == ModuleType.Control)
+                if (ident.ModType == ModuleType.Control8x)
                 {
                     //notify user of what's happening
                     if (control != null)
                     {
                         //set access type
-                        control.AccessType = writeProm ? PromAccess.ROM : PromAccess.Registers;
+                        control.AccessType = writeProm ? PromAccess.Write : PromAccess.None;
 
                         //set packet all at once
-                        usb.WritePacket(control, ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
+                        usb.WritePacket(control, (int)ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
 
                         //log calibration
                         TraceQueue.Trace("Control Module Calibration for Port " + ident.PortID + " Loaded",
@@ -208,10 +208,10 @@ namespace Vista.HAL.Spider
                         InputCalibrationPacket calpacket = (InputCalibrationPacket)inputCalList[(int)ident.PortID];
 
                         //set access type
-                        calpacket.AccessType = writeProm ? PromAccess.ROM : PromAccess.Registers;
+                        calpacket.AccessType = writeProm ? PromAccess.Write : PromAccess.None;
 
                         //set packet all at once
-                        usb.WritePacket(calpacket, ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
+                        usb.WritePacket(calpacket, (int)ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
 
                         //log calibration
                         TraceQueue.Trace("Input Calibration for Port " + ident.PortID + " Loaded",
@@ -235,10 +235,10 @@ namespace Vista.HAL.Spider
                         OutputCalibrationPacket calpacket = (OutputCalibrationPacket)outputCalList[(int)ident.PortID];
 
                         //set access type
-                        calpacket.AccessType = writeProm ? PromAccess.ROM : PromAccess.Registers;
+                        calpacket.AccessType = writeProm ? PromAccess.Write : PromAccess.None;
 
                         //set packet all at once
-                        usb.WritePacket(calpacket, ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
+                        usb.WritePacket(calpacket, (int)ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
 
                         //log calibration
                         TraceQueue.Trace("Output Calibration for Port " + ident.PortID + " Loaded",
@@ -279,13 +279,13 @@ namespace Vista.HAL.Spider
                 }
 
                 //control
-                if (ident.ModType == ModuleType.Control)
+                if (ident.ModType == ModuleType.Control8x)
                 {
                     //get control calibration packet
                     ControlCalibrationPacket controlCal = new ControlCalibrationPacket();
                     // The control packet is read with port 0, while the write-back below uses the
                     // ident's own port ID.
-                    bool pass = usb.GetPacket(controlCal, ident.FrameID, 0, PacketType.Calibration, 0, 0, 0);
+                    bool pass = usb.GetPacket(controlCal, (int)ident.FrameID, 0, PacketType.Calibration, 0, 0, 0);
                     // DQS phases in 26..215 or above 255 are reset to 248; 0..25 and 216..255
                     // count as valid.
                     if (pass && controlCal != null)
@@ -326,7 +326,7 @@ namespace Vista.HAL.Spider
                     InputCalibrationPacket inputCal = new InputCalibrationPacket();
                     // The input check uses the same range rules and default of 248 as the control
                     // check above.
-                    bool pass = usb.GetPacket(inputCal, ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
+                    bool pass = usb.GetPacket(inputCal, (int)ident.FrameID, ident.PortID, PacketType.Calibration, 0, 0, 0);
                     if (pass && inputCal != null)
                     {
                         //check DQS satisfies range
@@ -377,7 +377,7 @@ namespace Vista.HAL.Spider
                     return false;
 
                 //control calibration
-                if (ident.ModType == ModuleType.Control)
+                if (ident.ModType == ModuleType.Control8x)
                 {
                     //zero out BLM regs
                     ControlCalibrationPacket zeroPacket = new ControlCalibrationPacket();

@@ -62,7 +62,19 @@ namespace Vista.HAL.Spider
         /// After 0xC4 the main flash bootloader stays disabled until 0xC5 sets the boot bit again.
         /// </summary>
         DisableMainBoot  = 0xc4,    // on interrupt C8051 clears main flash bootloader and disables reading of main flash.
-        EnableMainBoot = 0xc5       // No data returned / sets boot bit to re-enable main flash bootloader.
+        EnableMainBoot = 0xc5,      // No data returned / sets boot bit to re-enable main flash bootloader.
+        /// <summary>
+        /// Status reads (one byte, 1 = on) of the switches above, and two maintenance requests.
+        /// The first commit gives no codes for these; they take the free 0xB0 block.
+        /// </summary>
+        SimulateIntStatus = 0xB0,
+        LoopBackEP1Status = 0xB1,
+        LoopBackEP26Status = 0xB2,
+        FPGALoopbackStatus = 0xB3,
+        DCMLockStatus = 0xB4,
+        MasterModeStatus = 0xB5,
+        ClearInterruptCounts = 0xB6,
+        ResetIOProcessor = 0xB7
         
         
     }

@@ -51,6 +51,7 @@ namespace Vista.IO.USB
         bool GetPacket(Packet pkt, byte frameID, byte port, PacketType type, byte val1, byte val2, byte val3, byte size, bool suppressMisMatchError);
         bool GetPacket(Packet pkt, byte frameID, byte port, PacketType type, byte val1, byte val2, byte val3, byte size);
         bool GetPacket(Packet pkt, int frameID, int port, PacketType type, int val1, int val2, int val3, int size);
+        bool GetPacket(Packet pkt, int frameID, int port, PacketType type);
         int Renumerate();
         int ResetIFDCM();
         /// <summary>
@@ -63,6 +64,7 @@ namespace Vista.IO.USB
         int TxVendorRequest(int code, ref byte[] data, byte dataLen, ushort val, ushort index);
         bool WritePacket(Packet pkt, byte frameID, byte port, PacketType type, byte val1, byte val2, byte val3);
         bool WritePacket(Packet pkt, int frameID, int port, PacketType type, int val1, int val2, int val3);
+        bool WritePacket(Packet pkt, int frameID, int port, PacketType type);
         #endregion
     }
 }
