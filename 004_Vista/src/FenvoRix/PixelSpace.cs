@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Vista.Runtime.Serialization;
 
 namespace FenvoRix
 {
@@ -31,6 +32,39 @@ namespace FenvoRix
         public TitleSize LayerTitleSize = TitleSize.Medium;
         public Color LayerTitleForeground = Color.White;
         public Color LayerTitleBackground = Color.Black;
+
+        /// <summary>
+        /// Same as ID.
+        /// </summary>
+        [RegularXmlSerializable(false)]
+        public int Id
+        {
+            get { return ID; }
+            set { ID = value; }
+        }
+
+        /// <summary>
+        /// Stereo display on or off; on sets the Stereo mode.
+        /// </summary>
+        [RegularXmlSerializable(false)]
+        public bool Stereoscopic
+        {
+            get { return StereoMode != PixelSpaceStereoMode.Off; }
+            set { StereoMode = value ? (StereoMode == PixelSpaceStereoMode.Off ? PixelSpaceStereoMode.Stereo : StereoMode) : PixelSpaceStereoMode.Off; }
+        }
+
+        /// <summary>
+        /// A program pixel space is shown at full scale.
+        /// </summary>
+        public bool IsProgram
+        {
+            get { return Scale == 1f; }
+        }
+
+        public bool IsPreview
+        {
+            get { return !IsProgram; }
+        }
 
         public PixelSpace()
         {
