@@ -68,7 +68,7 @@ namespace FenvoRix
         /// </summary>
         public virtual void Startup()
         {
-            Shutdown();
+            stopPolling();
             if (!startAutoSyncPollingThreadOnStartup)
                 return;
 
@@ -80,6 +80,11 @@ namespace FenvoRix
         }
 
         public virtual void Shutdown()
+        {
+            stopPolling();
+        }
+
+        private void stopPolling()
         {
             polling = false;
             if (timingPollThread != null)
