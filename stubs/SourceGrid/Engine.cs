@@ -19,22 +19,31 @@ namespace SourceGrid2
         public T this[int index] => items[index];
         public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+        int[] starts; // starts[i] = sum of the sizes before line i, kept until a size changes
         internal void SetCount(int count)
         {
+            starts = null;
             while (items.Count > count) items.RemoveAt(items.Count - 1);
             while (items.Count < count) items.Add(new T { Owner = this, Index = items.Count, size = DefaultSize });
             Grid?.LayoutChanged();
         }
-        internal void Changed() => Grid?.LayoutChanged();
-        public int GetStart(int index) { int s = 0; for (int i = 0; i < index && i < items.Count; i++) s += items[i].size; return s; }
+        internal void Changed() { starts = null; Grid?.LayoutChanged(); }
+        public int GetStart(int index)
+        {
+            if (starts == null)
+            {
+                starts = new int[items.Count + 1];
+                for (int i = 0; i < items.Count; i++) starts[i + 1] = starts[i] + items[i].size;
+            }
+            return starts[Math.Max(0, Math.Min(index, items.Count))];
+        }
         public int GetSize(int index) => items[index].size;
         public void SetSize(int index, int size) { items[index].size = Math.Max(0, size); Changed(); }
         public int Total => GetStart(items.Count);
         /// <summary>Index of the line that holds the coordinate, or -1.</summary>
         public int IndexAt(int coord, int from, int to)
         {
-            int s = GetStart(from);
-            for (int i = from; i < to; i++) { if (coord >= s && coord < s + items[i].size) return i; s += items[i].size; }
+            for (int i = from; i < to; i++) if (coord >= GetStart(i) && coord < GetStart(i + 1)) return i;
             return -1;
         }
     }

@@ -166,6 +166,12 @@ namespace SourceGrid2
             m?.EndEdit(apply);
         }
 
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            if (VScrollBar.Visible) VScrollBar.Value -= e.Delta / 120 * VScrollBar.SmallChange * 3;
+            base.OnMouseWheel(e);
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             var p = Selection.ActivePosition;
@@ -196,11 +202,6 @@ namespace SourceGrid2
             protected override void OnMouseDown(MouseEventArgs e) { grid.PanelMouseDown(e); base.OnMouseDown(e); }
             protected override void OnMouseMove(MouseEventArgs e) { grid.PanelMouseMove(e); base.OnMouseMove(e); }
             protected override void OnMouseDoubleClick(MouseEventArgs e) { grid.PanelDoubleClick(e); base.OnMouseDoubleClick(e); }
-            protected override void OnMouseWheel(MouseEventArgs e)
-            {
-                if (grid.VScrollBar.Visible) grid.VScrollBar.Value -= e.Delta / 120 * grid.VScrollBar.SmallChange * 3;
-                base.OnMouseWheel(e);
-            }
             protected override void OnResize(EventArgs e) { base.OnResize(e); grid.LayoutChanged(); }
         }
     }
