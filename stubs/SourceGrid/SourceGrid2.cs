@@ -26,11 +26,7 @@ namespace SourceGrid2
         public override string ToString() => Row + ";" + Column;
     }
 
-    public class PositionCollection : List<Position>
-    {
-        public PositionCollection() { }
-        public PositionCollection(IEnumerable<Position> items) : base(items) { }
-    }
+    public class PositionCollection : List<Position> { }
 
     public enum GridSelectionMode { Cell, Row, Column }
     public enum SelectionBorderMode { None, Dotted, FocusedSelection, RowColumn, Solid }
@@ -229,7 +225,7 @@ namespace SourceGrid2
             cells[row, col] = null;
             if (cell is Cells.Real.Cell n)
             {
-                if (n.Grid != null) n.UnBindToGrid();
+                if (n.Grid is Grid g) g.RemoveCell(n.Row, n.Column); // a cell has one place
                 cells[row, col] = n;
                 n.BindToGrid(this, new Position(row, col));
             }
@@ -237,7 +233,10 @@ namespace SourceGrid2
             SpansChanged();
         }
 
-        public void RemoveCell(int row, int col) => SetCell(row, col, null);
+        public void RemoveCell(int row, int col)
+        {
+            if (row >= 0 && col >= 0 && row < RowsCount && col < ColumnsCount) SetCell(row, col, null);
+        }
 
         protected override void OnRedim(int rows, int cols)
         {
@@ -313,19 +312,14 @@ namespace SourceGrid2.Cells.Real
         int row = -1, col = -1, rowSpan = 1, colSpan = 1;
         public Cell() { }
         public Cell(object value) { Value = value; }
-        public Cell(object value, Type type) : this(value) { DataModel = new DataModels.EditorTextBox(type); }
-        public Cell(object value, VisualModelBase visualModel) : this(value) { VisualModel = visualModel; }
 
         public object Value { get; set; }
         public string ToolTipText { get; set; }
-        public object Tag { get; set; }
         public int Row => row;
         public int Column => col;
         public Position Position => Grid == null ? Position.Empty : new Position(row, col);
-        public Grid OwnerGrid => Grid as Grid;
         public int RowSpan { get => rowSpan; set { rowSpan = Math.Max(1, value); Grid?.SpansChanged(); } }
         public int ColumnSpan { get => colSpan; set { colSpan = Math.Max(1, value); Grid?.SpansChanged(); } }
-        public string DisplayText => GetDisplayText(Position);
 
         public override object GetValue(Position position) => Value;
         public override void SetValue(Position position, object value) { Value = value; Invalidate(); }
@@ -418,7 +412,6 @@ namespace SourceGrid2.VisualModels
     {
         public static readonly Common Default = new Common();
         public Common() { }
-        public Common(bool readOnly) { }
     }
 }
 

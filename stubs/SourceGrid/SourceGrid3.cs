@@ -327,7 +327,6 @@ namespace SourceGrid3.Cells.Real
 
         public object Value { get; set; }
         public string ToolTipText { get; set; }
-        public object Tag { get; set; }
         public Grid Grid { get; private set; }
         public int Row => row;
         public int Column => col;
