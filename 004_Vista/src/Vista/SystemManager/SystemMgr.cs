@@ -9,22 +9,13 @@ using System.Threading;
 using FenvoRix;
 using Vista.Controller.Net;
 using Vista.Diagnostics;
-using Vista.Framework;
-using Vista.Input;
 using Vista.Licensing;
-using Vista.NetServer;
-using Vista.Peripherals.Inputs.AJA;
-using Vista.Peripherals.Inputs.Dvi;
 using Vista.Peripherals.MachineControl;
 using Vista.Peripherals.Routers;
-using Vista.Platform;
 using Vista.QFT;
-using Vista.Runtime.Configuration;
 using Vista.Runtime.Serialization;
-using Vista.Runtime.Diagnostics.Performance;
 using Vista.SystemManager.Diagnostics;
 using Vista.SystemManager.FrontPanel;
-using Vista.UIDesign;
 
 namespace Vista.SystemManager
 {
@@ -800,13 +791,4 @@ namespace Vista.SystemManager
         public SystemMgr() : this(@"c:\SystemSettings.xml") { }
         #endregion
     }
-
-    #region Delegates
-    /// <summary>
-    /// Event handler that is fired when an object changes.
-    /// </summary>
-    /// <param name="dataObj">The data object.</param>
-    /// <param name="e">Underlying event arguments.</param>
-    public delegate void DataObjectChangeHandler(Object dataObj, EventArgs e);
-    #endregion
 }

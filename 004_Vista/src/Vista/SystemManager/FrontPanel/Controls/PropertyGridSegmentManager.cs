@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Vista.SystemManager.FrontPanel.Bindable;
 using Vista.Diagnostics;
 using FenvoRix;
 using System.ComponentModel;
+using Vista.SystemManager.FrontPanel.Bindable;
 
 namespace Vista.SystemManager.FrontPanel.Controls
 {
