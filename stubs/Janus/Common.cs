@@ -1,0 +1,53 @@
+// Stand-in for the Janus controls, written from this project's calls: shared enums and styles.
+using System.Drawing;
+
+namespace Janus.Windows.UI
+{
+    public enum InheritableBoolean { Default, True, False }
+    public enum TriState { Empty, True, False }
+    public enum VisualStyle { Standard, Office2003, Office2007, Office2010, VS2005, VisualStudio2012, TabbedMdi }
+    public enum AlphaMode { Default, UseAlpha, None }
+    public enum BorderStyle { Default, None, Flat, RaisedLight3D, Sunken }
+
+    /// <summary>Colours and boldness applied to the control part that owns it.</summary>
+    public class UIFormatStyle
+    {
+        internal System.Action Changed;
+        Color back = Color.Empty, fore = Color.Empty;
+        TriState bold;
+        public Color BackColor { get => back; set { back = value; Changed?.Invoke(); } }
+        public Color ForeColor { get => fore; set { fore = value; Changed?.Invoke(); } }
+        public TriState FontBold { get => bold; set { bold = value; Changed?.Invoke(); } }
+        public TriState FontUnderline { get; set; }
+        public Font Font { get; set; }
+        public AlphaMode BackColorAlphaMode { get; set; }
+
+        internal void ApplyTo(System.Windows.Forms.Control c)
+        {
+            if (!back.IsEmpty) c.BackColor = back;
+            if (!fore.IsEmpty) c.ForeColor = fore;
+            if (bold != TriState.Empty) c.Font = new Font(c.Font, bold == TriState.True ? FontStyle.Bold : FontStyle.Regular);
+        }
+
+        internal void ApplyTo(System.Windows.Forms.ToolStripItem c)
+        {
+            if (!back.IsEmpty) c.BackColor = back;
+            if (!fore.IsEmpty) c.ForeColor = fore;
+            if (bold != TriState.Empty) c.Font = new Font(c.Font, bold == TriState.True ? FontStyle.Bold : FontStyle.Regular);
+        }
+    }
+
+    public class UIStateStyles
+    {
+        public UIFormatStyle FormatStyle { get; } = new UIFormatStyle();
+        public UIFormatStyle HotFormatStyle { get; } = new UIFormatStyle();
+        public UIFormatStyle PressedFormatStyle { get; } = new UIFormatStyle();
+        public UIFormatStyle SelectedFormatStyle { get; } = new UIFormatStyle();
+        public UIFormatStyle DisabledFormatStyle { get; } = new UIFormatStyle();
+    }
+}
+
+namespace Janus.Windows.Common
+{
+    public enum TextAlignment { Near, Center, Far }
+}
