@@ -142,6 +142,7 @@ namespace Janus.Windows.UI.CommandBars
         public InheritableBoolean MdiList { get; set; }
         public CommandStyle Style { get; set; }
         public Control Control { get; set; }
+        public UICommandBar FloatingBar { get; set; }
 
         /// <summary>A link's children are those of the manager's command of its key.</summary>
         public UICommandCollection Commands => Master?.Commands ?? commands;

@@ -13,6 +13,20 @@ namespace Janus.Windows.ExplorerBar
     public enum Alignment { Default, Near, Center, Far }
     public enum BorderStyle { Default, None, NoBorders, Flat, RaisedLight3D, Sunken }
     public enum ThemedArea { None, All, Background, Groups }
+    public enum ScrollBarAppearance { Regular, Flat, FlatRounded }
+
+    /// <summary>Colours of the bar's scroll bar; the scroll bar drawn here is the system one.</summary>
+    public class ScrollBarStyle
+    {
+        public ScrollBarAppearance ButtonAppearance { get; set; }
+        public Color ControlColor { get; set; }
+        public Color ControlTextColor { get; set; }
+        public Color HoverBaseColor { get; set; }
+        public Color HoverBlendColor { get; set; }
+        public Color ScrollBarColor { get; set; }
+        public float HoverBlend { get; set; }
+        public float HoverSelectedBlend { get; set; }
+    }
 
     public delegate void ItemEventHandler(object sender, ItemEventArgs e);
     public delegate void GroupCancelEventHandler(object sender, GroupCancelEventArgs e);
@@ -135,6 +149,7 @@ namespace Janus.Windows.ExplorerBar
         }
 
         public ExplorerBarGroupCollection Groups { get; } = new ExplorerBarGroupCollection();
+        public ScrollBarStyle ScrollBarStyle { get; } = new ScrollBarStyle();
         public ImageList ImageList { get; set; }
         public int TopMargin { get; set; } = 8;
         public int GroupSeparation { get; set; } = 8;
