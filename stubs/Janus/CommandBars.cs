@@ -398,8 +398,8 @@ namespace Janus.Windows.UI.CommandBars
             b.CommandManager = this;
             b.Build();
             Control host = RebarFor(b) ?? ContainerControl;
-            if (host == null || b.Parent == host) return;
-            host.Controls.Add(b);
+            if (host == null) return;
+            if (b.Parent != host) host.Controls.Add(b);
             if (host is UIRebar r)
             {
                 if (!r.CommandBars.Contains(b)) r.CommandBars.Add(b);
@@ -473,7 +473,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             if (initializing) return;
             foreach (UICommandBar b in CommandBars)
-                if (b.Strip != null) RefreshItems(b.Strip.Items);
+                if (b.Strip != null) { RefreshItems(b.Strip.Items); b.Strip.PerformLayout(); b.Strip.Invalidate(); }
         }
 
         static void RefreshItems(ToolStripItemCollection items)

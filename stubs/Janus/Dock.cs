@@ -211,6 +211,7 @@ namespace Janus.Windows.UI.Dock
                     var page = new TabPage(p.Text) { Tag = p };
                     p.TabStateStyles.FormatStyle.ApplyTo(page);
                     p.Dock = DockStyle.Fill;
+                    p.Caption.Visible = false;
                     page.Controls.Add(p);
                     tabs.TabPages.Add(page);
                 }
@@ -224,6 +225,7 @@ namespace Janus.Windows.UI.Dock
                 for (int i = 0; i < open.Count; i++)
                 {
                     var p = open[i];
+                    p.Caption.Visible = true;
                     bool last = i == open.Count - 1;
                     p.Dock = last ? DockStyle.Fill : horizontal ? DockStyle.Top : DockStyle.Left;
                     if (!last && p.TileSize > 0) { if (horizontal) p.Height = p.TileSize; else p.Width = p.TileSize; }
