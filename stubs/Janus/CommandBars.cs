@@ -455,14 +455,14 @@ namespace Janus.Windows.UI.CommandBars
             CommandClick?.Invoke(this, e);
         }
 
-        static void Apply(ToolStripItem item, UICommand c)
+        void Apply(ToolStripItem item, UICommand c)
         {
             item.Text = c.Text;
             item.ToolTipText = c.ToolTipText;
             item.Available = c.IsVisible;
             item.Enabled = c.IsEnabled;
             if (c.Image != null) item.Image = c.Image;
-            else if (c.ImageIndex >= 0 && item.Owner?.ImageList != null && c.ImageIndex < item.Owner.ImageList.Images.Count) item.ImageIndex = c.ImageIndex;
+            else if (c.ImageIndex >= 0 && ImageList != null && c.ImageIndex < ImageList.Images.Count) item.Image = ImageList.Images[c.ImageIndex];
             if (item is ToolStripMenuItem m) { m.Checked = c.IsChecked; m.ShortcutKeys = (Keys)c.Shortcut; }
             if (item is ToolStripButton b) b.Checked = c.IsChecked;
             c.StateStyles.FormatStyle.ApplyTo(item);
@@ -476,7 +476,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (b.Strip != null) { RefreshItems(b.Strip.Items); b.Strip.PerformLayout(); b.Strip.Invalidate(); }
         }
 
-        static void RefreshItems(ToolStripItemCollection items)
+        void RefreshItems(ToolStripItemCollection items)
         {
             foreach (ToolStripItem i in items)
             {

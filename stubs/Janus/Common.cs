@@ -22,6 +22,15 @@ namespace Janus.Windows.UI
         public Font Font { get; set; }
         public AlphaMode BackColorAlphaMode { get; set; }
 
+        /// <summary>Draws a tab header in this style, falling back to the given colours.</summary>
+        internal void DrawTab(Graphics g, Rectangle r, string text, Font font, Color fore, Color backColor)
+        {
+            using (var b = new SolidBrush(back.IsEmpty ? backColor : back)) g.FillRectangle(b, r);
+            var f = bold == TriState.True ? new Font(font, FontStyle.Bold) : font;
+            System.Windows.Forms.TextRenderer.DrawText(g, text, f, r, this.fore.IsEmpty ? fore : this.fore,
+                System.Windows.Forms.TextFormatFlags.HorizontalCenter | System.Windows.Forms.TextFormatFlags.VerticalCenter);
+        }
+
         internal void ApplyTo(System.Windows.Forms.Control c)
         {
             if (!back.IsEmpty) c.BackColor = back;

@@ -55,8 +55,9 @@ namespace Janus.Windows.UI.Dock
         bool closed;
         internal readonly Panel Caption = new Panel { Dock = DockStyle.Top, Height = 20, BackColor = SystemColors.ActiveCaption };
         readonly Label captionText = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, ForeColor = SystemColors.ActiveCaptionText };
-        readonly Button closeButton = new Button { Dock = DockStyle.Right, Width = 20, Text = "x", FlatStyle = FlatStyle.Flat };
+        readonly Button closeButton = new Button { Dock = DockStyle.Right, Width = 20, Text = "x", FlatStyle = FlatStyle.Flat, Padding = Padding.Empty, ForeColor = SystemColors.ActiveCaptionText };
         internal UIPanelManager Manager;
+        internal Splitter Splitter;
         internal PanelDockStyle DockInfo = PanelDockStyle.Left;
         internal int TileSize = -1;
 
@@ -66,6 +67,7 @@ namespace Janus.Windows.UI.Dock
             Caption.Controls.Add(closeButton);
             Controls.Add(Caption);
             closeButton.Click += (s, e) => Closed = true;
+            TabStateStyles.FormatStyle.Changed = () => Parent?.Parent?.Invalidate();
         }
 
         public Guid Id { get; set; }
@@ -102,14 +104,21 @@ namespace Janus.Windows.UI.Dock
                 Manager?.OnClosedChanging(e);
                 if (e.Cancel) return;
                 closed = value;
-                base.Visible = !closed;
+                Show(!closed);
                 Manager?.ArrangeParentOf(this);
                 Manager?.OnClosedChanged(new PanelActionEventArgs(this));
             }
         }
 
         bool hidden;
-        public new bool Visible { get => !closed && !hidden; set { hidden = !value; base.Visible = value && !closed; Manager?.ArrangeParentOf(this); } }
+        public new bool Visible { get => !closed && !hidden; set { hidden = !value; Show(value && !closed); Manager?.ArrangeParentOf(this); } }
+
+        /// <summary>Shows or hides the panel and the splitter that resizes it.</summary>
+        internal void Show(bool shown)
+        {
+            base.Visible = shown;
+            if (Splitter != null) Splitter.Visible = shown;
+        }
 
         /// <summary>Shows the panel, selecting its tab, and raises PanelActivated.</summary>
         public void Activate()
@@ -165,6 +174,12 @@ namespace Janus.Windows.UI.Dock
 
         public UIPanelGroup()
         {
+            tabs.DrawMode = TabDrawMode.OwnerDrawFixed;
+            tabs.DrawItem += (s, e) =>
+            {
+                var p = (UIPanelBase)tabs.TabPages[e.Index].Tag;
+                p.TabStateStyles.FormatStyle.DrawTab(e.Graphics, e.Bounds, p.Text, tabs.Font, SystemColors.ControlText, SystemColors.Control);
+            };
             Controls.Add(tabs);
             Controls.Add(tiles);
             tabs.BringToFront();
@@ -209,7 +224,6 @@ namespace Janus.Windows.UI.Dock
                 foreach (var p in open)
                 {
                     var page = new TabPage(p.Text) { Tag = p };
-                    p.TabStateStyles.FormatStyle.ApplyTo(page);
                     p.Dock = DockStyle.Fill;
                     p.Caption.Visible = false;
                     page.Controls.Add(p);
@@ -243,7 +257,7 @@ namespace Janus.Windows.UI.Dock
             }
             ResumeLayout(true);
             arranging = false;
-            if (open.Count == 0 && Parent != null && !(Parent is TabPage)) base.Visible = false;
+            if (open.Count == 0 && Parent != null && !(Parent is TabPage)) Show(false);
         }
     }
 
@@ -352,7 +366,14 @@ namespace Janus.Windows.UI.Dock
             {
                 if (ContainerControl != null && p.Parent == null) { ContainerControl.Controls.Add(p); p.SendToBack(); }
                 p.Dock = (DockStyle)Enum.Parse(typeof(DockStyle), p.DockInfo.ToString());
-                if (p.Dock == DockStyle.Fill) p.BringToFront();
+                if (p.Dock == DockStyle.Fill) { p.BringToFront(); continue; }
+                if (p.Parent == null) continue;
+                // the splitter docks right after its panel: one index nearer the front
+                if (p.Splitter == null) p.Splitter = new Splitter();
+                p.Splitter.Dock = p.Dock;
+                if (p.Splitter.Parent != p.Parent) p.Parent.Controls.Add(p.Splitter);
+                p.Parent.Controls.SetChildIndex(p.Splitter, p.Parent.Controls.GetChildIndex(p));
+                p.Splitter.Visible = p.Visible;
             }
         }
 

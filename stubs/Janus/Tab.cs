@@ -58,7 +58,9 @@ namespace Janus.Windows.UI.Tab
         public UITab()
         {
             TabPages = new UITabPageCollection(this);
-            TabsStateStyles.FormatStyle.Changed = () => { foreach (TabPage p in base.TabPages) TabsStateStyles.FormatStyle.ApplyTo(p); };
+            TabsStateStyles.FormatStyle.Changed = Invalidate;
+            TabsStateStyles.SelectedFormatStyle.Changed = Invalidate;
+            DrawMode = TabDrawMode.OwnerDrawFixed;
         }
 
         public new UITabPageCollection TabPages { get; }
@@ -99,10 +101,12 @@ namespace Janus.Windows.UI.Tab
             return null;
         }
 
-        protected override void OnControlAdded(ControlEventArgs e)
+        /// <summary>Tab headers in the colours of TabsStateStyles, the selected one in its selected style.</summary>
+        protected override void OnDrawItem(DrawItemEventArgs e)
         {
-            base.OnControlAdded(e);
-            if (e.Control is TabPage p) TabsStateStyles.FormatStyle.ApplyTo(p);
+            base.OnDrawItem(e);
+            var style = e.Index == SelectedIndex && !TabsStateStyles.SelectedFormatStyle.ForeColor.IsEmpty ? TabsStateStyles.SelectedFormatStyle : TabsStateStyles.FormatStyle;
+            style.DrawTab(e.Graphics, e.Bounds, base.TabPages[e.Index].Text, Font, SystemColors.ControlText, SystemColors.Control);
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)
