@@ -166,10 +166,9 @@ namespace Telerik.WinControls.UI
         public RootRadElement RootElement { get; }
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
-        public RadLabelElement LabelElement { get; } = new RadLabelElement();
+        internal RadLabelElement LabelElement { get; } = new RadLabelElement();
         public ContentAlignment TextAlignment { get => TextAlign; set => TextAlign = value; }
         public ContentAlignment ImageAlignment { get => ImageAlign; set => ImageAlign = value; }
-        public bool BorderVisible { get => BorderStyle != BorderStyle.None; set => BorderStyle = value ? BorderStyle.FixedSingle : BorderStyle.None; }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -186,9 +185,6 @@ namespace Telerik.WinControls.UI
         public void EndInit() { }
     }
 
-    public enum HeaderAlignment { Near, Center, Far }
-    public enum GroupBoxStyle { Standard, Office }
-
     public class RadGroupBox : GroupBox, ISupportInitialize
     {
         public RadGroupBox() { RootElement = new RootRadElement(this, new RadPanelElement().ForHost()); }
@@ -196,18 +192,16 @@ namespace Telerik.WinControls.UI
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public string HeaderText { get => Text; set => Text = value; }
-        public HeaderAlignment HeaderAlignment { get; set; }
-        public GroupBoxStyle GroupBoxStyle { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }
 
     public class RadTextBoxElement : LightVisualElement
     {
-        internal RadTextBoxElement(TextBox box) { TextBoxItem = new RadTextBoxItem(); this.box = box; Children.Add(TextBoxItem); }
+        internal RadTextBoxElement(TextBox box) { this.box = box; Children.Add(new RadTextBoxItem()); }
         private readonly TextBox box;
-        public RadTextBoxItem TextBoxItem { get; }
         public HorizontalAlignment TextAlign { get => box.TextAlign; set => box.TextAlign = value; }
+        public bool Focus() => box.Focus();
     }
 
     public class RadTextBox : TextBox, ISupportInitialize
@@ -217,7 +211,6 @@ namespace Telerik.WinControls.UI
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public RadTextBoxElement TextBoxElement { get; }
-        public string NullText { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -233,7 +226,6 @@ namespace Telerik.WinControls.UI
     public class RadSpinElement : LightVisualElement
     {
         public bool EnableMouseWheel { get; set; } = true;
-        public bool ShowBorder { get; set; } = true;
     }
 
     /// <summary>A NumericUpDown; the mouse wheel only spins it while SpinElement.EnableMouseWheel is on.</summary>
@@ -253,7 +245,6 @@ namespace Telerik.WinControls.UI
         public RadSpinElement SpinElement { get; } = new RadSpinElement();
         public HorizontalAlignment TextAlignment { get => TextAlign; set => TextAlign = value; }
         public decimal? NullableValue { get => Value; set { if (value.HasValue) Value = value.Value; } }
-        public bool ShowBorder { get => BorderStyle != BorderStyle.None; set => BorderStyle = value ? BorderStyle.Fixed3D : BorderStyle.None; }
         /// <summary>Every change, from code, the arrows or typing, is first offered to ValueChanging, which may refuse it.</summary>
         public new decimal Value
         {
@@ -293,7 +284,6 @@ namespace Telerik.WinControls.UI
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public int Value1 { get => Value; set => Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
-        public bool ShowProgressIndicators { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }

@@ -71,6 +71,8 @@ namespace Telerik.WinControls.UI
         public Image Image { get; set; }
         public bool Selected { get => Shown.Selected; set => Shown.Selected = value; }
         public Font Font { get => Shown.Font; set => Shown.Font = value; }
+        /// <summary>A Windows Forms list draws no item borders; the colour is kept.</summary>
+        public Color BorderColor { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
         public bool Checked { get => Shown.Checked; set => Shown.Checked = value; }
@@ -116,7 +118,11 @@ namespace Telerik.WinControls.UI
         public void AddRange(params ListViewDataItem[] items) { foreach (var i in items) Add(i); }
         public ListViewDataItem Add(string text) { var i = new ListViewDataItem(text); Add(i); return i; }
         public new ListViewDataItem Add(ListViewDataItem item) { base.Add(item); return item; }
-        protected override void InsertItem(int index, ListViewDataItem item) { item.Owner = owner; base.InsertItem(index, item); owner.ShownItems.Insert(index, item.Shown); owner.RefreshItem(item); }
+        protected override void InsertItem(int index, ListViewDataItem item)
+        {
+            item.Owner = owner; base.InsertItem(index, item); owner.ShownItems.Insert(index, item.Shown); owner.RefreshItem(item);
+            if (owner.SelectLastAddedItem) owner.SelectedItem = item;
+        }
         protected override void RemoveItem(int index) { this[index].Owner = null; owner.ShownItems.RemoveAt(index); base.RemoveItem(index); }
         protected override void SetItem(int index, ListViewDataItem item) { item.Owner = owner; base.SetItem(index, item); owner.ShownItems[index] = item.Shown; owner.RefreshItem(item); }
         protected override void ClearItems() { foreach (var i in this) i.Owner = null; owner.ShownItems.Clear(); base.ClearItems(); }
@@ -175,8 +181,7 @@ namespace Telerik.WinControls.UI
 
     public class ListViewItemMouseEventArgs : ListViewItemEventArgs
     {
-        public ListViewItemMouseEventArgs(ListViewDataItem item, MouseEventArgs mouse) : base(item) { OriginalEventArgs = mouse; }
-        public MouseEventArgs OriginalEventArgs { get; }
+        public ListViewItemMouseEventArgs(ListViewDataItem item) : base(item) { }
     }
     public delegate void ListViewItemMouseEventHandler(object sender, ListViewItemMouseEventArgs e);
 

@@ -53,10 +53,23 @@ namespace Telerik.WinControls.UI
         public bool AllowEdit { get; set; } = true;
         public bool AllowRemove { get; set; } = true;
         public bool ShowGridLines { get => GridLines; set => GridLines = value; }
-        public bool ShowCheckBoxes { get => CheckBoxes; set => CheckBoxes = value; }
         public int ItemSpacing { get; set; }
         public ImageList ImageList { get => SmallImageList; set => SmallImageList = value; }
         public string DisplayMember { get; set; }
+        public bool SelectLastAddedItem { get; set; } = true;
+        private ImageList rowHeight;
+        /// <summary>Only the height is used: rows take it from a blank image list when the list has no images.</summary>
+        public Size ItemSize
+        {
+            get => new Size(0, SmallImageList?.ImageSize.Height ?? Font.Height);
+            set
+            {
+                if (SmallImageList != null && SmallImageList != rowHeight) return;
+                rowHeight?.Dispose();
+                rowHeight = new ImageList { ImageSize = new Size(1, Math.Max(1, Math.Min(256, value.Height))) };
+                SmallImageList = rowHeight;
+            }
+        }
         public ListViewDetailColumn CurrentColumn { get; set; }
 
         public ListViewDataItem SelectedItem
@@ -81,9 +94,7 @@ namespace Telerik.WinControls.UI
         public void CheckSelectedItems() { foreach (var i in SelectedItems) i.Checked = true; }
 
         public event ListViewItemEventHandler ItemCheckedChanged;
-        public event ListViewItemEventHandler ItemMouseDoubleClick;
         public event ListViewItemMouseEventHandler ItemMouseUp;
-        public event ListViewItemMouseEventHandler ItemMouseClick;
         public event ListViewVisualItemEventHandler VisualItemFormatting;
         public event ListViewCellFormattingEventHandler CellFormatting;
         public event ListViewColumnCreatingEventHandler ColumnCreating;
@@ -211,16 +222,8 @@ namespace Telerik.WinControls.UI
                 int index = hit.Item.SubItems.IndexOf(hit.SubItem);
                 if (index >= 0 && index < Columns.Count) CurrentColumn = Columns[index];
             }
-            var args = new ListViewItemMouseEventArgs((ListViewDataItem)hit.Item.Tag, e);
+            var args = new ListViewItemMouseEventArgs((ListViewDataItem)hit.Item.Tag);
             ItemMouseUp?.Invoke(this, args);
-            ItemMouseClick?.Invoke(this, args);
-        }
-
-        protected override void OnMouseDoubleClick(MouseEventArgs e)
-        {
-            base.OnMouseDoubleClick(e);
-            var hit = GetItemAt(e.X, e.Y);
-            if (hit != null) ItemMouseDoubleClick?.Invoke(this, new ListViewItemEventArgs((ListViewDataItem)hit.Tag));
         }
 
         public bool IsEditing => editor != null;

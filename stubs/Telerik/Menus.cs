@@ -28,7 +28,6 @@ namespace Telerik.WinControls.UI
         public RadMenuItem(string text) { Text = text; }
         public bool IsChecked { get; set; }
         public bool CheckOnClick { get; set; }
-        public string HintText { get; set; }
     }
 
     public class RadMenuButtonItem : RadMenuItemBase { }

@@ -115,10 +115,8 @@ namespace Telerik.WinControls.UI
         public Color PanelCaptionColor { get; set; }
         public int PanelCornerRadius { get; set; }
 
+        /// <summary>Raised by the panel element (the sender) before the panel opens; a handler may cancel it.</summary>
         public event CancelEventHandler Expanding;
-        public event CancelEventHandler Collapsing;
-        public event EventHandler Expanded;
-        public event EventHandler Collapsed;
 
         public bool IsExpanded
         {
@@ -130,27 +128,22 @@ namespace Telerik.WinControls.UI
         {
             if (expanded) return;
             var e = new CancelEventArgs();
-            Expanding?.Invoke(this, e);
+            Expanding?.Invoke(CollapsiblePanelElement, e);
             if (e.Cancel) return;
             expanded = true;
             ControlsContainer.Visible = true;
             Height = expandedHeight;
             UpdateButton();
-            Expanded?.Invoke(this, EventArgs.Empty);
         }
 
         public void Collapse()
         {
             if (!expanded) return;
-            var e = new CancelEventArgs();
-            Collapsing?.Invoke(this, e);
-            if (e.Cancel) return;
             expandedHeight = Height;
             expanded = false;
             ControlsContainer.Visible = false;
             Height = HeaderHeight;
             UpdateButton();
-            Collapsed?.Invoke(this, EventArgs.Empty);
         }
 
         private void UpdateButton() { button.Text = expanded ? "\u25BC" : "\u25B6"; button.ForeColor = ForeColor; }
@@ -176,6 +169,12 @@ namespace Telerik.WinControls.UI
             if (!PanelCaptionColor.IsEmpty)
                 using (var fill = new SolidBrush(PanelCaptionColor)) e.Graphics.FillRectangle(fill, 0, 0, Width, HeaderHeight);
             TextRenderer.DrawText(e.Graphics, Text, Font, area, color, flags);
+            if (CollapsiblePanelElement.DrawImage && text.Image is Image image)
+            {
+                int h = Math.Min(image.Height, HeaderHeight);
+                int w = image.Width * h / Math.Max(1, image.Height);
+                e.Graphics.DrawImage(image, Width - w - 2, (HeaderHeight - h) / 2, w, h);
+            }
             if (showHeaderLine)
                 using (var pen = new Pen(color)) e.Graphics.DrawLine(pen, left, HeaderHeight - 1, Width, HeaderHeight - 1);
         }
@@ -295,8 +294,6 @@ namespace Telerik.WinControls.UI
         public RadPageViewStripElement ViewElement { get; } = new RadPageViewStripElement();
         public RadPageViewPageCollection Pages { get; }
         public RadPageViewPage SelectedPage { get => SelectedTab as RadPageViewPage; set => SelectedTab = value; }
-        public event EventHandler SelectedPageChanged;
-        protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); SelectedPageChanged?.Invoke(this, e); }
 
         /// <summary>Pages added through Controls or TabPages (as the designer does) join Pages too.</summary>
         protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); Pages.Sync(); }

@@ -67,8 +67,6 @@ namespace Telerik.WinControls.UI
     {
         public PropertyGridEditorRequiredEventArgs(GridItem item) { Item = item; }
         public GridItem Item { get; }
-        /// <summary>The Windows Forms grid picks its editors from the property type; a type set here is not used.</summary>
-        public Type EditorType { get; set; }
     }
     public delegate void PropertyGridEditorRequiredEventHandler(object sender, PropertyGridEditorRequiredEventArgs e);
 

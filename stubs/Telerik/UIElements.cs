@@ -13,7 +13,7 @@ namespace Telerik.WinControls.UI
     {
         public static readonly RadProperty ImageProperty = new RadProperty("Image");
         public static readonly RadProperty TextAlignmentProperty = new RadProperty("TextAlignment");
-        public static readonly RadProperty ImageAlignmentProperty = new RadProperty("ImageAlignment");
+        internal static readonly RadProperty ImageAlignmentProperty = new RadProperty("ImageAlignment");
         public static readonly RadProperty TextImageRelationProperty = new RadProperty("TextImageRelation");
         public static readonly RadProperty DrawFillProperty = new RadProperty("DrawFill");
 
@@ -61,12 +61,7 @@ namespace Telerik.WinControls.UI
         public static T ForHost<T>(this T element) where T : RadElement { element.IsHostElement = true; return element; }
     }
 
-    public class RadButtonItem : LightVisualElement
-    {
-        public RadButtonItem(params RadElement[] children) : base(children) { }
-    }
-
-    public class RadButtonElement : RadButtonItem
+    public class RadButtonElement : LightVisualElement
     {
         /// <summary>Fill, image-and-text layout (image, text), border.</summary>
         public RadButtonElement() : base(new FillPrimitive(), new RadElement(new ImagePrimitive(), new TextPrimitive()), new BorderPrimitive()) { }
@@ -80,7 +75,7 @@ namespace Telerik.WinControls.UI
         public ToggleButtonIndicatorElement ToggleButtonIndicatorElement { get; } = new ToggleButtonIndicatorElement();
     }
 
-    public class RadCheckmark : LightVisualElement
+    internal class RadCheckmark : LightVisualElement
     {
         /// <summary>Fill, border, check.</summary>
         public RadCheckmark() : base(new FillPrimitive(), new BorderPrimitive(), new CheckPrimitive()) { }
