@@ -93,12 +93,12 @@ namespace Telerik.WinControls.UI
             SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint, true);
             button.FlatAppearance.BorderSize = 0;
             button.Click += (s, e) => IsExpanded = !IsExpanded;
+            CollapsiblePanelElement = new RadCollapsiblePanelElement(this);
+            RootElement.Children.Add(CollapsiblePanelElement);
             ControlsContainer = new CollapsiblePanelControlsContainer { Location = new Point(0, HeaderHeight) };
             ControlsContainer.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             Controls.Add(ControlsContainer);
             Controls.Add(button);
-            CollapsiblePanelElement = new RadCollapsiblePanelElement(this);
-            RootElement.Children.Add(CollapsiblePanelElement);
             UpdateButton();
         }
         public RadCollapsiblePanelElement CollapsiblePanelElement { get; }

@@ -130,7 +130,8 @@ namespace Telerik.WinControls.UI
             public override PropertyDescriptorCollection GetProperties() => GetProperties(null);
             public override PropertyDescriptorCollection GetProperties(Attribute[] attributes) =>
                 new PropertyDescriptorCollection(items.Where(i => i.Visible).Select(i => (PropertyDescriptor)new Filtered(i)).ToArray());
-            public override object GetPropertyOwner(PropertyDescriptor pd) => target;
+            /// <summary>The grid writes through this wrapper, whose properties write to the target.</summary>
+            public override object GetPropertyOwner(PropertyDescriptor pd) => this;
             public override string ToString() => target.ToString();
         }
 
