@@ -1,4 +1,4 @@
-using FenvoRix.Common;
+using FenvoRix;
 
 namespace WpfControls
 {

@@ -22,6 +22,16 @@ namespace Vista.HAL.Cricket
         // Max number of ports per slot supported at a time.
         public const int MaxPorts = 16;
 
+        /// <summary>
+        /// Packet endpoints of the frame's USB link (endpoint 1 carries the interrupts): 2 takes
+        /// packets from the host to a slot board, 3 brings the slot board's reply to the host.
+        /// </summary>
+        public enum EPNames : byte
+        {
+            Host2Slotbrd = 2,
+            Slotbrd2Host = 3
+        }
+
         // Slots on the Cricket frame that should contain ouput modules.
         public static readonly int[] ValidSlots = new int[] { 0, 8, 9 };
 
