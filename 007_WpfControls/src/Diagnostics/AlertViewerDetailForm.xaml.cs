@@ -6,7 +6,6 @@ using System.Windows.Data;
 using System.ComponentModel;
 using Vista.Diagnostics;
 using FenvoRix.Bindable;
-using FenvoRix.Rte;
 
 namespace WpfControls.Diagnostics
 {
