@@ -97,8 +97,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.name, value, "Name"); }
 		}
 
-		/// <summary>Profile the module belongs to.</summary>
 		private Guid? profile;
+		/// <summary>Profile the module belongs to.</summary>
 		[Column(Storage = "profile")]
 		public Guid? Profile
 		{
@@ -106,8 +106,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.profile, value, "Profile"); }
 		}
 
-		/// <summary>True when the module is an input module, so it follows the input slot and port selection.</summary>
 		private bool followsInputSelection;
+		/// <summary>True when the module is an input module, so it follows the input slot and port selection.</summary>
 		[Column(Storage = "followsInputSelection")]
 		public bool FollowsInputSelection
 		{
@@ -138,8 +138,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.name, value, "Name"); }
 		}
 
-		/// <summary>Vista.HAL.PacketType code of the packet.</summary>
 		private short value;
+		/// <summary>Vista.HAL.PacketType code of the packet.</summary>
 		[Column(Storage = "value")]
 		public short Value
 		{
@@ -178,8 +178,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.description, value, "Description"); }
 		}
 
-		/// <summary>Header byte Value1 of the packet.</summary>
 		private short value1;
+		/// <summary>Header byte Value1 of the packet.</summary>
 		[Column(Storage = "value1")]
 		public short Value1
 		{
@@ -187,8 +187,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.value1, value, "Value1"); }
 		}
 
-		/// <summary>Header key byte 0 of the packet.</summary>
 		private short key0;
+		/// <summary>Header key byte 0 of the packet.</summary>
 		[Column(Storage = "key0")]
 		public short Key0
 		{
@@ -196,8 +196,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.key0, value, "Key0"); }
 		}
 
-		/// <summary>Header key byte 1 of the packet.</summary>
 		private short key1;
+		/// <summary>Header key byte 1 of the packet.</summary>
 		[Column(Storage = "key1")]
 		public short Key1
 		{
@@ -205,8 +205,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.key1, value, "Key1"); }
 		}
 
-		/// <summary>ID of the PacketType of the packet.</summary>
 		private Guid packetType;
+		/// <summary>ID of the PacketType of the packet.</summary>
 		[Column(Storage = "packetType")]
 		public Guid PacketType
 		{
@@ -300,8 +300,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.bitCount, value, "BitCount"); }
 		}
 
-		/// <summary>ID of the RegMap the element belongs to.</summary>
 		private Guid regMap;
+		/// <summary>ID of the RegMap the element belongs to.</summary>
 		[Column(Storage = "regMap")]
 		public Guid RegMap
 		{
@@ -355,8 +355,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.id, value, "ID"); }
 		}
 
-		/// <summary>ID of the View that shows the item.</summary>
 		private Guid parentView;
+		/// <summary>ID of the View that shows the item.</summary>
 		[Column(Storage = "parentView")]
 		public Guid ParentView
 		{
@@ -364,8 +364,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.parentView, value, "ParentView"); }
 		}
 
-		/// <summary>ID of the Element read.</summary>
 		private Guid element;
+		/// <summary>ID of the Element read.</summary>
 		[Column(Storage = "element")]
 		public Guid Element
 		{
@@ -373,8 +373,8 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.element, value, "Element"); }
 		}
 
-		/// <summary>ID of the ModuleType the element was taken from.</summary>
 		private Guid moduleType;
+		/// <summary>ID of the ModuleType the element was taken from.</summary>
 		[Column(Storage = "moduleType")]
 		public Guid ModuleType
 		{
@@ -398,14 +398,12 @@ namespace WpfControls.Diagnostics.LLDiag
 			set { this.SetValue(ref this.portID, value, "PortID"); }
 		}
 
-		/// <summary>Value last read from the hardware.</summary>
 		private short lastValue;
-		[Column(Storage = "lastValue")]
+		/// <summary>Value last read from the hardware; a reading, so not stored in the database.</summary>
 		public short LastValue
 		{
 			get { return this.lastValue; }
 			set { this.SetValue(ref this.lastValue, value, "LastValue"); }
 		}
 	}
-
 }
