@@ -23,6 +23,12 @@ namespace Xceed.FileSystem
         protected internal abstract Stream OpenRead();
         protected internal abstract Stream OpenWrite();
 
+        /// <summary>Unix permission bits the file carries (0: none known).</summary>
+        protected internal virtual int UnixMode { get { return 0; } }
+
+        /// <summary>Gives the file the Unix permission bits of its source, where the file system has them.</summary>
+        protected internal virtual void ApplyUnixMode(int mode) { }
+
         /// <summary>Copies this file into the folder under its own name and returns the copy.</summary>
         public AbstractFile CopyTo(AbstractFolder destinationFolder, bool replaceExistingFiles)
         {
@@ -41,6 +47,8 @@ namespace Xceed.FileSystem
             using (Stream input = OpenRead())
             using (Stream output = destinationFile.OpenWrite())
                 input.CopyTo(output);
+            if (UnixMode != 0)
+                destinationFile.ApplyUnixMode(UnixMode);
         }
     }
 
@@ -99,6 +107,16 @@ namespace Xceed.FileSystem
         protected internal override Stream OpenRead()
         {
             return File.OpenRead(path);
+        }
+
+        [System.Runtime.InteropServices.DllImport("libc", SetLastError = true)]
+        private static extern int chmod(string path, uint mode);
+
+        /// <summary>On Unix, sets the mode bits (so an extracted program stays executable); elsewhere nothing.</summary>
+        protected internal override void ApplyUnixMode(int mode)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                chmod(path, (uint)mode & 0xFFF);
         }
 
         protected internal override Stream OpenWrite()

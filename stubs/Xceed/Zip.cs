@@ -91,6 +91,18 @@ namespace Xceed.Zip
             return names;
         }
 
+        /// <summary>The Unix mode bits stored with the entry by a Unix zip tool, else 0.</summary>
+        internal int EntryUnixMode(string name)
+        {
+            if (isEmpty) return 0;
+            using (ZipFile zip = openZip())
+            {
+                ZipEntry entry = zip.GetEntry(name);
+                if (entry == null || entry.HostSystem != (int)HostSystemID.Unix) return 0;
+                return (entry.ExternalFileAttributes >> 16) & 0xFFF;
+            }
+        }
+
         internal bool HasEntry(string name)
         {
             return entryNames().Contains(name);
@@ -237,6 +249,8 @@ namespace Xceed.Zip
         {
             return archive.OpenEntry(EntryName);
         }
+
+        protected internal override int UnixMode { get { return archive.EntryUnixMode(EntryName); } }
 
         protected internal override Stream OpenWrite()
         {
