@@ -11,6 +11,7 @@ using System.Runtime.Serialization.Formatters;
 #region Using - Project Specific
 using Vista.HAL.Spider;
 using Vista.Diagnostics;
+using Vista.SystemManager.TestModules;
 #endregion //Using - Project Specific
 
 namespace Vista.SystemManager.Spider.TestModules
