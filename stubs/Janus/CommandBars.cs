@@ -98,6 +98,7 @@ namespace Janus.Windows.UI.CommandBars
         public UICommand()
         {
             commands.Added = c => c.Manager = Manager;
+            commands.Changed = Changed;
             StateStyles.FormatStyle.Changed = Changed;
         }
         public UICommand(string key) : this() { Key = key; }
@@ -421,17 +422,14 @@ namespace Janus.Windows.UI.CommandBars
             if (menu || c.Commands.Count > 0)
             {
                 var mi = menu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
-                if (c.Commands.Count > 0)
-                {
-                    mi.DropDownItems.Add(new ToolStripMenuItem());
-                    mi.DropDownOpening += (s, e) => FillDropDown(mi, c, also);
-                }
+                mi.DropDownOpening += (s, e) => FillDropDown(mi, c, also);
                 item = mi;
             }
             else item = new ToolStripButton();
             item.Tag = c;
             item.Click += (s, e) => { if (c.Commands.Count == 0) OnClick(c, also); };
             Apply(item, c);
+            SyncDropDown(item);
             return item;
         }
 
@@ -482,8 +480,17 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (i.Tag is UICommand c && !(i is ToolStripSeparator)) Apply(i, c);
                 else if (i.Tag is UICommand s) i.Available = s.IsVisible;
+                SyncDropDown(i);
                 if (i is ToolStripDropDownItem d) RefreshItems(d.DropDownItems);
             }
+        }
+
+        /// <summary>A command with children gets a submenu (filled when it opens); one without gets none.</summary>
+        static void SyncDropDown(ToolStripItem i)
+        {
+            if (!(i is ToolStripDropDownItem d) || !(i.Tag is UICommand c) || d.DropDown.Visible) return;
+            if (c.Commands.Count > 0 && d.DropDownItems.Count == 0) d.DropDownItems.Add(new ToolStripMenuItem());
+            else if (c.Commands.Count == 0 && d.DropDownItems.Count > 0) d.DropDownItems.Clear();
         }
 
         /// <summary>Writes which bars and commands are shown.</summary>

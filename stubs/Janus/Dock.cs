@@ -71,6 +71,10 @@ namespace Janus.Windows.UI.Dock
         }
 
         public Guid Id { get; set; }
+
+        /// <summary>-1 in a size means no limit, as 0 does for a Control.</summary>
+        public override Size MaximumSize { get => base.MaximumSize; set => base.MaximumSize = new Size(Math.Max(0, value.Width), Math.Max(0, value.Height)); }
+        public override Size MinimumSize { get => base.MinimumSize; set => base.MinimumSize = new Size(Math.Max(0, value.Width), Math.Max(0, value.Height)); }
         public override string Text { get => base.Text; set { base.Text = value; captionText.Text = value; Manager?.ArrangeParentOf(this); } }
         public InheritableBoolean CloseButtonVisible { get => closeButtonVisible; set { closeButtonVisible = value; closeButton.Visible = value != InheritableBoolean.False; } }
         InheritableBoolean closeButtonVisible;
@@ -239,7 +243,7 @@ namespace Janus.Windows.UI.Dock
                 for (int i = 0; i < open.Count; i++)
                 {
                     var p = open[i];
-                    p.Caption.Visible = true;
+                    p.Caption.Visible = p is UIPanel;
                     bool last = i == open.Count - 1;
                     p.Dock = last ? DockStyle.Fill : horizontal ? DockStyle.Top : DockStyle.Left;
                     if (!last && p.TileSize > 0) { if (horizontal) p.Height = p.TileSize; else p.Width = p.TileSize; }
@@ -324,10 +328,10 @@ namespace Janus.Windows.UI.Dock
 
         public void AddDockPanelInfo(Guid id, PanelDockStyle dock, Size size, bool visible) => DockInfo(id, dock, size, visible);
         public void AddDockPanelInfo(Guid id, PanelDockStyle dock, bool innerDock, Size size, bool visible) => DockInfo(id, dock, size, visible);
-        public void AddDockPanelInfo(Guid id, PanelGroupStyle style, PanelDockStyle dock, bool innerDock, Size size, bool visible) => DockInfo(id, dock, size, visible);
-        public void AddDockPanelInfo(Guid id, PanelGroupStyle style, bool innerDock, PanelDockStyle dock, Size size, bool visible) => DockInfo(id, dock, size, visible);
+        public void AddDockPanelInfo(Guid id, PanelGroupStyle style, PanelDockStyle dock, bool innerDock, Size size, bool visible) { DockInfo(id, dock, size, visible); GroupInfo(id, style); }
+        public void AddDockPanelInfo(Guid id, PanelGroupStyle style, bool innerDock, PanelDockStyle dock, Size size, bool visible) { DockInfo(id, dock, size, visible); GroupInfo(id, style); }
         public void AddDockPanelInfo(Guid id, Guid parentId, int tileSize, bool visible) => TileInfo(id, tileSize, visible);
-        public void AddDockPanelInfo(Guid id, Guid parentId, PanelGroupStyle style, bool innerDock, int tileSize, bool visible) => TileInfo(id, tileSize, visible);
+        public void AddDockPanelInfo(Guid id, Guid parentId, PanelGroupStyle style, bool innerDock, int tileSize, bool visible) { TileInfo(id, tileSize, visible); GroupInfo(id, style); }
         public void AddFloatingPanelInfo(Guid id, Point location, Size size, bool visible) { }
         public void AddFloatingPanelInfo(Guid id, PanelGroupStyle style, bool innerDock, Point location, Size size, bool visible) { }
         public void AddFloatingPanelInfo(Guid id, Guid parentId, int tileSize, bool visible) { }
@@ -338,6 +342,11 @@ namespace Janus.Windows.UI.Dock
             if (p == null) return;
             p.DockInfo = dock;
             p.Size = size;
+        }
+
+        void GroupInfo(Guid id, PanelGroupStyle style)
+        {
+            if (ById(id) is UIPanelGroup g && g.GroupStyle == PanelGroupStyle.Default) g.GroupStyle = style;
         }
 
         void TileInfo(Guid id, int tileSize, bool visible)
