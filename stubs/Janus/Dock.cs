@@ -85,7 +85,10 @@ namespace Janus.Windows.UI.Dock
         public UIStateStyles TabStateStyles { get; } = new UIStateStyles();
         public PanelDockState DockState { get; set; }
         public UIPanelGroup ParentGroup { get; internal set; }
-        public InheritableBoolean AutoHide { get; set; }
+        public bool AutoHide { get; set; }
+        public bool StaticGroup { get; set; }
+        public Image Image { get; set; }
+        public int CaptionHeight { get => Caption.Height; set => Caption.Height = value; }
         public InheritableBoolean AllowPanelDrag { get; set; }
         public InheritableBoolean AllowPanelDrop { get; set; }
         public InheritableBoolean AllowResize { get; set; }
