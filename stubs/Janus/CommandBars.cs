@@ -381,6 +381,21 @@ namespace Janus.Windows.UI.CommandBars
             initializing = false;
             foreach (UICommandBar b in CommandBars) PlaceBar(b);
             built = true;
+            if (ContainerControl is Form f)
+            {
+                f.KeyPreview = true;
+                f.KeyDown += OnShortcut;
+            }
+        }
+
+        /// <summary>Runs the enabled, visible command whose shortcut was pressed in the form.</summary>
+        void OnShortcut(object sender, KeyEventArgs e)
+        {
+            if (e.Handled || e.KeyData == Keys.None) return;
+            var c = Commands.Cast<UICommand>().FirstOrDefault(x => x.Shortcut != Shortcut.None && (Keys)x.Shortcut == e.KeyData && x.IsEnabled && x.IsVisible);
+            if (c == null) return;
+            e.Handled = true;
+            OnClick(c);
         }
 
         UIRebar RebarFor(UICommandBar b)
@@ -461,7 +476,12 @@ namespace Janus.Windows.UI.CommandBars
             item.Enabled = c.IsEnabled;
             if (c.Image != null) item.Image = c.Image;
             else if (c.ImageIndex >= 0 && ImageList != null && c.ImageIndex < ImageList.Images.Count) item.Image = ImageList.Images[c.ImageIndex];
-            if (item is ToolStripMenuItem m) { m.Checked = c.IsChecked; m.ShortcutKeys = (Keys)c.Shortcut; }
+            if (item is ToolStripMenuItem m)
+            {
+                m.Checked = c.IsChecked;
+                var keys = (Keys)(c.Shortcut != Shortcut.None ? c.Shortcut : Commands[c.Key]?.Shortcut ?? Shortcut.None);
+                m.ShortcutKeyDisplayString = keys == Keys.None ? null : new KeysConverter().ConvertToString(keys);
+            }
             if (item is ToolStripButton b) b.Checked = c.IsChecked;
             c.StateStyles.FormatStyle.ApplyTo(item);
         }

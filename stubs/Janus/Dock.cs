@@ -67,7 +67,7 @@ namespace Janus.Windows.UI.Dock
             Caption.Controls.Add(closeButton);
             Controls.Add(Caption);
             closeButton.Click += (s, e) => Closed = true;
-            TabStateStyles.FormatStyle.Changed = () => Parent?.Parent?.Invalidate();
+            TabStateStyles.FormatStyle.Changed = () => Host?.Parent?.Invalidate();
         }
 
         public Guid Id { get; set; }
@@ -85,6 +85,10 @@ namespace Janus.Windows.UI.Dock
         public UIStateStyles TabStateStyles { get; } = new UIStateStyles();
         public PanelDockState DockState { get; set; }
         public UIPanelGroup ParentGroup { get; internal set; }
+
+        /// <summary>The group that holds the panel, else the control it sits in.</summary>
+        public new Control Parent { get => (Control)ParentGroup ?? Host; set => ((Control)this).Parent = value; }
+        internal Control Host => ((Control)this).Parent;
         public bool AutoHide { get; set; }
         public bool StaticGroup { get; set; }
         public Image Image { get; set; }
@@ -264,7 +268,7 @@ namespace Janus.Windows.UI.Dock
             }
             ResumeLayout(true);
             arranging = false;
-            if (open.Count == 0 && Parent != null && !(Parent is TabPage)) Show(false);
+            if (open.Count == 0 && Host != null && !(Host is TabPage)) Show(false);
         }
     }
 
@@ -376,15 +380,16 @@ namespace Janus.Windows.UI.Dock
             foreach (var p in All(Panels).OfType<UIPanelGroup>().Reverse()) p.Arrange();
             foreach (UIPanelBase p in Panels)
             {
-                if (ContainerControl != null && p.Parent == null) { ContainerControl.Controls.Add(p); p.SendToBack(); }
+                if (ContainerControl != null && p.Host == null) { ContainerControl.Controls.Add(p); p.SendToBack(); }
                 p.Dock = (DockStyle)Enum.Parse(typeof(DockStyle), p.DockInfo.ToString());
                 if (p.Dock == DockStyle.Fill) { p.BringToFront(); continue; }
-                if (p.Parent == null) continue;
+                var host = p.Host;
+                if (host == null) continue;
                 // the splitter docks right after its panel: one index nearer the front
                 if (p.Splitter == null) p.Splitter = new Splitter();
                 p.Splitter.Dock = p.Dock;
-                if (p.Splitter.Parent != p.Parent) p.Parent.Controls.Add(p.Splitter);
-                p.Parent.Controls.SetChildIndex(p.Splitter, p.Parent.Controls.GetChildIndex(p));
+                if (p.Splitter.Parent != host) host.Controls.Add(p.Splitter);
+                host.Controls.SetChildIndex(p.Splitter, host.Controls.GetChildIndex(p));
                 p.Splitter.Visible = p.Visible;
             }
         }
