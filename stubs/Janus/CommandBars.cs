@@ -13,12 +13,12 @@ using Janus.Windows.EditControls;
 
 namespace Janus.Windows.UI.CommandBars
 {
-    public enum CommandType { Command, Separator, ToggleButton, ComboBoxCommand, ControlContainer, TextBoxCommand }
+    public enum CommandType { Command, Separator, ToggleButton, ComboBoxCommand, ControlContainer }
     public enum CommandBarType { Toolbar, Menu }
-    public enum BarsDockStyle { Top, Bottom, Left, Right, Floating }
-    public enum CommandStyle { Default, Image, Text, TextImage, OfficeXP, OfficeToolbar }
-    public enum ShortcutBehavior { Default, Both, ShortcutOnly, None }
-    public enum View { Default, IE, Office }
+    public enum BarsDockStyle { Top, Bottom, Left, Right }
+    public enum CommandStyle { Default, TextImage, OfficeXP, OfficeToolbar }
+    public enum ShortcutBehavior { Default, Both }
+    public enum View { Default, IE }
 
     public delegate void CommandEventHandler(object sender, CommandEventArgs e);
 
@@ -172,9 +172,6 @@ namespace Janus.Windows.UI.CommandBars
 
         void Changed() => Manager?.RefreshItems();
 
-        /// <summary>Runs the command as a click on it would.</summary>
-        public void PerformClick() => Manager?.OnClick(this);
-
         internal void RaiseClick(CommandEventArgs e)
         {
             Click?.Invoke(this, e);
@@ -215,7 +212,6 @@ namespace Janus.Windows.UI.CommandBars
         public BarsDockStyle DockStyle { get; set; }
         public InheritableBoolean AllowCustomize { get; set; }
         public InheritableBoolean ShowAddRemoveButton { get; set; }
-        public bool FloatingLocationSet { get; set; }
         public CommandStyle CommandsStyle { get; set; }
         public View View { get; set; }
         public InheritableBoolean AllowClose { get; set; }
@@ -349,7 +345,6 @@ namespace Janus.Windows.UI.CommandBars
         public InheritableBoolean ShowCustomizeButton { get; set; }
         public bool AllowMerge { get; set; }
         public InheritableBoolean AllowCustomize { get; set; }
-        public InheritableBoolean ShowQuickCustomizeMenu { get; set; }
         public InheritableBoolean AllowClose { get; set; }
         public UIStateStyles CommandsStateStyles { get; } = new UIStateStyles();
         public CommandStyle CommandsStyle { get; set; }
@@ -368,7 +363,6 @@ namespace Janus.Windows.UI.CommandBars
             if (menu != null) menu.CommandManager = this;
             control.ContextMenuStrip = menu?.Strip;
         }
-        public bool UseCompatibleTextRendering { get; set; }
 
         public event CommandEventHandler CommandClick;
         public event CommandEventHandler CommandPopup;

@@ -5,9 +5,9 @@ namespace Janus.Windows.UI
 {
     public enum InheritableBoolean { Default, True, False }
     public enum TriState { Empty, True, False }
-    public enum VisualStyle { Standard, Office2003, Office2007, Office2010, VS2005, VisualStudio2012, TabbedMdi }
-    public enum AlphaMode { Default, UseAlpha, None }
-    public enum BorderStyle { Default, None, Flat, RaisedLight3D, Sunken }
+    public enum VisualStyle { Standard, Office2003, Office2007, VS2005, VisualStudio2012, TabbedMdi }
+    public enum AlphaMode { Default, UseAlpha }
+    public enum BorderStyle { Default, None }
 
     /// <summary>Colours and boldness applied to the control part that owns it.</summary>
     public class UIFormatStyle
@@ -52,7 +52,6 @@ namespace Janus.Windows.UI
         public UIFormatStyle HotFormatStyle { get; } = new UIFormatStyle();
         public UIFormatStyle PressedFormatStyle { get; } = new UIFormatStyle();
         public UIFormatStyle SelectedFormatStyle { get; } = new UIFormatStyle();
-        public UIFormatStyle DisabledFormatStyle { get; } = new UIFormatStyle();
     }
 }
 

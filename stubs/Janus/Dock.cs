@@ -13,14 +13,14 @@ using System.Xml.Linq;
 namespace Janus.Windows.UI.Dock
 {
     public enum PanelDockStyle { Left, Right, Top, Bottom, Fill }
-    public enum PanelGroupStyle { Default, Tab, Tabbed, HorizontalTiles, VerticalTiles, OutlookNavigator }
-    public enum PanelDockState { Docked, Floating, AutoHide }
-    public enum PanelCaptionStyle { Default, Light, Dark, VS2005, Fixed_Office2003 }
-    public enum ActiveCaptionMode { Default, Never, Always, All }
-    public enum CaptionDoubleClickAction { Default, None, Float, Maximize }
-    public enum PanelVisualStyle { Standard, Office2003, Office2007, VS2005 }
-    public enum PanelColors { TabText, TabBackground, CaptionText, CaptionBackground }
-    public enum PanelTextAlignment { Near, Center, Far }
+    public enum PanelGroupStyle { Default, Tab, Tabbed, HorizontalTiles, VerticalTiles }
+    public enum PanelDockState { Docked }
+    public enum PanelCaptionStyle { Default, Dark, VS2005, Fixed_Office2003 }
+    public enum ActiveCaptionMode { Default, Never, All }
+    public enum CaptionDoubleClickAction { Default, None }
+    public enum PanelVisualStyle { Standard, Office2003, VS2005 }
+    public enum PanelColors { TabText }
+    public enum PanelTextAlignment { Near, Far }
 
     public delegate void PanelActionEventHandler(object sender, PanelActionEventArgs e);
     public delegate void PanelActionCancelEventHandler(object sender, PanelActionCancelEventArgs e);
@@ -102,7 +102,6 @@ namespace Janus.Windows.UI.Dock
         public ActiveCaptionMode ActiveCaptionMode { get; set; }
         public CaptionDoubleClickAction CaptionDoubleClickAction { get; set; }
         public PanelTextAlignment TextAlignment { get; set; }
-        public InheritableBoolean CaptionVisible { get => Caption.Visible ? InheritableBoolean.True : InheritableBoolean.False; set => Caption.Visible = value != InheritableBoolean.False; }
 
         /// <summary>Closing asks PanelClosedChanging first, then hides the panel and tells PanelClosedChanged.</summary>
         public bool Closed
@@ -288,9 +287,6 @@ namespace Janus.Windows.UI.Dock
         public bool UseThemes { get; set; }
         public InheritableBoolean AllowPanelDrag { get; set; }
         public InheritableBoolean AllowPanelDrop { get; set; }
-        public InheritableBoolean AllowAutoHideAnimation { get; set; }
-        public PanelCaptionStyle DefaultPanelSettings_CaptionStyle { get; set; }
-        public Color BackColorAutoHideStrip { get; set; }
         public bool TabbedMdi { get; set; }
         public Color BackColorGradientAutoHideStrip { get; set; }
         public PanelSettings DefaultPanelSettings { get; } = new PanelSettings();
@@ -328,7 +324,7 @@ namespace Janus.Windows.UI.Dock
         public UIPanelBase FindPanel(string name) => All(Panels).FirstOrDefault(p => p.Name == name);
 
         public static Color GetDefaultColor(PanelColors color, PanelVisualStyle style, bool useThemes)
-            => color == PanelColors.TabText || color == PanelColors.CaptionText ? SystemColors.ControlText : SystemColors.Control;
+            => color == PanelColors.TabText ? SystemColors.ControlText : SystemColors.Control;
 
         public void BeginPanelInfo() { }
         public void EndPanelInfo() { if (!initializing) Arrange(); }

@@ -10,7 +10,7 @@ using Janus.Windows.UI;
 namespace Janus.Windows.EditControls
 {
     public enum ComboStyle { Combo, DropDownList }
-    public enum ImageHorizontalAlignment { Default, Left, Center, Right }
+    public enum ImageHorizontalAlignment { Left, Center, Right }
 
     public class UIButton : Button
     {

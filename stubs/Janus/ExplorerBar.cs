@@ -11,9 +11,9 @@ namespace Janus.Windows.ExplorerBar
 {
     public enum TriState { Empty, True, False }
     public enum Alignment { Default, Near, Center, Far }
-    public enum BorderStyle { Default, None, NoBorders, Flat, RaisedLight3D, Sunken }
-    public enum ThemedArea { None, All, Background, Groups }
-    public enum ScrollBarAppearance { Regular, Flat, FlatRounded }
+    public enum BorderStyle { Default, None, NoBorders }
+    public enum ThemedArea { Default, None }
+    public enum ScrollBarAppearance { Regular, FlatRounded }
 
     /// <summary>Colours of the bar's scroll bar; the scroll bar drawn here is the system one.</summary>
     public class ScrollBarStyle
@@ -152,7 +152,6 @@ namespace Janus.Windows.ExplorerBar
         public ScrollBarStyle ScrollBarStyle { get; } = new ScrollBarStyle();
         public ImageList ImageList { get; set; }
         public int TopMargin { get; set; } = 8;
-        public int GroupSeparation { get; set; } = 8;
         public ExplorerBarStateStyles ItemsStateStyles { get; } = new ExplorerBarStateStyles();
         public ExplorerBarStateStyles GroupsStateStyles { get; } = new ExplorerBarStateStyles();
         public ExplorerBarFormatStyle BackgroundFormatStyle { get; } = new ExplorerBarFormatStyle();
@@ -162,7 +161,6 @@ namespace Janus.Windows.ExplorerBar
 
         public event ItemEventHandler ItemClick;
         public event GroupCancelEventHandler GroupExpanding;
-        public event GroupCancelEventHandler GroupCollapsing;
 
         void StyleHeader(ExplorerBarGroup g)
         {
@@ -193,7 +191,7 @@ namespace Janus.Windows.ExplorerBar
         internal void Toggle(ExplorerBarGroup g)
         {
             var e = new GroupCancelEventArgs(g);
-            (g.Expanded ? GroupCollapsing : GroupExpanding)?.Invoke(this, e);
+            if (!g.Expanded) GroupExpanding?.Invoke(this, e);
             if (!e.Cancel) g.Expanded = !g.Expanded;
         }
 
@@ -229,7 +227,7 @@ namespace Janus.Windows.ExplorerBar
                         if (i.Container && i.ContainerControl != null) { i.ContainerControl.SetBounds(margin, y, w, i.ContainerHeight); y += i.ContainerHeight; }
                         else { i.Link.SetBounds(margin + 4, y, w - 4, i.Link.Height); y += i.Link.Height; }
                     }
-                y += GroupSeparation;
+                y += 8;
             }
             AutoScrollMinSize = new Size(0, y - AutoScrollPosition.Y);
         }

@@ -13,27 +13,27 @@ using System.Windows.Forms;
 namespace Janus.Windows.GridEX
 {
     public enum InheritableBoolean { Default, True, False }
-    public enum TextAlignment { Empty, Near, Center, Far }
-    public enum BorderStyle { Default, None, Flat, RaisedLight3D, Sunken }
-    public enum ControlThemedAreas { None, Button, Borders, All }
-    public enum ThemedArea { None, All, Headers, ScrollBars }
-    public enum ButtonAppearance { Regular, Flat, Popup }
+    public enum TextAlignment { Near, Center, Far }
+    public enum BorderStyle { Default, None, Flat }
+    public enum ControlThemedAreas { Default, None }
+    public enum ThemedArea { Default, None }
+    public enum ButtonAppearance { Default, Regular }
     public enum VisualStyle { Standard, Office2003, Office2007, VS2005 }
     public enum BoundMode { Bound, Unbound }
     public enum EditMode { EditOff, EditOn }
-    public enum GridLines { Default, None, Both, Horizontal, Vertical }
-    public enum GroupMode { Default, Disabled, Collapsed, Expanded }
-    public enum GroupRowVisualStyle { Default, Outlook2003, UseRowStyle }
-    public enum HideSelection { Default, Highlight, HighlightInactive }
-    public enum InvalidValueAction { DiscardChanges, PromptForChanges }
-    public enum NewRowPosition { TopRow, BottomRow }
-    public enum SelectionMode { SingleSelection, MultipleSelection, MultipleSelectionSameTable }
-    public enum UpdateMode { Always, CellUpdate, RowUpdate }
-    public enum RowCheckStateBehavior { Default, Persistent, None }
-    public enum RowCheckState { Unchecked, Checked, Indeterminate }
-    public enum RowType { Record, GroupHeader, GroupFooter, NewRecord, TotalRow, FilterRow }
-    public enum NumericEditFormatMask { General, Custom, Currency, Percent, Decimal }
-    public enum NumericEditValueType { Int32, Int64, Decimal, Double, Single }
+    public enum GridLines { None, Both, Horizontal, Vertical }
+    public enum GroupMode { Default, Disabled }
+    public enum GroupRowVisualStyle { Default, Outlook2003 }
+    public enum HideSelection { Default, Highlight }
+    public enum InvalidValueAction { Default, DiscardChanges }
+    public enum NewRowPosition { Default, BottomRow }
+    public enum SelectionMode { SingleSelection, MultipleSelection }
+    public enum UpdateMode { Default, Always }
+    public enum RowCheckStateBehavior { None, Persistent }
+    public enum RowCheckState { Unchecked, Checked }
+    public enum RowType { Record, NewRecord }
+    public enum NumericEditFormatMask { Default, Custom }
+    public enum NumericEditValueType { Decimal, Int32, Int64, Double, Single }
 
     public delegate void RowLoadEventHandler(object sender, RowLoadEventArgs e);
     public delegate void RowCheckStateChangeEventHandler(object sender, RowCheckStateChangeEventArgs e);
@@ -228,7 +228,6 @@ namespace Janus.Windows.GridEX
         public GridEXFormatStyle GroupByBoxFormatStyle { get; } = new GridEXFormatStyle();
         public GridEXFormatStyle GroupByBoxInfoFormatStyle { get; } = new GridEXFormatStyle();
         public GridEXFormatStyle GroupRowFormatStyle { get; } = new GridEXFormatStyle();
-        public GridEXFormatStyle HeaderFormatStyle { get; } = new GridEXFormatStyle();
         public BoundMode BoundMode { get; set; }
         public bool GroupByBoxVisible { get; set; }
         public bool AllowColumnDrag { get => AllowUserToOrderColumns; set => AllowUserToOrderColumns = value; }
@@ -291,7 +290,6 @@ namespace Janus.Windows.GridEX
 
         public GridEXRow GetRow() => Row >= 0 ? new GridEXRow(Rows[Row]) : null;
         public GridEXRow GetRow(int position) => position >= 0 && position < Rows.Count ? new GridEXRow(Rows[position]) : null;
-        public GridEXRow[] GetRows() => Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => new GridEXRow(r)).ToArray();
 
         /// <summary>Adds an unbound row; columns are made for values that have none yet.</summary>
         public GridEXRow AddItem(params object[] values)
@@ -400,7 +398,6 @@ namespace Janus.Windows.GridEX
         public GridEX GridEX { get; set; }
         public string PageHeaderLeft { get; set; }
         public string PageHeaderRight { get; set; }
-        public string PageHeaderCenter { get; set; }
         public bool PrintHierarchical { get; set; }
 
         protected override void OnBeginPrint(PrintEventArgs e) { next = 0; base.OnBeginPrint(e); }
@@ -461,7 +458,6 @@ namespace Janus.Windows.GridEX.EditControls
     public class NumericEditBox : EditBox
     {
         public NumericEditFormatMask FormatMask { get; set; }
-        public string CustomFormat { get; set; }
         public NumericEditValueType ValueType { get; set; }
 
         public object Value

@@ -13,7 +13,8 @@ namespace Janus.Windows.UI.StatusBar
     public class UIStatusBarPanel
     {
         string text = "";
-        int value, max = 100, min, imageIndex = -1, width = 100;
+        int value, max = 100, imageIndex = -1, width = 100;
+        const int min = 0;
         bool visible = true;
         ToolStripItem item;
         internal UIStatusBar Owner;
@@ -30,7 +31,6 @@ namespace Janus.Windows.UI.StatusBar
         public bool DrawBorder { get; set; } = true;
         public int ProgressBarValue { get => value; set { this.value = value; Update(); } }
         public int ProgressBarMaxValue { get => max; set { max = value; Update(); } }
-        public int ProgressBarMinValue { get => min; set { min = value; Update(); } }
         public int ImageIndex { get => imageIndex; set { imageIndex = value; Update(); } }
         public bool Visible { get => visible; set { visible = value; Update(); } }
         public Control Control { get; set; }
@@ -106,7 +106,6 @@ namespace Janus.Windows.UI.StatusBar
         public Color PanelsBorderColor { get; set; }
         public VisualStyle VisualStyle { get; set; }
         public bool ShowToolTips { get; set; } = true;
-        public bool UseCompatibleTextRendering { get; set; }
         public bool UseThemes { get; set; }
 
         void Build()

@@ -9,8 +9,8 @@ using System.Windows.Forms;
 namespace Janus.Windows.UI.Tab
 {
     public enum TabStripAlignment { Top, Bottom, Left, Right }
-    public enum TabVisualStyle { Standard, Office2003, Office2007, VisualStudio2003, VS2005 }
-    public enum PageBorder { Default, None, Etched, Flat }
+    public enum TabVisualStyle { Standard, Office2003, VisualStudio2003 }
+    public enum PageBorder { Default, Etched }
 
     public delegate void TabEventHandler(object sender, TabEventArgs e);
 
