@@ -144,7 +144,7 @@ namespace Janus.Windows.ExplorerBar
         {
             AutoScroll = true;
             Groups.Added = Adopt;
-            GroupsStateStyles.FormatStyle.Changed = () => { foreach (ExplorerBarGroup g in Groups) StyleHeader(g); };
+            GroupsStateStyles.FormatStyle.Changed = ItemsStateStyles.FormatStyle.Changed = ItemsStateStyles.HotFormatStyle.Changed = Restyle;
             BackgroundFormatStyle.Changed = () => { if (!BackgroundFormatStyle.BackColor.IsEmpty) BackColor = BackgroundFormatStyle.BackColor; };
         }
 
@@ -162,19 +162,30 @@ namespace Janus.Windows.ExplorerBar
         public event ItemEventHandler ItemClick;
         public event GroupCancelEventHandler GroupExpanding;
 
-        void StyleHeader(ExplorerBarGroup g)
+        /// <summary>Group headers and item links in the colours of the state styles.</summary>
+        void Restyle()
         {
             var s = GroupsStateStyles.FormatStyle;
-            if (!s.BackColor.IsEmpty) g.Header.BackColor = s.BackColor;
-            if (!s.ForeColor.IsEmpty) g.Header.ForeColor = s.ForeColor;
-            if (!g.StateStyles.FormatStyle.BackColor.IsEmpty) g.Header.BackColor = g.StateStyles.FormatStyle.BackColor;
+            var items = ItemsStateStyles;
+            foreach (ExplorerBarGroup g in Groups)
+            {
+                if (!s.BackColor.IsEmpty) g.Header.BackColor = s.BackColor;
+                if (!s.ForeColor.IsEmpty) g.Header.ForeColor = s.ForeColor;
+                if (!g.StateStyles.FormatStyle.BackColor.IsEmpty) g.Header.BackColor = g.StateStyles.FormatStyle.BackColor;
+                foreach (ExplorerBarItem i in g.Items)
+                {
+                    if (!items.FormatStyle.ForeColor.IsEmpty) i.Link.LinkColor = items.FormatStyle.ForeColor;
+                    if (!items.HotFormatStyle.ForeColor.IsEmpty) i.Link.ActiveLinkColor = items.HotFormatStyle.ForeColor;
+                    i.Link.LinkBehavior = items.FormatStyle.FontUnderline == TriState.True ? LinkBehavior.AlwaysUnderline
+                        : items.HotFormatStyle.FontUnderline == TriState.True ? LinkBehavior.HoverUnderline : LinkBehavior.NeverUnderline;
+                }
+            }
         }
 
         internal void Adopt(ExplorerBarGroup g)
         {
             g.Owner = this;
             if (!Controls.Contains(g.Header)) Controls.Add(g.Header);
-            StyleHeader(g);
             foreach (ExplorerBarItem i in g.Items)
             {
                 i.Owner = this;
@@ -182,9 +193,9 @@ namespace Janus.Windows.ExplorerBar
                 var item = i;
                 i.Link.LinkClicked += (s, e) => ItemClick?.Invoke(this, new ItemEventArgs(item));
                 if (ImageList != null && i.ImageIndex >= 0 && i.ImageIndex < ImageList.Images.Count && i.Image == null) i.Image = ImageList.Images[i.ImageIndex];
-                if (!ItemsStateStyles.FormatStyle.ForeColor.IsEmpty) i.Link.LinkColor = ItemsStateStyles.FormatStyle.ForeColor;
                 Controls.Add(i.Link);
             }
+            Restyle();
             PerformLayout();
         }
 
