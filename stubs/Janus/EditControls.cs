@@ -38,8 +38,10 @@ namespace Janus.Windows.EditControls
         public bool ShowFocusRectangle { get; set; }
     }
 
-    public class UIGroupBox : GroupBox
+    public class UIGroupBox : GroupBox, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public Color BorderColor { get; set; }
         public bool UseThemes { get; set; }
         public Janus.Windows.UI.Dock.PanelVisualStyle VisualStyle { get; set; }

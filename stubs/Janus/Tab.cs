@@ -50,7 +50,7 @@ namespace Janus.Windows.UI.Tab
         public IEnumerator GetEnumerator() => Pages.GetEnumerator();
     }
 
-    public class UITab : TabControl
+    public class UITab : TabControl, System.ComponentModel.ISupportInitialize
     {
         bool showTabs = true;
         TabStripAlignment alignment;
@@ -74,6 +74,9 @@ namespace Janus.Windows.UI.Tab
         public Color FlatBorderColor { get; set; }
 
         public event TabEventHandler SelectedTabChanged;
+
+        public void BeginInit() { }
+        public void EndInit() { }
 
         /// <summary>Without tabs the pages are switched by code only.</summary>
         public bool ShowTabs
