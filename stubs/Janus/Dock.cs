@@ -55,7 +55,7 @@ namespace Janus.Windows.UI.Dock
         bool closed;
         internal readonly Panel Caption = new Panel { Dock = DockStyle.Top, Height = 20, BackColor = SystemColors.ActiveCaption };
         readonly Label captionText = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, ForeColor = SystemColors.ActiveCaptionText };
-        readonly Button closeButton = new Button { Dock = DockStyle.Right, Width = 20, Text = "x", FlatStyle = FlatStyle.Flat, Padding = Padding.Empty, ForeColor = SystemColors.ActiveCaptionText };
+        readonly Label closeButton = new Label { Dock = DockStyle.Right, Width = 18, Text = "\u00d7", TextAlign = ContentAlignment.MiddleCenter, ForeColor = SystemColors.ActiveCaptionText, Cursor = Cursors.Hand };
         internal UIPanelManager Manager;
         internal Splitter Splitter;
         internal PanelDockStyle DockInfo = PanelDockStyle.Left;
@@ -66,7 +66,7 @@ namespace Janus.Windows.UI.Dock
             Caption.Controls.Add(captionText);
             Caption.Controls.Add(closeButton);
             Controls.Add(Caption);
-            closeButton.Click += (s, e) => Closed = true;
+            closeButton.Click += (s, e) => CloseClicked();
             TabStateStyles.FormatStyle.Changed = () => Host?.Parent?.Invalidate();
         }
 
@@ -139,6 +139,13 @@ namespace Janus.Windows.UI.Dock
         }
 
         internal abstract void Arrange();
+        internal virtual void CloseClicked() => Closed = true;
+
+        internal void SetCaption(string text, bool closable)
+        {
+            captionText.Text = text;
+            closeButton.Visible = closable && closeButtonVisible != InheritableBoolean.False;
+        }
 
         public void BeginInit() { }
         public void EndInit() { }
@@ -199,6 +206,7 @@ namespace Janus.Windows.UI.Dock
             {
                 if (arranging || tabs.SelectedTab == null) return;
                 selected = (UIPanelBase)tabs.SelectedTab.Tag;
+                UpdateCaption();
                 Manager?.OnActivated(new PanelActionEventArgs(selected));
             };
         }
@@ -216,6 +224,15 @@ namespace Janus.Windows.UI.Dock
                 var page = tabs.TabPages.Cast<TabPage>().FirstOrDefault(t => t.Tag == value);
                 if (page != null) tabs.SelectedTab = page;
             }
+        }
+
+        /// <summary>A tab group's caption shows its selected panel, and its close button closes that panel.</summary>
+        void UpdateCaption() => SetCaption(selected?.Text ?? Text, selected == null || selected.CloseButtonVisible != InheritableBoolean.False);
+
+        internal override void CloseClicked()
+        {
+            if (Tabbed && selected != null) selected.Closed = true;
+            else Closed = true;
         }
 
         bool Tabbed => GroupStyle == PanelGroupStyle.Tab || GroupStyle == PanelGroupStyle.Tabbed || GroupStyle == PanelGroupStyle.Default;
@@ -241,6 +258,8 @@ namespace Janus.Windows.UI.Dock
                 }
                 if (selected != null && open.Contains(selected)) SelectedPanel = selected;
                 else selected = open.FirstOrDefault();
+                Caption.Visible = open.Count > 0 && !(Host is TabPage);
+                UpdateCaption();
             }
             else
             {
@@ -249,7 +268,7 @@ namespace Janus.Windows.UI.Dock
                 for (int i = 0; i < open.Count; i++)
                 {
                     var p = open[i];
-                    p.Caption.Visible = p is UIPanel;
+                    if (p is UIPanel) p.Caption.Visible = true;
                     bool last = i == open.Count - 1;
                     p.Dock = last ? DockStyle.Fill : horizontal ? DockStyle.Top : DockStyle.Left;
                     if (!last && p.TileSize > 0) { if (horizontal) p.Height = p.TileSize; else p.Width = p.TileSize; }
