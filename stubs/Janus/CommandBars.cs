@@ -327,6 +327,8 @@ namespace Janus.Windows.UI.CommandBars
         {
             Commands.Added = c => c.Attach(this);
             CommandBars.Added = b => { b.CommandManager = this; if (built) PlaceBar(b); };
+            ContextMenus.Added = m => m.CommandManager = this;
+            EditContextMenu.CommandManager = this;
         }
 
         public UICommandManager(IContainer container) : this() { container?.Add(this); }
