@@ -156,8 +156,9 @@ namespace Janus.Windows.GridEX
     {
         readonly GridEXRow row;
         internal GridEXCellCollection(GridEXRow row) { this.row = row; }
-        public int Count => row.Row.Cells.Count;
-        public GridEXCell this[int index] => new GridEXCell(row, row.Row.Cells[index]);
+        int Offset => row.Row.DataGridView?.Columns.Contains(GridEX.CheckColumn) == true ? 1 : 0;
+        public int Count => row.Row.Cells.Count - Offset;
+        public GridEXCell this[int index] => new GridEXCell(row, row.Row.Cells[index + Offset]);
         public GridEXCell this[string key] => row.Row.DataGridView.Columns.Contains(key) ? new GridEXCell(row, row.Row.Cells[key]) : null;
         public GridEXCell this[GridEXColumn column] => this[column.Key];
     }
@@ -202,7 +203,7 @@ namespace Janus.Windows.GridEX
     /// <summary>The grid: a DataGridView with the events and calls of this project's grids.</summary>
     public class GridEX : DataGridView
     {
-        const string CheckColumn = "__rowCheck";
+        internal const string CheckColumn = "__rowCheck";
         readonly Dictionary<int, GridEXRow> formatting = new Dictionary<int, GridEXRow>();
         RowCheckStateBehavior checkBehavior;
         bool hierarchical;
