@@ -88,7 +88,7 @@ namespace Janus.Windows.UI.CommandBars
     /// </summary>
     public class UICommand : Component
     {
-        string text, key;
+        string text;
         InheritableBoolean visible, enabled, isChecked;
         Image image;
         int imageIndex = -1;
@@ -97,7 +97,7 @@ namespace Janus.Windows.UI.CommandBars
 
         public UICommand()
         {
-            commands.Added = c => c.Manager = Manager;
+            commands.Added = c => c.Attach(Manager);
             commands.Changed = Changed;
             StateStyles.FormatStyle.Changed = Changed;
         }
@@ -117,16 +117,19 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        public string Key { get => key; set => key = value; }
+        public string Key { get; set; }
         public string Name { get; set; }
         public string CategoryName { get; set; }
         public CommandType CommandType { get; set; }
         public string Text { get => text ?? Master?.Text ?? ""; set { text = value; Changed(); } }
-        public string ToolTipText { get; set; }
+        public string ToolTipText { get => toolTip ?? Master?.ToolTipText; set => toolTip = value; }
+        string toolTip;
         public object Tag { get => tag ?? Master?.Tag; set => tag = value; }
         object tag;
-        public Image Image { get => image ?? Icon?.ToBitmap() ?? Master?.Image; set { image = value; Changed(); } }
-        public Icon Icon { get; set; }
+        public Image Image { get => image ?? iconImage ?? Master?.Image; set { image = value; Changed(); } }
+        public Icon Icon { get => icon; set { icon = value; iconImage = value?.ToBitmap(); Changed(); } }
+        Icon icon;
+        Image iconImage;
         public int ControlWidth { get; set; } = 100;
         public InheritableBoolean IsEditableControl { get; set; }
         public int LargeDisabledImageIndex { get; set; } = -1;

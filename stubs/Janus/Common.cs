@@ -57,5 +57,6 @@ namespace Janus.Windows.UI
 
 namespace Janus.Windows.Common
 {
-    public enum TextAlignment { Near, Center, Far }
+    // imported by this project's files, none of which uses a type of it
+    internal static class CommonNamespace { }
 }

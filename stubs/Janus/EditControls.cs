@@ -157,5 +157,6 @@ namespace Janus.Windows.EditControls
 
 namespace Janus.Windows.CalendarCombo
 {
-    public class CalendarCombo : DateTimePicker { }
+    // imported by this project's files, none of which uses a type of it
+    internal static class CalendarComboNamespace { }
 }
