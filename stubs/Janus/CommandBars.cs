@@ -13,12 +13,12 @@ using Janus.Windows.EditControls;
 
 namespace Janus.Windows.UI.CommandBars
 {
-    public enum CommandType { Command, Separator, ToggleButton, ComboBoxCommand, ControlContainer, TextBoxCommand }
+    public enum CommandType { Command, Separator, ToggleButton, ComboBoxCommand, ControlContainer }
     public enum CommandBarType { Toolbar, Menu }
-    public enum BarsDockStyle { Top, Bottom, Left, Right, Floating }
-    public enum CommandStyle { Default, Image, Text, TextImage, OfficeXP, OfficeToolbar }
-    public enum ShortcutBehavior { Default, Both, ShortcutOnly, None }
-    public enum View { Default, IE, Office }
+    public enum BarsDockStyle { Top, Bottom, Left, Right }
+    public enum CommandStyle { Default, TextImage, OfficeXP, OfficeToolbar }
+    public enum ShortcutBehavior { Default, Both }
+    public enum View { Default, IE }
 
     public delegate void CommandEventHandler(object sender, CommandEventArgs e);
 
@@ -88,7 +88,7 @@ namespace Janus.Windows.UI.CommandBars
     /// </summary>
     public class UICommand : Component
     {
-        string text, key;
+        string text;
         InheritableBoolean visible, enabled, isChecked;
         Image image;
         int imageIndex = -1;
@@ -97,7 +97,8 @@ namespace Janus.Windows.UI.CommandBars
 
         public UICommand()
         {
-            commands.Added = c => c.Manager = Manager;
+            commands.Added = c => c.Attach(Manager);
+            commands.Changed = Changed;
             StateStyles.FormatStyle.Changed = Changed;
         }
         public UICommand(string key) : this() { Key = key; }
@@ -116,16 +117,19 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        public string Key { get => key; set => key = value; }
+        public string Key { get; set; }
         public string Name { get; set; }
         public string CategoryName { get; set; }
         public CommandType CommandType { get; set; }
         public string Text { get => text ?? Master?.Text ?? ""; set { text = value; Changed(); } }
-        public string ToolTipText { get; set; }
+        public string ToolTipText { get => toolTip ?? Master?.ToolTipText; set => toolTip = value; }
+        string toolTip;
         public object Tag { get => tag ?? Master?.Tag; set => tag = value; }
         object tag;
-        public Image Image { get => image ?? Icon?.ToBitmap() ?? Master?.Image; set { image = value; Changed(); } }
-        public Icon Icon { get; set; }
+        public Image Image { get => image ?? iconImage ?? Master?.Image; set { image = value; Changed(); } }
+        public Icon Icon { get => icon; set { icon = value; iconImage = value?.ToBitmap(); Changed(); } }
+        Icon icon;
+        Image iconImage;
         public int ControlWidth { get; set; } = 100;
         public InheritableBoolean IsEditableControl { get; set; }
         public int LargeDisabledImageIndex { get; set; } = -1;
@@ -171,9 +175,6 @@ namespace Janus.Windows.UI.CommandBars
 
         void Changed() => Manager?.RefreshItems();
 
-        /// <summary>Runs the command as a click on it would.</summary>
-        public void PerformClick() => Manager?.OnClick(this);
-
         internal void RaiseClick(CommandEventArgs e)
         {
             Click?.Invoke(this, e);
@@ -214,7 +215,6 @@ namespace Janus.Windows.UI.CommandBars
         public BarsDockStyle DockStyle { get; set; }
         public InheritableBoolean AllowCustomize { get; set; }
         public InheritableBoolean ShowAddRemoveButton { get; set; }
-        public bool FloatingLocationSet { get; set; }
         public CommandStyle CommandsStyle { get; set; }
         public View View { get; set; }
         public InheritableBoolean AllowClose { get; set; }
@@ -330,6 +330,8 @@ namespace Janus.Windows.UI.CommandBars
         {
             Commands.Added = c => c.Attach(this);
             CommandBars.Added = b => { b.CommandManager = this; if (built) PlaceBar(b); };
+            ContextMenus.Added = m => m.CommandManager = this;
+            EditContextMenu.CommandManager = this;
         }
 
         public UICommandManager(IContainer container) : this() { container?.Add(this); }
@@ -348,7 +350,6 @@ namespace Janus.Windows.UI.CommandBars
         public InheritableBoolean ShowCustomizeButton { get; set; }
         public bool AllowMerge { get; set; }
         public InheritableBoolean AllowCustomize { get; set; }
-        public InheritableBoolean ShowQuickCustomizeMenu { get; set; }
         public InheritableBoolean AllowClose { get; set; }
         public UIStateStyles CommandsStateStyles { get; } = new UIStateStyles();
         public CommandStyle CommandsStyle { get; set; }
@@ -367,7 +368,6 @@ namespace Janus.Windows.UI.CommandBars
             if (menu != null) menu.CommandManager = this;
             control.ContextMenuStrip = menu?.Strip;
         }
-        public bool UseCompatibleTextRendering { get; set; }
 
         public event CommandEventHandler CommandClick;
         public event CommandEventHandler CommandPopup;
@@ -380,6 +380,21 @@ namespace Janus.Windows.UI.CommandBars
             initializing = false;
             foreach (UICommandBar b in CommandBars) PlaceBar(b);
             built = true;
+            if (ContainerControl is Form f)
+            {
+                f.KeyPreview = true;
+                f.KeyDown += OnShortcut;
+            }
+        }
+
+        /// <summary>Runs the enabled, visible command whose shortcut was pressed in the form.</summary>
+        void OnShortcut(object sender, KeyEventArgs e)
+        {
+            if (e.Handled || e.KeyData == Keys.None) return;
+            var c = Commands.Cast<UICommand>().FirstOrDefault(x => x.Shortcut != Shortcut.None && (Keys)x.Shortcut == e.KeyData && x.IsEnabled && x.IsVisible);
+            if (c == null) return;
+            e.Handled = true;
+            OnClick(c);
         }
 
         UIRebar RebarFor(UICommandBar b)
@@ -421,17 +436,14 @@ namespace Janus.Windows.UI.CommandBars
             if (menu || c.Commands.Count > 0)
             {
                 var mi = menu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
-                if (c.Commands.Count > 0)
-                {
-                    mi.DropDownItems.Add(new ToolStripMenuItem());
-                    mi.DropDownOpening += (s, e) => FillDropDown(mi, c, also);
-                }
+                mi.DropDownOpening += (s, e) => FillDropDown(mi, c, also);
                 item = mi;
             }
             else item = new ToolStripButton();
             item.Tag = c;
             item.Click += (s, e) => { if (c.Commands.Count == 0) OnClick(c, also); };
             Apply(item, c);
+            SyncDropDown(item);
             return item;
         }
 
@@ -463,7 +475,12 @@ namespace Janus.Windows.UI.CommandBars
             item.Enabled = c.IsEnabled;
             if (c.Image != null) item.Image = c.Image;
             else if (c.ImageIndex >= 0 && ImageList != null && c.ImageIndex < ImageList.Images.Count) item.Image = ImageList.Images[c.ImageIndex];
-            if (item is ToolStripMenuItem m) { m.Checked = c.IsChecked; m.ShortcutKeys = (Keys)c.Shortcut; }
+            if (item is ToolStripMenuItem m)
+            {
+                m.Checked = c.IsChecked;
+                var keys = (Keys)(c.Shortcut != Shortcut.None ? c.Shortcut : Commands[c.Key]?.Shortcut ?? Shortcut.None);
+                m.ShortcutKeyDisplayString = keys == Keys.None ? null : new KeysConverter().ConvertToString(keys);
+            }
             if (item is ToolStripButton b) b.Checked = c.IsChecked;
             c.StateStyles.FormatStyle.ApplyTo(item);
         }
@@ -482,8 +499,17 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (i.Tag is UICommand c && !(i is ToolStripSeparator)) Apply(i, c);
                 else if (i.Tag is UICommand s) i.Available = s.IsVisible;
+                SyncDropDown(i);
                 if (i is ToolStripDropDownItem d) RefreshItems(d.DropDownItems);
             }
+        }
+
+        /// <summary>A command with children gets a submenu (filled when it opens); one without gets none.</summary>
+        static void SyncDropDown(ToolStripItem i)
+        {
+            if (!(i is ToolStripDropDownItem d) || !(i.Tag is UICommand c) || d.DropDown.Visible) return;
+            if (c.Commands.Count > 0 && d.DropDownItems.Count == 0) d.DropDownItems.Add(new ToolStripMenuItem());
+            else if (c.Commands.Count == 0 && d.DropDownItems.Count > 0) d.DropDownItems.Clear();
         }
 
         /// <summary>Writes which bars and commands are shown.</summary>

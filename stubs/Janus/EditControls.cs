@@ -10,7 +10,7 @@ using Janus.Windows.UI;
 namespace Janus.Windows.EditControls
 {
     public enum ComboStyle { Combo, DropDownList }
-    public enum ImageHorizontalAlignment { Default, Left, Center, Right }
+    public enum ImageHorizontalAlignment { Left, Center, Right }
 
     public class UIButton : Button
     {
@@ -38,8 +38,10 @@ namespace Janus.Windows.EditControls
         public bool ShowFocusRectangle { get; set; }
     }
 
-    public class UIGroupBox : GroupBox
+    public class UIGroupBox : GroupBox, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public Color BorderColor { get; set; }
         public bool UseThemes { get; set; }
         public Janus.Windows.UI.Dock.PanelVisualStyle VisualStyle { get; set; }
@@ -155,5 +157,6 @@ namespace Janus.Windows.EditControls
 
 namespace Janus.Windows.CalendarCombo
 {
-    public class CalendarCombo : DateTimePicker { }
+    // imported by this project's files, none of which uses a type of it
+    internal static class CalendarComboNamespace { }
 }

@@ -11,9 +11,9 @@ namespace Janus.Windows.ExplorerBar
 {
     public enum TriState { Empty, True, False }
     public enum Alignment { Default, Near, Center, Far }
-    public enum BorderStyle { Default, None, NoBorders, Flat, RaisedLight3D, Sunken }
-    public enum ThemedArea { None, All, Background, Groups }
-    public enum ScrollBarAppearance { Regular, Flat, FlatRounded }
+    public enum BorderStyle { Default, None, NoBorders }
+    public enum ThemedArea { Default, None }
+    public enum ScrollBarAppearance { Regular, FlatRounded }
 
     /// <summary>Colours of the bar's scroll bar; the scroll bar drawn here is the system one.</summary>
     public class ScrollBarStyle
@@ -144,7 +144,7 @@ namespace Janus.Windows.ExplorerBar
         {
             AutoScroll = true;
             Groups.Added = Adopt;
-            GroupsStateStyles.FormatStyle.Changed = () => { foreach (ExplorerBarGroup g in Groups) StyleHeader(g); };
+            GroupsStateStyles.FormatStyle.Changed = ItemsStateStyles.FormatStyle.Changed = ItemsStateStyles.HotFormatStyle.Changed = Restyle;
             BackgroundFormatStyle.Changed = () => { if (!BackgroundFormatStyle.BackColor.IsEmpty) BackColor = BackgroundFormatStyle.BackColor; };
         }
 
@@ -152,7 +152,6 @@ namespace Janus.Windows.ExplorerBar
         public ScrollBarStyle ScrollBarStyle { get; } = new ScrollBarStyle();
         public ImageList ImageList { get; set; }
         public int TopMargin { get; set; } = 8;
-        public int GroupSeparation { get; set; } = 8;
         public ExplorerBarStateStyles ItemsStateStyles { get; } = new ExplorerBarStateStyles();
         public ExplorerBarStateStyles GroupsStateStyles { get; } = new ExplorerBarStateStyles();
         public ExplorerBarFormatStyle BackgroundFormatStyle { get; } = new ExplorerBarFormatStyle();
@@ -162,21 +161,31 @@ namespace Janus.Windows.ExplorerBar
 
         public event ItemEventHandler ItemClick;
         public event GroupCancelEventHandler GroupExpanding;
-        public event GroupCancelEventHandler GroupCollapsing;
 
-        void StyleHeader(ExplorerBarGroup g)
+        /// <summary>Group headers and item links in the colours of the state styles.</summary>
+        void Restyle()
         {
             var s = GroupsStateStyles.FormatStyle;
-            if (!s.BackColor.IsEmpty) g.Header.BackColor = s.BackColor;
-            if (!s.ForeColor.IsEmpty) g.Header.ForeColor = s.ForeColor;
-            if (!g.StateStyles.FormatStyle.BackColor.IsEmpty) g.Header.BackColor = g.StateStyles.FormatStyle.BackColor;
+            var items = ItemsStateStyles;
+            foreach (ExplorerBarGroup g in Groups)
+            {
+                if (!s.BackColor.IsEmpty) g.Header.BackColor = s.BackColor;
+                if (!s.ForeColor.IsEmpty) g.Header.ForeColor = s.ForeColor;
+                if (!g.StateStyles.FormatStyle.BackColor.IsEmpty) g.Header.BackColor = g.StateStyles.FormatStyle.BackColor;
+                foreach (ExplorerBarItem i in g.Items)
+                {
+                    if (!items.FormatStyle.ForeColor.IsEmpty) i.Link.LinkColor = items.FormatStyle.ForeColor;
+                    if (!items.HotFormatStyle.ForeColor.IsEmpty) i.Link.ActiveLinkColor = items.HotFormatStyle.ForeColor;
+                    i.Link.LinkBehavior = items.FormatStyle.FontUnderline == TriState.True ? LinkBehavior.AlwaysUnderline
+                        : items.HotFormatStyle.FontUnderline == TriState.True ? LinkBehavior.HoverUnderline : LinkBehavior.NeverUnderline;
+                }
+            }
         }
 
         internal void Adopt(ExplorerBarGroup g)
         {
             g.Owner = this;
             if (!Controls.Contains(g.Header)) Controls.Add(g.Header);
-            StyleHeader(g);
             foreach (ExplorerBarItem i in g.Items)
             {
                 i.Owner = this;
@@ -184,16 +193,16 @@ namespace Janus.Windows.ExplorerBar
                 var item = i;
                 i.Link.LinkClicked += (s, e) => ItemClick?.Invoke(this, new ItemEventArgs(item));
                 if (ImageList != null && i.ImageIndex >= 0 && i.ImageIndex < ImageList.Images.Count && i.Image == null) i.Image = ImageList.Images[i.ImageIndex];
-                if (!ItemsStateStyles.FormatStyle.ForeColor.IsEmpty) i.Link.LinkColor = ItemsStateStyles.FormatStyle.ForeColor;
                 Controls.Add(i.Link);
             }
+            Restyle();
             PerformLayout();
         }
 
         internal void Toggle(ExplorerBarGroup g)
         {
             var e = new GroupCancelEventArgs(g);
-            (g.Expanded ? GroupCollapsing : GroupExpanding)?.Invoke(this, e);
+            if (!g.Expanded) GroupExpanding?.Invoke(this, e);
             if (!e.Cancel) g.Expanded = !g.Expanded;
         }
 
@@ -229,7 +238,7 @@ namespace Janus.Windows.ExplorerBar
                         if (i.Container && i.ContainerControl != null) { i.ContainerControl.SetBounds(margin, y, w, i.ContainerHeight); y += i.ContainerHeight; }
                         else { i.Link.SetBounds(margin + 4, y, w - 4, i.Link.Height); y += i.Link.Height; }
                     }
-                y += GroupSeparation;
+                y += 8;
             }
             AutoScrollMinSize = new Size(0, y - AutoScrollPosition.Y);
         }
