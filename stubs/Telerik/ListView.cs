@@ -116,7 +116,8 @@ namespace Telerik.WinControls.UI
         private readonly RadListView owner;
         internal ListViewDataItemCollection(RadListView owner) { this.owner = owner; }
         public void AddRange(params ListViewDataItem[] items) { foreach (var i in items) Add(i); }
-        public ListViewDataItem Add(string text) { var i = new ListViewDataItem(text); Add(i); return i; }
+        /// <summary>Adds a row for any object: its value is the object, its text the object's text.</summary>
+        public ListViewDataItem Add(object value) { var i = new ListViewDataItem(Convert.ToString(value)) { Value = value }; Add(i); return i; }
         public new ListViewDataItem Add(ListViewDataItem item) { base.Add(item); return item; }
         protected override void InsertItem(int index, ListViewDataItem item)
         {

@@ -24,8 +24,6 @@ namespace Telerik.WinControls.UI
 
     public class RadMenuItem : RadMenuItemBase
     {
-        public RadMenuItem() { }
-        public RadMenuItem(string text) { Text = text; }
         public bool IsChecked { get; set; }
         public bool CheckOnClick { get; set; }
     }
@@ -50,8 +48,6 @@ namespace Telerik.WinControls.UI
         public virtual string ThemeName { get; set; }
 
         public void Show(Control control, int x, int y) => Build().Show(control, new Point(x, y));
-        public void Show(Point screenLocation) => Build().Show(screenLocation);
-        public void Show(Control control, Point location) => Build().Show(control, location);
 
         private ContextMenuStrip Build()
         {

@@ -263,10 +263,8 @@ namespace Telerik.WinControls.UI
 
     public class RadPageViewPage : TabPage
     {
-        public RadPageViewPage() { }
-        public RadPageViewPage(string text) : base(text) { }
-        public Size ItemSize { get; set; }
-        public string Title { get => Text; set => Text = value; }
+        /// <summary>The size of the page's tab; a TabControl gives all tabs one size.</summary>
+        public SizeF ItemSize { get; set; }
     }
 
     /// <summary>The pages, kept in step with the TabControl's own pages.</summary>
@@ -294,6 +292,8 @@ namespace Telerik.WinControls.UI
         public RadPageViewStripElement ViewElement { get; } = new RadPageViewStripElement();
         public RadPageViewPageCollection Pages { get; }
         public RadPageViewPage SelectedPage { get => SelectedTab as RadPageViewPage; set => SelectedTab = value; }
+        /// <summary>The control's padding (TabControl.Padding is the tabs' own).</summary>
+        public new Padding Padding { get => ((Control)this).Padding; set => ((Control)this).Padding = value; }
 
         /// <summary>Pages added through Controls or TabPages (as the designer does) join Pages too.</summary>
         protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); Pages.Sync(); }
