@@ -1,6 +1,5 @@
 using System;
 
-using Vista.BasicPresets;
 
 namespace Vista.Controls
 {

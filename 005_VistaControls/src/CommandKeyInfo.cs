@@ -1,6 +1,5 @@
 using System;
 
-using Vista.CommandKeys;
 
 namespace Vista.Controls
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Vista.Elements;
 
 namespace Vista.Controls
 {

@@ -1,7 +1,7 @@
 using System;
 
 using FenvoRix;
-using CDS.Data;
+using FenvoRix;
 
 namespace Vista.Controls
 {

@@ -3,21 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 
-using CDS;
-using CDS.Data;
-using CDS.Serialization;
+using FenvoRix;
+using Vista.Runtime.Serialization;
 
-using Vista.Elements;
-using Vista.Logging;
 using FenvoRix;
 using Vista.IO;
 using Vista.Net;
-using CDS.Extensions;
-using Vista.FunctionKeys;
-using FenvoRix.Serialization;
-using FenvoRix.Elements;
-using CDS.Logging;
-using FenvoRix.Forms;
+using Vista.Extensions;
+using Vista.Diagnostics;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls
 {
@@ -51,7 +45,7 @@ namespace Vista.Controls
         /// missing, the send fails or an error is caught. The progress callback always gets a final
         /// 100.
         /// </summary>
-        public static string AddFileToImages(SystemManagerClient smc, string file, Action<string, int> progress = null, bool allowRename = true)
+        public static string AddFileToImages(SystemMgrClient smc, string file, Action<string, int> progress = null, bool allowRename = true)
         {
             var message = "Adding File...";
             try
@@ -153,7 +147,7 @@ namespace Vista.Controls
         /// The archive is built in a temp file and moved over the target only at the end, so a
         /// failure leaves the previous file in place.
         /// </summary>
-        public static bool SaveTreatments(SystemManagerClient smc, IEnumerable<Treatment> treatments, string file)
+        public static bool SaveTreatments(SystemMgrClient smc, IEnumerable<Treatment> treatments, string file)
         {
             Log.Info("Saving Treatments to " + file + ".");
 
@@ -227,7 +221,7 @@ namespace Vista.Controls
         /// Returns null on any failure. Referenced images are copied into the image folder,
         /// possibly under a unique name that the treatment is not updated to use.
         /// </summary>
-        public static IEnumerable<Treatment> LoadTreatments(SystemManagerClient smc, string file, Action<string, int> progress = null)
+        public static IEnumerable<Treatment> LoadTreatments(SystemMgrClient smc, string file, Action<string, int> progress = null)
         {
             Log.Info("Loading Treatments from " + file + ".");
 
@@ -280,7 +274,7 @@ namespace Vista.Controls
         /// <summary>
         /// Same scheme as SaveTreatments; only still-loader keys carry images.
         /// </summary>
-        public static bool SaveFunctionKeys(SystemManagerClient smc, IEnumerable<FunctionKey> functionKeys, string file)
+        public static bool SaveFunctionKeys(SystemMgrClient smc, IEnumerable<FunctionKey> functionKeys, string file)
         {
             Log.Info("Saving Function Keys to " + file + ".");
 
@@ -334,7 +328,7 @@ namespace Vista.Controls
         /// <summary>
         /// Same rules as LoadTreatments: ids are reset to -1 and null means failure.
         /// </summary>
-        public static IEnumerable<FunctionKey> LoadFunctionKeys(SystemManagerClient smc, string file, Action<string, int> progress = null)
+        public static IEnumerable<FunctionKey> LoadFunctionKeys(SystemMgrClient smc, string file, Action<string, int> progress = null)
         {
             Log.Info("Loading Function Keys from " + file + ".");
 

@@ -1,6 +1,5 @@
 using System;
 
-using Vista.FunctionKeys;
 
 namespace Vista.Controls
 {

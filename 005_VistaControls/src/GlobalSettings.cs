@@ -1,13 +1,7 @@
-using CDS.Extensions;
-using CDS.IO;
-using CDS.Serialization;
+using Vista.Extensions;
+using Vista.Runtime.Serialization;
 using System.Windows;
-using Vista.Controls.Styles;
-using Vista.Keyboard;
-using Vista.Keyboard.Base;
 using Vista.Licensing;
-using Vista.RCP;
-using Vista.TapePlayer.Core;
 
 namespace Vista.Controls
 {

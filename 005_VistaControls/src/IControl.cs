@@ -1,4 +1,5 @@
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls
 {
@@ -7,7 +8,7 @@ namespace Vista.Controls
 	/// </summary>
 	public interface IControl
 	{
-		void Startup(SystemManagerClient smc);
+		void Startup(SystemMgrClient smc);
 		void Shutdown();
 	}
 }

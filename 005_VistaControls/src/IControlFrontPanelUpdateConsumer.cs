@@ -1,4 +1,3 @@
-using Vista.FrontPanel;
 
 namespace Vista.Controls
 {

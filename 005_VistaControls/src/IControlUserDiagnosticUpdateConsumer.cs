@@ -1,4 +1,3 @@
-using Vista.Hardware.Diagnostics;
 
 namespace Vista.Controls
 {

@@ -1,4 +1,3 @@
-using CDS;
 using System.Drawing;
 using System.Reflection;
 

@@ -1,4 +1,3 @@
-using Vista.Elements;
 
 namespace Vista.Controls
 {

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System.Drawing;
 
-using CDS.Extensions;
+using Vista.Extensions;
 
 namespace Vista.Controls
 {

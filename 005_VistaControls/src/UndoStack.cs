@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 
-using CDS;
-using CDS.Data;
+using FenvoRix;
 
 namespace Vista.Controls
 {

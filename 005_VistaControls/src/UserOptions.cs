@@ -6,12 +6,9 @@ using System.IO;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-using CDS;
-using CDS.Logging;
-using CDS.Data;
-using CDS.Data.Diagnostics;
-using CDS.Desktop.Core;
-using CDS.Desktop.Helpers;
+using Vista.Diagnostics;
+using FenvoRix;
+using Vista.SystemManager.Diagnostics;
 using FenvoRix;
 using Vista.Net;
 using Vista.Controls.ValueConverters;
@@ -178,11 +175,11 @@ namespace Vista.Controls
         /// class never handles. Such edits do not reach OnPropertyChanged; only replacing the whole
         /// collection instance does.
         /// </summary>
-        private ObservableCollection<DiagnosticType> userDiagnosticsExceptions = new ObservableCollection<CDS.Data.Diagnostics.DiagnosticType>();
+        private ObservableCollection<DiagnosticType> userDiagnosticsExceptions = new ObservableCollection<Vista.SystemManager.Diagnostics.DiagnosticType>();
         [Browsable(false)]
         [Description("Stores a list of diagnostic test types which are exlcuded from realtime protection.")]
         [Category(UserDiagnostics)]
-        public ObservableCollection<CDS.Data.Diagnostics.DiagnosticType> UserDiagnosticsExceptions
+        public ObservableCollection<Vista.SystemManager.Diagnostics.DiagnosticType> UserDiagnosticsExceptions
         {
             get { return userDiagnosticsExceptions; }
             set

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Interop;
 
-using CDS.Extensions;
+using Vista.Extensions;
 
 using IWin32Window = System.Windows.Forms.IWin32Window;
 using DragEventArgs = System.Windows.Forms.DragEventArgs;

@@ -2,7 +2,7 @@
 
 using System.Drawing;
 using System.Windows.Forms;
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 using Janus.Windows.GridEX.EditControls;
 
 #endregion

@@ -2,7 +2,7 @@
 
 using System;
 using System.Drawing;
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Vista.Controls.Themes;

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 
 using Telerik.WinControls;
 using Telerik.WinControls.UI;

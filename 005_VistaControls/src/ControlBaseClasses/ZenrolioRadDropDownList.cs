@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 
 using Telerik.WinControls.UI;
 

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 
 using Telerik.WinControls.UI;
 

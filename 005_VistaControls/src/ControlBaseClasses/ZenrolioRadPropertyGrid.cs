@@ -1,4 +1,4 @@
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 
 using Telerik.WinControls.UI;
 

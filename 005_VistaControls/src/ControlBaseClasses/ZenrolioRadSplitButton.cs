@@ -1,6 +1,6 @@
 using System.Drawing;
 
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 
 using Telerik.WinControls.UI;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 
 using Telerik.WinControls.UI;
 

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 using Janus.Windows.ExplorerBar;
 
 namespace Vista.Controls.ControlBaseClasses

@@ -4,7 +4,6 @@ using Telerik.Windows.Controls;
 using System.Net;
 using System.Windows;
 using System.Windows.Input;
-using WpfControls.Console.SimulatorData;
 using Colors = System.Windows.Media.Colors;
 
 namespace Vista.Controls.Controller

@@ -4,15 +4,13 @@ using System.Web.Services.Description;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using FENVAVEL.Data;
+using FenvoRix;
 using FenvoRix;
 using Vista.Controller;
 using Vista.Controls.Controller;
-using Vista.Controls.Template;
-using Vista.FrontPanel;
-using Vista.FrontPanel.Bindable;
 using Vista.Net;
 using WpfControls.Console;
+using Vista.SystemManager.Net;
 
 
 namespace Vista.Controls.Controller
@@ -58,7 +56,7 @@ namespace Vista.Controls.Controller
 
 		private DrawingData data;
 
-		private SystemManagerClient smc;
+		private SystemMgrClient smc;
 
 		private LayerSelectionInfo layerSelectionInfo;
 
@@ -632,7 +630,7 @@ namespace Vista.Controls.Controller
 			}
 			catch (Exception E)
 			{
-				FENVAVEL.Logging.TraceQueue.Warn(this, "Exception in GetLayerBus: " + E.Message);
+				Vista.Diagnostics.TraceQueue.Warn(this, "Exception in GetLayerBus: " + E.Message);
 			}
 
 			bus = LayerBus.OFF;
@@ -684,7 +682,7 @@ namespace Vista.Controls.Controller
 			}
 			catch (Exception E)
 			{
-				FENVAVEL.Logging.TraceQueue.Warn(this, "Exception in IsColocated: " + E.Message);
+				Vista.Diagnostics.TraceQueue.Warn(this, "Exception in IsColocated: " + E.Message);
 			}
 
 			return false;
@@ -703,7 +701,7 @@ namespace Vista.Controls.Controller
 			}
 		}
 
-		public void Startup(SystemManagerClient smc)
+		public void Startup(SystemMgrClient smc)
 		{
 			this.smc = smc;
 			OnDataObjectChanged(DataObjectChangedEventArgs.All);

@@ -4,9 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using CDS.Logging;
+using Vista.Diagnostics;
 using Janus.Windows.UI.CommandBars;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Diagnostics {
 	/// <summary>
@@ -62,7 +63,7 @@ namespace Vista.Controls.Diagnostics {
 		private Janus.Windows.UI.CommandBars.UICommand placeholder1;
 		private Janus.Windows.UI.CommandBars.UICommand tracingLevel;
 		private Janus.Windows.UI.CommandBars.UICommand placeholder2;
-		private Net.SystemManagerClient smc;
+		private Vista.SystemManager.Net.SystemMgrClient smc;
 		private bool acceptingTraces;
 		private IContainer components;
 		private Janus.Windows.UI.CommandBars.UICommand tracingLevel1;
@@ -215,7 +216,7 @@ namespace Vista.Controls.Diagnostics {
 			Startup(null);
 		}
 
-		public void Startup(SystemManagerClient smc) {
+		public void Startup(SystemMgrClient smc) {
 			// Shutdown runs first so calling Startup again does not subscribe the handlers twice.
 			Shutdown();
 			acceptingTraces = true;

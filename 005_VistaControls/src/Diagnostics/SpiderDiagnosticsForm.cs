@@ -7,8 +7,6 @@ using System.ComponentModel;
 using System.Text;
 using Vista;
 using Vista.SystemManager;
-using Vista.SystemManager.Log;
-using Vista.SystemManager.Messages;
 using Vista.Controls.Diagnostics;
 
 using Vista.HAL.Spider;

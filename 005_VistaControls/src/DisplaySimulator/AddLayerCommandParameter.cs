@@ -1,4 +1,4 @@
-using CDS.Data;
+using FenvoRix;
 using Vista.Controls.InfoObjects;
 
 namespace Vista.Controls.DisplaySimulator

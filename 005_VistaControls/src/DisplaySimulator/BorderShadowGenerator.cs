@@ -8,18 +8,17 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
-using FENVAVEL.Data;
-using FENVAVEL.Drawing;
+using FenvoRix;
+using Vista.Drawing;
 
 using FenvoRix;
 using Vista.Extensions;
 using WpfControls;
-using WpfControls.Extensions;
 
-using Point = FENVAVEL.Drawing.Point;
+using Point = Vista.Drawing.Point;
 using Rect = System.Windows.Rect;
 using Size = System.Windows.Size;
-using Stretch = FENVAVEL.Drawing.Stretch;
+using Stretch = Vista.Drawing.Stretch;
 
 namespace Vista.Controls.DisplaySimulator
 {
@@ -50,7 +49,7 @@ namespace Vista.Controls.DisplaySimulator
             }
             catch(Exception ex)
             {
-                FENVAVEL.Logging.TraceQueue.Warn(this, "Exception generating border image file: " + ex.Message);
+                Vista.Diagnostics.TraceQueue.Warn(this, "Exception generating border image file: " + ex.Message);
                 return false;
             }
         }
@@ -100,7 +99,7 @@ namespace Vista.Controls.DisplaySimulator
             }
             catch (Exception ex)
             {
-                FENVAVEL.Logging.TraceQueue.Warn(this, "Exception generating border image file: " + ex.Message);
+                Vista.Diagnostics.TraceQueue.Warn(this, "Exception generating border image file: " + ex.Message);
                 return false;
             }
         }
@@ -126,7 +125,7 @@ namespace Vista.Controls.DisplaySimulator
         /// Queues the request for the STA worker and waits for it. Returns the generated drawing
         /// data, or null if queuing throws. The PNG is written only when targetFile is non-empty.
         /// </summary>
-        public static FENVAVEL.Drawing.DrawingData GenerateAndSaveFile(BorderShadowParameters parameters, string targetFile)
+        public static Vista.SystemManager.DrawingData GenerateAndSaveFile(BorderShadowParameters parameters, string targetFile)
         {
             try
             {
@@ -158,7 +157,7 @@ namespace Vista.Controls.DisplaySimulator
             }
             catch (Exception ex)
             {
-                FENVAVEL.Logging.TraceQueue.Warn(typeof(BorderShadowGenerator), "Exception generating bitmap border / shadow image: " + ex.Message);
+                Vista.Diagnostics.TraceQueue.Warn(typeof(BorderShadowGenerator), "Exception generating bitmap border / shadow image: " + ex.Message);
                 return null;
             }
         }
@@ -212,7 +211,7 @@ namespace Vista.Controls.DisplaySimulator
                 if (!parameters.TitleOnly && kf.HasShadow())
                 {
                     drawingSettings.ShadowIsEnabled = true;
-                    drawingSettings.ShadowColor = FENVAVEL.Drawing.Color.FromArgb(kf.ShadowRed, kf.ShadowGreen, kf.ShadowBlue);
+                    drawingSettings.ShadowColor = Vista.Drawing.Color.FromArgb(kf.ShadowRed, kf.ShadowGreen, kf.ShadowBlue);
                     drawingSettings.ShadowOffset = new Point(Convert.ToInt32(kf.ShadowHOffset * parameters.Scale), Convert.ToInt32(kf.ShadowVOffset * parameters.Scale));
                     drawingSettings.ShadowSize = Convert.ToInt32(kf.ShadowSize * parameters.Scale);
                     drawingSettings.ShadowSoftness = Convert.ToInt32(kf.ShadowSoftness * parameters.Scale);
@@ -281,7 +280,7 @@ namespace Vista.Controls.DisplaySimulator
                     sizeDesc = String.Format("size of {0}x{1}", drawingParams.MaximumSize.Width, drawingParams.MaximumSize.Height);
                 else
                     sizeDesc = String.Format("size pixels of {0}", drawingParams.MaximumPixels);
-                FENVAVEL.Logging.TraceQueue.Warn(typeof(BorderShadowGenerator),
+                Vista.Diagnostics.TraceQueue.Warn(typeof(BorderShadowGenerator),
                     "Border and shadow settings has exceeded the maximum " + sizeDesc);
             }
 
@@ -334,7 +333,7 @@ namespace Vista.Controls.DisplaySimulator
                             sizeDesc = String.Format("size of {0}x{1}", item.Parameters.MaximumSize.Width, item.Parameters.MaximumSize.Height);
                         else
                             sizeDesc = String.Format("size pixels of {0}", drawingSettings.MaximumPixels);
-                        FENVAVEL.Logging.TraceQueue.Warn(typeof(BorderShadowGenerator),
+                        Vista.Diagnostics.TraceQueue.Warn(typeof(BorderShadowGenerator),
                             "Border and shadow settings has exceeded the maximum " + sizeDesc);
                     }
 
@@ -366,7 +365,7 @@ namespace Vista.Controls.DisplaySimulator
                 }
                 catch (Exception ex)
                 {
-                    FENVAVEL.Logging.TraceQueue.Warn(typeof(BorderShadowGenerator), "Exception loading bitmap border image: " + ex.Message);
+                    Vista.Diagnostics.TraceQueue.Warn(typeof(BorderShadowGenerator), "Exception loading bitmap border image: " + ex.Message);
                     try
                     {
                         // The caller must be released even on failure, or it would wait forever.

@@ -5,8 +5,7 @@ using System.Windows;
 using System.Windows.Media;
 using FenvoRix;
 using Vista.Net;
-using CDS.Extensions;
-using WpfControls.Extensions;
+using Vista.Extensions;
 using Point = System.Windows.Point;
 using Size = System.Windows.Size;
 
@@ -49,9 +48,9 @@ namespace Vista.Controls.DisplaySimulator
         public double StretchAspectRatioScale = 1;
 
         public bool LayerTitleEnabled;
-        public CDS.Data.TitleLocation LayerTitleLocation;
-        public CDS.Data.TitlePosition LayerTitlePosition;
-        public CDS.Data.TitleSize LayerTitleSize;
+        public FenvoRix.TitleLocation LayerTitleLocation;
+        public FenvoRix.TitlePosition LayerTitlePosition;
+        public FenvoRix.TitleSize LayerTitleSize;
         public System.Windows.Media.Color LayerTitleForeground;
         public System.Windows.Media.Color LayerTitleBackground;
         public string LayerTitleText;
@@ -72,7 +71,7 @@ namespace Vista.Controls.DisplaySimulator
             LayerTitleText = dkf.Source;
         }
 
-        public void SetFill(CDS.Drawing.Color color) { _fill = color.ToString(); }
+        public void SetFill(Vista.Drawing.Color color) { _fill = color.ToString(); }
         public void SetFill(string fileName) { _fill = fileName; }
 
         /// <summary>
@@ -87,7 +86,7 @@ namespace Vista.Controls.DisplaySimulator
             if (_fill.IsNullOrEmpty()) return;
             // Colour text is tried first, so a fill only counts as an image path when it does not
             // parse as a colour.
-            if (CDS.Drawing.Color.TryParse(_fill, out var color)) WindowBrush = new SolidColorBrush(color.ToMediaColor());
+            if (Vista.Drawing.Color.TryParse(_fill, out var color)) WindowBrush = new SolidColorBrush(color.ToMediaColor());
             else if (File.Exists(_fill))
                 WindowBrush = new ImageBrush(new System.Windows.Media.Imaging.BitmapImage(new Uri(_fill, UriKind.Absolute))) { Stretch = Stretch.Fill, Viewport = GetViewPort() };
         }

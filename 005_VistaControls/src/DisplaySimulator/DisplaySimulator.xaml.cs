@@ -1,8 +1,7 @@
 #nullable enable
 
 #region " using "
-using FENVAVEL;
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -10,10 +9,8 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.ComponentModel;
 using Telerik.Windows.Controls;
-using WpfControls.Bindable.Common;
-using WpfControls.Bindable.Net;
-using FENVAVEL.Desktop;
-using FENVAVEL.Data;
+using Vista.SystemManager.Net.Bindable;
+using FenvoRix;
 using FenvoRix;
 using Vista.Net;
 using System.IO;

@@ -7,21 +7,20 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Effects;
 using System.Windows.Shapes;
-using WpfControls.Extensions;
 using CDSDrawing = CDS.Drawing;
-using DrawingHelper = CDS.Drawing.Extensions.DrawingHelper;
+using DrawingHelper = Vista.Drawing.Extensions.DrawingHelper;
 using WriteableBitmap = System.Windows.Media.Imaging.WriteableBitmap;
 
-using DrawingData = CDS.Drawing.DrawingData;
-using Point = CDS.Drawing.Point;
-using Size = CDS.Drawing.Size;
-using SizeI = CDS.Drawing.SizeI;
-using Rectangle = CDS.Drawing.Rectangle;
+using DrawingData = Vista.SystemManager.DrawingData;
+using Point = Vista.Drawing.Point;
+using Size = Vista.Drawing.Size;
+using SizeI = Vista.Drawing.SizeI;
+using Rectangle = Vista.Drawing.Rectangle;
 using Bitmap = System.Drawing.Bitmap;
 using PixelFormat = System.Drawing.Imaging.PixelFormat;
 using WPFImage = System.Windows.Controls.Image;
 using Path = System.Windows.Shapes.Path;
-using Stretch = CDS.Drawing.Stretch;
+using Stretch = Vista.Drawing.Stretch;
 
 namespace Vista.Controls.DisplaySimulator;
 

@@ -1,13 +1,13 @@
 using System;
 using System.Windows.Media;
-using FENVAVEL.Drawing;
+using Vista.Drawing;
 
 using Geometry = System.Windows.Media.Geometry;
 using Brush = System.Windows.Media.Brush;
-using Stretch = FENVAVEL.Drawing.Stretch;
-using Point = FENVAVEL.Drawing.Point;
-using Size2d = FENVAVEL.Drawing.Size;
-using Color = FENVAVEL.Drawing.Color;
+using Stretch = Vista.Drawing.Stretch;
+using Point = Vista.Drawing.Point;
+using Size2d = Vista.Drawing.Size;
+using Color = Vista.Drawing.Color;
 
 
 namespace Vista.Controls.DisplaySimulator

@@ -1,5 +1,4 @@
-using FENVAVEL;
-using FENVAVEL.Data;
+using FenvoRix;
 using Vista.Net;
 
 namespace Vista.Controls.DisplaySimulator

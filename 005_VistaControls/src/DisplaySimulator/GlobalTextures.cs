@@ -4,8 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Media;
-using CDS.Logging;
+using Vista.Diagnostics;
 using WpfControls.ValueConverters;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.DisplaySimulator
 {
@@ -40,9 +41,9 @@ namespace Vista.Controls.DisplaySimulator
 
         public bool Running { get; private set; }
 
-        public Vista.Net.SystemManagerClient SMC    { get; private set; } 
+        public Vista.SystemManager.Net.SystemMgrClient SMC    { get; private set; } 
 
-        public bool Startup(Vista.Net.SystemManagerClient smc)
+        public bool Startup(Vista.SystemManager.Net.SystemMgrClient smc)
         {
             // Stops any earlier loader thread and empties all lists first, so calling Startup
             // again never leaves two workers on the same queue.

@@ -5,7 +5,7 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 
 using Vista.Drawing;
-using FENVAVEL.Drawing;
+using Vista.Drawing;
 
 using GlobalSettingsCore;
 

@@ -5,7 +5,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Shapes;
 
-using CDS.Logging;
+using Vista.Diagnostics;
 
 namespace Vista.Controls.DisplaySimulator
 {

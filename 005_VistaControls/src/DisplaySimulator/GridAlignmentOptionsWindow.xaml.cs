@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Threading;
 using Telerik.Windows.Controls;
 
-using CDS.Drawing;
+using Vista.Drawing;
 
 namespace Vista.Controls.DisplaySimulator
 {

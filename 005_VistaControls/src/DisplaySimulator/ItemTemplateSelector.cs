@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using WpfControls.Bindable.Net;
+using Vista.SystemManager.Net.Bindable;
 
 namespace Vista.Controls.DisplaySimulator
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Vista.Net;
 using System.Collections.ObjectModel;
-using WpfControls.Bindable.Net;
-using FENVAVEL.Extensions;
+using Vista.SystemManager.Net.Bindable;
+using Vista.Extensions;
 using FenvoRix;
 
 namespace Vista.Controls.DisplaySimulator

@@ -6,11 +6,12 @@ using Telerik.Windows.Controls;
 using Carousel = Telerik.Windows.Controls.Carousel;
 
 using Vista.Drawing;
-using FENVAVEL.Drawing;
+using Vista.Drawing;
 
 using Vista.Net;
 
-using WpfControls.Bindable.Net;
+using Vista.SystemManager.Net.Bindable;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.DisplaySimulator
 {
@@ -44,7 +45,7 @@ namespace Vista.Controls.DisplaySimulator
 
         #region IControl Members
 
-        public void Startup(SystemManagerClient smc)
+        public void Startup(SystemMgrClient smc)
         {
             //next drawing-data update is treated as the first one
             firstDrawingDataUpdate = true;

@@ -1,7 +1,7 @@
-using CDS.Data;
-using CDS.Drawing;
-using CDS.Logging;
-using CDS.Serialization;
+using FenvoRix;
+using Vista.Drawing;
+using Vista.Diagnostics;
+using Vista.Runtime.Serialization;
 using Microsoft.Win32;
 using FenvoRix;
 using Vista.Controls.Forms;
@@ -18,11 +18,11 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
-using WpfControls.Bindable;
-using WpfControls.Bindable.Net;
+using FenvoRix.Bindable;
+using Vista.SystemManager.Net.Bindable;
 using WpfControls.Commands;
-using WpfControls.Core;
 using WpfControls.Dialogs;
+using Vista.SystemManager.Net;
 using SD = System.Drawing;
 
 namespace Vista.Controls.DisplaySimulator
@@ -52,7 +52,7 @@ namespace Vista.Controls.DisplaySimulator
         /// <summary>
         /// Must be called before any command runs, because every command calls through smc.
         /// </summary>
-        public void Startup(Vista.Net.SystemManagerClient smc)
+        public void Startup(Vista.SystemManager.Net.SystemMgrClient smc)
             {
             this.smc = smc;
             }
@@ -73,7 +73,7 @@ namespace Vista.Controls.DisplaySimulator
         /// Digit keys toggle layers in the selection. Every other handled key maps to a command or
         /// to a nudge or resize step on the active bus.
         /// </summary>
-        public void ProcessKey(DisplaySimulator sender, Key key, ModifierKeys modifiers, CDS.Data.MixerBus activeBus)
+        public void ProcessKey(DisplaySimulator sender, Key key, ModifierKeys modifiers, FenvoRix.MixerBus activeBus)
             {
             // Check for CTRL+number
             if((key >= Key.D0) && (key <= Key.D9))
@@ -611,7 +611,7 @@ namespace Vista.Controls.DisplaySimulator
                     if (!LoadToPixelSpace(ref buffer, ref pixelSpaceID))
                         return;
 
-                    string colorString = CDS.Serialization.TypeConverter.ToString(color);
+                    string colorString = Vista.Runtime.Serialization.TypeConverter.ToString(color);
 
                     if(buffer == BackgroundImageBuffer.Current)
                         this.smc.LoadBackgroundImage(smc.CurrentAccessType, pixelSpaceID, colorString);
@@ -910,7 +910,7 @@ namespace Vista.Controls.DisplaySimulator
                     colocateSelectedLayers = new RelayCommand("Colocate (C)", (param) =>
                         {
                         viewModel.AddUndoStep();
-                        CDS.Data.MixerBus bus = getMixerBus(param);
+                        FenvoRix.MixerBus bus = getMixerBus(param);
                         this.smc.Colocate(smc.CurrentAccessType, bus, true, this.selectedLayers);
                         });
 
@@ -969,7 +969,7 @@ namespace Vista.Controls.DisplaySimulator
                                 viewModel.AddUndoStep();
                                 // The bus is resolved through the key frame's pixel space, so the
                                 // paste lands on that layer's own bus.
-                                CDS.Data.MixerBus bus = getMixerBus(param);
+                                FenvoRix.MixerBus bus = getMixerBus(param);
                                 this.smc.ApplyKeyFrame(smc.CurrentAccessType, bus, dkf.LayerID, new KeyFrame(keyFrame), true);
                                 }
                             else
@@ -1005,7 +1005,7 @@ namespace Vista.Controls.DisplaySimulator
                 if(freezeLayer == null)
                     freezeLayer = new RelayCommand("Toggle Freeze (F)", (param) =>
                         {
-                        CDS.Data.MixerBus bus = this.getMixerBus(param);
+                        FenvoRix.MixerBus bus = this.getMixerBus(param);
                         this.smc.LayerFreezeToggle(smc.CurrentAccessType, bus, this.selectedLayers);
                         },
                         (param) =>
@@ -1048,7 +1048,7 @@ namespace Vista.Controls.DisplaySimulator
         #region Private Fields
 
         SimulatorViewModel viewModel;
-        Vista.Net.SystemManagerClient smc;
+        Vista.SystemManager.Net.SystemMgrClient smc;
 
         RelayCommand transitionBackground;
         RelayCommand removeAllLayers;

@@ -5,10 +5,10 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using FENVAVEL;
-using FENVAVEL.Drawing;
+using Vista.Drawing;
 using Vista.Net;
 using System.Windows;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.DynamicHelp
 {
@@ -72,7 +72,7 @@ namespace Vista.Controls.DynamicHelp
             if (info != null) updateFlowDocument(info.GetType());
         }
 
-        public void Startup(SystemManagerClient smc)
+        public void Startup(SystemMgrClient smc)
         {
         }
 

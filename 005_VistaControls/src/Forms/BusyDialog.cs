@@ -179,7 +179,7 @@ namespace Vista.Controls.Forms {
             this.lblTask.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.lblTask.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.lblTask.Font = new System.Drawing.Font(FENVAVEL.Desktop.Resources.Fonts.MainApplicationFont.MainFont.FontFamily, 9F);
+            this.lblTask.Font = new System.Drawing.Font(Vista.Controls.MainApplicationFont.MainFont.FontFamily, 9F);
             this.lblTask.Location = new System.Drawing.Point(8, 8);
             this.lblTask.Name = "lblTask";
             this.lblTask.Size = new System.Drawing.Size(344, 23);

@@ -4,10 +4,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using Vista.Controls.ControlBaseClasses;
-using FENVAVEL.Logging;
-using FENVAVEL.Desktop.Resources;
-using FENVAVEL.Serialization;
-using FENVAVEL.Desktop.Core;
+using Vista.Diagnostics;
+using Vista.Runtime.Serialization;
 
 namespace Vista.Controls.Forms {
    /// <summary>

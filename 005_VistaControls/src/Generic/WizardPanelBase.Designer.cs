@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 
 namespace Vista.Controls.Generic
 {

@@ -1,7 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Generic {
     public partial class WizardPanelBase : UserControl {
@@ -11,7 +12,7 @@ namespace Vista.Controls.Generic {
         /// <summary>
         /// Null until Startup is called and again after Shutdown.
         /// </summary>
-        protected Net.SystemManagerClient smc;
+        protected Vista.SystemManager.Net.SystemMgrClient smc;
         private object state;
         protected object StateObject {
             get { return state; }
@@ -29,7 +30,7 @@ namespace Vista.Controls.Generic {
         /// Shutdown runs first, including any override, so any earlier client is released before
         /// the new one is stored.
         /// </summary>
-        public virtual void Startup(Net.SystemManagerClient smc) {
+        public virtual void Startup(Vista.SystemManager.Net.SystemMgrClient smc) {
             Shutdown();
             this.smc = smc;
         }
@@ -72,7 +73,7 @@ namespace Vista.Controls.Generic {
                 try {
                     return Image.FromStream(imageStream);
                 } catch (Exception exp) {
-                    FENVAVEL.Logging.TraceQueue.Warn(this, "Exception getting panel image: " + exp.Message);
+                    Vista.Diagnostics.TraceQueue.Warn(this, "Exception getting panel image: " + exp.Message);
                     return null;
                 }
             }

@@ -5,7 +5,7 @@ namespace Vista.Controls.Generic
     using Microsoft.Win32;
     using System.Drawing;
 
-    using FENVAVEL.Logging;
+    using Vista.Diagnostics;
     using System.Diagnostics.CodeAnalysis;
 
     /// <summary>

@@ -5,17 +5,16 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using Telerik.WinControls.Data;
-using FENVAVEL.Desktop.Core;
 using SourceGrid2;
 using SourceGrid2.Cells;
 using SourceGrid2.Cells.Virtual;
 using SourceGrid2.Cells.Real;
 using SourceGrid2.Cells.Editors;
 using SourceGrid2.VisualModels;
-using FENVAVEL.Logging;
-using FENVAVEL.Serialization;
-using FENVAVEL.Sys;
+using Vista.Diagnostics;
+using Vista.Runtime.Serialization;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids
 {
@@ -1155,7 +1154,7 @@ namespace Vista.Controls.Grids
 			OnGridMouseWheel(e);
 		}
 
-		public virtual void Startup(SystemManagerClient smc)
+		public virtual void Startup(SystemMgrClient smc)
 		{ }
 
 		public virtual void Shutdown()

@@ -8,7 +8,6 @@ using SourceGrid2;
 using System.Windows.Forms;
 using SourceGrid2.Cells.Views;
 using Vista.Extensions;
-using Vista.SignalR.Client.Models;
 using System.IO;
 
 namespace Vista.Controls.Grids

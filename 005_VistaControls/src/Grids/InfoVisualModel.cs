@@ -14,8 +14,8 @@ namespace Vista.Controls.Grids
     /// </summary>
     public class InfoVisualModel : Common
     {
-        protected static readonly Font infoFont = new Font(CDS.Desktop.Resources.Fonts.MainApplicationFont.MainFont.FontFamily, 8.5f);
-        protected static readonly Font nameFont = new Font(CDS.Desktop.Resources.Fonts.MainApplicationFont.MainFont.FontFamily, 10f);
+        protected static readonly Font infoFont = new Font(Vista.Controls.MainApplicationFont.MainFont.FontFamily, 8.5f);
+        protected static readonly Font nameFont = new Font(Vista.Controls.MainApplicationFont.MainFont.FontFamily, 10f);
         protected VisualOptions vo = null;
         public InfoVisualModel(VisualOptions vo)
         {

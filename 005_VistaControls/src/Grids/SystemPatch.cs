@@ -1,9 +1,8 @@
 namespace Vista.Controls.Grids
 {
-    using FENVAVEL;
-    using FENVAVEL.Data;
-    using FENVAVEL.Drawing;
-    using FENVAVEL.Logging;
+    using FenvoRix;
+    using Vista.Drawing;
+    using Vista.Diagnostics;
     using Janus.Windows.UI.CommandBars;
     using Janus.Windows.UI.Tab;
     using SourceGrid2;
@@ -23,6 +22,7 @@ namespace Vista.Controls.Grids
     using Vista.Controls.InfoObjects;
     using Vista.Net;
     using Vista.QFT;
+using Vista.SystemManager.Net;
 
     public class SystemPatch : GridBase, IControl, IControlPropertyInfoProvider, IControlPropertyInfoConsumer, IControlClientDataObjectChangedConsumer, IControlDrawingDataUpdateConsumer, IControlUserOptionsChangedConsumer
     {
@@ -83,7 +83,7 @@ namespace Vista.Controls.Grids
 
         private SourceGrid2.Cells.Real.Cell hoverCell = null;
         private SourceGrid2.Cells.Real.Cell popupCell = null;
-        private SystemManagerClient smc = null;
+        private SystemMgrClient smc = null;
         private DrawingData drawingData = null;
 
         /// <summary>
@@ -524,7 +524,7 @@ namespace Vista.Controls.Grids
         }
         #endregion
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             // Startup begins by calling Shutdown so a second Startup starts from a clean state. A
             // null client leaves the grid unbuilt.

@@ -3,8 +3,8 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using FENVAVEL.Drawing;
-using FENVAVEL.Logging;
+using Vista.Drawing;
+using Vista.Diagnostics;
 
 using Janus.Windows.UI.CommandBars;
 
@@ -17,7 +17,7 @@ using Vista.Controls.Forms;
 using System.Collections.Generic;
 using System.Linq;
 using Vista.Net;
-using FENVAVEL.Extensions;
+using Vista.Extensions;
 using System.Windows.Threading;
 
 namespace Vista.Controls.Grids2

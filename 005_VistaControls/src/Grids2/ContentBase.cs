@@ -15,11 +15,11 @@ using Janus.Windows.UI.CommandBars;
 using FenvoRix;
 using Vista.Controller;
 using Vista.Controls.Grids2.Cells;
-using Vista.Elements;
 using Vista.Extensions;
 using Vista.Net;
 using PixelSpace = FenvoRix.PixelSpace;
-using FENVAVEL.Data;
+using FenvoRix;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids2
 {
@@ -104,7 +104,7 @@ namespace Vista.Controls.Grids2
         protected InfoView infoView = new InfoView(false);
         protected bool canCopy = true;
 
-        protected Vista.Net.SystemManagerClient smc = null;
+        protected Vista.SystemManager.Net.SystemMgrClient smc = null;
 
         protected Position rClickPos = Position.Empty;
 
@@ -584,7 +584,7 @@ namespace Vista.Controls.Grids2
         /// Invoked after the class has been added to the System Manager display visibility class.
         /// This will only be invoked once.
         /// </summary>
-        public virtual void Startup(SystemManagerClient smc)
+        public virtual void Startup(SystemMgrClient smc)
         {
             this.smc = smc;
 

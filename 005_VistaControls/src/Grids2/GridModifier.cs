@@ -73,7 +73,7 @@ namespace Vista.Controls.Grids2
             catch (Exception exc)
             {
                 // Try to get.. if fail, just leave..
-                CDS.Logging.TraceQueue.Error(this, exc, "Exception in GridModifier PanelPaint: " + exc.Message);
+                Vista.Diagnostics.TraceQueue.Error(this, exc, "Exception in GridModifier PanelPaint: " + exc.Message);
             }
             finally
             {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using Janus.Windows.UI.CommandBars;
 
 using SourceGrid3;
@@ -11,9 +11,9 @@ using FenvoRix;
 using Vista.Controller;
 using Vista.Controls.Forms;
 using Vista.Controls.Grids2.Cells;
-using Vista.Elements;
 using Vista.Extensions;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids2
 {
@@ -38,7 +38,7 @@ namespace Vista.Controls.Grids2
         /// The drawing data is loaded before base.Startup runs, because the FillCells call inside
         /// base.Startup already builds SourceInfos that use it.
         /// </summary>
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             if (smc != null)
                 data = smc.GetDrawingData(smc.CurrentAccessType);

@@ -4,22 +4,18 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using CDS.Extensions;
-using CDS.Imaging;
+using Vista.Extensions;
 using Janus.Windows.ExplorerBar;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Tab;
 using FenvoRix;
-using FenvoRix.Extensions;
+using Vista.Extensions;
 using Vista.Controls.Extensions;
 using Vista.Controls.Forms;
 using Vista.Controls.Generic;
 using Vista.Net;
 using Vista.QFT;
-using Vista.UI;
-using Vista.UI.Forms;
 using System.Threading.Tasks;
-using Vista.Desktop.Core;
 
 namespace Vista.Controls.Grids2
 {

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using Vista.Net;
 using FenvoRix;
 using Vista.QFT;
@@ -10,12 +10,13 @@ using Vista.QFT;
 namespace Vista.Controls.Grids2
 {
     using Vista.Controls.ControlBaseClasses;
+using Vista.SystemManager.Net;
 
     public class StillSyncOptionsDialog : ZenrolioRadForm
     {
         #region Private Fields
 
-        private readonly SystemManagerClient _smc;
+        private readonly SystemMgrClient _smc;
 
         private ZenrolioRadLabel label1;
         private ZenrolioRadLabel label2;
@@ -45,7 +46,7 @@ namespace Vista.Controls.Grids2
 
         #region Public Constructors
 
-        public StillSyncOptionsDialog(SystemManagerClient smc)
+        public StillSyncOptionsDialog(SystemMgrClient smc)
         {
             InitializeComponent();
 

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using CDS.Remoting.Common;
-using CDS.Logging;
+using Vista.Diagnostics;
 using Telerik.WinControls.UI;
 using Vista.Controls.ControlBaseClasses;
 

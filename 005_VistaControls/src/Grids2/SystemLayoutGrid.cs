@@ -6,9 +6,10 @@ using FenvoRix;
 using Vista.Controls.Grids2.Cells;
 using Vista.Controls.InfoObjects;
 using Vista.Net;
-using CDS.Data;
-using CDS.Drawing;
-using CDS.Logging;
+using FenvoRix;
+using Vista.Drawing;
+using Vista.Diagnostics;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids2
 {
@@ -32,7 +33,7 @@ namespace Vista.Controls.Grids2
     int renewalGroupShown = -1;
     InfoView rowHeaderView;
     RenewalGroupMap map;
-    SystemManagerClient smc;
+    SystemMgrClient smc;
     DrawingData data;
     bool forceUpdate;
     InfoView frameConfigView;
@@ -122,7 +123,7 @@ namespace Vista.Controls.Grids2
     #endregion
 
     #region Methods
-    public void Startup(SystemManagerClient smc)
+    public void Startup(SystemMgrClient smc)
     {
       // Startup can be called again with a new client; forceUpdate makes the first drawing update
       // rebuild the layout even if the stackups are unchanged.
@@ -374,7 +375,7 @@ namespace Vista.Controls.Grids2
       DoDragDrop(info, effects);
     }
 
-    public SystemManagerClient GetSMC()
+    public SystemMgrClient GetSMC()
     {
       return smc;
     }

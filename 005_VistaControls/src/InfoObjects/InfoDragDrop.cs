@@ -5,15 +5,15 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using System.Windows.Forms;
-using CDS.Data;
-using CDS.Extensions;
-using CDS.Logging;
+using FenvoRix;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using FenvoRix;
 using Vista.Extensions;
 using Vista.Net;
 using Vista.Peripherals.Routers;
-using WpfControls.Extensions;
 using Vista.Controls.Extensions;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.InfoObjects
 {
@@ -45,7 +45,7 @@ namespace Vista.Controls.InfoObjects
             supportedDragTypes.Add(typeof(BackgroundContentInfo));
         }
 
-        public static System.Windows.DragDropEffects DragOver(object sender, SystemManagerClient smc, System.Windows.DragEventArgs e, InfoBase dropInfo)
+        public static System.Windows.DragDropEffects DragOver(object sender, SystemMgrClient smc, System.Windows.DragEventArgs e, InfoBase dropInfo)
         {
             DragEventArgs args = e.Convert();
             // The WPF and Windows Forms DragDropEffects enums share their numeric values, so a
@@ -54,7 +54,7 @@ namespace Vista.Controls.InfoObjects
             return e.Effects;
         }
 
-        public static DragDropEffects DragOver(object sender, SystemManagerClient smc, DragEventArgs e, InfoBase dropInfo)
+        public static DragDropEffects DragOver(object sender, SystemMgrClient smc, DragEventArgs e, InfoBase dropInfo)
         {
             if (dropInfo == null)
                 return DragDropEffects.None;
@@ -81,7 +81,7 @@ namespace Vista.Controls.InfoObjects
                 return DragDropEffects.None;
         }
 
-        public static DragDropEffects Begin(SystemManagerClient smc, InfoBase info)
+        public static DragDropEffects Begin(SystemMgrClient smc, InfoBase info)
         {
             //Check we dont have a disallowed type of drag|drop
             if (supportedDragTypes.Contains(info.GetType()))
@@ -94,13 +94,13 @@ namespace Vista.Controls.InfoObjects
                 return DragDropEffects.None;
         }
 
-        public static bool DragDrop(object sender, SystemManagerClient smc, System.Windows.DragEventArgs e, InfoBase dropInfo)
+        public static bool DragDrop(object sender, SystemMgrClient smc, System.Windows.DragEventArgs e, InfoBase dropInfo)
         {
             DragEventArgs args = e.Convert();
             return DragDrop(sender, smc, args, dropInfo);
         }
 
-        public static bool DragDrop(object sender, SystemManagerClient smc, DragEventArgs e, InfoBase dropInfo)
+        public static bool DragDrop(object sender, SystemMgrClient smc, DragEventArgs e, InfoBase dropInfo)
         {
             // The drop repeats the same checks as DragOver, so it only goes ahead when the
             // drag-over pass would have accepted it.
@@ -121,7 +121,7 @@ namespace Vista.Controls.InfoObjects
 
         }
 
-        private static bool runDropCombination(object sender, SystemManagerClient smc, InfoBase dragInfo, InfoBase dropInfo, bool testOnly)
+        private static bool runDropCombination(object sender, SystemMgrClient smc, InfoBase dragInfo, InfoBase dropInfo, bool testOnly)
         {
             if (smc == null || dragInfo == null || dropInfo == null)
                 return false;
@@ -578,14 +578,14 @@ namespace Vista.Controls.InfoObjects
             return false;
         }
 
-        private static int getAvailableLayer(object sender, SystemManagerClient smc, int pixelSpaceID, SourceInfo source)
+        private static int getAvailableLayer(object sender, SystemMgrClient smc, int pixelSpaceID, SourceInfo source)
         {
             List<int> layerIDs = GetAvailableLayers(sender, smc, pixelSpaceID, source, GlobalSettings.User.IgnoreRenewalGroupForLayerAdd, true);
             // -1 means no free layer; callers check for it before using the ID.
             return (layerIDs.Count == 0) ? -1 : layerIDs[0];
         }
 
-        private static bool isLayerAvailable(object sender, SystemManagerClient smc, int layerID, int pixelSpaceID, bool ensureSameFrameGroup)
+        private static bool isLayerAvailable(object sender, SystemMgrClient smc, int layerID, int pixelSpaceID, bool ensureSameFrameGroup)
         {
             // ignoreRenewalGroup is the inverse of ensureSameFrameGroup, and the full list is
             // built (stopAtFirstAvailable false) so that Contains can test any layer, not just the
@@ -599,7 +599,7 @@ namespace Vista.Controls.InfoObjects
         /// <param name="smc">SMC</param>
         /// <param name="pixelSpaceID">Pixel space ID</param>
         /// <returns>Available layer IDs; null if no drawing data</returns>
-        public static List<int> GetAvailableLayers(object sender, SystemManagerClient smc, int pixelSpaceID)
+        public static List<int> GetAvailableLayers(object sender, SystemMgrClient smc, int pixelSpaceID)
         {
             return GetAvailableLayers(sender, smc, pixelSpaceID, GlobalSettings.User.IgnoreRenewalGroupForLayerAdd, true);
         }
@@ -612,7 +612,7 @@ namespace Vista.Controls.InfoObjects
         /// <param name="ignoreRenewalGroup">True to backtrack to a non-empty layer if renewal groupings don't match</param>
         /// <param name="stopAtFirstMatch">True to stop when finding first available layers as opposed to finding all matches</param>
         /// <returns>Available layer IDs; null if no drawing data</returns>
-        public static List<int> GetAvailableLayers(object sender, SystemManagerClient smc, int pixelSpaceID, bool ignoreRenewalGroup, bool stopAtFirstMatch)
+        public static List<int> GetAvailableLayers(object sender, SystemMgrClient smc, int pixelSpaceID, bool ignoreRenewalGroup, bool stopAtFirstMatch)
         {
             return GetAvailableLayers(sender, smc, pixelSpaceID, null, ignoreRenewalGroup, stopAtFirstMatch);
         }
@@ -626,7 +626,7 @@ namespace Vista.Controls.InfoObjects
         /// <param name="ignoreRenewalGroup">True to backtrack to a non-empty layer if renewal groupings don't match</param>
         /// <param name="stopAtFirstAvailable">True to stop when finding first available layers as opposed to finding all matches</param>
         /// <returns>Available layer IDs; null if no drawing data</returns>
-        public static List<int> GetAvailableLayers(object sender, SystemManagerClient smc, int pixelSpaceID, SourceInfo desiredSource, bool ignoreRenewalGroup, bool stopAtFirstAvailable)
+        public static List<int> GetAvailableLayers(object sender, SystemMgrClient smc, int pixelSpaceID, SourceInfo desiredSource, bool ignoreRenewalGroup, bool stopAtFirstAvailable)
         {
             // Null, not an empty list, means there is no client or drawing data.
             if (smc == null || smc.DrawingData == null)
@@ -737,7 +737,7 @@ namespace Vista.Controls.InfoObjects
             return layerIDs;
         }
 
-        private static void displayLayer(object sender, SystemManagerClient smc, MixerBus bus, int layerID, int pixelSpaceID)
+        private static void displayLayer(object sender, SystemMgrClient smc, MixerBus bus, int layerID, int pixelSpaceID)
         {
             //Any config source must be exited before proceeding
             KeyFrame kf = GetKeyFrame(sender);
@@ -757,14 +757,14 @@ namespace Vista.Controls.InfoObjects
                 };
         }
 
-        private static void ExitConfigSource(SystemManagerClient smc)
+        private static void ExitConfigSource(SystemMgrClient smc)
         {
             DrawingData dd = smc.DrawingData;
             if (dd != null && !string.IsNullOrEmpty(dd.ConfigSource))
                 smc.ExitSourceConfiguration(smc.CurrentAccessType);
         }
 
-        private static bool isLayerPatchedToRouter(SystemManagerClient smc, MixerBus bus, DrawingKeyFrame kf, string source)
+        private static bool isLayerPatchedToRouter(SystemMgrClient smc, MixerBus bus, DrawingKeyFrame kf, string source)
         {
             if (smc == null || string.IsNullOrEmpty(source))
                 return false;
@@ -772,7 +772,7 @@ namespace Vista.Controls.InfoObjects
             return isLayerPatchedToRouter(smc, bus, kf, smc.GetSource(smc.CurrentAccessType, source));
         }
 
-        private static bool isLayerPatchedToRouter(SystemManagerClient smc, MixerBus bus, DrawingKeyFrame kf, Source source)
+        private static bool isLayerPatchedToRouter(SystemMgrClient smc, MixerBus bus, DrawingKeyFrame kf, Source source)
         {
             if (source == null)
                 return false;

@@ -5,21 +5,12 @@ using System.Windows.Threading;
 using Telerik.WinControls.Primitives;
 using Telerik.WinControls.UI;
 using FenvoRix;
-using Vista.Elements;
-using Vista.Lib.Interfaces;
 using Vista.Net;
-using FenvoRix.MediaServer;
-using FENVAVEL;
-using Vista.Config.Settings;
-using FENVAVEL.Drawing;
-using FENVAVEL.Logging;
+using Vista.Drawing;
+using Vista.Diagnostics;
 using Vista.QFT;
-using Vista.Controls.PowerFX;
 using System.Timers;
-using Vista.Diagnostics.Config;
-using Vista.Diagnostics.Core;
-using Vista.FrontPanel;
-using Vista.Hardware.Diagnostics;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.InfoObjects
 {
@@ -30,7 +21,7 @@ namespace Vista.Controls.InfoObjects
     /// </summary>
     public abstract class UIMessageRouter : DispatcherObject
     {
-        private SystemManagerClient smc;
+        private SystemMgrClient smc;
         protected delegate void IterateControlsHandler<T>(IControlHandler<T> controlHandler) where T : class, IControl;
         protected delegate void SystemEventIteratorHandler<T>(AccessType t, IControlHandler<T> controlHandler) where T : class, IControl;
 
@@ -40,7 +31,7 @@ namespace Vista.Controls.InfoObjects
         public List<IControl> Controls { get; private set; }
         public bool IsRunning { get; private set; }
 
-        public UIMessageRouter(SystemManagerClient smc)
+        public UIMessageRouter(SystemMgrClient smc)
         {
             this.smc = smc;
 

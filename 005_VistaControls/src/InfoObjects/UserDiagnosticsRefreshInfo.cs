@@ -1,14 +1,6 @@
 using System;
-using Vista.Interop;
-using Vista.Lib.Interfaces;
 using FenvoRix;
-using Vista.Interop.Common.Interfaces;
-using Vista.Interop.Common.STTLCP;
-using FENVAVEL.Data;
-using FenvoRix.RefreshConfig;
-using Vista.Controls.InfoObjects.UserInfo;
-using Vista.Hardware.Diagnostics;
-using Vista.Host;
+using FenvoRix;
 
 namespace Vista.Controls.InfoObjects
 {

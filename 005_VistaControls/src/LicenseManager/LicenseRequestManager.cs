@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using Vista.Controls.LicenseManager;
 using Vista.Controls.Generic;
 using Vista.Net;
-using Vista.Controls.Tools;
+using Vista.SystemManager.Net;
 namespace Vista.Controls.LicenseManager {
 	public class LicenseRequestManager : WizardFormBase {
 		/// <summary>
@@ -10,7 +10,7 @@ namespace Vista.Controls.LicenseManager {
 		/// </summary>
 		LicenseWizardState state = new LicenseWizardState();
 
-		public LicenseRequestManager(SystemManagerClient smc) : base(smc) {
+		public LicenseRequestManager(SystemMgrClient smc) : base(smc) {
 			this.Text = "Spyder License Manager";
 		}
 

@@ -8,7 +8,6 @@ using FenvoRix;
 using Vista.Diagnostics;
 using Vista.Drawing;
 using Vista.Extensions;
-using Vista.Links.RouterDriver;
 using Vista.Peripherals.Routers;
 using Vista.Runtime.Serialization;
 using Vista.SystemManager.Net;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using FenvoRix;
-using Vista.Runtime.Core;
 using Vista.Runtime.Serialization;
 
 namespace Vista.Controls.ParallelConfiguration {

@@ -8,10 +8,9 @@ using Vista.Net;
 using Vista.Controls.Forms;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.PropertyPanels.CommonControls;
-using FENVAVEL.Logging;
-using FENVAVEL.Drawing;
+using Vista.Diagnostics;
+using Vista.Drawing;
 using System.Threading.Tasks;
-using WpfControls.Extensions;
 
 namespace Vista.Controls.PropertyPanels
 {

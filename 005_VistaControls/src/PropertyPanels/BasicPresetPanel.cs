@@ -3,22 +3,18 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using CDS.Drawing;
-using CDS.Extensions;
-using CDS.Logging;
+using Vista.Drawing;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using Janus.Windows.UI.Dock;
 using Telerik.WinControls;
 using Telerik.WinControls.UI.Docking;
 using Telerik.WinControls.GridView;
 using Vista.Controls.PropertyPanels.CommonControls;
 using Vista.Drawing;
-using Vista.BasicPresets;
 using FenvoRix;
 using Vista.Net;
-using Vista.Project.Macros;
-using Vista.Project.Serialization;
-using Vista.Resources;
-using WpfControls.Extensions;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -55,7 +51,7 @@ namespace Vista.Controls.PropertyPanels
 			drawingData = e;
 		}
 
-		public override void Startup(SystemManagerClient smc)
+		public override void Startup(SystemMgrClient smc)
 		{
 			base.Startup(smc);
 		}

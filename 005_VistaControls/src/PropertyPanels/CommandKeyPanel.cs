@@ -5,23 +5,21 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using System.Collections.Generic;
 
-using CDS.Drawing;
-using CDS.Logging;
+using Vista.Drawing;
+using Vista.Diagnostics;
 
 using Telerik.WinControls.UI;
 using Telerik.WinControls;
 
-using Vista.CommandKeys;
 using FenvoRix;
 using Vista.Net;
 using Vista.Peripherals.MachineControl;
 
 using WpfControls;
-using WpfControls.Extensions;
-using Vista.Elements;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.PropertyPanels.ViewModels;
 using Vista.Controls.PropertyPanels.CommonControls;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -106,7 +104,7 @@ namespace Vista.Controls.PropertyPanels
 			return String.Format("Port {0}: {1}", portID + 1, portName);
 		}
 
-		public override void Startup(SystemManagerClient smc)
+		public override void Startup(SystemMgrClient smc)
 		{
 			base.Startup(smc);
 		}
@@ -168,7 +166,7 @@ namespace Vista.Controls.PropertyPanels
 				cbType.SelectedValue = current?.Absolute;
 				cbClockSource.SelectedValue = current?.ClockSourceId;
 				chkCustomColorDefined.Checked = current?.HasCustomColor ?? false;
-				btnRegisterColor.Value = (current?.CustomColor ?? CDS.Drawing.Color.LightBlue).ToDrawingColor();
+				btnRegisterColor.Value = (current?.CustomColor ?? Vista.Drawing.Color.LightBlue).ToDrawingColor();
 				var commandKeys = smc?.GetCommandKeys(smc.CurrentAccessType);
 				_commandKeyListEditorViewModel.Update(commandKeys, current);
 				// The key list is shown only for keys with IsMultiple set.
@@ -498,7 +496,7 @@ namespace Vista.Controls.PropertyPanels
 		/// </summary>
 		private void btnRegisterColor_Validated(object sender, EventArgs e)
 		{
-			if(CDS.Drawing.Color.TryParse(btnRegisterColor.ColorBoxElement.Text, out CDS.Drawing.Color c))
+			if(Vista.Drawing.Color.TryParse(btnRegisterColor.ColorBoxElement.Text, out Vista.Drawing.Color c))
 				btnRegisterColor.Value = c.ToDrawingColor();
 		}
 	}

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 
 using FenvoRix;
 using Vista.Controls.PropertyPanels.CommonControls;

@@ -4,11 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using Janus.Windows.ExplorerBar;
 using Vista.Net;
-using FENVAVEL.Data;
+using FenvoRix;
 using Vista.Controls.PropertyPanels.CommonControls;
+using Vista.SystemManager.Net;
                
 namespace Vista.Controls.PropertyPanels
 {
@@ -127,7 +128,7 @@ namespace Vista.Controls.PropertyPanels
             }
         }
        
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
         }

@@ -14,7 +14,6 @@ using System.Net;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.EditControls;
 using Vista.SystemManager.Net;
-using FenvoRix.Net;
 using FenvoRix;
 
 namespace Vista.Controls.PropertyPanels {

@@ -1,7 +1,6 @@
-using CDS;
-using CDS.Drawing;
-using CDS.Extensions;
-using CDS.Logging;
+using Vista.Drawing;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

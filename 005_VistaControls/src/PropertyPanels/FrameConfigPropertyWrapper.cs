@@ -2,7 +2,6 @@ using System.Drawing;
 
 using FenvoRix;
 
-using WpfControls.Extensions;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Janus.Windows.ExplorerBar;
 using Vista.Controls.ControlBaseClasses;
-using Vista.Controls.HelperClasses;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
-using Vista.Controls.HelperClasses;
-using Vista.CommandProcessor;
 using Vista.Net;
-using FENVAVEL.Data;
+using FenvoRix;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -30,7 +28,7 @@ namespace Vista.Controls.PropertyPanels
             this.InitializeComponent();
 
             // Fill in sync source.
-            foreach (FENVAVEL.Data.SyncSource syncSource in Enum.GetValues(typeof(FENVAVEL.Data.SyncSource)))
+            foreach (FenvoRix.SyncSource syncSource in Enum.GetValues(typeof(FenvoRix.SyncSource)))
                 this.cbSyncSource.Items.Add(new Telerik.WinControls.UI.RadListDataItem(syncSource.ToString(), syncSource));
 
             // Default to the first sync source.
@@ -90,7 +88,7 @@ namespace Vista.Controls.PropertyPanels
 
             // The temperature list gets no default index here. Its selection comes only from the
             // loaded configuration.
-            foreach(FENVAVEL.Data.TemperatureFormat temperatureFormat in Enum.GetValues(typeof(FENVAVEL.Data.TemperatureFormat)))
+            foreach(FenvoRix.TemperatureFormat temperatureFormat in Enum.GetValues(typeof(FenvoRix.TemperatureFormat)))
             {
                 cbTemperatureDisplay.Items.Add(new Telerik.WinControls.UI.RadListDataItem(temperatureFormat.ToString(), temperatureFormat));
             }
@@ -288,7 +286,7 @@ namespace Vista.Controls.PropertyPanels
             {
                 // A failure part way through leaves the controls that were already filled as they
                 // are. The operator is warned that the shown data may not be accurate.
-                FENVAVEL.Logging.TraceQueue.Warn(this, "Exception pushing system config to controls: " + ex.Message);
+                Vista.Diagnostics.TraceQueue.Warn(this, "Exception pushing system config to controls: " + ex.Message);
                 string message = "A problem occurred while loading the frame configuration panel.  Data shown in this panel may not be accurate.\r\n\r\nPlease check alert viewer for more details.";
                 DefaultMessageBox.Show(this, message, "Error Loading", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -314,7 +312,7 @@ namespace Vista.Controls.PropertyPanels
                 // The numeric box holds an Int32 value type, so it is cast straight to int.
                 current.UdpControlPort = (int)this.txtUdpPort.Value;
 
-                current.SyncSource = (FENVAVEL.Data.SyncSource)this.cbSyncSource.SelectedValue;
+                current.SyncSource = (FenvoRix.SyncSource)this.cbSyncSource.SelectedValue;
 
                 current.LoadBackgroundsOnStartup = this.chkLoadBackgrounds.Checked;
 
@@ -398,7 +396,7 @@ namespace Vista.Controls.PropertyPanels
             }
             catch (Exception ex)
             {
-                FENVAVEL.Logging.TraceQueue.Warn(this, "Exception setting frame data: " + ex.Message);
+                Vista.Diagnostics.TraceQueue.Warn(this, "Exception setting frame data: " + ex.Message);
                 string message = "A problem occurred while applying settings from the frame configuration panel.\r\n\r\nPlease check alert viewer for more details.";
                 DefaultMessageBox.Show(this, message, "Error Loading", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }

@@ -8,16 +8,14 @@ using System.Windows.Forms;
 using System.Net;
 
 using FenvoRix;
-using Vista.FunctionKeys;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.PropertyPanels.CommonControls;
 using Telerik.WinControls.UI;
-using CDS.Data;
-using Vista.Controls.Dialogs.Destinations;
+using FenvoRix;
 using Vista.Net;
 
-using MultiviewerPresetType = CDS.Data.MultiviewerPresetType;
-using MultiviewerConfigData = CDS.Data.Multiviewer.MultiviewerConfigData;
+using MultiviewerPresetType = FenvoRix.MultiviewerPresetType;
+using MultiviewerConfigData = FenvoRix.Multiviewer.MultiviewerConfigData;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -2,18 +2,13 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using CDS.Data.Multiviewer;
-using CDS.Extensions;
-using CDS.Logging;
-using CDS.Utilities;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Data;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
-using Vista.FunctionKeys;
 using Vista.Net;
-using Vista.Net.Definitions;
-using Vista.PropertyPanels.CommonControls;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -1,4 +1,3 @@
-using FENVAVEL.Data.Multiviewer;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -7,18 +6,18 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using FenvoRix;
-using FenvoRix.Extensions;
+using Vista.Extensions;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.PropertyPanels;
-using Vista.FunctionKeys;
 using Vista.Net;
 
 using Telerik.WinControls;
 using Telerik.WinControls.Enumerations;
 using Telerik.WinControls.UI;
 
-using FENVAVEL.Data;
-using FENVAVEL.Logging;
+using FenvoRix;
+using Vista.Diagnostics;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -166,7 +165,7 @@ namespace Vista.Controls.PropertyPanels
             GetAndSetMultiviewerPresetsBasedOnOutput(cboMultiviewerOutputList.SelectedValue as MultiviewerConfigData);
         }
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
 

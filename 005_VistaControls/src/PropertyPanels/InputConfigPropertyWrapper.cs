@@ -1,6 +1,5 @@
 using FenvoRix;
 using System.ComponentModel;
-using WpfControls.Editors;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -1,11 +1,10 @@
 using System.ComponentModel;
 using System.Drawing;
-using FENVAVEL.Data;
 using FenvoRix;
-using WpfControls.Extensions;
-using ColorLevelsData = FENVAVEL.Data.ColorLevelsData;
-using KeyerMode = FENVAVEL.Data.KeyerMode;
-using StereoFirstEye = FENVAVEL.Data.StereoFirstEye;
+using FenvoRix;
+using ColorLevelsData = FenvoRix.ColorLevelsData;
+using KeyerMode = FenvoRix.KeyerMode;
+using StereoFirstEye = FenvoRix.StereoFirstEye;
 
 
 namespace Vista.Controls.PropertyPanels

@@ -6,13 +6,10 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using CDS;
-using CDS.Data;
-using CDS.Desktop.Events;
-using CDS.Desktop.Resources;
-using CDS.Desktop.Resources.Fonts;
-using CDS.Extensions;
-using CDS.Logging;
+using FenvoRix;
+using Vista.Controls;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using Janus.Windows.UI.CommandBars;
 using Prism.Events;
 using Telerik.WinControls.UI;
@@ -22,10 +19,10 @@ using Vista.Controls.Forms;
 using Vista.Controls.Generic;
 using Vista.Controls.PropertyPanels;
 using Vista.Controls.PropertyPanels.CommonControls;
-using Vista.Elements;
 using Vista.Extensions;
 using Vista.IO;
 using Vista.Net;
+using Vista.SystemManager.Net;
 using MessageBox = CDS.Desktop.Forms.MessageBox;
 
 namespace Vista.Controls.PropertyPanels
@@ -1057,7 +1054,7 @@ namespace Vista.Controls.PropertyPanels
             }
         }
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             // Startup calls Shutdown first so repeated startups do not add event handlers twice.
             Shutdown();

@@ -3,22 +3,19 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using FenvoRix;
-using Vista.Controls.ControlInfoClasses;
-using CDS.Extensions;
+using Vista.Extensions;
 using System.Linq;
-using Vista.Controls.Dialogs;
 using Vista.Controls.Forms;
-using Vista.Controls.VirtualizerColors;
-using Vista.Controls.VirtualizerColors.Internals.ColorSets;
 using Vista.Extensions;
 using Janus.Windows.ExplorerBar;
 using Vista.Net;
-using InputStereoMode = CDS.Data.InputStereoMode;
+using InputStereoMode = FenvoRix.InputStereoMode;
 using MasterConnectorHelpers = FenvoRix.MasterConnectorHelpers;
 using Observable = CDS.Common.Observable;
 using RouterData = FenvoRix.RouterData;
 using Source = FenvoRix.Source;
-using CDS.Data;
+using FenvoRix;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -515,7 +512,7 @@ namespace Vista.Controls.PropertyPanels
             {
                 string msg = "Failed to create new source.\r\n\r\n" +
                              "Details: " + xcptn.Message;
-                CDS.Logging.TraceQueue.Warn(this, msg);
+                Vista.Diagnostics.TraceQueue.Warn(this, msg);
                 SmartMessageBox.Show(
                     this,
                     msg,
@@ -679,7 +676,7 @@ namespace Vista.Controls.PropertyPanels
             OnPropertyInfoClicked(info);
         }
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
             cbRouter.Startup(smc);

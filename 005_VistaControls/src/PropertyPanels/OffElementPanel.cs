@@ -1,11 +1,11 @@
-using Vista.Elements;
 using Vista.Extensions;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -40,7 +40,7 @@ namespace Vista.Controls.PropertyPanels
             InitializeComponent();
         }
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
             sizePosition.Startup(this.smc);

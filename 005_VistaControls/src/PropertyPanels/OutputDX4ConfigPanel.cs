@@ -11,7 +11,6 @@ using Vista.Controls.Forms;
 using Janus.Windows.ExplorerBar;
 using SourceLibrary;
 using Vista.SystemManager;
-using Vista.Controls.PropertyPanels.CommonControls.ListViewTable;
 using Vista.Diagnostics;
 
 namespace Vista.Controls.PropertyPanels

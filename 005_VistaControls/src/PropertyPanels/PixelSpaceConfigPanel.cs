@@ -2,9 +2,9 @@ using System;
 using System.Text;
 using FenvoRix;
 using Vista.Net;
-using FENVAVEL.Data;
-using WpfControls.Extensions;
-using FENVAVEL.Logging;
+using FenvoRix;
+using Vista.Diagnostics;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -28,7 +28,7 @@ namespace Vista.Controls.PropertyPanels
 
       // Startup
       //---------
-      public override void Startup( SystemManagerClient smc )
+      public override void Startup( SystemMgrClient smc )
       {
          base.Startup(smc);
          this.testPattern2.Startup(smc);
@@ -74,7 +74,7 @@ namespace Vista.Controls.PropertyPanels
                current = updated.Clone();
 
                // Titling and Test Pattern only available if model is Master (not passive slave)
-               bool roleMasterOrActive = smc.DrawingData.GetMasterFrameModelInfo().HasCapability(FENVAVEL.Data.ModelCapability.Master);
+               bool roleMasterOrActive = smc.DrawingData.GetMasterFrameModelInfo().HasCapability(FenvoRix.ModelCapability.Master);
                this.TitlingPanel.Visible = roleMasterOrActive;
                this.TestPatternPanel.Visible = roleMasterOrActive;
                pushToControls();

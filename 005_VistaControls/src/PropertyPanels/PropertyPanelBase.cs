@@ -5,14 +5,14 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using Janus.Windows.ExplorerBar;
 using Janus.Windows.UI.Tab;
-using CDS.Serialization;
-using CDS.Data;
+using Vista.Runtime.Serialization;
+using FenvoRix;
 using FenvoRix;
 using Vista.Controls.Forms;
 using Vista.Controls.ControlBaseClasses;
-using Vista.Elements;
-using CDS.Extensions;
+using Vista.Extensions;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -122,7 +122,7 @@ namespace Vista.Controls.PropertyPanels
         /// <summary>
         /// System manager client advising panel, may be null
         /// </summary>
-        public SystemManagerClient smc { get; set; }
+        public SystemMgrClient smc { get; set; }
 
         readonly object _fileLock = new object();
 
@@ -295,7 +295,7 @@ namespace Vista.Controls.PropertyPanels
         }
 
         // Ensures that only one system manager (smc) is observer at any given time.
-        public virtual void Startup(SystemManagerClient smc)
+        public virtual void Startup(SystemMgrClient smc)
         {
             // Shutdown runs before the new client is stored, so any override that releases the
             // previous client sees the old smc.
@@ -371,7 +371,7 @@ namespace Vista.Controls.PropertyPanels
         }
 
 
-        void IControlDrawingDataUpdateConsumer.OnDrawingDataUpdate(Vista.Net.DrawingData data)
+        void IControlDrawingDataUpdateConsumer.OnDrawingDataUpdate(Vista.SystemManager.DrawingData data)
         {
             this.OnDrawingDataUpdate(this, data);
         }

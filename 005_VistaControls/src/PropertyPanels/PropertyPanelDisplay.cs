@@ -5,7 +5,6 @@ using Vista.SystemManager;
 using Janus.Windows.ExplorerBar;
 using Vista.SystemManager.Net;
 using System.ComponentModel;
-using Vista.Resources;
 using System.Collections;
 using Janus.Windows.UI.CommandBars;
 using Vista.Diagnostics;

@@ -3,16 +3,15 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using CDS;
 using FenvoRix;
-using Vista.Controls.FormUtilities;
 using Vista.Net;
 using Vista.Peripherals.Routers;
-using CDS.Logging;
+using Vista.Diagnostics;
 using Janus.Windows.GridEX.EditControls;
 using Telerik.WinControls.UI;
 using Vista.Controls.Forms;
 using Vista.Peripherals;
+using Vista.SystemManager.Net;
 
 
 namespace Vista.Controls.PropertyPanels
@@ -243,7 +242,7 @@ namespace Vista.Controls.PropertyPanels
             }
         }
 
-		public override void Startup(SystemManagerClient smc) {
+		public override void Startup(SystemMgrClient smc) {
             // Shutdown runs first, so calling Startup again does not leave the connector control
             // started twice.
             Shutdown();

@@ -17,8 +17,8 @@ using System.Windows.Forms;
 using Vista.Controls.Forms;
 #endif
 
-using CDS.Data;
-using CDS.Logging;
+using FenvoRix;
+using Vista.Diagnostics;
 
 using FenvoRix;
 using Vista.Controls.Forms;
@@ -27,8 +27,8 @@ using Vista.SystemManager;
 using Vista.Net;
 
 using Telerik.WinControls.UI;
+using Vista.SystemManager.Net;
 
-using WpfControls.Views;
 
 #endregion
 
@@ -505,7 +505,7 @@ namespace Vista.Controls.PropertyPanels
             }
         }
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             Shutdown();
             base.Startup(smc);

@@ -1,4 +1,4 @@
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using Janus.Windows.ExplorerBar;
 using System;
 using System.IO;

@@ -1,7 +1,6 @@
-using CDS.Data;
-using CDS.Drawing.TestPatterns;
-using CDS.Extensions;
-using CDS.Logging;
+using FenvoRix;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using Janus.Windows.EditControls;
 using System;
 using System.Collections.Generic;
@@ -13,7 +12,7 @@ using Vista.Controls.Extensions;
 using Vista.Controls.Generic;
 using Vista.Extensions;
 using Vista.Net;
-using WpfControls.Extensions;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels;
 
@@ -61,7 +60,7 @@ public class TestPatternControl : UserControl
 
     private List<Control> _bitmapTPGControls = new List<Control>();
 
-    private SystemManagerClient _smc;
+    private SystemMgrClient _smc;
 
     private System.ComponentModel.Container components = null;
 
@@ -765,7 +764,7 @@ public class TestPatternControl : UserControl
         RequestDataObjectChangedForFileAddedEvent?.FireEvent(this, new FenvoRix.FileAddedEventArgs(fileName, true));
     }
 
-    public void Startup(Vista.Net.SystemManagerClient smc)
+    public void Startup(Vista.SystemManager.Net.SystemMgrClient smc)
     {
         this._smc = smc;
     }

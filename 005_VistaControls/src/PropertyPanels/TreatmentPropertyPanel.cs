@@ -1,13 +1,14 @@
 using System;
 using System.Windows.Forms;
 
-using CDS.Logging;
+using Vista.Diagnostics;
 
 using FenvoRix;
 using Vista.Controls;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.PropertyPanels.CommonControls;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -40,7 +41,7 @@ namespace Vista.Controls.PropertyPanels
 			InitializePanelStartState(this);
 		}
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
         }

@@ -4,6 +4,7 @@ using Vista.Net;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.Forms;
 using Janus.Windows.ExplorerBar;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -36,7 +37,7 @@ namespace Vista.Controls.PropertyPanels
             client.Startup(System.Net.IPAddress.Loopback);
         }
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
 

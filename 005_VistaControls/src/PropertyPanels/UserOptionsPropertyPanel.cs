@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Vista.Net;
 using Vista.Controls.ControlBaseClasses;
 using Janus.Windows.ExplorerBar;
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using Telerik.WinControls.UI;
 
 namespace Vista.Controls.PropertyPanels

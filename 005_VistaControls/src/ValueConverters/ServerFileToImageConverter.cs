@@ -1,4 +1,4 @@
-using CDS.Logging;
+using Vista.Diagnostics;
 using System;
 using System.Globalization;
 
@@ -9,20 +9,21 @@ using System.Windows.Media;
 using FenvoRix;
 using Vista.Net;
 using WpfControls.ValueConverters;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.ValueConverters
 {
     public class ServerFileToImageConverter : DependencyObject, IValueConverter
     {
-        public SystemManagerClient SMC
+        public SystemMgrClient SMC
         {
-            get { return (SystemManagerClient)GetValue(SMCProperty); }
+            get { return (SystemMgrClient)GetValue(SMCProperty); }
             set { SetValue(SMCProperty, value); }
         }
 
         public static readonly DependencyProperty SMCProperty =
             DependencyProperty.Register("SMC",
-            typeof(SystemManagerClient), typeof(ServerFileToImageConverter));
+            typeof(SystemMgrClient), typeof(ServerFileToImageConverter));
 
         private static object fileLock = new object();
         private static FilePathToImageSourceConverter imageConverter = new FilePathToImageSourceConverter();

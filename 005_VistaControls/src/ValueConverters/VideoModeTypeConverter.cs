@@ -1,5 +1,5 @@
-using CDS.Data;
-using CDS.Extensions;
+using FenvoRix;
+using Vista.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -395,6 +395,45 @@ namespace Vista.Diagnostics
 		}
 
 
+		/// <summary>
+		/// Sender-first forms used by the control library: the message is a composite format when
+		/// arguments follow, and an exception is written after the message.
+		/// </summary>
+		public static void Trace(object Sender, string Message, params object[] Args)
+		{
+			Trace(format(Message, Args), TracingLevel.Information, Sender);
+		}
+
+		public static void Info(object Sender, string Message, params object[] Args)
+		{
+			Trace(format(Message, Args), TracingLevel.Information, Sender);
+		}
+
+		public static void Warn(object Sender, string Message, params object[] Args)
+		{
+			Trace(format(Message, Args), TracingLevel.Warning, Sender);
+		}
+
+		public static void Warn(object Sender, Exception Ex, string Message)
+		{
+			Trace(Message + Environment.NewLine + Ex, TracingLevel.Warning, Sender);
+		}
+
+		public static void Error(object Sender, string Message, params object[] Args)
+		{
+			Trace(format(Message, Args), TracingLevel.Error, Sender);
+		}
+
+		public static void Error(object Sender, Exception Ex, string Message)
+		{
+			Trace(Message + Environment.NewLine + Ex, TracingLevel.Error, Sender);
+		}
+
+		static string format(string Message, object[] Args)
+		{
+			return Args == null || Args.Length == 0 ? Message : string.Format(Message, Args);
+		}
+
 		public static void TraceIf(bool Condition, string Message)
 		{
 			if (currentQueue != null)

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Linq;
 
 using Vista.IO.USB;
-using Vista.IO.Arcnet;
 using Vista.Runtime.Serialization;
 using Vista.Diagnostics;
 using Vista.HAL;

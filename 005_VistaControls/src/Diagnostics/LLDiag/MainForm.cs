@@ -10,27 +10,14 @@ using System.Threading;
 using System.Windows.Forms;
 
 using Janus.Windows.GridEX;
-using Vista.Controluino;
-using Vista.Controls.Diagnostics.LLDiag.AVR;
-using Vista.Controls.Diagnostics.LLDiag.Controluino;
-using Vista.Controls.Diagnostics.LLDiag.LLD;
-using Vista.Controls.Diagnostics.LLDiag.Spider5F;
 
 using Vista.Controller;
-using Vista.Controller.Commands.Slave;
-using Vista.Controller.External;
-using Vista.Controller.PSOC;
 using Vista.Diagnostics;
 using Vista.HAL;
 using Vista.HAL.Cricket;
-using Vista.HAL.Engine;
-using Vista.Controller.Diagnostics;
-using Vista.HAL.FlashProgrammer;
 using Vista.HAL.Spider;
-using Vista.HAL.USBLoopback;
 using Vista.IO.USB;
 using Vista.SystemManager.Net;
-using Vista.Controls.Diagnostics.LLDiag.Logger;
 
 namespace Vista.Controls.Diagnostics.LLDiag {
 	public partial class MainForm : Form {

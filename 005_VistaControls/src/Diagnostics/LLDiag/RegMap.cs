@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.Xml.XPath;
 using Vista.HAL;
-using Vista.DB;
 using Vista.Runtime;
 
 namespace Vista.Controls.Diagnostics.LLDiag

@@ -1,4 +1,4 @@
-using CDS.Drawing;
+using Vista.Drawing;
 using System;
 using System.Globalization;
 using System.Windows;

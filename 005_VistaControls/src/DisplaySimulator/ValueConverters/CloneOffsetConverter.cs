@@ -1,4 +1,4 @@
-using CDS.Extensions;
+using Vista.Extensions;
 using System;
 using System.Windows;
 using System.Windows.Data;

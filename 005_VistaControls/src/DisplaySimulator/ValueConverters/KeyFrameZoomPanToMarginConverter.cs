@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 
-using CDS.Logging;
+using Vista.Diagnostics;
 
 namespace Vista.Controls.DisplaySimulator.ValueConverters
 {

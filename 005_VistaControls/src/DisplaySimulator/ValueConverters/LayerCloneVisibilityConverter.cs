@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using FenvoRix;
-using CDS.Extensions;
+using Vista.Extensions;
 
 namespace Vista.Controls.DisplaySimulator.ValueConverters
 {

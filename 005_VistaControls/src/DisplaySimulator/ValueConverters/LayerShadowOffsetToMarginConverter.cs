@@ -3,8 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using Vista.Drawing;
-using Vista.Controls.DisplaySimulator.Models;
-using Vista.Drawing.Bindable;
 
 namespace Vista.Controls.DisplaySimulator.ValueConverters {
     /// <summary>

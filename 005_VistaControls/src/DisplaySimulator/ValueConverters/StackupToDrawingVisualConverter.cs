@@ -1,16 +1,15 @@
-using CDS.Drawing;
+using Vista.Drawing;
 using System;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
-using WpfControls.Bindable.Net;
+using Vista.SystemManager.Net.Bindable;
 
 using WpfMedia = System.Windows.Media;
 using Windows = System.Windows;
 using Sys = System;
 using Vista.Drawing;
-using CDS.Data;
-using WpfControls.Bindable.Common;
+using FenvoRix;
 
 namespace Vista.Controls.DisplaySimulator.ValueConverters
 {

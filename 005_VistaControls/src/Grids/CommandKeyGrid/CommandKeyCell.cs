@@ -2,8 +2,7 @@ using System.Drawing;
 using SourceGrid2;
 using SourceGrid2.Cells;
 using SourceGrid2.Cells.Real;
-using Vista.CommandKeys;
-using CDS.Logging;
+using Vista.Diagnostics;
 
 namespace Vista.Controls.Grids.CommandKeyGrid {
 

@@ -7,21 +7,16 @@ namespace Vista.Controls.Grids.CommandKeyGrid
     using System.Text;
     using System.Windows.Forms;
 
-    using CDS.Data;
-    using CDS.Desktop.Core.Enums;
-    using CDS.Extensions;
-    using CDS.Logging;
-    using CDS.Plumbing;
+    using FenvoRix;
+    using Vista.Extensions;
+    using Vista.Diagnostics;
 
     using Generic;
     using Janus.Windows.UI.CommandBars;
     using FenvoRix;
-    using Vista.CommandKeys;
     using Vista.Controller;
-    using Vista.Controls.Common;
-    using Vista.Elements;
     using Vista.Net;
-    using WpfControls.Extensions;
+using Vista.SystemManager.Net;
 
     using Drawing = System.Drawing;
 
@@ -86,8 +81,8 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             _commandKeyDataModel.NameChanged += commandKeyDataModel_NameChanged;
         }
 
-        /// <summary><see cref="SystemManagerClient" /> used for communication</summary>
-        private SystemManagerClient _smc = null;
+        /// <summary><see cref="SystemMgrClient" /> used for communication</summary>
+        private SystemMgrClient _smc = null;
 
         /// <summary>
         /// Gets or sets the currently visible command key page.
@@ -1359,7 +1354,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
         /// <summary>
         /// Starts this instance.
         /// </summary>
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             _smc = smc;
             // With a null client the grid stays empty until Startup is called with a real one.

@@ -2,9 +2,8 @@ using System;
 using System.Windows.Forms;
 using SourceGrid2;
 using SourceGrid2.Cells;
-using Vista.CommandKeys;
-using FENVAVEL.Logging;
-using FENVAVEL.Data;
+using Vista.Diagnostics;
+using FenvoRix;
 using System.Drawing;
 
 namespace Vista.Controls.Grids.CommandKeyGrid

@@ -1,4 +1,3 @@
-using FENVAVEL.Desktop.Services.Clipboard;
 using Prism.Events;
 using SourceGrid2;
 using System;
@@ -9,7 +8,7 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using FENVAVEL.Extensions;
+using Vista.Extensions;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Tab;
 using Prism.Ioc;
@@ -17,10 +16,8 @@ using FenvoRix;
 using Vista.Controls.Forms;
 using Vista.Controls.Generic;
 using Vista.Controls.Grids.FunctionKeyGrid;
-using Vista.FunctionKeys;
 using Vista.Net;
-using FENVAVEL.Desktop.Core.Enums;
-using Vista.Controls.Events;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids.CommandKeyGrid
 {
@@ -29,7 +26,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
         // Variables
         // =============================================================
         #region Variables
-        private SystemManagerClient smc;
+        private SystemMgrClient smc;
         private SortedList<int, string> functionKeyPages;
         private int _selectedPageId;
         private readonly IEventAggregator _eventAggregator;
@@ -523,7 +520,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
         #endregion
 
         #region Interface Implementation
-        public void Startup(SystemManagerClient smc)
+        public void Startup(SystemMgrClient smc)
         {
             // Detaches any previous client and grid handlers first, so calling Startup again never
             // subscribes the handlers twice.

@@ -14,13 +14,9 @@ using SourceGrid2.Cells.Virtual;
 using Janus.Windows.UI;
 using Janus.Windows.UI.CommandBars;
 
-using Vista.CommLibrary;
-using Vista.ControlLibrary.Timer;
 using Vista.Controls.Generic;
-using Vista.ControlLibrary;
 
 using Vista.Diagnostics;
-using FenvoRix.Resources;
 
 namespace Vista.Controls.Grids.ComponentList
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
 using System.Camio;
-using Vista.SourceLibrary.CoreRegistry;
 
 
 namespace Vista.Controls.Grids.ComponentList

@@ -1,10 +1,6 @@
 using SourceGrid2;
 using Vista.SystemManager;
-using Vista.Db.ObjectFramework;
 using Vista.SystemManager.Net;
-using Vista.SourceLibrary.Resources;
-using Vista.Library.Drawing;
-using Vista.SourceLibrary.SystemManager;
 
 namespace Vista.Controls.Grids.ComponentList
 {

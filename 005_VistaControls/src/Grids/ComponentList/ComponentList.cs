@@ -4,11 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using SourceGrid2;
 using Vista.SystemManager;
-using Vista.Db.ObjectFramework;
 using Vista.SystemManager.Net;
-using Vista.SourceLibrary.Resources;
-using Vista.Library.Drawing;
-using Vista.SourceLibrary.SystemManager;
 
 
 namespace Vista.Controls.Grids.ComponentList

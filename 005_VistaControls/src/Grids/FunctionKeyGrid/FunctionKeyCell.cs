@@ -2,7 +2,6 @@ using SourceGrid2;
 using SourceGrid2.Cells.Real;
 using SourceGrid2.VisualModels;
 using System.Drawing;
-using Vista.FunctionKeys;
 
 namespace Vista.Controls.Grids.FunctionKeyGrid
 {

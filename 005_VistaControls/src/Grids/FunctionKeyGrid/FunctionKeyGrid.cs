@@ -2,23 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Vista.FunctionKeys;
 using FenvoRix;
-using FENVAVEL.Extensions;
-using FENVAVEL.Serialization;
+using Vista.Extensions;
+using Vista.Runtime.Serialization;
 using System.Drawing;
 using Janus.Windows.UI.CommandBars;
 using Vista.Net;
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using SourceGrid2;          // Position
 using SourceGrid2.Cells.Real;
-using FENVAVEL.Data;
+using FenvoRix;
 using Vista.Controls.Generic;
 using Vista.Controller; using Vista.Controls.UI.Buttons; using Vista.Controls.UI.Panels;
-using FENVAVEL.Desktop.Core.Enums;
 using System.Xml.Serialization;
 using Prism.Events;
 using Prism.Ioc;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids.FunctionKeyGrid
 {
@@ -50,7 +49,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         private int[] selectedLayers = new int[0];
         private SortedCollection<Register> _functionKeyRegisters;
         private SortedCollection<FunctionKey> _functionKeys;
-        private Vista.Net.SystemManagerClient _smc = null;
+        private Vista.SystemManager.Net.SystemMgrClient _smc = null;
         private SourceGrid2.Cells.Real.Cell PopupCell;
         private SourceGrid2.Cells.Real.Cell hoverCell;
         private FunctionKeyVisualModel functionKeyVisualModel;
@@ -533,7 +532,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         #endregion
 
         #region Startup and Shutdown
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             _smc = smc;
             if (_smc == null) { return; }
@@ -1220,7 +1219,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
 
         #region IControlrawingDataUpdaterConsumer Members
 
-        public void OnDrawingDataUpdate(Vista.Net.DrawingData data)
+        public void OnDrawingDataUpdate(Vista.SystemManager.DrawingData data)
         {
             this.data = data;
         }

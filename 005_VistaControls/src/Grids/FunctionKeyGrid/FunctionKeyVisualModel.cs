@@ -2,8 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using SourceGrid2;
 using SourceGrid2.Cells;
-using Vista.FunctionKeys;
-using CDS.Logging;
+using Vista.Diagnostics;
 using SourceLibrary.Drawing;
 using ContentAlignment = SourceLibrary.Drawing.ContentAlignment;
 

@@ -9,10 +9,9 @@ using SourceGrid2.Cells;
 using SourceGrid2.VisualModels;
 using FenvoRix;
 using Vista.Drawing;
-using Vista.Microsoft.VisualBasic;
 using Vista.Net;
 
-using FenvoRix.Extensions;
+using Vista.Extensions;
 
 using SourceLibrary.Drawing;
 using ContentAlignment = SourceLibrary.Drawing.ContentAlignment;
@@ -20,9 +19,8 @@ using ContentAlignment = SourceLibrary.Drawing.ContentAlignment;
 using SourceGrid2.Cells.Virtual;
 using SourceGrid2.VisualModels.Custom;
 
-using CDS.Data;
-using CDS.Drawing;
-using Vista.Drawing.LinearGlideElement;
+using FenvoRix;
+using Vista.Drawing;
 using static Vista.AppConstants;
 
 namespace Vista.Controls.Grids.PatchGrid

@@ -9,13 +9,12 @@ using SourceGrid2;
 using SourceGrid2.Cells;
 using SourceGrid2.VisualModels;
 
-using FenvoRix.Extensions;
+using Vista.Extensions;
 using Vista.Drawing;
 using Vista.Net;
 using SourceLibrary.Drawing;
 using ContentAlignment = SourceLibrary.Drawing.ContentAlignment;
 
-using Vista.Drawing.LinearGlideElement;
 
 namespace Vista.Controls.Grids.PatchGrid
 {

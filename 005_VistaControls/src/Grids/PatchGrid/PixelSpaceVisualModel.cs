@@ -8,10 +8,9 @@ using SourceGrid2;
 using SourceGrid2.Cells;
 using Vista.Drawing;
  
-using FenvoRix.Extensions;
+using Vista.Extensions;
 using Vista.Net;
-using Vista.Microsoft.VisualBasic;
-using CDS.Data;
+using FenvoRix;
 
 namespace Vista.Controls.Grids.PatchGrid
 {

@@ -8,9 +8,9 @@ using SourceGrid2;
 using SourceGrid2.Cells;
 using Vista.Drawing;
 using Vista.Net;
-using CDS.Data;
-using CDS.Drawing;
-using FenvoRix.Extensions;
+using FenvoRix;
+using Vista.Drawing;
+using Vista.Extensions;
 
 namespace Vista.Controls.Grids.PatchGrid
 {
@@ -46,7 +46,7 @@ namespace Vista.Controls.Grids.PatchGrid
             try
             {
                 // The wiring cell's value is the whole drawing data, not per-row info.
-                Vista.Net.DrawingData data = cell.GetValue(cellPosition) as Vista.Net.DrawingData;
+                Vista.SystemManager.DrawingData data = cell.GetValue(cellPosition) as Vista.SystemManager.DrawingData;
                 if (data == null)
                     return;
 

@@ -3,7 +3,7 @@ using SourceGrid2.Cells;
 using SourceGrid2.Cells.Real;
 using SourceGrid2.VisualModels;
 using FenvoRix;
-using FenvoRix.Extensions;
+using Vista.Extensions;
 
 namespace Vista.Controls.Grids.PatchGrid
 {

@@ -1,6 +1,6 @@
 using System;
-using CDS.Data;
-using CDS.Drawing;
+using FenvoRix;
+using Vista.Drawing;
 using FenvoRix;
 using Vista.Controls.Grids.PatchGrid;
 using Vista.Net;

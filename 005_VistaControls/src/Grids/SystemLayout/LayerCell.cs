@@ -1,4 +1,4 @@
-using CDS.Drawing;
+using Vista.Drawing;
 using FenvoRix;
 using Vista.Controls.Grids.PatchGrid;
 using SourceGrid2;
@@ -12,7 +12,7 @@ using SourceLibrary.Drawing.Text;
 using SourceLibrary.Drawing;
 using Vista.Drawing;
 using Vista.Net;
-using CDS.Data;
+using FenvoRix;
 using Rectangle = System.Drawing.Rectangle;
 
 namespace Vista.Controls.Grids.SystemLayout
@@ -157,7 +157,7 @@ namespace Vista.Controls.Grids.SystemLayout
                     cell.UpdateFromDrawingData(data);
                     // The wireframe takes the lower half: a 40 pixel high cell at Y 10 gives a
                     // rectangle at Y 30, 20 high.
-                    CDS.Drawing.RectangleI r2 = new CDS.Drawing.RectangleI(p_ClientRectangle.X,
+                    Vista.Drawing.RectangleI r2 = new Vista.Drawing.RectangleI(p_ClientRectangle.X,
                         p_ClientRectangle.Y + p_ClientRectangle.Height / 2, p_ClientRectangle.Width,
                         p_ClientRectangle.Height / 2);
 
@@ -178,7 +178,7 @@ namespace Vista.Controls.Grids.SystemLayout
             }
         }
 
-        Vista.Net.DrawingData data = null;
+        Vista.SystemManager.DrawingData data = null;
         WireFramer wf = new WireFramer();
     }
 }

@@ -1,6 +1,5 @@
-using CDS.Common;
-using CDS.Data;
-using CDS.Drawing;
+using FenvoRix;
+using Vista.Drawing;
 using SourceGrid2;
 using SourceGrid2.Cells;
 using SourceGrid2.Cells.Virtual;

@@ -44,7 +44,7 @@ namespace Vista.Controls.Grids.SystemLayout
                         needsRefresh = false;
                     }
 
-                    CDS.Drawing.RectangleI outputRect = drawOut.Rectangle;
+                    Vista.Drawing.RectangleI outputRect = drawOut.Rectangle;
                     if (outputRect != info.OutputViewPort)
                     {
                         info.OutputViewPort = outputRect;

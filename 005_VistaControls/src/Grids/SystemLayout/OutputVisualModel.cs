@@ -1,4 +1,4 @@
-using CDS.Drawing;
+using Vista.Drawing;
 using Vista.Controls.Grids.PatchGrid;
 using SourceGrid2;
 using SourceGrid2.Cells;

@@ -1,4 +1,4 @@
-using CDS.Data;
+using FenvoRix;
 using FenvoRix;
 using Vista.Controls.Grids.PatchGrid;
 using SourceGrid2;
@@ -87,6 +87,6 @@ namespace Vista.Controls.Grids.SystemLayout
         }
 
         WireFramer wf = new WireFramer();
-        Vista.Net.DrawingData data = null;
+        Vista.SystemManager.DrawingData data = null;
     }
 }

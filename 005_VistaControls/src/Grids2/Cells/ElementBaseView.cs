@@ -6,10 +6,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using SourceGrid3;
 
-using FENVAVEL.Extensions;
+using Vista.Extensions;
 
 using FenvoRix;
-using Vista.Elements;
 
 namespace Vista.Controls.Grids2.Cells
 {
@@ -116,7 +115,7 @@ namespace Vista.Controls.Grids2.Cells
                                 {
                                     for (int i = 0; i < element.NumLayers; i++)
                                     {
-                                        FENVAVEL.Data.ContentData cd = element.Contents[i];
+                                        FenvoRix.ContentData cd = element.Contents[i];
                                         Image img = Indicators.PHOTO;
                                         string imageFile = getThumbnail(cd);
                                         if (!string.IsNullOrEmpty(imageFile))
@@ -141,7 +140,7 @@ namespace Vista.Controls.Grids2.Cells
                                         int kfIndex = i == 0 ? 0 : i + 1;
                                         if (element.Contents.ContainsKey(kfIndex))
                                         {
-                                            FENVAVEL.Data.ContentData cd = element.Contents[kfIndex];
+                                            FenvoRix.ContentData cd = element.Contents[kfIndex];
                                             Image img = Indicators.PHOTO;
                                             string imageFile = getThumbnail(cd);
                                             if (!string.IsNullOrEmpty(imageFile))
@@ -208,11 +207,11 @@ namespace Vista.Controls.Grids2.Cells
         /// Returns the thumbnail path for content: audio files use their own name, other content
         /// uses its source's thumbnail, otherwise empty.
         /// </summary>
-        protected string getThumbnail(FENVAVEL.Data.ContentData content)
+        protected string getThumbnail(FenvoRix.ContentData content)
         {
             if (content == null) return string.Empty;
 
-            if (content.Type == FENVAVEL.Data.ContentType.AudioFile) return content.Name;
+            if (content.Type == FenvoRix.ContentType.AudioFile) return content.Name;
 
             if (grid != null && content.Name.IsNotNullOrEmpty() )
             {

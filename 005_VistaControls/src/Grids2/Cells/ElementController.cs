@@ -7,11 +7,10 @@ using SourceGrid3.Cells;
 using SourceGrid3.Cells.Controllers;
 using SourceGrid3.Cells.Views;
 using Janus.Windows.GridEX;
-using FENVAVEL.Data;
+using FenvoRix;
 
 using Vista.Controls.Generic;
 using FenvoRix;
-using Vista.Configuration;
 
 namespace Vista.Controls.Grids2.Cells
 {

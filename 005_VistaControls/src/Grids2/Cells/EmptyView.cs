@@ -19,7 +19,7 @@ namespace Vista.Controls.Grids2.Cells
         {
             this.BackColor = Color.Black;
             this.ForeColor = Color.Blue;
-            this.Font = new Font(FENVAVEL.Desktop.Resources.Fonts.MainApplicationFont.MainFont.FontFamily, 10);
+            this.Font = new Font(Vista.Controls.MainApplicationFont.MainFont.FontFamily, 10);
         }
 
         #endregion

@@ -94,7 +94,7 @@ namespace Vista.Controls.Grids2.Cells
 		/// <summary>
 		/// Subclasses override this to copy live state into the cell; the base does nothing.
 		/// </summary>
-		public virtual void UpdateFromDrawingData( Vista.Net.DrawingData data )
+		public virtual void UpdateFromDrawingData( Vista.SystemManager.DrawingData data )
 		{
 		}
     }

@@ -12,7 +12,7 @@ using Vista.Net;
 using FenvoRix;
 using Vista.Drawing;
 
-using CDS.Drawing;
+using Vista.Drawing;
 
 namespace Vista.Controls.Grids2.Cells
 {

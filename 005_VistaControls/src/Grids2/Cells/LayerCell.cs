@@ -15,8 +15,8 @@ using Vista.Net;
 using FenvoRix;
 using Vista.Drawing;
 
-using CDS.Drawing;
-using CDS.Data;
+using Vista.Drawing;
+using FenvoRix;
 
 namespace Vista.Controls.Grids2.Cells
 {

@@ -7,7 +7,7 @@ using SourceGrid3.Cells.Virtual;
 
 using Vista.Net;
 using FenvoRix;
-using CDS.Drawing;
+using Vista.Drawing;
 
 namespace Vista.Controls.Grids2.Cells
 {

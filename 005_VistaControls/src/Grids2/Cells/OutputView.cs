@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using CDS.Drawing;
+using Vista.Drawing;
 using SourceGrid3;
 using SourceGrid3.Cells;
 using SourceGrid3.Cells.Views;

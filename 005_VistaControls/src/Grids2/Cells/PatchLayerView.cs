@@ -7,8 +7,8 @@ using SourceGrid3.Cells.Real;
 using SourceGrid3.Cells.Virtual;
 using SourceGrid3.Cells.Views;
 
-using CDS.Drawing;
-using CDS.Logging;
+using Vista.Drawing;
+using Vista.Diagnostics;
 
 namespace Vista.Controls.Grids2.Cells
 {
@@ -29,7 +29,7 @@ namespace Vista.Controls.Grids2.Cells
 			if( data != null && info != null )
 			{
 				int layerID = info.ID;
-				Vista.Net.DrawingKeyFrame dkf = data.GetDrawingKeyFrame( CDS.Data.MixerBus.Program, layerID, false );
+				Vista.SystemManager.DrawingKeyFrame dkf = data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, layerID, false );
 				// Only visible program layers get a wireframe.
 				if( dkf != null && dkf.IsVisible )
 				{
@@ -47,7 +47,7 @@ namespace Vista.Controls.Grids2.Cells
 			if( data  != null && cell!= null && cell.Info != null )
 			{
 				int layerID = cell.Info.ID;
-				Vista.Net.DrawingKeyFrame dkf = data.GetDrawingKeyFrame( CDS.Data.MixerBus.Program, layerID, false );
+				Vista.SystemManager.DrawingKeyFrame dkf = data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, layerID, false );
 				if( dkf != null )
 				{
 					// Status icons start left of the stacked tally column and step 16 left each,

@@ -7,8 +7,8 @@ using SourceGrid3.Cells.Virtual;
 using SourceGrid3.Cells.Views;
 using Vista.Drawing;
 
-using CDS.Drawing;
-using CDS.Logging;
+using Vista.Drawing;
+using Vista.Diagnostics;
 namespace Vista.Controls.Grids2.Cells
 {
 	/// <summary>

@@ -8,8 +8,8 @@ using SourceGrid3.Cells.Real;
 using SourceGrid3.Cells.Virtual;
 using SourceGrid3.Cells.Views;
 
-using CDS.Drawing;
-using CDS.Logging;
+using Vista.Drawing;
+using Vista.Diagnostics;
 
 namespace Vista.Controls.Grids2.Cells
 {
@@ -41,7 +41,7 @@ namespace Vista.Controls.Grids2.Cells
 
 					// Without drawing data there is no key frame, so wireframe and key frame icons
 					// are skipped.
-					Vista.Net.DrawingKeyFrame dkf = data != null ? data.GetDrawingKeyFrame( CDS.Data.MixerBus.Program, info.LayerID, false ) : null;
+					Vista.SystemManager.DrawingKeyFrame dkf = data != null ? data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, info.LayerID, false ) : null;
 					if( dkf!=null && dkf.IsVisible )
 					{
 						LayerCell lc = cell as LayerCell;

@@ -9,8 +9,8 @@ using SourceGrid3.Cells.Virtual;
 using SourceGrid3.Cells.Views;
 using SourceGrid3.Selection;
 using Vista.Drawing;
-using CDS.Logging;
-using CDS.Desktop.Resources.Fonts;
+using Vista.Diagnostics;
+using Vista.Controls;
 
 namespace Vista.Controls.Grids2.Cells
 {

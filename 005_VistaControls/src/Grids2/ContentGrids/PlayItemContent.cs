@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using FENVAVEL.Data;
-using FENVAVEL.Logging;
+using FenvoRix;
+using Vista.Diagnostics;
 
 using Vista.Controls.Generic;
 using Vista.Controls.Grids2.Cells;
 using FenvoRix;
-using Vista.Configuration;
 using Vista.Net;
 
 using Janus.Windows.GridEX;
@@ -259,7 +258,7 @@ namespace Vista.Controls.Grids2.ContentGrids
         /// Recomputes each play item's status text from the deck states and repaints only the cells
         /// whose text changed.
         /// </summary>
-        public override void OnDrawingDataUpdate(Vista.Net.DrawingData data)
+        public override void OnDrawingDataUpdate(Vista.SystemManager.DrawingData data)
         {
             if (data == null) return;
             try

@@ -4,12 +4,13 @@ using System.Windows.Forms;
 using Telerik.WinControls;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids2.ScriptGrids
 {
     public class ProgramDisconnectMessageBar : UserControl, IControlDrawingDataUpdateConsumer, IControl, IControlUserOptionsChangedConsumer
     {
-        private SystemManagerClient _smc;
+        private SystemMgrClient _smc;
         private bool previewOnlyScriptingEnabled;
         private ZenrolioRadButton btnExit;
         private ZenrolioRadLabel lblMessage;
@@ -105,7 +106,7 @@ namespace Vista.Controls.Grids2.ScriptGrids
             _smc?.SetPreviewOnlyScripting(_smc.CurrentAccessType, PreviewOnlyScriptingEnabled);
         }
 
-        public void Startup(SystemManagerClient smc)
+        public void Startup(SystemMgrClient smc)
         {
             _smc = smc;
         }

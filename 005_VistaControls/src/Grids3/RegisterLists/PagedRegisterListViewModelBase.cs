@@ -3,9 +3,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using CDS.Desktop.Collections;
 using FenvoRix;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids3.RegisterLists
 {
@@ -15,7 +15,7 @@ namespace Vista.Controls.Grids3.RegisterLists
   /// </summary>
   public abstract class PagedRegisterListViewModelBase<T> : PropertyChangedBase, IControl, IControlClientDataObjectChangedConsumer where T : class
   {
-    protected Vista.Net.SystemManagerClient smc;
+    protected Vista.SystemManager.Net.SystemMgrClient smc;
 
     protected readonly FenvoRix.RegTypes registerType;
     protected readonly FenvoRix.DataTypes dataType;
@@ -82,7 +82,7 @@ namespace Vista.Controls.Grids3.RegisterLists
 
 
     #region IControl
-    public void Startup(Vista.Net.SystemManagerClient smc)
+    public void Startup(Vista.SystemManager.Net.SystemMgrClient smc)
     {
       Shutdown();
 

@@ -1,6 +1,6 @@
-using CDS.Desktop.Collections;
 using System.Windows;
 using FenvoRix;
+using Vista.SystemManager.Net;
 using Application = System.Windows.Application;
 
 namespace Vista.Controls.Grids3.RegisterLists
@@ -11,7 +11,7 @@ namespace Vista.Controls.Grids3.RegisterLists
     /// </summary>
     public abstract class RegisterListViewModelBase<T> : PropertyChangedBase, IControl, IControlClientDataObjectChangedConsumer where T : class
   {
-    protected Vista.Net.SystemManagerClient smc;
+    protected Vista.SystemManager.Net.SystemMgrClient smc;
 
     protected readonly FenvoRix.RegTypes registerType;
     protected readonly FenvoRix.DataTypes dataType;
@@ -54,7 +54,7 @@ namespace Vista.Controls.Grids3.RegisterLists
       }
     }
 
-    protected virtual void RefreshItem(Vista.Net.DrawingData drawingData, RegisterListObject<T> item)
+    protected virtual void RefreshItem(Vista.SystemManager.DrawingData drawingData, RegisterListObject<T> item)
     {
     }
 
@@ -77,7 +77,7 @@ namespace Vista.Controls.Grids3.RegisterLists
     /// Shutdown runs first so the old client is released and the list emptied before the new client
     /// is used.
     /// </summary>
-    public void Startup(Vista.Net.SystemManagerClient smc)
+    public void Startup(Vista.SystemManager.Net.SystemMgrClient smc)
     {
       Shutdown();
 

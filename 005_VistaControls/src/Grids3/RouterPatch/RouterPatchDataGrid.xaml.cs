@@ -1,4 +1,4 @@
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,12 +11,13 @@ using FenvoRix;
 using Vista.Extensions;
 using Vista.Net;
 using Vista.Peripherals.Routers;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids3.RouterPatch
 {
     public partial class RouterPatchDataGrid : UserControl, IControl, IControlClientDataObjectChangedConsumer, IControlDrawingDataUpdateConsumer, IControlPropertyInfoProvider
     {
-        private SystemManagerClient smc;
+        private SystemMgrClient smc;
         private IList<RouterData> routers;
         private bool pushDataToControlsOnDrawingDataUpdate;
 
@@ -119,7 +120,7 @@ namespace Vista.Controls.Grids3.RouterPatch
         }
 
         #region IControl
-        public void Startup(SystemManagerClient smc)
+        public void Startup(SystemMgrClient smc)
         {
             this.smc = smc;
             // Only fetches the router list. The controls are filled on the next drawing-data

@@ -1,4 +1,4 @@
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;

@@ -1,15 +1,15 @@
 using System.Collections.ObjectModel;
-using WpfControls.Bindable.Common;
 using Vista.Net;
 using FenvoRix;
 using Vista.Controls.Generic;
 using System.Windows;
 using System.Windows.Data;
 using WpfControls.Commands;
-using WpfControls.Bindable;
+using FenvoRix.Bindable;
 using System.Windows.Forms;
 using Telerik.Windows.Controls;
 using System.Linq;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids3.RouterXY
 {
@@ -95,7 +95,7 @@ namespace Vista.Controls.Grids3.RouterXY
         }
         private ObservableCollection<BindableRouterData> routers = new ObservableCollection<BindableRouterData>();
 
-        protected SystemManagerClient smc;
+        protected SystemMgrClient smc;
 
         public RouterXYPanelViewModel()
         {
@@ -255,7 +255,7 @@ namespace Vista.Controls.Grids3.RouterXY
             }
         }
 
-        public void Startup(SystemManagerClient smc)
+        public void Startup(SystemMgrClient smc)
         {
             this.smc = smc;
             updateRouterList();

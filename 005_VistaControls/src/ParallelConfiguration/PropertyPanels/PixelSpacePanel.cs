@@ -5,7 +5,6 @@ using Janus.Windows.GridEX;
 using Janus.Windows.ExplorerBar;
 using Vista.Controls.Generic;
 using Vista.Controls.PropertyPanels;
-using Vista.Controls.ParallelConfiguration.Rows;
 using FenvoRix;
 using Vista.Extensions;
 

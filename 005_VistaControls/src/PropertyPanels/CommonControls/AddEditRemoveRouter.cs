@@ -4,13 +4,14 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using Telerik.WinControls.UI;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.Generic;
 using Vista.Extensions;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {
@@ -19,7 +20,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
     {
         private bool updatingList; // prevent firing of event when the list is being changed
 
-        private SystemManagerClient _smc;
+        private SystemMgrClient _smc;
         private DrawingData data;
 
         public event EventHandler SelectedRouterChanged;
@@ -460,7 +461,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         /// Loads the router list at once, so the control does not have to wait for the first pushed
         /// update.
         /// </summary>
-        public void Startup(SystemManagerClient smc)
+        public void Startup(SystemMgrClient smc)
         {
             // Drops any previous client before taking the new one.
             Shutdown();

@@ -9,9 +9,10 @@ using Telerik;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 
-using CDS.Logging;
+using Vista.Diagnostics;
 using FenvoRix;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {
@@ -19,7 +20,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
   public class ElementSizePosition : UserControl, IControl
   {
     bool updating;
-    SystemManagerClient smc;
+    SystemMgrClient smc;
     int selectedPixelSpaceID = -1;
     ushort layerCount = 1;
     ushort startLayer;
@@ -233,7 +234,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
     /// Drops any earlier client before keeping the new one. The lists are only filled later, when
     /// LayerCount or PixelSpaceID is set.
     /// </summary>
-    public void Startup( SystemManagerClient smc )
+    public void Startup( SystemMgrClient smc )
     {
       Shutdown();
       this.smc = smc;

@@ -7,9 +7,9 @@ using Telerik;
 using Telerik.Windows;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using CDS.Edid;
-using CDS.Extensions;
+using Vista.Extensions;
 using FenvoRix;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {
@@ -43,7 +43,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
     public event EventHandler CancelSelected;
     FormatDisplayMode displayMode = FormatDisplayMode.FactoryFormats;
     FormatIOType ioType = FormatIOType.Input;
-    CDS.Data.HardwareType _hardwareType = CDS.Data.HardwareType.INVALID;
+    FenvoRix.HardwareType _hardwareType = FenvoRix.HardwareType.INVALID;
 
     public FormatDisplayMode DisplayMode
     {
@@ -69,7 +69,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         }
       }
     }
-    public CDS.Data.HardwareType HardwareType
+    public FenvoRix.HardwareType HardwareType
     {
       get { return _hardwareType; }
       set
@@ -261,9 +261,9 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         // The display name depends on the value type. Modes and format types are looked up in
         // factory lists, formats and input configs use their own Name, and anything else uses
         // ToString.
-        if ( val is CDS.Data.VideoMode )
+        if ( val is FenvoRix.VideoMode )
         {
-          CDS.Data.VideoMode vm = (CDS.Data.VideoMode)val;
+          FenvoRix.VideoMode vm = (FenvoRix.VideoMode)val;
           if ( ofs == null )
             ofs = new OutputFormatFactorySortedList();
           s = ofs[vm].Name;
@@ -304,7 +304,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
     /// <summary>
     /// Setting HardwareType only updates the spinner limits when the value changes.
     /// </summary>
-    public void GetAndUpdateLocalHardwareType( Vista.Net.SystemManagerClient smc )
+    public void GetAndUpdateLocalHardwareType( Vista.SystemManager.Net.SystemMgrClient smc )
     {
       this.HardwareType = smc.GetHardwareType( smc.CurrentAccessType );
     }

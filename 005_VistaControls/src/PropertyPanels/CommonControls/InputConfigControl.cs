@@ -4,19 +4,18 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using FENVAVEL.Data;
-using FENVAVEL.Extensions;
-using FENVAVEL.Logging;
+using FenvoRix;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.Extensions;
 using Vista.Controls.Generic;
-using Vista.Controls.Properties;
 using Vista.Extensions;
 using Vista.Net;
-using WpfControls.Extensions;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {
@@ -29,7 +28,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         #region Fields
 
         private InputConfig current;
-        private SystemManagerClient _smc;
+        private SystemMgrClient _smc;
         private bool editing;
         private bool _isVirtual;
         private bool _isConnectedStatus;
@@ -2777,7 +2776,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                 config.KeyBlueWindow = (Byte)udKeyBlueWindow.Value;
                 // The key colour is taken from the RGB spin editors, not the picker. The two are
                 // kept in sync in OnEditComplete.
-                config.KeyColor = FENVAVEL.Drawing.Color.FromArgb((Int32)udKeyRed.Value, (Int32)udKeyGreen.Value, (Int32)udKeyBlue.Value);
+                config.KeyColor = Vista.Drawing.Color.FromArgb((Int32)udKeyRed.Value, (Int32)udKeyGreen.Value, (Int32)udKeyBlue.Value);
 
                 // Keyer gains are read from the sliders, while crop values are read from the spin
                 // editors. Both are kept equal by the sync handlers.
@@ -3004,7 +3003,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         /// Starts up the system management client.
         /// </summary>
         /// <param name="smc">A Projection Management Client instance.</param>
-        public void Startup(SystemManagerClient smc)
+        public void Startup(SystemMgrClient smc)
         {
             _smc = smc;
             UpdateControlsState();

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using FENVAVEL.Extensions;
+using Vista.Extensions;
 using Janus.Windows.EditControls;
 using Telerik.WinControls.UI;
 using FenvoRix;

@@ -19,12 +19,10 @@ using Janus.Windows.UI.CommandBars;
 using Vista.Controls.Themes;
 using Telerik.WinControls.Themes;
 using Telerik.WinControls;
-using FENVAVEL;
 using Janus.Windows.Common;
 using Janus.Windows.CalendarCombo;
 using Vista.Controls.ControlBaseClasses;
 using Janus.Windows.UI.CommandBars.Design;
-using FENVAVEL.Common.Interfaces;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using FENVAVEL.Desktop.Resources.Fonts;
+using Vista.Controls;
 using Vista.Controls.ControlBaseClasses;
 
 namespace Vista.Controls.PropertyPanels.CommonControls

@@ -6,13 +6,13 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 	using System.Drawing;
 	using System.Windows.Forms;
 	using System.Linq;
-	using FENVAVEL.Logging;
+	using Vista.Diagnostics;
 	using Janus.Windows.GridEX;
 	using Telerik.WinControls.UI;
 	using FenvoRix;
-	using Vista.Elements;
 	using Vista.Net;
 	using Vista.Controls.ControlBaseClasses;
+using Vista.SystemManager.Net;
 
 	/// <summary>
 	/// The SlaveLayerConfigControl class is used to configure a
@@ -34,7 +34,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 		/// Holds a reference to the system manager (used to populate the layer grid).
 		/// </summary>
 
-		protected SystemManagerClient smc;
+		protected SystemMgrClient smc;
 
 		#region Events
 
@@ -173,7 +173,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 		/// Called prior to displaying the control (causes initial load).
 		/// </summary>
 
-		public void Startup ( SystemManagerClient smc )
+		public void Startup ( SystemMgrClient smc )
 		{
 			this.smc = smc;
 			// Fills the grid for whatever element is set so far; setting SelectedElement later

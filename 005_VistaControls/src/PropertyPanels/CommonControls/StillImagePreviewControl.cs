@@ -4,12 +4,13 @@ using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using CDS.Logging;
+using Vista.Diagnostics;
 using Telerik.WinControls.UI;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Net;
 using Vista.QFT;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {
@@ -26,11 +27,11 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 			InitializeComponent();
 		}
 
-		public async Task LoadImageAsync(SystemManagerClient smc, string fileName)
+		public async Task LoadImageAsync(SystemMgrClient smc, string fileName)
 		{
 			if(smc == null || string.IsNullOrWhiteSpace(fileName))
 			{
-				TraceQueue.Warn(this, "Unable to load image preview - SystemManagerClient or fileName is missing.");
+				TraceQueue.Warn(this, "Unable to load image preview - SystemMgrClient or fileName is missing.");
 				return;
 			}
 			// Relative names are resolved under Constants.StillsPath.

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Vista.Controls.ControlBaseClasses;
 
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {

@@ -1,12 +1,10 @@
 using System;
 using System.Windows.Forms;
-using FENVAVEL.Desktop.Resources;
-using FENVAVEL.Desktop.Themes;
-using FENVAVEL.Extensions;
-using FENVAVEL.Logging;
-using Vista.Elements;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using Vista.Extensions;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {
@@ -94,7 +92,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 		/// Establishes our client link to the System Manager Server.
 		/// </summary>
 		/// <param name="smc">Our system manager client link.</param>
-		public override void Startup(SystemManagerClient smc)
+		public override void Startup(SystemMgrClient smc)
 		{
 			base.Startup(smc);
 			sizePosition.Startup(smc);

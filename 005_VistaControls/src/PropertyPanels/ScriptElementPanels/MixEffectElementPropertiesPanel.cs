@@ -1,4 +1,4 @@
-using FENVAVEL.Extensions;
+using Vista.Extensions;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -6,9 +6,9 @@ using System.Windows.Forms;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.PropertyPanels.CommonControls;
-using Vista.Elements;
 using Vista.Extensions;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {
@@ -536,7 +536,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 
         #region PropertyPanelBase implementation
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
             this.sizePosition.Startup(smc);

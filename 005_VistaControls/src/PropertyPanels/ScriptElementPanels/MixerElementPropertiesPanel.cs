@@ -3,11 +3,11 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using FENVAVEL.Extensions;
+using Vista.Extensions;
 using Telerik.WinControls.UI;
-using Vista.Elements;
 using Vista.Extensions;
 using Vista.Net;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {
@@ -58,7 +58,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             base.Dispose(disposing);
         }
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
             sizePosition.Startup(smc);

@@ -3,10 +3,9 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using FENVAVEL.Logging;
-using FENVAVEL.Extensions;
+using Vista.Diagnostics;
+using Vista.Extensions;
 using FenvoRix;
-using Vista.Elements;
 using Vista.Extensions;
 using Vista.Net;
 using System.Windows.Forms;
@@ -16,6 +15,7 @@ using Vista.Controls.PropertyPanels.CommonControls;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Data;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {
@@ -92,7 +92,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             base.Dispose(disposing);
         }
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
 

@@ -6,10 +6,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Vista.Net;
 using FenvoRix;
-using CDS.Logging;
+using Vista.Diagnostics;
 using Telerik.WinControls.UI;
 using System.IO;
 using Vista.Extensions;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {
@@ -81,7 +82,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 
     #region Public Methods
 
-    public override void Startup(SystemManagerClient smc)
+    public override void Startup(SystemMgrClient smc)
     {
       base.Startup(smc);
 

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Prism.Commands;
 using Prism.Mvvm;
-using Vista.CommandKeys;
 using FenvoRix;
 
 namespace Vista.Controls.PropertyPanels.ViewModels

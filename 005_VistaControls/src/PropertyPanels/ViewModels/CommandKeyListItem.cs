@@ -1,5 +1,4 @@
 using Prism.Mvvm;
-using Vista.CommandKeys;
 
 namespace Vista.Controls.PropertyPanels.ViewModels
 {

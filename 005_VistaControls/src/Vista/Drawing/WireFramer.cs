@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using FENVAVEL.Data;
-using FENVAVEL.Drawing;
-using FENVAVEL.Extensions;
+using FenvoRix;
+using Vista.Drawing;
+using Vista.Extensions;
 using Vista.Net;
 using System.Windows.Forms;
-using FENVAVEL.Desktop.Resources;
 using FenvoRix;
-using Vista.Net.Editing;
 
 namespace Vista.Drawing
 {
@@ -148,7 +146,7 @@ namespace Vista.Drawing
         {
             Color textBlue = Color.FromArgb(10, 179, 255);
             TextFormatFlags flags = TextFormatFlags.Default;
-            using (var textFont = new Font(FENVAVEL.Desktop.Resources.Fonts.MainApplicationFont.MainFont.FontFamily, 8.5f, System.Drawing.FontStyle.Regular, GraphicsUnit.Point))
+            using (var textFont = new Font(Vista.Controls.MainApplicationFont.MainFont.FontFamily, 8.5f, System.Drawing.FontStyle.Regular, GraphicsUnit.Point))
             {
                 TextRenderer.DrawText(g,
                     textToDraw,
@@ -485,7 +483,7 @@ namespace Vista.Drawing
             if (output.OutputMode == OutputMode.Fitted)
             {
                 var aggRect = RectangleI.Empty;
-                aggRect = data.PixelSpaces.Values.Where(x => x.Bus == FENVAVEL.Data.MixerBus.MainA).Aggregate(aggRect, (rect, pixelSpace) => RectangleI.Union(rect, pixelSpace.Rect));
+                aggRect = data.PixelSpaces.Values.Where(x => x.Bus == FenvoRix.MixerBus.MainA).Aggregate(aggRect, (rect, pixelSpace) => RectangleI.Union(rect, pixelSpace.Rect));
 
                 var qOlShrunkRectangle = output.ScaledSource;
                 // Adjust offset to have the Output Layer Rect 'right' of the PSr
@@ -548,7 +546,7 @@ namespace Vista.Drawing
             {
                 // Need the MainA pixel spaces too - add these in
                 var mainPSList = data.PixelSpaces.Values.Where(
-                    p => p.Bus == FENVAVEL.Data.MixerBus.MainA).ToList();
+                    p => p.Bus == FenvoRix.MixerBus.MainA).ToList();
 
                 foreach (var ps in mainPSList)
                 {
@@ -584,7 +582,7 @@ namespace Vista.Drawing
             {
                 this.SetBoundingRectangle(outsideRect.X, outsideRect.Y, outsideRect.Width, outsideRect.Height, destHStart, destVStart, destWidth, destHeight);
 
-                if (output.OutputMode == FENVAVEL.Data.OutputMode.DirectAux)
+                if (output.OutputMode == FenvoRix.OutputMode.DirectAux)
                 {
                     String auxSource;
                     // AuxInput is shown 1-based. A negative value means no input number, and the
@@ -599,7 +597,7 @@ namespace Vista.Drawing
                     // this output shows the configuration source.
                     DrawOutputDirectAuxTextWithinRectBounds(g, auxSource, data.OpMonOverlay && output.AuxSource == data.ConfigSource ? 20 : 0);
                 }
-                else if (output.OutputMode == FENVAVEL.Data.OutputMode.DirectUnscaled)
+                else if (output.OutputMode == FenvoRix.OutputMode.DirectUnscaled)
                 {
                     String auxSource = "Unscaled - ";
                     switch (output.UnscaledAuxSourceType)
@@ -699,7 +697,7 @@ namespace Vista.Drawing
 
             if (pixelSpace != null)
             {
-                var key = data.GetDrawingKeyFrame(FENVAVEL.Data.MixerBus.MainA, layerID, false);
+                var key = data.GetDrawingKeyFrame(FenvoRix.MixerBus.MainA, layerID, false);
 
                 // The layer outline appears only when its MainA key frame exists, is visible and
                 // belongs to this pixel space.

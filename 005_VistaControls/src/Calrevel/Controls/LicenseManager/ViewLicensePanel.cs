@@ -4,9 +4,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
-using Calrevel.Controls.Generic;
-using Calrevel.Controls.ControlBaseClasses;
-using Calrevel.Licensing;
+using Vista.Controls.Generic;
+using Vista.Controls.ControlBaseClasses;
+using Vista.Licensing;
 
 namespace Calrevel.Controls.LicenseManager
 {

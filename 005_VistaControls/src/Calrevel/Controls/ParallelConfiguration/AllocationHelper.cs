@@ -4,10 +4,8 @@ using System.Drawing;
 using System.Linq;
 using FenvoRix;
 using System.Runtime.InteropServices;
-using Calrevel.Extensions;
-using Calrevel.Controls;
-using FenvoRix.Notifications;
-using Calrevel.Controls.Properties;
+using Vista.Extensions;
+using Vista.Controls;
 
 namespace Calrevel.Controls.ParallelConfiguration
 {

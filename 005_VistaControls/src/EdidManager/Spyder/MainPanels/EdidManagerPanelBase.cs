@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using Vista.Controls.Generic;
 using Vista.SystemManager;
-using Vista.UIHost.Settings;
 
 namespace Vista.Controls.EdidManager.Spyder.MainPanels
 {

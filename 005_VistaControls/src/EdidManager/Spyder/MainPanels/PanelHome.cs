@@ -7,7 +7,6 @@ using   System.Windows.Forms;
 
 using   Vista.Controls.Generic;
 using   Vista.IO.USB;
-using   Vista.SpyderHal;
 
 #endregion // Using Directives
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Vista.SystemManager;
-using FenvoRix.EdidData;
 
 namespace Vista.Controls.EdidManager.Spyder.MainPanels
 {

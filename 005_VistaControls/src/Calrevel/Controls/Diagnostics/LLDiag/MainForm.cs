@@ -7,11 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
 using Janus.Windows.UI.Dock;
-using Calrevel.CoreProjects;
-using Calrevel.CoreProjects.Model;
-using Calrevel.CoreProjects.Model.Config;
-using Calrevel.CoreProjects.Spider;
-using Calrevel.CoreProjects.Support;
 
 #endregion
 

@@ -6,10 +6,10 @@ using System.Threading;
 using System.Collections.Generic;
 using System.Text;
 
-using FENVAVEL.Data.Diagnostics;
+using Vista.SystemManager.Diagnostics;
 
-using Calrevel.Hardware.Diagnostics;
-using Calrevel.Controls.ControlBaseClasses;
+using Vista.SystemManager.Diagnostics;
+using Vista.Controls.ControlBaseClasses;
 
 namespace Calrevel.Controls.Diagnostics.UserDiagnostics
 {

@@ -6,7 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using FenvoRix;
-using WpfControls.Bindable.Net;
+using Vista.SystemManager.Net.Bindable;
 
 namespace Calrevel.Controls.Grids3.MixEffects
 {

@@ -1,7 +1,7 @@
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
-using WpfControls.Bindable;
-using WpfControls.Bindable.Net;
+using FenvoRix.Bindable;
+using Vista.SystemManager.Net.Bindable;
 
 namespace Calrevel.Controls.Grids3.MixEffects
 {

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using FenvoRix;
-using WpfControls.Bindable.Net;
+using Vista.SystemManager.Net.Bindable;
 
 namespace Calrevel.Controls.Grids3.MixEffects
 {

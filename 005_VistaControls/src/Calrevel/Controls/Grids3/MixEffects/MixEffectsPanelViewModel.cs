@@ -7,10 +7,10 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Forms;
 using FenvoRix;
-using Calrevel.Controls.Generic;
-using Calrevel.Net;
+using Vista.Controls.Generic;
+using Vista.SystemManager.Net;
 using WpfControls;
-using WpfControls.Bindable.Net;
+using Vista.SystemManager.Net.Bindable;
 using WpfControls.Commands;
 using DialogResult = System.Windows.Forms.DialogResult;
 
@@ -311,9 +311,9 @@ namespace Calrevel.Controls.Grids3.MixEffects
             }
         }
 
-        private Calrevel.Net.SystemManagerClient smc;
+        private Vista.SystemManager.Net.SystemMgrClient smc;
 
-        public void Startup(Calrevel.Net.SystemManagerClient smc)
+        public void Startup(Vista.SystemManager.Net.SystemMgrClient smc)
         {
             this.smc = smc;
         }

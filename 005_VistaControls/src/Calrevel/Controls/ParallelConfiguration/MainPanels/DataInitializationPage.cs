@@ -4,10 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using FenvoRix;
 using FenvoRix.Bindable;
-using Calrevel.Peripherals.Routers;
+using Vista.Peripherals.Routers;
 using System.ComponentModel;
-using Calrevel.UI.Shared.ErrorHandling;
-using Calrevel.Database.Common;
 
 namespace Calrevel.Controls.ParallelConfiguration.MainPanels
 {
