@@ -93,7 +93,7 @@ namespace Vista.Controls.DisplaySimulator
         {
             // Uses the values from the last hover and adds 1 to turn indexes into counts; a hover
             // on row 2, column 3 saves 4 columns by 3 rows.
-            GlobalSettings.User.GridAlignOptions.ArraySize = new SizeI(Columns + 1, Rows + 1);
+            GlobalSettings.User.GridAlignOptions.ArraySize = new System.Drawing.Size(Columns + 1, Rows + 1);
 
             ICommand cmd = this.Command;
             object cmdParam = this.CommandParameter;

@@ -280,7 +280,7 @@ namespace Vista.Controls.Grids2
         /// Checks the height and width of the selected file against the expected size,
         /// and scales it to fit if it doesn't match, returning the path of a scaled image.
         /// </summary>
-        private string ScaleImageFile(string file, SizeI expectedSize)
+        private string ScaleImageFile(string file, System.Drawing.Size expectedSize)
         {
             // The file is returned unchanged when it does not exist, when the target size has a
             // zero side, when it already matches, or when scaling throws.

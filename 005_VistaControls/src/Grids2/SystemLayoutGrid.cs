@@ -196,7 +196,7 @@ namespace Vista.Controls.Grids2
         if(map.Outputs[outputIndex] == masterFrameID)
         {
           DrawingOutput output = data.Outputs[outputIndex];
-          RectangleI rect = output.OutputMode == OutputMode.Virtual ? output.ScaledSource : output.Rectangle;
+          System.Drawing.Rectangle rect = output.OutputMode == OutputMode.Virtual ? output.ScaledSource : output.Rectangle;
           //Find out which PS this virtual PS is in.
           foreach (PixelSpace ps in data.PixelSpaces.Values)
           {

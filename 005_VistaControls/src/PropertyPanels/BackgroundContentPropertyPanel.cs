@@ -966,7 +966,7 @@ namespace Vista.Controls.PropertyPanels
                     // ThicknessI takes left, top, right, bottom in that order. The casts drop any
                     // fraction of the decimal spinner values.
                     sourceInput.InputCrop = new ThicknessI((int)udCropLeft.Value, (int)udCropTop.Value, (int)udCropRight.Value, (int)udCropBottom.Value);
-                    sourceInput.DisplayRect = new RectangleI((int)udInputHOffset.Value, (int)udInputVOffset.Value, (int)udInputWidth.Value, (int)udInputHeight.Value);
+                    sourceInput.DisplayRect = new System.Drawing.Rectangle((int)udInputHOffset.Value, (int)udInputVOffset.Value, (int)udInputWidth.Value, (int)udInputHeight.Value);
                 }
             }
             else if(currentContent is BackgroundStill still)
@@ -1095,7 +1095,7 @@ namespace Vista.Controls.PropertyPanels
                         // keeping its X and Y.
                         if (rect.Width == 0 || rect.Height == 0)
                         {
-                            input.DisplayRect = new RectangleI(rect.X, rect.Y, 3840, 2160);
+                            input.DisplayRect = new System.Drawing.Rectangle(rect.X, rect.Y, 3840, 2160);
                         }
                     }
                     // "<Unknown>" appears when the source has no inputs.

@@ -347,7 +347,7 @@ namespace Vista.Controls.PropertyPanels
 					emptyLayer.KeyFrame.CopyFrom(bpe.KeyFrame);
 					emptyLayer.AspectRatio = getAspectRatio(bpe.LayerID);
 
-					RectangleI targetRect = emptyLayer.GetAbsoluteRectangle();
+					System.Drawing.Rectangle targetRect = emptyLayer.GetAbsoluteRectangle();
 
 					wf.AddRect(g, targetRect, targetColor, 1, previewImage.Size.ToCDSSizeI());
 

@@ -134,7 +134,7 @@ namespace Vista.Controls.PropertyPanels
 
 				if (fc == null)
 					return;
-				fc.FrameAOR = new RectangleI((int)udX.Value, (int)udY.Value, (int)udWidth.Value, (int)udHeight.Value);
+				fc.FrameAOR = new System.Drawing.Rectangle((int)udX.Value, (int)udY.Value, (int)udWidth.Value, (int)udHeight.Value);
 				fc.Id = (int)udFrameID.Value;
 				fc.RenewMasterFrameID = (int)udMasterFrame.Value;
 				fc.IPAddress = txtIPAddress.Text;

@@ -18,6 +18,14 @@ using Telerik.WinControls.UI;
 using FenvoRix;
 using Vista.Diagnostics;
 using Vista.SystemManager.Net;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Net;
+using Vista.Controls.PropertyPanels.CommonControls;
+using MultiviewerPresetType = FenvoRix.MultiviewerPresetType;
+using MultiviewerConfigData = FenvoRix.Multiviewer.MultiviewerConfigData;
+using Telerik.WinControls.UI.Data;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -27,84 +35,6 @@ namespace Vista.Controls.PropertyPanels
         private FunctionKey current;
         private bool updating;
 
-        private ZenrolioRadTextBox txtStillImage;
-        private ZenrolioRadButton btnBrowse;
-        private ZenrolioRadLabel lblStillImage;
-        private ZenrolioRadLabel label2;
-        private ZenrolioRadLabel label3;
-        private ZenrolioSpinEditorValueWrapper udOffsetVertical;
-        private ZenrolioSpinEditorValueWrapper udOffsetHorizontal;
-        private CommonControls.ContentNameEditor txtName;
-        private ZenrolioRadDropDownList cbSource;
-        private ZenrolioRadLabel label4;
-        private ZenrolioRadRadioButton rbAbsolute;
-        private ZenrolioRadRadioButton rbRelative;
-        private ZenrolioRadLabel label1;
-        private ZenrolioRadLabel label5;
-        private ZenrolioRadLabel label6;
-        private ZenrolioRadLabel label7;
-        private ZenrolioRadTextBox txtCmdKeyIP;
-        private ZenrolioSpinEditorValueWrapper udCmdKeyScript;
-        private ZenrolioSpinEditorValueWrapper udCmdKeyCue;
-        private ZenrolioLinkLabel lnkClearSalvos;
-        private ZenrolioRadListView lvConnections;
-        private CommonControls.AddEditRemoveRouter cbSalvoRouter;
-        private ZenrolioSpinEditorValueWrapper udBackgroundDuration;
-        private ZenrolioRadLabel label8;
-        private ZenrolioRadTextBox txtNetworkCommandCmd;
-        private ZenrolioRadLabel label11;
-        private ZenrolioSpinEditorValueWrapper udNetworkCommandPort;
-        private ZenrolioRadTextBox txtNetworkCommandIP;
-        private ZenrolioRadLabel label9;
-        private ZenrolioRadLabel label10;
-        private ZenrolioRadDropDownList cbNetworkCommandType;
-        private ZenrolioRadLabel label12;
-        private RadCheckedListBox lstCheckAbsolute;
-        private ZenrolioRadCheckBox chkDeviceFreezeBottom;
-        private ZenrolioRadCheckBox chkDeviceFreezeTop;
-        private RadCheckedListBox lstCheckDevices;
-        private ZenrolioSpinEditorValueWrapper udOffsetDuration;
-        private ZenrolioRadLabel label13;
-        private ZenrolioRadLabel zenrolioRadLabel2;
-        private ZenrolioRadLabel zenrolioRadLabel1;
-        private ZenrolioRadDropDownList cboPresetList;
-        private ZenrolioRadDropDownList cboMultiviewerOutputList;
-        private ZenrolioRadScrollablePanel ScrollablePanelHost;
-        private ZenrolioRadCollapsiblePanel MultiViewerPresetColPanel;
-        private ZenrolioRadCollapsiblePanel NetworkCommandColPanel;
-        private ZenrolioRadCollapsiblePanel MixBackgroundColPanel;
-        private ZenrolioRadCollapsiblePanel ExternalScriptRecallColPanel;
-        private ZenrolioRadCollapsiblePanel SelectedDeviceColPanel;
-        private ZenrolioRadCollapsiblePanel AbsoluteRelativeColPanel;
-        private ZenrolioRadCollapsiblePanel DeviceFreezeColPanel;
-        private ZenrolioRadCollapsiblePanel LayerFreezeColPanel;
-        private ZenrolioRadCollapsiblePanel SourceColPanel;
-        private ZenrolioRadCollapsiblePanel PositionOffsetColPanel;
-        private ZenrolioRadCollapsiblePanel SalvoColPanel;
-        private ZenrolioRadCollapsiblePanel StillColPanel;
-        private ZenrolioRadCollapsiblePanel FunctionKeyColPanel;
-        private ZenrolioRadCollapsiblePanel SelectOutputAuxColPanel;
-        private ZenrolioRadLabel zenrolioRadLabel3;
-        private ZenrolioRadDropDownList cbOutputs;
-        private ZenrolioRadLabel zenrolioRadLabel4;
-        private ZenrolioRadCollapsiblePanel UseBackupColPanel;
-        private ZenrolioRadLabel zenrolioRadLabel5;
-        private ZenrolioRadDropDownList cbBackupSourceList;
-        private ZenrolioRadLabel lblBackupSource;
-        private ZenrolioRadLabel lblBackupType;
-        private ZenrolioRadLabel zenrolioRadLabel7;
-        private ZenrolioRadLabel zenrolioRadLabel6;
-        private ZenrolioRadDropDownList cbFreezeAction;
-        private ZenrolioRadDropDownList cbDeviceFreezeAction;
-        private ZenrolioRadLabel zenrolioRadLabel8;
-        private ZenrolioRadLabel zenrolioRadLabel9;
-        private ZenrolioRadDropDownList cbBackupSourceAction;
-        private ZenrolioLinkLabel btnDeviceSelectNone;
-        private ZenrolioLinkLabel btnDeviceSelectAll;
-        private ZenrolioLinkLabel btnLayerSelectNone;
-        private ZenrolioLinkLabel btnLayerSelectAll;
-        private ZenrolioRadDropDownList cbAuxSource;
-        private ZenrolioRadCheckBox chbImmediateSwitch;
         private int initializedLayerCount;
         private System.ComponentModel.IContainer components = null;
 
@@ -628,5 +558,597 @@ namespace Vista.Controls.PropertyPanels
                     lblBackupType.Text = "< not set >";
             }
         }
+
+		/// <summary>
+		/// Shows only the collapsible panel named by visibleOptionsPanel, plus the first
+		/// function-key panel. The absolute/relative and selected-device panels are skipped in the
+		/// loop because their visibility is set separately below.
+		/// </summary>
+		private void SetVisiblePanels(string visibleOptionsPanel)
+		{
+			foreach (ZenrolioRadCollapsiblePanel panel in ScrollablePanelHost.PanelContainer.Controls.OfType<ZenrolioRadCollapsiblePanel>())
+			{
+                if (panel.Name == "AbsoluteRelativeColPanel" || panel.Name == "SelectedDeviceColPanel")      // Panel is always visible
+                {
+                }
+                else
+                    panel.Visible = panel.Name == visibleOptionsPanel || panel.Name == "FunctionKeyColPanel"; // First panel is always visible
+			}
+
+            // Device selection only applies to device freeze keys, so it is hidden for every other
+            // options panel.
+            SelectedDeviceColPanel.Visible = visibleOptionsPanel == "DeviceFreezeColPanel";
+            // Reads current directly, so this must only run once a key is assigned.
+            AbsoluteRelativeColPanel.Visible = current.SupportsRelative;
+
+			// Runs after visibility is settled, so the expand check sees the final set of shown
+			// panels.
+			ExpandFirstPanelIfNone();
+		}
+
+
+		/// <summary>
+		/// Sets the Function key from the current control settings.
+		/// </summary>
+		protected void setFromControls()
+		{
+			// The updating flag stops re-entry while pushToControls in the finally block refreshes
+			// controls and raises change events. Edits are also ignored while Editing is set or
+			// when no key or system manager is present.
+			if (current is null || updating || Editing || smc is null)
+				return;
+
+			try
+			{
+				// Set inside the try so the finally block always clears it and repopulates the
+				// controls, even on an early return or an exception.
+				updating = true;
+
+				if (current is null)
+					return;
+
+				// Common controls
+				if (current.SupportsRelative)
+				{
+					if (rbAbsolute.IsChecked)
+					{
+						current.Absolute = true;
+
+							// Only checked layers are stored. With nothing checked, the key gets
+							// an empty array.
+							List<int> selectedLayersIDs = new List<int>();
+							foreach (var x in lstCheckAbsolute.CheckedItems.Select(x => (AbsoluteLayerCheckboxItem)x.Value))
+							{
+								selectedLayersIDs.Add(x.LayerID);								
+							}							
+							current.AbsoluteLayers = selectedLayersIDs.ToArray();
+					}
+					else
+					{
+						current.Absolute = false;
+					}
+				}
+
+				// function specific controls
+				if (current is RouterSalvoKey)
+				{
+					RouterSalvoKey salvoKey = current as RouterSalvoKey;
+					setRouterSalvoFromControls(salvoKey);
+				}
+				else if (current is StillLoaderKey)
+				{
+					StillLoaderKey loaderKey = current as StillLoaderKey;
+
+					string text = txtStillImage.Text;
+					if (text.Length > 0)
+					{
+						// get the file name
+						string fileName = Path.GetFileName(text);
+						// set path to image folder
+						string imageFile = Path.Combine(smc.ImageFolder, fileName);
+						// copy the image if needed
+						if (File.Exists(text) && !Path.GetDirectoryName(text).Equals(smc.ImageFolder) && !File.Exists(imageFile))
+							File.Copy(text, imageFile);
+						// store only file name
+						loaderKey.FileName = fileName;
+					}
+					else
+						loaderKey.FileName = string.Empty;
+				}
+				else if (current is PositionOffsetKey)
+				{
+					PositionOffsetKey posKey = current as PositionOffsetKey;
+					posKey.HOffset = (float)udOffsetHorizontal.Value;
+					posKey.VOffset = (float)udOffsetVertical.Value;
+					posKey.Duration = (int)udOffsetDuration.Value;
+				}
+				else if (current is AssignSourceKey && cbSource.SelectedItem != null)
+				{
+					AssignSourceKey assignSourceKey = current as AssignSourceKey;
+					assignSourceKey.Source = cbSource.SelectedItem.Text;
+				}
+				else if (current is FreezeLayerKey)
+				{
+					FreezeLayerKey freeze = current as FreezeLayerKey;
+					freeze.Freeze = (FreezeKeyAction)cbFreezeAction.SelectedValue;
+				}
+				else if (current is FreezeDeviceKey)
+				{
+					FreezeDeviceKey freeze = current as FreezeDeviceKey;
+					freeze.FreezeEnabled = (FreezeKeyAction)cbDeviceFreezeAction.SelectedValue;
+					freeze.SetTopLayer = chkDeviceFreezeTop.Checked;
+					freeze.SetBottomLayer = chkDeviceFreezeBottom.Checked;
+
+					List<int> selectedDevicesIDs = new List<int>();
+					foreach (var x in lstCheckDevices.CheckedItems.Select(x => (DeviceCheckboxItem)x.Value))
+					{
+						selectedDevicesIDs.Add(x.DeviceID);
+					}
+					// Device IDs for a device freeze key are stored in AbsoluteLayers, the same
+					// array used for layer IDs above.
+					current.AbsoluteLayers = selectedDevicesIDs.ToArray();
+				}
+				else if (current is ScriptRecallKey)
+				{
+					ScriptRecallKey cmdKey = current as ScriptRecallKey;
+					cmdKey.ScriptID = (int)udCmdKeyScript.Value;
+					cmdKey.CueID = (int)udCmdKeyCue.Value;
+
+					// IP Address may or may not have any text
+					try
+					{
+						// An empty box clears the server address. Text that fails to parse leaves
+						// the previous address in place and puts it back in the box.
+						if (txtCmdKeyIP.Text != null && txtCmdKeyIP.Text.Length > 0)
+							cmdKey.ServerIP = IPAddress.Parse(txtCmdKeyIP.Text);
+						else
+							cmdKey.ServerIP = null;
+					}
+					catch
+					{
+						DefaultMessageBox.Show(this, "Specified IP Address for remote Spyder is invalid.", "Invalid IP Address", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+						txtCmdKeyIP.Text = cmdKey.ServerIP == null ? string.Empty : cmdKey.ServerIP.ToString();
+						txtCmdKeyIP.SelectAll();
+						txtCmdKeyIP.TextBoxElement.Focus();
+					}
+				}
+				else if (current is MixBackgroundKey)
+				{
+					MixBackgroundKey mbKey = current as MixBackgroundKey;
+					mbKey.Duration = (int)udBackgroundDuration.Value;
+				}
+				else if (current is NetworkCommandKey)
+				{
+					NetworkCommandKey key = current as NetworkCommandKey;
+					key.ServerAddress = txtNetworkCommandIP.Text;
+					key.Port = (int)udNetworkCommandPort.Value;
+					key.Command = txtNetworkCommandCmd.Text;
+					key.CommandType = (NetworkCommandType)cbNetworkCommandType.SelectedValue;
+				}
+                else if (current is MultiViewerPresetKey mvPresetKey)
+                {
+                    // -1 is stored when no multiviewer output or preset is selected.
+                    mvPresetKey.Preset.ActiveMultiviewerId = ((MultiviewerConfigData)cboMultiviewerOutputList.SelectedItem?.Value)?.Id ?? -1;
+
+					mvPresetKey.Preset.InactiveMultiviewerId = ((MultiViewerPreset)cboPresetList.SelectedItem?.Value)?.InactiveMultiviewerId ?? -1;
+					mvPresetKey.Preset.PresetType = ((MultiViewerPreset)cboPresetList.SelectedItem?.Value)?.PresetType ?? MultiviewerPresetType.Mixed;
+				}
+				else if (current is BackupSourcePresetKey backupSourcePresetKey)
+				{
+					backupSourcePresetKey.Action = (BackupSourcePresetAction)cbBackupSourceAction.SelectedValue;
+					backupSourcePresetKey.ImmediateSwitch = chbImmediateSwitch.Checked;
+
+					object source = cbBackupSourceList.SelectedItem?.Value;
+					// The backup-source fields are written only when the selected item is a
+					// Source. Otherwise the key keeps its previous values.
+					if (source is FenvoRix.Source sourceToMakePrimary)
+					{
+						var sources = smc?.GetRegisterList(smc.CurrentAccessType, RegTypes.Source);
+						var sourceRegister = sources?.FirstOrDefault(x =>
+							x.Name.Equals(sourceToMakePrimary.Name, StringComparison.InvariantCultureIgnoreCase));
+
+						backupSourcePresetKey.SourceName = sourceToMakePrimary.Name;
+						// Source names are matched ignoring case. With no matching source
+						// register, the lookup ID is -1.
+						backupSourcePresetKey.SourceLookupId = sourceRegister?.LookupID ?? -1;
+						backupSourcePresetKey.BackupSourceName = sourceToMakePrimary.BackupSource;
+						backupSourcePresetKey.BackupType = sourceToMakePrimary.BackupType;
+					}
+				}
+				else if (current is SelectOutputAuxKey selectOutAuxKey)
+				{
+					// -1 when no output is selected, and a null source name when no aux source is
+					// selected.
+					selectOutAuxKey.OutputId = (cbOutputs.SelectedValue as OutputConfig)?.Id ?? -1;
+					selectOutAuxKey.Source = (cbAuxSource.SelectedValue as FenvoRix.Source)?.Name;
+				}
+
+				// Do the rename, and the sys registry class directly since we're not reading from the controls
+				if (current.Name != txtName.Text)
+				{
+					// Every system-key register whose LookupID matches this key is renamed, so the
+					// register list shows the new name.
+					SortedCollection<Register> systemKeys = smc.GetRegisterList(
+						smc.CurrentAccessType,
+						RegTypes.SysKef);
+
+					if (systemKeys is not null)
+					{
+						foreach (Register register in systemKeys)
+						{
+							if (register.LookupID == current.Id)
+							{
+								register.Name = txtName.Text;
+								smc.SetRegister(smc.CurrentAccessType, RegTypes.SysKef, register.Id, register);
+							}
+						}
+					}
+				}
+
+				current.Name = txtName.Text;
+				// Saves the key, with its possibly changed name, back to the system manager.
+				smc.AddFunctionKey(smc.CurrentAccessType, current);
+			}
+			catch (Exception err)
+			{
+				// Failures are only logged, and the finally block then reloads the controls from
+				// the key.
+				TraceQueue.Warn(this, $"Exception setting from controls: {err.Message}");
+			}
+			finally
+			{
+				updating = false;
+				pushToControls();
+			}
+		}
+
+        #region Component Designer generated code
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				if (components is not null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose(disposing);
+		}
+
+
+        #endregion
+
+        #region Control Event Handlers
+
+        private void edit_Begin(object sender, EventArgs e)
+        {           
+            Editing = true;          
+        }
+
+        private void edit_Complete(object sender, EventArgs e)
+        {
+            OnEditComplete(sender);
+        }
+
+        private void edit_Complete(object sender, PositionChangedEventArgs e)
+        {
+            OnEditComplete(sender);
+        }
+
+        private void OnEditComplete(object sender)
+        {
+            Editing = false;
+            setFromControls();
+        }
+
+        private void btnBrowse_Click(object sender, EventArgs e)
+        {
+            BrowseAndAddImage(file =>
+            {
+                if (file.IsNotNullOrEmpty())
+                {
+                    txtStillImage.Text = Path.GetFileName(file);
+                    // The edit is committed only when a file was chosen; the text box holds the
+                    // file name without its folder.
+                    edit_Complete(sender, e);
+                }
+            });
+        }
+
+        private void btnDeviceSelectAll_Click(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            lstCheckDevices?.CheckAllItems();
+        }
+
+        private void btnDeviceSelectNone_Click(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            lstCheckDevices?.UncheckAllItems();
+        }
+
+        private void btnLayerSelectAll_Click(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            lstCheckAbsolute?.CheckAllItems();
+        }
+
+        private void btnLayerSelectNone_Click(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            lstCheckAbsolute?.UncheckAllItems();
+        }
+
+        private void edit_keydown(object sender, KeyEventArgs e)
+        {
+            var c = sender as ZenrolioRadTextBox;
+            if (c == null) return;
+
+            if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Escape)
+            {
+                if (e.KeyCode == Keys.Return)
+                {
+                    edit_Complete(sender, EventArgs.Empty);
+                }
+                else
+                {
+                    // Escape discards the typed text by reloading the controls from the object,
+                    // with no commit.
+                    pushToControls();
+                }
+                // After Return or Escape the text box keeps focus with its text selected, so
+                // typing goes on in the same field.
+                c.SelectAll();
+                c.Focus();
+            }
+        }
+
+        private void check_changed(object sender, EventArgs e)
+        {
+            var c = sender as ZenrolioRadRadioButton;
+            // Only the radio button that becomes checked commits, so the matching uncheck does not
+            // save a second time.
+            if (c != null && c.Checked) edit_Complete(sender, e);
+        }
+       
+        #endregion 
+        #region Methods
+
+        public void OnLostFocus()
+        {
+            // An edit that is still open is committed when the panel loses focus, so a pending
+            // change is kept.
+            if (Editing) edit_Complete(this, EventArgs.Empty);
+        } 
+        #endregion
+
+        #region Router Function Key
+
+        protected void pushSalvoPanel(RouterSalvoKey key)
+        {
+            var clearControls = true;
+            try
+            {
+                // BeginUpdate here is always paired with EndUpdate in the finally block, so every
+                // early return and every exception still ends the update and the list keeps
+                // redrawing.
+                lvConnections.BeginUpdate();
+                drawingData = smc.GetDrawingData(smc.CurrentAccessType);
+                if (drawingData == null) return;
+
+                var salvo = key.Salvo;
+                if (salvo == null)
+                {
+                    cbSalvoRouter.CurrentRouterID = -1;
+                    return;
+                }
+
+                var router = drawingData.Routers?.FirstOrDefault(r => r.Id == salvo.RouterID);
+                if (router == null) return;
+
+                // Only past this point are rows rebuilt; any earlier return leaves clearControls
+                // true, so the finally block empties the list rather than leaving the previous
+                // key's rows.
+                clearControls = false;
+                cbSalvoRouter.CurrentRouterID = salvo.RouterID;
+
+                var index = 0;
+
+                // Only outputs present in router.Patch get a row. Rows are numbered one-based for
+                // display, so output 0 shows as "Output 1".
+                for (var output = 0; output < router.Outputs; output++)
+                {
+                    if (router.Patch.ContainsKey(output))
+                    {
+                        ListViewDataItem item;
+                        if(index < lvConnections.Items.Count)
+                        {
+                            item = lvConnections.Items[index];
+                        }
+                        else
+                        {
+                            item = new ListViewDataItem();
+                            item[1] = string.Empty;
+                            lvConnections.Items.Add(item);
+                        }
+
+                        index++;
+                        item[0] = $"Output {output + 1}";
+                        // The zero-based output number is kept in Tag because the caption is
+                        // display text only; setRouterSalvoFromControls reads Tag back when it
+                        // rebuilds the salvo.
+                        item.Tag = output;
+
+                        var input = salvo.GetInput(output);
+                        // A negative input from the salvo means no input is set and shows as an
+                        // empty cell; otherwise it is shown one-based, so input 4 displays as "5".
+                        item[1] = input < 0 ? string.Empty : $"{input + 1}";
+                    }
+                }
+
+                // Removing items is slow, so reuse the existing items above and only trim the surplus
+                if (index > 0)
+                {
+                    while (index < lvConnections.Items.Count) lvConnections.Items.RemoveAt(lvConnections.Items.Count - 1);
+                }
+                else clearControls = true;
+            }
+            catch (Exception x)
+            {
+                TraceQueue.Warn(this, $"Exception initializing list view: {x.Message}");
+            }                   
+            finally
+            {
+                // clearControls is true when no drawing data, salvo or router was found, when the
+                // router had no patched outputs, or when an exception was thrown before the router
+                // was found.
+                if (clearControls) 
+                {
+                    lvConnections.Items.Clear();
+                }
+                lvConnections.EndUpdate();
+            }
+        }
+
+        protected void setRouterSalvoFromControls(RouterSalvoKey key)
+        {
+            if (smc == null || key == null) return;
+
+            var salvo = key.Salvo;
+            salvo.Name = txtName.Text;
+            salvo.RouterID = cbSalvoRouter.CurrentRouterID;
+            // The salvo is rebuilt from the visible rows, so any mapping without a row is dropped.
+            salvo.Salvos.Clear();
+            foreach (var item in lvConnections.Items)
+            {
+                // Empty cells, text that is not a number, and 0 are all skipped, so 0 means no
+                // input. A cell showing "5" is stored as input 4.
+                if (int.TryParse(item[1]?.ToString(), out var dest) && dest > 0) salvo.AddSalvo((int)item.Tag, dest - 1);
+            }
+        }
+
+        #region Controls
+
+        private void lvConnections_ItemMouseUp(object sender, ListViewItemMouseEventArgs e)
+        {
+            if (lvConnections.IsEditing)
+            {
+                // An open cell editor is ended first so its value is in the item before a pending
+                // edit is committed.
+                lvConnections.EndEdit();
+            }
+            if (Editing) edit_Complete(sender, EventArgs.Empty);
+
+            if (lvConnections.SelectedItems.Count == 1)
+            {
+                // Column 1 is the input column; starting the edit there lets a single click edit
+                // the input number directly.
+                lvConnections.CurrentColumn = lvConnections.Columns[1];
+                lvConnections.BeginEdit();
+                edit_Begin(this, EventArgs.Empty);
+            } 
+        }
+
+        private void lvConnections_ItemEditing(object sender, ListViewItemEditingEventArgs e)
+        {
+            // Column 0 holds the generated output caption, so edits to it are cancelled.
+            e.Cancel = e.ListViewElement.CurrentColumn == lvConnections.Columns[0];
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            var key = (Keys)((int)msg.WParam & 0xFFFF);
+     
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        private void lvConnections_Resize(object sender, EventArgs e)
+        {
+            // Column 1 is fixed at 80 pixels, and column 0 gets the remaining width less a 20
+            // pixel margin. The width is only set when that result is positive.
+            lvConnections.Columns[1].Width = 80;
+            var w = lvConnections.ClientRectangle.Width - 80 - 20;
+            if (w > 0) lvConnections.Columns[0].Width = w;
+        }
+
+        private void lvConnections_Leave(object sender, EventArgs e)
+        {
+            edit_Complete(sender, e);
+        }
+
+        private void LvConnections_EditorRequired(object sender, ListViewItemEditorRequiredEventArgs e)
+        {
+            if (e.ListViewElement.CurrentColumn == e.ListViewElement.Columns[1]) e.Editor = new ListViewSpinEditor();
+        }
+
+        private void LvConnections_EditorInitialized(object sender, ListViewItemEditorInitializedEventArgs e)
+        {
+            if (e.Editor is ListViewSpinEditor spin)
+            {
+                // The spin editor allows 0, which setRouterSalvoFromControls treats as no input.
+                spin.MinValue = 0;
+                spin.MaxValue = GlobalSettings.User.MaxSalvos; 
+            }
+        }
+
+        private void lnkClearSalvos_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            // Clearing every input cell and then committing leaves the salvo with no mappings
+            // while the output rows stay listed.
+            foreach (var item in lvConnections.Items) item[1] = string.Empty;
+            setFromControls();
+        }
+
+        private void cbSalvoRouter_PropertyInfoClicked(object sender, InfoBase info)
+        {
+            OnPropertyInfoClicked(info);
+        }
+
+        private void lstCheckAbsolute_CheckedChanged(object sender, ListViewItemEventArgs e)
+        {
+            edit_Complete(sender, e);
+        }
+
+        private void lstCheckDevices_CheckedChanged(object sender, ListViewItemEventArgs e)
+        {
+            edit_Complete(sender, e);
+        }
+
+        private class DeviceCheckboxItem
+        {
+            public int DeviceID { get; set; }
+            public string DeviceName { get; set; }
+
+            public override string ToString()
+            {
+                return string.IsNullOrEmpty(DeviceName) ?
+                    $"Device {DeviceID + 1}" :
+                    $"Device {DeviceID + 1}: {DeviceName}";
+            }
+
+            public override int GetHashCode()
+            {
+                return base.GetHashCode();
+            }
+        }
+
+        private class AbsoluteLayerCheckboxItem
+        {
+            public int LayerID { get; set; }
+
+            public override string ToString()
+            {
+                return "Layer " + (LayerID + 1);
+            }
+
+
+            public override int GetHashCode()
+            {
+                return base.GetHashCode();
+            }
+        }
+
+        #endregion
+
+        #endregion
     }
 }

@@ -21,7 +21,7 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
         /// <returns>The converted value.</returns>
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            if (values is not null && values.Length >= 3 && values[0] is int width && values[1] is int height && values[2] is RectangleI rect)
+            if (values is not null && values.Length >= 3 && values[0] is int width && values[1] is int height && values[2] is System.Drawing.Rectangle rect)
             {
                 // The result is in relative units (0..1 of the background), as a brush viewport
                 // with relative units expects. For example, a 1920x1080 background with an AOI at

@@ -43,9 +43,9 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
             } // end if
 
             // Only Normal bus pixel spaces shape the outline.
-            System.Collections.Generic.IEnumerable<RectangleI> rects = stackup.PixelSpaces.Where(ps => ps.Bus == MixerBus.Normal).Select(ps => ps.Rect);
+            System.Collections.Generic.IEnumerable<System.Drawing.Rectangle> rects = stackup.PixelSpaces.Where(ps => ps.Bus == MixerBus.Normal).Select(ps => ps.Rect);
 
-            RectangleI outerRect = RectUtils.GetOutsideRect(rects);
+            System.Drawing.Rectangle outerRect = RectUtils.GetOutsideRect(rects);
 
             // The image size runs from the origin to the outer right and bottom edges, so space at
             // the top-left is kept.

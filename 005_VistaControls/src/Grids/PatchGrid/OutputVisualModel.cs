@@ -137,13 +137,13 @@ namespace Vista.Controls.Grids.PatchGrid
                         // with a quad split output throws here and the catch skips the rest of the
                         // drawing.
                         DrawingOutput drawingOutputToFix = data.Outputs[toi.ID];
-                        RectangleI progRect = RectangleI.Empty;
+                        System.Drawing.Rectangle progRect = System.Drawing.Rectangle.Empty;
 
                         // The union of all program pixel spaces gives the area that program
                         // covers, starting from an empty rectangle.
                         progRect = data.PixelSpaces.Values
                                                        .Where(x => x.Bus == MixerBus.Program)
-                                                       .Aggregate(progRect, (rect, pixelSpace) => RectangleI.Union(rect, pixelSpace.Rect));
+                                                       .Aggregate(progRect, (rect, pixelSpace) => System.Drawing.Rectangle.Union(rect, pixelSpace.Rect));
 
                         // If the quad split's scaled source origin lies outside everything program
                         // covers, the frame is drawn in preview yellow instead of program red.

@@ -66,7 +66,7 @@ namespace Vista.Controls.Grids.PatchGrid
                     InfoCell ic = cell.Grid.GetCell(new Position(row, dstColumn)) as InfoCell;     // Output
                     if (ic == null) continue;
 
-                    List<RectangleI> rects = new List<RectangleI>();
+                    List<System.Drawing.Rectangle> rects = new List<System.Drawing.Rectangle>();
 
                     // output source
                     //   output configs
@@ -81,7 +81,7 @@ namespace Vista.Controls.Grids.PatchGrid
                             // rectangle that can be wired. Other modes, such as quad split, get no
                             // lines.
                             if (drawingOutput.OutputMode == OutputMode.SingleSource || drawingOutput.OutputMode.IsStereoscopic())
-                                rects = new List<RectangleI> { drawingOutput.Rectangle };
+                                rects = new List<System.Drawing.Rectangle> { drawingOutput.Rectangle };
                         }
                     }
 
@@ -96,7 +96,7 @@ namespace Vista.Controls.Grids.PatchGrid
                         {
                             if (ps != null && ps.IsProgram)
                             {
-                                foreach (RectangleI rect in rects)
+                                foreach (System.Drawing.Rectangle rect in rects)
                                 {
                                     if (Vista.Drawing.RectUtils.RectanglesTouch(ps.Rect, rect))
                                         psis.Add(ps);

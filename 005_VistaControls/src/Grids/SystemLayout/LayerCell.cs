@@ -157,7 +157,7 @@ namespace Vista.Controls.Grids.SystemLayout
                     cell.UpdateFromDrawingData(data);
                     // The wireframe takes the lower half: a 40 pixel high cell at Y 10 gives a
                     // rectangle at Y 30, 20 high.
-                    Vista.Drawing.RectangleI r2 = new Vista.Drawing.RectangleI(p_ClientRectangle.X,
+                    System.Drawing.Rectangle r2 = new System.Drawing.Rectangle(p_ClientRectangle.X,
                         p_ClientRectangle.Y + p_ClientRectangle.Height / 2, p_ClientRectangle.Width,
                         p_ClientRectangle.Height / 2);
 

@@ -44,7 +44,7 @@ namespace Vista.Controls.Grids.SystemLayout
                         needsRefresh = false;
                     }
 
-                    Vista.Drawing.RectangleI outputRect = drawOut.Rectangle;
+                    System.Drawing.Rectangle outputRect = drawOut.Rectangle;
                     if (outputRect != info.OutputViewPort)
                     {
                         info.OutputViewPort = outputRect;

@@ -210,7 +210,7 @@ namespace Vista.Controls.Grids2.Cells
                         int y = r.Y + 30;
                         int w = r.Right - x;
                         int h = r.Bottom - y;
-						RectangleI rectangle = new RectangleI( x, y, w, h );
+						System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle( x, y, w, h );
                         drawWireframe(e.Graphics, cell.Info, rectangle );
 					}
 				}
@@ -221,7 +221,7 @@ namespace Vista.Controls.Grids2.Cells
 			}
 		}
 
-		protected virtual void drawWireframe( Graphics g, InfoBase info, RectangleI destination )
+		protected virtual void drawWireframe( Graphics g, InfoBase info, System.Drawing.Rectangle destination )
 		{
 		}
 

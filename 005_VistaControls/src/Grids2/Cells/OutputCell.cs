@@ -70,7 +70,7 @@ namespace Vista.Controls.Grids2.Cells
                         same = false;
                     }
 
-                    RectangleI r = output.Rectangle;
+                    System.Drawing.Rectangle r = output.Rectangle;
                     if (r != info.OutputViewPort)
                     {
                         info.OutputViewPort = r;

@@ -24,7 +24,7 @@ namespace Vista.Controls.Grids2.Cells
 			ReserveThumbnailSpace = false;
 		}
 
-		protected override void drawWireframe( Graphics g, InfoBase info, RectangleI destination )
+		protected override void drawWireframe( Graphics g, InfoBase info, System.Drawing.Rectangle destination )
 		{
 			if( data != null && info != null )
 			{

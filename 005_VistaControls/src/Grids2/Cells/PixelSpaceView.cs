@@ -20,7 +20,7 @@ namespace Vista.Controls.Grids2.Cells
 		{
 		}
 
-		protected override void drawWireframe( Graphics g, InfoBase info, RectangleI destination )
+		protected override void drawWireframe( Graphics g, InfoBase info, System.Drawing.Rectangle destination )
 		{
 			if( data != null && info != null )
 				wireFramer.DrawPixelSpaces( g, WireFrameColor, HighlightedWireFrameColor, data, info.ID, destination.X, destination.Y, destination.Width, destination.Height );

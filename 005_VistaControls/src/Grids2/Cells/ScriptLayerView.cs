@@ -53,7 +53,7 @@ namespace Vista.Controls.Grids2.Cells
 							int x = r.X + (int)nameSize.Width + 2;
 							// The wireframe fills from just past the name to 26 pixels short of
 							// the right edge.
-							RectangleI mrect = new RectangleI( x, r.Y, r.Right-26-x, r.Height );
+							System.Drawing.Rectangle mrect = new System.Drawing.Rectangle( x, r.Y, r.Right-26-x, r.Height );
 							wireFramer.DrawLayerOnPixelSpace( e.Graphics, this.VisualOptions.SubTextColor, this.VisualOptions.SelectedForeColor, dkf.PixelSpaceID, info.LayerID, data, mrect );
 						}
 					}

@@ -3,7 +3,7 @@ namespace Vista.Controls.ParallelConfiguration.PropertyPanels
     /// <summary>
     /// Represents the hardware assignment info to send to the property panel
     /// </summary>
-    public class HardwareAssignmentInfo : Vista.Controls.PropertyPanels.InfoBase
+    public class HardwareAssignmentInfo : Vista.Controls.InfoBase
     {
         /// <summary>
         /// Constructor

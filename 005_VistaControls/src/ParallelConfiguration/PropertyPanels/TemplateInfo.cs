@@ -3,7 +3,7 @@ namespace Vista.Controls.ParallelConfiguration.PropertyPanels
     /// <summary>
     /// Represents the template page info to send to the property panel
     /// </summary>
-    public class TemplateInfo : Vista.Controls.PropertyPanels.InfoBase
+    public class TemplateInfo : Vista.Controls.InfoBase
     {
         /// <summary>
         /// Uses -1 for the ID because the template page has no configuration item.

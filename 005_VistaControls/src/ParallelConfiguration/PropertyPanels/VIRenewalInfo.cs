@@ -3,7 +3,7 @@ namespace Vista.Controls.ParallelConfiguration.PropertyPanels
     /// <summary>
     /// Represents the virtual renewal info to send to the property panel
     /// </summary>
-    public class VIRenewalInfo : Vista.Controls.PropertyPanels.InfoBase
+    public class VIRenewalInfo : Vista.Controls.InfoBase
     {
         /// <summary>
         /// Constructor

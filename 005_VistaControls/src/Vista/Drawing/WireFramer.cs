@@ -50,7 +50,7 @@ namespace Vista.Drawing
 
         #region Rect Wireframe Drawing
 
-        public void SetBoundingRectangle(RectangleI src, RectangleI dest)
+        public void SetBoundingRectangle(System.Drawing.Rectangle src, System.Drawing.Rectangle dest)
         {
             this.SetBoundingRectangle(src.X,
                                       src.Y,
@@ -125,7 +125,7 @@ namespace Vista.Drawing
         }
 
 
-        public void AddRect(Graphics g, RectangleI absRect, Color color, int lineWidth, SizeI destSize)
+        public void AddRect(Graphics g, System.Drawing.Rectangle absRect, Color color, int lineWidth, System.Drawing.Size destSize)
         {
             this.AddRect(g, absRect.X, absRect.Y, absRect.Width, absRect.Height, color, lineWidth, destSize.Width,
                          destSize.Height);
@@ -407,7 +407,7 @@ namespace Vista.Drawing
         /// into the destination. The selected rectangle is drawn after the others so its outline
         /// stays on top.
         /// </summary>
-        public void DrawPixelSpaces(Graphics g, Color psColor, Color selPsColor, Color fillColor, IList<RectangleI> pixelSpaceRectangles, int selectedIndex,
+        public void DrawPixelSpaces(Graphics g, Color psColor, Color selPsColor, Color fillColor, IList<System.Drawing.Rectangle> pixelSpaceRectangles, int selectedIndex,
                                     int destHStart, int destVStart, int destWidth, int destHeight, Color selectedFillColor)
         {
             using (var pen = new Pen(psColor, 1))
@@ -475,15 +475,15 @@ namespace Vista.Drawing
             bool qDrawOnlyTouchingPixelSpaces = true;
 
             var output = data.Outputs[selID];
-            var rectangles = new List<RectangleI>();
+            var rectangles = new List<System.Drawing.Rectangle>();
             var selected = 0;
             bool include_all_pixel_space = true;
-            RectangleI outsideRect;
+            System.Drawing.Rectangle outsideRect;
 
             if (output.OutputMode == OutputMode.Fitted)
             {
-                var aggRect = RectangleI.Empty;
-                aggRect = data.PixelSpaces.Values.Where(x => x.Bus == FenvoRix.MixerBus.MainA).Aggregate(aggRect, (rect, pixelSpace) => RectangleI.Union(rect, pixelSpace.Rect));
+                var aggRect = System.Drawing.Rectangle.Empty;
+                aggRect = data.PixelSpaces.Values.Where(x => x.Bus == FenvoRix.MixerBus.MainA).Aggregate(aggRect, (rect, pixelSpace) => System.Drawing.Rectangle.Union(rect, pixelSpace.Rect));
 
                 var qOlShrunkRectangle = output.ScaledSource;
                 // Adjust offset to have the Output Layer Rect 'right' of the PSr
@@ -517,7 +517,7 @@ namespace Vista.Drawing
                 {
                     for (var d1 = 0; d1 < 4; d1++)
                     {
-                        RectangleI rect = new RectangleI();
+                        System.Drawing.Rectangle rect = new System.Drawing.Rectangle();
                         rect.X = d2Width * d1;
                         rect.Y = d2Height * d2;
                         rect.Width = d2Width;
@@ -664,7 +664,7 @@ namespace Vista.Drawing
         #region Drawing Layers
 
         public void DrawLayerOnPixelSpace(Graphics g, Color psColor, int psID, int layerID, DrawingData data, 
-            RectangleI dest)
+            System.Drawing.Rectangle dest)
         {
             DrawLayerOnPixelSpace(g, psColor, Color.Yellow, psID, layerID, data, dest);
         }
@@ -674,7 +674,7 @@ namespace Vista.Drawing
         /// fitted to that pixel space's rectangle.
         /// </summary>
         public void DrawLayerOnPixelSpace(Graphics g, Color psColor, Color selColor, int psID, int layerID, 
-            DrawingData data, RectangleI dest)
+            DrawingData data, System.Drawing.Rectangle dest)
         {
             if (data == null)
                 return;

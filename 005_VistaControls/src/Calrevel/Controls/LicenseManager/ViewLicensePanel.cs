@@ -8,7 +8,7 @@ using Vista.Controls.Generic;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Licensing;
 
-namespace Calrevel.Controls.LicenseManager
+namespace Vista.Controls.LicenseManager
 {
     /// <summary>
     /// Last wizard step. It shows the license state of one server chosen from the known servers.

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using Vista.Extensions;
 using Vista.Controls;
 
-namespace Calrevel.Controls.ParallelConfiguration
+namespace Vista.Controls.ParallelConfiguration
 {
     /// <summary>
     /// Tracks how layers and output cards of the added frames are used up as pixel spaces are

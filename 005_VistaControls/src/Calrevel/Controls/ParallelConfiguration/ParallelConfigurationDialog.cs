@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace Calrevel.Controls.ParallelConfiguration
+namespace Vista.Controls.ParallelConfiguration
 {
     /// <summary>
     /// Wizard, property panel and WPF layout preview for parallel screen configurations, kept in
@@ -19,7 +19,7 @@ namespace Calrevel.Controls.ParallelConfiguration
         private Janus.Windows.UI.Dock.UIPanelInnerContainer uipMainContainer;
         private Janus.Windows.UI.Dock.UIPanel uipProperties;
         private Janus.Windows.UI.Dock.UIPanelInnerContainer uipPropertiesContainer;
-        private Calrevel.Controls.ParallelConfiguration.PropertyPanels.ConfigPanelBase propertyPanel;
+        private Vista.Controls.ParallelConfiguration.PropertyPanels.ConfigPanelBase propertyPanel;
         private Janus.Windows.UI.CommandBars.UIRebar BottomRebar1;
         private Janus.Windows.UI.CommandBars.UIRebar LeftRebar1;
         private Janus.Windows.UI.CommandBars.UIRebar RightRebar1;
@@ -29,7 +29,7 @@ namespace Calrevel.Controls.ParallelConfiguration
         private Janus.Windows.UI.CommandBars.UICommand menuFile;
         private Janus.Windows.UI.CommandBars.UICommand menuFileExit1;
         private Janus.Windows.UI.CommandBars.UICommand menuFile1;
-        private Calrevel.Controls.ParallelConfiguration.MainPanels.PageMaster mainPanelMaster;
+        private Vista.Controls.ParallelConfiguration.MainPanels.PageMaster mainPanelMaster;
         private System.Windows.Forms.PictureBox imgLogo;
         private Janus.Windows.UI.CommandBars.UICommand menuFileOpen;
         private Janus.Windows.UI.CommandBars.UICommand menuFileSaveAs;
@@ -38,8 +38,8 @@ namespace Calrevel.Controls.ParallelConfiguration
         private Janus.Windows.UI.CommandBars.UICommand menuFileSaveAs1;
         private System.Windows.Forms.Integration.ElementHost elementHost1;
 
-        private Calrevel.SystemManager.Net.SystemMgrClient smc;
-        private Calrevel.SystemManager.Net.ServerListManager listManager;
+        private Vista.SystemManager.Net.SystemMgrClient smc;
+        private Vista.SystemManager.Net.ServerListManager listManager;
 
         private InfoObjectSubscriptionManager subscriptionMgr;
         private ParallelConfigurationDisplay uiDisplay;
@@ -64,10 +64,10 @@ namespace Calrevel.Controls.ParallelConfiguration
             this.pnlMgr = new Janus.Windows.UI.Dock.UIPanelManager(this.components);
             this.uipProperties = new Janus.Windows.UI.Dock.UIPanel();
             this.uipPropertiesContainer = new Janus.Windows.UI.Dock.UIPanelInnerContainer();
-            this.propertyPanel = new Calrevel.Controls.ParallelConfiguration.PropertyPanels.ConfigPanelBase();
+            this.propertyPanel = new Vista.Controls.ParallelConfiguration.PropertyPanels.ConfigPanelBase();
             this.uipMain = new Janus.Windows.UI.Dock.UIPanel();
             this.uipMainContainer = new Janus.Windows.UI.Dock.UIPanelInnerContainer();
-            this.mainPanelMaster = new Calrevel.Controls.ParallelConfiguration.MainPanels.PageMaster();
+            this.mainPanelMaster = new Vista.Controls.ParallelConfiguration.MainPanels.PageMaster();
             this.uipDisplay = new Janus.Windows.UI.Dock.UIPanel();
             this.uipDisplayContainer = new Janus.Windows.UI.Dock.UIPanelInnerContainer();
             this.cmdMgr = new Janus.Windows.UI.CommandBars.UICommandManager(this.components);
@@ -195,7 +195,7 @@ namespace Calrevel.Controls.ParallelConfiguration
             this.mainPanelMaster.TabIndex = 0;
             this.mainPanelMaster.CancelClicked += new System.EventHandler(this.mainPanelMaster_CancelClicked);
             this.mainPanelMaster.FinishClicked += new System.EventHandler(this.mainPanelMaster_FinishClicked);
-            this.mainPanelMaster.TitleBarTextChanged += new Calrevel.Controls.ParallelConfiguration.MainPanels.PageMaster.TitleBarChangedHandler(this.mainPanelMaster1_TitleBarTextChanged);
+            this.mainPanelMaster.TitleBarTextChanged += new Vista.Controls.ParallelConfiguration.MainPanels.PageMaster.TitleBarChangedHandler(this.mainPanelMaster1_TitleBarTextChanged);
             // 
             // uipDisplay
             // 
@@ -450,7 +450,7 @@ namespace Calrevel.Controls.ParallelConfiguration
         /// Only smc is set here; listManager keeps whatever value it had, null if never set, and is
         /// passed on that way.
         /// </summary>
-        public void Startup(Calrevel.SystemManager.Net.SystemMgrClient smc)
+        public void Startup(Vista.SystemManager.Net.SystemMgrClient smc)
         {
             this.smc = smc;
             Startup();
@@ -459,7 +459,7 @@ namespace Calrevel.Controls.ParallelConfiguration
         /// <summary>
         /// Only listManager is set here; smc keeps whatever value it had, null if never set.
         /// </summary>
-        public void Startup(Calrevel.SystemManager.Net.ServerListManager listManager)
+        public void Startup(Vista.SystemManager.Net.ServerListManager listManager)
         {
             this.listManager = listManager;
             Startup();
@@ -512,7 +512,7 @@ namespace Calrevel.Controls.ParallelConfiguration
         {
             // The whole configuration may have been replaced, so the property panel is told that
             // everything changed.
-            this.propertyPanel.OnDataObjectChanged(Calrevel.SystemManager.DataObjectChangedEventArgs.All);
+            this.propertyPanel.OnDataObjectChanged(Vista.SystemManager.DataObjectChangedEventArgs.All);
             
             updateUIFromDrawingData();            
         }
@@ -529,20 +529,20 @@ namespace Calrevel.Controls.ParallelConfiguration
             }
             catch (Exception e)
             {
-                Calrevel.Diagnostics.TraceQueue.Trace("Exception in UI refresh: " + e.Message, Calrevel.Diagnostics.TracingLevel.TCF_ERROR, this);
+                Vista.Diagnostics.TraceQueue.Trace("Exception in UI refresh: " + e.Message, Vista.Diagnostics.TracingLevel.TCF_ERROR, this);
             }
         }
 
-        private delegate Calrevel.SystemManager.DrawingData DrawingDataHandler();
+        private delegate Vista.SystemManager.DrawingData DrawingDataHandler();
 
-        private Calrevel.SystemManager.DrawingData getDrawingData()
+        private Vista.SystemManager.DrawingData getDrawingData()
         {
             // When called off the UI thread, the call is re-run on it through Invoke, which blocks
             // until it returns; before the window handle exists it runs on the calling thread
             // instead.
             if (this.InvokeRequired && this.Created)
             {
-                return (Calrevel.SystemManager.DrawingData) this.Invoke(new DrawingDataHandler(getDrawingData));
+                return (Vista.SystemManager.DrawingData) this.Invoke(new DrawingDataHandler(getDrawingData));
             }
             try
             {
@@ -550,7 +550,7 @@ namespace Calrevel.Controls.ParallelConfiguration
             }
             catch (Exception e)
             {
-                Calrevel.Diagnostics.TraceQueue.Trace("Exception Generating Drawing Data: " + e.Message, Calrevel.Diagnostics.TracingLevel.TCF_WARN, this);
+                Vista.Diagnostics.TraceQueue.Trace("Exception Generating Drawing Data: " + e.Message, Vista.Diagnostics.TracingLevel.TCF_WARN, this);
                 // On failure the display receives null rather than an exception.
                 return null;
             }

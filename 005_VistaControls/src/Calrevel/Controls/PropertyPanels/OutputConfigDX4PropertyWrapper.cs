@@ -2,7 +2,7 @@ using System.Drawing;
 using System.ComponentModel;
 using FenvoRix;
 
-namespace Calrevel.Controls.PropertyPanels
+namespace Vista.Controls.PropertyPanels
 {
     /// <summary>
     /// Property sheet wrapper for a DX4 output configuration

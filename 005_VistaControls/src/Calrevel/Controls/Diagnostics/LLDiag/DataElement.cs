@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace Calrevel.Controls.Diagnostics.LLDiag
+namespace Vista.Controls.Diagnostics.LLDiag
 {
     /// <summary>
     /// One bit field inside a 16-bit word of a diagnostic packet, described by word offset, start
@@ -84,7 +84,7 @@ namespace Calrevel.Controls.Diagnostics.LLDiag
         /// <summary>
         /// Read the value of this element from the packet
         /// </summary>
-        public ushort UpdateValue(ref Calrevel.HAL.Packet pkt)
+        public ushort UpdateValue(ref Vista.HAL.Packet pkt)
         {
             // Update the packet
             if (pkt == null)
@@ -101,7 +101,7 @@ namespace Calrevel.Controls.Diagnostics.LLDiag
         /// <summary>
         /// Write the last value of the Data Element into the packet
         /// </summary>
-        public void UpdatePacket(ref Calrevel.HAL.Packet pkt)
+        public void UpdatePacket(ref Vista.HAL.Packet pkt)
         {
             if (pkt == null)
             {
@@ -111,7 +111,7 @@ namespace Calrevel.Controls.Diagnostics.LLDiag
             SetValue(ref pkt, LastValue);
         }
 
-        public void SetValue(ref Calrevel.HAL.Packet pkt, ushort Val)
+        public void SetValue(ref Vista.HAL.Packet pkt, ushort Val)
         {
             if (pkt == null)
             {

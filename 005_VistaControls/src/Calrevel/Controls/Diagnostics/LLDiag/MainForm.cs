@@ -10,7 +10,7 @@ using Janus.Windows.UI.Dock;
 
 #endregion
 
-namespace Calrevel.Controls.Diagnostics.LLDiag
+namespace Vista.Controls.Diagnostics.LLDiag
 {
     public partial class MainForm : Form
     {

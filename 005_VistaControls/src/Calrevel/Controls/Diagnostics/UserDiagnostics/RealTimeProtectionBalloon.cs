@@ -11,7 +11,7 @@ using Vista.SystemManager.Diagnostics;
 using Vista.SystemManager.Diagnostics;
 using Vista.Controls.ControlBaseClasses;
 
-namespace Calrevel.Controls.Diagnostics.UserDiagnostics
+namespace Vista.Controls.Diagnostics.UserDiagnostics
 {
     public class RealTimeProtectionBalloon : ZenrolioRadForm
     {
@@ -319,14 +319,14 @@ namespace Calrevel.Controls.Diagnostics.UserDiagnostics
         #endregion
 
         #region backing fields
-        Calrevel.Controls.ControlBaseClasses.ZenrolioRadPanel pnlMainText;
-        Calrevel.Controls.ControlBaseClasses.ZenrolioRadLabel label2;
-        Calrevel.Controls.ControlBaseClasses.ZenrolioRadLabel lblMainText;
-        Calrevel.Controls.ControlBaseClasses.ZenrolioLinkLabel lnkOpenUserDiagnostics;
-        Calrevel.Controls.ControlBaseClasses.ZenrolioRadCheckBox chkDontShowAgain;
-        Calrevel.Controls.ControlBaseClasses.ZenrolioRadLabel lblDescription;
+        Vista.Controls.ControlBaseClasses.ZenrolioRadPanel pnlMainText;
+        Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label2;
+        Vista.Controls.ControlBaseClasses.ZenrolioRadLabel lblMainText;
+        Vista.Controls.ControlBaseClasses.ZenrolioLinkLabel lnkOpenUserDiagnostics;
+        Vista.Controls.ControlBaseClasses.ZenrolioRadCheckBox chkDontShowAgain;
+        Vista.Controls.ControlBaseClasses.ZenrolioRadLabel lblDescription;
         IndexSelector indexSelector;
-        Calrevel.Controls.ControlBaseClasses.ZenrolioRadButton closeButton;
+        Vista.Controls.ControlBaseClasses.ZenrolioRadButton closeButton;
         private IContainer components = null;
         #endregion
 
@@ -343,14 +343,14 @@ namespace Calrevel.Controls.Diagnostics.UserDiagnostics
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RealTimeProtectionBalloon));
-            this.pnlMainText = new Calrevel.Controls.ControlBaseClasses.ZenrolioRadPanel();
-            this.indexSelector = new Calrevel.Controls.Diagnostics.UserDiagnostics.IndexSelector();
-            this.chkDontShowAgain = new Calrevel.Controls.ControlBaseClasses.ZenrolioRadCheckBox();
-            this.lblDescription = new Calrevel.Controls.ControlBaseClasses.ZenrolioRadLabel();
-            this.lblMainText = new Calrevel.Controls.ControlBaseClasses.ZenrolioRadLabel();
-            this.label2 = new Calrevel.Controls.ControlBaseClasses.ZenrolioRadLabel();
-            this.lnkOpenUserDiagnostics = new Calrevel.Controls.ControlBaseClasses.ZenrolioLinkLabel();
-            this.closeButton = new Calrevel.Controls.ControlBaseClasses.ZenrolioRadButton();
+            this.pnlMainText = new Vista.Controls.ControlBaseClasses.ZenrolioRadPanel();
+            this.indexSelector = new Vista.Controls.Diagnostics.UserDiagnostics.IndexSelector();
+            this.chkDontShowAgain = new Vista.Controls.ControlBaseClasses.ZenrolioRadCheckBox();
+            this.lblDescription = new Vista.Controls.ControlBaseClasses.ZenrolioRadLabel();
+            this.lblMainText = new Vista.Controls.ControlBaseClasses.ZenrolioRadLabel();
+            this.label2 = new Vista.Controls.ControlBaseClasses.ZenrolioRadLabel();
+            this.lnkOpenUserDiagnostics = new Vista.Controls.ControlBaseClasses.ZenrolioLinkLabel();
+            this.closeButton = new Vista.Controls.ControlBaseClasses.ZenrolioRadButton();
             ((System.ComponentModel.ISupportInitialize)(this.pnlMainText)).BeginInit();
             this.pnlMainText.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.chkDontShowAgain)).BeginInit();
@@ -527,7 +527,7 @@ namespace Calrevel.Controls.Diagnostics.UserDiagnostics
     {
         public ShieldImageBox()
         {
-          this.Image =  Calrevel.Controls.Properties.Resources.Shield_Blule;        
+          this.Image =  Vista.Controls.Properties.Resources.Shield_Blule;        
     }
         DiagnosticStatus status = DiagnosticStatus.Unknown;
         public DiagnosticStatus Status 
@@ -542,13 +542,13 @@ namespace Calrevel.Controls.Diagnostics.UserDiagnostics
                 {
                     status = value;
                     if (this.status == DiagnosticStatus.Error)
-                        this.Image =Calrevel.Controls.Properties.Resources.Shield_Red;
+                        this.Image =Vista.Controls.Properties.Resources.Shield_Red;
                     else if (this.status == DiagnosticStatus.Warning)
-                        this.Image = Calrevel.Controls.Properties.Resources.Shield_Yellow;
+                        this.Image = Vista.Controls.Properties.Resources.Shield_Yellow;
                     else if (this.status == DiagnosticStatus.Pass)
-                        this.Image = Calrevel.Controls.Properties.Resources.Shield_Green;
+                        this.Image = Vista.Controls.Properties.Resources.Shield_Green;
                     else
-                        this.Image = Calrevel.Controls.Properties.Resources.Shield_Blule;
+                        this.Image = Vista.Controls.Properties.Resources.Shield_Blule;
                 }
             }
         }

@@ -8,7 +8,7 @@ using System.Windows.Media;
 using FenvoRix;
 using Vista.SystemManager.Net.Bindable;
 
-namespace Calrevel.Controls.Grids3.MixEffects
+namespace Vista.Controls.Grids3.MixEffects
 {
     /// <summary>
     /// Interaction logic for MixEffectItem.xaml

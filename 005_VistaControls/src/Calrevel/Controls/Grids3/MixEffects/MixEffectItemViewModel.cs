@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using FenvoRix.Bindable;
 using Vista.SystemManager.Net.Bindable;
 
-namespace Calrevel.Controls.Grids3.MixEffects
+namespace Vista.Controls.Grids3.MixEffects
 {
     /// <summary>
     /// Adds the per-row selection flag that decides which layers Cut and Trans act on.

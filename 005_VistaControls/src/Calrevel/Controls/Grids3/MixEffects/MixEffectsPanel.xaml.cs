@@ -5,7 +5,7 @@ using System.Windows.Input;
 using FenvoRix;
 using Vista.SystemManager.Net.Bindable;
 
-namespace Calrevel.Controls.Grids3.MixEffects
+namespace Vista.Controls.Grids3.MixEffects
 {
     /// <summary>
     /// Interaction logic for MixEffectsPanel.xaml

@@ -14,7 +14,7 @@ using Vista.SystemManager.Net.Bindable;
 using WpfControls.Commands;
 using DialogResult = System.Windows.Forms.DialogResult;
 
-namespace Calrevel.Controls.Grids3.MixEffects
+namespace Vista.Controls.Grids3.MixEffects
 {
     /// <summary>
     /// All server calls go through smc. It is null before Startup and after Shutdown.

@@ -1,4 +1,4 @@
-namespace Calrevel.Controls.ParallelConfiguration.MainPanels
+namespace Vista.Controls.ParallelConfiguration.MainPanels
 {
 	partial class DataInitializationPage
 	{

@@ -7,7 +7,7 @@ using FenvoRix.Bindable;
 using Vista.Peripherals.Routers;
 using System.ComponentModel;
 
-namespace Calrevel.Controls.ParallelConfiguration.MainPanels
+namespace Vista.Controls.ParallelConfiguration.MainPanels
 {
 	public partial class DataInitializationPage : PageBase
 	{
