@@ -27,8 +27,8 @@ namespace Vista.Controls.Diagnostics {
 		/// lists on the UI thread, in batches driven by listUpdateTimer. Each queue has its own
 		/// lock object.
 		/// </summary>
-		Queue<LogEvent> localEventsToPost = new Queue<LogEvent>();
-		Queue<LogEvent> remoteEventsToPost = new Queue<LogEvent>();
+		Queue<TracingEvent> localEventsToPost = new Queue<TracingEvent>();
+		Queue<TracingEvent> remoteEventsToPost = new Queue<TracingEvent>();
 		Object localEventsToPostLock = new object();
 		Object remoteEventsToPostLock = new object();
 
@@ -47,8 +47,8 @@ namespace Vista.Controls.Diagnostics {
 		private System.Windows.Forms.ImageList smallImages;
 		private AlertDetailsDialog detailsDialog;
 
-		private LogLevel _traceLevel = LogLevel.Info;
-		private LogLevel inactivityLevel = LogLevel.Info;
+		private TracingLevel _traceLevel = TracingLevel.Information;
+		private TracingLevel inactivityLevel = TracingLevel.Information;
 		private int messageCount = 500;
 		private Janus.Windows.UI.CommandBars.UICommand clear;
 		private Janus.Windows.UI.CommandBars.UIContextMenu uiContextMenu1;
@@ -118,7 +118,7 @@ namespace Vista.Controls.Diagnostics {
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		[Browsable(false)]
-		public LogLevel TraceLevel {
+		public TracingLevel TraceLevel {
 			get { return _traceLevel; }
 			set {
 				if (_traceLevel != value) {
@@ -129,12 +129,12 @@ namespace Vista.Controls.Diagnostics {
 			}
 		}
 
-		public LogEvent SelectedEvent {
+		public TracingEvent SelectedEvent {
 			get {
 				ListView list = currentListView;
 				if (list != null)
 					if (list.SelectedItems.Count > 0)
-						return list.SelectedItems[0].Tag as LogEvent;
+						return list.SelectedItems[0].Tag as TracingEvent;
 				return null;
 			}
 		}
@@ -204,7 +204,7 @@ namespace Vista.Controls.Diagnostics {
 				countCmd.Commands.Clear();
 				// Key and text are both the enum name. CommandPopup parses the Key and
 				// CommandClick parses the Text, so they must stay identical.
-				foreach (string val in Enum.GetNames(typeof(LogLevel))) {
+				foreach (string val in Enum.GetNames(typeof(TracingLevel))) {
 					Janus.Windows.UI.CommandBars.UICommand item = new Janus.Windows.UI.CommandBars.UICommand(val, val);
 					countCmd.Commands.Add(item);
 				}
@@ -221,11 +221,11 @@ namespace Vista.Controls.Diagnostics {
 			Shutdown();
 			acceptingTraces = true;
 
-			TraceQueue.LogReceived += local_TracePosted;
+			TraceQueue.TracePosted += local_TracePosted;
 
 			this.smc = smc;
 			if (smc != null) {
-				smc.RemoteAlertPosted += smc_RemoteAlertPosted;
+				smc.RemoteTracePosted += smc_RemoteAlertPosted;
 				smc.CurrentServerChanged += smc_CurrentServerChanged;
 			}
 			// This is called even without a client, so the remote tab is removed when there is no
@@ -244,11 +244,11 @@ namespace Vista.Controls.Diagnostics {
 					detailsDialog.Close();
 			}
 
-			TraceQueue.LogReceived -= local_TracePosted;
+			TraceQueue.TracePosted -= local_TracePosted;
 
 			if (this.smc != null) {
 				smc.CurrentServerChanged -= smc_CurrentServerChanged;
-				smc.RemoteAlertPosted -= smc_RemoteAlertPosted;
+				smc.RemoteTracePosted -= smc_RemoteAlertPosted;
 				smc = null;
 			}
 		}
@@ -284,7 +284,7 @@ namespace Vista.Controls.Diagnostics {
 		/// <summary>
 		/// A value of zero or less only cancels a running timer and leaves the level unchanged.
 		/// </summary>
-		public void SetTracingLevelAfterInactivity(LogLevel level, int seconds) {
+		public void SetTracingLevelAfterInactivity(TracingLevel level, int seconds) {
 			inactivityLevel = level;
 			startInactivityTimer(seconds);
 		}
@@ -725,15 +725,15 @@ namespace Vista.Controls.Diagnostics {
 		#region Event Handlers
 		#region Posted Traces
 
-		private void smc_RemoteAlertPosted(LogEvent e) {
+		private void smc_RemoteAlertPosted(object sender, TracingEvent e) {
 			tracePosted(e, remoteEventsToPost, remoteEventsToPostLock);
 		}
 
-		private void local_TracePosted(LogEvent e) {
+		private void local_TracePosted(object sender, TracingEvent e) {
 			tracePosted(e, localEventsToPost, localEventsToPostLock);
 		}
 
-		private void tracePosted(LogEvent e, Queue<LogEvent> targetList, Object listLock) {
+		private void tracePosted(TracingEvent e, Queue<TracingEvent> targetList, Object listLock) {
 			// Only events whose level value is at or below TraceLevel are queued. Nothing runs on
 			// the list here because this can be the poster's thread; the queue is touched only
 			// under its lock.
@@ -760,21 +760,21 @@ namespace Vista.Controls.Diagnostics {
 			listUpdateTimer.Start();
 		}
 
-		private void processList(Queue<LogEvent> events, Object listLock, ListView targetList) {
+		private void processList(Queue<TracingEvent> events, Object listLock, ListView targetList) {
 			try {
 				targetList.BeginUpdate();
 
 				// Each item is dequeued under the lock, so producers can keep enqueuing during the
 				// drain. Anything added meanwhile is picked up by this same loop.
 				while (events.Count > 0) {
-					LogEvent e;
+					TracingEvent e;
 					lock (listLock) {
 						e = events.Dequeue();
 					}
 
 					if (e != null) {
 						// strip off the package name
-						string sender = e.Sender;
+						string sender = e.Source;
 						if (!String.IsNullOrEmpty(sender)) {
 							// Keeps only the part after the last dot, e.g. "A.B.Logger" becomes
 							// "Logger". A name with no dot, or whose only dot is the first
@@ -804,19 +804,19 @@ namespace Vista.Controls.Diagnostics {
 			}
 		}
 
-		private delegate void eventLogHandler(ListView list, LogEvent e);
+		private delegate void eventLogHandler(ListView list, TracingEvent e);
 
 		protected class TracingEventWrapper {
-			public LogEvent Event { get; set; }
+			public TracingEvent Event { get; set; }
 			public ListView TargetList { get; set; }
 		}
 
-		private int getImageIndex(LogLevel level) {
-			if (level == LogLevel.Info)
+		private int getImageIndex(TracingLevel level) {
+			if (level == TracingLevel.Information)
 				return 2;
-			else if (level == LogLevel.Configuration || level == LogLevel.Info)
+			else if (level == TracingLevel.Warning || level == TracingLevel.Information)
 				return 3;
-			else if (level == LogLevel.Critical)
+			else if (level == TracingLevel.Error)
 				return 6;
 			else
 				return 1;
@@ -856,9 +856,9 @@ namespace Vista.Controls.Diagnostics {
 				case "tracingLevel": {
 						// On the remote tab, the checked level reflects the server's alert level
 						// for the current access type. On the local tab it reflects TraceLevel.
-						LogLevel level = lvRemote.Visible ? smc.GetAlertLevel(smc.CurrentAccessType) : LogLevel.Verbose;
+						TracingLevel level = lvRemote.Visible ? smc.GetTracingLevel(smc.CurrentAccessType) : TracingLevel.Success;
 						foreach (Janus.Windows.UI.CommandBars.UICommand command in e.Command.Commands) {
-							LogLevel cmdLevel = (LogLevel)Enum.Parse(typeof(LogLevel), command.Key);
+							TracingLevel cmdLevel = (TracingLevel)Enum.Parse(typeof(TracingLevel), command.Key);
 							if (lvRemote.Visible)
 								command.Checked = cmdLevel == level ? Janus.Windows.UI.InheritableBoolean.True : Janus.Windows.UI.InheritableBoolean.False;
 							else
@@ -892,11 +892,11 @@ namespace Vista.Controls.Diagnostics {
 					else {
 						// must be a priority level
 						try {
-							LogLevel level = (LogLevel)Enum.Parse(typeof(LogLevel), value);
+							TracingLevel level = (TracingLevel)Enum.Parse(typeof(TracingLevel), value);
 							if (lvRemote.Visible) {
 								// On the remote tab the level is changed on the server, not in the
 								// local filter.
-								if (smc != null) smc.SetAlertLevel(smc.CurrentAccessType, level);
+								if (smc != null) smc.SetTracingLevel(smc.CurrentAccessType, level);
 							} else TraceLevel = level;
 						} catch { }
 					}
