@@ -47,9 +47,9 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 			this.rbTpg3 = new System.Windows.Forms.RadioButton();
 			this.rbTpg2 = new System.Windows.Forms.RadioButton();
 			this.rbTpg1 = new System.Windows.Forms.RadioButton();
-			this.udBlend3 = new TrackbarUpDownSelector();
-			this.udBlend2 = new TrackbarUpDownSelector();
-			this.udBlend1 = new TrackbarUpDownSelector();
+			this.udBlend3 = new ZenrolioTrackBarUpDownSelector();
+			this.udBlend2 = new ZenrolioTrackBarUpDownSelector();
+			this.udBlend1 = new ZenrolioTrackBarUpDownSelector();
 			this.udSize = new Vista.Controls.Generic.UpDownControl();
 			this.chkAdjustAdjacentOutput = new System.Windows.Forms.CheckBox();
 			this.grpOutputBlendGroup.SuspendLayout();
@@ -409,9 +409,9 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 		private Janus.Windows.EditControls.UIRadioButton rbBlendRight;
 		private Janus.Windows.EditControls.UIRadioButton rbBlendLeft;
 		private System.Windows.Forms.Label label4;
-		private TrackbarUpDownSelector udBlend3;
-		private TrackbarUpDownSelector udBlend2;
-		private TrackbarUpDownSelector udBlend1;
+		private ZenrolioTrackBarUpDownSelector udBlend3;
+		private ZenrolioTrackBarUpDownSelector udBlend2;
+		private ZenrolioTrackBarUpDownSelector udBlend1;
 		private System.Windows.Forms.GroupBox grpSubOutput;
 		private System.Windows.Forms.RadioButton rbTpg4;
 		private System.Windows.Forms.RadioButton rbTpg3;

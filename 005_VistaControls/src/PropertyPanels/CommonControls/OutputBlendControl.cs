@@ -423,7 +423,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 		/// Clamps into the selector's range, e.g. a stored gamma of 0.1 shows as 0.3; the clamped
 		/// value is written back only on the next edit.
 		/// </summary>
-		private void setBlendControl( TrackbarUpDownSelector upDown, float value )
+		private void setBlendControl( ZenrolioTrackBarUpDownSelector upDown, float value )
 		{
 			if( value < upDown.Minimum )
 			{
