@@ -79,7 +79,7 @@ namespace Vista.Controls.PropertyPanels
 			// The grid edits System.Drawing.Color, so the stored colour is converted on every read
 			// and write rather than held here.
 			get => _ic.KeyColor.ToDrawingColor();
-			set => _ic.KeyColor = value.ToFENVAVELColor();
+			set => _ic.KeyColor = value;
 		}
 
         [Category("Input Config")]

@@ -23,7 +23,6 @@ using Vista.Extensions;
 using Vista.IO;
 using Vista.Net;
 using Vista.SystemManager.Net;
-using MessageBox = CDS.Desktop.Forms.MessageBox;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -11,7 +11,6 @@ using Janus.Windows.ExplorerBar;
 using Vista.Net;
 using InputStereoMode = FenvoRix.InputStereoMode;
 using MasterConnectorHelpers = FenvoRix.MasterConnectorHelpers;
-using Observable = CDS.Common.Observable;
 using RouterData = FenvoRix.RouterData;
 using Source = FenvoRix.Source;
 using FenvoRix;

@@ -172,8 +172,8 @@ namespace Vista.Controls.PropertyPanels
             val.LayerTitleLocation = (TitleLocation)cbTitleLocation.SelectedValue;
             val.LayerTitlePosition = (TitlePosition)cbTitlePosition.SelectedValue;
             val.LayerTitleSize = (TitleSize)cbTitleSize.SelectedValue;
-            val.LayerTitleForeground = btnTitleForeground.Value.ToFENVAVELColor();
-            val.LayerTitleBackground = btnTitleBackground.Value.ToFENVAVELColor();
+            val.LayerTitleForeground = btnTitleForeground.Value;
+            val.LayerTitleBackground = btnTitleBackground.Value;
 
             // Compare the sum total of the new data with the stored source data. If they are
             // the same, do nothing. If they have changed, update the source data and send the new

@@ -43,7 +43,7 @@ namespace Vista.Controls.ValueConverters
                 sourceImage = ThumbnailPathConverter.DefaultSourceImage;
             }
 
-            if (CDS.Desktop.Helpers.ApplicationInfoHelper.InDesignMode)
+            if (WpfControls.ApplicationState.Global.InDesignMode)
                 return sourceImage;
 
             if (value == null)

@@ -826,7 +826,7 @@ using Vista.SystemManager.Net;
             return availableCells;
         }
 
-        private Vista.Elements.ScriptFile GetScript(CommandKey cmdKey) =>
+        private Vista.SystemManager.ScriptFile GetScript(CommandKey cmdKey) =>
             _smc.GetScript(_smc.CurrentAccessType, cmdKey.ScriptID);
 
         /// <summary>
@@ -844,7 +844,7 @@ using Vista.SystemManager.Net;
             // Duplicates the source key's script, or uses a blank script when the source key has
             // none, and gives it a fresh ID. This keeps the copy from sharing a script with the
             // original.
-            Vista.Elements.ScriptFile script = GetScript(cmdKey)?.Clone() ?? new ScriptFile();
+            Vista.SystemManager.ScriptFile script = GetScript(cmdKey)?.Clone() ?? new ScriptFile();
             script.Id = GetNextScriptId();
             
             CommandKey newCommandKey = MakeNewCommandKey(cmdKey, script, userInput, registerId);
@@ -852,7 +852,7 @@ using Vista.SystemManager.Net;
             return true;
         }
 
-        private static CommandKey MakeNewCommandKey(CommandKey cmdKey, Vista.Elements.ScriptFile scriptFile, string userInput, int newRegisterId) =>
+        private static CommandKey MakeNewCommandKey(CommandKey cmdKey, Vista.SystemManager.ScriptFile scriptFile, string userInput, int newRegisterId) =>
         new CommandKey(-1, newRegisterId, userInput, scriptFile.Id)
         {
             ScriptType = scriptFile.IsAbsolute ? ScriptType.ABSOLUTE : ScriptType.MIXER_RELATIVE,
@@ -861,7 +861,7 @@ using Vista.SystemManager.Net;
         };
 
         private int GetNextScriptId() => _smc.GetNextScriptID(_smc.CurrentAccessType);
-        private void RefreshScriptCommandKeysAndRegisters(Vista.Elements.ScriptFile scriptFile, PageCellId tempRegisterId, CommandKey newCommandKey)
+        private void RefreshScriptCommandKeysAndRegisters(Vista.SystemManager.ScriptFile scriptFile, PageCellId tempRegisterId, CommandKey newCommandKey)
         {
             SetScript(scriptFile);
             // The register template is looked up before UpdateRegisterList replaces the
@@ -991,7 +991,7 @@ using Vista.SystemManager.Net;
         /// Removes the command keys.
         /// </summary>
         /// <param name="copyList">The copy list.</param>
-        public void RemoveCommandKeys(Dictionary<CommandKey, Vista.Elements.ScriptFile> copyList)
+        public void RemoveCommandKeys(Dictionary<CommandKey, Vista.SystemManager.ScriptFile> copyList)
         {
             foreach (var pair in copyList) RemoveCommandKey(pair.Key);
         }
@@ -1134,7 +1134,7 @@ using Vista.SystemManager.Net;
                     break;
                 case "ClearSlaveLayers":
                     if (!(PopupCell.Value is CommandKey cmdKey)) return;
-                    Vista.Elements.ScriptFile script = GetScript(cmdKey);
+                    Vista.SystemManager.ScriptFile script = GetScript(cmdKey);
                     if (script == null) { return; }
 
                     script.ClearSlaveLayers();
@@ -1274,7 +1274,7 @@ using Vista.SystemManager.Net;
             }
             else
             {
-                Vista.Elements.ScriptFile scriptFile = GetScript(cmdKey);
+                Vista.SystemManager.ScriptFile scriptFile = GetScript(cmdKey);
                 if(scriptFile == null) { return; }
                 scriptFile.IsAbsolute = toAbsolute;
                 SetScript(scriptFile);
@@ -1312,19 +1312,19 @@ using Vista.SystemManager.Net;
             }
         }
 
-        private void SetScript(Vista.Elements.ScriptFile script) => _smc.SetScript(_smc.CurrentAccessType, script);
+        private void SetScript(Vista.SystemManager.ScriptFile script) => _smc.SetScript(_smc.CurrentAccessType, script);
 
         /// <summary>
         /// Handles a script file change from outside the grid.
         /// </summary>
         /// <param name="scriptFile">The changed script file.</param>
-        public void ScriptFileChangedHandler(Vista.Elements.ScriptFile scriptFile) => UpdateSingleCommandKey(scriptFile);
+        public void ScriptFileChangedHandler(Vista.SystemManager.ScriptFile scriptFile) => UpdateSingleCommandKey(scriptFile);
 
         /// <summary>
         /// Updates a single command key, reacting to a change in the script it runs.
         /// </summary>
-        /// <param name="scriptFile">The <see cref="Vista.Elements.ScriptFile.Id" /> of the script that relates to this command key.</param>
-        protected void UpdateSingleCommandKey(Vista.Elements.ScriptFile scriptFile)
+        /// <param name="scriptFile">The <see cref="Vista.SystemManager.ScriptFile.Id" /> of the script that relates to this command key.</param>
+        protected void UpdateSingleCommandKey(Vista.SystemManager.ScriptFile scriptFile)
         {
             if (scriptFile == null) return;
             var scriptId = scriptFile.Id;

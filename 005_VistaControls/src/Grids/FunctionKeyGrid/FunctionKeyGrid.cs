@@ -13,7 +13,7 @@ using SourceGrid2;          // Position
 using SourceGrid2.Cells.Real;
 using FenvoRix;
 using Vista.Controls.Generic;
-using Vista.Controller; using Vista.Controls.UI.Buttons; using Vista.Controls.UI.Panels;
+using Vista.Controller;
 using System.Xml.Serialization;
 using Prism.Events;
 using Prism.Ioc;

@@ -8,7 +8,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Utils = CDS.Common.Utils;
 using FenvoRix;
 using Vista.Controls.Grids.PatchGrid;
 using Vista.Net;

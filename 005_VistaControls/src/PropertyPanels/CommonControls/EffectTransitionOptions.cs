@@ -79,13 +79,13 @@ namespace Vista.Controls.PropertyPanels.CommonControls {
             }
         }
 
-        public Vista.Net.SlideTransitionType EffectType {
+        public Vista.SystemManager.Net.SlideTransitionType EffectType {
             get {
                 if (cbEffect.SelectedItem != null)
-                    return (Vista.Net.SlideTransitionType) cbEffect.SelectedItem.Value;
+                    return (Vista.SystemManager.Net.SlideTransitionType) cbEffect.SelectedItem.Value;
 
                 // With no item selected this returns the enum's zero value rather than failing.
-                return default(Vista.Net.SlideTransitionType);
+                return default(Vista.SystemManager.Net.SlideTransitionType);
             }
 
             set {

@@ -566,7 +566,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 			this.optionsEntrance.BackColor = System.Drawing.Color.Transparent;
 			this.optionsEntrance.Duration = 2;
 			this.optionsEntrance.DurationEnabled = true;
-			this.optionsEntrance.EffectType = Vista.Net.SlideTransitionType.Cut;
+			this.optionsEntrance.EffectType = Vista.SystemManager.Net.SlideTransitionType.Cut;
 			this.optionsEntrance.ForeColor = System.Drawing.Color.FromArgb(224, 224, 224);
 			this.optionsEntrance.Location = new System.Drawing.Point(7, 11);
 			this.optionsEntrance.Name = "optionsEntrance";
@@ -580,7 +580,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 			this.optionsExit.BackColor = System.Drawing.Color.Transparent;
 			this.optionsExit.Duration = 2;
 			this.optionsExit.DurationEnabled = true;
-			this.optionsExit.EffectType = Vista.Net.SlideTransitionType.Cut;
+			this.optionsExit.EffectType = Vista.SystemManager.Net.SlideTransitionType.Cut;
 			this.optionsExit.ForeColor = System.Drawing.Color.FromArgb(224, 224, 224);
 			this.optionsExit.Location = new System.Drawing.Point(5, 10);
 			this.optionsExit.Name = "optionsExit";

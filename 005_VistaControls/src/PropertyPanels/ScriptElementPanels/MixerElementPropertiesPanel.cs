@@ -413,7 +413,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             this.optionsEntrance.BackColor = System.Drawing.Color.Transparent;
             this.optionsEntrance.Duration = 2;
             this.optionsEntrance.DurationEnabled = true;
-            this.optionsEntrance.EffectType = ((Vista.Net.SlideTransitionType)(0));
+            this.optionsEntrance.EffectType = ((Vista.SystemManager.Net.SlideTransitionType)(0));
             this.optionsEntrance.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
             this.optionsEntrance.Location = new System.Drawing.Point(9, 9);
             this.optionsEntrance.Name = "optionsEntrance";
@@ -427,7 +427,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             this.optionsExit.BackColor = System.Drawing.Color.Transparent;
             this.optionsExit.Duration = 2;
             this.optionsExit.DurationEnabled = true;
-            this.optionsExit.EffectType = ((Vista.Net.SlideTransitionType)(0));
+            this.optionsExit.EffectType = ((Vista.SystemManager.Net.SlideTransitionType)(0));
             this.optionsExit.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
             this.optionsExit.Location = new System.Drawing.Point(9, 8);
             this.optionsExit.Name = "optionsExit";

@@ -63,7 +63,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
         /// Returns null when there is no client connection, no selected element info, no script, or
         /// when the element at that index is not a source element.
         /// </summary>
-        public Vista.Elements.ElementSource Current
+        public Vista.SystemManager.ElementSource Current
         {
             get
             {
@@ -72,7 +72,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                 // The script is fetched lazily and cached in _script until Shutdown clears it or
                 // OnScriptChanged replaces it.
                 if (_script == null) { _script = smc.GetViewScript(smc.CurrentAccessType); }
-                return _script == null ? null : _script.GetElement(info.Index, info.ID) as Vista.Elements.ElementSource;
+                return _script == null ? null : _script.GetElement(info.Index, info.ID) as Vista.SystemManager.ElementSource;
                
             }
         }
@@ -138,7 +138,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                 {
                     Editing = true;
 
-                    Vista.Elements.ElementSource element = this.Current;
+                    Vista.SystemManager.ElementSource element = this.Current;
 
                     if (smc == null || element == null)
                     {
@@ -214,7 +214,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                     if (_script == null) { _script = smc.GetViewScript(smc.CurrentAccessType); }
                     if (_script == null) { return; }
 
-                    Vista.Elements.ElementSource element = this.Current;
+                    Vista.SystemManager.ElementSource element = this.Current;
 
                     // The layer count passed is the element's own, not the control's, so this
                     // panel can move the element and change its cue length but never alter how

@@ -16,7 +16,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {
   public class StillElementPropertiesPanel : PropertyPanelBase
   {
-    protected Vista.Elements.ScriptFile _script;
+    protected Vista.SystemManager.ScriptFile _script;
     protected int _lastScriptVersion;
     protected bool _globalSettingsEnabled;
 
@@ -51,7 +51,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
     /// The still element that the current info object points to, looked up by index and ID, or null
     /// when there is no client, no info or no script.
     /// </summary>
-    public Vista.Elements.ElementStill Current
+    public Vista.SystemManager.ElementStill Current
     {
       get
       {
@@ -60,7 +60,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
         // The view script is fetched lazily and cached; Shutdown and OnScriptChanged replace or
         // clear the cache.
         if (_script == null) _script = smc.GetViewScript(smc.CurrentAccessType);
-        return _script == null ? null : _script.GetElement(theInfo.Index, theInfo.ID) as Vista.Elements.ElementStill;
+        return _script == null ? null : _script.GetElement(theInfo.Index, theInfo.ID) as Vista.SystemManager.ElementStill;
       }
     }
     
@@ -148,7 +148,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       try
       {
         Editing = true;
-        Vista.Elements.ElementStill element = Current;
+        Vista.SystemManager.ElementStill element = Current;
         if (smc == null || element == null)
         {
           // With no element to show, the whole panel is disabled rather than left showing the
@@ -208,7 +208,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       if (_script == null) _script = smc.GetViewScript(smc.CurrentAccessType);
       if (_script == null) return;
 
-      Vista.Elements.ElementStill element = Current;
+      Vista.SystemManager.ElementStill element = Current;
 
       // The move or resize is checked first so a rejected placement leaves the element untouched;
       // on failure the controls are reloaded from the element to drop the rejected values. The
@@ -355,7 +355,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       this.optionsEntrance.BackColor = System.Drawing.Color.Transparent;
       this.optionsEntrance.Duration = 2;
       this.optionsEntrance.DurationEnabled = true;
-      this.optionsEntrance.EffectType = Vista.Net.SlideTransitionType.Cut;
+      this.optionsEntrance.EffectType = Vista.SystemManager.Net.SlideTransitionType.Cut;
       this.optionsEntrance.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
       this.optionsEntrance.Location = new System.Drawing.Point(3, 10);
       this.optionsEntrance.Name = "optionsEntrance";
@@ -369,7 +369,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       this.optionsExit.BackColor = System.Drawing.Color.Transparent;
       this.optionsExit.Duration = 2;
       this.optionsExit.DurationEnabled = true;
-      this.optionsExit.EffectType = Vista.Net.SlideTransitionType.Cut;
+      this.optionsExit.EffectType = Vista.SystemManager.Net.SlideTransitionType.Cut;
       this.optionsExit.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
       this.optionsExit.Location = new System.Drawing.Point(3, 9);
       this.optionsExit.Name = "optionsExit";
@@ -582,7 +582,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       setFromControls();
     }
 
-    protected override void OnScriptChanged(object sender, Vista.Elements.ScriptFile script)
+    protected override void OnScriptChanged(object sender, Vista.SystemManager.ScriptFile script)
     {
       base.OnScriptChanged(sender, script);
 

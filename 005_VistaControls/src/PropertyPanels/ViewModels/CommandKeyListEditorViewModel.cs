@@ -21,7 +21,7 @@ namespace Vista.Controls.PropertyPanels.ViewModels
 
         public ObservableCollection<CommandKeyListItem> CommandKeys { get; } = new ObservableCollection<CommandKeyListItem>();
 
-        public ObservableCollection<Vista.CommandKeys.CommandKey> AllCommandKeys { get; } = new ObservableCollection<Vista.CommandKeys.CommandKey>();
+        public ObservableCollection<Vista.SystemManager.CommandKey> AllCommandKeys { get; } = new ObservableCollection<Vista.SystemManager.CommandKey>();
 
         public CommandKeyListEditorViewModel(Action pushToServer)
         {
@@ -67,7 +67,7 @@ namespace Vista.Controls.PropertyPanels.ViewModels
             }
         }
 
-        public void Update(SortedCollection<Vista.CommandKeys.CommandKey> cmdKeys, Vista.CommandKeys.CommandKey current)
+        public void Update(SortedCollection<Vista.SystemManager.CommandKey> cmdKeys, Vista.SystemManager.CommandKey current)
         {
             // Runs asynchronously on the captured dispatcher, so callers on any thread return
             // before the lists change.

@@ -7,9 +7,9 @@ namespace Vista.Controls.PropertyPanels.ViewModels
     /// </summary>
     public class CommandKeyListItem : BindableBase
     {
-        private Vista.CommandKeys.CommandKey _selectedCommandKey;
+        private Vista.SystemManager.CommandKey _selectedCommandKey;
 
-        public Vista.CommandKeys.CommandKey SelectedCommandKey
+        public Vista.SystemManager.CommandKey SelectedCommandKey
         {
             get { return _selectedCommandKey; }
             // SetProperty raises PropertyChanged only when the value differs, so re-selecting the
@@ -17,9 +17,9 @@ namespace Vista.Controls.PropertyPanels.ViewModels
             set { SetProperty(ref _selectedCommandKey, value); }
         }
 
-        private System.Collections.Generic.IEnumerable<Vista.CommandKeys.CommandKey> _allCommandKeys;
+        private System.Collections.Generic.IEnumerable<Vista.SystemManager.CommandKey> _allCommandKeys;
 
-        public System.Collections.Generic.IEnumerable<Vista.CommandKeys.CommandKey> AllCommandKeys
+        public System.Collections.Generic.IEnumerable<Vista.SystemManager.CommandKey> AllCommandKeys
         {
             get { return _allCommandKeys; }
             set { SetProperty(ref _allCommandKeys, value); }
