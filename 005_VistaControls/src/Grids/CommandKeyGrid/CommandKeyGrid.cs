@@ -1124,13 +1124,13 @@ using Vista.SystemManager.Net;
                     PopupCell?.StartEdit(new SourceGrid2.Position(PopupCell.Row, PopupCell.Column), PopupCell.Value);
                     break;
                 case "Cut":
-                    OnActivateClipboardEvent(ClipboardHandleTypes.CUT);
+                    OnActivateClipboardEvent(ClipboardHandleTypes.Cut);
                     break;
                 case "Copy":
-                    OnActivateClipboardEvent(ClipboardHandleTypes.COPY);
+                    OnActivateClipboardEvent(ClipboardHandleTypes.Copy);
                     break;
                 case "Paste":
-                    OnActivateClipboardEvent(ClipboardHandleTypes.PASTE);
+                    OnActivateClipboardEvent(ClipboardHandleTypes.Paste);
                     break;
                 case "ClearSlaveLayers":
                     if (!(PopupCell.Value is CommandKey cmdKey)) return;
