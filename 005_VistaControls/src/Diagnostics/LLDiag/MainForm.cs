@@ -1181,7 +1181,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 
 			foreach (ListViewItem lvi in this.listScript.SelectedItems) {
 				ScriptElement se = lvi.Tag as ScriptElement;
-				if (se != null && se.ElementType == ScriptElementType.Register) {
+				if (se != null && se.ElementType == ScriptElementType.Poke) {
 					// Only register lines can be watched; inline, delay, port, frame and break
 					// lines are skipped.
 					addViewItem(lvView, new ViewElement(se.Type, se.RegMapID, se.DataID, getScriptFrame(se.Type), getScriptPort(se.Type)));
@@ -1616,7 +1616,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 		private void addScriptItem(ScriptElement se)
 		{
 			ScriptLineEntry entry = null;
-			if (se.ElementType == ScriptElementType.Register) {
+			if (se.ElementType == ScriptElementType.Poke) {
 				RegMap rm = config.GetRegMap(se.Type, se.RegMapID);
 				DataElement de = config.GetDataElement(se);
 				bool success = (rm != null && de != null);
