@@ -1,4 +1,5 @@
 using System;
+using Vista.SystemManager;
 
 
 namespace Vista.Controls

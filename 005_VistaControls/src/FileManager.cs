@@ -12,6 +12,7 @@ using Vista.Net;
 using Vista.Extensions;
 using Vista.Diagnostics;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls
 {

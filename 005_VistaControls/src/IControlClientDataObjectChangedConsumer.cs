@@ -1,4 +1,5 @@
 using FenvoRix;
+using Vista.SystemManager;
 
 namespace Vista.Controls
 {

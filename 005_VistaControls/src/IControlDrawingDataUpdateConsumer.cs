@@ -1,4 +1,5 @@
 using Vista.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls
 {

@@ -1,3 +1,4 @@
+using Vista.SystemManager.FrontPanel;
 
 namespace Vista.Controls
 {

@@ -1,3 +1,4 @@
+using Vista.SystemManager.Diagnostics;
 
 namespace Vista.Controls
 {

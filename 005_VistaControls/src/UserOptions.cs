@@ -12,6 +12,7 @@ using Vista.SystemManager.Diagnostics;
 using FenvoRix;
 using Vista.Net;
 using Vista.Controls.ValueConverters;
+using Vista.SystemManager;
 
 namespace Vista.Controls
 {

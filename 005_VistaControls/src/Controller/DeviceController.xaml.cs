@@ -11,6 +11,9 @@ using Vista.Controls.Controller;
 using Vista.Net;
 using WpfControls.Console;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
+using Vista.SystemManager.FrontPanel;
+using Vista.SystemManager.FrontPanel.Bindable;
 
 
 namespace Vista.Controls.Controller

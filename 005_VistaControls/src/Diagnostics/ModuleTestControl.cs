@@ -6,6 +6,7 @@ using Janus.Windows.GridEX;
 using Vista.SystemManager;
 using Vista.SystemManager.Spider.TestModules;
 using Vista.HAL.Spider;
+using Vista.SystemManager.TestModules;
 
 namespace Vista.Controls.Diagnostics {
     public partial class ModuleTestControl : UserControl {

@@ -14,6 +14,7 @@ using Vista.Drawing;
 using FenvoRix;
 using Vista.Extensions;
 using WpfControls;
+using Vista.SystemManager;
 
 using Point = Vista.Drawing.Point;
 using Rect = System.Windows.Rect;

@@ -6,6 +6,7 @@ using System.Windows.Media;
 using FenvoRix;
 using Vista.Net;
 using Vista.Extensions;
+using Vista.SystemManager;
 using Point = System.Windows.Point;
 using Size = System.Windows.Size;
 

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Effects;
 using System.Windows.Shapes;
+using Vista.SystemManager;
 using CDSDrawing = CDS.Drawing;
 using DrawingHelper = Vista.Drawing.Extensions.DrawingHelper;
 using WriteableBitmap = System.Windows.Media.Imaging.WriteableBitmap;

@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using Vista.SystemManager.Net.Bindable;
 using Vista.Extensions;
 using FenvoRix;
+using Vista.SystemManager;
 
 namespace Vista.Controls.DisplaySimulator
 {

@@ -12,6 +12,7 @@ using Vista.Net;
 
 using Vista.SystemManager.Net.Bindable;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.DisplaySimulator
 {

@@ -23,6 +23,7 @@ using Vista.SystemManager.Net.Bindable;
 using WpfControls.Commands;
 using WpfControls.Dialogs;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 using SD = System.Drawing;
 
 namespace Vista.Controls.DisplaySimulator

@@ -19,6 +19,7 @@ using System.Linq;
 using Vista.Net;
 using Vista.Extensions;
 using System.Windows.Threading;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {

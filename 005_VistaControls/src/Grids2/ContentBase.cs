@@ -20,6 +20,7 @@ using Vista.Net;
 using PixelSpace = FenvoRix.PixelSpace;
 using FenvoRix;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {

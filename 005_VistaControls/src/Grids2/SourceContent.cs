@@ -14,6 +14,7 @@ using Vista.Controls.Grids2.Cells;
 using Vista.Extensions;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {

@@ -16,6 +16,7 @@ using Vista.Controls.Generic;
 using Vista.Net;
 using Vista.QFT;
 using System.Threading.Tasks;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {

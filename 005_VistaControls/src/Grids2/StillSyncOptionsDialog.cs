@@ -6,6 +6,7 @@ using Vista.Diagnostics;
 using Vista.Net;
 using FenvoRix;
 using Vista.QFT;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {

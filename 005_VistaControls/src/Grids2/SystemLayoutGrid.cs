@@ -10,6 +10,7 @@ using FenvoRix;
 using Vista.Drawing;
 using Vista.Diagnostics;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {

@@ -12,6 +12,7 @@ using Vista.Controls.Generic;
 using Vista.Controls.Grids2.Cells;
 using FenvoRix;
 using Vista.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {

@@ -14,6 +14,7 @@ using Vista.Net;
 using Vista.Peripherals.Routers;
 using Vista.Controls.Extensions;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.InfoObjects
 {

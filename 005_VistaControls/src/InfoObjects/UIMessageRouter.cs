@@ -11,6 +11,7 @@ using Vista.Diagnostics;
 using Vista.QFT;
 using System.Timers;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.InfoObjects
 {

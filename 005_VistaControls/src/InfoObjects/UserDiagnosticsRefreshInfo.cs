@@ -1,6 +1,7 @@
 using System;
 using FenvoRix;
 using FenvoRix;
+using Vista.SystemManager.Diagnostics;
 
 namespace Vista.Controls.InfoObjects
 {

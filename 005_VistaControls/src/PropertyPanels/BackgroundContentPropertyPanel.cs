@@ -11,6 +11,7 @@ using Vista.Controls.PropertyPanels.CommonControls;
 using Vista.Diagnostics;
 using Vista.Drawing;
 using System.Threading.Tasks;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -15,6 +15,7 @@ using Vista.Drawing;
 using FenvoRix;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -20,6 +20,7 @@ using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.PropertyPanels.ViewModels;
 using Vista.Controls.PropertyPanels.CommonControls;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -9,6 +9,7 @@ using Vista.Diagnostics;
 using FenvoRix;
 using Vista.Controls.PropertyPanels.CommonControls;
 using Vista.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

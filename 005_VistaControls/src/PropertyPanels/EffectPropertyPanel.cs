@@ -10,6 +10,7 @@ using Vista.Net;
 using FenvoRix;
 using Vista.Controls.PropertyPanels.CommonControls;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
                
 namespace Vista.Controls.PropertyPanels
 {

@@ -6,6 +6,8 @@ using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Net;
 using FenvoRix;
+using Vista.SystemManager;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels
 {

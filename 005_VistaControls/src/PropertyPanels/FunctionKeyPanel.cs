@@ -26,6 +26,7 @@ using Vista.Controls.PropertyPanels.CommonControls;
 using MultiviewerPresetType = FenvoRix.MultiviewerPresetType;
 using MultiviewerConfigData = FenvoRix.Multiviewer.MultiviewerConfigData;
 using Telerik.WinControls.UI.Data;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -23,6 +23,7 @@ using Vista.Extensions;
 using Vista.IO;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

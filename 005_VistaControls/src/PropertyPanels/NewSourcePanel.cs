@@ -15,6 +15,7 @@ using RouterData = FenvoRix.RouterData;
 using Source = FenvoRix.Source;
 using FenvoRix;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

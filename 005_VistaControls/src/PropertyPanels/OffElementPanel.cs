@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Vista.Diagnostics;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -5,6 +5,7 @@ using Vista.Net;
 using FenvoRix;
 using Vista.Diagnostics;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -13,6 +13,7 @@ using Vista.Controls.ControlBaseClasses;
 using Vista.Extensions;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

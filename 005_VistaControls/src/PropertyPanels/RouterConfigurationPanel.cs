@@ -12,6 +12,7 @@ using Telerik.WinControls.UI;
 using Vista.Controls.Forms;
 using Vista.Peripherals;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 
 namespace Vista.Controls.PropertyPanels

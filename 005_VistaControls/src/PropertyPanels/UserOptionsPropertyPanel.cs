@@ -5,6 +5,7 @@ using Vista.Controls.ControlBaseClasses;
 using Janus.Windows.ExplorerBar;
 using Vista.Diagnostics;
 using Telerik.WinControls.UI;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

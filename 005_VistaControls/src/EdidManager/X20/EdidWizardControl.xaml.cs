@@ -10,6 +10,7 @@ using ActiproSoftware.Windows.Controls.Wizard;
 using FenvoRix;
 using Vista.SystemManager.Net;
 using Vista.Diagnostics;
+using Vista.Net;
 
 namespace Vista.Controls.EdidManager.X20
 {

@@ -3,6 +3,7 @@ using SourceGrid2;
 using SourceGrid2.Cells;
 using SourceGrid2.Cells.Real;
 using Vista.Diagnostics;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.CommandKeyGrid {
 

@@ -1,3 +1,4 @@
+using Vista.SystemManager;
 namespace Vista.Controls.Grids.CommandKeyGrid
 {
     using System;

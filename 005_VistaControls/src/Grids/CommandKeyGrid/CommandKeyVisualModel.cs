@@ -5,6 +5,7 @@ using SourceGrid2.Cells;
 using Vista.Diagnostics;
 using FenvoRix;
 using System.Drawing;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.CommandKeyGrid
 {

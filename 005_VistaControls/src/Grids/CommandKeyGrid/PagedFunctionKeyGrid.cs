@@ -18,6 +18,7 @@ using Vista.Controls.Generic;
 using Vista.Controls.Grids.FunctionKeyGrid;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.CommandKeyGrid
 {

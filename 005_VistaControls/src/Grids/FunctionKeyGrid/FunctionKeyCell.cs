@@ -2,6 +2,7 @@ using SourceGrid2;
 using SourceGrid2.Cells.Real;
 using SourceGrid2.VisualModels;
 using System.Drawing;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.FunctionKeyGrid
 {

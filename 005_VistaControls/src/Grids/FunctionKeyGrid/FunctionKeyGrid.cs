@@ -18,6 +18,7 @@ using System.Xml.Serialization;
 using Prism.Events;
 using Prism.Ioc;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.FunctionKeyGrid
 {

@@ -4,6 +4,7 @@ using SourceGrid2;
 using SourceGrid2.Cells;
 using Vista.Diagnostics;
 using SourceLibrary.Drawing;
+using Vista.SystemManager;
 using ContentAlignment = SourceLibrary.Drawing.ContentAlignment;
 
 namespace Vista.Controls.Grids.FunctionKeyGrid {

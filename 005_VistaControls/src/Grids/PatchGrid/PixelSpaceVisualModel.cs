@@ -11,6 +11,7 @@ using Vista.Drawing;
 using Vista.Extensions;
 using Vista.Net;
 using FenvoRix;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.PatchGrid
 {

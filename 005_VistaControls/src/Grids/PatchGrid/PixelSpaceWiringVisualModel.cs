@@ -11,6 +11,7 @@ using Vista.Net;
 using FenvoRix;
 using Vista.Drawing;
 using Vista.Extensions;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.PatchGrid
 {

@@ -13,6 +13,7 @@ using SourceLibrary.Drawing;
 using Vista.Drawing;
 using Vista.Net;
 using FenvoRix;
+using Vista.SystemManager;
 using Rectangle = System.Drawing.Rectangle;
 
 namespace Vista.Controls.Grids.SystemLayout

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using FenvoRix;
 using Vista.Controls.Grids.PatchGrid;
 using Vista.Net;
+using Vista.SystemManager;
 using Rectangle = System.Drawing.Rectangle;
 namespace Vista.Controls.Grids.SystemLayout
 {

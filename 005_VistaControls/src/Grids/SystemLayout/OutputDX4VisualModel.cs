@@ -5,6 +5,7 @@ using SourceGrid2;
 using SourceLibrary;
 using FenvoRix;
 using Vista.Drawing;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.SystemLayout
 {

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using SourceGrid2.Cells.Virtual;
 using Vista.Drawing;
 using Vista.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.SystemLayout
 {

@@ -9,6 +9,7 @@ using SourceGrid3;
 using Vista.Extensions;
 
 using FenvoRix;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.Cells
 {

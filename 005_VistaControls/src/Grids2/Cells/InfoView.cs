@@ -13,6 +13,7 @@ using FenvoRix;
 using Vista.Drawing;
 
 using Vista.Drawing;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.Cells
 {

@@ -17,6 +17,7 @@ using Vista.Drawing;
 
 using Vista.Drawing;
 using FenvoRix;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.Cells
 {

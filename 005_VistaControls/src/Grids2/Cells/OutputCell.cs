@@ -8,6 +8,7 @@ using SourceGrid3.Cells.Virtual;
 using Vista.Net;
 using FenvoRix;
 using Vista.Drawing;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.Cells
 {

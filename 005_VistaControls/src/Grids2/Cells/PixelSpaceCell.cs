@@ -7,6 +7,7 @@ using SourceGrid3.Cells.Virtual;
 using Vista.Net;
 using FenvoRix;
 using Vista.Controls.Grids2;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.Cells
 {

@@ -6,6 +6,7 @@ using SourceGrid3.Cells.Virtual;
 
 using Vista.Net;
 using FenvoRix;
+using Vista.SystemManager;
 
 
 namespace Vista.Controls.Grids2.Cells

@@ -13,6 +13,7 @@ using Vista.Net;
 
 using Janus.Windows.GridEX;
 using Janus.Windows.UI.CommandBars;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.ContentGrids
 {

@@ -5,6 +5,7 @@ using Telerik.WinControls;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.ScriptGrids
 {

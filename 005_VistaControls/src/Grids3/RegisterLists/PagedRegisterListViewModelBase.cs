@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using FenvoRix;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids3.RegisterLists
 {

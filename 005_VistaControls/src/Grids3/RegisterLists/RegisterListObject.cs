@@ -1,5 +1,6 @@
 using FenvoRix;
 using Vista.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids3.RegisterLists
 {

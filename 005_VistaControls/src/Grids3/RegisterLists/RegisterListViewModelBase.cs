@@ -1,6 +1,7 @@
 using System.Windows;
 using FenvoRix;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 using Application = System.Windows.Application;
 
 namespace Vista.Controls.Grids3.RegisterLists

@@ -12,6 +12,7 @@ using Vista.Extensions;
 using Vista.Net;
 using Vista.Peripherals.Routers;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids3.RouterPatch
 {

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Telerik.Windows.Controls;
 using System.Linq;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids3.RouterXY
 {

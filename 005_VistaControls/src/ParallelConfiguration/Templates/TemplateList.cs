@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Vista.Diagnostics;
 using Vista.Runtime.Serialization;
+using FenvoRix;
 
 namespace Vista.Controls.ParallelConfiguration.Templates
 {

@@ -12,6 +12,7 @@ using Vista.Controls.Generic;
 using Vista.Extensions;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {

@@ -13,6 +13,7 @@ using Vista.Diagnostics;
 using FenvoRix;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {

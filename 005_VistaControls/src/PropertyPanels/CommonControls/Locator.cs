@@ -4,6 +4,7 @@ using System.Drawing;
 using Vista.Drawing;
 using FenvoRix;
 using Vista.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {

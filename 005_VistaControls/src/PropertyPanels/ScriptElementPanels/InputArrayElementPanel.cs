@@ -5,6 +5,7 @@ using Vista.Diagnostics;
 using Vista.Extensions;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {

@@ -9,6 +9,7 @@ using Vista.Controls.PropertyPanels.CommonControls;
 using Vista.Extensions;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {

@@ -8,6 +8,7 @@ using Telerik.WinControls.UI;
 using Vista.Extensions;
 using Vista.Net;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {

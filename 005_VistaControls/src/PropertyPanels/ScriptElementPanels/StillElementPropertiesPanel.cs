@@ -11,6 +11,7 @@ using Telerik.WinControls.UI;
 using System.IO;
 using Vista.Extensions;
 using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {

@@ -9,6 +9,7 @@ using Vista.Extensions;
 using Vista.Net;
 using System.Windows.Forms;
 using FenvoRix;
+using Vista.SystemManager;
 
 namespace Vista.Drawing
 {

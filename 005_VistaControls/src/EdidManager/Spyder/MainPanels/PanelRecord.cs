@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Vista.SystemManager;
+using FenvoRix;
 
 namespace Vista.Controls.EdidManager.Spyder.MainPanels
 {

@@ -12,6 +12,7 @@ using Vista.SystemManager.Net;
 using WpfControls;
 using Vista.SystemManager.Net.Bindable;
 using WpfControls.Commands;
+using Vista.SystemManager;
 using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Vista.Controls.Grids3.MixEffects
