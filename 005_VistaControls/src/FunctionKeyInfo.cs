@@ -1,6 +1,6 @@
 using System;
+using Vista.SystemManager;
 
-using Vista.FunctionKeys;
 
 namespace Vista.Controls
 {

@@ -1,4 +1,4 @@
-using Vista.FrontPanel;
+using Vista.SystemManager.FrontPanel;
 
 namespace Vista.Controls
 {

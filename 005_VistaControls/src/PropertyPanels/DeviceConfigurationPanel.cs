@@ -4,11 +4,12 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 
 using FenvoRix;
 using Vista.Controls.PropertyPanels.CommonControls;
 using Vista.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

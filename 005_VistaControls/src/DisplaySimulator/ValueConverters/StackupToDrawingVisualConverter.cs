@@ -1,16 +1,15 @@
-using CDS.Drawing;
+using Vista.Drawing;
 using System;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
-using WpfControls.Bindable.Net;
+using Vista.SystemManager.Net.Bindable;
 
 using WpfMedia = System.Windows.Media;
 using Windows = System.Windows;
 using Sys = System;
 using Vista.Drawing;
-using CDS.Data;
-using WpfControls.Bindable.Common;
+using FenvoRix;
 
 namespace Vista.Controls.DisplaySimulator.ValueConverters
 {
@@ -44,9 +43,9 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
             } // end if
 
             // Only Normal bus pixel spaces shape the outline.
-            System.Collections.Generic.IEnumerable<RectangleI> rects = stackup.PixelSpaces.Where(ps => ps.Bus == MixerBus.Normal).Select(ps => ps.Rect);
+            System.Collections.Generic.IEnumerable<System.Drawing.Rectangle> rects = stackup.PixelSpaces.Where(ps => ps.Bus == MixerBus.Normal).Select(ps => ps.Rect);
 
-            RectangleI outerRect = RectUtils.GetOutsideRect(rects);
+            System.Drawing.Rectangle outerRect = RectUtils.GetOutsideRect(rects);
 
             // The image size runs from the origin to the outer right and bottom edges, so space at
             // the top-left is kept.

@@ -2,8 +2,8 @@ using System.Drawing;
 using SourceGrid2;
 using SourceGrid2.Cells;
 using SourceGrid2.Cells.Real;
-using Vista.CommandKeys;
-using CDS.Logging;
+using Vista.Diagnostics;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.CommandKeyGrid {
 

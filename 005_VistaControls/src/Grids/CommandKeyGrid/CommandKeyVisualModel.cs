@@ -2,10 +2,10 @@ using System;
 using System.Windows.Forms;
 using SourceGrid2;
 using SourceGrid2.Cells;
-using Vista.CommandKeys;
-using FENVAVEL.Logging;
-using FENVAVEL.Data;
+using Vista.Diagnostics;
+using FenvoRix;
 using System.Drawing;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.CommandKeyGrid
 {

@@ -8,9 +8,10 @@ using SourceGrid2;
 using SourceGrid2.Cells;
 using Vista.Drawing;
 using Vista.Net;
-using CDS.Data;
-using CDS.Drawing;
-using FenvoRix.Extensions;
+using FenvoRix;
+using Vista.Drawing;
+using Vista.Extensions;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.PatchGrid
 {
@@ -46,7 +47,7 @@ namespace Vista.Controls.Grids.PatchGrid
             try
             {
                 // The wiring cell's value is the whole drawing data, not per-row info.
-                Vista.Net.DrawingData data = cell.GetValue(cellPosition) as Vista.Net.DrawingData;
+                Vista.SystemManager.DrawingData data = cell.GetValue(cellPosition) as Vista.SystemManager.DrawingData;
                 if (data == null)
                     return;
 
@@ -66,7 +67,7 @@ namespace Vista.Controls.Grids.PatchGrid
                     InfoCell ic = cell.Grid.GetCell(new Position(row, dstColumn)) as InfoCell;     // Output
                     if (ic == null) continue;
 
-                    List<RectangleI> rects = new List<RectangleI>();
+                    List<System.Drawing.Rectangle> rects = new List<System.Drawing.Rectangle>();
 
                     // output source
                     //   output configs
@@ -81,7 +82,7 @@ namespace Vista.Controls.Grids.PatchGrid
                             // rectangle that can be wired. Other modes, such as quad split, get no
                             // lines.
                             if (drawingOutput.OutputMode == OutputMode.SingleSource || drawingOutput.OutputMode.IsStereoscopic())
-                                rects = new List<RectangleI> { drawingOutput.Rectangle };
+                                rects = new List<System.Drawing.Rectangle> { drawingOutput.Rectangle };
                         }
                     }
 
@@ -96,7 +97,7 @@ namespace Vista.Controls.Grids.PatchGrid
                         {
                             if (ps != null && ps.IsProgram)
                             {
-                                foreach (RectangleI rect in rects)
+                                foreach (System.Drawing.Rectangle rect in rects)
                                 {
                                     if (Vista.Drawing.RectUtils.RectanglesTouch(ps.Rect, rect))
                                         psis.Add(ps);

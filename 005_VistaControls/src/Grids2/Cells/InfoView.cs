@@ -12,7 +12,8 @@ using Vista.Net;
 using FenvoRix;
 using Vista.Drawing;
 
-using CDS.Drawing;
+using Vista.Drawing;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.Cells
 {
@@ -210,7 +211,7 @@ namespace Vista.Controls.Grids2.Cells
                         int y = r.Y + 30;
                         int w = r.Right - x;
                         int h = r.Bottom - y;
-						RectangleI rectangle = new RectangleI( x, y, w, h );
+						System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle( x, y, w, h );
                         drawWireframe(e.Graphics, cell.Info, rectangle );
 					}
 				}
@@ -221,7 +222,7 @@ namespace Vista.Controls.Grids2.Cells
 			}
 		}
 
-		protected virtual void drawWireframe( Graphics g, InfoBase info, RectangleI destination )
+		protected virtual void drawWireframe( Graphics g, InfoBase info, System.Drawing.Rectangle destination )
 		{
 		}
 

@@ -7,8 +7,8 @@ using SourceGrid3.Cells.Virtual;
 using SourceGrid3.Cells.Views;
 using Vista.Drawing;
 
-using CDS.Drawing;
-using CDS.Logging;
+using Vista.Drawing;
+using Vista.Diagnostics;
 namespace Vista.Controls.Grids2.Cells
 {
 	/// <summary>
@@ -20,7 +20,7 @@ namespace Vista.Controls.Grids2.Cells
 		{
 		}
 
-		protected override void drawWireframe( Graphics g, InfoBase info, RectangleI destination )
+		protected override void drawWireframe( Graphics g, InfoBase info, System.Drawing.Rectangle destination )
 		{
 			if( data != null && info != null )
 				wireFramer.DrawPixelSpaces( g, WireFrameColor, HighlightedWireFrameColor, data, info.ID, destination.X, destination.Y, destination.Width, destination.Height );

@@ -4,12 +4,14 @@ using System.Windows.Forms;
 using Telerik.WinControls;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Net;
+using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.ScriptGrids
 {
     public class ProgramDisconnectMessageBar : UserControl, IControlDrawingDataUpdateConsumer, IControl, IControlUserOptionsChangedConsumer
     {
-        private SystemManagerClient _smc;
+        private SystemMgrClient _smc;
         private bool previewOnlyScriptingEnabled;
         private ZenrolioRadButton btnExit;
         private ZenrolioRadLabel lblMessage;
@@ -105,7 +107,7 @@ namespace Vista.Controls.Grids2.ScriptGrids
             _smc?.SetPreviewOnlyScripting(_smc.CurrentAccessType, PreviewOnlyScriptingEnabled);
         }
 
-        public void Startup(SystemManagerClient smc)
+        public void Startup(SystemMgrClient smc)
         {
             _smc = smc;
         }

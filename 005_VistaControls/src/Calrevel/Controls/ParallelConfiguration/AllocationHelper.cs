@@ -4,12 +4,10 @@ using System.Drawing;
 using System.Linq;
 using FenvoRix;
 using System.Runtime.InteropServices;
-using Calrevel.Extensions;
-using Calrevel.Controls;
-using FenvoRix.Notifications;
-using Calrevel.Controls.Properties;
+using Vista.Extensions;
+using Vista.Controls;
 
-namespace Calrevel.Controls.ParallelConfiguration
+namespace Vista.Controls.ParallelConfiguration
 {
     /// <summary>
     /// Tracks how layers and output cards of the added frames are used up as pixel spaces are

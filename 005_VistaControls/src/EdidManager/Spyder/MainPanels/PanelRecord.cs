@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Vista.SystemManager;
-using FenvoRix.EdidData;
+using FenvoRix;
 
 namespace Vista.Controls.EdidManager.Spyder.MainPanels
 {

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Windows.Forms;
 using FenvoRix;
 using FenvoRix.Bindable;
-using Calrevel.Peripherals.Routers;
+using Vista.Peripherals.Routers;
 using System.ComponentModel;
-using Calrevel.UI.Shared.ErrorHandling;
-using Calrevel.Database.Common;
 
-namespace Calrevel.Controls.ParallelConfiguration.MainPanels
+namespace Vista.Controls.ParallelConfiguration.MainPanels
 {
 	public partial class DataInitializationPage : PageBase
 	{
