@@ -6,9 +6,10 @@ using FenvoRix;
 using Vista.Controls.Grids2.Cells;
 using Vista.Controls.InfoObjects;
 using Vista.Net;
-using CDS.Data;
-using CDS.Drawing;
-using CDS.Logging;
+using FenvoRix;
+using Vista.Drawing;
+using Vista.Diagnostics;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.Grids2
 {
@@ -32,7 +33,7 @@ namespace Vista.Controls.Grids2
     int renewalGroupShown = -1;
     InfoView rowHeaderView;
     RenewalGroupMap map;
-    SystemManagerClient smc;
+    SystemMgrClient smc;
     DrawingData data;
     bool forceUpdate;
     InfoView frameConfigView;
@@ -122,7 +123,7 @@ namespace Vista.Controls.Grids2
     #endregion
 
     #region Methods
-    public void Startup(SystemManagerClient smc)
+    public void Startup(SystemMgrClient smc)
     {
       // Startup can be called again with a new client; forceUpdate makes the first drawing update
       // rebuild the layout even if the stackups are unchanged.
@@ -195,7 +196,7 @@ namespace Vista.Controls.Grids2
         if(map.Outputs[outputIndex] == masterFrameID)
         {
           DrawingOutput output = data.Outputs[outputIndex];
-          RectangleI rect = output.OutputMode == OutputMode.Virtual ? output.ScaledSource : output.Rectangle;
+          System.Drawing.Rectangle rect = output.OutputMode == OutputMode.Virtual ? output.ScaledSource : output.Rectangle;
           //Find out which PS this virtual PS is in.
           foreach (PixelSpace ps in data.PixelSpaces.Values)
           {
@@ -374,7 +375,7 @@ namespace Vista.Controls.Grids2
       DoDragDrop(info, effects);
     }
 
-    public SystemManagerClient GetSMC()
+    public SystemMgrClient GetSMC()
     {
       return smc;
     }

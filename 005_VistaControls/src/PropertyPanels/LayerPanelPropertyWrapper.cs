@@ -1,11 +1,10 @@
 using System.ComponentModel;
 using System.Drawing;
-using FENVAVEL.Data;
 using FenvoRix;
-using WpfControls.Extensions;
-using ColorLevelsData = FENVAVEL.Data.ColorLevelsData;
-using KeyerMode = FENVAVEL.Data.KeyerMode;
-using StereoFirstEye = FENVAVEL.Data.StereoFirstEye;
+using FenvoRix;
+using ColorLevelsData = FenvoRix.ColorLevelsData;
+using KeyerMode = FenvoRix.KeyerMode;
+using StereoFirstEye = FenvoRix.StereoFirstEye;
 
 
 namespace Vista.Controls.PropertyPanels
@@ -80,7 +79,7 @@ namespace Vista.Controls.PropertyPanels
 			// The grid edits System.Drawing.Color, so the stored colour is converted on every read
 			// and write rather than held here.
 			get => _ic.KeyColor.ToDrawingColor();
-			set => _ic.KeyColor = value.ToFENVAVELColor();
+			set => _ic.KeyColor = value;
 		}
 
         [Category("Input Config")]

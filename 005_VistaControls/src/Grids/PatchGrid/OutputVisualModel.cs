@@ -9,10 +9,9 @@ using SourceGrid2.Cells;
 using SourceGrid2.VisualModels;
 using FenvoRix;
 using Vista.Drawing;
-using Vista.Microsoft.VisualBasic;
 using Vista.Net;
 
-using FenvoRix.Extensions;
+using Vista.Extensions;
 
 using SourceLibrary.Drawing;
 using ContentAlignment = SourceLibrary.Drawing.ContentAlignment;
@@ -20,9 +19,8 @@ using ContentAlignment = SourceLibrary.Drawing.ContentAlignment;
 using SourceGrid2.Cells.Virtual;
 using SourceGrid2.VisualModels.Custom;
 
-using CDS.Data;
-using CDS.Drawing;
-using Vista.Drawing.LinearGlideElement;
+using FenvoRix;
+using Vista.Drawing;
 using static Vista.AppConstants;
 
 namespace Vista.Controls.Grids.PatchGrid
@@ -139,13 +137,13 @@ namespace Vista.Controls.Grids.PatchGrid
                         // with a quad split output throws here and the catch skips the rest of the
                         // drawing.
                         DrawingOutput drawingOutputToFix = data.Outputs[toi.ID];
-                        RectangleI progRect = RectangleI.Empty;
+                        System.Drawing.Rectangle progRect = System.Drawing.Rectangle.Empty;
 
                         // The union of all program pixel spaces gives the area that program
                         // covers, starting from an empty rectangle.
                         progRect = data.PixelSpaces.Values
                                                        .Where(x => x.Bus == MixerBus.Program)
-                                                       .Aggregate(progRect, (rect, pixelSpace) => RectangleI.Union(rect, pixelSpace.Rect));
+                                                       .Aggregate(progRect, (rect, pixelSpace) => System.Drawing.Rectangle.Union(rect, pixelSpace.Rect));
 
                         // If the quad split's scaled source origin lies outside everything program
                         // covers, the frame is drawn in preview yellow instead of program red.

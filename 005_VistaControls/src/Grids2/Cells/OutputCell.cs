@@ -7,7 +7,7 @@ using SourceGrid3.Cells.Virtual;
 
 using Vista.Net;
 using FenvoRix;
-using CDS.Drawing;
+using Vista.Drawing;
 
 namespace Vista.Controls.Grids2.Cells
 {
@@ -70,7 +70,7 @@ namespace Vista.Controls.Grids2.Cells
                         same = false;
                     }
 
-                    RectangleI r = output.Rectangle;
+                    System.Drawing.Rectangle r = output.Rectangle;
                     if (r != info.OutputViewPort)
                     {
                         info.OutputViewPort = r;

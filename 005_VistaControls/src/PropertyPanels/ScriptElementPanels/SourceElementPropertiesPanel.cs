@@ -3,10 +3,9 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using FENVAVEL.Logging;
-using FENVAVEL.Extensions;
+using Vista.Diagnostics;
+using Vista.Extensions;
 using FenvoRix;
-using Vista.Elements;
 using Vista.Extensions;
 using Vista.Net;
 using System.Windows.Forms;
@@ -16,6 +15,7 @@ using Vista.Controls.PropertyPanels.CommonControls;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Data;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {
@@ -63,7 +63,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
         /// Returns null when there is no client connection, no selected element info, no script, or
         /// when the element at that index is not a source element.
         /// </summary>
-        public Vista.Elements.ElementSource Current
+        public Vista.SystemManager.ElementSource Current
         {
             get
             {
@@ -72,7 +72,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                 // The script is fetched lazily and cached in _script until Shutdown clears it or
                 // OnScriptChanged replaces it.
                 if (_script == null) { _script = smc.GetViewScript(smc.CurrentAccessType); }
-                return _script == null ? null : _script.GetElement(info.Index, info.ID) as Vista.Elements.ElementSource;
+                return _script == null ? null : _script.GetElement(info.Index, info.ID) as Vista.SystemManager.ElementSource;
                
             }
         }
@@ -92,7 +92,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             base.Dispose(disposing);
         }
 
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             base.Startup(smc);
 
@@ -138,7 +138,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                 {
                     Editing = true;
 
-                    Vista.Elements.ElementSource element = this.Current;
+                    Vista.SystemManager.ElementSource element = this.Current;
 
                     if (smc == null || element == null)
                     {
@@ -214,7 +214,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                     if (_script == null) { _script = smc.GetViewScript(smc.CurrentAccessType); }
                     if (_script == null) { return; }
 
-                    Vista.Elements.ElementSource element = this.Current;
+                    Vista.SystemManager.ElementSource element = this.Current;
 
                     // The layer count passed is the element's own, not the control's, so this
                     // panel can move the element and change its cue length but never alter how

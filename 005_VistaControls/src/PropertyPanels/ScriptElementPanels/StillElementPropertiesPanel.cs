@@ -6,16 +6,17 @@ using System.Linq;
 using System.Windows.Forms;
 using Vista.Net;
 using FenvoRix;
-using CDS.Logging;
+using Vista.Diagnostics;
 using Telerik.WinControls.UI;
 using System.IO;
 using Vista.Extensions;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {
   public class StillElementPropertiesPanel : PropertyPanelBase
   {
-    protected Vista.Elements.ScriptFile _script;
+    protected Vista.SystemManager.ScriptFile _script;
     protected int _lastScriptVersion;
     protected bool _globalSettingsEnabled;
 
@@ -50,7 +51,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
     /// The still element that the current info object points to, looked up by index and ID, or null
     /// when there is no client, no info or no script.
     /// </summary>
-    public Vista.Elements.ElementStill Current
+    public Vista.SystemManager.ElementStill Current
     {
       get
       {
@@ -59,7 +60,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
         // The view script is fetched lazily and cached; Shutdown and OnScriptChanged replace or
         // clear the cache.
         if (_script == null) _script = smc.GetViewScript(smc.CurrentAccessType);
-        return _script == null ? null : _script.GetElement(theInfo.Index, theInfo.ID) as Vista.Elements.ElementStill;
+        return _script == null ? null : _script.GetElement(theInfo.Index, theInfo.ID) as Vista.SystemManager.ElementStill;
       }
     }
     
@@ -81,7 +82,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 
     #region Public Methods
 
-    public override void Startup(SystemManagerClient smc)
+    public override void Startup(SystemMgrClient smc)
     {
       base.Startup(smc);
 
@@ -147,7 +148,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       try
       {
         Editing = true;
-        Vista.Elements.ElementStill element = Current;
+        Vista.SystemManager.ElementStill element = Current;
         if (smc == null || element == null)
         {
           // With no element to show, the whole panel is disabled rather than left showing the
@@ -207,7 +208,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       if (_script == null) _script = smc.GetViewScript(smc.CurrentAccessType);
       if (_script == null) return;
 
-      Vista.Elements.ElementStill element = Current;
+      Vista.SystemManager.ElementStill element = Current;
 
       // The move or resize is checked first so a rejected placement leaves the element untouched;
       // on failure the controls are reloaded from the element to drop the rejected values. The
@@ -354,7 +355,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       this.optionsEntrance.BackColor = System.Drawing.Color.Transparent;
       this.optionsEntrance.Duration = 2;
       this.optionsEntrance.DurationEnabled = true;
-      this.optionsEntrance.EffectType = Vista.Net.SlideTransitionType.Cut;
+      this.optionsEntrance.EffectType = Vista.SystemManager.Net.SlideTransitionType.Cut;
       this.optionsEntrance.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
       this.optionsEntrance.Location = new System.Drawing.Point(3, 10);
       this.optionsEntrance.Name = "optionsEntrance";
@@ -368,7 +369,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       this.optionsExit.BackColor = System.Drawing.Color.Transparent;
       this.optionsExit.Duration = 2;
       this.optionsExit.DurationEnabled = true;
-      this.optionsExit.EffectType = Vista.Net.SlideTransitionType.Cut;
+      this.optionsExit.EffectType = Vista.SystemManager.Net.SlideTransitionType.Cut;
       this.optionsExit.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
       this.optionsExit.Location = new System.Drawing.Point(3, 9);
       this.optionsExit.Name = "optionsExit";
@@ -581,7 +582,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       setFromControls();
     }
 
-    protected override void OnScriptChanged(object sender, Vista.Elements.ScriptFile script)
+    protected override void OnScriptChanged(object sender, Vista.SystemManager.ScriptFile script)
     {
       base.OnScriptChanged(sender, script);
 

@@ -1,9 +1,9 @@
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
-using WpfControls.Bindable;
-using WpfControls.Bindable.Net;
+using FenvoRix.Bindable;
+using Vista.SystemManager.Net.Bindable;
 
-namespace Calrevel.Controls.Grids3.MixEffects
+namespace Vista.Controls.Grids3.MixEffects
 {
     /// <summary>
     /// Adds the per-row selection flag that decides which layers Cut and Trans act on.

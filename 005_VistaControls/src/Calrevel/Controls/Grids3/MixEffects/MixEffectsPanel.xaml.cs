@@ -3,9 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using FenvoRix;
-using WpfControls.Bindable.Net;
+using Vista.SystemManager.Net.Bindable;
 
-namespace Calrevel.Controls.Grids3.MixEffects
+namespace Vista.Controls.Grids3.MixEffects
 {
     /// <summary>
     /// Interaction logic for MixEffectsPanel.xaml
