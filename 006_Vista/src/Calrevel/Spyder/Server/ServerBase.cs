@@ -5,10 +5,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.ComponentModel;
 using FenvoRix;
-using Calrevel.Controls.Diagnostics;
-using Calrevel.Diagnostics;
+using Vista.Controls.Diagnostics;
+using Vista.Diagnostics;
 using Janus.Windows.UI.CommandBars;
-using Calrevel.Net;
+using Vista.Net;
 using Microsoft.Win32;
 
 namespace Calrevel.Spyder.Server
@@ -35,7 +35,7 @@ namespace Calrevel.Spyder.Server
         private Janus.Windows.UI.CommandBars.UICommand cmdProdDiag1;
         private Janus.Windows.UI.CommandBars.UICommand cmdLLDiag;
         private Janus.Windows.UI.CommandBars.UICommand cmdProdDiag;
-        private Calrevel.Controls.Diagnostics.AlertViewer alertViewer;
+        private Vista.Controls.Diagnostics.AlertViewer alertViewer;
         private Janus.Windows.UI.CommandBars.UICommand Separator2;
         private Janus.Windows.UI.CommandBars.UICommand Separator1;
         private Janus.Windows.UI.CommandBars.UICommand cmdHardwareExplorer1;
@@ -109,7 +109,7 @@ namespace Calrevel.Spyder.Server
 
             if (debugEnabled)
             {
-                alertViewer.TraceLevel = TracingLevel.DEBUG;
+                alertViewer.TraceLevel = TracingLevel.Success;
                 this.Invalidate();
             }
         }
@@ -131,7 +131,7 @@ namespace Calrevel.Spyder.Server
             // Check for another process instance on this computer...
             if (AnotherInstanceRunning)
             {
-                TraceQueue.Trace("Another instance of Server is already running.  Exiting...", TracingLevel.WARNING, this);
+                TraceQueue.Trace("Another instance of Server is already running.  Exiting...", TracingLevel.Warning, this);
                 // Application.Exit does not stop this handler, hence the return.
                 Application.Exit();
                 return;
@@ -146,7 +146,7 @@ namespace Calrevel.Spyder.Server
             // Configure the system logs for automatic overflow with buffering expansion...
             if (!EventLogHelper.ConfigureAllSystemLogs(System.Diagnostics.OverflowAction.OverwriteAsNeeded, 2048))
             {
-                TraceQueue.Trace("Failed to set overflow policy on event log(s).  Check event log settings manually.", TracingLevel.WARNING, this);
+                TraceQueue.Trace("Failed to set overflow policy on event log(s).  Check event log settings manually.", TracingLevel.Warning, this);
             }
 
             // Remove the ForceLogon registry key (if present)
@@ -154,14 +154,14 @@ namespace Calrevel.Spyder.Server
 
             // Set up tracing...
             alertViewer.Startup(null);
-            alertViewer.TraceLevel = TracingLevel.DEBUG;
+            alertViewer.TraceLevel = TracingLevel.Success;
             alertViewer.MessageCount = 500;
-            alertViewer.SetTracingLevelAfterInactivity(TracingLevel.WARNING, 20);
+            alertViewer.SetTracingLevelAfterInactivity(TracingLevel.Warning, 20);
 
-            TraceQueue.Trace("Server Application Starting...", TracingLevel.INIT, this);
+            TraceQueue.Trace("Server Application Starting...", TracingLevel.Information, this);
 
             // Parse command-line argument overrides...
-            TraceQueue.Trace("Parsing command line options (if present)...", TracingLevel.INIT, this);
+            TraceQueue.Trace("Parsing command line options (if present)...", TracingLevel.Information, this);
             parseCommandLineArguments();
 
             debugMode = false;
@@ -169,13 +169,13 @@ namespace Calrevel.Spyder.Server
             // Initialize the system...
             if (!init.IsBusy)
             {
-                TraceQueue.Trace("Initializing System...", TracingLevel.INIT, this);
+                TraceQueue.Trace("Initializing System...", TracingLevel.Information, this);
                 // Initialization runs off the UI thread so the form keeps painting while the
                 // subclass waits on hardware and network.
                 init.RunWorkerAsync();
             }
             else
-                TraceQueue.Trace("Initialization worker is busy.  Skipping initialization.", TracingLevel.WARNING, this);
+                TraceQueue.Trace("Initialization worker is busy.  Skipping initialization.", TracingLevel.Warning, this);
             setDebugMode(debugMode);
         }
 
@@ -242,7 +242,7 @@ namespace Calrevel.Spyder.Server
             catch (Exception ex)
             {
                 TraceQueue.Trace(string.Format("{0} removing ForceAutoLogon registry key: {1}", ex.GetType().Name, ex.Message),
-                    TracingLevel.WARNING,this);
+                    TracingLevel.Warning,this);
             }
 
         }
@@ -296,7 +296,7 @@ namespace Calrevel.Spyder.Server
             this.LeftRebar1 = new Janus.Windows.UI.CommandBars.UIRebar();
             this.RightRebar1 = new Janus.Windows.UI.CommandBars.UIRebar();
             this.TopRebar1 = new Janus.Windows.UI.CommandBars.UIRebar();
-            this.alertViewer = new Calrevel.Controls.Diagnostics.AlertViewer();
+            this.alertViewer = new Vista.Controls.Diagnostics.AlertViewer();
             ((System.ComponentModel.ISupportInitialize)(this.cmdMgr)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.BottomRebar1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.uiCommandBar1)).BeginInit();

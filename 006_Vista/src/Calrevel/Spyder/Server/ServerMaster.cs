@@ -4,11 +4,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Reflection;
 using FenvoRix;
-using Calrevel.Controls.Diagnostics;
-using Calrevel.Diagnostics;
-using Calrevel.IO.USB;
-using Calrevel.Licensing;
-using Calrevel.SystemManager;
+using Vista.Controls.Diagnostics;
+using Vista.Diagnostics;
+using Vista.IO.USB;
+using Vista.Licensing;
+using Vista.SystemManager;
 using Janus.Windows.UI.CommandBars;
 
 namespace Calrevel.Spyder.Server
@@ -79,7 +79,7 @@ namespace Calrevel.Spyder.Server
         {
             if (!isUSBLinkAvailable())
             {
-                TraceQueue.Trace("Unable to start, USB device is not available.", TracingLevel.WARNING, this);
+                TraceQueue.Trace("Unable to start, USB device is not available.", TracingLevel.Warning, this);
                 // Returning here leaves sys null, so the diagnostics commands do nothing and
                 // shutdown has nothing to save.
                 return;
@@ -101,16 +101,16 @@ namespace Calrevel.Spyder.Server
             // retried once a second.
             while (true)
             {
-                if (Net.Utilities.NetworkConnectionAvailable() && sys.StartupRemotingInterface() == true)
+                if (Vista.Net.Utilities.NetworkConnectionAvailable() && sys.StartupRemotingInterface() == true)
                 {
                     // Network is connected, remoting interface started...
                     if (first) break;
 
                     // Connected after a retry, so clear the screen...
-                    sys.HAL.WriteFrontPanelMessage(FrontPanelDisplayCommand.Clear);
+                    sys.HAL.WriteFrontPanelMessage(FrontPanelDisplayCommand.NetworkSuccess);
 
                     // and resume the login screen...
-                    sys.HAL.WriteFrontPanelMessage(FrontPanelDisplayCommand.Prompt);
+                    sys.HAL.WriteFrontPanelMessage(FrontPanelDisplayCommand.Status);
 
                     break;
                 }
@@ -120,7 +120,7 @@ namespace Calrevel.Spyder.Server
                 first = false;
 
                 // Let the front panel know we're not on the network.
-                sys.HAL.WriteFrontPanelMessage(FrontPanelDisplayCommand.NoNetworkConnection);
+                sys.HAL.WriteFrontPanelMessage(FrontPanelDisplayCommand.NetworkError);
 
                 System.Threading.Thread.Sleep(1000);
             }
@@ -133,7 +133,7 @@ namespace Calrevel.Spyder.Server
             if (options == null ||
                 options.Version3 == false)
             {
-                TraceQueue.Trace("License file missing or Version 3 software not enabled.", TracingLevel.ERROR, this);
+                TraceQueue.Trace("License file missing or Version 3 software not enabled.", TracingLevel.Error, this);
 
                 // Runs on a pool thread so this worker can finish while the message keeps being
                 // shown.
@@ -158,9 +158,9 @@ namespace Calrevel.Spyder.Server
                 {
                     // The license message is redrawn only when the panel is back at the prompt,
                     // checked every five seconds, so other panel messages stay until then.
-                    if(hal.LastFrontPanelMsg == FrontPanelDisplayCommand.Prompt)
+                    if(hal.LastFrontPanelMsg == FrontPanelDisplayCommand.Status)
                     {
-                        hal.WriteFrontPanelMessage(FrontPanelDisplayCommand.NoNetLicense);
+                        hal.WriteFrontPanelMessage(FrontPanelDisplayCommand.MissingLicense);
                     }
                     Thread.Sleep(5000);
                 }
@@ -170,7 +170,7 @@ namespace Calrevel.Spyder.Server
                 // We just assume we're out of whack because of the application has
                 // shut itself down, etc.
                 //
-                TraceQueue.Trace("Exception displaying license front panel msg.  Exiting loop.", TracingLevel.WARNING, this);
+                TraceQueue.Trace("Exception displaying license front panel msg.  Exiting loop.", TracingLevel.Warning, this);
             }
         }
 
@@ -219,7 +219,7 @@ namespace Calrevel.Spyder.Server
                 }
                 catch (Exception ex)
                 {
-                    TraceQueue.Trace("Exception saving and shutting down form: " + ex.Message, TracingLevel.WARNING, this);
+                    TraceQueue.Trace("Exception saving and shutting down form: " + ex.Message, TracingLevel.Warning, this);
                 }
             }
         }
@@ -248,7 +248,7 @@ namespace Calrevel.Spyder.Server
                     busIndex = sDIF.Value;
                 }
 
-                Calrevel.Controls.Diagnostics.LLDiag.MainForm m = new Calrevel.Controls.Diagnostics.LLDiag.MainForm();
+                Vista.Controls.Diagnostics.LLDiag.MainForm m = new Vista.Controls.Diagnostics.LLDiag.MainForm();
 
                 IUSBInterface bus = sys.GetBus(busIndex);
                 if (bus == null)
@@ -269,7 +269,7 @@ namespace Calrevel.Spyder.Server
             else if (e.Command.Key == "cmdHardwareExplorer")
             {
                 // Other hardware types open nothing.
-                if (sys.HardwareType == HardwareType.SpiderReference)
+                if (sys.HardwareType == HardwareType.Spider0806)
                 {
                     SpiderHardwareExplorer explorer = new SpiderHardwareExplorer();
                     explorer.Startup(sys);
@@ -335,22 +335,22 @@ namespace Calrevel.Spyder.Server
             SystemConfigFile config = new SystemConfigFile();
             if (config.HalType == HardwareType.Cricket)
             {
-                Calrevel.HAL.Cricket.CricketUSB usb = null;
+                Vista.HAL.Cricket.CricketUSB usb = null;
                 try
                 {
-                    usb = new Calrevel.HAL.Cricket.CricketUSB();
+                    usb = new Vista.HAL.Cricket.CricketUSB();
                     usb.Startup();
 
                     byte value = usb.PortC;
 
-                    TraceQueue.Trace("PortC value is " + value, TracingLevel.INIT, this);
+                    TraceQueue.Trace("PortC value is " + value, TracingLevel.Information, this);
 
                     // PortC 0x03 gives true, 0x01 gives false.
                     return (value & 0x02) > 0;
                 }
                 catch (Exception e)
                 {
-                    TraceQueue.Trace("Exception opening USB interface: " + e.Message, TracingLevel.ERROR, this);
+                    TraceQueue.Trace("Exception opening USB interface: " + e.Message, TracingLevel.Error, this);
                     return false;
                 }
                 finally

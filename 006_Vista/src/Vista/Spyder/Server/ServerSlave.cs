@@ -11,6 +11,7 @@ using FenvoRix;
 using Vista.IO.USB;
 using Vista.Controls.Diagnostics.LLDiag;
 using Vista.SystemManager;
+using Calrevel.Spyder.Server;
 
 namespace Vista.Spyder.Server
 {
@@ -72,7 +73,7 @@ namespace Vista.Spyder.Server
             // Cannot have a slave frame with a virtual HAL
             if (config == null || config.HalType == HardwareType.Virtual)
             {
-                TraceQueue.Trace("Cannot Have a Slave Frame with HAL type Virtual ", TracingLevel.ERROR, this);
+                TraceQueue.Trace("Cannot Have a Slave Frame with HAL type Virtual ", TracingLevel.Error, this);
                 return;
             }
             this.slave = new SystemMgrSlave();

@@ -1,9 +1,9 @@
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Calrevel.Licensing;
-using Calrevel.SystemManager;
-using Calrevel.SystemManager.Config;
+using Vista.Licensing;
+using Vista.SystemManager;
+using Vista.SystemManager.Config;
 
 namespace Calrevel.Spyder.Server.Controls
 {
