@@ -41,6 +41,9 @@ namespace Vista.SystemManager
             IDictionary properties = new Hashtable();
             properties["name"] = "SystemMgr";
             properties["port"] = config.MarshallingPort;
+            // Address is this machine's network address (Post sets it); unset, every address listens.
+            if (!string.IsNullOrEmpty(config.Address))
+                properties["bindTo"] = config.Address;
             BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
             serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
             channel = new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), serverProvider);
