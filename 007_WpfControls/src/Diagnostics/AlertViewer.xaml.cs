@@ -53,7 +53,7 @@ namespace WpfControls.Diagnostics
         /// FilterLevel is pushed to every LogProvider when it changes. Setting the value it already
         /// holds raises no callback, so nothing is pushed.
         /// </summary>
-        public static readonly DependencyProperty FilterLevelProperty = DependencyProperty.Register("FilterLevel", typeof(TracingLevel), typeof(AlertViewer), new FrameworkPropertyMetadata(TracingLevel.INFORMATION, onFilterLevelChanged));
+        public static readonly DependencyProperty FilterLevelProperty = DependencyProperty.Register("FilterLevel", typeof(TracingLevel), typeof(AlertViewer), new FrameworkPropertyMetadata(TracingLevel.Information, onFilterLevelChanged));
         private static void onFilterLevelChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             AlertViewer viewer = sender as AlertViewer;
@@ -123,7 +123,7 @@ namespace WpfControls.Diagnostics
             this.tabControl.ItemsSource = logProviderView.View;
 
             //add the trace queue provider
-            this.AlertProviders.Add(new TraceQueueAlertProvider() { Level = TracingLevel.INFORMATION });
+            this.AlertProviders.Add(new TraceQueueAlertProvider() { Level = TracingLevel.Information });
 
 
             this.Loaded += new RoutedEventHandler(AlertViewer_Loaded);
@@ -177,7 +177,7 @@ namespace WpfControls.Diagnostics
                     new ThreadStart(
                     () =>
                     {
-                        this.FilterLevel = TracingLevel.WARNING;
+                        this.FilterLevel = TracingLevel.Warning;
                         this.MaxAlerts = 100;
                     }));
             }
@@ -362,7 +362,7 @@ namespace WpfControls.Diagnostics
                 {
                     // A failure is traced and shown to the user, and nothing is thrown to the
                     // caller.
-                    TraceQueue.Trace("Exception saving alert log to disk: " + exc.Message, TracingLevel.ERROR, this);
+                    TraceQueue.Trace("Exception saving alert log to disk: " + exc.Message, TracingLevel.Error, this);
                     MessageBox.Show("Failed to save alert log to disk.", "Error Saving", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
             }

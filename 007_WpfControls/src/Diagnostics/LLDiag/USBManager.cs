@@ -66,14 +66,14 @@ namespace WpfControls.Diagnostics.LLDiag
 					// write
 					if( !usb.EndPointXferData( (byte)CricketUSB.EPNames.Host2Slotbrd, ref packet.Raw, ref delay ) )
 					{
-						TraceQueue.Trace( "Tx Failed", TracingLevel.Debug );
+						TraceQueue.Trace( "Tx Failed", TracingLevel.Failure );
 						return false;
 					}
 
 					// read
 					if( !usb.EndPointXferData( (byte)CricketUSB.EPNames.Slotbrd2Host, ref packet.Raw, ref delay ) )
 					{
-						TraceQueue.Trace( "Rx Failed", TracingLevel.Debug );
+						TraceQueue.Trace( "Rx Failed", TracingLevel.Failure );
 						return false;
 					}
 					
@@ -139,7 +139,7 @@ namespace WpfControls.Diagnostics.LLDiag
                 bool bResult = usb.EndPointXferData((byte)CricketUSB.EPNames.Host2Slotbrd, ref packet.Raw, ref delay);
                 if (!bResult)
                 {
-                    TraceQueue.Trace("Tx Failed", TracingLevel.Debug);
+                    TraceQueue.Trace("Tx Failed", TracingLevel.Failure);
                     return;
                 }
             }
@@ -210,20 +210,20 @@ namespace WpfControls.Diagnostics.LLDiag
 					slot,
 					port,
 					iterations);
-				TraceQueue.Trace(text, TracingLevel.Verbose);
+				TraceQueue.Trace(text, TracingLevel.Information);
 
 				if( failed1 > 0 )
-					TraceQueue.Trace( failed1 + " Succeeded", TracingLevel.Info );
+					TraceQueue.Trace( failed1 + " Succeeded", TracingLevel.Success );
 				if( failed2 > 0 )
-					TraceQueue.Trace( failed2 + " Transmit Failures", TracingLevel.Debug );
+					TraceQueue.Trace( failed2 + " Transmit Failures", TracingLevel.Failure );
 				if( failed3 > 0 )
-					TraceQueue.Trace( failed3 + " Receive Failures", TracingLevel.Debug );
+					TraceQueue.Trace( failed3 + " Receive Failures", TracingLevel.Failure );
 				if( failed4 > 0)
-					TraceQueue.Trace(failed4 + " Data Errors", TracingLevel.Debug);
+					TraceQueue.Trace(failed4 + " Data Errors", TracingLevel.Failure);
 			}
 			catch {
 				// Any exception ends the loop early and skips every summary trace.
-				TraceQueue.Trace( "Exiting Loopback Thread", TracingLevel.Verbose );
+				TraceQueue.Trace( "Exiting Loopback Thread", TracingLevel.Information );
 			}
 		}
 
