@@ -29,6 +29,15 @@ namespace Vista.Collections
             this.linqTable = linqTable;
         }
 
+        /// <summary>
+        /// The current item of the collection's default view, which the controls bound to this
+        /// collection share, so it is the item selected in them; null when none is.
+        /// </summary>
+        public T CurrentItem
+        {
+            get { return System.Windows.Data.CollectionViewSource.GetDefaultView(this).CurrentItem as T; }
+        }
+
         #region Collection Methods
 
         protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
