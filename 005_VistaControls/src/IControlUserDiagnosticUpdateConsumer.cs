@@ -1,4 +1,4 @@
-using Vista.Hardware.Diagnostics;
+using Vista.SystemManager.Diagnostics;
 
 namespace Vista.Controls
 {

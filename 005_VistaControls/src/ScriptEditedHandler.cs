@@ -1,4 +1,4 @@
-using Vista.Elements;
+using Vista.SystemManager;
 
 namespace Vista.Controls
 {

@@ -3,8 +3,8 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using FENVAVEL.Drawing;
-using FENVAVEL.Logging;
+using Vista.Drawing;
+using Vista.Diagnostics;
 
 using Janus.Windows.UI.CommandBars;
 
@@ -17,8 +17,9 @@ using Vista.Controls.Forms;
 using System.Collections.Generic;
 using System.Linq;
 using Vista.Net;
-using FENVAVEL.Extensions;
+using Vista.Extensions;
 using System.Windows.Threading;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {
@@ -280,7 +281,7 @@ namespace Vista.Controls.Grids2
         /// Checks the height and width of the selected file against the expected size,
         /// and scales it to fit if it doesn't match, returning the path of a scaled image.
         /// </summary>
-        private string ScaleImageFile(string file, SizeI expectedSize)
+        private string ScaleImageFile(string file, System.Drawing.Size expectedSize)
         {
             // The file is returned unchanged when it does not exist, when the target size has a
             // zero side, when it already matches, or when scaling throws.

@@ -2,20 +2,22 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using Vista.Net;
 using FenvoRix;
 using Vista.QFT;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {
     using Vista.Controls.ControlBaseClasses;
+using Vista.SystemManager.Net;
 
     public class StillSyncOptionsDialog : ZenrolioRadForm
     {
         #region Private Fields
 
-        private readonly SystemManagerClient _smc;
+        private readonly SystemMgrClient _smc;
 
         private ZenrolioRadLabel label1;
         private ZenrolioRadLabel label2;
@@ -45,7 +47,7 @@ namespace Vista.Controls.Grids2
 
         #region Public Constructors
 
-        public StillSyncOptionsDialog(SystemManagerClient smc)
+        public StillSyncOptionsDialog(SystemMgrClient smc)
         {
             InitializeComponent();
 

@@ -5,14 +5,14 @@ using System.Text;
 using System.Windows.Forms;
 using Janus.Windows.UI.CommandBars;
 using SourceGrid3.Cells;
-using CDS.Extensions;
-using CDS.Logging;
-using CDS.Remoting.Common.UI;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using Vista.Controls.Forms;
 using Vista.Controls.Generic;
 using Vista.Controls.Grids2.Cells;
 using FenvoRix;
 using Vista.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2
 {

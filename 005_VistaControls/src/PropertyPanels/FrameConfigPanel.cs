@@ -1,7 +1,6 @@
-using CDS;
-using CDS.Drawing;
-using CDS.Extensions;
-using CDS.Logging;
+using Vista.Drawing;
+using Vista.Extensions;
+using Vista.Diagnostics;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -135,7 +134,7 @@ namespace Vista.Controls.PropertyPanels
 
 				if (fc == null)
 					return;
-				fc.FrameAOR = new RectangleI((int)udX.Value, (int)udY.Value, (int)udWidth.Value, (int)udHeight.Value);
+				fc.FrameAOR = new System.Drawing.Rectangle((int)udX.Value, (int)udY.Value, (int)udWidth.Value, (int)udHeight.Value);
 				fc.Id = (int)udFrameID.Value;
 				fc.RenewMasterFrameID = (int)udMasterFrame.Value;
 				fc.IPAddress = txtIPAddress.Text;

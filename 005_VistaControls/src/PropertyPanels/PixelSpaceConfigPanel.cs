@@ -2,9 +2,10 @@ using System;
 using System.Text;
 using FenvoRix;
 using Vista.Net;
-using FENVAVEL.Data;
-using WpfControls.Extensions;
-using FENVAVEL.Logging;
+using FenvoRix;
+using Vista.Diagnostics;
+using Vista.SystemManager.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -28,7 +29,7 @@ namespace Vista.Controls.PropertyPanels
 
       // Startup
       //---------
-      public override void Startup( SystemManagerClient smc )
+      public override void Startup( SystemMgrClient smc )
       {
          base.Startup(smc);
          this.testPattern2.Startup(smc);
@@ -74,7 +75,7 @@ namespace Vista.Controls.PropertyPanels
                current = updated.Clone();
 
                // Titling and Test Pattern only available if model is Master (not passive slave)
-               bool roleMasterOrActive = smc.DrawingData.GetMasterFrameModelInfo().HasCapability(FENVAVEL.Data.ModelCapability.Master);
+               bool roleMasterOrActive = smc.DrawingData.GetMasterFrameModelInfo().HasCapability(FenvoRix.ModelCapability.Master);
                this.TitlingPanel.Visible = roleMasterOrActive;
                this.TestPatternPanel.Visible = roleMasterOrActive;
                pushToControls();
@@ -172,8 +173,8 @@ namespace Vista.Controls.PropertyPanels
             val.LayerTitleLocation = (TitleLocation)cbTitleLocation.SelectedValue;
             val.LayerTitlePosition = (TitlePosition)cbTitlePosition.SelectedValue;
             val.LayerTitleSize = (TitleSize)cbTitleSize.SelectedValue;
-            val.LayerTitleForeground = btnTitleForeground.Value.ToFENVAVELColor();
-            val.LayerTitleBackground = btnTitleBackground.Value.ToFENVAVELColor();
+            val.LayerTitleForeground = btnTitleForeground.Value;
+            val.LayerTitleBackground = btnTitleBackground.Value;
 
             // Compare the sum total of the new data with the stored source data. If they are
             // the same, do nothing. If they have changed, update the source data and send the new

@@ -3,8 +3,9 @@ using System.Windows.Forms;
 using Vista.Net;
 using Vista.Controls.ControlBaseClasses;
 using Janus.Windows.ExplorerBar;
-using FENVAVEL.Logging;
+using Vista.Diagnostics;
 using Telerik.WinControls.UI;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels
 {

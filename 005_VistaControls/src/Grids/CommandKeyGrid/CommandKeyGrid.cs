@@ -1,3 +1,4 @@
+using Vista.SystemManager;
 namespace Vista.Controls.Grids.CommandKeyGrid
 {
     using System;
@@ -7,21 +8,16 @@ namespace Vista.Controls.Grids.CommandKeyGrid
     using System.Text;
     using System.Windows.Forms;
 
-    using CDS.Data;
-    using CDS.Desktop.Core.Enums;
-    using CDS.Extensions;
-    using CDS.Logging;
-    using CDS.Plumbing;
+    using FenvoRix;
+    using Vista.Extensions;
+    using Vista.Diagnostics;
 
     using Generic;
     using Janus.Windows.UI.CommandBars;
     using FenvoRix;
-    using Vista.CommandKeys;
     using Vista.Controller;
-    using Vista.Controls.Common;
-    using Vista.Elements;
     using Vista.Net;
-    using WpfControls.Extensions;
+using Vista.SystemManager.Net;
 
     using Drawing = System.Drawing;
 
@@ -86,8 +82,8 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             _commandKeyDataModel.NameChanged += commandKeyDataModel_NameChanged;
         }
 
-        /// <summary><see cref="SystemManagerClient" /> used for communication</summary>
-        private SystemManagerClient _smc = null;
+        /// <summary><see cref="SystemMgrClient" /> used for communication</summary>
+        private SystemMgrClient _smc = null;
 
         /// <summary>
         /// Gets or sets the currently visible command key page.
@@ -831,7 +827,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             return availableCells;
         }
 
-        private Vista.Elements.ScriptFile GetScript(CommandKey cmdKey) =>
+        private Vista.SystemManager.ScriptFile GetScript(CommandKey cmdKey) =>
             _smc.GetScript(_smc.CurrentAccessType, cmdKey.ScriptID);
 
         /// <summary>
@@ -849,7 +845,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             // Duplicates the source key's script, or uses a blank script when the source key has
             // none, and gives it a fresh ID. This keeps the copy from sharing a script with the
             // original.
-            Vista.Elements.ScriptFile script = GetScript(cmdKey)?.Clone() ?? new ScriptFile();
+            Vista.SystemManager.ScriptFile script = GetScript(cmdKey)?.Clone() ?? new ScriptFile();
             script.Id = GetNextScriptId();
             
             CommandKey newCommandKey = MakeNewCommandKey(cmdKey, script, userInput, registerId);
@@ -857,7 +853,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             return true;
         }
 
-        private static CommandKey MakeNewCommandKey(CommandKey cmdKey, Vista.Elements.ScriptFile scriptFile, string userInput, int newRegisterId) =>
+        private static CommandKey MakeNewCommandKey(CommandKey cmdKey, Vista.SystemManager.ScriptFile scriptFile, string userInput, int newRegisterId) =>
         new CommandKey(-1, newRegisterId, userInput, scriptFile.Id)
         {
             ScriptType = scriptFile.IsAbsolute ? ScriptType.ABSOLUTE : ScriptType.MIXER_RELATIVE,
@@ -866,7 +862,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
         };
 
         private int GetNextScriptId() => _smc.GetNextScriptID(_smc.CurrentAccessType);
-        private void RefreshScriptCommandKeysAndRegisters(Vista.Elements.ScriptFile scriptFile, PageCellId tempRegisterId, CommandKey newCommandKey)
+        private void RefreshScriptCommandKeysAndRegisters(Vista.SystemManager.ScriptFile scriptFile, PageCellId tempRegisterId, CommandKey newCommandKey)
         {
             SetScript(scriptFile);
             // The register template is looked up before UpdateRegisterList replaces the
@@ -996,7 +992,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
         /// Removes the command keys.
         /// </summary>
         /// <param name="copyList">The copy list.</param>
-        public void RemoveCommandKeys(Dictionary<CommandKey, Vista.Elements.ScriptFile> copyList)
+        public void RemoveCommandKeys(Dictionary<CommandKey, Vista.SystemManager.ScriptFile> copyList)
         {
             foreach (var pair in copyList) RemoveCommandKey(pair.Key);
         }
@@ -1129,17 +1125,17 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                     PopupCell?.StartEdit(new SourceGrid2.Position(PopupCell.Row, PopupCell.Column), PopupCell.Value);
                     break;
                 case "Cut":
-                    OnActivateClipboardEvent(ClipboardHandleTypes.CUT);
+                    OnActivateClipboardEvent(ClipboardHandleTypes.Cut);
                     break;
                 case "Copy":
-                    OnActivateClipboardEvent(ClipboardHandleTypes.COPY);
+                    OnActivateClipboardEvent(ClipboardHandleTypes.Copy);
                     break;
                 case "Paste":
-                    OnActivateClipboardEvent(ClipboardHandleTypes.PASTE);
+                    OnActivateClipboardEvent(ClipboardHandleTypes.Paste);
                     break;
                 case "ClearSlaveLayers":
                     if (!(PopupCell.Value is CommandKey cmdKey)) return;
-                    Vista.Elements.ScriptFile script = GetScript(cmdKey);
+                    Vista.SystemManager.ScriptFile script = GetScript(cmdKey);
                     if (script == null) { return; }
 
                     script.ClearSlaveLayers();
@@ -1279,7 +1275,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             }
             else
             {
-                Vista.Elements.ScriptFile scriptFile = GetScript(cmdKey);
+                Vista.SystemManager.ScriptFile scriptFile = GetScript(cmdKey);
                 if(scriptFile == null) { return; }
                 scriptFile.IsAbsolute = toAbsolute;
                 SetScript(scriptFile);
@@ -1317,19 +1313,19 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             }
         }
 
-        private void SetScript(Vista.Elements.ScriptFile script) => _smc.SetScript(_smc.CurrentAccessType, script);
+        private void SetScript(Vista.SystemManager.ScriptFile script) => _smc.SetScript(_smc.CurrentAccessType, script);
 
         /// <summary>
         /// Handles a script file change from outside the grid.
         /// </summary>
         /// <param name="scriptFile">The changed script file.</param>
-        public void ScriptFileChangedHandler(Vista.Elements.ScriptFile scriptFile) => UpdateSingleCommandKey(scriptFile);
+        public void ScriptFileChangedHandler(Vista.SystemManager.ScriptFile scriptFile) => UpdateSingleCommandKey(scriptFile);
 
         /// <summary>
         /// Updates a single command key, reacting to a change in the script it runs.
         /// </summary>
-        /// <param name="scriptFile">The <see cref="Vista.Elements.ScriptFile.Id" /> of the script that relates to this command key.</param>
-        protected void UpdateSingleCommandKey(Vista.Elements.ScriptFile scriptFile)
+        /// <param name="scriptFile">The <see cref="Vista.SystemManager.ScriptFile.Id" /> of the script that relates to this command key.</param>
+        protected void UpdateSingleCommandKey(Vista.SystemManager.ScriptFile scriptFile)
         {
             if (scriptFile == null) return;
             var scriptId = scriptFile.Id;
@@ -1359,7 +1355,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
         /// <summary>
         /// Starts this instance.
         /// </summary>
-        public override void Startup(SystemManagerClient smc)
+        public override void Startup(SystemMgrClient smc)
         {
             _smc = smc;
             // With a null client the grid stays empty until Startup is called with a real one.

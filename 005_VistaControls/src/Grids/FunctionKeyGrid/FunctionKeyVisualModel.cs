@@ -2,9 +2,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using SourceGrid2;
 using SourceGrid2.Cells;
-using Vista.FunctionKeys;
-using CDS.Logging;
+using Vista.Diagnostics;
 using SourceLibrary.Drawing;
+using Vista.SystemManager;
 using ContentAlignment = SourceLibrary.Drawing.ContentAlignment;
 
 namespace Vista.Controls.Grids.FunctionKeyGrid {

@@ -1,6 +1,5 @@
-using CDS.Common;
-using CDS.Data;
-using CDS.Drawing;
+using FenvoRix;
+using Vista.Drawing;
 using SourceGrid2;
 using SourceGrid2.Cells;
 using SourceGrid2.Cells.Virtual;
@@ -9,10 +8,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Utils = CDS.Common.Utils;
 using FenvoRix;
 using Vista.Controls.Grids.PatchGrid;
 using Vista.Net;
+using Vista.SystemManager;
 using Rectangle = System.Drawing.Rectangle;
 namespace Vista.Controls.Grids.SystemLayout
 {

@@ -1,4 +1,4 @@
-using CDS.Data;
+using FenvoRix;
 using FenvoRix;
 using Vista.Controls.Grids.PatchGrid;
 using SourceGrid2;
@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using SourceGrid2.Cells.Virtual;
 using Vista.Drawing;
 using Vista.Net;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids.SystemLayout
 {
@@ -87,6 +88,6 @@ namespace Vista.Controls.Grids.SystemLayout
         }
 
         WireFramer wf = new WireFramer();
-        Vista.Net.DrawingData data = null;
+        Vista.SystemManager.DrawingData data = null;
     }
 }

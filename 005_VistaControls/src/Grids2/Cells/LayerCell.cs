@@ -15,8 +15,9 @@ using Vista.Net;
 using FenvoRix;
 using Vista.Drawing;
 
-using CDS.Drawing;
-using CDS.Data;
+using Vista.Drawing;
+using FenvoRix;
+using Vista.SystemManager;
 
 namespace Vista.Controls.Grids2.Cells
 {

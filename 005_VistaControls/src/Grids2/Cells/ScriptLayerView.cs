@@ -8,8 +8,8 @@ using SourceGrid3.Cells.Real;
 using SourceGrid3.Cells.Virtual;
 using SourceGrid3.Cells.Views;
 
-using CDS.Drawing;
-using CDS.Logging;
+using Vista.Drawing;
+using Vista.Diagnostics;
 
 namespace Vista.Controls.Grids2.Cells
 {
@@ -41,7 +41,7 @@ namespace Vista.Controls.Grids2.Cells
 
 					// Without drawing data there is no key frame, so wireframe and key frame icons
 					// are skipped.
-					Vista.Net.DrawingKeyFrame dkf = data != null ? data.GetDrawingKeyFrame( CDS.Data.MixerBus.Program, info.LayerID, false ) : null;
+					Vista.SystemManager.DrawingKeyFrame dkf = data != null ? data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, info.LayerID, false ) : null;
 					if( dkf!=null && dkf.IsVisible )
 					{
 						LayerCell lc = cell as LayerCell;
@@ -53,7 +53,7 @@ namespace Vista.Controls.Grids2.Cells
 							int x = r.X + (int)nameSize.Width + 2;
 							// The wireframe fills from just past the name to 26 pixels short of
 							// the right edge.
-							RectangleI mrect = new RectangleI( x, r.Y, r.Right-26-x, r.Height );
+							System.Drawing.Rectangle mrect = new System.Drawing.Rectangle( x, r.Y, r.Right-26-x, r.Height );
 							wireFramer.DrawLayerOnPixelSpace( e.Graphics, this.VisualOptions.SubTextColor, this.VisualOptions.SelectedForeColor, dkf.PixelSpaceID, info.LayerID, data, mrect );
 						}
 					}

@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using FENVAVEL.Data;
-using FENVAVEL.Drawing;
-using FENVAVEL.Extensions;
+using FenvoRix;
+using Vista.Drawing;
+using Vista.Extensions;
 using Vista.Net;
 using System.Windows.Forms;
-using FENVAVEL.Desktop.Resources;
 using FenvoRix;
-using Vista.Net.Editing;
+using Vista.SystemManager;
 
 namespace Vista.Drawing
 {
@@ -52,7 +51,7 @@ namespace Vista.Drawing
 
         #region Rect Wireframe Drawing
 
-        public void SetBoundingRectangle(RectangleI src, RectangleI dest)
+        public void SetBoundingRectangle(System.Drawing.Rectangle src, System.Drawing.Rectangle dest)
         {
             this.SetBoundingRectangle(src.X,
                                       src.Y,
@@ -127,7 +126,7 @@ namespace Vista.Drawing
         }
 
 
-        public void AddRect(Graphics g, RectangleI absRect, Color color, int lineWidth, SizeI destSize)
+        public void AddRect(Graphics g, System.Drawing.Rectangle absRect, Color color, int lineWidth, System.Drawing.Size destSize)
         {
             this.AddRect(g, absRect.X, absRect.Y, absRect.Width, absRect.Height, color, lineWidth, destSize.Width,
                          destSize.Height);
@@ -148,7 +147,7 @@ namespace Vista.Drawing
         {
             Color textBlue = Color.FromArgb(10, 179, 255);
             TextFormatFlags flags = TextFormatFlags.Default;
-            using (var textFont = new Font(FENVAVEL.Desktop.Resources.Fonts.MainApplicationFont.MainFont.FontFamily, 8.5f, System.Drawing.FontStyle.Regular, GraphicsUnit.Point))
+            using (var textFont = new Font(Vista.Controls.MainApplicationFont.MainFont.FontFamily, 8.5f, System.Drawing.FontStyle.Regular, GraphicsUnit.Point))
             {
                 TextRenderer.DrawText(g,
                     textToDraw,
@@ -409,7 +408,7 @@ namespace Vista.Drawing
         /// into the destination. The selected rectangle is drawn after the others so its outline
         /// stays on top.
         /// </summary>
-        public void DrawPixelSpaces(Graphics g, Color psColor, Color selPsColor, Color fillColor, IList<RectangleI> pixelSpaceRectangles, int selectedIndex,
+        public void DrawPixelSpaces(Graphics g, Color psColor, Color selPsColor, Color fillColor, IList<System.Drawing.Rectangle> pixelSpaceRectangles, int selectedIndex,
                                     int destHStart, int destVStart, int destWidth, int destHeight, Color selectedFillColor)
         {
             using (var pen = new Pen(psColor, 1))
@@ -477,15 +476,15 @@ namespace Vista.Drawing
             bool qDrawOnlyTouchingPixelSpaces = true;
 
             var output = data.Outputs[selID];
-            var rectangles = new List<RectangleI>();
+            var rectangles = new List<System.Drawing.Rectangle>();
             var selected = 0;
             bool include_all_pixel_space = true;
-            RectangleI outsideRect;
+            System.Drawing.Rectangle outsideRect;
 
             if (output.OutputMode == OutputMode.Fitted)
             {
-                var aggRect = RectangleI.Empty;
-                aggRect = data.PixelSpaces.Values.Where(x => x.Bus == FENVAVEL.Data.MixerBus.MainA).Aggregate(aggRect, (rect, pixelSpace) => RectangleI.Union(rect, pixelSpace.Rect));
+                var aggRect = System.Drawing.Rectangle.Empty;
+                aggRect = data.PixelSpaces.Values.Where(x => x.Bus == FenvoRix.MixerBus.MainA).Aggregate(aggRect, (rect, pixelSpace) => System.Drawing.Rectangle.Union(rect, pixelSpace.Rect));
 
                 var qOlShrunkRectangle = output.ScaledSource;
                 // Adjust offset to have the Output Layer Rect 'right' of the PSr
@@ -519,7 +518,7 @@ namespace Vista.Drawing
                 {
                     for (var d1 = 0; d1 < 4; d1++)
                     {
-                        RectangleI rect = new RectangleI();
+                        System.Drawing.Rectangle rect = new System.Drawing.Rectangle();
                         rect.X = d2Width * d1;
                         rect.Y = d2Height * d2;
                         rect.Width = d2Width;
@@ -548,7 +547,7 @@ namespace Vista.Drawing
             {
                 // Need the MainA pixel spaces too - add these in
                 var mainPSList = data.PixelSpaces.Values.Where(
-                    p => p.Bus == FENVAVEL.Data.MixerBus.MainA).ToList();
+                    p => p.Bus == FenvoRix.MixerBus.MainA).ToList();
 
                 foreach (var ps in mainPSList)
                 {
@@ -584,7 +583,7 @@ namespace Vista.Drawing
             {
                 this.SetBoundingRectangle(outsideRect.X, outsideRect.Y, outsideRect.Width, outsideRect.Height, destHStart, destVStart, destWidth, destHeight);
 
-                if (output.OutputMode == FENVAVEL.Data.OutputMode.DirectAux)
+                if (output.OutputMode == FenvoRix.OutputMode.DirectAux)
                 {
                     String auxSource;
                     // AuxInput is shown 1-based. A negative value means no input number, and the
@@ -599,7 +598,7 @@ namespace Vista.Drawing
                     // this output shows the configuration source.
                     DrawOutputDirectAuxTextWithinRectBounds(g, auxSource, data.OpMonOverlay && output.AuxSource == data.ConfigSource ? 20 : 0);
                 }
-                else if (output.OutputMode == FENVAVEL.Data.OutputMode.DirectUnscaled)
+                else if (output.OutputMode == FenvoRix.OutputMode.DirectUnscaled)
                 {
                     String auxSource = "Unscaled - ";
                     switch (output.UnscaledAuxSourceType)
@@ -666,7 +665,7 @@ namespace Vista.Drawing
         #region Drawing Layers
 
         public void DrawLayerOnPixelSpace(Graphics g, Color psColor, int psID, int layerID, DrawingData data, 
-            RectangleI dest)
+            System.Drawing.Rectangle dest)
         {
             DrawLayerOnPixelSpace(g, psColor, Color.Yellow, psID, layerID, data, dest);
         }
@@ -676,7 +675,7 @@ namespace Vista.Drawing
         /// fitted to that pixel space's rectangle.
         /// </summary>
         public void DrawLayerOnPixelSpace(Graphics g, Color psColor, Color selColor, int psID, int layerID, 
-            DrawingData data, RectangleI dest)
+            DrawingData data, System.Drawing.Rectangle dest)
         {
             if (data == null)
                 return;
@@ -699,7 +698,7 @@ namespace Vista.Drawing
 
             if (pixelSpace != null)
             {
-                var key = data.GetDrawingKeyFrame(FENVAVEL.Data.MixerBus.MainA, layerID, false);
+                var key = data.GetDrawingKeyFrame(FenvoRix.MixerBus.MainA, layerID, false);
 
                 // The layer outline appears only when its MainA key frame exists, is visible and
                 // belongs to this pixel space.

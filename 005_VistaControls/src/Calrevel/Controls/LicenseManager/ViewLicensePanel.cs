@@ -4,11 +4,11 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
-using Calrevel.Controls.Generic;
-using Calrevel.Controls.ControlBaseClasses;
-using Calrevel.Licensing;
+using Vista.Controls.Generic;
+using Vista.Controls.ControlBaseClasses;
+using Vista.Licensing;
 
-namespace Calrevel.Controls.LicenseManager
+namespace Vista.Controls.LicenseManager
 {
     /// <summary>
     /// Last wizard step. It shows the license state of one server chosen from the known servers.
