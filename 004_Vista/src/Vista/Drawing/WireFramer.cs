@@ -419,7 +419,7 @@ namespace Vista.Drawing
                     outputRectangles.Add(output.Rectangle);
                 }
             }
-            else if (output.OutputType == OutputModuleType.Genlock)
+            else if (output.OutputType == OutputModuleType.SpyderDX4)
             {
                 List<Rectangle> rects = output.Rectangles;
                 // The 0 to 3 range assumes at least four channel rectangles; a shorter list throws

@@ -70,6 +70,14 @@ namespace Vista.SystemManager
         }
 
         /// <summary>
+        /// Constructor for page 0, the page a layer shows its still from.
+        /// </summary>
+        public DataIOMessage(DataIOAction action, object channel, string fileName)
+            : this(action, channel, fileName, 0)
+        {
+        }
+
+        /// <summary>
         /// Constructor that allows the specification of a rotate/flip for the image being read from
         /// the FileName before it is displayed to the Page.
         /// </summary>

@@ -26,7 +26,7 @@ namespace Vista.SystemManager
     /// analogous to CueType in which when specified, it dictates how to carry out a
     /// specific function.  Options are jump without dissolve, etc.
     /// </summary>
-    public enum JumpType { None, Direct}
+    public enum JumpType { None, Direct, TriggerStart }
     public enum RestartMode { PowerOff, RestartServerApp, RestartSystemMgr }
     public enum RegisterSetOptions { Overwrite, Insert }
     public enum RepositionMode { None, FrameGroupsOnly, AllPixelSpaces }
