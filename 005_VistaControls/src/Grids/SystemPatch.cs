@@ -20,6 +20,9 @@ namespace Vista.Controls.Grids
     using Vista.Controls.Forms;
     using Vista.Controls.Generic;
     using Vista.Controls.Grids.PatchGrid;
+    using LayerCell = Vista.Controls.Grids.SystemLayout.LayerCell;
+    using LayerVisualModel = Vista.Controls.Grids.SystemLayout.LayerVisualModel;
+    using LayerWiringVisualModel = Vista.Controls.Grids.SystemLayout.LayerWiringVisualModel;
     using Vista.Controls.InfoObjects;
     using Vista.Net;
     using Vista.QFT;

@@ -29,7 +29,7 @@ namespace Vista.Controls.Grids2
         /// </summary>
         private DrawingData data;
         
-        private SourceList sources;
+        private SourceSortedList sources;
 
 		public SourceContent() : base( typeof(SourceInfo), RegTypes.Source)
 		{

@@ -26,7 +26,7 @@ namespace Vista.Controls.Grids2
         /// Cached treatment list; refreshed from smc before most lookups, since other calls replace
         /// server-side data.
         /// </summary>
-        private TreatmentList _treatments;
+        private TreatmentSortedList _treatments;
       
         public TreatmentContent()
             :
@@ -397,7 +397,7 @@ namespace Vista.Controls.Grids2
         {
             if (keyFrame == null) return false; 
 
-            TreatmentList tl = smc.GetTreatmentList(smc.CurrentAccessType);
+            TreatmentSortedList tl = smc.GetTreatmentList(smc.CurrentAccessType);
             SortedCollection<Register> rl = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Treatment);
 
             if (tl == null || rl == null)
@@ -481,7 +481,7 @@ namespace Vista.Controls.Grids2
 
                 if (result == DialogResult.OK)
                 {
-                    TreatmentList tl = smc.GetTreatmentList(smc.CurrentAccessType);
+                    TreatmentSortedList tl = smc.GetTreatmentList(smc.CurrentAccessType);
 
                     Treatment t = new Treatment(kf);
                     ntd.ApplyToTreatment(t);

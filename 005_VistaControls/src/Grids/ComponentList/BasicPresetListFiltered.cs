@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
-using System.Camio;
 
 
 namespace Vista.Controls.Grids.ComponentList

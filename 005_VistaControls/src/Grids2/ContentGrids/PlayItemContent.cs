@@ -26,7 +26,7 @@ namespace Vista.Controls.Grids2.ContentGrids
 
         #region Fields
 
-        SourceList sources;
+        SourceSortedList sources;
         SortedCollection<PlayItem> playItems;
 
         #endregion
