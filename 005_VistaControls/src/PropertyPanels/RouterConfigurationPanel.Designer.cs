@@ -40,7 +40,7 @@ namespace Vista.Controls.PropertyPanels
 			this.label2 = new Vista.Controls.ControlBaseClasses.ZenrolioRadLabel();
 			this.label5 = new Vista.Controls.ControlBaseClasses.ZenrolioRadLabel();
 			this.udOutputs = new Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper();
-			this.connectorType = new Vista.Controls.PropertyPanels.CommonControls.ConnectorTypeControl();
+			this.connectorType = new Vista.Controls.PropertyPanels.CommonControls.ConnectorType();
 			this.label10 = new Vista.Controls.ControlBaseClasses.ZenrolioRadLabel();
 			this.label9 = new Vista.Controls.ControlBaseClasses.ZenrolioRadLabel();
 			this.udLevelCount = new Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper();
@@ -1068,7 +1068,7 @@ namespace Vista.Controls.PropertyPanels
 		}
 
 		#endregion
-		private Vista.Controls.PropertyPanels.CommonControls.ConnectorTypeControl connectorType;
+		private Vista.Controls.PropertyPanels.CommonControls.ConnectorType connectorType;
 		private Janus.Windows.GridEX.EditControls.EditBox txtName;
 		private ControlBaseClasses.ZenrolioRadLabel label1;
 		private ControlBaseClasses.ZenrolioRadLabel label2;

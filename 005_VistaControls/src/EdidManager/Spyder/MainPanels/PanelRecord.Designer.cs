@@ -39,7 +39,7 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
             this.btnRead = new Janus.Windows.EditControls.UIButton();
             this.pnlEdidOutside = new System.Windows.Forms.Panel();
             this.pnlEdidInside = new System.Windows.Forms.Panel();
-            this.step1 = new Vista.Controls.SingleStepControl();
+            this.step1 = new Vista.Controls.EdidManager.Spyder.MainPanels.SingleStepControl();
             this.cbOutput = new System.Windows.Forms.ComboBox();
             this.pnlBody.SuspendLayout();
             this.pnlEdidOutside.SuspendLayout();
