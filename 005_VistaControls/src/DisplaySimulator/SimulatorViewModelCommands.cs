@@ -24,6 +24,7 @@ using WpfControls.Commands;
 using WpfControls.Dialogs;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
+using Common = FenvoRix;
 using SD = System.Drawing;
 
 namespace Vista.Controls.DisplaySimulator

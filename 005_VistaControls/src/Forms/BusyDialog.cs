@@ -343,18 +343,4 @@ namespace Vista.Controls.Forms {
             Application.DoEvents();
         }
     }
-    #region Interfaces
-
-    public delegate void MessagePostedHandler(string NewMessage);
-    public delegate void ProgressPostedHandler(int PercentComplete);
-
-    public interface IAsyncResponse {
-        event MessagePostedHandler MessagePosted;
-        event ProgressPostedHandler ProgressPosted;
-    }
-
-    public interface IAsyncMessageOnly {
-        event MessagePostedHandler MessagePosted;
-    }
-    #endregion
 }

@@ -1,6 +1,7 @@
 using Vista.Controls.Grids.PatchGrid;
 using SourceGrid2.Cells.Virtual;
 using System.Windows.Forms;
+using Common = FenvoRix;
 
 namespace Vista.Controls.Grids.SystemLayout
 {

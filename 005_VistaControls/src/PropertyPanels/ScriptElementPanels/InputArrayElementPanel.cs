@@ -6,6 +6,7 @@ using Vista.Extensions;
 using Vista.Net;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
+using Common = FenvoRix;
 
 namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 {
@@ -116,7 +117,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 		/// </summary>
 		/// <param name="sender">Event source.</param>
 		/// <param name="e">Event arguments.</param>
-		protected override void OnDataObjectChanged(object sender, Common.DataObjectChangedEventArgs e)
+		protected override void OnDataObjectChanged(object sender, Vista.SystemManager.DataObjectChangedEventArgs e)
 		{
 			base.OnDataObjectChanged(sender, e);
 			pushToControls();
