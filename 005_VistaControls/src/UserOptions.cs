@@ -239,11 +239,11 @@ namespace Vista.Controls
             }
         }
 
-        private LogLevel flashAlertsTabOnEventLevel = LogLevel.Warning;
+        private TracingLevel flashAlertsTabOnEventLevel = TracingLevel.Warning;
         [Browsable(true)]
         [Description("If not currently visible, causes alert viewer tab to flash when a warning at or above the specified value is received.")]
         [Category(ApplicationSettings)]
-        public LogLevel FlashAlertsTabOnEventLevel
+        public TracingLevel FlashAlertsTabOnEventLevel
         {
             get { return flashAlertsTabOnEventLevel; }
             set
