@@ -13,14 +13,14 @@ using System.Xml.Linq;
 namespace Janus.Windows.UI.Dock
 {
     public enum PanelDockStyle { Left, Right, Top, Bottom, Fill }
-    public enum PanelGroupStyle { Default, Tab, Tabbed, HorizontalTiles, VerticalTiles, OutlookNavigator }
-    public enum PanelDockState { Docked, Floating, AutoHide }
-    public enum PanelCaptionStyle { Default, Light, Dark, VS2005, Fixed_Office2003 }
-    public enum ActiveCaptionMode { Default, Never, Always, All }
-    public enum CaptionDoubleClickAction { Default, None, Float, Maximize }
-    public enum PanelVisualStyle { Standard, Office2003, Office2007, VS2005 }
-    public enum PanelColors { TabText, TabBackground, CaptionText, CaptionBackground }
-    public enum PanelTextAlignment { Near, Center, Far }
+    public enum PanelGroupStyle { Default, Tab, Tabbed, HorizontalTiles, VerticalTiles }
+    public enum PanelDockState { Docked }
+    public enum PanelCaptionStyle { Default, Dark, VS2005, Fixed_Office2003 }
+    public enum ActiveCaptionMode { Default, Never, All }
+    public enum CaptionDoubleClickAction { Default, None }
+    public enum PanelVisualStyle { Standard, Office2003, VS2005 }
+    public enum PanelColors { TabText }
+    public enum PanelTextAlignment { Near, Far }
 
     public delegate void PanelActionEventHandler(object sender, PanelActionEventArgs e);
     public delegate void PanelActionCancelEventHandler(object sender, PanelActionCancelEventArgs e);
@@ -55,7 +55,7 @@ namespace Janus.Windows.UI.Dock
         bool closed;
         internal readonly Panel Caption = new Panel { Dock = DockStyle.Top, Height = 20, BackColor = SystemColors.ActiveCaption };
         readonly Label captionText = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, ForeColor = SystemColors.ActiveCaptionText };
-        readonly Button closeButton = new Button { Dock = DockStyle.Right, Width = 20, Text = "x", FlatStyle = FlatStyle.Flat, Padding = Padding.Empty, ForeColor = SystemColors.ActiveCaptionText };
+        readonly Label closeButton = new Label { Dock = DockStyle.Right, Width = 18, Text = "\u00d7", TextAlign = ContentAlignment.MiddleCenter, ForeColor = SystemColors.ActiveCaptionText, Cursor = Cursors.Hand };
         internal UIPanelManager Manager;
         internal Splitter Splitter;
         internal PanelDockStyle DockInfo = PanelDockStyle.Left;
@@ -66,11 +66,15 @@ namespace Janus.Windows.UI.Dock
             Caption.Controls.Add(captionText);
             Caption.Controls.Add(closeButton);
             Controls.Add(Caption);
-            closeButton.Click += (s, e) => Closed = true;
-            TabStateStyles.FormatStyle.Changed = () => Parent?.Parent?.Invalidate();
+            closeButton.Click += (s, e) => CloseClicked();
+            TabStateStyles.FormatStyle.Changed = () => Host?.Parent?.Invalidate();
         }
 
         public Guid Id { get; set; }
+
+        /// <summary>-1 in a size means no limit, as 0 does for a Control.</summary>
+        public override Size MaximumSize { get => base.MaximumSize; set => base.MaximumSize = new Size(Math.Max(0, value.Width), Math.Max(0, value.Height)); }
+        public override Size MinimumSize { get => base.MinimumSize; set => base.MinimumSize = new Size(Math.Max(0, value.Width), Math.Max(0, value.Height)); }
         public override string Text { get => base.Text; set { base.Text = value; captionText.Text = value; Manager?.ArrangeParentOf(this); } }
         public InheritableBoolean CloseButtonVisible { get => closeButtonVisible; set { closeButtonVisible = value; closeButton.Visible = value != InheritableBoolean.False; } }
         InheritableBoolean closeButtonVisible;
@@ -81,7 +85,14 @@ namespace Janus.Windows.UI.Dock
         public UIStateStyles TabStateStyles { get; } = new UIStateStyles();
         public PanelDockState DockState { get; set; }
         public UIPanelGroup ParentGroup { get; internal set; }
-        public InheritableBoolean AutoHide { get; set; }
+
+        /// <summary>The group that holds the panel, else the control it sits in.</summary>
+        public new Control Parent { get => (Control)ParentGroup ?? Host; set => ((Control)this).Parent = value; }
+        internal Control Host => ((Control)this).Parent;
+        public bool AutoHide { get; set; }
+        public bool StaticGroup { get; set; }
+        public Image Image { get; set; }
+        public int CaptionHeight { get => Caption.Height; set => Caption.Height = value; }
         public InheritableBoolean AllowPanelDrag { get; set; }
         public InheritableBoolean AllowPanelDrop { get; set; }
         public InheritableBoolean AllowResize { get; set; }
@@ -91,7 +102,6 @@ namespace Janus.Windows.UI.Dock
         public ActiveCaptionMode ActiveCaptionMode { get; set; }
         public CaptionDoubleClickAction CaptionDoubleClickAction { get; set; }
         public PanelTextAlignment TextAlignment { get; set; }
-        public InheritableBoolean CaptionVisible { get => Caption.Visible ? InheritableBoolean.True : InheritableBoolean.False; set => Caption.Visible = value != InheritableBoolean.False; }
 
         /// <summary>Closing asks PanelClosedChanging first, then hides the panel and tells PanelClosedChanged.</summary>
         public bool Closed
@@ -129,6 +139,13 @@ namespace Janus.Windows.UI.Dock
         }
 
         internal abstract void Arrange();
+        internal virtual void CloseClicked() => Closed = true;
+
+        internal void SetCaption(string text, bool closable)
+        {
+            captionText.Text = text;
+            closeButton.Visible = closable && closeButtonVisible != InheritableBoolean.False;
+        }
 
         public void BeginInit() { }
         public void EndInit() { }
@@ -189,6 +206,7 @@ namespace Janus.Windows.UI.Dock
             {
                 if (arranging || tabs.SelectedTab == null) return;
                 selected = (UIPanelBase)tabs.SelectedTab.Tag;
+                UpdateCaption();
                 Manager?.OnActivated(new PanelActionEventArgs(selected));
             };
         }
@@ -206,6 +224,15 @@ namespace Janus.Windows.UI.Dock
                 var page = tabs.TabPages.Cast<TabPage>().FirstOrDefault(t => t.Tag == value);
                 if (page != null) tabs.SelectedTab = page;
             }
+        }
+
+        /// <summary>A tab group's caption shows its selected panel, and its close button closes that panel.</summary>
+        void UpdateCaption() => SetCaption(selected?.Text ?? Text, selected == null || selected.CloseButtonVisible != InheritableBoolean.False);
+
+        internal override void CloseClicked()
+        {
+            if (Tabbed && selected != null) selected.Closed = true;
+            else Closed = true;
         }
 
         bool Tabbed => GroupStyle == PanelGroupStyle.Tab || GroupStyle == PanelGroupStyle.Tabbed || GroupStyle == PanelGroupStyle.Default;
@@ -231,6 +258,8 @@ namespace Janus.Windows.UI.Dock
                 }
                 if (selected != null && open.Contains(selected)) SelectedPanel = selected;
                 else selected = open.FirstOrDefault();
+                Caption.Visible = open.Count > 0 && !(Host is TabPage);
+                UpdateCaption();
             }
             else
             {
@@ -239,7 +268,7 @@ namespace Janus.Windows.UI.Dock
                 for (int i = 0; i < open.Count; i++)
                 {
                     var p = open[i];
-                    p.Caption.Visible = true;
+                    if (p is UIPanel) p.Caption.Visible = true;
                     bool last = i == open.Count - 1;
                     p.Dock = last ? DockStyle.Fill : horizontal ? DockStyle.Top : DockStyle.Left;
                     if (!last && p.TileSize > 0) { if (horizontal) p.Height = p.TileSize; else p.Width = p.TileSize; }
@@ -257,7 +286,7 @@ namespace Janus.Windows.UI.Dock
             }
             ResumeLayout(true);
             arranging = false;
-            if (open.Count == 0 && Parent != null && !(Parent is TabPage)) Show(false);
+            if (open.Count == 0 && Host != null && !(Host is TabPage)) Show(false);
         }
     }
 
@@ -277,9 +306,6 @@ namespace Janus.Windows.UI.Dock
         public bool UseThemes { get; set; }
         public InheritableBoolean AllowPanelDrag { get; set; }
         public InheritableBoolean AllowPanelDrop { get; set; }
-        public InheritableBoolean AllowAutoHideAnimation { get; set; }
-        public PanelCaptionStyle DefaultPanelSettings_CaptionStyle { get; set; }
-        public Color BackColorAutoHideStrip { get; set; }
         public bool TabbedMdi { get; set; }
         public Color BackColorGradientAutoHideStrip { get; set; }
         public PanelSettings DefaultPanelSettings { get; } = new PanelSettings();
@@ -317,17 +343,17 @@ namespace Janus.Windows.UI.Dock
         public UIPanelBase FindPanel(string name) => All(Panels).FirstOrDefault(p => p.Name == name);
 
         public static Color GetDefaultColor(PanelColors color, PanelVisualStyle style, bool useThemes)
-            => color == PanelColors.TabText || color == PanelColors.CaptionText ? SystemColors.ControlText : SystemColors.Control;
+            => color == PanelColors.TabText ? SystemColors.ControlText : SystemColors.Control;
 
         public void BeginPanelInfo() { }
         public void EndPanelInfo() { if (!initializing) Arrange(); }
 
         public void AddDockPanelInfo(Guid id, PanelDockStyle dock, Size size, bool visible) => DockInfo(id, dock, size, visible);
         public void AddDockPanelInfo(Guid id, PanelDockStyle dock, bool innerDock, Size size, bool visible) => DockInfo(id, dock, size, visible);
-        public void AddDockPanelInfo(Guid id, PanelGroupStyle style, PanelDockStyle dock, bool innerDock, Size size, bool visible) => DockInfo(id, dock, size, visible);
-        public void AddDockPanelInfo(Guid id, PanelGroupStyle style, bool innerDock, PanelDockStyle dock, Size size, bool visible) => DockInfo(id, dock, size, visible);
+        public void AddDockPanelInfo(Guid id, PanelGroupStyle style, PanelDockStyle dock, bool innerDock, Size size, bool visible) { DockInfo(id, dock, size, visible); GroupInfo(id, style); }
+        public void AddDockPanelInfo(Guid id, PanelGroupStyle style, bool innerDock, PanelDockStyle dock, Size size, bool visible) { DockInfo(id, dock, size, visible); GroupInfo(id, style); }
         public void AddDockPanelInfo(Guid id, Guid parentId, int tileSize, bool visible) => TileInfo(id, tileSize, visible);
-        public void AddDockPanelInfo(Guid id, Guid parentId, PanelGroupStyle style, bool innerDock, int tileSize, bool visible) => TileInfo(id, tileSize, visible);
+        public void AddDockPanelInfo(Guid id, Guid parentId, PanelGroupStyle style, bool innerDock, int tileSize, bool visible) { TileInfo(id, tileSize, visible); GroupInfo(id, style); }
         public void AddFloatingPanelInfo(Guid id, Point location, Size size, bool visible) { }
         public void AddFloatingPanelInfo(Guid id, PanelGroupStyle style, bool innerDock, Point location, Size size, bool visible) { }
         public void AddFloatingPanelInfo(Guid id, Guid parentId, int tileSize, bool visible) { }
@@ -338,6 +364,11 @@ namespace Janus.Windows.UI.Dock
             if (p == null) return;
             p.DockInfo = dock;
             p.Size = size;
+        }
+
+        void GroupInfo(Guid id, PanelGroupStyle style)
+        {
+            if (ById(id) is UIPanelGroup g && g.GroupStyle == PanelGroupStyle.Default) g.GroupStyle = style;
         }
 
         void TileInfo(Guid id, int tileSize, bool visible)
@@ -364,15 +395,16 @@ namespace Janus.Windows.UI.Dock
             foreach (var p in All(Panels).OfType<UIPanelGroup>().Reverse()) p.Arrange();
             foreach (UIPanelBase p in Panels)
             {
-                if (ContainerControl != null && p.Parent == null) { ContainerControl.Controls.Add(p); p.SendToBack(); }
+                if (ContainerControl != null && p.Host == null) { ContainerControl.Controls.Add(p); p.SendToBack(); }
                 p.Dock = (DockStyle)Enum.Parse(typeof(DockStyle), p.DockInfo.ToString());
                 if (p.Dock == DockStyle.Fill) { p.BringToFront(); continue; }
-                if (p.Parent == null) continue;
+                var host = p.Host;
+                if (host == null) continue;
                 // the splitter docks right after its panel: one index nearer the front
                 if (p.Splitter == null) p.Splitter = new Splitter();
                 p.Splitter.Dock = p.Dock;
-                if (p.Splitter.Parent != p.Parent) p.Parent.Controls.Add(p.Splitter);
-                p.Parent.Controls.SetChildIndex(p.Splitter, p.Parent.Controls.GetChildIndex(p));
+                if (p.Splitter.Parent != host) host.Controls.Add(p.Splitter);
+                host.Controls.SetChildIndex(p.Splitter, host.Controls.GetChildIndex(p));
                 p.Splitter.Visible = p.Visible;
             }
         }

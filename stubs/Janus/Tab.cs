@@ -9,8 +9,8 @@ using System.Windows.Forms;
 namespace Janus.Windows.UI.Tab
 {
     public enum TabStripAlignment { Top, Bottom, Left, Right }
-    public enum TabVisualStyle { Standard, Office2003, Office2007, VisualStudio2003, VS2005 }
-    public enum PageBorder { Default, None, Etched, Flat }
+    public enum TabVisualStyle { Standard, Office2003, VisualStudio2003 }
+    public enum PageBorder { Default, Etched }
 
     public delegate void TabEventHandler(object sender, TabEventArgs e);
 
@@ -50,7 +50,7 @@ namespace Janus.Windows.UI.Tab
         public IEnumerator GetEnumerator() => Pages.GetEnumerator();
     }
 
-    public class UITab : TabControl
+    public class UITab : TabControl, System.ComponentModel.ISupportInitialize
     {
         bool showTabs = true;
         TabStripAlignment alignment;
@@ -74,6 +74,9 @@ namespace Janus.Windows.UI.Tab
         public Color FlatBorderColor { get; set; }
 
         public event TabEventHandler SelectedTabChanged;
+
+        public void BeginInit() { }
+        public void EndInit() { }
 
         /// <summary>Without tabs the pages are switched by code only.</summary>
         public bool ShowTabs
