@@ -13,6 +13,7 @@ using FenvoRix;
 using Vista.Net;
 using Vista.Controls.ValueConverters;
 using Vista.SystemManager;
+using Vista.SystemManager.Net;
 
 namespace Vista.Controls
 {

@@ -16,6 +16,7 @@ using Source = FenvoRix.Source;
 using FenvoRix;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
+using Vista.Peripherals.Routers;
 
 namespace Vista.Controls.PropertyPanels
 {

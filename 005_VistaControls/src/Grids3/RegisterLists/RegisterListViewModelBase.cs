@@ -2,6 +2,7 @@ using System.Windows;
 using FenvoRix;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
+using Vista.Collections;
 using Application = System.Windows.Application;
 
 namespace Vista.Controls.Grids3.RegisterLists

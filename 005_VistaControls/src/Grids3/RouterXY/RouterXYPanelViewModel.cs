@@ -11,6 +11,7 @@ using Telerik.Windows.Controls;
 using System.Linq;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
+using Vista.Peripherals.Routers;
 
 namespace Vista.Controls.Grids3.RouterXY
 {

@@ -13,6 +13,7 @@ using Vista.Extensions;
 using Vista.Net;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
+using Vista.Peripherals.Routers;
 
 namespace Vista.Controls.PropertyPanels.CommonControls
 {
