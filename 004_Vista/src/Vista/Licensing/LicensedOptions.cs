@@ -16,10 +16,12 @@ namespace Vista.Licensing {
 
         /// <summary>
         /// The licence folder is the root of the drive that holds the system folder, taken as its
-        /// first three characters, for example "C:\".
+        /// first three characters, for example "C:\". Where there is no system folder (Mono on
+        /// Linux gives an empty path) it is the root of the file system.
         /// </summary>
         private static string licensePath =
-            Environment.GetFolderPath(Environment.SpecialFolder.System).Substring(0, 3);
+            Environment.GetFolderPath(Environment.SpecialFolder.System).Length >= 3 ?
+            Environment.GetFolderPath(Environment.SpecialFolder.System).Substring(0, 3) : Path.DirectorySeparatorChar.ToString();
 
         private static string licensePackageExtension = ".lic";
 
