@@ -53,5 +53,28 @@ namespace Tests
 
 			Assert.False(Nf2Processor.MoveFile(Path.Combine(folder, "x.new"), Path.Combine(folder, "x"), ref restart));
 		}
+
+		[Fact]
+		public void NetFramework2_ProgramReplacesFilesAndHandsOnTheUpdate()
+		{
+			// Under mono its Windows paths name entries of the working folder: the framework folder
+			// says the framework is there, and "c:\" stands for the root of drive C:.
+			string root = TestFolders.NewFolder();
+			string bin = Directory.CreateDirectory(Path.Combine(root, "bin")).FullName;
+			string program = TestFolders.CopyProgram(new System.Uri(typeof(Nf2Processor).Assembly.CodeBase).LocalPath, bin);
+			Directory.CreateDirectory(Path.Combine(root, @"c:\windows\microsoft.net\framework\v2.0.50727"));
+			string target = Path.Combine(root, @"c:\", "Applications", "panel.ini");
+			Directory.CreateDirectory(Path.GetDirectoryName(target));
+			File.WriteAllText(target, "old");
+			TestFolders.WriteZip(Path.Combine(bin, "ReplacementFiles.zip"), new[] { "Applications/panel.ini", "new" });
+			TestFolders.WriteZip(Path.Combine(bin, "Version 1.0.1.zip"), new[] { "Applications/readme.txt", "update" });
+
+			string output;
+			int exitCode = TestFolders.Run(program, root, out output);
+
+			Assert.True(exitCode == 0, output);
+			Assert.Equal("new", File.ReadAllText(target));
+			Assert.True(File.Exists(Path.Combine(root, @"c:\applications\newupdate", "Version 1.0.1.zip")), output);
+		}
 	}
 }

@@ -47,7 +47,7 @@ namespace Tests
 		{
 			string from = Path.GetDirectoryName(programPath);
 			foreach (string file in Directory.GetFiles(from))
-				if (file.EndsWith(".dll") || file == programPath || file == programPath + ".config")
+				if (file.EndsWith(".dll") || file.EndsWith(".so") || file == programPath || file == programPath + ".config")
 					File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
 			return Path.Combine(folder, Path.GetFileName(programPath));
 		}
