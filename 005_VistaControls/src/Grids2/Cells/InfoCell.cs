@@ -7,7 +7,6 @@ using SourceGrid3.Cells.Real;
 using SourceGrid3.Cells.Controllers;
 using SourceGrid3.Cells.Views;
 using SourceGrid3.Cells.Virtual;
-using SourceGrid3.Selection;
 using System.Drawing;
 
 namespace Vista.Controls.Grids2.Cells

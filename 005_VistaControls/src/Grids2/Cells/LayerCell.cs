@@ -8,7 +8,6 @@ using SourceGrid3.Cells.Real;
 using SourceGrid3.Cells.Controllers;
 using SourceGrid3.Cells.Views;
 using SourceGrid3.Cells.Virtual;
-using SourceGrid3.Selection;
 
 
 using Vista.Net;

@@ -7,7 +7,6 @@ using DevAge.Drawing;
 using SourceGrid3.Cells;
 using SourceGrid3.Cells.Virtual;
 using SourceGrid3.Cells.Views;
-using SourceGrid3.Selection;
 using Vista.Drawing;
 using Vista.Diagnostics;
 using Vista.Controls;

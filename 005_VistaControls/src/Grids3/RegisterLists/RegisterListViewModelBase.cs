@@ -1,5 +1,6 @@
 using System.Windows;
 using FenvoRix;
+using Vista.Collections;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
 using Application = System.Windows.Application;

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Common = FenvoRix;
 
 namespace Vista.Controls.Grids3.RegisterLists.ViewModel
 {

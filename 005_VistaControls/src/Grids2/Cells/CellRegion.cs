@@ -1,0 +1,16 @@
+namespace Vista.Controls.Grids2.Cells
+{
+	/// <summary>
+	/// The areas of an info cell that InfoView.GetCellRegion lays out.
+	/// </summary>
+	public enum CellRegion
+	{
+		Name,
+		InfoString,
+		PgmTally,
+		Register,
+		Thumbnail,
+		BottomEdge,
+		RightEdge
+	}
+}
