@@ -110,6 +110,16 @@ namespace Telerik.WinControls.UI
         public bool ShowGroupPanelScrollbars { get; set; }
     }
 
+    /// <summary>The element that draws one row of a grid view.</summary>
+    public class GridRowElement : LightVisualElement { }
+
+    /// <summary>Raised for each row of a grid view before it is drawn.</summary>
+    public class RowFormattingEventArgs : EventArgs
+    {
+        public RowFormattingEventArgs(GridRowElement rowElement) { RowElement = rowElement; }
+        public GridRowElement RowElement { get; }
+    }
+
     public class RadTreeViewEventArgs : EventArgs
     {
         public RadTreeViewEventArgs(RadTreeNode node) { Node = node; }

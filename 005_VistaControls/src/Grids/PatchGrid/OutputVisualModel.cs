@@ -22,7 +22,6 @@ using SourceGrid2.VisualModels.Custom;
 using FenvoRix;
 using Vista.Drawing;
 using Vista.SystemManager;
-using static Vista.AppConstants;
 
 namespace Vista.Controls.Grids.PatchGrid
 {

@@ -42,7 +42,7 @@ namespace Vista.Controls.Grids3.RegisterLists
         return;
       
       // Rebuild the list of registers with associated data.
-      foreach (var regItem in regList)
+      foreach (FenvoRix.Register regItem in regList.Values)
       {
         var regDataObject = new RegisterListObject<T>();
         regDataObject.Register = regItem;

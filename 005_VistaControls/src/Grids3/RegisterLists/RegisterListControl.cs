@@ -314,7 +314,7 @@ namespace Vista.Controls.Grids3.RegisterLists
         if (InputHitTest(point) is FrameworkElement element && element.DataContext is EmptyRegister)
         {
           // Holding Ctrl copies and otherwise the item moves; Drop applies the same rule.
-          if (e.KeyStates.HasFlag(DragDropKeyStates.ControlKey))
+          if (e.KeyStates.HasFlag(System.Windows.DragDropKeyStates.ControlKey))
             e.Effects = DragDropEffects.Copy;
           else
             e.Effects = DragDropEffects.Move;
@@ -334,7 +334,7 @@ namespace Vista.Controls.Grids3.RegisterLists
       {
         if (getRegisterAtPoint(e.GetPosition(this)) is EmptyRegister dropRegister)
         {
-          if (e.KeyStates.HasFlag(DragDropKeyStates.ControlKey))
+          if (e.KeyStates.HasFlag(System.Windows.DragDropKeyStates.ControlKey))
           {
             // A Ctrl-drop of a register that does not implement ICloneable does nothing. The clone
             // is only added when RegisterItemsSource is an IList.

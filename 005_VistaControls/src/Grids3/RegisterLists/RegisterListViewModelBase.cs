@@ -47,7 +47,7 @@ namespace Vista.Controls.Grids3.RegisterLists
         return;
 
       // Rebuild the list of registers with associated data.
-      foreach (var register in regList)
+      foreach (FenvoRix.Register register in regList.Values)
       {
         var regDataObject = new RegisterListObject<T>();
         regDataObject.Register = register;

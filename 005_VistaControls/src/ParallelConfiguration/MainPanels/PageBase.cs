@@ -41,6 +41,17 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
         {
         }
 
+        /// <summary>IControl of the pages that take part in the client's messages.</summary>
+        public virtual void Startup(SystemMgrClient smc)
+        {
+            this.smc = smc;
+        }
+
+        public virtual void Shutdown()
+        {
+            smc = null;
+        }
+
         public virtual void PanelLoad()
         {
         }

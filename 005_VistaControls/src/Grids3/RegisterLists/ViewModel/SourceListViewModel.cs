@@ -20,7 +20,7 @@ namespace Vista.Controls.Grids3.RegisterLists.ViewModel
 
     protected override FenvoRix.Source GetDataFromList(object dataList, FenvoRix.Register targetRegister)
     {
-      if (!(dataList is FenvoRix.SourceList sources))
+      if (!(dataList is FenvoRix.SourceSortedList sources))
         return null;
       // Lookup is by register name, so a source is found only when its name equals the register's
       // name.
