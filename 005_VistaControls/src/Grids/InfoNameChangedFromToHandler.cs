@@ -4,4 +4,7 @@ namespace Vista.Controls.Grids
     /// Tells that the user renamed an item in a grid from oldName to newName.
     /// </summary>
     public delegate void InfoNameChangedFromToHandler(string oldName, string newName);
+    /// Raised by InfoDataModel before an edited name is stored, with the old and the new name.
+    /// </summary>
+    public delegate void InfoNameChangedFromToHandler(string fromName, string toName);
 }
