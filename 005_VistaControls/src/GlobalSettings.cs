@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Vista.Extensions;
 using Vista.Runtime.Serialization;
 using System.Windows;
@@ -19,5 +21,14 @@ namespace Vista.Controls
 
         public static SpyderLicensedOptions License { get; set; }
         public static UserOptions User { get; }
+
+        /// <summary>
+        /// The folder of this user's own data, such as the window layouts: "Vista" under the
+        /// user's application data folder.
+        /// </summary>
+        public static string UserDataFolder
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Vista"); }
+        }
     }
 }

@@ -17,6 +17,11 @@ namespace Vista.Diagnostics
         Failure = 2,
         Warning = 4,
         Information = 8,
-        Success = 16
+        Success = 16,
+        /// <summary>
+        /// A failure that stops the work in hand. It is as severe as Error, so every filter that
+        /// passes errors passes it too.
+        /// </summary>
+        Critical = Error
     }
 }
