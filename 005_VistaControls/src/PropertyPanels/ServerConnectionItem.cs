@@ -3,7 +3,7 @@ using System;
 using System.Net;
 using System.Collections.Generic;
 using System.Linq;
-using static Vista.Net.ClientUdpInterface;
+using static Vista.SystemManager.Net.ClientUdpInterface;
 
 namespace Vista.Controls.PropertyPanels
 {
