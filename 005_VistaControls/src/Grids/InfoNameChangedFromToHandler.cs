@@ -1,9 +1,6 @@
 namespace Vista.Controls.Grids
 {
     /// <summary>
-    /// Tells that the user renamed an item in a grid from oldName to newName.
-    /// </summary>
-    public delegate void InfoNameChangedFromToHandler(string oldName, string newName);
     /// Raised by InfoDataModel before an edited name is stored, with the old and the new name.
     /// </summary>
     public delegate void InfoNameChangedFromToHandler(string fromName, string toName);
