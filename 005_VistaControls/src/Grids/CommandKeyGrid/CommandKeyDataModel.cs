@@ -5,42 +5,50 @@ using Vista.SystemManager;
 namespace Vista.Controls.Grids.CommandKeyGrid
 {
     /// <summary>
-    /// Text editor of a command key cell: edits the key's display text and raises NameChanged,
-    /// with the key as sender, when it changed.
+    /// Edits the text of the command key in a cell. The editor opens on the key's DisplayText;
+    /// a changed text is stored on the key and NameChanged is raised with the key as sender.
     /// </summary>
     public class CommandKeyDataModel : SourceGrid2.DataModels.EditorTextBox
     {
-        private CommandKey commandKey;
-
-        public CommandKeyDataModel()
-            : base(typeof(string))
-        {
-            this.EditableMode = SourceGrid2.EditableMode.Focus;
-            this.EnableEdit = true;
-        }
+        private CommandKey key;
 
         public event EventHandler NameChanged;
 
+        public CommandKeyDataModel() : base(typeof(string))
+        {
+            EditableMode = SourceGrid2.EditableMode.Focus;
+            EnableEdit = true;
+        }
+
         public override void InternalStartEdit(SourceGrid2.Cells.ICellVirtual p_Cell, SourceGrid2.Position p_Position, object p_StartEditValue)
         {
-            commandKey = p_Cell.GetValue(p_Position) as CommandKey;
-            if (commandKey == null)
-                return;
-            base.InternalStartEdit(p_Cell, p_Position, commandKey.DisplayText);
-            ((TextBox)this.GetEditorTextBox(p_Cell.Grid.ScrollablePanel)).SelectAll();
+            try
+            {
+                key = p_Cell.GetValue(p_Position) as CommandKey;
+                if (key != null)
+                {
+                    base.InternalStartEdit(p_Cell, p_Position, key.DisplayText);
+                    ((TextBox)GetEditorTextBox(p_Cell.Grid.ScrollablePanel)).SelectAll();
+                }
+            }
+            catch { }
         }
 
         public override bool InternalApplyEdit()
         {
-            if (commandKey == null)
-                return false;
-            string newText = this.GetEditedValue() as string;
-            if (newText != commandKey.DisplayText)
+            try
             {
-                commandKey.DisplayText = newText;
-                NameChanged?.Invoke(commandKey, EventArgs.Empty);
+                if (key == null)
+                    return false;
+                string newText = GetEditedValue() as string;
+                if (newText != key.DisplayText)
+                {
+                    key.DisplayText = newText;
+                    NameChanged?.Invoke(key, EventArgs.Empty);
+                }
+                return true;
             }
-            return true;
+            catch { return false; }
         }
     }
 }

@@ -3,6 +3,7 @@ using FenvoRix;
 using Vista.Collections;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
+using Vista.Collections;
 using Application = System.Windows.Application;
 
 namespace Vista.Controls.Grids3.RegisterLists
