@@ -75,6 +75,7 @@ namespace Janus.Windows.EditControls
         public void Clear() => items.Clear();
         public bool Contains(string text) => this[text] != null;
         public bool Contains(UIComboBoxItem item) => items.Contains(item);
+        public bool Contains(object value) => items.Contains(value) || items.OfType<UIComboBoxItem>().Any(i => Equals(i.Value, value));
         public int IndexOf(UIComboBoxItem item) => items.IndexOf(item);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }

@@ -970,7 +970,7 @@ namespace Vista.Controls.ParallelConfiguration
                                         }
                                     }
                                     string msg = string.Format("Partition {0} is using {1}/{2} inputs and {3}/{4} outputs across {5} frames.", viIndex + 1, vis[viIndex].Inputs, spMeasurements[viIndex].Inputs, vis[viIndex].Outputs, spMeasurements[viIndex].TotalOutputs, frames.Count);
-                                    messages.Add(new TracingEvent(msg, TracingLevel.Info));
+                                    messages.Add(new TracingEvent(msg, TracingLevel.Information));
 
                                     // Each partition's renewal X is the sum of the widths of the
                                     // partitions before it, plus one preview width each when
@@ -1042,7 +1042,7 @@ namespace Vista.Controls.ParallelConfiguration
                                     }
                                 }
                                 string message = string.Format("Completed successfully with {0} partitions", vis.Count);
-                                messages.Add(new TracingEvent(message, TracingLevel.Debug));
+                                messages.Add(new TracingEvent(message, TracingLevel.Information));
                                 OnSpyderConfigurationChanged(EventArgs.Empty);
                                 return true;
                             }

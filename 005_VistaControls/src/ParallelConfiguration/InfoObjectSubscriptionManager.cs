@@ -151,7 +151,7 @@ namespace Vista.Controls.ParallelConfiguration
         private void InfoObjectSubscriptionManager_ScriptEdited(object sender, ScriptFile scriptFile)
         {
             string trace = string.Format("UserOptions Changed Provided by {0}", sender.ToString());
-            TraceQueue.Trace(trace, TracingLevel.DetailedDebug, this);
+            TraceQueue.Trace(trace, TracingLevel.Information, this);
             int controlsCount; int i;
 
             lock (lockObject)
@@ -173,7 +173,7 @@ namespace Vista.Controls.ParallelConfiguration
                     }
                     catch (Exception ex)
                     {
-                        TraceQueue.Trace("Exception in UserOptions Changed Handler: " + ex.Message, TracingLevel.Severe, this);
+                        TraceQueue.Trace("Exception in UserOptions Changed Handler: " + ex.Message, TracingLevel.Error, this);
                     }
                 }
             }
@@ -182,7 +182,7 @@ namespace Vista.Controls.ParallelConfiguration
         private void InfoObjectSubscriptionManager_UserOptionsChanged(object sender, EventArgs e)
         {
             string trace = string.Format("UserOptions Changed Provided by {0}", sender.ToString());
-            TraceQueue.Trace(trace, TracingLevel.DetailedDebug, this);
+            TraceQueue.Trace(trace, TracingLevel.Information, this);
             int controlsCount; int i;
 
             lock (lockObject)
@@ -198,7 +198,7 @@ namespace Vista.Controls.ParallelConfiguration
                     }
                     catch (Exception ex)
                     {
-                        TraceQueue.Trace("Exception in UserOptions Changed Handler: " + ex.Message, TracingLevel.Severe, this);
+                        TraceQueue.Trace("Exception in UserOptions Changed Handler: " + ex.Message, TracingLevel.Error, this);
                     }
                 }
             }
@@ -207,7 +207,7 @@ namespace Vista.Controls.ParallelConfiguration
         private void InfoObjectSubscriptionManager_PropertyInfoClicked(object sender, InfoBase info)
         {
             string trace = string.Format("Property Info Provided by {0}", sender.ToString());
-            TraceQueue.Trace(trace, TracingLevel.DetailedDebug, this);
+            TraceQueue.Trace(trace, TracingLevel.Information, this);
             int controlsCount; int i;
 
             lock (lockObject)
@@ -224,7 +224,7 @@ namespace Vista.Controls.ParallelConfiguration
                     }
                     catch (Exception ex)
                     {
-                        TraceQueue.Trace("Exception in Property Info Handler: " + ex.Message, TracingLevel.Severe, this);
+                        TraceQueue.Trace("Exception in Property Info Handler: " + ex.Message, TracingLevel.Error, this);
                     }
                 }
             }

@@ -434,7 +434,7 @@ namespace Vista.Controls.ParallelConfiguration
             }
             catch (Exception ex)
             {
-                TraceQueue.Trace("Exception serializing SpyderConfiguration: " + ex.Message, TracingLevel.Severe, this);
+                TraceQueue.Trace("Exception serializing SpyderConfiguration: " + ex.Message, TracingLevel.Error, this);
                 return false;
             }
         }
@@ -455,7 +455,7 @@ namespace Vista.Controls.ParallelConfiguration
             }
             catch (Exception ex)
             {
-                TraceQueue.Trace("Exception deserializing SpyderConfiguration: " + ex.Message, TracingLevel.Severe, this);
+                TraceQueue.Trace("Exception deserializing SpyderConfiguration: " + ex.Message, TracingLevel.Error, this);
                 return false;
             }
         }

@@ -91,7 +91,7 @@ namespace Vista.Controls.EdidManager.X20
             // fails this cast. Recording goes to the capture page, and every other operation goes
             // to source selection.
             this.state.Operation = (EdidOperation)((CommandButton)sender).Tag;
-            if (this.state.Operation == EdidOperation.Recording)
+            if (this.state.Operation == EdidOperation.SaveToDisk)
                 this.wizard.SetSelectedPage(this.edidCaptureEdidPage);
             else
                 this.wizard.SetSelectedPage(this.edidSourceSelect);
@@ -213,7 +213,7 @@ namespace Vista.Controls.EdidManager.X20
                 {
                     EdidData.EdidMonitorDescriptor  desc    =   this.state.LoadedEdid.GetDescriptionBlock(i)
                                                                     as EdidData.EdidMonitorDescriptor;
-                    if (desc != null  &&  desc.DataTagType == EdidData.EdidDataTagtype.DataTagMonitorName)
+                    if (desc != null  &&  desc.DataTagType == EdidData.EdidDataTagtype.Name)
                     {
                         description =   "Monitor Name: " + desc.DataString;
                         break;

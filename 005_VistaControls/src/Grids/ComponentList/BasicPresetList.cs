@@ -302,7 +302,7 @@ namespace Vista.Controls.Grids.ComponentList
             }
             catch (Exception ex)
             {
-                TraceQueue.Trace("Exception removing empty cells: " + ex.Message, TracingLevel.Critical, this);
+                TraceQueue.Trace("Exception removing empty cells: " + ex.Message, TracingLevel.Error, this);
             }
             finally
             {

@@ -511,7 +511,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
 
             // Traced at Info level. The caller turns the false result into "Remoting connection
             // failed".
-            TraceQueue.Trace("Failed to establish remoting connection with server: " + frameIP, TracingLevel.Info, this);
+            TraceQueue.Trace("Failed to establish remoting connection with server: " + frameIP, TracingLevel.Information, this);
             return false;
         }
 

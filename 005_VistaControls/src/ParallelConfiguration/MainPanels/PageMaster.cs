@@ -65,7 +65,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
         {
             if (frameUtil != null)
             {
-                List<string> frameIPs = frameUtil.GetMasterAndSlaveFrameList();
+                IEnumerable<string> frameIPs = frameUtil.GetMasterAndSlaveFrameList();
                 foreach (string frame in frameIPs)
                 {
                     if (!currentServerIPs.Contains(frame))
@@ -160,7 +160,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
         /// </summary>
         private void PageMaster_JumpToPanelRequested(object sender, PageJumpType jumpType, Type targetPanelType)
         {
-            if (jumpType == PageJumpType.Previous)
+            if (jumpType == PageJumpType.Back)
             {
                 setVisiblePanel(scrollPanel.Page - 1);
                 return;

@@ -529,7 +529,7 @@ namespace Vista.Controls.ParallelConfiguration
             }
             catch (Exception e)
             {
-                Vista.Diagnostics.TraceQueue.Trace("Exception in UI refresh: " + e.Message, Vista.Diagnostics.TracingLevel.TCF_ERROR, this);
+                Vista.Diagnostics.TraceQueue.Trace("Exception in UI refresh: " + e.Message, Vista.Diagnostics.TracingLevel.Error, this);
             }
         }
 
@@ -550,7 +550,7 @@ namespace Vista.Controls.ParallelConfiguration
             }
             catch (Exception e)
             {
-                Vista.Diagnostics.TraceQueue.Trace("Exception Generating Drawing Data: " + e.Message, Vista.Diagnostics.TracingLevel.TCF_WARN, this);
+                Vista.Diagnostics.TraceQueue.Trace("Exception Generating Drawing Data: " + e.Message, Vista.Diagnostics.TracingLevel.Warning, this);
                 // On failure the display receives null rather than an exception.
                 return null;
             }

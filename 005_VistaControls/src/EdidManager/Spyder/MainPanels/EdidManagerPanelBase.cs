@@ -38,7 +38,7 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
 		protected string browseForEdidFile(DialogType dialogType)
 		{
 			FileDialog dialog;
-			if (dialogType == DialogType.Save)
+			if (dialogType == DialogType.SaveDialog)
 			{
 				dialog = new SaveFileDialog();
 			}
@@ -48,7 +48,7 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
 			}
 
 			dialog.AutoUpgradeEnabled = true;
-			dialog.Title = (dialogType == DialogType.Save ? "Save EDID File" : "Load EDID File");
+			dialog.Title = (dialogType == DialogType.SaveDialog ? "Save EDID File" : "Load EDID File");
 			dialog.Filter = "EDID Files (*.edid)|*.edid|All Files (*.*)|*.*";
 			DialogResult result = dialog.ShowDialog(this.ParentForm);
 			if (result == DialogResult.OK)

@@ -177,7 +177,7 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
                 cancel = true;
             }
 
-            if (State.MainOperation == EdidOperation.EditEdid)
+            if (State.MainOperation == EdidOperation.RecordEdid)
             {
                 nextPanel = EdidPanel.Save;
             }

@@ -151,9 +151,9 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
                     // are reported as a failed connection.
                     EdidData spyderData = null;
 
-                    if (outputDesc.Type == OutputModuleType.DX4Output)
+                    if (outputDesc.Type == OutputModuleType.SpyderDX4)
                         spyderData = smc.ReadEdidOnDX4Output(smc.CurrentAccessType, outputDesc.OutputID, outputDesc.ChannelID);
-                    else if (outputDesc.Type == OutputModuleType.UniversalOutput)
+                    else if (outputDesc.Type == OutputModuleType.SpyderUniversal)
                         spyderData = smc.ReadEdidOnOutput(smc.CurrentAccessType, outputDesc.OutputID);
 
                     // Check to see if we read any EDID data at all
@@ -202,9 +202,9 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
                     try { 
                         // No write happens for other output types, and step two is still marked
                         // OK.
-                        if (outputDesc.Type == OutputModuleType.DX4Output)
+                        if (outputDesc.Type == OutputModuleType.SpyderDX4)
                             smc.WriteEdidOnDX4Output(smc.CurrentAccessType, outputDesc.OutputID, outputDesc.ChannelID, data);
-                        else if (outputDesc.Type == OutputModuleType.UniversalOutput)
+                        else if (outputDesc.Type == OutputModuleType.SpyderUniversal)
                             smc.WriteEdidOnOutput(smc.CurrentAccessType, outputDesc.OutputID, data);
                         
                         step2.CurrentStep = CurrentStep.OK;
@@ -230,9 +230,9 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
                 // the data the input now presents.
                 EdidData readBackData = null;
 
-                if (outputDesc.Type == OutputModuleType.DX4Output)
+                if (outputDesc.Type == OutputModuleType.SpyderDX4)
                     readBackData = smc.ReadEdidOnDX4Output(smc.CurrentAccessType, outputDesc.OutputID, outputDesc.ChannelID);
-                else if (outputDesc.Type == OutputModuleType.UniversalOutput)
+                else if (outputDesc.Type == OutputModuleType.SpyderUniversal)
                     readBackData = smc.ReadEdidOnOutput(smc.CurrentAccessType, outputDesc.OutputID);
 
                 if (readBackData == null)
@@ -329,11 +329,11 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
             string imagePattern = "Vista.Controls.EdidManager.Spyder.Images.";
 
 
-            if (desc.Type == OutputModuleType.UniversalOutput)
+            if (desc.Type == OutputModuleType.SpyderUniversal)
             {
                 imagePattern += "ProgramUniversal.png";
             }
-            else if (desc.Type == OutputModuleType.DX4Output)
+            else if (desc.Type == OutputModuleType.SpyderDX4)
             {
                 // DX4 channels 0 to 3 map to images A to D; any other channel, including -1,
                 // leaves only the folder prefix in the returned name.
@@ -424,7 +424,7 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
         /// <returns>Human readable output name</returns>
         public override string ToString()
         {
-            if (Type == OutputModuleType.DX4Output)
+            if (Type == OutputModuleType.SpyderDX4)
             {
                 // IDs are zero-based and shown one-based, e.g. OutputID 2, ChannelID 0 gives
                 // "Output 3 - Channel 1".

@@ -114,7 +114,7 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
             // step1
             // 
             this.step1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
-            this.step1.CurrentStep = Vista.Controls.CurrentStep.Stop;
+            this.step1.CurrentStep = Vista.Controls.EdidManager.Spyder.MainPanels.CurrentStep.Stop;
             this.step1.CurrentText = "Ready...";
             this.step1.Location = new System.Drawing.Point(19, 12);
             this.step1.Name = "step1";

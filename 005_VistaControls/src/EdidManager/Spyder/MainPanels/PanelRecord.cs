@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Vista.SystemManager;
 using FenvoRix;
+using static FenvoRix.EdidData;
 
 namespace Vista.Controls.EdidManager.Spyder.MainPanels
 {
@@ -72,7 +73,7 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
                     step1.CurrentStep = CurrentStep.Run;   
                     pnlEdidOutside.Visible = true;
 
-                    if (outputDescription.Type == OutputModuleType.DX4)
+                    if (outputDescription.Type == OutputModuleType.SpyderDX4)
                     {
                         // A DX4 output is addressed by its output and its channel, so the channel
                         // ID is passed too.
@@ -95,7 +96,7 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
                             EdidMonitorDescriptor desc = State.LoadedEdid.GetDescriptionBlock(i) as EdidMonitorDescriptor;
                             if (desc != null)
                             {
-                                if (desc.DataTagType == EdidDataTagtype.MonitorName)
+                                if (desc.DataTagType == EdidDataTagtype.Name)
                                 {
                                     step1.CurrentText = "Success - Monitor Name: " + desc.DataString;
                                     break;
@@ -131,11 +132,11 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
 
             string imageName = "Vista.Controls.EdidManager.Spyder.Images.";
 
-            if (outputDescription.Type == OutputModuleType.Universal)
+            if (outputDescription.Type == OutputModuleType.SpyderUniversal)
             {
                 imageName += "LearnUniversal.png";
             }
-            else if (outputDescription.Type == OutputModuleType.DX4)
+            else if (outputDescription.Type == OutputModuleType.SpyderDX4)
             {
                 if (outputDescription.ChannelID == 0)
                     imageName += "LearnDX4A.png";

@@ -185,7 +185,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels.Common
             catch (Exception ex)
             {
                 // Failures are logged, not rethrown, so the list may be left partly filled.
-                TraceQueue.Trace("Exception updating available model list: " + ex.Message, TracingLevel.Errors, this);
+                TraceQueue.Trace("Exception updating available model list: " + ex.Message, TracingLevel.Error, this);
             }
             finally
             {
