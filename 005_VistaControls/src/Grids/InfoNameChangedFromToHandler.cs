@@ -1,7 +1,7 @@
 namespace Vista.Controls.Grids
 {
     /// <summary>
-    /// Raised by InfoDataModel before an edited name is stored, with the old and the new name.
+    /// Tells that the user renamed an item in a grid from oldName to newName.
     /// </summary>
-    public delegate void InfoNameChangedFromToHandler(string fromName, string toName);
+    public delegate void InfoNameChangedFromToHandler(string oldName, string newName);
 }

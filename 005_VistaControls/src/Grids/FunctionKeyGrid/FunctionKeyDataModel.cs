@@ -5,42 +5,50 @@ using Vista.SystemManager;
 namespace Vista.Controls.Grids.FunctionKeyGrid
 {
     /// <summary>
-    /// Text editor of a function key cell: edits the key's name and raises NameChanged, with the
-    /// key as sender, when it changed.
+    /// Edits the name of the function key in a cell. The editor opens on the key's Name; a
+    /// changed name is stored on the key and NameChanged is raised with the key as sender.
     /// </summary>
     public class FunctionKeyDataModel : SourceGrid2.DataModels.EditorTextBox
     {
-        private FunctionKey functionKey;
-
-        public FunctionKeyDataModel()
-            : base(typeof(string))
-        {
-            this.EditableMode = SourceGrid2.EditableMode.Focus;
-            this.EnableEdit = true;
-        }
+        private FunctionKey key;
 
         public event EventHandler NameChanged;
 
+        public FunctionKeyDataModel() : base(typeof(string))
+        {
+            EditableMode = SourceGrid2.EditableMode.Focus;
+            EnableEdit = true;
+        }
+
         public override void InternalStartEdit(SourceGrid2.Cells.ICellVirtual p_Cell, SourceGrid2.Position p_Position, object p_StartEditValue)
         {
-            functionKey = p_Cell.GetValue(p_Position) as FunctionKey;
-            if (functionKey == null)
-                return;
-            base.InternalStartEdit(p_Cell, p_Position, functionKey.Name);
-            ((TextBox)this.GetEditorTextBox(p_Cell.Grid.ScrollablePanel)).SelectAll();
+            try
+            {
+                key = p_Cell.GetValue(p_Position) as FunctionKey;
+                if (key != null)
+                {
+                    base.InternalStartEdit(p_Cell, p_Position, key.Name);
+                    ((TextBox)GetEditorTextBox(p_Cell.Grid.ScrollablePanel)).SelectAll();
+                }
+            }
+            catch { }
         }
 
         public override bool InternalApplyEdit()
         {
-            if (functionKey == null)
-                return false;
-            string newName = this.GetEditedValue() as string;
-            if (newName != functionKey.Name)
+            try
             {
-                functionKey.Name = newName;
-                NameChanged?.Invoke(functionKey, EventArgs.Empty);
+                if (key == null)
+                    return false;
+                string newName = GetEditedValue() as string;
+                if (newName != key.Name)
+                {
+                    key.Name = newName;
+                    NameChanged?.Invoke(key, EventArgs.Empty);
+                }
+                return true;
             }
-            return true;
+            catch { return false; }
         }
     }
 }
