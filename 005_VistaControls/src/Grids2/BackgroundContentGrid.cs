@@ -191,7 +191,7 @@ namespace Vista.Controls.Grids2
 
             bool errorOccurred = false;
 
-            SortedCollection<Register> registers = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.BackgroundContent);
+            System.Collections.SortedList registers = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.BackgroundContent);
 
             // Only one load at a time may run the scale, upload and register sequence.
             lock (_lock)

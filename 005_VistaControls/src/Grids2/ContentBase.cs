@@ -50,7 +50,7 @@ namespace Vista.Controls.Grids2
         /// be dropped onto the grid.
         /// </summary>
         protected Type defaultType = null;
-        protected SortedCollection<Register> registerList;
+        protected SortedList registerList;
         protected UndoStack undo = new UndoStack(typeof(ContentUndo));
         protected RegTypes defaultRegType;
         #endregion

@@ -460,8 +460,8 @@ namespace Vista.Controls.Grids2
             operations[fileName] = operations[fileName] | operation;
         }
 
-        public void GenerateOperations(SortedCollection<Register> localStillRegisters, List<string> localFiles,
-            SortedCollection<Register> remoteStillRegisters, List<string> remoteFiles)
+        public void GenerateOperations(System.Collections.SortedList localStillRegisters, List<string> localFiles,
+            System.Collections.SortedList remoteStillRegisters, List<string> remoteFiles)
         {
             // Clear existing operations
             this.Reset();

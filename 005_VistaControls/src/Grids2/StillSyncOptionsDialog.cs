@@ -132,7 +132,7 @@ using Vista.SystemManager.Net;
                 _options.Reset();
 
                 System.Collections.Generic.List<string> remoteFiles = null;
-                SortedCollection<Register> remoteRegisters = null;
+                System.Collections.SortedList remoteRegisters = null;
 
                 updateProgress("Getting local file info", 33);
                 var localStillPaths = removePathAndExcludeFilesFromFileList(System.IO.Directory.GetFiles(_smc.ImageFolder));

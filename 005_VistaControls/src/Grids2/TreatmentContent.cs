@@ -398,7 +398,7 @@ namespace Vista.Controls.Grids2
             if (keyFrame == null) return false; 
 
             TreatmentSortedList tl = smc.GetTreatmentList(smc.CurrentAccessType);
-            SortedCollection<Register> rl = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Treatment);
+            System.Collections.SortedList rl = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Treatment);
 
             if (tl == null || rl == null)
             {

@@ -13,7 +13,7 @@ namespace Vista.Controls.PropertyPanels
 	public class FrameConfigPanel : PropertyPanelBase
 	{
 		#region Private Data Fields
-		SortedCollection<FrameConfig> frameConfigs;
+		SortedList<int, FrameConfig> frameConfigs;
 		#endregion
 
 		#region Private Property

@@ -152,14 +152,14 @@ namespace Vista.Controls.PropertyPanels
                 this.Editing = true;
 
                 // Fill in basic presets.
-                SortedCollection<Vista.BasicPresets.BasicPreset> basicPresets = smc.GetBasicPresets(smc.CurrentAccessType);
+                BasicPresetSortedList basicPresets = smc.GetBasicPresets(smc.CurrentAccessType);
                 System.Collections.Generic.List<RadListDataItem> dataItem = new System.Collections.Generic.List<RadListDataItem>(basicPresets.Count + 1);
                 // A "<None>" item with value -1 always comes first, so -1 stays selectable even
                 // when there are no presets.
                 dataItem.Add(new RadListDataItem("<None>", -1));
                 for (int i = 0; i < basicPresets.Count; i++)
                 {
-                    Vista.BasicPresets.BasicPreset bp = basicPresets.GetByIndex(i);
+                    Vista.SystemManager.BasicPreset bp = basicPresets.GetByIndex(i);
                     if (bp != null)
                         dataItem.Add(new RadListDataItem(string.Format("{0} - {1}", bp.Id, bp.Name), bp.Id));
                 }

@@ -769,7 +769,7 @@ namespace Vista.Controls.PropertyPanels
 				{
 					// Every system-key register whose LookupID matches this key is renamed, so the
 					// register list shows the new name.
-					SortedCollection<Register> systemKeys = smc.GetRegisterList(
+					System.Collections.SortedList systemKeys = smc.GetRegisterList(
 						smc.CurrentAccessType,
 						RegTypes.SysKef);
 

@@ -837,7 +837,7 @@ namespace Vista.Controls.PropertyPanels
                 try
                 {
                     OnDrawingDataUpdate(this, smc.GetDrawingData(smc.CurrentAccessType));
-                    SortedCollection<InputConfig> configs = smc.GetInputConfigs(smc.CurrentAccessType);
+                    InputConfigSortedList configs = smc.GetInputConfigs(smc.CurrentAccessType);
                     sourceEditor.UpdateTreatmentList();
                     sourceEditor.UpdateInputConfigList(configs);
                     formatList.GetAndUpdateLocalHardwareType(smc);
@@ -1527,7 +1527,7 @@ namespace Vista.Controls.PropertyPanels
 
             SortedList configsList = new SortedList();
 
-            SortedCollection<InputConfig> configs = smc.GetInputConfigs(smc.CurrentAccessType);
+            InputConfigSortedList configs = smc.GetInputConfigs(smc.CurrentAccessType);
             if (configs != null)
             {
                 foreach (InputConfig item in configs)

@@ -542,7 +542,7 @@ namespace Vista.Controls.PropertyPanels
             InputConfig inputConfig = factoryFormats[VideoFormatType.Smart4K60].ToInputConfig(t);
             inputConfig.Name = s.Name;
 
-            SortedCollection<InputConfig> configCollection =
+            InputConfigSortedList configCollection =
             smc.GetInputConfigs(smc.CurrentAccessType);
 
             #region handle stereo

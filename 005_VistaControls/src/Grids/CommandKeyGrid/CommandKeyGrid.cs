@@ -43,10 +43,10 @@ using Vista.SystemManager.Net;
         /// The value of the <see cref="Register.LookupID" /> in this collection maps to the ID of a <see cref="CommandKey" />
         /// that this grid displays.
         /// </remarks>
-        private SortedCollection<Register> _commandKeyRegisters;
+        private System.Collections.SortedList _commandKeyRegisters;
 
         /// <summary><see cref="SortedCollection{CommandKey}" />; the collection of <see cref="CommandKey" /> objects.</summary>
-        private SortedCollection<CommandKey> _commandKeys;
+        private CommandKeySortedList _commandKeys;
 
         /// <summary>
         /// The <see cref="SourceGrid2.Cells.Real.Cell" /> over which a context menu was invoked by right click.

@@ -551,12 +551,12 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                 return;
             }
 
-            if (e.Data.GetDataPresent(typeof(SortedCollection<FunctionKey>)) is not true)
+            if (e.Data.GetDataPresent(typeof(FunctionKeySortedList)) is not true)
             {
                 return;
             }
 
-            if (e.Data.GetData(typeof(SortedCollection<FunctionKey>)) is not SortedCollection<FunctionKey> fk
+            if (e.Data.GetData(typeof(FunctionKeySortedList)) is not FunctionKeySortedList fk
                 || fk.Count is 0)
             {
                 return;
@@ -833,7 +833,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             return tab;
         }
 
-        private bool functionKeysOnPage(SortedCollection<FunctionKey> functionKeys, int page)
+        private bool functionKeysOnPage(FunctionKeySortedList functionKeys, int page)
         {
             if (functionKeys == null)
             {

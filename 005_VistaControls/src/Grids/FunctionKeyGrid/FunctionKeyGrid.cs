@@ -48,8 +48,8 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
 
         #region Private Fields
         private int[] selectedLayers = new int[0];
-        private SortedCollection<Register> _functionKeyRegisters;
-        private SortedCollection<FunctionKey> _functionKeys;
+        private System.Collections.SortedList _functionKeyRegisters;
+        private FunctionKeySortedList _functionKeys;
         private Vista.SystemManager.Net.SystemMgrClient _smc = null;
         private SourceGrid2.Cells.Real.Cell PopupCell;
         private SourceGrid2.Cells.Real.Cell hoverCell;
@@ -700,7 +700,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         /// </summary>
         protected override void OnGridDragOver(DragEventArgs e, Cell cell)
         {
-            if (!e.Data.GetDataPresent(typeof(SortedCollection<FunctionKey>))) return;
+            if (!e.Data.GetDataPresent(typeof(FunctionKeySortedList))) return;
 
             if (cell is EmptyCell && (e.KeyState & 8) > 0)
                 e.Effect = DragDropEffects.Copy;
@@ -741,7 +741,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
 
             // The drag carries the whole selection plus the clicked key, even if that key was not
             // selected.
-            var v = new SortedCollection<FunctionKey>(GetSelectedFunctionKeyList());
+            var v = new FunctionKeySortedList(GetSelectedFunctionKeyList());
             if (!v.Contains(key))
                 v.Add(key);
             DoGridDragDrop(v, DragDropEffects.Copy | DragDropEffects.Move);

@@ -27,7 +27,7 @@ namespace Vista.Controls.Grids2.ContentGrids
         #region Fields
 
         SourceSortedList sources;
-        SortedCollection<PlayItem> playItems;
+        PlayItemSortedList playItems;
 
         #endregion
 

@@ -107,7 +107,7 @@ using Vista.SystemManager.Net;
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		[Browsable( false )]
 
-		public SortedCollection<PixelSpace> PixelSpaceList
+		public PixelSpaceSortedList PixelSpaceList
 		{
 			get { return ( pixelSpaceList ); }
 			set { setPixelSpaceList ( value ); }
@@ -139,7 +139,7 @@ using Vista.SystemManager.Net;
 		/// Holds the list of pixel spaces.
 		/// </summary>
 
-		protected SortedCollection<PixelSpace> pixelSpaceList = new SortedCollection<PixelSpace>(true);
+		protected PixelSpaceSortedList pixelSpaceList = new PixelSpaceSortedList(true);
 
 		/// <summary>
 		/// References the currently selected element.
@@ -197,7 +197,7 @@ using Vista.SystemManager.Net;
 		/// </summary>
 		/// <param name="pixelSpaces">The collection of PixelSpace objects.</param>
 
-		protected void setPixelSpaceList ( SortedCollection<PixelSpace> pixelSpaces )
+		protected void setPixelSpaceList ( PixelSpaceSortedList pixelSpaces )
 		{
 			// If another update holds the flag, the new list is ignored and not even stored.
 			if ( editing )

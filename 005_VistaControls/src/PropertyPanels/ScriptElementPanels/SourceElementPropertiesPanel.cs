@@ -286,7 +286,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                     // source and an element whose source is not in the list shows as none.
                     cbSourceList.Items.Add(new RadListDataItem("<None>", string.Empty));
 
-                    SortedCollection<Register> regList = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Generic | RegTypes.User);
+                    System.Collections.SortedList regList = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Generic | RegTypes.User);
                     List<string> nameList = new List<string>();
                     if (regList != null)
                     {

@@ -116,7 +116,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
         // when those changed, but the controls are always refreshed.
         if ((e.ChangeTypes & DataObjectChangeTypes.Registers) > 0)
         {
-          SortedCollection<Register> iLogo = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still | RegTypes.Bitmap);
+          System.Collections.SortedList iLogo = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still | RegTypes.Bitmap);
           if (iLogo != null)
           {
             List<string> fileList = new List<string>();
@@ -161,7 +161,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
         cbFileName.Items.Clear();
         RadListDataItem ri = new RadListDataItem("<None>", string.Empty);
         cbFileName.Items.Add(ri);
-        SortedCollection<Register> iLogo = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still | RegTypes.Bitmap);
+        System.Collections.SortedList iLogo = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still | RegTypes.Bitmap);
         if (iLogo != null)
         {
           foreach (Register rec in iLogo) cbFileName.Items.Add(new RadListDataItem(rec.Name, rec.Name));

@@ -67,7 +67,7 @@ namespace Vista.Controls.PropertyPanels.ViewModels
             }
         }
 
-        public void Update(SortedCollection<Vista.SystemManager.CommandKey> cmdKeys, Vista.SystemManager.CommandKey current)
+        public void Update(CommandKeySortedList cmdKeys, Vista.SystemManager.CommandKey current)
         {
             // Runs asynchronously on the captured dispatcher, so callers on any thread return
             // before the lists change.
