@@ -670,12 +670,12 @@ namespace Vista.Controls
         /// The type converter controls how the video mode is displayed and chosen in the property
         /// grid, in place of the default enum member name.
         /// </summary>
-        private VideoMode defaultOutputFormat = VideoMode._480_701x540_7800Mhz_10_Fields_58_94Hz_Illuma;
+        private FactoryOutputFormat defaultOutputFormat = FactoryOutputFormat.i480_29;
         [Browsable(true)]
         [Description("Default output format.")]
         [Category(ConfigurationManager)]
         [TypeConverter(typeof(VideoModeTypeConverter))]
-        public VideoMode DefaultOutputFormat
+        public FactoryOutputFormat DefaultOutputFormat
         {
             get { return defaultOutputFormat; }
             set

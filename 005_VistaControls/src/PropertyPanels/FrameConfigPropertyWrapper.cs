@@ -24,11 +24,11 @@ namespace Vista.Controls.PropertyPanels
 		{
 			get
 			{
-				return config.FrameAOR.ToDrawingRectangle();
+				return config.FrameAOR;
 			}
 			set
 			{
-				config.FrameAOR = value.ToCDSRectangleI();
+				config.FrameAOR = value;
 			}
 		}
 		public int RenewalMasterID
@@ -49,7 +49,7 @@ namespace Vista.Controls.PropertyPanels
 		{
 			get
 			{
-				return config.Id;
+				return config.FrameID;
 			}
 		}
 		public string IPAddress

@@ -204,7 +204,7 @@ namespace Vista.Controls.PropertyPanels
 			// Only OutputConfigCricketLE outputs carry a rotation; for any other config the cast
 			// yields null and the file is loaded unrotated.
 			var outCfg = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outputID) as OutputConfigCricketLE;
-			if(outCfg != null && outCfg.Rotation != RotationMode.None)
+			if(outCfg != null && outCfg.Rotation != RotationMode.Off)
 			{
 				rotateImage(file, outCfg.Rotation);
 			}
@@ -225,7 +225,7 @@ namespace Vista.Controls.PropertyPanels
 
 		private void rotateImage(string imageFile, RotationMode rotate)
 		{
-			if (string.IsNullOrEmpty(imageFile) || !File.Exists(imageFile) || rotate == RotationMode.None)
+			if (string.IsNullOrEmpty(imageFile) || !File.Exists(imageFile) || rotate == RotationMode.Off)
 			{
 				return;
 			}
@@ -235,11 +235,11 @@ namespace Vista.Controls.PropertyPanels
 				using (var img = Image.FromFile(imageFile))
 				{
 					RotateFlipType rotation;
-					if (rotate == RotationMode.Clockwise90)
+					if (rotate == RotationMode.Rotate90)
 					{
 						rotation = RotateFlipType.Rotate90FlipNone;
 					}
-					else if (rotate == RotationMode.Clockwise180)
+					else if (rotate == RotationMode.Rotate180)
 					{
 						rotation = RotateFlipType.Rotate180FlipNone;
 					}
@@ -258,7 +258,7 @@ namespace Vista.Controls.PropertyPanels
 			catch (Exception ex)
 			{
 				TraceQueue.Trace("Failed to rotate image file: " + ex.Message,
-					TracingLevel.Fatal, this);
+					TracingLevel.Critical, this);
 			}
 		}
 
@@ -298,7 +298,7 @@ namespace Vista.Controls.PropertyPanels
 			catch (Exception ex)
 			{
 				TraceQueue.Trace("Exception updating testpattern bitmap: " + ex.Message,
-					TracingLevel.Fatal, this);
+					TracingLevel.Critical, this);
 			}
 		}
 
@@ -682,7 +682,7 @@ namespace Vista.Controls.PropertyPanels
 			catch (Exception ex)
 			{
 				TraceQueue.Trace(String.Format("{0} deleting test pattern file: {1}", ex.GetType().Name, file),
-					TracingLevel.Fatal, this);
+					TracingLevel.Critical, this);
 				// Callers treat an empty string as failure and skip loading.
 				return "";
 			}
@@ -704,7 +704,7 @@ namespace Vista.Controls.PropertyPanels
 			catch (Exception ex)
 			{
 				TraceQueue.Trace(String.Format("{0} generating test pattern file: {1}", ex.GetType().Name, file),
-					TracingLevel.Fatal, this);
+					TracingLevel.Critical, this);
 				return "";
 			}
 		}
@@ -780,7 +780,7 @@ namespace Vista.Controls.PropertyPanels
 					var file = this.saveTPGToNextFile(r);
 					// Rotation is applied to the saved file after cropping, so the crop uses the
 					// unrotated output rectangle.
-					if (cfg.Rotation != RotationMode.None)
+					if (cfg.Rotation != RotationMode.Off)
 					{
 						this.rotateImage(file, cfg.Rotation);
 					}
@@ -826,7 +826,7 @@ namespace Vista.Controls.PropertyPanels
 					var o = (OutputConfig)oc;
 					// Only single-eye or stereoscopic outputs are considered; other modes are
 					// skipped even if they overlap.
-					if (o != null && (o.Mode == OutputMode.SingleEye || o.Stereoscopic))
+					if (o != null && (o.Mode == OutputMode.Normal || o.Stereoscopic))
 					{
 						var outputRect = new Rectangle(o.HStart, o.VStart, o.HActive, o.VActive);
 						if (ps.IsTouching(outputRect))

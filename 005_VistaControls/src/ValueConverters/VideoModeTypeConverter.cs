@@ -7,13 +7,13 @@ using System.Linq;
 
 namespace Vista.Controls.ValueConverters
 {
-    public class VideoModeTypeConverter : EnumDescriptionTypeConverter<VideoMode>
+    public class VideoModeTypeConverter : EnumDescriptionTypeConverter<FactoryOutputFormat>
     {
         /// <summary>
-        /// Offers every mode except None, in reverse of declaration order.
+        /// Offers every mode, in reverse of declaration order.
         /// </summary>
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) =>
-            new StandardValuesCollection(((VideoMode[])Enum.GetValues(typeof(VideoMode))).Where(m => m != VideoMode.None).Reverse().ToList());
+            new StandardValuesCollection(Enumerable.Reverse((FactoryOutputFormat[])Enum.GetValues(typeof(FactoryOutputFormat))).ToList());
     }
 
     public class EnumDescriptionTypeConverter<T> : EnumConverter where T : Enum

@@ -6,6 +6,11 @@ namespace Vista.Extensions
 {
 	public static class StringExtensions
 	{
+		public static bool IsNotNullOrEmpty(this string text)
+		{
+			return !string.IsNullOrEmpty(text);
+		}
+
 		public static List<string> ImageExtensions = new List<string> 
 		{".jpg", ".jpeg", ".gif", ".bmp", ".png", ".tif", ".tiff"}; 
 

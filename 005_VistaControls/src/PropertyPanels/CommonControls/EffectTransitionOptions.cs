@@ -17,7 +17,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls {
 
             this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 
-            foreach (Net.SlideTransitionType slideTransition in Enum.GetValues(typeof(Net.SlideTransitionType))) {
+            foreach (Vista.SystemManager.Net.SlideTransitionType slideTransition in Enum.GetValues(typeof(Vista.SystemManager.Net.SlideTransitionType))) {
                 // Each item carries the enum value itself, so the EffectType setter can select it
                 // by SelectedValue and the getter can cast it back.
                 this.cbEffect.Items.Add(new Telerik.WinControls.UI.RadListDataItem(slideTransition.ToString(), slideTransition));

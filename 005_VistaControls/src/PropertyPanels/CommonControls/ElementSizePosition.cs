@@ -304,7 +304,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         PixelSpace ps = (PixelSpace)pixelSpaceList[i];
         if ( ddata.PreviewPixelSpaceIDs.ContainsValue( ps.Id ) )
           continue; // Don't add preview pixel spaces
-        lst.Add( new RadListDataItem( string.Format( "{0} - {1}", ps.Id, ps.DisplayName ), ps.Id ) );
+        lst.Add( new RadListDataItem( string.Format( "{0} - {1}", ps.Id, ps.Name ), ps.Id ) );
       }
       this.cbPixelSpace.Items.AddRange( lst );
       setSelectedPixelSpace();

@@ -143,9 +143,9 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 				bool prevEnable = adjustingPreviousPhysicalOutput && chkAdjustAdjacentOutput.Checked && rbBlendLeft.Checked;
 				bool nextEnable = adjustingNextPhysicalOutput && chkAdjustAdjacentOutput.Checked && rbBlendRight.Checked;
 				// In any non-dx4 configurations, disable adjacent channel setting.
-				if( previousOutput != null && previousOutput is OutputConfig && ((OutputConfig)previousOutput).Mode != OutputMode.DX4 )
+				if( previousOutput != null && previousOutput is OutputConfig )
 					prevEnable = false;
-				if( nextOutput != null && nextOutput is OutputConfig && ((OutputConfig)nextOutput).Mode != OutputMode.DX4 )
+				if( nextOutput != null && nextOutput is OutputConfig )
 					nextEnable = false;
 					
 				BlendChanged( this, prevEnable, nextEnable );
@@ -185,7 +185,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 				adjustingPreviousPhysicalOutput = false;
 				OutputConfigDX4 ccd = (OutputConfigDX4)currentOutput;
 
-				DX4RotationEnabled = (ccd.RotationMode != RotationMode.Normal);
+				DX4RotationEnabled = (ccd.RotationMode != RotationMode.Off);
 
 				bool isDX4;
 
@@ -477,7 +477,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 						wireframer.DrawBezier( e.Graphics, Color.Red, 1, ab1, ab2, false, true, pnlBlendCurve.Width, pnlBlendCurve.Height );
 					}
 				}
-				else if( blendData.BlendCalcType == BlendCalculations.HighSlope )
+				else if( blendData.BlendCalcType == BlendCalculations.Velocity )
 				{
 					wireframer.DrawVelocity( e.Graphics, Color.Yellow, 1, b1, b2, pnlBlendCurve.Width, pnlBlendCurve.Height, false, false );
 					if( hasAdjacentChannel )
@@ -526,7 +526,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 			{
 				udBlend3.Value = 2F;
 			}
-			else if( blendData.BlendCalcType == BlendCalculations.HighSlope )
+			else if( blendData.BlendCalcType == BlendCalculations.Velocity )
 			{
 				udBlend1.Value = 0.15F;
 				udBlend2.Value = 0.15F;
