@@ -22,8 +22,6 @@ namespace Vista.Controls
     /// </summary>
     public static class FileManager
     {
-        private static readonly TraceQueue Log = new TraceQueue(typeof(FileManager));
-
         public const string TreatmentsFileName = "Treatments.xml";
         public const string FunctionKeysFileName = "FunctionKeys.xml";
 
@@ -134,7 +132,7 @@ namespace Vista.Controls
             }
             catch (Exception ex)
             {
-                Log.Warn("Error adding image file: " + ex.Message);
+                TraceQueue.Warn(typeof(FileManager), "Error adding image file: " + ex.Message);
             }
             finally
             {
@@ -150,7 +148,7 @@ namespace Vista.Controls
         /// </summary>
         public static bool SaveTreatments(SystemMgrClient smc, IEnumerable<Treatment> treatments, string file)
         {
-            Log.Info("Saving Treatments to " + file + ".");
+            TraceQueue.Info(typeof(FileManager), "Saving Treatments to " + file + ".");
 
             var tempFile = Path.GetTempFileName();
             var tempFile2 = Path.GetTempFileName();
@@ -166,7 +164,7 @@ namespace Vista.Controls
                     // Only images a treatment actually uses are packed. Missing local copies are
                     // fetched from the server when one is connected, and images still missing are
                     // left out silently.
-                    if (treatment.BorderActive && treatment.BorderShapeSource == ShapeSource.Image && treatment.BorderShapeFile.IsNotNullOrEmpty())
+                    if (treatment.BorderActive && treatment.BorderShapeSource == ShapeSource.CustomFile && treatment.BorderShapeFile.IsNotNullOrEmpty())
                     {
                         var f = Path.Combine(Constants.ImageFolder, treatment.BorderShapeFile);
                         if (!File.Exists(f) && smc.IsConnected)
@@ -182,7 +180,7 @@ namespace Vista.Controls
                         }
                     }
 
-                    if (treatment.BorderActive && treatment.BorderFillSource == TextureFillSource.Texture && treatment.BorderTextureFile.IsNotNullOrEmpty())
+                    if (treatment.BorderActive && treatment.BorderFillSource == TextureFillSource.CustomFile && treatment.BorderTextureFile.IsNotNullOrEmpty())
                     {
                         var f = Path.Combine(Constants.ImageFolder, treatment.BorderTextureFile);
                         if (!File.Exists(f) && smc.IsConnected)
@@ -202,12 +200,12 @@ namespace Vista.Controls
                 FileSystemHelper.DeleteFile(file);
                 File.Move(tempFile, file);
 
-                Log.Info("Saving Treatments complete.");
+                TraceQueue.Info(typeof(FileManager), "Saving Treatments complete.");
                 return true;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "Failed to save Treatments.");
+                TraceQueue.Error(typeof(FileManager), ex, "Failed to save Treatments.");
             }
             finally
             {
@@ -224,7 +222,7 @@ namespace Vista.Controls
         /// </summary>
         public static IEnumerable<Treatment> LoadTreatments(SystemMgrClient smc, string file, Action<string, int> progress = null)
         {
-            Log.Info("Loading Treatments from " + file + ".");
+            TraceQueue.Info(typeof(FileManager), "Loading Treatments from " + file + ".");
 
             var tempDirectory = FileSystemHelper.CreateTempDirectory();
             try
@@ -236,9 +234,9 @@ namespace Vista.Controls
                 foreach (var treatment in treatments)
                 {
                     // Id -1 marks imported items as new so they do not collide with existing ids.
-                    treatment.Id = -1;
+                    treatment.ID = -1;
 
-                    if (treatment.BorderActive && treatment.BorderShapeSource == ShapeSource.Image && treatment.BorderShapeFile.IsNotNullOrEmpty())
+                    if (treatment.BorderActive && treatment.BorderShapeSource == ShapeSource.CustomFile && treatment.BorderShapeFile.IsNotNullOrEmpty())
                     {
                         var f = GetPackageImagePath(tempDirectory, treatment.BorderShapeFile);
                         if (f != null && File.Exists(f))
@@ -247,7 +245,7 @@ namespace Vista.Controls
                         }
                     }
 
-                    if (treatment.BorderActive && treatment.BorderFillSource == TextureFillSource.Texture && treatment.BorderTextureFile.IsNotNullOrEmpty())
+                    if (treatment.BorderActive && treatment.BorderFillSource == TextureFillSource.CustomFile && treatment.BorderTextureFile.IsNotNullOrEmpty())
                     {
                         var f = GetPackageImagePath(tempDirectory, treatment.BorderTextureFile);
                         if (f != null && File.Exists(f))
@@ -257,12 +255,12 @@ namespace Vista.Controls
                     }
                 }
 
-                Log.Info("Loading Treatments complete.");
+                TraceQueue.Info(typeof(FileManager), "Loading Treatments complete.");
                 return treatments;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "Failed to load Treatments.");
+                TraceQueue.Error(typeof(FileManager), ex, "Failed to load Treatments.");
             }
             finally
             {
@@ -277,7 +275,7 @@ namespace Vista.Controls
         /// </summary>
         public static bool SaveFunctionKeys(SystemMgrClient smc, IEnumerable<FunctionKey> functionKeys, string file)
         {
-            Log.Info("Saving Function Keys to " + file + ".");
+            TraceQueue.Info(typeof(FileManager), "Saving Function Keys to " + file + ".");
 
             string tempFile = Path.GetTempFileName();
             string tempFile2 = Path.GetTempFileName();
@@ -310,12 +308,12 @@ namespace Vista.Controls
                 FileSystemHelper.DeleteFile(file);
                 File.Move(tempFile, file);
 
-                Log.Info("Saving Function Keys complete.");
+                TraceQueue.Info(typeof(FileManager), "Saving Function Keys complete.");
                 return true;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "Failed to save Function Keys.");
+                TraceQueue.Error(typeof(FileManager), ex, "Failed to save Function Keys.");
             }
             finally
             {
@@ -331,7 +329,7 @@ namespace Vista.Controls
         /// </summary>
         public static IEnumerable<FunctionKey> LoadFunctionKeys(SystemMgrClient smc, string file, Action<string, int> progress = null)
         {
-            Log.Info("Loading Function Keys from " + file + ".");
+            TraceQueue.Info(typeof(FileManager), "Loading Function Keys from " + file + ".");
 
             var tempDirectory = FileSystemHelper.CreateTempDirectory();
             try
@@ -342,7 +340,7 @@ namespace Vista.Controls
 
                 foreach (var functionKey in functionKeys)
                 {
-                    functionKey.Id = -1;
+                    functionKey.ID = -1;
 
                     if (functionKey is StillLoaderKey slk)
                     {
@@ -357,12 +355,12 @@ namespace Vista.Controls
                     }
                 }
 
-                Log.Info("Loading Function Keys complete.");
+                TraceQueue.Info(typeof(FileManager), "Loading Function Keys complete.");
                 return functionKeys;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, "Failed to load Function Keys.");
+                TraceQueue.Error(typeof(FileManager), ex, "Failed to load Function Keys.");
             }
             finally
             {

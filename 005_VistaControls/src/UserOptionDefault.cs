@@ -10,6 +10,8 @@ namespace Vista.Controls
 	{
 		None = 0,
 		WithPreview = 1,
-		ParallelDiscreet = 2
+		ParallelDiscreet = 2,
+		SlaveHide = 4,
+		Routing = 8
 	}
 }

@@ -93,7 +93,7 @@ namespace Vista.Controls
             // actually change trigger a save and a notification, so re-applying the same defaults
             // writes nothing.
             if (enforce)
-                RepositionPixelSpaces = RepositionMode.Relative;
+                RepositionPixelSpaces = RepositionMode.None;
 
             // Both command key defaults follow the single Routing flag and cannot be set to
             // different values through this method.
@@ -811,10 +811,10 @@ namespace Vista.Controls
         }
 
         /// <summary>
-        /// Relative is also the value ApplyDefaults forces when called with enforce, so enforcing
+        /// None (positions kept as set) is also the value ApplyDefaults forces when called with enforce, so enforcing
         /// defaults on a fresh instance changes nothing here.
         /// </summary>
-        private RepositionMode repositionPixelSpaces = RepositionMode.Relative;
+        private RepositionMode repositionPixelSpaces = RepositionMode.None;
         [Browsable(true)]
         [Description("Determines how to move PixelSpaces around in the simulator for parallel configured systems.")]
         [Category(DisplaySimulator)]

@@ -40,6 +40,16 @@ namespace FenvoRix
             return Save(FileName);
         }
 
+        private readonly object saveLock = new object();
+
+        /// <summary>
+        /// Saves on a worker thread; saves started together are written one after the other.
+        /// </summary>
+        public void SaveAsync()
+        {
+            System.Threading.Tasks.Task.Run(() => { lock (saveLock) Save(); });
+        }
+
         public virtual bool Save(string fileName)
         {
             // The given name becomes FileName before serialising, even if the save fails.

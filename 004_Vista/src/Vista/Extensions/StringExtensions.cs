@@ -11,6 +11,24 @@ namespace Vista.Extensions
 			return !string.IsNullOrEmpty(text);
 		}
 
+		/// <summary>
+		/// The path without its root, as the file transfer server takes it: "c:\Spyder\Images\a.png"
+		/// gives "Spyder\Images\a.png".
+		/// </summary>
+		public static string ConvertToRelativePath(this string path)
+		{
+			if (string.IsNullOrEmpty(path))
+				return string.Empty;
+			string root = Path.GetPathRoot(path);
+			string relative = string.IsNullOrEmpty(root) ? path : path.Substring(root.Length);
+			return relative.TrimStart('\\', '/');
+		}
+
+		public static bool IsNotNull(this object value)
+		{
+			return value != null;
+		}
+
 		public static List<string> ImageExtensions = new List<string> 
 		{".jpg", ".jpeg", ".gif", ".bmp", ".png", ".tif", ".tiff"}; 
 

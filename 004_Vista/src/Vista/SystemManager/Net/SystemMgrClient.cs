@@ -6634,6 +6634,49 @@ namespace Vista.SystemManager.Net
         }
 
         /// <summary>
+        /// MD5 hash of a file on the server, read through a temporary local copy. Empty when the
+        /// file cannot be fetched.
+        /// </summary>
+        public byte[] GetFileMD5Hash(string RemoteFile)
+        {
+            string temp = Path.GetTempFileName();
+            try
+            {
+                if (!GetFile(temp, qftClient != null ? qftClient.ConvertAbsolutePathToRelative(RemoteFile) : RemoteFile))
+                    return new byte[0];
+                using (var md5 = MD5.Create())
+                using (var stream = File.OpenRead(temp))
+                    return md5.ComputeHash(stream);
+            }
+            finally
+            {
+                if (File.Exists(temp))
+                    File.Delete(temp);
+            }
+        }
+
+        /// <summary>
+        /// A file name not yet used in the image folder: the name itself when free, else the name
+        /// with "_1", "_2" ... before its extension. Remote access checks the server's folder.
+        /// </summary>
+        public string GetUniqueImageName(AccessType t, string fileName)
+        {
+            string name = Path.GetFileNameWithoutExtension(fileName);
+            string extension = Path.GetExtension(fileName);
+            string candidate = fileName;
+            for (int i = 1; ; i++)
+            {
+                string path = Path.Combine(ImageFolder, candidate);
+                bool used = (t == AccessType.Remote || t == AccessType.Both) && IsConnected
+                    ? FileExists(qftClient != null ? qftClient.ConvertAbsolutePathToRelative(path) : path)
+                    : File.Exists(path);
+                if (!used)
+                    return candidate;
+                candidate = name + "_" + i + extension;
+            }
+        }
+
+        /// <summary>
         /// Checks to see if the client udpRemotingInterface is assigned, and if
         /// it is connected or not.  Connecting the udpRemotingInterface if necessary.
         /// </summary>
