@@ -35,7 +35,7 @@ namespace Vista.Controls.PropertyPanels
                 {
                     Vista.Diagnostics.TraceQueue.Trace(
                         "Failed to get remote configuration file.",
-                        Vista.Diagnostics.TracingLevel.FAILURE, this);
+                        Vista.Diagnostics.TracingLevel.Failure, this);
 
                     MessageBox.Show(
                         ParentForm,
@@ -55,7 +55,7 @@ namespace Vista.Controls.PropertyPanels
             catch (Exception ee)
             {
                 Vista.Diagnostics.TraceQueue.Trace("Failed to retrieve remote frame configuration: " + ee.Message,
-                    Vista.Diagnostics.TracingLevel.FAILURE, this);
+                    Vista.Diagnostics.TracingLevel.Failure, this);
             }
 
         }
@@ -87,7 +87,7 @@ namespace Vista.Controls.PropertyPanels
             }
             catch (Exception e)
             {
-                Vista.Diagnostics.TraceQueue.Trace("Exception pushing DataIOSettings to controls: " + e.Message, Vista.Diagnostics.TracingLevel.FAILURE, this);
+                Vista.Diagnostics.TraceQueue.Trace("Exception pushing DataIOSettings to controls: " + e.Message, Vista.Diagnostics.TracingLevel.Failure, this);
                 string msg = "A problem occurred while loading the frame configuration panel.  Data shown in this panel may not be accurate.\r\n\r\n" +
                         "Please check alert viewer for more details.";
                 MessageBox.Show(ParentForm, msg, "Error Loading", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -116,7 +116,7 @@ namespace Vista.Controls.PropertyPanels
 
                 if (!utility.SetDataIOSettingsFile(smc.CurrentServer, current))
                 {
-                    Vista.Diagnostics.TraceQueue.Trace("Failed to send file to remote frame.", Vista.Diagnostics.TracingLevel.FAILURE, this);                    
+                    Vista.Diagnostics.TraceQueue.Trace("Failed to send file to remote frame.", Vista.Diagnostics.TracingLevel.Failure, this);                    
                     MessageBox.Show(
                         ParentForm,
                         "Failed to send configuration to remote frame.",
@@ -164,7 +164,7 @@ namespace Vista.Controls.PropertyPanels
             }
             catch (Exception e)
             {
-                Vista.Diagnostics.TraceQueue.Trace("Exception setting frame data: " + e.Message, Vista.Diagnostics.TracingLevel.FAILURE, this);
+                Vista.Diagnostics.TraceQueue.Trace("Exception setting frame data: " + e.Message, Vista.Diagnostics.TracingLevel.Failure, this);
                 string msg = "A problem occurred while applying settings from the still server settings panel.\r\n\r\n" +
                         "Please check alert viewer for more details.";
                 MessageBox.Show(ParentForm, msg, "Error Loading", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -41,9 +41,9 @@ namespace Vista.Controls.PropertyPanels
         {
             base.Startup(smc);
 
-            // Only for these two access types is the address taken from the remoting connection
+            // Only with remote access (Remote or Both) is the address taken from the remoting connection
             // and a connect attempted automatically; other users keep the loopback default.
-            if (smc.CurrentAccessType == AccessType.Supervisory || smc.CurrentAccessType == AccessType.Family)
+            if (smc.CurrentAccessType == AccessType.Remote || smc.CurrentAccessType == AccessType.Both)
             {
                 txtServerIP.Text = smc.RemotingClient.CurrentServerIP;
                 // Reuses the button handler so an unparsable server address gets the same warning
