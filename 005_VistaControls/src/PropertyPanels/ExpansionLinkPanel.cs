@@ -81,12 +81,12 @@ namespace Vista.Controls.PropertyPanels {
             get {
                 try {
                     // If the combo box value cannot be read as a FieldRate, the box is reset to
-                    // As60Hz and that value is used.
+                    // FR_60 and that value is used.
                     return (FieldRate)toolBar.Commands["cbFrameRate"].GetUIComboBox().SelectedValue;
                 } catch (Exception e) {
                     TraceQueue.Trace("Exception parsing selected field rate: " + e.Message, TracingLevel.Critical, this);
-                    toolBar.Commands["cbFrameRate"].GetUIComboBox().SelectedValue = FieldRate.As60Hz;
-                    return FieldRate.As60Hz;
+                    toolBar.Commands["cbFrameRate"].GetUIComboBox().SelectedValue = FieldRate.FR_60;
+                    return FieldRate.FR_60;
                 }
             }
         }    
@@ -108,10 +108,10 @@ namespace Vista.Controls.PropertyPanels {
 
             UIComboBox cbFrameRate = toolBar.Commands["cbFrameRate"].GetUIComboBox();
 
-            // The combo box lists every FieldRate value, starts at As60Hz, and is drop-down only,
+            // The combo box lists every FieldRate value, starts at FR_60, and is drop-down only,
             // so no free text can be entered.
             cbFrameRate.DataSource = System.Enum.GetValues(typeof(FieldRate));
-            cbFrameRate.SelectedValue = FieldRate.As60Hz;
+            cbFrameRate.SelectedValue = FieldRate.FR_60;
             cbFrameRate.ComboStyle = ComboStyle.DropDownList;
         }
         #endregion
@@ -859,7 +859,7 @@ namespace Vista.Controls.PropertyPanels {
                                 // Individual frames are cold-started one at a time. The first
                                 // failure stops the whole apply, so frames later in the tree keep
                                 // their old setup.
-                                if (!fcu.CreateIndividualFrame(RestartOptions.Coldstart, SelectedFieldRate, address)) {
+                                if (!fcu.CreateIndividualFrame(RestartOptions.ForceRestart, SelectedFieldRate, address)) {
                                     TraceQueue.Trace("Failed to set frame ID on " + address.ToString(), TracingLevel.Critical, this);
                                     reconfigError = true;
                                     return;
@@ -1084,9 +1084,9 @@ namespace Vista.Controls.PropertyPanels {
                     if ( existingNode ==null ) {
                         // safety check
                         IPAddress newIP = IPAddress.Parse(s);
-                        // New addresses are added only when their hardware type is VipEXP2. Other
+                        // New addresses are added only when their hardware type is Spider0806. Other
                         // servers from the list never appear.
-                        if (fcu.GetHardwareType(newIP) != HardwareType.VipEXP2) {
+                        if (fcu.GetHardwareType(newIP) != HardwareType.Spider0806) {
                             continue;
                         }
                         existingNode = new TreeNode(s, 6, 6);

@@ -139,7 +139,7 @@ using Vista.SystemManager.Net;
 		/// Holds the list of pixel spaces.
 		/// </summary>
 
-		protected PixelSpaceSortedList pixelSpaceList = new PixelSpaceSortedList(true);
+		protected PixelSpaceSortedList pixelSpaceList = new PixelSpaceSortedList();
 
 		/// <summary>
 		/// References the currently selected element.
@@ -230,7 +230,7 @@ using Vista.SystemManager.Net;
 						if ( space.IsProgram == false )
 							continue;
 
-						RadListDataItem item = new RadListDataItem ( space.DisplayName, space.Id );
+						RadListDataItem item = new RadListDataItem ( space.Name, space.Id );
 						cbPixelSpace.Items.Add ( item );
 
 						if ( space.Id == selected )
@@ -322,7 +322,7 @@ using Vista.SystemManager.Net;
 				// it), the name and RenewMasterFrameID. The rest of the class reads cells 0 and 1
 				// by position.
 				if ( ( selectedElement == null ) || ( frame.LayerID > selectedElement.StartLayer ) )
-					grid.AddItem ( new object[] { frame.LayerID, false, frame.Name, frame.RenewMasterFrameID } );
+					grid.AddItem ( new object[] { frame.LayerID, false, frame.WindowLabel, frame.RenewMasterFrameID } );
 			}
 		}
 
@@ -356,7 +356,7 @@ using Vista.SystemManager.Net;
 
 					// Cell 0 must hold an int layer ID.
 					int layerId = (int)row.Cells[0].Value;
-					bool selected = selectedElement.Slaves.ContainsID ( layerId );
+					bool selected = selectedElement.Slaves.ContainsKey ( layerId );
 
 					row.BeginEdit();
 					// Ticks mirror the element's slave list, not any earlier grid state.
@@ -414,14 +414,14 @@ using Vista.SystemManager.Net;
 					// unsynced.
 					bool selected = (bool)row.Cells[1].Value;
 
-					if ( selected && ( selectedElement.Slaves.ContainsID ( layerId ) == false ) )
+					if ( selected && ( selectedElement.Slaves.ContainsKey ( layerId ) == false ) )
 					{
 						// A newly ticked layer gets a fresh config with no overrides. A layer that
 						// already has an entry keeps it, overrides included.
-						selectedElement.Slaves.Add ( new SlaveLayerConfig ( layerId ) );
+						selectedElement.Slaves.Add ( layerId, new SlaveLayerConfig ( layerId ) );
 					}
 
-					if ( ( selected == false ) && ( selectedElement.Slaves.ContainsID ( layerId ) == true ) )
+					if ( ( selected == false ) && ( selectedElement.Slaves.ContainsKey ( layerId ) == true ) )
 					{
 						// Unticking drops the entry along with its overrides, so ticking the layer
 						// again starts from a fresh config.
@@ -510,7 +510,7 @@ using Vista.SystemManager.Net;
 				slave.ClearOverrideFlags();
 				slave.SetOverrideFlag ( SlaveLayerFlags.Content, chkContent.Checked );
 				slave.SetOverrideFlag ( SlaveLayerFlags.PixelSpace, chkPixelSpace.Checked );
-				slave.SetOverrideFlag ( SlaveLayerFlags.SizePosition, chkSizePosition.Checked );
+				slave.SetOverrideFlag ( SlaveLayerFlags.SizePos, chkSizePosition.Checked );
 				// Values are copied from every control, whether or not its override box is ticked.
 				slave.Content = ( ( cbContent.SelectedItem == null ) ? string.Empty : cbContent.SelectedItem.Text );
 				// -1 is the value of the "<None>" entry and also the fallback when nothing is
@@ -562,7 +562,7 @@ using Vista.SystemManager.Net;
 
 				// The panel is only enabled for a ticked layer. For an unticked or missing row it
 				// is disabled and keeps whatever values it last showed.
-				if ( selectedElement.Slaves.ContainsID ( layerId ) == false )
+				if ( selectedElement.Slaves.ContainsKey ( layerId ) == false )
 				{
 					pnlAdvanced.Enabled = false;
 					return;
@@ -579,7 +579,7 @@ using Vista.SystemManager.Net;
 
 				pnlAdvanced.Enabled = true;
 
-				chkSizePosition.Checked = slave.IsOverrideFlagSet ( SlaveLayerFlags.SizePosition );
+				chkSizePosition.Checked = slave.IsOverrideFlagSet ( SlaveLayerFlags.SizePos );
 				udHOffset.Value = (decimal)slave.HOffset;
 				udVOffset.Value = (decimal)slave.VOffset;
 				// Set after the checkbox is loaded, so the offset editors follow the loaded flag
