@@ -58,6 +58,7 @@ namespace Vista.Peripherals.Routers
             if (ipRouter != null)
             {
                 IPAddress = ipRouter.RemoteIP;
+                PortConfigurable = ipRouter.RemotePortUserDefinable;
                 if (router is SpyderRouter)
                     Port = ((SpyderRouter)router).Port;
                 else
@@ -111,6 +112,8 @@ namespace Vista.Peripherals.Routers
         public bool LevelControlledRouter { get; set; }
         /// <summary>The driver can collect several switches and send them at once.</summary>
         public bool Stackable { get; set; }
+        /// <summary>True for an IP router whose remote port the user may set.</summary>
+        public bool PortConfigurable { get; set; }
 
         /// <summary>
         /// Number of outputs; setting it resizes Crosspoints, keeping the routes of the outputs
@@ -238,6 +241,7 @@ namespace Vista.Peripherals.Routers
             IPRouter = source.IPRouter;
             LevelControlledRouter = source.LevelControlledRouter;
             Stackable = source.Stackable;
+            PortConfigurable = source.PortConfigurable;
             Outputs = source.Outputs;
             Crosspoints = source.Crosspoints;
 

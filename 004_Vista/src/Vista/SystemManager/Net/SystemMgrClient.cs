@@ -4969,6 +4969,22 @@ namespace Vista.SystemManager.Net
 			}
 		}
 
+		/// <summary>
+		/// Puts a router back to the settings a new router of its type starts with. Its ID, name
+		/// and output patch are kept.
+		/// </summary>
+		public void ResetRouterDefaults(AccessType t, RouterData router) {
+			if (router == null)
+				return;
+			RouterBase defaults = RouterBase.Create(router.RouterType);
+			if (defaults == null)
+				return;
+			RouterData reset = new RouterData(router.ID, defaults);
+			reset.Name = router.Name;
+			reset.Patch = router.Patch;
+			AddRouters(t, new List<RouterData> { reset });
+		}
+
 		public bool AddRouters(AccessType t, List<RouterData> RouterDataArray) {
 			trace("SMC Call to 'AddRouters'.", TracingLevel.Information, this);
 			if (RouterDataArray == null) {

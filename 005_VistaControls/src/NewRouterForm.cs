@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Vista.Peripherals.Routers;
 using Vista.SystemManager.Net;
 
-namespace Advanced.Forms
+namespace Vista.Controls
 {
     /// <summary>
     /// Asks for the name, driver type and size of a router to add. The types offered are the
