@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
+using System.Collections.Generic;
 
 namespace Vista.Controls.PropertyPanels
 {

@@ -11,7 +11,7 @@ using Janus.Windows.ExplorerBar;
 using Vista.Net;
 using InputStereoMode = FenvoRix.InputStereoMode;
 using MasterConnectorHelpers = FenvoRix.MasterConnectorHelpers;
-using RouterData = FenvoRix.RouterData;
+using RouterData = Vista.Peripherals.Routers.RouterData;
 using Source = FenvoRix.Source;
 using FenvoRix;
 using Vista.SystemManager.Net;

@@ -377,7 +377,7 @@ namespace Vista.Controls.PropertyPanels
             this.OnDrawingDataUpdate(this, data);
         }
 
-        void IControlClientDataObjectChangedConsumer.OnDataObjectChanged(FenvoRix.DataObjectChangedEventArgs e)
+        void IControlClientDataObjectChangedConsumer.OnDataObjectChanged(Vista.SystemManager.DataObjectChangedEventArgs e)
         {
             this.OnDataObjectChanged(this, e);
         }

@@ -16,7 +16,7 @@ namespace Vista.Controls.Grids.SystemLayout
             VisualModel = outputVisualModel;
         }
 
-        public void UpdateFromDrawingData(Net.DrawingData data)
+        public void UpdateFromDrawingData(Vista.SystemManager.DrawingData data)
         {
             // The flag is inverted: false means a repaint is due, set whenever a field changed or
             // a pixel space touches the output.
@@ -28,7 +28,7 @@ namespace Vista.Controls.Grids.SystemLayout
                 // An ID beyond the output list leaves the cell unchanged and undrawn.
                 if (info.ID < data.Outputs.Count)
                 {
-                    Net.DrawingOutput drawOut = data.Outputs[info.ID];
+                    Vista.SystemManager.DrawingOutput drawOut = data.Outputs[info.ID];
 
                     if (drawOut == null)
                         return;

@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using Prism.Commands;
 using Prism.Mvvm;
 using FenvoRix;
+using Vista.SystemManager;
 
 namespace Vista.Controls.PropertyPanels.ViewModels
 {
