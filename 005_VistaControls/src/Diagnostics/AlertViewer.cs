@@ -230,7 +230,7 @@ namespace Vista.Controls.Diagnostics {
 			}
 			// This is called even without a client, so the remote tab is removed when there is no
 			// server.
-			smc_CurrentServerChanged();
+			smc_CurrentServerChanged(this, EventArgs.Empty);
 
 			listUpdateTimer.Start();
 		}
@@ -823,7 +823,7 @@ namespace Vista.Controls.Diagnostics {
 		}
 		#endregion //Posted Traces
 
-		private void smc_CurrentServerChanged() {
+		private void smc_CurrentServerChanged(object sender, EventArgs e) {
 			updateRemoteTabVisible();
 		}
 
@@ -833,8 +833,8 @@ namespace Vista.Controls.Diagnostics {
 			if (this.InvokeRequired && this.Created) {
 				this.Invoke(new MethodInvoker(updateRemoteTabVisible));
 			} else {
-				// The remote tab is shown only while connected with Operator or Supervisor access.
-				bool smcState = smc != null && smc.IsConnected && (smc.CurrentAccessType == AccessType.Operator || smc.CurrentAccessType == AccessType.Supervisor);
+				// The remote tab is shown only while the current access includes the remote server.
+				bool smcState = smc != null && smc.IsConnected && (smc.CurrentAccessType & AccessType.Remote) != 0;
 				if (smcState) {
 					if (!uiTab.TabPages.Contains(tabRemote))
 						uiTab.TabPages.Add(tabRemote);

@@ -104,7 +104,7 @@ namespace Vista.Controls.InfoObjects
             smc.RemoteInputConfigLoaded += layerID => SystemEventIterator(AccessType.Remote, (IControlInputConfigEventConsumer control) => control.OnInputConfigApplied(layerID));
             // A server change rebuilds every control on the UI thread and blocks the event thread
             // until that is done.
-            smc.CurrentServerChanged += () => Dispatcher.Invoke(() => Startup());
+            smc.CurrentServerChanged += (sender, e) => Dispatcher.Invoke(() => Startup());
             GlobalSettings.User.PropertyChanged += (sender, e) => IterateControls((IControlUserOptionsChangedConsumer control) => control.OnUserOptionsChanged());
         }
 

@@ -642,7 +642,7 @@ namespace Vista.Controls.PropertyPanels
             }
         }
 
-        private void smc_CurrentServerChanged()
+        private void smc_CurrentServerChanged(object sender, EventArgs e)
         {
             setCurrentServerIP();
             updateServerList();
