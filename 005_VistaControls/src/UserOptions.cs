@@ -48,7 +48,7 @@ namespace Vista.Controls
             // receive the helper's name. While IsLoading is true the save is skipped, but
             // PropertyChanged is still raised.
             if (!IsLoading)
-                SaveAsync(); // Async should delay the writes enough to not matter.
+                System.Threading.Tasks.Task.Run(() => Save()); // Async should delay the writes enough to not matter.
             // Listeners run after the save has been started. A handler that sets another property
             // here starts a further save of its own.
             if (PropertyChanged != null)
@@ -63,7 +63,7 @@ namespace Vista.Controls
         {
             get
             {
-                return ApplicationInfoHelper.UserOptionsPath;
+                return System.IO.Path.Combine(GlobalSettings.UserDataFolder, "UserOptions.xml");
             }
         }
 
@@ -78,22 +78,23 @@ namespace Vista.Controls
         /// Applies the routing and slave-layer defaults selected in the flags. Without enforce, a
         /// flag that is off leaves its current options unchanged. With enforce, both groups are
         /// written regardless, so an off flag resets its options to false, and pixel-space
-        /// repositioning is forced back to Relative. Example: Routing alone with enforce false sets
+        /// repositioning is forced back to FrameGroupsOnly. Routing defaults go with WithPreview and
+        /// hidden slave layers with ParallelDiscreet. Example: WithPreview alone with enforce false sets
         /// DefaultMixers and DefaultRelative to true and leaves HideSlaveLayers as it was. The same
         /// call with enforce true also sets HideSlaveLayers to false.
         /// </summary>
         public void ApplyDefaults(UserOptionDefault defaults, bool enforce)
         {
-            // Each group is tested separately, so a combined value such as Routing | SlaveHide
+            // Each group is tested separately, so a combined value such as WithPreview | ParallelDiscreet
             // turns on both groups in one call.
-            bool slaveHide = (defaults & UserOptionDefault.SlaveHide) > 0;
-            bool routeDefaults = (defaults & UserOptionDefault.Routing) > 0;
+            bool slaveHide = (defaults & UserOptionDefault.ParallelDiscreet) > 0;
+            bool routeDefaults = (defaults & UserOptionDefault.WithPreview) > 0;
 
             // Every assignment in this method goes through its property setter. Only values that
             // actually change trigger a save and a notification, so re-applying the same defaults
             // writes nothing.
             if (enforce)
-                RepositionPixelSpaces = RepositionMode.Relative;
+                RepositionPixelSpaces = RepositionMode.FrameGroupsOnly;
 
             // Both command key defaults follow the single Routing flag and cannot be set to
             // different values through this method.
@@ -811,10 +812,10 @@ namespace Vista.Controls
         }
 
         /// <summary>
-        /// Relative is also the value ApplyDefaults forces when called with enforce, so enforcing
+        /// FrameGroupsOnly is also the value ApplyDefaults forces when called with enforce, so enforcing
         /// defaults on a fresh instance changes nothing here.
         /// </summary>
-        private RepositionMode repositionPixelSpaces = RepositionMode.Relative;
+        private RepositionMode repositionPixelSpaces = RepositionMode.FrameGroupsOnly;
         [Browsable(true)]
         [Description("Determines how to move PixelSpaces around in the simulator for parallel configured systems.")]
         [Category(DisplaySimulator)]

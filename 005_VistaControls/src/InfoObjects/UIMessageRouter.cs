@@ -77,7 +77,7 @@ namespace Vista.Controls.InfoObjects
                         // the view. Controls are told about the run only once the view already
                         // shows that script and cue.
                         if (smc.ViewCue != cue || smc.ViewScriptID != scriptID)
-                            smc.SetScriptView(scriptID, cue, false);
+                            smc.SetScriptView(scriptID, cue);
                         else
                             SystemEventIterator(AccessType.Local, (IControlScriptConsumer control) => control.ScriptRun(scriptID, cue, complete));
                     }
@@ -92,7 +92,7 @@ namespace Vista.Controls.InfoObjects
                     if (GlobalSettings.User.ScriptViewFollows)
                     {
                         if (smc.ViewCue != cue || smc.ViewScriptID != scriptID)
-                            smc.SetScriptView(scriptID, cue, false);
+                            smc.SetScriptView(scriptID, cue);
                         else
                             SystemEventIterator(AccessType.Remote, (IControlScriptConsumer control) => control.ScriptRun(scriptID, cue, complete));
                     }
@@ -100,8 +100,8 @@ namespace Vista.Controls.InfoObjects
                         SystemEventIterator(AccessType.Remote, (IControlScriptConsumer control) => control.ScriptRun(scriptID, cue, complete));
                 }
             };
-            smc.InputConfigLoaded += layerID => SystemEventIterator(AccessType.Local, (IControlInputConfigEventConsumer control) => control.OnInputConfigApplied(layerID));
-            smc.RemoteInputConfigLoaded += layerID => SystemEventIterator(AccessType.Remote, (IControlInputConfigEventConsumer control) => control.OnInputConfigApplied(layerID));
+            smc.InputConfigLoaded += (sender, e) => SystemEventIterator(AccessType.Local, (IControlInputConfigEventConsumer control) => control.OnInputConfigApplied((sender as LayerBase)?.LayerID ?? -1));
+            smc.RemoteInputConfigLoaded += (sender, e) => SystemEventIterator(AccessType.Remote, (IControlInputConfigEventConsumer control) => control.OnInputConfigApplied((e as UDPEventArgs)?.Data ?? -1));
             // A server change rebuilds every control on the UI thread and blocks the event thread
             // until that is done.
             smc.CurrentServerChanged += (sender, e) => Dispatcher.Invoke(() => Startup());
