@@ -1,8 +1,12 @@
+using System;
+
 namespace Vista.Controls
 {
     /// <summary>
-    /// The backup and restore file details that UserOptions keeps with the other settings.
+    /// What the user options keep about backup and restore files; UserOptions makes one on first
+    /// use.
     /// </summary>
+    [Serializable]
     public class BackupRestoreFileInformationModel
     {
     }

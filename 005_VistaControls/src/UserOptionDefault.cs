@@ -10,8 +10,6 @@ namespace Vista.Controls
 	{
 		None = 0,
 		WithPreview = 1,
-		ParallelDiscreet = 2,
-		SlaveHide = 4,
-		Routing = 8
+		ParallelDiscreet = 2
 	}
 }

@@ -377,7 +377,7 @@ namespace Vista.Controls.PropertyPanels
             this.OnDrawingDataUpdate(this, data);
         }
 
-        void IControlClientDataObjectChangedConsumer.OnDataObjectChanged(DataObjectChangedEventArgs e)
+        void IControlClientDataObjectChangedConsumer.OnDataObjectChanged(Vista.SystemManager.DataObjectChangedEventArgs e)
         {
             this.OnDataObjectChanged(this, e);
         }
