@@ -462,7 +462,7 @@ namespace Vista.Peripherals.MachineControl
 
             timer = null;
 
-            SR208.Destroy();
+            SourceMaster.Destroy();
         }
 
         private void createMachinesFromDataList()

@@ -93,7 +93,7 @@ namespace Vista.Peripherals.Transports
         /// Gets the synchronization object use to serialize asynchronous thread requests
         /// to this transport.  Used in conjunction with the 'lock' C# directive only.
         /// </summary>
-        public object SyncRoot { get { return SR208.Create().SyncRoot; } }
+        public object SyncRoot { get { return SourceMaster.Create().SyncRoot; } }
 
         public bool Transmit(byte[] txBuf, params string[] Options)
         {
@@ -106,11 +106,11 @@ namespace Vista.Peripherals.Transports
             lock (SyncRoot)
             {
                 // The Options passed in are ignored; only this instance's port number is sent.
-                if (SR208.Create().Transmit(txBuf, port.ToString())) return true;
+                if (SourceMaster.Create().Transmit(txBuf, port.ToString())) return true;
 
                 // The error is read while still under the lock, so another thread cannot replace
                 // it first.
-                string err = SR208.Create().LastErrorMessage;
+                string err = SourceMaster.Create().LastErrorMessage;
                 if (!string.IsNullOrEmpty(err)) TraceQueue.Trace(err, TracingLevel.Warning, this);
                 return false;
             }
@@ -125,9 +125,9 @@ namespace Vista.Peripherals.Transports
             {
                 // The termination type is not forwarded; only the termination value and timeout
                 // reach SourceMaster.
-                if (SR208.Create().Retrieve(txData, rxData, terminationValue, timeout, port.ToString())) return true;
+                if (SourceMaster.Create().Retrieve(txData, rxData, terminationValue, timeout, port.ToString())) return true;
 
-                string err = SR208.Create().LastErrorMessage;
+                string err = SourceMaster.Create().LastErrorMessage;
                 if (!string.IsNullOrEmpty(err)) TraceQueue.Trace(err, TracingLevel.Warning, this);
                 return false;
             }
