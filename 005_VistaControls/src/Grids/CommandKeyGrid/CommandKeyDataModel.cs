@@ -32,6 +32,29 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                 }
             }
             catch { }
+    /// Text editor of a command key cell: edits the key's display text and raises NameChanged,
+    /// with the key as sender, when it changed.
+    /// </summary>
+    public class CommandKeyDataModel : SourceGrid2.DataModels.EditorTextBox
+    {
+        private CommandKey commandKey;
+
+        public CommandKeyDataModel()
+            : base(typeof(string))
+        {
+            this.EditableMode = SourceGrid2.EditableMode.Focus;
+            this.EnableEdit = true;
+        }
+
+        public event EventHandler NameChanged;
+
+        public override void InternalStartEdit(SourceGrid2.Cells.ICellVirtual p_Cell, SourceGrid2.Position p_Position, object p_StartEditValue)
+        {
+            commandKey = p_Cell.GetValue(p_Position) as CommandKey;
+            if (commandKey == null)
+                return;
+            base.InternalStartEdit(p_Cell, p_Position, commandKey.DisplayText);
+            ((TextBox)this.GetEditorTextBox(p_Cell.Grid.ScrollablePanel)).SelectAll();
         }
 
         public override bool InternalApplyEdit()
@@ -49,6 +72,15 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                 return true;
             }
             catch { return false; }
+            if (commandKey == null)
+                return false;
+            string newText = this.GetEditedValue() as string;
+            if (newText != commandKey.DisplayText)
+            {
+                commandKey.DisplayText = newText;
+                NameChanged?.Invoke(commandKey, EventArgs.Empty);
+            }
+            return true;
         }
     }
 }
