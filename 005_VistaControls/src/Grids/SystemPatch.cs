@@ -772,7 +772,7 @@ using Vista.SystemManager.Net;
                     bool show = false;
                     if (drawingData != null && val.HasCapability(OutputCapability.VerifyTester))
                     {
-                        bool isConfigOutput = drawingData.ConfigOutputs.Contains(val.ID);
+                        bool isConfigOutput = (drawingData.ConfigOutput == val.ID);
 
                         cmOutput.Commands[SetAsConfigOutput.Key].IsVisible = true;
                         cmOutput.Commands[SetAsConfigOutput.Key].IsChecked = isConfigOutput;
@@ -1050,7 +1050,7 @@ using Vista.SystemManager.Net;
                 {
                     SpyderOutputInfo soi = oc.Value as SpyderOutputInfo;
                     // Choosing the output that is already the configuration output does nothing.
-                    if (drawingData.ConfigOutputs.Contains(soi.ID)) return;
+                    if ((drawingData.ConfigOutput == soi.ID)) return;
 
                     bool overlayOn = drawingData.OpMonOverlay;
                     // If the overlay is on, it is turned off before the configuration output moves

@@ -576,16 +576,16 @@ namespace Vista.Controls.Grids2
       {
         // Layer commands read the current state from the program bus key frame and send its
         // inverse. A layer with no key frame is ignored.
-        DrawingKeyFrame dkf = data?.GetDrawingKeyFrame(MixerBus.P, info.ID, false);
+        DrawingKeyFrame dkf = data?.GetDrawingKeyFrame(MixerBus.Program, info.ID );
         if(dkf != null)
         {
           bool freeze = !dkf.IsFrozen;
-          smc.LayerFreeze(smc.CurrentAccessType, MixerBus.P, info.ID, freeze);
+          smc.LayerFreeze(smc.CurrentAccessType, MixerBus.Program, info.ID, freeze);
         }
       }
       else if(command == "ToggleAlwaysRelative")
       {
-        DrawingKeyFrame dkf = data?.GetDrawingKeyFrame(MixerBus.P, info.ID, false);
+        DrawingKeyFrame dkf = data?.GetDrawingKeyFrame(MixerBus.Program, info.ID );
         if(dkf != null)
         {
           bool alwaysRelative = !dkf.AlwaysRelative;
@@ -594,7 +594,7 @@ namespace Vista.Controls.Grids2
       }
       else if(command == "ToggleLock")
       {
-        DrawingKeyFrame dkf = data?.GetDrawingKeyFrame(MixerBus.P, info.ID, false);
+        DrawingKeyFrame dkf = data?.GetDrawingKeyFrame(MixerBus.Program, info.ID );
         if(dkf != null)
         {
           bool locked = !dkf.IsLocked;
@@ -607,7 +607,7 @@ namespace Vista.Controls.Grids2
         {
           SpyderOutputInfo spyderOutput = (SpyderOutputInfo)info;
           // Choosing the output that is already the configuration output clears it, by passing -1.
-          if(data.ConfigOutputs.Contains(spyderOutput.ID)) //It's already selected
+          if((data.ConfigOutput == spyderOutput.ID)) //It's already selected
           {
             smc.SetConfigurationOutput(smc.CurrentAccessType, -1);
           }
@@ -682,7 +682,7 @@ namespace Vista.Controls.Grids2
         bool alwaysRelative = false;
         bool isLocked = false;
         int layerID = cell.Info.ID;
-        DrawingKeyFrame dkf = data.GetDrawingKeyFrame(MixerBus.P, layerID, false);
+        DrawingKeyFrame dkf = data.GetDrawingKeyFrame(MixerBus.Program, layerID );
         if(dkf != null)
         {
           hasFrameBuffer = dkf.HasFrameBuffer;
@@ -705,7 +705,7 @@ namespace Vista.Controls.Grids2
         {
           if(spyderInfo.HasCapability(OutputCapability.CanBeConfigurationOutput))
           {
-            bool configOutput = data.ConfigOutputs.Contains(cell.Info.ID);
+            bool configOutput = (data.ConfigOutput == cell.Info.ID);
             menu.Commands["SetConfigOutput"].IsVisible = true;
             menu.Commands["SetConfigOutput"].IsChecked = configOutput;
             // The overlay toggle is shown only while this output is the configuration output.

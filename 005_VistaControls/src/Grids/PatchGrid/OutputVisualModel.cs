@@ -174,7 +174,7 @@ namespace Vista.Controls.Grids.PatchGrid
                     // from the bottom left corner, 20 pixels apart.
                     indicatorRect.Inflate(-2, -2);
 
-                    bool wasConfigured = data.ConfigOutputs.Contains(toi.ID);
+                    bool wasConfigured = (data.ConfigOutput == toi.ID);
                     if (wasConfigured)
                     {
                         GridPaint.DrawImageAndText(e.Graphics, indicatorRect, Indicators.WRENCH, ContentAlignment.BottomLeft, false, string.Empty, null, false, Border, vo.ForeColor, infoFont);

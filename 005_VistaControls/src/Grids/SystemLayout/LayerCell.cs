@@ -81,7 +81,7 @@ namespace Vista.Controls.Grids.SystemLayout
                         bool program = false;
                         // A layer is tallied only when visible and its pixel space exists; program
                         // wins over preview, so both flags are never set together.
-                        if (dkf.IsVisible == true)
+                        if (dkf.Visible == true)
                         {
                             DrawingPixelSpace pixelSpace;
 
@@ -150,8 +150,8 @@ namespace Vista.Controls.Grids.SystemLayout
 
                 // Only a visible program keyframe draws the wireframe; preview-only layers show
                 // just the base content.
-                DrawingKeyFrame dkf = data.GetDrawingKeyFrame(MixerBus.Program, info.LayerID, false);
-                if (dkf != null && dkf.IsVisible == true)
+                DrawingKeyFrame dkf = data.GetDrawingKeyFrame(MixerBus.Program, info.LayerID );
+                if (dkf != null && dkf.Visible == true)
                 {
                     // Refreshing the cell state here keeps the frozen indicator below in step with
                     // the data being drawn.

@@ -43,7 +43,7 @@ namespace Vista.Controls.Grids2.Cells
             // Layer IDs outside the key frame list are ignored rather than looked up.
             if (info.LayerID < 0 || info.LayerID >= data.DrawingKeyFrames.Count) return;
 
-			DrawingKeyFrame dkf = data.GetDrawingKeyFrame( MixerBus.Program, info.LayerID, false );
+			DrawingKeyFrame dkf = data.GetDrawingKeyFrame( MixerBus.Program, info.LayerID );
             if (dkf == null) return;
 
 			if( lastDKF.Equals(dkf) == false )
@@ -57,10 +57,10 @@ namespace Vista.Controls.Grids2.Cells
 				DrawingPixelSpace ps = data.GetPixelSpace(dkf.PixelSpaceID);
 				// Program tally is lit only when the layer is visible and its pixel space is a
 				// program PixelSpace.
-				bool pgm = dkf.IsVisible ? ( ps is PixelSpace ? ((PixelSpace)ps).IsProgram : false ) : false;
+				bool pgm = dkf.Visible ? ( ps is PixelSpace ? ((PixelSpace)ps).IsProgram : false ) : false;
 
-				DrawingKeyFrame dkfpvw = data.GetDrawingKeyFrame( MixerBus.Preview, dkf.LayerID, true );
-				bool pvw = dkfpvw != null ? dkfpvw.IsVisible : false ;
+				DrawingKeyFrame dkfpvw = data.GetDrawingKeyFrame( MixerBus.Preview, dkf.LayerID );
+				bool pvw = dkfpvw != null ? dkfpvw.Visible : false ;
 
 				SetTally( pvw, pgm );
                 SetConfigMode(dkf.LayerID == data.ConfigLayer);
@@ -70,8 +70,8 @@ namespace Vista.Controls.Grids2.Cells
 			{
 				// Preview visibility can change without the program frame changing, so it is
 				// re-read on every update while the program tally is kept.
-				DrawingKeyFrame dkfpvw = data.GetDrawingKeyFrame( MixerBus.Preview, dkf.LayerID, true );
-				bool pvw = dkfpvw != null ? dkfpvw.IsVisible : false ;
+				DrawingKeyFrame dkfpvw = data.GetDrawingKeyFrame( MixerBus.Preview, dkf.LayerID );
+				bool pvw = dkfpvw != null ? dkfpvw.Visible : false ;
 
 				SetTally( pvw, TallyProgram );
 			}

@@ -43,7 +43,7 @@ namespace Vista.Controls.Grids2.Cells
             {
                 // Config mode and overlay are refreshed on every update, independent of the
                 // repaint decision below.
-                bool configured = data.ConfigOutputs.Contains(base.Info.ID);
+                bool configured = (data.ConfigOutput == base.Info.ID);
 
                 OverlayEnabled = (data.OpMonOverlay && Info != null) && configured;
                 SetConfigMode(configured);

@@ -29,9 +29,9 @@ namespace Vista.Controls.Grids2.Cells
 			if( data != null && info != null )
 			{
 				int layerID = info.ID;
-				Vista.SystemManager.DrawingKeyFrame dkf = data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, layerID, false );
+				Vista.SystemManager.DrawingKeyFrame dkf = data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, layerID );
 				// Only visible program layers get a wireframe.
-				if( dkf != null && dkf.IsVisible )
+				if( dkf != null && dkf.Visible )
 				{
 					wireFramer.DrawLayerOnPixelSpace( g, WireFrameColor, HighlightedWireFrameColor, dkf.PixelSpaceID, info.ID, data, destination );
 				}
@@ -47,7 +47,7 @@ namespace Vista.Controls.Grids2.Cells
 			if( data  != null && cell!= null && cell.Info != null )
 			{
 				int layerID = cell.Info.ID;
-				Vista.SystemManager.DrawingKeyFrame dkf = data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, layerID, false );
+				Vista.SystemManager.DrawingKeyFrame dkf = data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, layerID );
 				if( dkf != null )
 				{
 					// Status icons start left of the stacked tally column and step 16 left each,

@@ -41,8 +41,8 @@ namespace Vista.Controls.Grids2.Cells
 
 					// Without drawing data there is no key frame, so wireframe and key frame icons
 					// are skipped.
-					Vista.SystemManager.DrawingKeyFrame dkf = data != null ? data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, info.LayerID, false ) : null;
-					if( dkf!=null && dkf.IsVisible )
+					Vista.SystemManager.DrawingKeyFrame dkf = data != null ? data.GetDrawingKeyFrame( FenvoRix.MixerBus.Program, info.LayerID ) : null;
+					if( dkf!=null && dkf.Visible )
 					{
 						LayerCell lc = cell as LayerCell;
 						if( lc != null )
