@@ -2,7 +2,6 @@ using Vista.Extensions;
 using System;
 using System.Windows;
 using System.Windows.Data;
-using FenvoRix = global::FenvoRix;
 
 namespace Vista.Controls.DisplaySimulator.ValueConverters
 {
@@ -25,7 +24,7 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
                 string strPixelSpaceID = values[2]?.ToString();
                 // When there is no clone, an unparsable ID or an ID outside the offset array, the
                 // result is zero offset rather than failure.
-                if (cloneMode != FenvoRix.CloneMode.None && int.TryParse(strPixelSpaceID, out int pixelSpaceID) && cloneOffsets.WithinCount(pixelSpaceID))
+                if (cloneMode != FenvoRix.CloneMode.Off && int.TryParse(strPixelSpaceID, out int pixelSpaceID) && cloneOffsets.WithinCount(pixelSpaceID))
                 {
                     offset = cloneOffsets[pixelSpaceID];
                 } // end if

@@ -24,7 +24,7 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
             if (values is not null && values.Length > 2)
             {
                 object val = values[0];
-                if (val is CloneMode cloneMode && cloneMode != CloneMode.None)
+                if (val is CloneMode cloneMode && cloneMode != CloneMode.Off)
                 {
                     int[] cloneVisibility = values[1] as int[];
                     if (cloneVisibility is not null)
@@ -41,7 +41,7 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
                     } // end if
                 } // end if
             } // end if
-            // Every unmatched case falls through to Collapsed, including CloneMode.None, a null
+            // Every unmatched case falls through to Collapsed, including CloneMode.Off, a null
             // flag array and an unparsable ID.
             return Visibility.Collapsed;
         } // end method

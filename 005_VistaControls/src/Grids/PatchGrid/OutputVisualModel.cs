@@ -131,7 +131,7 @@ namespace Vista.Controls.Grids.PatchGrid
 
                     // See if we need to highlight the cell.  
                     // If the patch has changed, we need to highlight the rectangle
-                    if (toi.OutputMode == OutputMode.QuadSplit)
+                    if (toi.OutputMode == OutputMode.Scaled)
                     {
                         // This path is reached only when data is not null, because a null data
                         // with a quad split output throws here and the catch skips the rest of the
@@ -142,7 +142,7 @@ namespace Vista.Controls.Grids.PatchGrid
                         // The union of all program pixel spaces gives the area that program
                         // covers, starting from an empty rectangle.
                         progRect = data.PixelSpaces.Values
-                                                       .Where(x => x.Bus == MixerBus.Program)
+                                                       .Where(x => x.IsProgram)
                                                        .Aggregate(progRect, (rect, pixelSpace) => System.Drawing.Rectangle.Union(rect, pixelSpace.Rect));
 
                         // If the quad split's scaled source origin lies outside everything program

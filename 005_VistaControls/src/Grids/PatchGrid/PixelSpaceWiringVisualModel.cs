@@ -81,7 +81,7 @@ namespace Vista.Controls.Grids.PatchGrid
                             // Only single source and stereoscopic outputs have one source
                             // rectangle that can be wired. Other modes, such as quad split, get no
                             // lines.
-                            if (drawingOutput.OutputMode == OutputMode.SingleSource || drawingOutput.OutputMode.IsStereoscopic())
+                            if (drawingOutput.OutputMode == OutputMode.Normal || drawingOutput.OutputMode.IsStereoscopic())
                                 rects = new List<System.Drawing.Rectangle> { drawingOutput.Rectangle };
                         }
                     }
@@ -89,7 +89,7 @@ namespace Vista.Controls.Grids.PatchGrid
                     if (rects != null && rects.Count > 0)
                     {
                         // Get program pixel spaces that touch
-                        List<Net.DrawingPixelSpace> psis = new List<Net.DrawingPixelSpace>();
+                        List<DrawingPixelSpace> psis = new List<DrawingPixelSpace>();
 
                         // A program pixel space is added once for every rectangle it touches. With
                         // a single rectangle, each pixel space is added at most once.
@@ -105,7 +105,7 @@ namespace Vista.Controls.Grids.PatchGrid
                             }
                         }
 
-                        foreach (Net.DrawingPixelSpace psi in psis)
+                        foreach (DrawingPixelSpace psi in psis)
                         {
                             // For each PixelSpaceCell on the left side that is also a program pixel space, draw a line over in the track between the
                             // left and right columns.
