@@ -166,7 +166,7 @@ namespace Vista.Controls.Grids2
             if (registerList == null)
                 return;
 
-            Register reg = registerList[dataRow];
+            Register reg = registerList[dataRow] as Register;
             if (reg != null)
             {
                 InfoBase info = CreateDefaultInfoFromRegister(reg);
@@ -558,13 +558,13 @@ namespace Vista.Controls.Grids2
             {
                 // Program frames are fetched with false and preview frames with true as the last
                 // argument, so the two buses are queried differently.
-                DrawingKeyFrame dkf = data.GetDrawingKeyFrame(MixerBus.Program, i, false);
-                DrawingPixelSpace pixelSpace = (dkf != null && dkf.IsVisible) ? data.GetPixelSpace(dkf.PixelSpaceID) : null;
+                DrawingKeyFrame dkf = data.GetDrawingKeyFrame(MixerBus.Program, i);
+                DrawingPixelSpace pixelSpace = (dkf != null && dkf.Visible) ? data.GetPixelSpace(dkf.PixelSpaceID) : null;
                 if (pixelSpace != null && ((PixelSpace)pixelSpace).IsProgram)
                     pgmLayers.Add(dkf);
 
-                dkf = data.GetDrawingKeyFrame(MixerBus.Preview, i, true);
-                if (dkf != null && dkf.IsVisible)
+                dkf = data.GetDrawingKeyFrame(MixerBus.Preview, i);
+                if (dkf != null && dkf.Visible)
                     pvwLayers.Add(dkf);
             }
 
@@ -670,7 +670,7 @@ namespace Vista.Controls.Grids2
                     return GlobalSettings.User.MaxSources;
                 case RegTypes.Still:
                     return GlobalSettings.User.MaxStills;
-                case RegTypes.Treatment:
+                case RegTypes.Treat:
                     return GlobalSettings.User.MaxTreatments;
                 case RegTypes.PlayItem:
                     return GlobalSettings.User.MaxPlayItems;

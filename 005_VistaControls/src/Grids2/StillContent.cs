@@ -39,7 +39,7 @@ namespace Vista.Controls.Grids2
         /// Initializes a new instance of the <see cref="StillContent"/> class. It sets it up for image stills via the <see cref="StillInfo"/> type.
         /// </summary>
         public StillContent()
-            : base(typeof(StillInfo), RegTypes.StlRegister)
+            : base(typeof(StillInfo), RegTypes.Still)
         {
             // Copy is turned off for stills, and CopyDefault is an empty method.
             this.canCopy = false;
@@ -185,7 +185,7 @@ namespace Vista.Controls.Grids2
 
             // This list is read once before the loop. Registers created in this loop are not in
             // it, so two chosen files with the same name both get registers.
-            var registers = this.smc.GetRegisterList(smc.CurrentAccessType, RegTypes.StlRegister);
+            var registers = this.smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still);
             lock (_lock)
             {
                 foreach (string fileName in files)
@@ -205,10 +205,10 @@ namespace Vista.Controls.Grids2
                         // don't create a new register if it already exists in the list
                         if (registers.Any(s => stillName != null && stillName.Equals(s.Name, StringComparison.InvariantCultureIgnoreCase))) continue;
 
-                        Register reg = new Register(RegTypes.StlRegister, nextSlot, stillName);
+                        Register reg = new Register(RegTypes.Still, nextSlot, stillName);
                         // The register is set only locally. Pushing it elsewhere is left to sync
                         // or automap.
-                        this.smc.SetRegister(this.smc.CurrentAccessType, RegTypes.StlRegister, nextSlot, reg, RegisterSetOptions.SetLocallyOnly);
+                        this.smc.SetRegister(this.smc.CurrentAccessType, RegTypes.Still, nextSlot, reg, RegisterSetOptions.SetLocallyOnly);
 
                         nextSlot++; // Prepare for next time, if there is one
                     }
@@ -241,7 +241,7 @@ namespace Vista.Controls.Grids2
                 // The file sync must finish before automap, so registers are made for the files it
                 // brought over.
                 this.smc.SyncDirectory(this.smc.ImageFolder, ReplicationDirection.FromClient, this.onSyncMessage);
-                this.smc.RegisterDataAutoMap(this.smc.CurrentAccessType, RegTypes.StlRegister);
+                this.smc.RegisterDataAutoMap(this.smc.CurrentAccessType, RegTypes.Still);
             }
         }
         #endregion
@@ -321,7 +321,7 @@ namespace Vista.Controls.Grids2
 
                         // Automap rebuilds the registers from the image files. With no smc, the
                         // list is still refreshed from the existing registers.
-                        this.smc?.RegisterDataAutoMap(this.smc.CurrentAccessType, RegTypes.StlRegister);
+                        this.smc?.RegisterDataAutoMap(this.smc.CurrentAccessType, RegTypes.Still);
  
                         this.RefreshMyList("Rebuilding...");
                     }

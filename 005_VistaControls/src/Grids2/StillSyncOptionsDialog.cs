@@ -137,14 +137,14 @@ using Vista.SystemManager.Net;
                 updateProgress("Getting local file info", 33);
                 var localStillPaths = removePathAndExcludeFilesFromFileList(System.IO.Directory.GetFiles(_smc.ImageFolder));
                 
-                var localRegisters = _smc.GetRegisterList(AccessType.Local, RegTypes.StillData);
+                var localRegisters = _smc.GetRegisterList(AccessType.Local, RegTypes.Still);
 
                 // When offline, remote registers and files stay null, which GenerateOperations
                 // receives as is.
                 if (_smc.IsConnected)
                 {
                     updateProgress("Getting remote file info", 66);
-                    remoteRegisters = _smc.GetRegisterList(AccessType.Remote, RegTypes.StillData);
+                    remoteRegisters = _smc.GetRegisterList(AccessType.Remote, RegTypes.Still);
                     var _remoteFiles = _smc.GetFileList(FileHelpers.ConvertToRelativePath(_smc.ImageFolder));
                     // A null remote listing is left as null instead of turning it into an empty
                     // list, so no remote files is told apart from a failed listing.
@@ -244,10 +244,10 @@ using Vista.SystemManager.Net;
 
             updateProgress("Starting Sync...", 0);
 
-            var localRegisters = _smc.GetRegisterList(AccessType.Local, RegTypes.StillData);
+            var localRegisters = _smc.GetRegisterList(AccessType.Local, RegTypes.Still);
             // Registers are fetched again here rather than reused from the preview, so IDs taken
             // since the preview are still avoided.
-            var remoteRegisters = _smc.IsConnected ? _smc.GetRegisterList(AccessType.Remote, RegTypes.StillData) : null;
+            var remoteRegisters = _smc.IsConnected ? _smc.GetRegisterList(AccessType.Remote, RegTypes.Still) : null;
 
             var tempLocalImages = new System.Collections.Generic.Dictionary<int, string>();
             var tempRemoteImages = new System.Collections.Generic.Dictionary<int, string>();
@@ -332,14 +332,14 @@ using Vista.SystemManager.Net;
         {
             foreach (var pair in tempRemote)
             {
-                _smc.SetRegister(AccessType.Remote, RegTypes.StillData, pair.Key,
-                    new Register(RegTypes.StillData, pair.Key, pair.Value), RegisterSetOptions.None);
+                _smc.SetRegister(AccessType.Remote, RegTypes.Still, pair.Key,
+                    new Register(RegTypes.Still, pair.Key, pair.Value), RegisterSetOptions.None);
             }
 
             foreach (var pair in tempLocal)
             {
-                _smc.SetRegister(AccessType.Local, RegTypes.StillData, pair.Key,
-                    new Register(RegTypes.StillData, pair.Key, pair.Value), RegisterSetOptions.None);
+                _smc.SetRegister(AccessType.Local, RegTypes.Still, pair.Key,
+                    new Register(RegTypes.Still, pair.Key, pair.Value), RegisterSetOptions.None);
             }
         }
 

@@ -186,7 +186,7 @@ using Vista.SystemManager.Net;
             // previous contents.
             if (_smc != null)
             {
-                _commandKeyRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.StaticData);
+                _commandKeyRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.CmdKey);
                 _commandKeys = _smc.GetCommandKeys(_smc.CurrentAccessType);
             }
         }
@@ -768,7 +768,7 @@ using Vista.SystemManager.Net;
         {
             // The old register ID is computed before KeyID is overwritten, because it has to come
             // from the key's current page and slot.
-            _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.StaticData, GetRegisterId(existingCommandKey),
+            _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.CmdKey, GetRegisterId(existingCommandKey),
                 newRegisterId, RegisterSetOptions.VideoRam);
             existingCommandKey.KeyID = newRegisterId;
         }
@@ -893,7 +893,7 @@ using Vista.SystemManager.Net;
 
         private void SetCommandKeyRegister(int newRegisterId, Register newRegister, RegisterSetOptions setOption)
         {
-            _smc.SetRegister(_smc.CurrentAccessType, RegTypes.StaticData, newRegisterId, newRegister, setOption);
+            _smc.SetRegister(_smc.CurrentAccessType, RegTypes.CmdKey, newRegisterId, newRegister, setOption);
         }
 
         private bool _ctrlIsHeld = false;
@@ -984,8 +984,8 @@ using Vista.SystemManager.Net;
         {
             if (key == null) return;
             var sendId = GetRegisterId(GetPositionFromId(key.KeyID));
-            if (_smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.StaticData).ContainsID(sendId))
-                _smc.RemoveRegisterIDAndData(_smc.CurrentAccessType, RegTypes.StaticData, new[] { sendId });
+            if (_smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.CmdKey).ContainsID(sendId))
+                _smc.RemoveRegisterIDAndData(_smc.CurrentAccessType, RegTypes.CmdKey, new[] { sendId });
         }
 
         /// <summary>
@@ -1165,7 +1165,7 @@ using Vista.SystemManager.Net;
                     }
                     break;
                 case "AutoConfig":
-                    _smc.RegisterDataAutoMap(_smc.CurrentAccessType, RegTypes.StaticData);
+                    _smc.RegisterDataAutoMap(_smc.CurrentAccessType, RegTypes.CmdKey);
                     UpdateVisualData();
                     break;
                 case "Delete":

@@ -728,8 +728,8 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                                 functionKeyList.Remove(key.Id);
                             }
                             this.smc.SetFunctionKeys(this.smc.CurrentAccessType, functionKeyList);
-                            this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FunctionKey, this.smc
-                                .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FunctionKey, pageId).Keys
+                            this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FuncKey, this.smc
+                                .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FuncKey, pageId).Keys
                                 .ToArray());
                         }
                     }
@@ -760,9 +760,9 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                                 }
 
                                 this.smc.SetFunctionKeys(this.smc.CurrentAccessType, functionKeyList);
-                                this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FunctionKey,
+                                this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FuncKey,
                                     this.smc
-                                        .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FunctionKey, pageId).Keys
+                                        .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FuncKey, pageId).Keys
                                         .ToArray());
                             }
                             else if (dialog.Options == RemoveOptions.MoveToPage)

@@ -605,7 +605,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
             if (refreshFunctionKeys)
                 _functionKeys = _smc.GetFunctionKeys(_smc.CurrentAccessType);
            
-            _functionKeyRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FunctionKey);
+            _functionKeyRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FuncKey);
             if (_functionKeyRegisters == null) return;
 
             foreach (var r in _functionKeyRegisters)
@@ -797,7 +797,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         {
             // The server move happens first, then the local KeyID is updated to match. The old
             // register id must be computed before KeyID changes.
-            _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.FunctionKey, GetRegisterId(existingFunctionKey), neweRegisterId, RegisterSetOptions.BasicData);
+            _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.FuncKey, GetRegisterId(existingFunctionKey), neweRegisterId, RegisterSetOptions.BasicData);
             existingFunctionKey.KeyID = neweRegisterId;
         }
 
@@ -988,10 +988,10 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         private void RemoveFunctionKey(FunctionKey key)
         {
             if (key == null) return;
-            var regs = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FunctionKey); // get the list of all function keys
+            var regs = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FuncKey); // get the list of all function keys
             var exists = regs.Any(x => x.LookupID == key.Id);
             if (exists)
-                _smc.RemoveRegisterIDAndData(_smc.CurrentAccessType, RegTypes.FunctionKey, new[] { GetRegisterId(GetPositionFromId(key.KeyID)) });
+                _smc.RemoveRegisterIDAndData(_smc.CurrentAccessType, RegTypes.FuncKey, new[] { GetRegisterId(GetPositionFromId(key.KeyID)) });
         }
 
         public List<FunctionKey> GetSelectedFunctionKeyList() => GetSelectedValues<FunctionKey>().ToList();
@@ -1063,7 +1063,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                             OnImport?.Invoke(); //add from file, take it from here and inject into the the currently selected function key
                         break;
                     case "AutoConfig":
-                        _smc.RegisterDataAutoMap(_smc.CurrentAccessType, RegTypes.FunctionKey);
+                        _smc.RegisterDataAutoMap(_smc.CurrentAccessType, RegTypes.FuncKey);
                         break;
                     case "AddSalvo":
                     case "AddStillLoader":
@@ -1110,8 +1110,8 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                             // must be pushed to the server before the register points at them.
                             _functionKeys.AddNewID(k);
                             PushFunctionKeys();
-                            _smc.SetRegister(_smc.CurrentAccessType, RegTypes.FunctionKey, GetRegisterId(k),
-                                new Register(RegTypes.FunctionKey, k.Id, k.Name), RegisterSetOptions.Basic);
+                            _smc.SetRegister(_smc.CurrentAccessType, RegTypes.FuncKey, GetRegisterId(k),
+                                new Register(RegTypes.FuncKey, k.Id, k.Name), RegisterSetOptions.Basic);
                             UpdateData();
                             OnPropertyInfoClicked(new FunctionKeyInfo(k));
                         }
@@ -1152,13 +1152,13 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
             newFunctionKey.Page = newRegisterId.Page;
 
             var regId = _functionKeys.AddNewID(newFunctionKey);
-            var reg = new Register(RegTypes.FunctionKey, regId, newFunctionKey.Name);
+            var reg = new Register(RegTypes.FuncKey, regId, newFunctionKey.Name);
 
-            _smc.SetRegister(_smc.CurrentAccessType, RegTypes.FunctionKey, newRegisterId, reg,
+            _smc.SetRegister(_smc.CurrentAccessType, RegTypes.FuncKey, newRegisterId, reg,
                              RegisterSetOptions.BasicData);
             // Re-read the registers after each set, so later availability checks in the same batch
             // see this cell as taken.
-            _functionKeyRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FunctionKey);
+            _functionKeyRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FuncKey);
 
             return true;
         }

@@ -43,7 +43,7 @@ namespace Vista.Controls.Grids3.RouterPatch
                 for (int x = 0; x < router.Outputs; x++)
                 {
                     if (!patches.Any(patch => patch.RouterOutput == x))
-                        patches.Add(new FenvoRix.RouterPatch { DownstreamRouterID = int.MinValue, RouterOutput = x, DownstreamRouterInput = -1 });
+                        patches.Add(new Vista.Peripherals.Routers.RouterPatch { DownstreamRouterID = int.MinValue, RouterOutput = x, DownstreamRouterInput = -1 });
                 }
                 // Subtraction is safe here because output numbers run from zero up.
                 patches.Sort((x, y) => x.RouterOutput - y.RouterOutput);
@@ -55,10 +55,10 @@ namespace Vista.Controls.Grids3.RouterPatch
 
                 foreach (var r in routers)
                 {
-                    if (r.Id != router.Id)
-                        list.Add(r.Id, r.Name);
+                    if (r.ID != router.ID)
+                        list.Add(r.ID, r.Name);
                 }
-                if (router.IsInternalCrosspoint())
+                if (router.IsX20InternalCrosspoint())
                 {
                     list.Add(-2, "Direct to Layer (Linear Cut)");
                     btnShowProperties.IsEnabled = false;
@@ -75,7 +75,7 @@ namespace Vista.Controls.Grids3.RouterPatch
 
                 // Internal crosspoints can be viewed but not edited, and their Disconnect All and
                 // Properties buttons are disabled.
-                grid.IsReadOnly = router.IsInternalCrosspoint();
+                grid.IsReadOnly = router.IsX20InternalCrosspoint();
             }
             catch (Exception ex)
             {
@@ -90,7 +90,7 @@ namespace Vista.Controls.Grids3.RouterPatch
             {
                 // Clears every output link and then sends the whole router back to the system
                 // manager.
-                router.ClearRouterOutputPatch();
+                router.Patch.Clear();
                 smc.AddRouters(smc.CurrentAccessType, new List<RouterData> { router });
             }
             cbRouter_SelectionChanged(this, null);
@@ -101,7 +101,7 @@ namespace Vista.Controls.Grids3.RouterPatch
             var router = cbRouter.SelectedValue as RouterData;
             if (smc != null && router != null)
             {
-                RouterSelectionForm form = new RouterSelectionForm(smc, router.Id);
+                RouterSelectionForm form = new RouterSelectionForm(smc, router.ID);
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     RouterPatchHelper.BuildDefaultPatch(smc, router, form.SelectedRouter);
@@ -147,7 +147,7 @@ namespace Vista.Controls.Grids3.RouterPatch
         public void OnDataObjectChanged(DataObjectChangedEventArgs e)
         {
             // This is a bit-flag test, so a change that also touches other types still refreshes.
-            if ((e.ChangeTypes & DataObjectChangeType.Router) > 0)
+            if ((e.ChangeTypes & DataTypes.Routers) > 0)
             {
                 refreshData();
             }
@@ -172,7 +172,7 @@ namespace Vista.Controls.Grids3.RouterPatch
                     var selected = cbRouter.SelectedValue as RouterData;
                     RouterData sSelected = null;
                     if (selected != null)
-                        sSelected = routers.FirstOrDefault(r => r.Id == selected.Id);
+                        sSelected = routers.FirstOrDefault(r => r.ID == selected.ID);
                     cbRouter.ItemsSource = routers;
                     if (sSelected != null)
                         cbRouter.SelectedValue = sSelected;
@@ -196,7 +196,7 @@ namespace Vista.Controls.Grids3.RouterPatch
             if (e.EditAction == GridViewEditAction.Commit)
             {
                 var router = cbRouter.SelectedValue as RouterData;
-                var patch = ((GridViewCellBase)e.Cell).ParentRow.DataContext as FenvoRix.RouterPatch;
+                var patch = ((GridViewCellBase)e.Cell).ParentRow.DataContext as Vista.Peripherals.Routers.RouterPatch;
                 if (patch != null && router != null)
                 {
                     if (e.EditingElement is TextBox)
@@ -221,15 +221,15 @@ namespace Vista.Controls.Grids3.RouterPatch
                     {
                         // The edit is applied to a freshly fetched router, not to the combo box
                         // item.
-                        router = routers.FirstOrDefault(r => r.Id == router.Id);
+                        router = routers.FirstOrDefault(r => r.ID == router.ID);
                         if (router != null)
                         {
                             // Only -1 or an existing router id is stored. Anything else, including
                             // "Not Connected" (int.MinValue) and -2, clears that output.
-                            if (patch.DownstreamRouterID == -1 || routers.FirstOrDefault(r => r.Id == patch.DownstreamRouterID) != null)
+                            if (patch.DownstreamRouterID == -1 || routers.FirstOrDefault(r => r.ID == patch.DownstreamRouterID) != null)
                                 router.SetRouterOutputPatch(patch.RouterOutput, patch.DownstreamRouterID, patch.DownstreamRouterInput);
                             else
-                                router.ClearRouterOutputPatch(patch.RouterOutput);
+                                router.Patch.Remove(patch.RouterOutput);
 
                             router = new RouterData(router);
 
