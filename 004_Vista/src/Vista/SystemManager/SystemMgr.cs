@@ -1124,7 +1124,7 @@ namespace Vista.SystemManager
 				{
 					try
 					{
-						SR208 masterSwitcher = SR208.Create();
+						SourceMaster masterSwitcher = SourceMaster.Create();
 						masterSwitcher.MasterIP = IPAddress.Parse(configFile.MasterSourceMasterIP);
 						masterSwitcher.SlaveIP = IPAddress.Parse(configFile.SlaveSourceMasterIP);
 					}
