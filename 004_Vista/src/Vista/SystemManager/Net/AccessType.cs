@@ -7,6 +7,7 @@ namespace Vista.SystemManager.Net
     public enum AccessType
     {
         None = 0,
+        Unconnected = None,
         Local = 1,
         Remote = 2,
         Both = Local | Remote
