@@ -51,7 +51,7 @@ namespace Vista.Controls.PropertyPanels
         /// <summary>
         /// Devices cache.
         /// </summary>
-        private SortedCollection<ControlDevice> controlDevices = null;
+        private System.Collections.SortedList controlDevices = null;
 
         /// <summary>
         /// True while the controls are being loaded from the device.
@@ -73,7 +73,7 @@ namespace Vista.Controls.PropertyPanels
                     controlDevices = smc.GetDevices(smc.CurrentAccessType);
                 
                 // The index is -1 when no infoObject is set.
-                return (controlDevices == null) ? null : controlDevices[index];
+                return (controlDevices == null) ? null : (ControlDevice)controlDevices[index];
             }
         }
 
@@ -205,10 +205,10 @@ namespace Vista.Controls.PropertyPanels
         protected override void OnDataObjectChanged(object sender, DataObjectChangedEventArgs e)
         {
             // Only device-set changes refresh this panel. Other data changes are ignored.
-            if (smc == null || (e.ChangeTypes & DataTypes.DeviceSet) == 0)
+            if (smc == null || (e.ChangeTypes & DataTypes.Devices) == 0)
                 return;
 
-            if ((e.ChangeTypes & DataTypes.DeviceSet) > 0)
+            if ((e.ChangeTypes & DataTypes.Devices) > 0)
             {
                 controlDevices = smc.GetDevices(smc.CurrentAccessType);
                 pushToControls();
