@@ -31,6 +31,19 @@ namespace Vista.SystemManager.Net
     /// </summary>
     public class ClientUdpInterface
     {
+        /// <summary>A server as its control port names it.</summary>
+        public class ServerInfo
+        {
+            public string Name { get; set; }
+        }
+
+        /// <summary>One frame of a server: its ID and the software version it runs.</summary>
+        public class FrameInformation
+        {
+            public int FrameID { get; set; }
+            public Version Version { get; set; }
+        }
+
         public const int DefaultControlPort = 11116;
         private const int answerTimeout = 2000;
 
