@@ -35,7 +35,7 @@ namespace Vista.Controls
             RouterInput = source.RouterInput;
             InputConfigID = source.InputConfigID;
             PreferredLayerID = source.PreferredLayer;
-            DirectToLayer = source.DirectToLayer;
+            DirectToLayer = source.RouterID < 0 && source.RouterInput >= 0; // no router: the input is the layer's own
             UseBackup = source.UseBackup;
             BackupType = String.IsNullOrEmpty(source.BackupSource) ? BackupType.None : BackupType.Source;
             UpdateInfoString(data);
