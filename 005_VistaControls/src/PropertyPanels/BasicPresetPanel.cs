@@ -111,7 +111,7 @@ namespace Vista.Controls.PropertyPanels
 				// current is replaced by the edited copy, so later comparisons start from what was
 				// sent.
 				current = newbp;
-				smc.AddBasicPreset(smc.CurrentAccessType, newbp.Id, newbp);
+				smc.AddBasicPreset(smc.CurrentAccessType, newbp.ID, newbp);
 			}
 		}
 		#endregion
@@ -319,7 +319,7 @@ namespace Vista.Controls.PropertyPanels
 				for (int i = 0; i < pixelSpaces.Count; i++)
 				{
 					FenvoRix.PixelSpace ps = pixelSpaces[i];
-					wf.AddRect(g, ps.Rect, previewColor, 1, previewImage.Size.ToCDSSizeI());
+					wf.AddRect(g, ps.Rect, previewColor, 1, previewImage.Size);
 				}
 
 
@@ -350,14 +350,13 @@ namespace Vista.Controls.PropertyPanels
 
 					System.Drawing.Rectangle targetRect = emptyLayer.GetAbsoluteRectangle();
 
-					wf.AddRect(g, targetRect, targetColor, 1, previewImage.Size.ToCDSSizeI());
+					wf.AddRect(g, targetRect, targetColor, 1, previewImage.Size);
 
 					CloneMode cm = bpe.KeyFrame.CloneMode;
 
-					if (cm != CloneMode.None)
+					if (cm != CloneMode.Off)
 					{
-						emptyLayer.GetCloneRectangles(targetRect).ForEach(r =>
-								wf.AddRect(g, r, cloneColor, 1, previewImage.Size.ToCDSSizeI()));
+						wf.AddRect(g, emptyLayer.GetCloneRectangle(targetRect), cloneColor, 1, previewImage.Size);
 					}
 				}
 			}
