@@ -207,13 +207,13 @@ namespace Vista.Controls.PropertyPanels.CommonControls
     /// Builds a timing from the width, height, interlace, refresh and reduced-blanking controls
     /// each time it is read.
     /// </summary>
-    public CDS.Edid.VesaCVT12Generator3 SelectedVesaFormat
+    public VesaFormat SelectedVesaFormat
     {
       get
       {
         return VesaFormats.GenerateVesaFormat( (int)this.udVesaHActive.Value, (int)this.udVesaVActive.Value, this.chkInterlaced.Checked, 
           ((VerticalRefreshRate)cbVesaRefresh.SelectedItem.Value).ToSingle(),
-          this.chkVesaReduceBlanking.Checked, false );
+          this.chkVesaReduceBlanking.Checked );
       }
     }
 
