@@ -9,6 +9,7 @@ using Vista.Extensions;
 using Vista.Diagnostics;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
+using Telerik.WinControls.UI.Data;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Controls.Extensions;
