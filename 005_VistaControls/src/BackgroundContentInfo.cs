@@ -28,7 +28,7 @@ namespace Vista.Controls
         /// <summary>
         /// The content must not be null, because its name, id and thumbnail are read here.
         /// </summary>
-        public BackgroundContentInfo(BackgroundContent content, string pixelSpaceName) : base(content.Name, content.Id)
+        public BackgroundContentInfo(BackgroundContent content, string pixelSpaceName) : base(content.Name, content.ID)
         {
             Content = content;
             this.thumbnail = content.Thumbnail;

@@ -10,7 +10,7 @@ namespace Vista.Controls
         /// <summary>
         /// Only the name and id are kept; the preset object itself is not stored.
         /// </summary>
-        public BasicPresetInfo(BasicPreset basicPreset) : base(basicPreset.Name, basicPreset.Id)
+        public BasicPresetInfo(BasicPreset basicPreset) : base(basicPreset.Name, basicPreset.ID)
         {
         }
     }

@@ -14,7 +14,7 @@ namespace Vista.Controls
         {
         }
 
-        public CommandKeyInfo(CommandKey command) : base(command.DisplayText, command.Id, command.KeyID)
+        public CommandKeyInfo(CommandKey command) : base(command.DisplayText, command.ID, command.KeyID)
         {
         }
     }

@@ -17,7 +17,7 @@ namespace Vista.Controls
         /// <summary>
         /// The base receives the index and the effect's id; effect must not be null.
         /// </summary>
-        public EffectEditInfo(int index, Effect effect, int layerID) : base(effect.Name, index, effect.Id)
+        public EffectEditInfo(int index, Effect effect, int layerID) : base(effect.Name, index, effect.ID)
         {
             this.layerID = layerID;
             this.effect = effect;

@@ -236,7 +236,7 @@ namespace Vista.Controls
                 foreach (var treatment in treatments)
                 {
                     // Id -1 marks imported items as new so they do not collide with existing ids.
-                    treatment.Id = -1;
+                    treatment.ID = -1;
 
                     if (treatment.BorderActive && treatment.BorderShapeSource == ShapeSource.Image && treatment.BorderShapeFile.IsNotNullOrEmpty())
                     {
@@ -342,7 +342,7 @@ namespace Vista.Controls
 
                 foreach (var functionKey in functionKeys)
                 {
-                    functionKey.Id = -1;
+                    functionKey.ID = -1;
 
                     if (functionKey is StillLoaderKey slk)
                     {

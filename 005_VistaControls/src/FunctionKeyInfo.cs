@@ -10,7 +10,7 @@ namespace Vista.Controls
         /// <summary>
         /// Only the key's name and id are kept; the key object itself is not stored.
         /// </summary>
-        public FunctionKeyInfo(FunctionKey key) : base(key.Name, key.Id)
+        public FunctionKeyInfo(FunctionKey key) : base(key.Name, key.ID)
         {
         }
     }

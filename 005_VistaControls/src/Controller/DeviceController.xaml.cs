@@ -157,7 +157,7 @@ namespace Vista.Controls.Controller
 							}
 
 							device.ThruBlack = tblack;
-							smc.SetDevice(smc.CurrentAccessType, device.Id, device);
+							smc.SetDevice(smc.CurrentAccessType, device.ID, device);
 						}
 					}
 					break;
@@ -217,7 +217,7 @@ namespace Vista.Controls.Controller
 					bool first = true;
 					bool morph = true;
 					// Iterates keys so the ID sent with SetDevice is the collection key rather
-					// than device.Id.
+					// than device.ID.
 					foreach (int id in activeDevices.Keys)
 					{
 						ControlDevice device = activeDevices[id];

@@ -113,7 +113,7 @@ namespace Vista.Controls.DisplaySimulator
                     {
                         stack.pixelSpaces.Add(new BindableDrawingPixelSpace(pixelSpace));
                         //get preview if it exists
-                        DrawingPixelSpace preview = data.GetPreviewPixelSpace(pixelSpace.Id);
+                        DrawingPixelSpace preview = data.GetPreviewPixelSpace(pixelSpace.ID);
                         if (preview != null)
                             stack.pixelSpaces.Add(new BindableDrawingPixelSpace(preview));
                         isStackedWithAnotherPS = true;
@@ -126,7 +126,7 @@ namespace Vista.Controls.DisplaySimulator
                     PixelSpaceStackup ss = new PixelSpaceStackup(stackups.Count);
                     ss.pixelSpaces.Add(new BindableDrawingPixelSpace(pixelSpace));
                     //get preview if it exists
-                    DrawingPixelSpace preview = data.GetPreviewPixelSpace(pixelSpace.Id);
+                    DrawingPixelSpace preview = data.GetPreviewPixelSpace(pixelSpace.ID);
                     if (preview != null) 
                         ss.pixelSpaces.Add(new BindableDrawingPixelSpace(preview));
                     stackups.Add(ss);
@@ -178,7 +178,7 @@ namespace Vista.Controls.DisplaySimulator
             foreach (BindableDrawingPixelSpace pixelSpace in pixelSpaces)
             {
                 PixelSpace ps = (PixelSpace)pixelSpace;
-                if (ps.Id == pixelSpaceID)
+                if (ps.ID == pixelSpaceID)
                     return true;
             }
             return false;

@@ -304,7 +304,7 @@ namespace Vista.Controls.DisplaySimulator
             if(pixlSpace != null && drawingData?.MixEffects != null)
                 {
                 // try to get it from program space (Live Update mode)
-                var id = (drawingData.GetProgramPixelSpace(pixlSpace.ID) as Common.PixelSpace)?.Id ?? pixlSpace.ID;
+                var id = (drawingData.GetProgramPixelSpace(pixlSpace.ID) as Common.PixelSpace)?.ID ?? pixlSpace.ID;
                 var mix = drawingData.MixEffects.Values.FirstOrDefault(m => m.Type == MixEffectType.Background && m.BackgroundPixelSpaceId == id);
 
                 if(mix != null)
@@ -364,7 +364,7 @@ namespace Vista.Controls.DisplaySimulator
                     {
                         var mixEffect = getBackgroundMixEffect(param).MixEffect;
                         if (mixEffect != null)
-                            smc.TransitionMixEffect(smc.CurrentAccessType, viewModel.Duration, mixEffect.Id);
+                            smc.TransitionMixEffect(smc.CurrentAccessType, viewModel.Duration, mixEffect.ID);
                     },
                     (param) =>
                     {
@@ -493,7 +493,7 @@ namespace Vista.Controls.DisplaySimulator
                         var bus = info.Bus;
                         var isFrozen = info.IsFrozen;
                         if (mixEffect != null)
-                            smc.SetMixEffectFreeze(smc.CurrentAccessType, bus, !isFrozen, mixEffect.Id);
+                            smc.SetMixEffectFreeze(smc.CurrentAccessType, bus, !isFrozen, mixEffect.ID);
                     },
                     (param) =>
                     {
@@ -686,11 +686,11 @@ namespace Vista.Controls.DisplaySimulator
                     if (pixlSpace.IsProgram)
                         return true;
 
-                    pixlSpace = drawingData.GetProgramPixelSpace(pixlSpace.Id);
+                    pixlSpace = drawingData.GetProgramPixelSpace(pixlSpace.ID);
 
                     if (pixlSpace != null)
                         {
-                        pixelSpaceID = pixlSpace.Id;
+                        pixelSpaceID = pixlSpace.ID;
                         // A load aimed at a non-program pixel space swaps buffers when it is
                         // mapped to program. For example, Next on that space becomes Current on
                         // program, and Current becomes Next.
@@ -872,7 +872,7 @@ namespace Vista.Controls.DisplaySimulator
                                 var treatment = new Treatment(kf.KeyFrame);
                                 // The id is set before the dialog values are applied and the
                                 // treatment is sent.
-                                treatment.Id = -1;
+                                treatment.ID = -1;
                                 dlg.ApplyToTreatment(treatment);
                                 smc.AddTreatment(smc.CurrentAccessType, treatment);
                                 }

@@ -660,7 +660,7 @@ using Vista.SystemManager.Net;
                     // Each non-preview pixel space may be followed directly by its preview partner
                     // on the next row. Previews are never listed on their own, because the
                     // IsPreview check above skips them.
-                    var dps = drawingData.GetPreviewPixelSpace(ps.Id);
+                    var dps = drawingData.GetPreviewPixelSpace(ps.ID);
                     if (dps == null)
                     {
                         continue;

@@ -74,7 +74,7 @@ namespace Vista.Controls.Grids2
             if (reg.Name.IsNullOrEmpty()) return null;
 
             var data = smc.DrawingData;
-            var bc = backgroundContents?.FirstOrDefault(content => content.Id == reg.LookupID);
+            var bc = backgroundContents?.FirstOrDefault(content => content.ID == reg.LookupID);
 
             if (bc == null || data == null) return null;
 
@@ -153,7 +153,7 @@ namespace Vista.Controls.Grids2
         {
             if (files?.Length > 0)
             {
-                string waitMessage = $"Adding {files.Length} background still image(s) to PixelSpace ID {pixelSpace.Id}.";
+                string waitMessage = $"Adding {files.Length} background still image(s) to PixelSpace ID {pixelSpace.ID}.";
                 // A missing register id is sent as -1.
                 AddStillsState state = new AddStillsState() { PixelSpace = pixelSpace, RegisterID = registerId ?? -1, Files = files };
 
@@ -224,10 +224,10 @@ namespace Vista.Controls.Grids2
                         // A file whose name matches a still already on this PixelSpace, ignoring
                         // case, is skipped with a warning and does not count as an error.
                         if (existingStills != null && existingStills.OfType<BackgroundStill>()
-                                .Any(s => s.PixelSpaceID == state.PixelSpace.Id
+                                .Any(s => s.PixelSpaceID == state.PixelSpace.ID
                                        && stillName.Equals(s.FileName, StringComparison.InvariantCultureIgnoreCase)))
                         {
-                            TraceQueue.Warn(this, $"A background still named {stillName} already exists in PixelSpace ID {state.PixelSpace.Id}.  Skipping this file.");
+                            TraceQueue.Warn(this, $"A background still named {stillName} already exists in PixelSpace ID {state.PixelSpace.ID}.  Skipping this file.");
                             // The uploaded file stays on the server and no register is used for
                             // it.
                             continue;
@@ -239,7 +239,7 @@ namespace Vista.Controls.Grids2
                             Name = Path.GetFileNameWithoutExtension(source),
                             FileName = Path.GetFileName(remote),
                             Thumbnail = Path.GetFileName(remote),
-                            PixelSpaceID = state.PixelSpace.Id
+                            PixelSpaceID = state.PixelSpace.ID
                         };
 
                         // Passing 50 puts the bar at the midpoint of the second stage for this
@@ -432,7 +432,7 @@ namespace Vista.Controls.Grids2
                 SelectedPixelSpaceID = pixelSpaceId ?? -1
             };
 
-            if(pixelSpaceId.HasValue && pixelSpacesOnFrameWithBackground.Any(ps => ps.Id == pixelSpaceId.Value))
+            if(pixelSpaceId.HasValue && pixelSpacesOnFrameWithBackground.Any(ps => ps.ID == pixelSpaceId.Value))
             {
                 dialog.SelectedPixelSpaceID = pixelSpaceId.Value;
                 dialog.SelectedPixelSpaceIsReadOnly = true;
@@ -463,7 +463,7 @@ namespace Vista.Controls.Grids2
 
                 foreach (var freeze in mesUsingBackSource)
                 {
-                    smc.SetMixEffectFreeze(smc.CurrentAccessType, freeze.Bus, true, freeze.MixEffect.Id);
+                    smc.SetMixEffectFreeze(smc.CurrentAccessType, freeze.Bus, true, freeze.MixEffect.ID);
                 }
 
                 wasFrozen = true;
@@ -478,7 +478,7 @@ namespace Vista.Controls.Grids2
                 {
                     foreach (var freeze in mesUsingBackSource)
                     {
-                        smc.SetMixEffectFreeze(smc.CurrentAccessType, freeze.Bus, false, freeze.MixEffect.Id);
+                        smc.SetMixEffectFreeze(smc.CurrentAccessType, freeze.Bus, false, freeze.MixEffect.ID);
                     }
                 }
                 return false;
@@ -492,7 +492,7 @@ namespace Vista.Controls.Grids2
             {
                 foreach (var freeze in mesUsingBackSource)
                 {
-                    smc.SetMixEffectFreeze(smc.CurrentAccessType, freeze.Bus, false, freeze.MixEffect.Id);
+                    smc.SetMixEffectFreeze(smc.CurrentAccessType, freeze.Bus, false, freeze.MixEffect.ID);
                 }
             }
 
@@ -567,7 +567,7 @@ namespace Vista.Controls.Grids2
         {
             var pixelSpaces = smc.GetPixelSpaces(smc.CurrentAccessType);
             var bgContents = smc.GetBackgroundContents(smc.CurrentAccessType);
-            return pixelSpaces.Where(ps => bgContents.Any(bc => bc.PixelSpaceID == ps.Id)).ToList();
+            return pixelSpaces.Where(ps => bgContents.Any(bc => bc.PixelSpaceID == ps.ID)).ToList();
         }
 
         protected override bool removeRegisterIDAndData(List<int> registerIDs)
@@ -587,7 +587,7 @@ namespace Vista.Controls.Grids2
 
             // Ids and names are joined, e.g. "3-Main", so renaming a PixelSpace also counts as a
             // change.
-            string[] pixelSpaces = data.PixelSpaces?.Values.Select(ps => $"{ps.Id}-{ps.Name}").ToArray();
+            string[] pixelSpaces = data.PixelSpaces?.Values.Select(ps => $"{ps.ID}-{ps.Name}").ToArray();
 
             // The change event fires only when the PixelSpace set differs from the last update,
             // not on every drawing update.
@@ -601,7 +601,7 @@ namespace Vista.Controls.Grids2
             // to-air. Only the first mix effect on the content's PixelSpace is considered.
             setCellTalliesForInfoType<BackgroundContentInfo>(data, (info) =>
             {
-                var bc = backgroundContents.FirstOrDefault(content => content.Id == info.ID);
+                var bc = backgroundContents.FirstOrDefault(content => content.ID == info.ID);
 
                 if(bc != null)
                 {

@@ -326,7 +326,7 @@ namespace Vista.Controls.Grids2
                             // copied source is pointed at that ID.
                             inputConfigs.AddNewID(newInputConfig);
                             smc.AddInputConfig(smc.CurrentAccessType, newInputConfig);
-                            src.InputConfigID = newInputConfig.Id;
+                            src.InputConfigID = newInputConfig.ID;
                         }
                     }
                 }

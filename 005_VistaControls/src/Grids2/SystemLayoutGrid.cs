@@ -203,7 +203,7 @@ namespace Vista.Controls.Grids2
           {
             if (ps.IsTouching(rect))
             {
-              int id = ps.Id;
+              int id = ps.ID;
               if(!psCountsPerVirtualPS.ContainsKey(id))
                 psCountsPerVirtualPS.Add(id, 0);
               psCountsPerVirtualPS[id]++;
@@ -285,7 +285,7 @@ namespace Vista.Controls.Grids2
             {
               // A preview cell is placed only if its program pixel space was placed above, so
               // preview columns follow the program columns of the same group.
-              if (pixelSpacesSorted.ContainsKey(pgmPixelSpace.Id))
+              if (pixelSpacesSorted.ContainsKey(pgmPixelSpace.ID))
               {
                 PixelSpaceInfo info = new PixelSpaceInfo(data.GetPixelSpace(pixelSpaceID));
                 PixelSpaceCell cell = new PixelSpaceCell(psView, info);

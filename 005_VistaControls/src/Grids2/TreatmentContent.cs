@@ -50,7 +50,7 @@ namespace Vista.Controls.Grids2
             {
                 Treatment t = new Treatment(new KeyFrame());
                 // An Id of -1 marks a treatment that has not yet been given an ID.
-                t.Id = -1;
+                t.ID = -1;
                 t.Name = "Treatment " + (i + 1).ToString();
                 smc.AddTreatment(smc.CurrentAccessType, t);
             }
@@ -94,11 +94,11 @@ namespace Vista.Controls.Grids2
             } while (usedNames.Contains(newName));
             
             Treatment new_treatment = new Treatment(treatment);
-            new_treatment.Id = -1;
+            new_treatment.ID = -1;
             new_treatment.Name = newName;
 
             // AddNewID must run before the Register is built, because the register stores
-            // new_treatment.Id.
+            // new_treatment.ID.
             _treatments.AddNewID(new_treatment);
 
             int position;
@@ -111,7 +111,7 @@ namespace Vista.Controls.Grids2
                 position = newPositionIndex;
             }
 
-            Register reg = new Register(RegTypes.Treatment, new_treatment.Id, newName);
+            Register reg = new Register(RegTypes.Treatment, new_treatment.ID, newName);
             // The register is set before the treatment is added, in the same order used by
             // createTreatment and AddFromFile.
             smc.SetRegister(smc.CurrentAccessType, RegTypes.Treatment, position, reg, RegisterSetOptions.Unlocked);
@@ -121,7 +121,7 @@ namespace Vista.Controls.Grids2
         protected override void AddDefaultItem( int row)
         {         
             Treatment t = new Treatment(new KeyFrame());
-            t.Id = -1;
+            t.ID = -1;
             t.Name = "Untitled";
             smc.AddTreatment(smc.CurrentAccessType, t);
         }
@@ -202,7 +202,7 @@ namespace Vista.Controls.Grids2
             if (iData != null && iData.GetDataPresent(typeof(KeyFrame)))
                 canPasteClipboard = true;
 
-            if (_treatments != null && popupInfo != null && _treatments.DefaultTreatment != null && _treatments.DefaultTreatment.Id == popupInfo.ID)
+            if (_treatments != null && popupInfo != null && _treatments.DefaultTreatment != null && _treatments.DefaultTreatment.ID == popupInfo.ID)
                 isDefaultTreatment = true;
 
             menu.Commands["Add"].IsEnabled = haveLayers;
@@ -315,7 +315,7 @@ namespace Vista.Controls.Grids2
 
             // IDs not present in the list are dropped.
             var treatments = contentIds.Where(id => _treatments.Keys.Contains(id))
-                .Select(id => _treatments.FirstOrDefault(x => x.Id == id)).ToList();
+                .Select(id => _treatments.FirstOrDefault(x => x.ID == id)).ToList();
 
             string filename = OpenSaveDialog.SaveFile(ParentForm, FileType.Treatment, "TreatmentPackage");
 
@@ -366,7 +366,7 @@ namespace Vista.Controls.Grids2
                 var treatments = smc.GetTreatmentList(smc.CurrentAccessType);
                 treatments.AddNewID(t);
 
-                var reg = new Register(RegTypes.Treatment, t.Id, t.Name);
+                var reg = new Register(RegTypes.Treatment, t.ID, t.Name);
                 smc.SetRegister(smc.CurrentAccessType, RegTypes.Treatment, registerID, reg, RegisterSetOptions.Unlocked);
                 smc.AddTreatment(smc.CurrentAccessType, t);
 
@@ -420,7 +420,7 @@ namespace Vista.Controls.Grids2
                 }
 
                 t.CopyFrom(keyFrame);
-                t.Id = reg.LookupID;
+                t.ID = reg.LookupID;
 
                 smc.AddTreatment(smc.CurrentAccessType, t);
                 
@@ -485,10 +485,10 @@ namespace Vista.Controls.Grids2
 
                     Treatment t = new Treatment(kf);
                     ntd.ApplyToTreatment(t);
-                    t.Id = -1;
+                    t.ID = -1;
                     tl.AddNewID(t);
 
-                    Register reg = new Register(RegTypes.Treatment, t.Id, t.Name);
+                    Register reg = new Register(RegTypes.Treatment, t.ID, t.Name);
                     smc.SetRegister(smc.CurrentAccessType, RegTypes.Treatment, registerID, reg, RegisterSetOptions.Unlocked);
                     smc.AddTreatment(smc.CurrentAccessType, t);
                 }
@@ -508,7 +508,7 @@ namespace Vista.Controls.Grids2
 
             StringBuilder info = new StringBuilder();
 
-            if (_treatments != null && t.Id == _treatments.DefaultTreatmentID)
+            if (_treatments != null && t.ID == _treatments.DefaultTreatmentID)
                 info.Append("(DEFAULT) (");
             else
                 info.Append("(");

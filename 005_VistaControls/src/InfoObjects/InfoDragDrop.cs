@@ -233,7 +233,7 @@ namespace Vista.Controls.InfoObjects
                             if (pixelSpace.IsAllProgram && pixelSpace.Rect.IntersectsWith(psInput.Rect))
                             {
                                 firstProgramPS = pixelSpace;
-                                prevPS = dd.GetPreviewPixelSpace( pixelSpace.Id);
+                                prevPS = dd.GetPreviewPixelSpace( pixelSpace.ID);
                                 break;
                             }
                         }
@@ -243,10 +243,10 @@ namespace Vista.Controls.InfoObjects
                         if(firstProgramPS==null)
                         {
                             firstProgramPS = psInput;
-                            prevPS = dd.GetPreviewPixelSpace(firstProgramPS.Id);
+                            prevPS = dd.GetPreviewPixelSpace(firstProgramPS.ID);
                         }
 
-                        else prevPS = dd.GetPreviewPixelSpace(firstProgramPS.Id);
+                        else prevPS = dd.GetPreviewPixelSpace(firstProgramPS.ID);
     
 
                         if (firstProgramPS == null)
@@ -501,7 +501,7 @@ namespace Vista.Controls.InfoObjects
                                     return false;
 
                                 psBus = MixEffectBus.Preview;
-                                psIDForME = drawingPSForDrop.Id;
+                                psIDForME = drawingPSForDrop.ID;
                             }
 
 
@@ -521,7 +521,7 @@ namespace Vista.Controls.InfoObjects
                             {
                                 //Load the background content and apply
                                 BackgroundContent content = smc.GetBackgroundContent(smc.CurrentAccessType, bgInfo.ID);
-                                smc.ApplyContentToMixEffect(smc.CurrentAccessType, me.Id, psBus, content);
+                                smc.ApplyContentToMixEffect(smc.CurrentAccessType, me.ID, psBus, content);
                             }
 
                             return true;
@@ -557,7 +557,7 @@ namespace Vista.Controls.InfoObjects
                             IOutputConfigOpMon opMon = ocTo as IOutputConfigOpMon;
                             if (opMon != null)
                             {
-                                opMon.SetAsOpMon(psTo, dd.GetPreviewPixelSpace(psTo.Id));
+                                opMon.SetAsOpMon(psTo, dd.GetPreviewPixelSpace(psTo.ID));
                                 smc.ApplyOutputConfig(smc.CurrentAccessType, outInfo1.ID, ocTo);
                                 return true;
                             }

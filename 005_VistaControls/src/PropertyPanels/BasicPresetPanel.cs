@@ -111,7 +111,7 @@ namespace Vista.Controls.PropertyPanels
 				// current is replaced by the edited copy, so later comparisons start from what was
 				// sent.
 				current = newbp;
-				smc.AddBasicPreset(smc.CurrentAccessType, newbp.Id, newbp);
+				smc.AddBasicPreset(smc.CurrentAccessType, newbp.ID, newbp);
 			}
 		}
 		#endregion
@@ -333,7 +333,7 @@ namespace Vista.Controls.PropertyPanels
 					PixelSpace ps = null;
 
 					foreach (PixelSpace ds in pixelSpaces)
-						if (ds.Id == bpe.PixelSpaceID)
+						if (ds.ID == bpe.PixelSpaceID)
 						{
 							ps = ds;
 							break;

@@ -198,10 +198,10 @@ namespace Vista.Controls.PropertyPanels
 				{
 					// Every command-key register whose LookupID matches this key is renamed, so
 					// the register list and the key keep the same name.
-					if (reg.LookupID == current.Id)
+					if (reg.LookupID == current.ID)
 					{
 						reg.Name = txtName.Text;
-						smc.SetRegister(smc.CurrentAccessType, RegTypes.CommandKeys, reg.Id, reg);
+						smc.SetRegister(smc.CurrentAccessType, RegTypes.CommandKeys, reg.ID, reg);
 					}
 				}
 			}
@@ -249,7 +249,7 @@ namespace Vista.Controls.PropertyPanels
 			base.OnScriptChanged(sender, script);
 
 			// The panel reloads only when the changed script is the one being edited.
-			if (script != null && current != null && script.Id == current.ScriptID)
+			if (script != null && current != null && script.ID == current.ScriptID)
 			{
 				OnInfoBaseChanged();
 			}

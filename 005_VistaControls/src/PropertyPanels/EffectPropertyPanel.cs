@@ -1235,7 +1235,7 @@ namespace Vista.Controls.PropertyPanels
                 if (ef == null)
                     return;
 
-                ef.Id = this.EffectID;
+                ef.ID = this.EffectID;
                 ef.Name = this.txtName.Text;
                 ef.MotionType = (CalcType)this.cbMotionType.SelectedValue;
                 ef.SpeedType = (CalcType)this.cbSpeedType.SelectedValue;

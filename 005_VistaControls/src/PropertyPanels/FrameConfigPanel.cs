@@ -68,12 +68,12 @@ namespace Vista.Controls.PropertyPanels
 					Enabled = false;
 					return;
 				}
-				UpdateMinMaxOfMasterFrameId(fc.Id);			//must be before setting master frame
+				UpdateMinMaxOfMasterFrameId(fc.ID);			//must be before setting master frame
 
 				Enabled = true;
 				txtIPAddress.Text = fc.IPAddress;
 				txtModel.Text = fc.Model.GetDescription();
-				udFrameID.Value = fc.Id;
+				udFrameID.Value = fc.ID;
 				udMasterFrame.Value = fc.RenewMasterFrameID;
 				udHeight.Value = fc.FrameAOR.Height;
 				udWidth.Value = fc.FrameAOR.Width;
@@ -115,9 +115,9 @@ namespace Vista.Controls.PropertyPanels
 				for(int id=1; id<configs.Count; ++id)
 				{
 					var fc = configs[id];
-					if (fc.Id < currentId && fc.IsRenewMaster)
-						min = fc.Id;
-					else if (fc.Id > currentId)
+					if (fc.ID < currentId && fc.IsRenewMaster)
+						min = fc.ID;
+					else if (fc.ID > currentId)
 						break;
 				}
 			}
@@ -136,7 +136,7 @@ namespace Vista.Controls.PropertyPanels
 				if (fc == null)
 					return;
 				fc.FrameAOR = new System.Drawing.Rectangle((int)udX.Value, (int)udY.Value, (int)udWidth.Value, (int)udHeight.Value);
-				fc.Id = (int)udFrameID.Value;
+				fc.ID = (int)udFrameID.Value;
 				fc.RenewMasterFrameID = (int)udMasterFrame.Value;
 				fc.IPAddress = txtIPAddress.Text;
 

@@ -49,7 +49,7 @@ namespace Vista.Controls.PropertyPanels
 		{
 			get
 			{
-				return config.Id;
+				return config.ID;
 			}
 		}
 		public string IPAddress

@@ -161,7 +161,7 @@ namespace Vista.Controls.PropertyPanels
                 {
                     Vista.SystemManager.BasicPreset bp = basicPresets.GetByIndex(i);
                     if (bp != null)
-                        dataItem.Add(new RadListDataItem(string.Format("{0} - {1}", bp.Id, bp.Name), bp.Id));
+                        dataItem.Add(new RadListDataItem(string.Format("{0} - {1}", bp.ID, bp.Name), bp.ID));
                 }
                 // The lists are cleared before refilling, because this method runs again on every
                 // info change and on Cancel Changes.

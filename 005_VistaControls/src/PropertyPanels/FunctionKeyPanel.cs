@@ -289,7 +289,7 @@ namespace Vista.Controls.PropertyPanels
             //  select mv presets where needed
             var configs = smc.GetInactiveMultiviewerConfigs(smc.CurrentAccessType)
                 .Where((c) => c.FrameId == frameId)
-                .Select(data => new MultiViewerPreset(data.Name, -1, data.Id, MultiviewerPresetType.Multiviewer))
+                .Select(data => new MultiViewerPreset(data.Name, -1, data.ID, MultiviewerPresetType.Multiviewer))
                 .ToList();
 
             // add 2 new fake ones
@@ -321,7 +321,7 @@ namespace Vista.Controls.PropertyPanels
 
                 txtName.Text = current.Name;
                 if (current != null)
-                    FunctionKeyColPanel.HeaderText = $"Function Key (ID: {current.Id})";
+                    FunctionKeyColPanel.HeaderText = $"Function Key (ID: {current.ID})";
                 else
                     FunctionKeyColPanel.HeaderText = "<Null>";
 
@@ -467,7 +467,7 @@ namespace Vista.Controls.PropertyPanels
                     if (multiKey.Preset != null)
                     {
                         // check for running multiviewers
-                        cboMultiviewerOutputList.SelectedItem = cboMultiviewerOutputList.Items.FirstOrDefault(x => x.Value is MultiviewerConfigData data && data.Id == multiKey.Preset.InactiveMultiviewerId);
+                        cboMultiviewerOutputList.SelectedItem = cboMultiviewerOutputList.Items.FirstOrDefault(x => x.Value is MultiviewerConfigData data && data.ID == multiKey.Preset.InactiveMultiviewerId);
                         
                         // check for PIP presets
                         var preset = cboPresetList.Items.FirstOrDefault(x => x.Value is MultiViewerPreset data && data.Tag == multiKey.Preset.Tag && data.InputId == multiKey.Preset.InputId);
@@ -513,7 +513,7 @@ namespace Vista.Controls.PropertyPanels
 
                     cbOutputs.SelectedItem = cbOutputs.Items.FirstOrDefault((i) =>
                     {
-                        return i.Value is OutputConfig config && config.Id == auxKey.OutputId;
+                        return i.Value is OutputConfig config && config.ID == auxKey.OutputId;
                     });
                     cbAuxSource.SelectedItem = cbAuxSource.Items.FirstOrDefault((i) =>
                     {
@@ -729,7 +729,7 @@ namespace Vista.Controls.PropertyPanels
                 else if (current is MultiViewerPresetKey mvPresetKey)
                 {
                     // -1 is stored when no multiviewer output or preset is selected.
-                    mvPresetKey.Preset.ActiveMultiviewerId = ((MultiviewerConfigData)cboMultiviewerOutputList.SelectedItem?.Value)?.Id ?? -1;
+                    mvPresetKey.Preset.ActiveMultiviewerId = ((MultiviewerConfigData)cboMultiviewerOutputList.SelectedItem?.Value)?.ID ?? -1;
 
 					mvPresetKey.Preset.InactiveMultiviewerId = ((MultiViewerPreset)cboPresetList.SelectedItem?.Value)?.InactiveMultiviewerId ?? -1;
 					mvPresetKey.Preset.PresetType = ((MultiViewerPreset)cboPresetList.SelectedItem?.Value)?.PresetType ?? MultiviewerPresetType.Mixed;
@@ -760,7 +760,7 @@ namespace Vista.Controls.PropertyPanels
 				{
 					// -1 when no output is selected, and a null source name when no aux source is
 					// selected.
-					selectOutAuxKey.OutputId = (cbOutputs.SelectedValue as OutputConfig)?.Id ?? -1;
+					selectOutAuxKey.OutputId = (cbOutputs.SelectedValue as OutputConfig)?.ID ?? -1;
 					selectOutAuxKey.Source = (cbAuxSource.SelectedValue as FenvoRix.Source)?.Name;
 				}
 
@@ -777,10 +777,10 @@ namespace Vista.Controls.PropertyPanels
 					{
 						foreach (Register register in systemKeys)
 						{
-							if (register.LookupID == current.Id)
+							if (register.LookupID == current.ID)
 							{
 								register.Name = txtName.Text;
-								smc.SetRegister(smc.CurrentAccessType, RegTypes.SysKef, register.Id, register);
+								smc.SetRegister(smc.CurrentAccessType, RegTypes.SysKef, register.ID, register);
 							}
 						}
 					}
@@ -943,7 +943,7 @@ namespace Vista.Controls.PropertyPanels
                     return;
                 }
 
-                var router = drawingData.Routers?.FirstOrDefault(r => r.Id == salvo.RouterID);
+                var router = drawingData.Routers?.FirstOrDefault(r => r.ID == salvo.RouterID);
                 if (router == null) return;
 
                 // Only past this point are rows rebuilt; any earlier return leaves clearControls

@@ -876,7 +876,7 @@ namespace Vista.Controls.PropertyPanels
                             // The layer copy carries no saved ID, so it is stamped with the
                             // source's config ID first; otherwise Equals would differ on ID alone
                             // and always demand a save.
-                            currentLayerInput.Id = InputConfigID;
+                            currentLayerInput.ID = InputConfigID;
                             // SaveRequired is true only when the live layer settings differ from
                             // the stored config they came from.
                             SaveRequired = !origConfig.Equals(currentLayerInput);
@@ -1531,7 +1531,7 @@ namespace Vista.Controls.PropertyPanels
             if (configs != null)
             {
                 foreach (InputConfig item in configs)
-                    configsList.Add(item.Id, item);
+                    configsList.Add(item.ID, item);
             }
 
             showFormatTable(configsList, FormatDisplayMode.UserFormats);

@@ -500,7 +500,7 @@ namespace Vista.Controls.PropertyPanels
                         Net.DrawingDataRouter drouter = dd.GetRouter(cbRouter.CurrentRouterID + 1);
                         if (drouter?.RouterType == "Internal_Crosspoint")
                         {
-                            cbRouter.CurrentRouterID = drouter.Id;
+                            cbRouter.CurrentRouterID = drouter.ID;
                             udRouterInput.Value = udRouterInput.Minimum;
                         }
                     }
@@ -578,7 +578,7 @@ namespace Vista.Controls.PropertyPanels
             // InputConfigID.
             configCollection.AddNewID(inputConfig);
             smc.AddInputConfig(smc.CurrentAccessType, inputConfig);
-            s.InputConfigID = inputConfig.Id;
+            s.InputConfigID = inputConfig.ID;
 
             Register r = new Register(RegTypes.InputSetInfo, -1, s.Name);
             // Each add takes the next register slot. OnInfoBaseChanged resets the counter from the
@@ -619,7 +619,7 @@ namespace Vista.Controls.PropertyPanels
             RouterData router = cbRouter.CurrentRouter;
             // A missing router, or Id -1, means the source goes directly to a layer. The spin box
             // then counts drawing key frames instead of router inputs.
-            if (router == null || router.Id == -1)
+            if (router == null || router.ID == -1)
             {
                 lblInput.Text = "Layer:";
                 // Without drawing data, the maximum left over from the previous selection stays in
@@ -634,7 +634,7 @@ namespace Vista.Controls.PropertyPanels
 
                 if (GlobalSettings.License.StereoScopic)
                 {
-                    _stereoModeControl.RouterID = router.Id;
+                    _stereoModeControl.RouterID = router.ID;
                     // The same next-input rule applies here, but it is clamped to the new router's
                     // input count.
                     _stereoModeControl.RouterInput = Math.Min((int)udRouterInput.Value + 1, router.Inputs);

@@ -129,7 +129,7 @@ namespace Vista.Controls.PropertyPanels
             btnTitleBackground.Value = current.LayerTitleBackground.ToDrawingColor();
             btnTitleForeground.Value = current.LayerTitleForeground.ToDrawingColor();
 
-            String title = $"PixelSpace (ID: {current.Id})";
+            String title = $"PixelSpace (ID: {current.ID})";
             this.PixelSpacePanel.HeaderText = title;
            
             this.testPattern2.SetStereoscopicMode(current.Stereoscopic);

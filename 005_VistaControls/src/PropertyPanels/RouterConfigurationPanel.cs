@@ -47,7 +47,7 @@ namespace Vista.Controls.PropertyPanels
 
                 foreach (RouterData router in drawingData.Routers)
                 {
-                    if (router.Id == InfoObject.ID)
+                    if (router.ID == InfoObject.ID)
                         return router;
                 }
 
@@ -74,7 +74,7 @@ namespace Vista.Controls.PropertyPanels
 
                 connectorType.Connector = router.ConnectorType;
 
-                RouterPanel.HeaderText = String.Format("Router (ID: {0})", router.Id);
+                RouterPanel.HeaderText = String.Format("Router (ID: {0})", router.ID);
 
                 // Inverse of the "- 1" in SetFromControls: stored port 0 shows as 1 in udPort. The
                 // same router.Port is also written to udSpyderPort below without the offset.
@@ -203,7 +203,7 @@ namespace Vista.Controls.PropertyPanels
                 // Copies the current server record so that fields this panel does not edit are
                 // sent back unchanged.
                 RouterData router = new RouterData(CurrentRouter);
-                router.Id = infoObject.ID;
+                router.ID = infoObject.ID;
                 router.Name = txtName.Text;
                 router.RouterType = (string)cbRouterType.SelectedItem.Value;
                 router.Inputs = (int)udInputs.Value;
@@ -405,7 +405,7 @@ namespace Vista.Controls.PropertyPanels
             if (router == null)
                 return;
 
-            bool success = smc.QueryRouterOutputs(smc.CurrentAccessType, router.Id);
+            bool success = smc.QueryRouterOutputs(smc.CurrentAccessType, router.ID);
 
             if (success)
                 setQueryDisplay(Indicators.CHECK, "Success", Color.Green, "Successfully Queried Router");

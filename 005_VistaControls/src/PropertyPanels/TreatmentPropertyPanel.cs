@@ -67,7 +67,7 @@ namespace Vista.Controls.PropertyPanels
 			{
 				Editing = true;
             
-				TreatmentPanel.HeaderText = string.Format("Treatment (ID: {0})", current.Id);
+				TreatmentPanel.HeaderText = string.Format("Treatment (ID: {0})", current.ID);
 				txtName.Text = current.Name;
 				chkBorder.Checked = current.BorderActive;
 				chkClone.Checked = current.CloneActive;

@@ -846,7 +846,7 @@ using Vista.SystemManager.Net;
             // none, and gives it a fresh ID. This keeps the copy from sharing a script with the
             // original.
             Vista.SystemManager.ScriptFile script = GetScript(cmdKey)?.Clone() ?? new ScriptFile();
-            script.Id = GetNextScriptId();
+            script.ID = GetNextScriptId();
             
             CommandKey newCommandKey = MakeNewCommandKey(cmdKey, script, userInput, registerId);
             RefreshScriptCommandKeysAndRegisters(script, registerId, newCommandKey);
@@ -854,7 +854,7 @@ using Vista.SystemManager.Net;
         }
 
         private static CommandKey MakeNewCommandKey(CommandKey cmdKey, Vista.SystemManager.ScriptFile scriptFile, string userInput, int newRegisterId) =>
-        new CommandKey(-1, newRegisterId, userInput, scriptFile.Id)
+        new CommandKey(-1, newRegisterId, userInput, scriptFile.ID)
         {
             ScriptType = scriptFile.IsAbsolute ? ScriptType.ABSOLUTE : ScriptType.MIXER_RELATIVE,
             HasCustomColor = cmdKey.HasCustomColor,
@@ -876,7 +876,7 @@ using Vista.SystemManager.Net;
             // Resets the ID to -1 before the push so the key is treated as new. The register is
             // built only after PushCommandKeys, so its LookupID reads Id as it stands after the
             // push.
-            newCommandKey.Id = -1; //most likely it is already -1 but just in case..
+            newCommandKey.ID = -1; //most likely it is already -1 but just in case..
             newCommandKey.KeyID = newRegisterId.Cell;
             newCommandKey.Page = newRegisterId.Page;
             _commandKeys.Add(newCommandKey);
@@ -885,7 +885,7 @@ using Vista.SystemManager.Net;
             var newRegister = new Register(register)
             {
                 Id = newRegisterId,
-                LookupID = newCommandKey.Id,
+                LookupID = newCommandKey.ID,
                 Name = newCommandKey.DisplayText,
             };
             SetCommandKeyRegister(newRegisterId, newRegister, RegisterSetOptions.VideoRam);
@@ -1324,11 +1324,11 @@ using Vista.SystemManager.Net;
         /// <summary>
         /// Updates a single command key, reacting to a change in the script it runs.
         /// </summary>
-        /// <param name="scriptFile">The <see cref="Vista.SystemManager.ScriptFile.Id" /> of the script that relates to this command key.</param>
+        /// <param name="scriptFile">The <see cref="Vista.SystemManager.ScriptFile.ID" /> of the script that relates to this command key.</param>
         protected void UpdateSingleCommandKey(Vista.SystemManager.ScriptFile scriptFile)
         {
             if (scriptFile == null) return;
-            var scriptId = scriptFile.Id;
+            var scriptId = scriptFile.ID;
 
             if (_commandKeys == null) return;
             // Only the first key that runs the changed script is updated, and then the loop stops.

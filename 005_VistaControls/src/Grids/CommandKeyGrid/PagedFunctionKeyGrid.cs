@@ -292,7 +292,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             this.cmdMgr.ContextMenus.AddRange(new Janus.Windows.UI.CommandBars.UIContextMenu[] {
             this.uiContextMenu1});
             this.cmdMgr.EditContextMenu.Key = "";
-            this.cmdMgr.Id = new System.Guid("c49171b6-c69a-4780-8eca-395cab695221");
+            this.cmdMgr.ID = new System.Guid("c49171b6-c69a-4780-8eca-395cab695221");
             this.cmdMgr.ImageList = this.icons;
             this.cmdMgr.LeftRebar = this.LeftRebar1;
             this.cmdMgr.PopupSettings.StateStyles.FormatStyle.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(51)))));
@@ -725,7 +725,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                                 // Keys are removed from the full list and the whole list is
                                 // written back; the matching registers for the page are then
                                 // removed so no register entries remain for deleted keys.
-                                functionKeyList.Remove(key.Id);
+                                functionKeyList.Remove(key.ID);
                             }
                             this.smc.SetFunctionKeys(this.smc.CurrentAccessType, functionKeyList);
                             this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FunctionKey, this.smc
@@ -756,7 +756,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                             {
                                 foreach (var key in pageFunctionKeys)
                                 {
-                                    functionKeyList.Remove(key.Id);
+                                    functionKeyList.Remove(key.ID);
                                 }
 
                                 this.smc.SetFunctionKeys(this.smc.CurrentAccessType, functionKeyList);

@@ -728,7 +728,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                 if (keyCell.ExecuteButton.Contains(e.Location))
                 {
                     shouldDoDrag = false;
-                    _smc.ExecuteFunctionKey(_smc.CurrentAccessType, key.Id, new FunctionKeyArgs(false, selectedLayers));
+                    _smc.ExecuteFunctionKey(_smc.CurrentAccessType, key.ID, new FunctionKeyArgs(false, selectedLayers));
                 }
 
                 OnPropertyInfoClicked(new FunctionKeyInfo(key));
@@ -989,7 +989,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         {
             if (key == null) return;
             var regs = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FunctionKey); // get the list of all function keys
-            var exists = regs.Any(x => x.LookupID == key.Id);
+            var exists = regs.Any(x => x.LookupID == key.ID);
             if (exists)
                 _smc.RemoveRegisterIDAndData(_smc.CurrentAccessType, RegTypes.FunctionKey, new[] { GetRegisterId(GetPositionFromId(key.KeyID)) });
         }
@@ -1106,12 +1106,12 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                             k.Name = input.UserInput;
                             k.Page = Page;
 
-                            // AddNewID assigns k.Id, which the register below refers to. The keys
+                            // AddNewID assigns k.ID, which the register below refers to. The keys
                             // must be pushed to the server before the register points at them.
                             _functionKeys.AddNewID(k);
                             PushFunctionKeys();
                             _smc.SetRegister(_smc.CurrentAccessType, RegTypes.FunctionKey, GetRegisterId(k),
-                                new Register(RegTypes.FunctionKey, k.Id, k.Name), RegisterSetOptions.Basic);
+                                new Register(RegTypes.FunctionKey, k.ID, k.Name), RegisterSetOptions.Basic);
                             UpdateData();
                             OnPropertyInfoClicked(new FunctionKeyInfo(k));
                         }

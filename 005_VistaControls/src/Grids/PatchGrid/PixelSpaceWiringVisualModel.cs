@@ -120,7 +120,7 @@ namespace Vista.Controls.Grids.PatchGrid
                                     PixelSpaceInfo psInfo = rightCell.Value as PixelSpaceInfo;
                                     if (psInfo != null)
                                     {
-                                        if (psInfo.ID == psi.Id)
+                                        if (psInfo.ID == psi.ID)
                                         {
                                             PixelSpaceCell leftCell = rightCell;
 

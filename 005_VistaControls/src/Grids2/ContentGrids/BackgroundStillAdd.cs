@@ -93,7 +93,7 @@ namespace Vista.Controls.Grids2.ContentGrids
 
         private void UpdateSelectedPixelSpaceFromProperties()
         {
-            var pixelSpace = pixelSpaces.FirstOrDefault(ps => ps.Id == selectedPixelSpaceID);
+            var pixelSpace = pixelSpaces.FirstOrDefault(ps => ps.ID == selectedPixelSpaceID);
 
             cbPixelSpace.SelectedValue = pixelSpace;
         }

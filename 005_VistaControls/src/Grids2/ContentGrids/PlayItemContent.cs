@@ -91,7 +91,7 @@ namespace Vista.Controls.Grids2.ContentGrids
             do {newName = string.Format("{0} (Copy {1})", newNameBase, copyNumber++); } while (names.Contains(newName));
 
             PlayItem pItem = new PlayItem(pi);
-            pItem.Id = -1; // force ID generation
+            pItem.ID = -1; // force ID generation
             pItem.Name = newName;
             playItems.Add(pItem);
 
@@ -101,7 +101,7 @@ namespace Vista.Controls.Grids2.ContentGrids
             if (newPositionIndex == -1) { playIndex = existingPlayItemInfo.Index + 1; }
             else { playIndex = newPositionIndex; }
 
-            Register reg = new Register(RegTypes.PlayItem, pItem.Id, newName);
+            Register reg = new Register(RegTypes.PlayItem, pItem.ID, newName);
             // The register is reserved before AddPlayItem, using the Id the item holds at this
             // point.
             smc.SetRegister(smc.CurrentAccessType, RegTypes.PlayItem, playIndex, reg, RegisterSetOptions.Reserve);
@@ -113,7 +113,7 @@ namespace Vista.Controls.Grids2.ContentGrids
         {
             PlayItem pi = new PlayItem();
             pi.Name = "Untitled";
-            pi.Id = -1; // force ID generation
+            pi.ID = -1; // force ID generation
             smc.AddPlayItem(smc.CurrentAccessType, pi);
         }
 
@@ -217,7 +217,7 @@ namespace Vista.Controls.Grids2.ContentGrids
                     // The new ID is assigned here because the register set below needs it.
                     playItems.AddNewID(pi); 
                     smc.AddPlayItem(smc.CurrentAccessType, pi);
-                    Register reg = new Register(RegTypes.PlayItem, pi.Id, pi.Name);
+                    Register reg = new Register(RegTypes.PlayItem, pi.ID, pi.Name);
                     // Reserves the register at the row that was right-clicked.
                     smc.SetRegister(smc.CurrentAccessType, RegTypes.PlayItem, popupPosition.Row, reg, RegisterSetOptions.Reserve);
 
@@ -300,7 +300,7 @@ namespace Vista.Controls.Grids2.ContentGrids
                                 // Any assigned deck that reports status and time counts as able to
                                 // play, even when it holds another item.
                                 canPlay = true;
-                                if (machine.LastPlayItemID == pi.Id)
+                                if (machine.LastPlayItemID == pi.ID)
                                 {
                                     if(machine.Status.Playing) 
                                     {

@@ -55,8 +55,8 @@ namespace Vista.Controls.Grids3.RouterPatch
 
                 foreach (var r in routers)
                 {
-                    if (r.Id != router.Id)
-                        list.Add(r.Id, r.Name);
+                    if (r.ID != router.ID)
+                        list.Add(r.ID, r.Name);
                 }
                 if (router.IsInternalCrosspoint())
                 {
@@ -101,7 +101,7 @@ namespace Vista.Controls.Grids3.RouterPatch
             var router = cbRouter.SelectedValue as RouterData;
             if (smc != null && router != null)
             {
-                RouterSelectionForm form = new RouterSelectionForm(smc, router.Id);
+                RouterSelectionForm form = new RouterSelectionForm(smc, router.ID);
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     RouterPatchHelper.BuildDefaultPatch(smc, router, form.SelectedRouter);
@@ -172,7 +172,7 @@ namespace Vista.Controls.Grids3.RouterPatch
                     var selected = cbRouter.SelectedValue as RouterData;
                     RouterData sSelected = null;
                     if (selected != null)
-                        sSelected = routers.FirstOrDefault(r => r.Id == selected.Id);
+                        sSelected = routers.FirstOrDefault(r => r.ID == selected.ID);
                     cbRouter.ItemsSource = routers;
                     if (sSelected != null)
                         cbRouter.SelectedValue = sSelected;
@@ -221,12 +221,12 @@ namespace Vista.Controls.Grids3.RouterPatch
                     {
                         // The edit is applied to a freshly fetched router, not to the combo box
                         // item.
-                        router = routers.FirstOrDefault(r => r.Id == router.Id);
+                        router = routers.FirstOrDefault(r => r.ID == router.ID);
                         if (router != null)
                         {
                             // Only -1 or an existing router id is stored. Anything else, including
                             // "Not Connected" (int.MinValue) and -2, clears that output.
-                            if (patch.DownstreamRouterID == -1 || routers.FirstOrDefault(r => r.Id == patch.DownstreamRouterID) != null)
+                            if (patch.DownstreamRouterID == -1 || routers.FirstOrDefault(r => r.ID == patch.DownstreamRouterID) != null)
                                 router.SetRouterOutputPatch(patch.RouterOutput, patch.DownstreamRouterID, patch.DownstreamRouterInput);
                             else
                                 router.ClearRouterOutputPatch(patch.RouterOutput);

@@ -33,7 +33,7 @@ namespace Vista.Controls.Grids3.RouterXY
                     f.isUpdatingSelectedInput = true;
                     // WPF runs the change callback only when the value differs, so an input equal
                     // to the current one causes no callback.
-                    f.SelectedInput = f.smc.DrawingData.GetRouterInput(router.Id, (int)e.NewValue);
+                    f.SelectedInput = f.smc.DrawingData.GetRouterInput(router.ID, (int)e.NewValue);
                     f.isUpdatingSelectedInput = false;
                 }
             }
@@ -55,7 +55,7 @@ namespace Vista.Controls.Grids3.RouterXY
                 // A route is sent only for an output inside the selected router's range. The
                 // default -1 means no output is chosen and never routes.
                 if (router != null && f.SelectedOutput >= 0 && f.SelectedOutput < router.Outputs)
-                    f.smc.SetRouterOutput(f.smc.CurrentAccessType, router.Id, f.SelectedOutput, (int)e.NewValue);
+                    f.smc.SetRouterOutput(f.smc.CurrentAccessType, router.ID, f.SelectedOutput, (int)e.NewValue);
             }
         }
         public ObservableCollection<BindableRouterData> Routers { get { return routers; } }
@@ -116,7 +116,7 @@ namespace Vista.Controls.Grids3.RouterXY
                 {
                     foreach (var router in update)
                     {
-                        var match = routers.FirstOrDefault(r => r.Id == router.Id);
+                        var match = routers.FirstOrDefault(r => r.ID == router.ID);
                         // New ids are appended and known ids are refreshed through CopyFrom rather
                         // than replaced.
                         if (match == null) routers.Add(new BindableRouterData(router));
@@ -127,7 +127,7 @@ namespace Vista.Controls.Grids3.RouterXY
                     for (int i = 0; i < routers.Count; )
                     {
                         var router = routers[i];
-                        if (update.FirstOrDefault(r => r.Id == router.Id) == null) routers.Remove(router);
+                        if (update.FirstOrDefault(r => r.ID == router.ID) == null) routers.Remove(router);
                         else i++;
                     }
                 }
@@ -158,7 +158,7 @@ namespace Vista.Controls.Grids3.RouterXY
                                 updateRouterList();
                                 // If the refresh did not return the new id, this is null and the
                                 // view is left with no current item.
-                                SelectedRouter = Routers.FirstOrDefault(r => r.Id == newRouter.Id);
+                                SelectedRouter = Routers.FirstOrDefault(r => r.ID == newRouter.ID);
                                 OnPropertyInfoClicked(new RouterInfo(newRouter));
                             }
                         }
@@ -204,7 +204,7 @@ namespace Vista.Controls.Grids3.RouterXY
             // as a cancel.
             if (e.DialogResult.HasValue && e.DialogResult.Value)
             {
-                smc.RemoveRouter(smc.CurrentAccessType, router.Id);
+                smc.RemoveRouter(smc.CurrentAccessType, router.ID);
                 // Raises properties for whatever is selected after the removal. This call bypasses
                 // the command's can-execute check.
                 ShowPropertiesCommand.Execute(null);
@@ -244,7 +244,7 @@ namespace Vista.Controls.Grids3.RouterXY
                                                           {
                                                               var router = SelectedRouter;
                                                               if (router != null)
-                                                                  smc.QueryRouterOutputs(smc.CurrentAccessType, router.Id);
+                                                                  smc.QueryRouterOutputs(smc.CurrentAccessType, router.ID);
                                                           },
                                                           arg =>
                                                           {
@@ -292,7 +292,7 @@ namespace Vista.Controls.Grids3.RouterXY
                 // Pushed drawing data only reflects the current route, so the guard keeps it from
                 // being re-sent as a command.
                 isUpdatingSelectedInput = true;
-                SelectedInput = data.GetRouterInput(router.Id, output);
+                SelectedInput = data.GetRouterInput(router.ID, output);
                 isUpdatingSelectedInput = false;
             }
         }

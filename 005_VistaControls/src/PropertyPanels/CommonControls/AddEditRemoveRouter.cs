@@ -70,7 +70,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                 // -1 means no router: either nothing is selected or the placeholder entry is
                 // selected.
                 RouterData rtr = CurrentRouter;
-                return (rtr == null ? -1 : rtr.Id);
+                return (rtr == null ? -1 : rtr.ID);
             }
             set
             {
@@ -95,7 +95,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                     return null;
 
                 int id = (int)cbSourceRouter.SelectedItem.Value;
-                return data.Routers.FirstOrDefault(r => r.Id == id);
+                return data.Routers.FirstOrDefault(r => r.ID == id);
             }
             set
             {
@@ -105,7 +105,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 
                 foreach (RadListDataItem item in cbSourceRouter.Items)
                 {
-                    if ((int)item.Value == value.Id)
+                    if ((int)item.Value == value.ID)
                     {
                         cbSourceRouter.SelectedItem = item;
                         break;
@@ -382,7 +382,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                 DialogResult result = DefaultMessageBox.Show(this, msg, "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
-                    _smc.RemoveRouter(_smc.CurrentAccessType, rtr.Id);
+                    _smc.RemoveRouter(_smc.CurrentAccessType, rtr.ID);
                     // Reloads the list from the server straight away rather than waiting for the
                     // next pushed update. The removed id is no longer found, so the selection
                     // falls back to the placeholder entry.
@@ -434,7 +434,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                     {
                         if (rb.Name == newRouterData.Name)
                         {
-                            CurrentRouterID = rb.Id;
+                            CurrentRouterID = rb.ID;
                             break;
                         }
                     }
@@ -524,7 +524,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                     for (int j = 0; j < cbSourceRouter.Items.Count; j++)
                     {
                         RadListDataItem item = cbSourceRouter.Items[j];
-                        if ((int)item.Value == route.Id)
+                        if ((int)item.Value == route.ID)
                         {
                             found = true;
                             if (item.Text != route.Name)
@@ -534,7 +534,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                     }
 
                     if (!found)
-                        cbSourceRouter.Items.Add(new RadListDataItem(route.Name, route.Id));
+                        cbSourceRouter.Items.Add(new RadListDataItem(route.Name, route.ID));
                 }
 
                 bool set = false;

@@ -302,9 +302,9 @@ namespace Vista.Controls.PropertyPanels.CommonControls
       for ( ushort i = 0; i < pixelSpaceList.Count; i ++ )
       {
         PixelSpace ps = (PixelSpace)pixelSpaceList[i];
-        if ( ddata.PreviewPixelSpaceIDs.ContainsValue( ps.Id ) )
+        if ( ddata.PreviewPixelSpaceIDs.ContainsValue( ps.ID ) )
           continue; // Don't add preview pixel spaces
-        lst.Add( new RadListDataItem( string.Format( "{0} - {1}", ps.Id, ps.DisplayName ), ps.Id ) );
+        lst.Add( new RadListDataItem( string.Format( "{0} - {1}", ps.ID, ps.DisplayName ), ps.ID ) );
       }
       this.cbPixelSpace.Items.AddRange( lst );
       setSelectedPixelSpace();

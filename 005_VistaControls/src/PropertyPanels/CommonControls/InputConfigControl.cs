@@ -2758,7 +2758,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                 // Copying all fields first keeps every setting this control does not edit, such as
                 // resolution and timing, in the returned config.
                 config.CopyFrom(current);
-                config.Id = current.Id;
+                config.ID = current.ID;
                 config.Name = txtName.Text;
                 // DVI is the fallback when no connector is selected.
                 config.Connector = cbConnector.SelectedValue.CastOrDefault(ConnectorType.DVI);

@@ -84,12 +84,12 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 					Rectangle rect = this.ClientRectangle;
 					// The whole client area is used as the target, and the object is picked out by
 					// its Id within the drawing data.
-					wireFramer.DrawOutput(e.Graphics, Color.Black, Color.GreenYellow, this.drawingData, ((OutputConfig)this.locatedObject).Id, rect.X, rect.Y, rect.Width, rect.Height);
+					wireFramer.DrawOutput(e.Graphics, Color.Black, Color.GreenYellow, this.drawingData, ((OutputConfig)this.locatedObject).ID, rect.X, rect.Y, rect.Width, rect.Height);
 				}
 				else if (this.locatedObject is PixelSpace)
 				{
 					Rectangle rect = this.ClientRectangle;
-					wireFramer.DrawPixelSpaces(e.Graphics, Color.Black, Color.GreenYellow, this.drawingData, ((PixelSpace)this.locatedObject).Id, rect.X, rect.Y, rect.Width, rect.Height);
+					wireFramer.DrawPixelSpaces(e.Graphics, Color.Black, Color.GreenYellow, this.drawingData, ((PixelSpace)this.locatedObject).ID, rect.X, rect.Y, rect.Width, rect.Height);
 				}
 			}
 		}

@@ -230,11 +230,11 @@ using Vista.SystemManager.Net;
 						if ( space.IsProgram == false )
 							continue;
 
-						RadListDataItem item = new RadListDataItem ( space.DisplayName, space.Id );
+						RadListDataItem item = new RadListDataItem ( space.DisplayName, space.ID );
 						cbPixelSpace.Items.Add ( item );
 
-						if ( space.Id == selected )
-							cbPixelSpace.SelectedValue = space.Id;
+						if ( space.ID == selected )
+							cbPixelSpace.SelectedValue = space.ID;
 					}
 				}
 			}

@@ -377,7 +377,7 @@ namespace Vista.Drawing
 
             for (var n = 0; n < pixelSpaces.Count; n++)
             {
-                if (pixelSpaces[n].Id == selID)
+                if (pixelSpaces[n].ID == selID)
                 {
                     selectedIndex = n;
                     break;
@@ -388,7 +388,7 @@ namespace Vista.Drawing
 
             // When an entry with Id 100 exists, every rectangle is shifted so that entry's
             // top-left becomes the origin.
-            var qAllProgram = pixelSpaces.FirstOrDefault(x => x.Id == 100);
+            var qAllProgram = pixelSpaces.FirstOrDefault(x => x.ID == 100);
 
             if (qAllProgram != null)
             {

@@ -53,7 +53,7 @@ namespace Vista.Controls.Grids3.MixEffects
             {
                 if (DataContext is BindableMixEffect mixEffect)
                 {
-                    var args = new MixEffectContentSelectionParams(mixEffect.Id, validInfo.Info, validInfo.Bus.Value);
+                    var args = new MixEffectContentSelectionParams(mixEffect.ID, validInfo.Info, validInfo.Bus.Value);
 
                     if (SourceSelectedHandler != null && SourceSelectedHandler.CanExecute(args))
                         SourceSelectedHandler.Execute(args);

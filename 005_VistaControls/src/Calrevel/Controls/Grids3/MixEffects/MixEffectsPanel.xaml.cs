@@ -85,7 +85,7 @@ namespace Vista.Controls.Grids3.MixEffects
             {
                 DataObject dragData = new DataObject(typeof(MixEffectInfo), new MixEffectInfo(
                     _dragStartItem.Name, 
-                    _dragStartItem.Id, 
+                    _dragStartItem.ID, 
                     _dragStartItem.Type));
                 // DoDragDrop returns only once the drag ends. The state is then cleared as a drag,
                 // so the press does not toggle selection.

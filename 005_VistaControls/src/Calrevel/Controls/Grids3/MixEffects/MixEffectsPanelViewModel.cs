@@ -87,7 +87,7 @@ namespace Vista.Controls.Grids3.MixEffects
                             };
                             if (dlg.ShowDialog(win32parent) == DialogResult.OK)
                             {
-                                smc.SetMixEffectName(smc.CurrentAccessType, mixEffect.Id, dlg.UserInput);
+                                smc.SetMixEffectName(smc.CurrentAccessType, mixEffect.ID, dlg.UserInput);
                             }
                         }
                     });
@@ -114,7 +114,7 @@ namespace Vista.Controls.Grids3.MixEffects
                             if (mixEffect.Type == MixEffectType.Primary)
                                 targetType = MixEffectType.AuxBus;
 
-                            smc.SetMixEffectType(smc.CurrentAccessType, mixEffect.Id, targetType);
+                            smc.SetMixEffectType(smc.CurrentAccessType, mixEffect.ID, targetType);
                         }
                     }, param => param is MixEffectItemViewModel);
                 }
@@ -229,7 +229,7 @@ namespace Vista.Controls.Grids3.MixEffects
         private void ToggleMixEffectFreeze(MixEffectItemViewModel item, MixEffectBus bus)
         {
             if (item != null && smc != null)
-                smc.ToggleMixEffectFreeze(smc.CurrentAccessType, bus, new int[] { item.Id });
+                smc.ToggleMixEffectFreeze(smc.CurrentAccessType, bus, new int[] { item.ID });
         }
 
         private bool CanToggleMixEffectFreeze(MixEffectItemViewModel item, MixEffectBus bus)
@@ -257,7 +257,7 @@ namespace Vista.Controls.Grids3.MixEffects
         {
             return this.MixEffects
                     .Where(me => me.IsSelected)
-                    .Select(me => me.Id)
+                    .Select(me => me.ID)
                     .ToArray();
 
         }
@@ -334,7 +334,7 @@ namespace Vista.Controls.Grids3.MixEffects
             // kept, and unknown ids are appended at the end.
             foreach (var drawingMixEffect in data.MixEffects.Values)
             {
-                var me = MixEffects.FirstOrDefault(m => m.Id == drawingMixEffect.Id);
+                var me = MixEffects.FirstOrDefault(m => m.ID == drawingMixEffect.ID);
                 if (me != null)
                 {
                     me.CopyFrom(drawingMixEffect);
@@ -350,7 +350,7 @@ namespace Vista.Controls.Grids3.MixEffects
             var idsInData = data.MixEffects.Keys.ToHashSet();
 
             // removing from Panel if not in data
-            var deleteList = MixEffects.Where(m => !idsInData.Contains(m.Id)).ToList();
+            var deleteList = MixEffects.Where(m => !idsInData.Contains(m.ID)).ToList();
             foreach (var dl in deleteList)
             {
                 MixEffects.Remove(dl);
