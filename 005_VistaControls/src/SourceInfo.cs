@@ -35,7 +35,8 @@ namespace Vista.Controls
             RouterInput = source.RouterInput;
             InputConfigID = source.InputConfigID;
             PreferredLayerID = source.PreferredLayer;
-            DirectToLayer = source.DirectToLayer;
+            // A source with no router feeds the layer whose index is its router input directly.
+            DirectToLayer = source.RouterID < 0 && source.RouterInput >= 0;
             UseBackup = source.UseBackup;
             BackupType = String.IsNullOrEmpty(source.BackupSource) ? BackupType.None : BackupType.Source;
             UpdateInfoString(data);
