@@ -333,7 +333,7 @@ namespace Vista.Controls.PropertyPanels
 					PixelSpace ps = null;
 
 					foreach (PixelSpace ds in pixelSpaces)
-						if (ds.Id == bpe.PixelSpaceID)
+						if (ds.ID == bpe.PixelSpaceID)
 						{
 							ps = ds;
 							break;
