@@ -219,6 +219,18 @@ namespace FenvoRix
 
         public bool CompressNetworkData { get { return this.compressNetworkData; } set { this.compressNetworkData = value; } }
 
+        /// <summary>
+        /// When set, script elements mix on and off at the global rates below unless an element
+        /// overrides them (ElementBase.OverrideGlobalSettings).
+        /// </summary>
+        public bool EnableElementsGlobalSettings { get; set; }
+
+        /// <summary>Fields a script element takes to mix on while the global settings apply.</summary>
+        public int ElementsGlobalMixOnRate { get; set; } = 60;
+
+        /// <summary>Fields a script element takes to mix off while the global settings apply.</summary>
+        public int ElementsGlobalMixOffRate { get; set; } = 60;
+
         public ExternalControlPort SerialControlPort { get { return this.serialControlPort; } set { this.serialControlPort = value; } }
 
         public ExternalControlProtocol SerialControlProtocol

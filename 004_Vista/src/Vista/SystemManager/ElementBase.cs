@@ -48,6 +48,10 @@ namespace Vista.SystemManager
         public int MixOnRate = 60;
         /// <summary>Fields the mix off takes.</summary>
         public int MixOffRate = 60;
+        /// <summary>
+        /// Keeps this element's own mix rates when the frame's global element settings are on.
+        /// </summary>
+        public bool OverrideGlobalSettings;
 
         [RegularXmlArray(typeof(KeyFrame), KeyType = typeof(int))]
         public KeyFrameSortedList KeyFrames = new KeyFrameSortedList();
@@ -83,6 +87,22 @@ namespace Vista.SystemManager
 
         public abstract object Clone();
 
+        /// <summary>
+        /// The mix rates the element runs with: the frame's global element rates while they are
+        /// enabled and the element does not override them, else its own.
+        /// </summary>
+        private int mixOnRate(SystemMgr sys)
+        {
+            SystemConfigFile config = sys == null ? null : sys.ConfigFile;
+            return config != null && config.EnableElementsGlobalSettings && !OverrideGlobalSettings ? config.ElementsGlobalMixOnRate : MixOnRate;
+        }
+
+        private int mixOffRate(SystemMgr sys)
+        {
+            SystemConfigFile config = sys == null ? null : sys.ConfigFile;
+            return config != null && config.EnableElementsGlobalSettings && !OverrideGlobalSettings ? config.ElementsGlobalMixOffRate : MixOffRate;
+        }
+
         /// <summary>Takes every value of e; the key frames, sources and slaves are copied.</summary>
         public virtual void CopyFrom(ElementBase e)
         {
@@ -105,6 +125,7 @@ namespace Vista.SystemManager
             OffEffectType = e.OffEffectType;
             MixOnRate = e.MixOnRate;
             MixOffRate = e.MixOffRate;
+            OverrideGlobalSettings = e.OverrideGlobalSettings;
             Valid = e.Valid;
 
             KeyFrames.Clear();
@@ -141,7 +162,8 @@ namespace Vista.SystemManager
                 e.ThumbNail != ThumbNail || e.Disabled != Disabled ||
                 e.OnEffectID != OnEffectID || e.OffEffectID != OffEffectID ||
                 e.OnEffectType != OnEffectType || e.OffEffectType != OffEffectType ||
-                e.MixOnRate != MixOnRate || e.MixOffRate != MixOffRate)
+                e.MixOnRate != MixOnRate || e.MixOffRate != MixOffRate ||
+                e.OverrideGlobalSettings != OverrideGlobalSettings)
             {
                 return false;
             }
@@ -507,7 +529,7 @@ namespace Vista.SystemManager
 
             if (wasShowing)
             {
-                layer.MixOff(MixOffRate);
+                layer.MixOff(mixOffRate(sys));
                 waitForMixing(layer);
             }
 
@@ -527,7 +549,7 @@ namespace Vista.SystemManager
             }
             layer.ApplyBorderSettings(false);
 
-            Effect onEffect = buildEffect(sys, layer, OnEffectType, OnEffectID, cueOffset, MixOnRate, false);
+            Effect onEffect = buildEffect(sys, layer, OnEffectType, OnEffectID, cueOffset, mixOnRate(sys), false);
             if (onEffect != null)
             {
                 layer.RunEffectOn(onEffect);
@@ -540,7 +562,7 @@ namespace Vista.SystemManager
                     layer.MorphToKeyFrame(first, first.Duration);
                 }
             }
-            layer.MixOn(MixOnRate);
+            layer.MixOn(mixOnRate(sys));
         }
 
         private void runChange(SystemMgr sys, LayerBase layer, int cueOffset)
@@ -556,7 +578,7 @@ namespace Vista.SystemManager
             }
             if (!layer.IsVisible)
             {
-                layer.MixOn(MixOnRate);
+                layer.MixOn(mixOnRate(sys));
             }
         }
 
@@ -569,13 +591,13 @@ namespace Vista.SystemManager
             }
             else
             {
-                Effect offEffect = buildEffect(sys, layer, OffEffectType, OffEffectID, cueOffset, MixOffRate, true);
+                Effect offEffect = buildEffect(sys, layer, OffEffectType, OffEffectID, cueOffset, mixOffRate(sys), true);
                 if (offEffect != null)
                 {
                     layer.RunEffectOff(offEffect);
                 }
             }
-            layer.MixOff(MixOffRate);
+            layer.MixOff(mixOffRate(sys));
         }
 
         /// <summary>

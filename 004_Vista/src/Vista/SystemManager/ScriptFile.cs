@@ -27,6 +27,12 @@ namespace Vista.SystemManager
         /// </summary>	
         public int ID = -1;	
 
+        /// <summary>True when script is this script at the same revision.</summary>
+        public bool HasTheSameIDAndRevision(ScriptFile script)
+        {
+            return script != null && script.ID == ID && script.Revision == Revision;
+        }
+
 		public int ClockSourceID
 		{
 			get { return clockSourceID; }

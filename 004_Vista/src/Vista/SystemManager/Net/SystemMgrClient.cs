@@ -4985,6 +4985,23 @@ namespace Vista.SystemManager.Net
 			AddRouters(t, new List<RouterData> { reset });
 		}
 
+		/// <summary>
+		/// The frame's settings file (SystemSettings.xml): the local system manager's, or for
+		/// remote access a copy read from the connected server. Null when it cannot be read.
+		/// </summary>
+		public SystemConfigFile GetFrameConfiguration(AccessType t) {
+			if ((t == AccessType.Remote || t == AccessType.Both) && IsConnected) {
+				try {
+					return new FrameConfigurationUtility(this).GetConfigFile(CurrentServer);
+				}
+				catch (Exception e) {
+					trace("SMC Exception 'GetFrameConfiguration' from Remote System Mgr:" + e.Message, TracingLevel.Error, this);
+					return null;
+				}
+			}
+			return localSystemMgr == null ? null : localSystemMgr.ConfigFile;
+		}
+
 		public bool AddRouters(AccessType t, List<RouterData> RouterDataArray) {
 			trace("SMC Call to 'AddRouters'.", TracingLevel.Information, this);
 			if (RouterDataArray == null) {
