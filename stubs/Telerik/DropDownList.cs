@@ -21,6 +21,13 @@ namespace Telerik.WinControls.UI
 {
     using Telerik.WinControls.UI.Data;
 
+    public class SelectedIndexChangedEventArgs : EventArgs
+    {
+        public SelectedIndexChangedEventArgs(int oldIndex, int newIndex) { OldIndex = oldIndex; NewIndex = newIndex; }
+        public int OldIndex { get; }
+        public int NewIndex { get; }
+    }
+
     public class RadListDataItem
     {
         public RadListDataItem() { }

@@ -156,8 +156,8 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                     txtName.Text = element.Name;
                     // Only the file name is shown, matching how setFromControls rebuilds the full
                     // path from the image folder.
-                    txtThumbnail.Text = Path.GetFileName(element.Thumbnail);
-                    SetPanelHeaderImage(SourceElementColPanel, ThumbnailManager.GetThumbnail(element.Thumbnail, true));
+                    txtThumbnail.Text = Path.GetFileName(element.ThumbNail);
+                    SetPanelHeaderImage(SourceElementColPanel, ThumbnailManager.GetThumbnail(element.ThumbNail, true));
                     _overrideGlobalSettings.Checked = element.OverrideGlobalSettings;
 
                     bool found = false;
@@ -244,12 +244,12 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                     // Only the file name typed by the user is kept; it is always stored as a path
                     // inside the client's image folder, so "C:\x\logo.png" becomes
                     // ImageFolder\logo.png.
-                    element.Thumbnail = (txtThumbnail.Text.Length == 0 ? string.Empty : Path.Combine(smc.ImageFolder,Path.GetFileName(txtThumbnail.Text)));
+                    element.ThumbNail = (txtThumbnail.Text.Length == 0 ? string.Empty : Path.Combine(smc.ImageFolder,Path.GetFileName(txtThumbnail.Text)));
                     // The slave configuration is read back from the element handed to the slave
                     // layer control in pushToControls.
                     element.Slaves = slaveLayer.SelectedElement.Slaves;
 
-                    SetPanelHeaderImage(SourceElementColPanel, ThumbnailManager.GetThumbnail(element.Thumbnail, true));
+                    SetPanelHeaderImage(SourceElementColPanel, ThumbnailManager.GetThumbnail(element.ThumbNail, true));
                     onScriptEdited(_script);
                 }
                 catch (Exception ex)
@@ -273,12 +273,12 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             {
                 Editing = true;
 
-                if ((updateTypes & DataTypes.PixelSpaceList) > 0)
+                if ((updateTypes & DataTypes.PixelSpaces) > 0)
                 {
                     slaveLayer.PixelSpaceList = smc.GetPixelSpaces(smc.CurrentAccessType);
                 }
 
-                if ((updateTypes & DataTypes.RegisterList) > 0)
+                if ((updateTypes & DataTypes.Sources) > 0)
                 {
                     object lastSource = cbSourceList.SelectedValue;
                     cbSourceList.Items.Clear();
@@ -286,11 +286,11 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                     // source and an element whose source is not in the list shows as none.
                     cbSourceList.Items.Add(new RadListDataItem("<None>", string.Empty));
 
-                    System.Collections.SortedList regList = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Generic | RegTypes.User);
+                    System.Collections.SortedList regList = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Source);
                     List<string> nameList = new List<string>();
                     if (regList != null)
                     {
-                        foreach (Register reg in regList)
+                        foreach (Register reg in regList.Values)
                         {
                             nameList.Add(reg.Name);
                             cbSourceList.Items.Add(new RadListDataItem(reg.Name, reg.Name));

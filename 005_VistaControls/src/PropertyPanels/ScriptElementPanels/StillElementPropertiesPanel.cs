@@ -114,13 +114,13 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       {
         // The slave content list is rebuilt only when registers changed, and pixel spaces only
         // when those changed, but the controls are always refreshed.
-        if ((e.ChangeTypes & DataObjectChangeTypes.Registers) > 0)
+        if ((e.ChangeTypes & DataTypes.Stills) > 0)
         {
-          System.Collections.SortedList iLogo = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still | RegTypes.Bitmap);
+          System.Collections.SortedList iLogo = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still);
           if (iLogo != null)
           {
             List<string> fileList = new List<string>();
-            foreach (Register rec in iLogo)
+            foreach (Register rec in iLogo.Values)
             {
               if (!String.IsNullOrEmpty(rec.Name))
               {
@@ -133,7 +133,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             slaveLayer.ContentList = fileList;
           }
         }
-        if ((e.ChangeTypes & DataObjectChangeTypes.PixelSpaces) > 0)
+        if ((e.ChangeTypes & DataTypes.PixelSpaces) > 0)
         {
           slaveLayer.PixelSpaceList = smc.GetPixelSpaces(smc.CurrentAccessType);
         }
@@ -161,16 +161,16 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
         cbFileName.Items.Clear();
         RadListDataItem ri = new RadListDataItem("<None>", string.Empty);
         cbFileName.Items.Add(ri);
-        System.Collections.SortedList iLogo = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still | RegTypes.Bitmap);
+        System.Collections.SortedList iLogo = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still);
         if (iLogo != null)
         {
-          foreach (Register rec in iLogo) cbFileName.Items.Add(new RadListDataItem(rec.Name, rec.Name));
+          foreach (Register rec in iLogo.Values) cbFileName.Items.Add(new RadListDataItem(rec.Name, rec.Name));
         }
 
-        // Element.Still may hold a full path while the list values are register names, so only the
+        // Element.FileName may hold a full path while the list values are register names, so only the
         // file-name part is matched; an unmatched non-empty name is shown as typed text so it is
         // not lost.
-        string fileName = System.IO.Path.GetFileName(element.Still);
+        string fileName = System.IO.Path.GetFileName(element.FileName);
         if (cbFileName.Items.Any((x => x.Value.ToString() == fileName)))
           cbFileName.SelectedItem = cbFileName.Items.FirstOrDefault(x => x.Value.ToString() == fileName);
         else if (!String.IsNullOrEmpty(fileName))
@@ -181,7 +181,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 
         _globalSettingsEnabled = smc.GetFrameConfiguration(smc.CurrentAccessType).EnableElementsGlobalSettings;
 
-        SetPanelHeaderImage(StillElementColPanel, ThumbnailManager.GetThumbnail(element.Still, true));
+        SetPanelHeaderImage(StillElementColPanel, ThumbnailManager.GetThumbnail(element.FileName, true));
         _overrideGlobalSettings.Checked = element.OverrideGlobalSettings;
         optionsEntrance.Duration = element.MixOnRate;
         optionsEntrance.EffectType = element.OnEffectType;
@@ -229,14 +229,14 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
       element.OffEffectType = optionsExit.EffectType;
       element.MixOnRate = optionsEntrance.Duration;
       element.MixOffRate = optionsExit.Duration;
-      element.Still = file;
+      element.FileName = file;
       element.PixelSpaceID = sizePosition.PixelSpaceID;
       // The thumbnail is the image folder joined with only the file name of the selection, so any
       // folder part of the register name is ignored.
-      element.Thumbnail = String.IsNullOrEmpty(file) ? String.Empty : Path.Combine(smc.ImageFolder, Path.GetFileName((string)cbFileName.SelectedValue));
+      element.ThumbNail = String.IsNullOrEmpty(file) ? String.Empty : Path.Combine(smc.ImageFolder, Path.GetFileName((string)cbFileName.SelectedValue));
       element.Slaves = slaveLayer.SelectedElement.Slaves;
 
-      SetPanelHeaderImage(StillElementColPanel, ThumbnailManager.GetThumbnail(element.Still, true));
+      SetPanelHeaderImage(StillElementColPanel, ThumbnailManager.GetThumbnail(element.FileName, true));
 
       onScriptEdited(_script);
     }
