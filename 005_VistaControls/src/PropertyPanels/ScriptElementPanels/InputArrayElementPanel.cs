@@ -157,8 +157,8 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 				_globalSettingsEnabled = smc.GetFrameConfiguration(smc.CurrentAccessType).EnableElementsGlobalSettings;
 
 				txtName.Text = element.Name;
-				txtThumbnail.Text = System.IO.Path.GetFileName(element.Thumbnail);
-				SetPanelHeaderImage(InputArrayColPanel, ThumbnailManager.GetThumbnail(element.Thumbnail, true));
+				txtThumbnail.Text = System.IO.Path.GetFileName(element.ThumbNail);
+				SetPanelHeaderImage(InputArrayColPanel, ThumbnailManager.GetThumbnail(element.ThumbNail, true));
 
 				_overrideGlobalSettings.Checked = element.OverrideGlobalSettings;
 				optionsEntrance.Duration = element.MixOnRate;
@@ -226,16 +226,16 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 
 				// copy the first content to all content cells
 				var numLayers = (ushort)udLayerCount.Value;
-				// Only indexes missing from Contents and KeyFrames are filled. Existing cells keep
+				// Only indexes missing from Sources and KeyFrames are filled. Existing cells keep
 				// their values, and entries past the new layer count are not removed. Key frames
 				// are built with new KeyFrame(kf), while the content cell is added as the same
 				// reference as cell 0.
-				var content = element.Contents[0];
+				var content = element.Sources[0];
 				var kf = element.KeyFrames[0];
 				for (int i = 0; i < numLayers; i++)
 				{
-					if (!element.Contents.ContainsKey(i))
-						element.Contents.Add(i, content);
+					if (!element.Sources.ContainsKey(i))
+						element.Sources.Add(i, content);
 
 					if (!element.KeyFrames.ContainsKey(i))
 						element.KeyFrames.Add(i, new Common.KeyFrame(kf));
@@ -251,13 +251,13 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 				element.PixelSpaceID = sizePosition.PixelSpaceID;
 				// Only the file name is kept from the text box and rooted in the image folder. An
 				// empty box clears the thumbnail.
-				element.Thumbnail = txtThumbnail.Text.Length == 0 
+				element.ThumbNail = txtThumbnail.Text.Length == 0 
 					? string.Empty 
 					: System.IO.Path.Combine(smc.ImageFolder, System.IO.Path.GetFileName(txtThumbnail.Text));
 				element.NumLayers = numLayers;
 				element.Slaves = slaveLayer.SelectedElement.Slaves;
 
-				SetPanelHeaderImage(InputArrayColPanel, ThumbnailManager.GetThumbnail(element.Thumbnail, true));
+				SetPanelHeaderImage(InputArrayColPanel, ThumbnailManager.GetThumbnail(element.ThumbNail, true));
 				onScriptEdited(_script);
 			}
 			catch (Exception e)

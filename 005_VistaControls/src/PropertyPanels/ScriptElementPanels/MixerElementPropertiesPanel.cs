@@ -97,9 +97,9 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             _globalSettingsEnabled = smc.GetFrameConfiguration(smc.CurrentAccessType).EnableElementsGlobalSettings;
 
             txtName.Text = e.Name;
-            txtThumbnail.Text  = System.IO.Path.GetFileName(e.Thumbnail);
+            txtThumbnail.Text  = System.IO.Path.GetFileName(e.ThumbNail);
 
-            SetPanelHeaderImage(MixerElementColPanel, ThumbnailManager.GetThumbnail(e.Thumbnail, true));
+            SetPanelHeaderImage(MixerElementColPanel, ThumbnailManager.GetThumbnail(e.ThumbNail, true));
 
             _overrideGlobalSettings.Checked = e.OverrideGlobalSettings;
             optionsEntrance.Duration = e.MixOnRate;
@@ -152,7 +152,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             // The box shows only a file name; the element stores a full path under the image
             // folder. For example, "logo.png" becomes ImageFolder\logo.png. Any folder typed by
             // the user is dropped, and empty text stores an empty string.
-            e.Thumbnail = (txtThumbnail.Text.Length == 0) ? string.Empty : System.IO.Path.Combine(smc.ImageFolder, System.IO.Path.GetFileName(txtThumbnail.Text));
+            e.ThumbNail = (txtThumbnail.Text.Length == 0) ? string.Empty : System.IO.Path.Combine(smc.ImageFolder, System.IO.Path.GetFileName(txtThumbnail.Text));
             e.Slaves = slaveLayer.SelectedElement.Slaves;
 
             // With nothing selected, Morph and ThruBlack keep their current values.
@@ -180,7 +180,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                 }
             }
 
-            SetPanelHeaderImage(MixerElementColPanel, ThumbnailManager.GetThumbnail(e.Thumbnail, true));
+            SetPanelHeaderImage(MixerElementColPanel, ThumbnailManager.GetThumbnail(e.ThumbNail, true));
             onScriptEdited(_script);
         }
 
