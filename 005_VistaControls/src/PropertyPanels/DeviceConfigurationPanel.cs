@@ -96,11 +96,11 @@ namespace Vista.Controls.PropertyPanels
             foreach (DeviceTypes type in Enum.GetValues(typeof(DeviceTypes)))
             {
                 string text;
-                if (type == DeviceTypes.DualLayer)
+                if (type == DeviceTypes.DLYR)
                     text = "Dual Layer";
-                else if (type == DeviceTypes.SingleLayer)
+                else if (type == DeviceTypes.LYR)
                     text = "Single Layer";
-                else if (type == DeviceTypes.Mixer)
+                else if (type == DeviceTypes.MIXR)
                     text = "Mixer";
                 else
                     text = type.ToString();
@@ -131,7 +131,7 @@ namespace Vista.Controls.PropertyPanels
             int count = data.DrawingKeyFrames.Count;
 
             this.cbLayers.Items.Clear();
-            if (device.Type == DeviceTypes.SingleLayer)
+            if (device.Type == DeviceTypes.LYR)
             {
                 // Each keyframe becomes one entry. With 3 keyframes the items are "Layer
                 // 1".."Layer 3" with values 2, 3, 4.
@@ -272,7 +272,7 @@ namespace Vista.Controls.PropertyPanels
 
                 // A dual-layer or mixer item is keyed by the lower of its two layers, so the lower
                 // of TopLayer and BotLayer is used to find the matching entry.
-                if (device.Type == DeviceTypes.SingleLayer)
+                if (device.Type == DeviceTypes.LYR)
                     layerKFindex = device.TopLayer;
                 else
                     layerKFindex = device.TopLayer < device.BotLayer ? device.TopLayer : device.BotLayer;
@@ -353,7 +353,7 @@ namespace Vista.Controls.PropertyPanels
                 {
                     int layer = (int)cbLayers.SelectedItem.Value;
 
-                    if (device.Type == DeviceTypes.SingleLayer)
+                    if (device.Type == DeviceTypes.LYR)
                     {
                         // For a single layer, BotLayer is kept one below TopLayer when possible.
                         // Value 3 gives top 3, bottom 2; values below 2 give top and bottom equal.
