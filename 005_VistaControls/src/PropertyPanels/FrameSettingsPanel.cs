@@ -17,7 +17,7 @@ namespace Vista.Controls.PropertyPanels
     public partial class FrameSettingsPanel : PropertyPanelBase
     {
         /// <summary>The current frame configuration</summary>
-        private FrameConfiguration current = null;
+        private SystemConfigFile current = null;
         /// <summary>
         /// Initializes a new instance of the <see cref="FrameSettingsPanel"/> class.
         /// </summary>
