@@ -17,8 +17,17 @@ namespace Vista.Controls.ControlBaseClasses
         {
 	        Font = MainApplicationFont.MainFont;
             ThemeName = string.Empty;
-	        // This is a partial class, so SetDefaults comes from another part of it.
+	        // SetDefaults gives it the look the other Zenrolio controls share.
 	        SetDefaults();
+        }
+
+        /// <summary>
+        /// Disabled pages are drawn in the theme's own colours rather than the default greyed paint,
+        /// as in the other Zenrolio controls.
+        /// </summary>
+        private void SetDefaults()
+        {
+            RootElement.UseDefaultDisabledPaint = false;
         }
 
         public override Font Font
