@@ -51,7 +51,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             // returns before the refresh thread starts.
             if (usb is HAL.Cricket.CricketUSB)
             {
-                ((HAL.Cricket.CricketUSB)usb).Interrupt += new InterruptEventHandler(this.InterruptDataViewer_Interrupt);
+                ((HAL.Cricket.CricketUSB)usb).Interrupt += this.InterruptDataViewer_Interrupt;
             }
             else
             {
