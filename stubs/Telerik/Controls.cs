@@ -34,7 +34,6 @@ namespace Telerik.WinControls.UI
     {
         public RadForm() { RootElement = new RootRadElement(this, FormElement); }
         public RootRadElement RootElement { get; }
-        public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public RadFormElement FormElement { get; } = new RadFormElement();
         public void BeginInit() { }
@@ -62,7 +61,6 @@ namespace Telerik.WinControls.UI
         }
         /// <summary>A Windows Forms button wraps its text anyway.</summary>
         public bool TextWrap { get; set; }
-        public ContentAlignment TextAlignment { get => TextAlign; set => TextAlign = value; }
         public ContentAlignment ImageAlignment { get => ImageAlign; set => ImageAlign = value; }
         public void BeginInit() { }
         public void EndInit() { }
@@ -91,7 +89,6 @@ namespace Telerik.WinControls.UI
             RootElement = new RootRadElement(this, ButtonElement.ForHost());
         }
         public RootRadElement RootElement { get; }
-        public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public RadToggleButtonElement ButtonElement { get; } = new RadToggleButtonElement();
         public ContentAlignment ImageAlignment { get => ImageAlign; set => ImageAlign = value; }
@@ -180,7 +177,6 @@ namespace Telerik.WinControls.UI
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public RadPanelElement PanelElement { get; } = new RadPanelElement();
-        public ContentAlignment TextAlignment { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -189,7 +185,6 @@ namespace Telerik.WinControls.UI
     {
         public RadGroupBox() { RootElement = new RootRadElement(this, new RadPanelElement().ForHost()); }
         public RootRadElement RootElement { get; }
-        public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public string HeaderText { get => Text; set => Text = value; }
         public void BeginInit() { }
@@ -200,7 +195,6 @@ namespace Telerik.WinControls.UI
     {
         internal RadTextBoxElement(TextBox box) { this.box = box; Children.Add(new RadTextBoxItem()); }
         private readonly TextBox box;
-        public HorizontalAlignment TextAlign { get => box.TextAlign; set => box.TextAlign = value; }
         public bool Focus() => box.Focus();
     }
 
@@ -208,7 +202,6 @@ namespace Telerik.WinControls.UI
     {
         public RadTextBox() { TextBoxElement = new RadTextBoxElement(this); RootElement = new RootRadElement(this, TextBoxElement.ForHost()); }
         public RootRadElement RootElement { get; }
-        public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public RadTextBoxElement TextBoxElement { get; }
         public void BeginInit() { }
@@ -281,7 +274,6 @@ namespace Telerik.WinControls.UI
     {
         public RadProgressBar() { RootElement = new RootRadElement(this); }
         public RootRadElement RootElement { get; }
-        public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public int Value1 { get => Value; set => Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
         public void BeginInit() { }

@@ -23,7 +23,6 @@ namespace Telerik.WinControls.UI
 
     public class RadListDataItem
     {
-        public RadListDataItem() { }
         public RadListDataItem(string text) { Text = text; }
         public RadListDataItem(string text, object value) { Text = text; Value = value; }
 
@@ -31,11 +30,7 @@ namespace Telerik.WinControls.UI
         /// <summary>The value, or the text when none was given.</summary>
         public object Value { get => value ?? Text; set => this.value = value; }
         private object value;
-        public object Tag { get; set; }
         public object DataBoundItem { get; internal set; }
-        public Image Image { get; set; }
-        public bool Enabled { get; set; } = true;
-        public int Index => Owner?.IndexOf(this) ?? -1;
         internal RadListDataItemCollection Owner { get; set; }
         public override string ToString() => Text ?? string.Empty;
     }
@@ -46,9 +41,7 @@ namespace Telerik.WinControls.UI
         private readonly IList shown;
         internal RadListDataItemCollection(IList shown) { this.shown = shown; }
 
-        public void AddRange(params RadListDataItem[] items) { foreach (var i in items) Add(i); }
         public void AddRange(System.Collections.Generic.IEnumerable<RadListDataItem> items) { foreach (var i in items) Add(i); }
-        public RadListDataItem Add(string text) { var item = new RadListDataItem(text); Add(item); return item; }
 
         protected override void InsertItem(int index, RadListDataItem item) { item.Owner = this; base.InsertItem(index, item); shown.Insert(index, item); }
         protected override void RemoveItem(int index) { this[index].Owner = null; base.RemoveItem(index); shown.RemoveAt(index); }
@@ -82,7 +75,6 @@ namespace Telerik.WinControls.UI
             DropDownStyle = RadDropDownStyle.DropDown;
         }
         public RootRadElement RootElement { get; }
-        public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public RadDropDownListElement DropDownListElement { get; }
 

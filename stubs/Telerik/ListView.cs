@@ -32,7 +32,6 @@ namespace Telerik.WinControls.UI
         internal readonly ColumnHeader Header = new ColumnHeader();
         private bool visible = true;
         private float width = 60;
-        public ListViewDetailColumn(string name) : this(name, name) { }
         public ListViewDetailColumn(string name, string headerText) { Name = name; FieldName = name; HeaderText = headerText; }
         public string Name { get; set; }
         public string FieldName { get; set; }
@@ -68,16 +67,12 @@ namespace Telerik.WinControls.UI
         public object Value { get => value ?? DataBoundItem ?? Text; set => this.value = value; }
         public object Tag { get; set; }
         public object DataBoundItem { get; internal set; }
-        public Image Image { get; set; }
         public bool Selected { get => Shown.Selected; set => Shown.Selected = value; }
         public Font Font { get => Shown.Font; set => Shown.Font = value; }
         /// <summary>A Windows Forms list draws no item borders; the colour is kept.</summary>
         public Color BorderColor { get; set; }
-        public bool Enabled { get; set; } = true;
-        public bool Visible { get; set; } = true;
         public bool Checked { get => Shown.Checked; set => Shown.Checked = value; }
         public ToggleState CheckState { get => Checked ? ToggleState.On : ToggleState.Off; set => Checked = value == ToggleState.On; }
-        public ListViewDataItem Data => this;
 
         /// <summary>The value shown in a column: the set value, the bound row's field, or the text for column 0.</summary>
         public object this[int column]

@@ -10,7 +10,6 @@ namespace Telerik.WinControls
 {
     public class RadToolTip : ToolTip
     {
-        public RadToolTip() { }
         public RadToolTip(IContainer container) : base(container) { }
     }
 }
@@ -42,7 +41,6 @@ namespace Telerik.WinControls.UI
     public class RadContextMenu : Component
     {
         public RadContextMenu() { }
-        public RadContextMenu(IContainer container) { container?.Add(this); }
         public RadItemCollection Items => DropDown.Items;
         public RadDropDownMenu DropDown { get; } = new RadDropDownMenu();
         public virtual string ThemeName { get; set; }
@@ -85,7 +83,6 @@ namespace Telerik.WinControls.UI
     {
         public RadSplitButton() { RootElement = new RootRadElement(this); }
         public RootRadElement RootElement { get; }
-        public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public void BeginInit() { }
         public void EndInit() { }

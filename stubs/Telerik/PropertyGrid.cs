@@ -24,8 +24,6 @@ namespace Telerik.WinControls.UI
         internal PropertyDescriptor Descriptor { get; }
         internal object Owner { get; }
         public string Name => Descriptor.Name;
-        public string Label => Descriptor.DisplayName;
-        public object Value => Descriptor.GetValue(Owner);
         public bool Visible { get; set; } = true;
         public List<PropertyGridItem> GridItems { get; } = new List<PropertyGridItem>();
     }
@@ -76,7 +74,6 @@ namespace Telerik.WinControls.UI
 
         public RadPropertyGrid() { RootElement = new RootRadElement(this); }
         public RootRadElement RootElement { get; }
-        public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         public SortOrder SortOrder { get; set; }
 

@@ -26,11 +26,8 @@ namespace Telerik.WinControls.UI
         public bool DrawFill { get => GetValue(DrawFillProperty, true); set => SetValue(DrawFillProperty, value); }
         public ImageLayout ImageLayout { get; set; }
         public bool DrawBorder { get; set; }
-        public bool DrawText { get; set; } = true;
         public Color BorderColor { get; set; }
         public bool EnableImageTransparency { get; set; }
-        public DisplayStyle DisplayStyle { get; set; } = DisplayStyle.ImageAndText;
-        public GradientStyles GradientStyle { get; set; }
 
         /// <summary>The element that stands for a button or a label passes its look on to it.</summary>
         internal override void OnValueChanged(RadProperty property)
