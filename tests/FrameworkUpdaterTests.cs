@@ -76,5 +76,70 @@ namespace Tests
 			Assert.Equal("new", File.ReadAllText(target));
 			Assert.True(File.Exists(Path.Combine(root, @"c:\applications\newupdate", "Version 1.0.1.zip")), output);
 		}
+
+		/// <summary>A run folder of the X20 updater: its program in bin/ with ReplacementFiles.zip and an update zip, a file of the "C: drive" (c:\ here) to replace, and NewUpdateDirectory set in its config.</summary>
+		static string x20RunFolder(out string program, out string target)
+		{
+			string root = TestFolders.NewFolder();
+			string bin = Directory.CreateDirectory(Path.Combine(root, "bin")).FullName;
+			program = TestFolders.CopyProgram(new System.Uri(typeof(X20Processor).Assembly.CodeBase).LocalPath, bin);
+			string config = program + ".config";
+			File.WriteAllText(config, File.ReadAllText(config).Replace(@"<value>c:\applications\newupdate</value>", "<value>" + Path.Combine(root, "NewUpdate") + "</value>"));
+			target = Path.Combine(root, @"c:\", "Applications", "panel.ini");
+			Directory.CreateDirectory(Path.GetDirectoryName(target));
+			File.WriteAllText(target, "old");
+			TestFolders.WriteZip(Path.Combine(bin, "ReplacementFiles.zip"), new[] { "Applications/panel.ini", "new" });
+			TestFolders.WriteZip(Path.Combine(bin, "Version 1.0.1.zip"), new[] { "Applications/readme.txt", "update" });
+			return root;
+		}
+
+		[Fact(Skip = "X20FrameworkUpdater builds as Exe once 004 has FenvoRix.FrontPanelDisplayCommand.ClearDisplay, which its UpdaterFrontPanelManager uses")]
+		public void X20_ProgramExtractsReplacementsAndHandsOnTheUpdate()
+		{
+			string program, target;
+			string root = x20RunFolder(out program, out target);
+			Directory.CreateDirectory(Path.Combine(root, @"c:\windows\microsoft.net\framework\v4.0.30319"));
+
+			string output;
+			int exitCode = TestFolders.Run(program, root, out output);
+
+			Assert.True(exitCode == 0, output);
+			Assert.Equal("new", File.ReadAllText(target + ".new"));
+			Assert.True(File.Exists(Path.Combine(root, "NewUpdate", "Version 1.0.1.zip")), output);
+			Assert.DoesNotContain("Installing", output);
+		}
+
+		[Fact(Skip = "X20FrameworkUpdater builds as Exe once 004 has FenvoRix.FrontPanelDisplayCommand.ClearDisplay, which its UpdaterFrontPanelManager uses")]
+		public void X20_MissingFrameworkIsInstalledThenARestartIsAsked()
+		{
+			string program, target;
+			string root = x20RunFolder(out program, out target);
+			string config = program + ".config";
+			File.WriteAllText(config, File.ReadAllText(config).Replace("<value>dotNetFx40_Full_x86_x64.exe</value>", "<value>install-framework.exe</value>"));
+			// The installer is a copy of the Shutdown stand-in: it only notes that it ran.
+			string shutdown = Path.Combine(Path.GetDirectoryName(new System.Uri(typeof(X20Processor).Assembly.CodeBase).LocalPath), "Shutdown.exe");
+			File.Copy(shutdown, Path.Combine(Path.GetDirectoryName(program), "install-framework.exe"));
+			File.Copy(shutdown, Path.Combine(root, "Shutdown.exe"));
+
+			using (var process = System.Diagnostics.Process.Start(TestFolders.StartInfo(program, root)))
+			{
+				string asked = Path.Combine(root, "restart-requested.txt");
+				try
+				{
+					// The installer writes the file first ("/q /norestart"), the restart adds "-r -f -t 1".
+					for (int i = 0; i < 600 && !(File.Exists(asked) && File.ReadAllText(asked).Contains("-r")); i++)
+						System.Threading.Thread.Sleep(100);
+					Assert.Contains("(/q /norestart)", File.ReadAllText(asked));
+					Assert.Contains("Restart requested (-r -f -t 1)", File.ReadAllText(asked));
+					Assert.False(process.HasExited);   // it waits for the restart
+				}
+				finally
+				{
+					if (!process.HasExited) process.Kill();
+				}
+			}
+			Assert.True(File.Exists(Path.Combine(root, @"c:\temp\Net4 Install Time.txt")));
+			Assert.True(File.Exists(Path.Combine(root, "NewUpdate", "Version 1.0.1.zip")));
+		}
 	}
 }

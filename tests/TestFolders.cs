@@ -52,8 +52,8 @@ namespace Tests
 			return Path.Combine(folder, Path.GetFileName(programPath));
 		}
 
-		/// <summary>Runs a .NET program under mono in a working folder; returns its exit code and output.</summary>
-		public static int Run(string programPath, string workingDirectory, out string output, int timeoutMs = 60000)
+		/// <summary>How a .NET program is started under mono in a working folder, with Mono's registry kept in that folder.</summary>
+		public static ProcessStartInfo StartInfo(string programPath, string workingDirectory)
 		{
 			var info = new ProcessStartInfo("mono", "\"" + programPath + "\"")
 			{
@@ -62,6 +62,14 @@ namespace Tests
 				RedirectStandardOutput = true,
 				RedirectStandardError = true,
 			};
+			info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(workingDirectory, "registry");
+			return info;
+		}
+
+		/// <summary>Runs a .NET program under mono in a working folder; returns its exit code and output.</summary>
+		public static int Run(string programPath, string workingDirectory, out string output, int timeoutMs = 60000)
+		{
+			var info = StartInfo(programPath, workingDirectory);
 			using (var process = Process.Start(info))
 			{
 				var stdout = process.StandardOutput.ReadToEndAsync();
