@@ -1,7 +1,9 @@
 using System.Windows;
 using FenvoRix;
+using Vista.Collections;
 using Vista.SystemManager.Net;
 using Vista.SystemManager;
+using Vista.Collections;
 using Application = System.Windows.Application;
 
 namespace Vista.Controls.Grids3.RegisterLists
@@ -46,7 +48,7 @@ namespace Vista.Controls.Grids3.RegisterLists
         return;
 
       // Rebuild the list of registers with associated data.
-      foreach (var register in regList)
+      foreach (FenvoRix.Register register in regList.Values)
       {
         var regDataObject = new RegisterListObject<T>();
         regDataObject.Register = register;
