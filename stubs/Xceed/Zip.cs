@@ -45,9 +45,14 @@ namespace Xceed.Zip
         public override AbstractFile[] GetFiles(bool recursive)
         {
             var files = new List<AbstractFile>();
-            foreach (string name in entryNames())
-                if (recursive || name.IndexOf('/') < 0)
-                    files.Add(new ZippedFile(this, name));
+            if (isEmpty) return files.ToArray();
+            using (ZipFile zip = openZip())
+                foreach (ZipEntry entry in zip)
+                {
+                    string name = normalize(entry.Name);
+                    if (entry.IsFile && (recursive || name.IndexOf('/') < 0))
+                        files.Add(new ZippedFile(this, name, unixModeOf(entry)));
+                }
             return files.ToArray();
         }
 
@@ -98,9 +103,14 @@ namespace Xceed.Zip
             using (ZipFile zip = openZip())
             {
                 ZipEntry entry = zip.GetEntry(name);
-                if (entry == null || entry.HostSystem != (int)HostSystemID.Unix) return 0;
-                return (entry.ExternalFileAttributes >> 16) & 0xFFF;
+                return entry == null ? 0 : unixModeOf(entry);
             }
+        }
+
+        private static int unixModeOf(ZipEntry entry)
+        {
+            if (entry.HostSystem != (int)HostSystemID.Unix) return 0;
+            return (entry.ExternalFileAttributes >> 16) & 0xFFF;
         }
 
         internal bool HasEntry(string name)
@@ -221,10 +231,18 @@ namespace Xceed.Zip
     {
         private readonly ZipArchive archive;
 
+        /// <summary>Listed from the archive: it exists, with these mode bits (read once, not per use).</summary>
+        private int? listedUnixMode;
+
         public ZippedFile(ZipArchive archive, string entryName)
         {
             this.archive = archive;
             EntryName = entryName;
+        }
+
+        public ZippedFile(ZipArchive archive, string entryName, int unixMode) : this(archive, entryName)
+        {
+            listedUnixMode = unixMode;
         }
 
         /// <summary>The entry's name in the archive, '/' separated.</summary>
@@ -240,17 +258,18 @@ namespace Xceed.Zip
                 string newName = EntryName.Substring(0, EntryName.LastIndexOf('/') + 1) + value;
                 archive.RenameEntry(EntryName, newName);
                 EntryName = newName;
+                listedUnixMode = null;
             }
         }
 
-        public override bool Exists { get { return archive.HasEntry(EntryName); } }
+        public override bool Exists { get { return listedUnixMode.HasValue || archive.HasEntry(EntryName); } }
 
         protected internal override Stream OpenRead()
         {
             return archive.OpenEntry(EntryName);
         }
 
-        protected internal override int UnixMode { get { return archive.EntryUnixMode(EntryName); } }
+        protected internal override int UnixMode { get { return listedUnixMode ?? archive.EntryUnixMode(EntryName); } }
 
         protected internal override Stream OpenWrite()
         {
