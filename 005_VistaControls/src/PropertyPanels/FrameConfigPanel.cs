@@ -7,13 +7,14 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using FenvoRix;
 using Vista.Controls.ControlBaseClasses;
+using System.Collections.Generic;
 
 namespace Vista.Controls.PropertyPanels
 {
 	public class FrameConfigPanel : PropertyPanelBase
 	{
 		#region Private Data Fields
-		SortedCollection<FrameConfig> frameConfigs;
+		SortedList<int, FrameConfig> frameConfigs;
 		#endregion
 
 		#region Private Property

@@ -11,7 +11,7 @@ using Janus.Windows.ExplorerBar;
 using Vista.Net;
 using InputStereoMode = FenvoRix.InputStereoMode;
 using MasterConnectorHelpers = FenvoRix.MasterConnectorHelpers;
-using RouterData = FenvoRix.RouterData;
+using RouterData = Vista.Peripherals.Routers.RouterData;
 using Source = FenvoRix.Source;
 using FenvoRix;
 using Vista.SystemManager.Net;
@@ -542,7 +542,7 @@ namespace Vista.Controls.PropertyPanels
             InputConfig inputConfig = factoryFormats[VideoFormatType.Smart4K60].ToInputConfig(t);
             inputConfig.Name = s.Name;
 
-            SortedCollection<InputConfig> configCollection =
+            InputConfigSortedList configCollection =
             smc.GetInputConfigs(smc.CurrentAccessType);
 
             #region handle stereo
