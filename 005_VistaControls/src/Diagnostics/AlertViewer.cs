@@ -827,14 +827,18 @@ namespace Vista.Controls.Diagnostics {
 			updateRemoteTabVisible();
 		}
 
+		private void smc_CurrentServerChanged(object sender, EventArgs e) {
+			smc_CurrentServerChanged();
+		}
+
 		private void updateRemoteTabVisible() {
 			// The call is marshalled to the UI thread only once the control's handle exists.
 			// Before that it runs directly.
 			if (this.InvokeRequired && this.Created) {
 				this.Invoke(new MethodInvoker(updateRemoteTabVisible));
 			} else {
-				// The remote tab is shown only while connected with Operator or Supervisor access.
-				bool smcState = smc != null && smc.IsConnected && (smc.CurrentAccessType == AccessType.Operator || smc.CurrentAccessType == AccessType.Supervisor);
+				// The remote tab is shown only while connected with remote access.
+				bool smcState = smc != null && smc.IsConnected && (smc.CurrentAccessType == AccessType.Remote || smc.CurrentAccessType == AccessType.Both);
 				if (smcState) {
 					if (!uiTab.TabPages.Contains(tabRemote))
 						uiTab.TabPages.Add(tabRemote);
