@@ -114,7 +114,7 @@ namespace Vista.Controls.Diagnostics
                 // CPLD and power-chip versions are queried only for MT400HD_RX and MT400HD_TX. For
                 // other modules, or when a query fails, the column stays empty. A major of 2 and a
                 // minor of 5 show as "2.5".
-                if (ident.ModType == Vista.HAL.ModuleType.MT400HD_RX || ident.ModType == Vista.HAL.ModuleType.MT400HD_TX)
+                if (ident.ModType == Vista.HAL.ModuleType.CricketInput || ident.ModType == Vista.HAL.ModuleType.CricketOutput)
                 {
                     int CPMajor, CPMinor;
                     if (usb.QueryCPLD(ident.SlotID, out CPMajor, out CPMinor))
@@ -236,7 +236,7 @@ namespace Vista.Controls.Diagnostics
 
                     // Only MT400HD_RX and MT400HD_TX modules are acted on, matching the items the
                     // popup shows.
-                    if (ip != null && (ip.ModType == Vista.HAL.ModuleType.MT400HD_RX || ip.ModType == Vista.HAL.ModuleType.MT400HD_TX))
+                    if (ip != null && (ip.ModType == Vista.HAL.ModuleType.CricketInput || ip.ModType == Vista.HAL.ModuleType.CricketOutput))
                         hal.UpdateCPLD(frameID, ip.SlotID, true);
                 }
             }
@@ -248,7 +248,7 @@ namespace Vista.Controls.Diagnostics
                     Int32 frameID;
                     CricketIdentPacket ip = getIdent(getSelectedRow(), out frameID);
 
-                    if (ip != null && (ip.ModType == Vista.HAL.ModuleType.MT400HD_RX || ip.ModType == Vista.HAL.ModuleType.MT400HD_TX))
+                    if (ip != null && (ip.ModType == Vista.HAL.ModuleType.CricketInput || ip.ModType == Vista.HAL.ModuleType.CricketOutput))
                         hal.UpdateBackupFlash(frameID, ip.SlotID, true);
                 }
             }
@@ -260,7 +260,7 @@ namespace Vista.Controls.Diagnostics
                     Int32 frameID;
                     CricketIdentPacket ip = getIdent(getSelectedRow(), out frameID);
 
-                    if (ip != null && (ip.ModType == Vista.HAL.ModuleType.MT400HD_RX || ip.ModType == Vista.HAL.ModuleType.MT400HD_TX))
+                    if (ip != null && (ip.ModType == Vista.HAL.ModuleType.CricketInput || ip.ModType == Vista.HAL.ModuleType.CricketOutput))
                         hal.UpdatePowerChip(frameID, ip.SlotID, false);
                 }
             }
@@ -277,7 +277,7 @@ namespace Vista.Controls.Diagnostics
                 Int32 frameID;
                 CricketIdentPacket ip = getIdent(getSelectedRow(), out frameID);
 
-                if (ip != null && (ip.ModType == Vista.HAL.ModuleType.MT400HD_RX || ip.ModType == Vista.HAL.ModuleType.MT400HD_TX))
+                if (ip != null && (ip.ModType == Vista.HAL.ModuleType.CricketInput || ip.ModType == Vista.HAL.ModuleType.CricketOutput))
                 {
                     CricketSlotCalibrateForm calibrateForm = new CricketSlotCalibrateForm(hal, frameID, ip.SlotID);
                     calibrateForm.Show(this);
@@ -334,11 +334,11 @@ namespace Vista.Controls.Diagnostics
             if (selectedRow != null)
             {
                 Vista.HAL.ModuleType moduleType = getModuleType(selectedRow);
-                isValidModule = moduleType == Vista.HAL.ModuleType.MT400HD_TX
-                    || moduleType == Vista.HAL.ModuleType.MT400HD_RX;
+                isValidModule = moduleType == Vista.HAL.ModuleType.CricketOutput
+                    || moduleType == Vista.HAL.ModuleType.CricketInput;
 
-                isModType400 = moduleType == Vista.HAL.ModuleType.MT400HD_RX;
-                isModType500 = moduleType == Vista.HAL.ModuleType.MT400HD_TX;
+                isModType400 = moduleType == Vista.HAL.ModuleType.CricketInput;
+                isModType500 = moduleType == Vista.HAL.ModuleType.CricketOutput;
             }
 
             cm.Commands[contextMenuProgramHdcpKeys.Key].IsVisible = isValidModule;

@@ -741,12 +741,12 @@ namespace Vista.Controls.Diagnostics.LLDiag
                     if (!usb.WritePacket(packet, state.Slot, state.Port, PacketType.Cricket_Diag)) {
                         if (state.AutoRecoverOnError) {
                             string msg = string.Format("Retry required to erase block {0} of {1}", blockNum, totalBlocks);
-                            TraceQueue.Trace(msg, TracingLevel.ERROR, this);
+                            TraceQueue.Trace(msg, TracingLevel.Error, this);
                             Thread.Sleep(100);
                             continue;
                         }
 
-                        TraceQueue.Trace("Error sending erase command.  Exiting", TracingLevel.FATAL, this);
+                        TraceQueue.Trace("Error sending erase command.  Exiting", TracingLevel.Error, this);
                         state.Error = true;
                         break;
                     }
@@ -762,7 +762,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                             // If packet read failed clean out packet queue and retry
                             if (state.AutoRecoverOnError) {
                                 string msg = string.Format("Retrying block {0} of {1} after packet read fail.", blockNum, totalBlocks);
-                                TraceQueue.Trace(msg, TracingLevel.ERROR, this);
+                                TraceQueue.Trace(msg, TracingLevel.Error, this);
                                 Thread.Sleep(1000);
                                 usb.ClearInPackets();
                                 continue;
@@ -775,7 +775,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
 
                         if (packet.WriteOperation == WriteOperation.None) {
                             string msg = string.Format("Erasing block took {0}ms", DateTime.Now.Subtract(start).TotalMilliseconds);
-                            TraceQueue.Trace(msg, TracingLevel.INFO, this);
+                            TraceQueue.Trace(msg, TracingLevel.Information, this);
                             ++blockNum;
                             break;
                         }
@@ -794,7 +794,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                             string err = string.Format("Erase {0} block at 0x{1:X}, received error code: 0x{2:X}.  Exiting...",
                                                         curListing.Name, packet.StartAddress / 2, (int)(ushort)packet.WriteOperation);
                             if (state.AutoRecoverOnError) {
-                                TraceQueue.Trace(err, TracingLevel.ERROR, this);
+                                TraceQueue.Trace(err, TracingLevel.Error, this);
                                 // This continues polling for the same block without sending the
                                 // erase command again.
                                 continue;
@@ -805,7 +805,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                         }
                     }
                 }
-                TraceQueue.Trace("Completed erase procedure for " + curListing.Name, TracingLevel.DEBUG, this);
+                TraceQueue.Trace("Completed erase procedure for " + curListing.Name, TracingLevel.Success, this);
             } // end foreach (CricketFlashMapListing curListing in listings)
         }
 
@@ -862,7 +862,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                         if (!usb.WritePacket(packet, state.Slot, state.Port, PacketType.Cricket_Diag)) {
                             string err = "Error sending program command (USB TX Failure).";
                             if (state.AutoRecoverOnError) {
-                                TraceQueue.Trace("Retry required: " + err, TracingLevel.ERROR, this);
+                                TraceQueue.Trace("Retry required: " + err, TracingLevel.Error, this);
                                 // Rewinding and continuing makes the outer loop read and send the
                                 // same chunk again.
                                 part.Seek(curPos, SeekOrigin.Begin);
@@ -879,7 +879,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                             Thread.Sleep(state.DelayBeforeRead);
                             if (!usb.GetPacket(packet, state.Slot, state.Port, PacketType.Cricket_Diag)) {
                                 if (state.AutoRecoverOnError) {
-                                    TraceQueue.Trace("Retrying USB Read packet", TracingLevel.ERROR, this);
+                                    TraceQueue.Trace("Retrying USB Read packet", TracingLevel.Error, this);
                                     Thread.Sleep(1000);
                                     usb.ClearInPackets();
                                     continue;
@@ -896,7 +896,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                                 if (DateTime.Now.Subtract(start).TotalSeconds > 5.0) {
                                     if (state.AutoRecoverOnError) {
                                         TraceQueue.Trace("Retrying after 5 second timeout reached waiting for write confirmation.",
-                                                         TracingLevel.ERROR, this);
+                                                         TracingLevel.Error, this);
                                         // Breaking here after the rewind makes the outer loop
                                         // reread and resend this chunk.
                                         part.Seek(curPos, SeekOrigin.Begin);                                        
@@ -913,7 +913,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                                 string err = string.Format("Error response writing {0} block at 0x{1:X}, received response: 0x{2:X}.",
                                                            curListing.Name, packet.StartAddress, (int)(ushort)packet.WriteOperation);
                                 if (state.AutoRecoverOnError) {
-                                    TraceQueue.Trace(err, TracingLevel.FATAL, this);
+                                    TraceQueue.Trace(err, TracingLevel.Error, this);
                                     // Polling continues, and the rewind makes the chunk be sent
                                     // again once polling ends.
                                     part.Seek(curPos, SeekOrigin.Begin);                                    
@@ -926,7 +926,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                             }
                         }
                     } // while( (part.Position - state.FlashFileOffset) <= end ) 
-                    TraceQueue.Trace("Programming completed successfully for " + curListing.Name, TracingLevel.INFO, this);
+                    TraceQueue.Trace("Programming completed successfully for " + curListing.Name, TracingLevel.Information, this);
                 } // foreach (CricketFlashMapListing curListing in listings)
             } // using (Stream part = CricketFlashMap.GetStreamForPOFFile(flashFile)) 
         } // private void workerProgram(WorkerState state)
@@ -983,7 +983,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                         if (!usb.WritePacket(packet, state.Slot, state.Port, PacketType.Cricket_Diag)) {
                             string err = "Error sending program command (USB TX Failure).";
                             if (state.AutoRecoverOnError) {
-                                TraceQueue.Trace("Retry required: " + err, TracingLevel.ERROR, this);
+                                TraceQueue.Trace("Retry required: " + err, TracingLevel.Error, this);
                                 part.Seek(curPos, SeekOrigin.Begin);
                                 continue;
                             }
@@ -998,7 +998,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                             Thread.Sleep(state.DelayBeforeRead);
                             if (!usb.GetPacket(packet, state.Slot, state.Port, PacketType.Cricket_Diag)) {
                                 if (state.AutoRecoverOnError) {
-                                    TraceQueue.Trace("Retrying USB Read packet", TracingLevel.ERROR, this);
+                                    TraceQueue.Trace("Retrying USB Read packet", TracingLevel.Error, this);
                                     Thread.Sleep(1000);
                                     usb.ClearInPackets();
                                     continue;
@@ -1018,7 +1018,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                                 if (DateTime.Now.Subtract(start).TotalSeconds > 5.0) {
                                     if (state.AutoRecoverOnError) {
                                         TraceQueue.Trace("Retrying after 5 second timeout reached waiting for write confirmation.",
-                                                         TracingLevel.ERROR, this);
+                                                         TracingLevel.Error, this);
                                         part.Seek(curPos, SeekOrigin.Begin);        
                                         break;
                                     }
@@ -1033,7 +1033,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                                 string err = string.Format("Failed to read {0} block at 0x{1:X}, received response: {2}.  Exiting...",
                                                            curListing.Name, packet.StartAddress, (int)packet.ReadFlag);
                                 if (state.AutoRecoverOnError) {
-                                    TraceQueue.Trace(err, TracingLevel.FATAL, this);
+                                    TraceQueue.Trace(err, TracingLevel.Error, this);
                                     part.Seek(curPos, SeekOrigin.Begin);
                                     continue;
                                 }
@@ -1055,7 +1055,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                                 if (byBuf != bySide) {
                                     string msg = string.Format("Expected 0x{0:X} Received 0x{1:X} at 0x{2:X}. {3}.",
                                                                 byBuf, bySide, packet.StartAddress * 2 + i, curListing.Name);                                    
-                                    TraceQueue.Trace(msg, TracingLevel.ERROR, this);
+                                    TraceQueue.Trace(msg, TracingLevel.Error, this);
                                     ++failures;
                                     if (failures > maxFailures)
                                         break;
@@ -1064,7 +1064,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                             packet.StartAddress += packet.NumOfWords;
                         }
                     }
-                    TraceQueue.Trace("Verification complete for " + curListing.Name, TracingLevel.INFO, this);
+                    TraceQueue.Trace("Verification complete for " + curListing.Name, TracingLevel.Information, this);
                 }
             }
 

@@ -79,17 +79,17 @@ namespace Vista.Controls.Diagnostics.LLDiag {
         /// with no branch here throws NotSupportedException.
         /// </summary>
         public SortedList GetRegMaps(ModuleType type) {
-            if (type == ModuleType.Spikes_Control) return ControlRegMaps;
-            else if (type == ModuleType.Spikes_Input) return InputRegMaps;
-            else if (type == ModuleType.Spikes_Output) return OutputRegMaps;
-            else if (type == ModuleType.Spikes_Output_DX4) return OutputDX4RegMaps;
-            else if (type == ModuleType.Cricket_Input) return CricketInputRegMaps;
-            else if (type == ModuleType.Cricket_Output) return CricketOutputRegMaps;
-            else if (type == ModuleType.Cricket_CP) return CricketCPRegMaps;
-            else if (type == ModuleType.Cricket_FRC) return CricketFRCRegMaps;
-            else if (type == ModuleType.Cricket_VIC) return CricketVICRegMaps;
-            else if (type == ModuleType.Cricket_XP) return CricketXPRegMaps;
-            else if (type == ModuleType.Controller) return ControllerRegMaps;
+            if (type == ModuleType.Control8x) return ControlRegMaps;
+            else if (type == ModuleType.Input) return InputRegMaps;
+            else if (type == ModuleType.Output) return OutputRegMaps;
+            else if (type == ModuleType.OutputDX4) return OutputDX4RegMaps;
+            else if (type == ModuleType.CricketInput) return CricketInputRegMaps;
+            else if (type == ModuleType.CricketOutput) return CricketOutputRegMaps;
+            else if (type == ModuleType.CricketCP) return CricketCPRegMaps;
+            else if (type == ModuleType.CricketFRC) return CricketFRCRegMaps;
+            else if (type == ModuleType.CricketVIC) return CricketVICRegMaps;
+            else if (type == ModuleType.CricketXP) return CricketXPRegMaps;
+            else if (type == ModuleType.Control24x) return ControllerRegMaps;
             else throw new NotSupportedException("Specified module type " + type + " is not supported");
         }
         /// <summary>
@@ -109,13 +109,13 @@ namespace Vista.Controls.Diagnostics.LLDiag {
         /// GetRegMaps, this never throws for a module type.
         /// </summary>
         public int GetRegMapID(ModuleType type, RegMap rm) {
-            if (type == ModuleType.Spikes_Control && ControlRegMaps.ContainsValue(rm)) return (int)ControlRegMaps.GetKey(ControlRegMaps.IndexOfValue(rm));
-            else if (type == ModuleType.Spikes_Input && InputRegMaps.ContainsValue(rm)) return (int)InputRegMaps.GetKey(InputRegMaps.IndexOfValue(rm));
-            else if (type == ModuleType.Spikes_Output && OutputRegMaps.ContainsValue(rm)) return (int)OutputRegMaps.GetKey(OutputRegMaps.IndexOfValue(rm));
-            else if (type == ModuleType.Spikes_Output_DX4 && OutputDX4RegMaps.ContainsValue(rm)) return (int)OutputDX4RegMaps.GetKey(OutputDX4RegMaps.IndexOfValue(rm));
-            else if (type == ModuleType.Controller && ControllerRegMaps.ContainsValue(rm)) return (int)ControllerRegMaps.GetKey(ControllerRegMaps.IndexOfValue(rm));
-            else if (type == ModuleType.Cricket_Input && CricketInputRegMaps.ContainsValue(rm)) return (int)CricketInputRegMaps.GetKey(CricketInputRegMaps.IndexOfValue(rm));
-            else if (type == ModuleType.Cricket_Output && CricketOutputRegMaps.ContainsValue(rm)) return (int)CricketOutputRegMaps.GetKey(CricketOutputRegMaps.IndexOfValue(rm));
+            if (type == ModuleType.Control8x && ControlRegMaps.ContainsValue(rm)) return (int)ControlRegMaps.GetKey(ControlRegMaps.IndexOfValue(rm));
+            else if (type == ModuleType.Input && InputRegMaps.ContainsValue(rm)) return (int)InputRegMaps.GetKey(InputRegMaps.IndexOfValue(rm));
+            else if (type == ModuleType.Output && OutputRegMaps.ContainsValue(rm)) return (int)OutputRegMaps.GetKey(OutputRegMaps.IndexOfValue(rm));
+            else if (type == ModuleType.OutputDX4 && OutputDX4RegMaps.ContainsValue(rm)) return (int)OutputDX4RegMaps.GetKey(OutputDX4RegMaps.IndexOfValue(rm));
+            else if (type == ModuleType.Control24x && ControllerRegMaps.ContainsValue(rm)) return (int)ControllerRegMaps.GetKey(ControllerRegMaps.IndexOfValue(rm));
+            else if (type == ModuleType.CricketInput && CricketInputRegMaps.ContainsValue(rm)) return (int)CricketInputRegMaps.GetKey(CricketInputRegMaps.IndexOfValue(rm));
+            else if (type == ModuleType.CricketOutput && CricketOutputRegMaps.ContainsValue(rm)) return (int)CricketOutputRegMaps.GetKey(CricketOutputRegMaps.IndexOfValue(rm));
             return -1;
         }
         public DataElement GetDataElement(RegMap rm, int id) {

@@ -303,7 +303,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 			// files are moved into them.
 			checkForFilesInOldDataPath();
 
-			TraceQueue.Trace("Creating LLDiag Config", TracingLevel.Verbose, this);
+			TraceQueue.Trace("Creating LLDiag Config", TracingLevel.Success, this);
 			config = new LLDiagConfig();
 
 			fileLoadDataFile(null, null);
@@ -3218,7 +3218,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             {
                 return;
             }
-            TraceQueue.Trace("Renumerating USB", TracingLevel.Info, this);
+            TraceQueue.Trace("Renumerating USB", TracingLevel.Information, this);
             usb.Renumerate();
         }
 
@@ -3348,7 +3348,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                     int res = loopbackDataIOSingleIteration(spc.SlotID, spc.PortID);
                     if (res > 0)
                     {
-                        TraceQueue.Trace("Loopback Successful. " + res.ToString() + " Polls.", TracingLevel.Info, this);
+                        TraceQueue.Trace("Loopback Successful. " + res.ToString() + " Polls.", TracingLevel.Information, this);
                     }
                     else if (res == -1)
                     {
@@ -3382,7 +3382,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                     int res = lb.LoopbackTest((byte)spc.SlotID, (byte)spc.PortID, 0);
                     if (res == 0)
                     {
-                        TraceQueue.Trace(text + "Loopback Successful", TracingLevel.Info, this);
+                        TraceQueue.Trace(text + "Loopback Successful", TracingLevel.Information, this);
                     }
                     else if (res < 0)
                     {
@@ -3511,7 +3511,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                     if (SlotPorts != null && SlotPorts.Count > 0)
                     {
                         string startMessage = string.Format("Starting {0} iterations to {1} slots/ports", this.loopbackCount, SlotPorts.Count);
-                        TraceQueue.Trace(startMessage, TracingLevel.Info, this);
+                        TraceQueue.Trace(startMessage, TracingLevel.Information, this);
 
                         //We need to set up the LB only 1 time.  it will be the same for every SlotPort 
                         if (config.LoopbackMode == LoopbackType.Loopback8051 || config.LoopbackMode == LoopbackType.LoopbackFPGA)
@@ -3587,11 +3587,11 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                         }
 
                         string summary = string.Format("Completed {0} iterations ({1} slots/ports in {2})", this.loopbackCount, SlotPorts.Count, DateTime.Now.Subtract(startTime));
-                        TraceQueue.Trace(summary, TracingLevel.Info, this);
+                        TraceQueue.Trace(summary, TracingLevel.Information, this);
 
                         if (loopbackSuccessCount > 0)
                         {
-                            TraceQueue.Trace(loopbackSuccessCount + " Succeeded", TracingLevel.Message, this);
+                            TraceQueue.Trace(loopbackSuccessCount + " Succeeded", TracingLevel.Information, this);
                         }
 
                         if (loopbackTxFailedCount > 0)
@@ -3613,7 +3613,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                         {
                             // When no iteration succeeded, the minimum still shows Int32.MaxValue
                             // and the maximum shows 0.
-                            TraceQueue.Trace(string.Format("Min Polls: {0} Max Polls: {1}", dataIOMinCount, dataIOMaxCount), TracingLevel.Info, this);
+                            TraceQueue.Trace(string.Format("Min Polls: {0} Max Polls: {1}", dataIOMinCount, dataIOMaxCount), TracingLevel.Information, this);
                         }
                         
                         //reset our counters
@@ -3628,7 +3628,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             }
             catch
             {
-                TraceQueue.Trace("Exiting Loopback Thread",TracingLevel.Info,this);
+                TraceQueue.Trace("Exiting Loopback Thread",TracingLevel.Information,this);
             }
         }
 
@@ -3718,15 +3718,15 @@ namespace Vista.Controls.Diagnostics.LLDiag {
         {
             //store timeout in the registry.
             config.USBTimeout = timeout;
-            TraceQueue.Trace("Setting USB Timeout to " + timeout, TracingLevel.Info, this);
+            TraceQueue.Trace("Setting USB Timeout to " + timeout, TracingLevel.Information, this);
 
             //update default timeouts
             usb.EndPointSetTimeOut((byte)2, (ulong)timeout);
             usb.EndPointSetTimeOut((byte)3, (ulong)timeout);
 
-            TraceQueue.Trace("Timeout Value Read EP1: " + usb.EndPointGetTimeOut((byte)1), TracingLevel.Info, this);
-            TraceQueue.Trace("Timeout Value Read EP2: " + usb.EndPointGetTimeOut((byte)2), TracingLevel.Info, this);
-            TraceQueue.Trace("Timeout Value Read EP3: " + usb.EndPointGetTimeOut((byte)3), TracingLevel.Info, this);
+            TraceQueue.Trace("Timeout Value Read EP1: " + usb.EndPointGetTimeOut((byte)1), TracingLevel.Information, this);
+            TraceQueue.Trace("Timeout Value Read EP2: " + usb.EndPointGetTimeOut((byte)2), TracingLevel.Information, this);
+            TraceQueue.Trace("Timeout Value Read EP3: " + usb.EndPointGetTimeOut((byte)3), TracingLevel.Information, this);
         }
 
         private void setResponseTimeout(object sender, System.EventArgs e)

@@ -348,7 +348,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listModules.Size = new System.Drawing.Size(80, 316);
             listModules.TabIndex = 0;
             listModules.UseCompatibleStateImageBehavior = false;
-            listModules.View = View.Details;
+            listModules.View = System.Windows.Forms.View.Details;
             listModules.SelectedIndexChanged += listModules_SelectedIndexChanged;
             // 
             // columnHeader1
@@ -373,7 +373,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listRegMap.Size = new System.Drawing.Size(161, 316);
             listRegMap.TabIndex = 0;
             listRegMap.UseCompatibleStateImageBehavior = false;
-            listRegMap.View = View.Details;
+            listRegMap.View = System.Windows.Forms.View.Details;
             listRegMap.SelectedIndexChanged += listRegMap_SelectedIndexChanged;
             listRegMap.DoubleClick += listRegMap_DoubleClick;
             // 
@@ -424,7 +424,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listDataElements.Size = new System.Drawing.Size(244, 316);
             listDataElements.TabIndex = 0;
             listDataElements.UseCompatibleStateImageBehavior = false;
-            listDataElements.View = View.Details;
+            listDataElements.View = System.Windows.Forms.View.Details;
             listDataElements.ColumnClick += listDataElements_ColumnClick;
             listDataElements.ItemDrag += listDataElements_ItemDrag;
             listDataElements.DoubleClick += listDataElements_DoubleClick;
@@ -1205,7 +1205,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listScript.Size = new System.Drawing.Size(430, 388);
             listScript.TabIndex = 0;
             listScript.UseCompatibleStateImageBehavior = false;
-            listScript.View = View.Details;
+            listScript.View = System.Windows.Forms.View.Details;
             listScript.ItemDrag += listScript_ItemDrag;
             listScript.DragDrop += listScript_DragDrop;
             listScript.DragOver += listScript_DragOver;
@@ -1816,7 +1816,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listViewElements.Size = new System.Drawing.Size(381, 417);
             listViewElements.TabIndex = 2;
             listViewElements.UseCompatibleStateImageBehavior = false;
-            listViewElements.View = View.Details;
+            listViewElements.View = System.Windows.Forms.View.Details;
             listViewElements.ItemDrag += viewElements_ItemDrag;
             listViewElements.DragDrop += viewElements_DragDrop;
             listViewElements.DragEnter += viewElements_DragEnter;
@@ -1948,7 +1948,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listViewAutoElements.Size = new System.Drawing.Size(381, 147);
             listViewAutoElements.TabIndex = 3;
             listViewAutoElements.UseCompatibleStateImageBehavior = false;
-            listViewAutoElements.View = View.Details;
+            listViewAutoElements.View = System.Windows.Forms.View.Details;
             listViewAutoElements.ItemDrag += viewElements_ItemDrag;
             listViewAutoElements.DragDrop += viewElements_DragDrop;
             listViewAutoElements.DragEnter += viewElements_DragEnter;
