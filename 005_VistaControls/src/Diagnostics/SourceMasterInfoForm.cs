@@ -1,0 +1,49 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Vista.Peripherals.Transports;
+
+namespace Vista.Controls.Diagnostics
+{
+    /// <summary>
+    /// "Vista IP Device Info": what the program knows of the SourceMaster (SR208) serial-over-IP
+    /// device: the master and slave addresses it talks to, whether its connection is up, and the
+    /// last error it reported.
+    /// </summary>
+    public class SourceMasterInfoForm : Form
+    {
+        private readonly Label lblInfo;
+
+        public SourceMasterInfoForm()
+        {
+            Text = "Vista IP Device Info";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MinimizeBox = false;
+            MaximizeBox = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(360, 150);
+
+            lblInfo = new Label { Location = new Point(12, 12), Size = new Size(336, 96) };
+            Button btnRefresh = new Button { Text = "Refresh", Location = new Point(192, 116) };
+            Button btnClose = new Button { Text = "Close", DialogResult = DialogResult.Cancel, Location = new Point(273, 116) };
+            btnRefresh.Click += (s, e) => showInfo();
+            Controls.AddRange(new Control[] { lblInfo, btnRefresh, btnClose });
+            CancelButton = btnClose;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            showInfo();
+        }
+
+        private void showInfo()
+        {
+            SR208 device = SR208.Create();
+            lblInfo.Text = string.Format("Master address:\t{0}\r\nSlave address:\t{1}\r\nConnection:\t{2}\r\nLast error:\t{3}",
+                device.MasterIP, device.SlaveIP, device.Initialized ? "started" : "not started",
+                string.IsNullOrEmpty(device.LastErrorMessage) ? "none" : device.LastErrorMessage);
+        }
+    }
+}
