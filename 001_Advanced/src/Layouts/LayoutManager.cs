@@ -388,16 +388,16 @@ namespace Advanced.Layouts
             switch (layoutType)
             {
                 case LayoutType.Custom:
-                    sb.Append(customPath + "\\");
+                    sb.Append(customPath + Path.DirectorySeparatorChar);
                     break;
 
                 case LayoutType.Default:
-                    sb.Append(defaultPath + "\\");
+                    sb.Append(defaultPath + Path.DirectorySeparatorChar);
                     layoutName = "Layout.xml";
                     break;
 
                 case LayoutType.Vista:
-                    sb.Append(vistaPath + "\\");
+                    sb.Append(vistaPath + Path.DirectorySeparatorChar);
                     layoutName = "Layout.xml";
                     break;
             }
