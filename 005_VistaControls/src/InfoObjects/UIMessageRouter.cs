@@ -100,11 +100,23 @@ namespace Vista.Controls.InfoObjects
                         SystemEventIterator(AccessType.Remote, (IControlScriptConsumer control) => control.ScriptRun(scriptID, cue, complete));
                 }
             };
-            smc.InputConfigLoaded += layerID => SystemEventIterator(AccessType.Local, (IControlInputConfigEventConsumer control) => control.OnInputConfigApplied(layerID));
-            smc.RemoteInputConfigLoaded += layerID => SystemEventIterator(AccessType.Remote, (IControlInputConfigEventConsumer control) => control.OnInputConfigApplied(layerID));
+            // The local event comes from the layer itself; the remote one carries the layer's ID as
+            // its data.
+            smc.InputConfigLoaded += (sender, e) =>
+            {
+                LayerBase layer = sender as LayerBase;
+                if (layer != null)
+                    SystemEventIterator(AccessType.Local, (IControlInputConfigEventConsumer control) => control.OnInputConfigApplied(layer.LayerID));
+            };
+            smc.RemoteInputConfigLoaded += (sender, e) =>
+            {
+                UDPEventArgs args = e as UDPEventArgs;
+                if (args != null)
+                    SystemEventIterator(AccessType.Remote, (IControlInputConfigEventConsumer control) => control.OnInputConfigApplied(args.Data));
+            };
             // A server change rebuilds every control on the UI thread and blocks the event thread
             // until that is done.
-            smc.CurrentServerChanged += () => Dispatcher.Invoke(() => Startup());
+            smc.CurrentServerChanged += (sender, e) => Dispatcher.Invoke(() => Startup());
             GlobalSettings.User.PropertyChanged += (sender, e) => IterateControls((IControlUserOptionsChangedConsumer control) => control.OnUserOptionsChanged());
         }
 

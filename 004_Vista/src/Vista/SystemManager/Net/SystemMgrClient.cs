@@ -4254,6 +4254,27 @@ namespace Vista.SystemManager.Net
 			}
 		}
 
+		/// <summary>
+		/// Moves the view to the script and cue. With raiseRun this is SetScriptView(scriptID, cue);
+		/// without it only a change of script is announced (ScriptModified), and no script run
+		/// event is raised.
+		/// </summary>
+		public void SetScriptView(int scriptID, int cue, bool raiseRun) {
+			if (raiseRun) {
+				SetScriptView(scriptID, cue);
+				return;
+			}
+			int old = viewScriptID;
+			viewCue = cue;
+			viewScriptID = scriptID;
+			if (old != viewScriptID) {
+				if (currentAccessType == AccessType.Local || currentAccessType == AccessType.Both)
+					OnLocalScriptModified(scriptID);
+				if (currentAccessType == AccessType.Remote || currentAccessType == AccessType.Both)
+					OnRemoteScriptModified(scriptID);
+			}
+		}
+
 		#region Learning Functions
 
 		/// <summary>
