@@ -6,9 +6,8 @@ using Vista.Peripherals.Transports;
 namespace Vista.Controls.Diagnostics
 {
     /// <summary>
-    /// "Vista IP Device Info": what the program knows of the SourceMaster (SR208) serial-over-IP
-    /// device: the master and slave addresses it talks to, whether its connection is up, and the
-    /// last error it reported.
+    /// "Vista IP Device Info": what the program knows of the SourceMaster serial-over-IP units:
+    /// the master and slave addresses it talks to, and the last error they reported.
     /// </summary>
     public class SourceMasterInfoForm : Form
     {
@@ -40,9 +39,9 @@ namespace Vista.Controls.Diagnostics
 
         private void showInfo()
         {
-            SR208 device = SR208.Create();
-            lblInfo.Text = string.Format("Master address:\t{0}\r\nSlave address:\t{1}\r\nConnection:\t{2}\r\nLast error:\t{3}",
-                device.MasterIP, device.SlaveIP, device.Initialized ? "started" : "not started",
+            SourceMaster device = SourceMaster.Create();
+            lblInfo.Text = string.Format("Master address:\t{0}\r\nSlave address:\t{1}\r\nLast error:\t{2}",
+                device.MasterIP, device.SlaveIP,
                 string.IsNullOrEmpty(device.LastErrorMessage) ? "none" : device.LastErrorMessage);
         }
     }
