@@ -278,9 +278,10 @@ namespace FenvoRix
 		public virtual int Post()
 		{
 			TraceQueue.Trace("Posting Phase", TracingLevel.Information, this);
-            // Only MockSpyder builds its demo layers and outputs and starts the simulated timer
-            // before the interrupt thread starts.
-            if (type == HardwareType.MockSpyder)
+            // Only the all-software hardware (MockSpyder above, HardwareType.Virtual) builds its
+            // demo layers and outputs and starts the simulated timer before the interrupt thread
+            // starts.
+            if (type == HardwareType.Virtual)
             {
                 DemoPopulateFromFrameConfigs();
                 SimulatingInterrupt = true;

@@ -59,7 +59,10 @@ namespace Vista.QFT
 			: this(RootPath, IPAddress.Any, defaultPort, Path.Combine(RootPath, defaultWatcherPath)) { }
 
         public QFTServer()
-            : this(Environment.GetFolderPath(Environment.SpecialFolder.System).Substring(0, 3))
+            // The root of the system drive ("C:\"); the file system root where there is no system
+            // folder (Mono on Linux gives an empty path).
+            : this(Environment.GetFolderPath(Environment.SpecialFolder.System).Length >= 3 ?
+                Environment.GetFolderPath(Environment.SpecialFolder.System).Substring(0, 3) : System.IO.Path.DirectorySeparatorChar.ToString())
         {
         }
 	

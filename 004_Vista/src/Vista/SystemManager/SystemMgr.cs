@@ -571,9 +571,10 @@ namespace Vista.SystemManager
 
         #region Path to Local Disk
         /// <summary>
-        /// Gets the local drive folder that backs up all system contents.
+        /// Gets the local drive folder that backs up all system contents. Where there are no drive
+        /// letters (Mono on Linux) it is the Spyder folder at the file system root.
         /// </summary>
-        public virtual String DataRoot { get { return @"C:\Spyder\"; } }
+        public virtual String DataRoot { get { return Path.DirectorySeparatorChar == '\\' ? @"C:\Spyder\" : "/Spyder/"; } }
 
         /// <summary>
         /// The local folder on the hard drive that contains all still management content.
