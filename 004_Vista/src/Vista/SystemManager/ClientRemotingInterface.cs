@@ -182,7 +182,9 @@ namespace Vista.SystemManager
                                                         , System.Net.Sockets.SocketOptionName.ReuseAddress
                                                         , 1);
 
-                this.udpBroadcastListener.Bind(new IPEndPoint(LocalIPAddress, 11118));
+                // Bound to every address: a socket bound to the interface's own address gets no
+                // multicast or broadcast on Linux (Windows delivers them either way).
+                this.udpBroadcastListener.Bind(new IPEndPoint(IPAddress.Any, 11118));
 
                 this.udpBroadcastListener.SetSocketOption(System.Net.Sockets.SocketOptionLevel.IP
                                                         , System.Net.Sockets.SocketOptionName.MulticastTimeToLive
