@@ -8,6 +8,6 @@ namespace FenvoRix
    {
       Initializing, InitializingUSB, InitializingChannels, Status, 
       FirmwareUpdateBegin, FirmwareUpdateComplete, ErasePromsBegin, ErasePromEnd,
-      NetworkSuccess, NetworkError, MissingLicense, DeepPowerCycleRequired
+      NetworkSuccess, NetworkError, MissingLicense, DeepPowerCycleRequired, ClearDisplay
    }
 }

@@ -198,6 +198,8 @@ namespace Vista.SystemManager.Cricket
                     return new string[] { "License", "missing" };
                 case FrontPanelDisplayCommand.DeepPowerCycleRequired:
                     return new string[] { "Power off the", "frame for 30 s", "then power on" };
+                case FrontPanelDisplayCommand.ClearDisplay:
+                    return new string[0];
                 default:
                     return new string[] { "Ready" };
             }
