@@ -93,7 +93,7 @@ namespace Tests
 			return root;
 		}
 
-		[Fact(Skip = "X20FrameworkUpdater builds as Exe once 004 has FenvoRix.FrontPanelDisplayCommand.ClearDisplay, which its UpdaterFrontPanelManager uses")]
+		[Fact]
 		public void X20_ProgramExtractsReplacementsAndHandsOnTheUpdate()
 		{
 			string program, target;
@@ -109,7 +109,7 @@ namespace Tests
 			Assert.DoesNotContain("Installing", output);
 		}
 
-		[Fact(Skip = "X20FrameworkUpdater builds as Exe once 004 has FenvoRix.FrontPanelDisplayCommand.ClearDisplay, which its UpdaterFrontPanelManager uses")]
+		[Fact]
 		public void X20_MissingFrameworkIsInstalledThenARestartIsAsked()
 		{
 			string program, target;
