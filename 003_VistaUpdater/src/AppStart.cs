@@ -209,7 +209,7 @@ namespace Vista.Updater
                             return true;
                     }
                 }
-                return false;
+                return Vista.Diagnostics.MonoProcesses.AnotherInstanceRunning(procName, currentProc.Id);
             }
         }
 
