@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using FenvoRix;
+using Vista.SystemManager;
+using Vista.SystemManager.Net;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The server's jobs (ServerMaster.initSystem and its shutdown) through 004's classes, on the
+	/// Virtual hardware that the shipped SystemSettings.xml selects.
+	/// </summary>
+	public class ServerTests
+	{
+		static string appFolder => Path.GetDirectoryName(typeof(SystemMgr).Assembly.Location);
+
+		[Fact]
+		public void The_shipped_settings_select_the_Virtual_hardware()
+		{
+			var config = new SystemConfigFile(Path.Combine(appFolder, "SystemSettings.xml"));
+			Assert.Equal(HardwareType.Virtual, config.HalType);
+			Assert.Equal(11112, config.MarshallingPort);
+		}
+
+		[Fact]
+		public void The_system_manager_starts_its_remoting_interface_which_answers_a_SystemMgrClient_and_saves_on_shutdown()
+		{
+			string address = Vista.Net.Utilities.GetFirstLocalIPAddress();
+			Assert.NotNull(address);
+
+			// what the server's init worker does
+			var sys = new SystemMgr();
+			Assert.Equal(HardwareType.Virtual, sys.HardwareType);
+			sys.Post();
+			sys.AppInit();
+			Assert.True(sys.StartupRemotingInterface());
+			try
+			{
+				var client = new SystemMgrClient();
+				client.Startup();
+				client.StartupRemotingClient();
+				try
+				{
+					var watch = Stopwatch.StartNew();
+					bool connected = false;
+					while (!connected && watch.Elapsed < TimeSpan.FromSeconds(30))
+					{
+						connected = client.ConnectToServer(address);
+						if (!connected) Thread.Sleep(500);
+					}
+					Assert.True(connected, "the client finds no server at " + address);
+					SystemMgr remote = client.GetCurrentRemoteServer();
+					Assert.Equal(HardwareType.Virtual, remote.HardwareType);
+					Assert.Equal(sys.GetLayerCount(), remote.GetLayerCount());
+				}
+				finally
+				{
+					client.ShutdownRemotingClient();
+					client.Shutdown();
+				}
+			}
+			finally
+			{
+				// what the server's shutdown worker does
+				string saved = sys.SystemDataFileName;
+				if (File.Exists(saved)) File.Delete(saved);
+				Assert.True(sys.Save());
+				sys.Shutdown();
+				Assert.True(File.Exists(saved));
+			}
+		}
+	}
+}
