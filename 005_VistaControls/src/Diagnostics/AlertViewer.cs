@@ -406,6 +406,8 @@ namespace Vista.Controls.Diagnostics {
 			// 
 			this.smallImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("smallImages.ImageStream")));
 			this.smallImages.TransparentColor = System.Drawing.Color.Transparent;
+			// The image strip is not in this project's resources: blank images fill the seven named slots.
+			while (this.smallImages.Images.Count < 7) this.smallImages.Images.Add(new System.Drawing.Bitmap(16, 16));
 			this.smallImages.Images.SetKeyName(0, "");
 			this.smallImages.Images.SetKeyName(1, "");
 			this.smallImages.Images.SetKeyName(2, "");
