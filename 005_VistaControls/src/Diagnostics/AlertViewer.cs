@@ -829,10 +829,6 @@ namespace Vista.Controls.Diagnostics {
 			updateRemoteTabVisible();
 		}
 
-		private void smc_CurrentServerChanged(object sender, EventArgs e) {
-			smc_CurrentServerChanged();
-		}
-
 		private void updateRemoteTabVisible() {
 			// The call is marshalled to the UI thread only once the control's handle exists.
 			// Before that it runs directly.
