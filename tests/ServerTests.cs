@@ -37,6 +37,13 @@ namespace Tests
 			sys.Post();
 			sys.AppInit();
 			Assert.True(sys.StartupRemotingInterface());
+
+			// the server's data explorer: one row per frame configuration
+			var data = new Vista.SystemManager.Config.SystemConfigData();
+			data.FillDataSet(sys.GetDataObjectData());
+			Assert.NotEmpty(sys.GetDataObjectData().FrameConfigs);
+			Assert.Equal(sys.GetDataObjectData().FrameConfigs.Count, data.Tables["FrameConfigs"].Rows.Count);
+			new Calrevel.Spyder.Server.Controls.DataExplorer().Startup(sys);
 			try
 			{
 				var client = new SystemMgrClient();
