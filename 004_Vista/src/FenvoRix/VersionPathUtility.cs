@@ -62,7 +62,7 @@ namespace FenvoRix
 		public static string GetApplicationPath()
 		{
 			Assembly thisAssembly = Assembly.GetExecutingAssembly();
-			return Path.GetDirectoryName(thisAssembly.Location) + @"\";
+			return Path.GetDirectoryName(thisAssembly.Location) + Path.DirectorySeparatorChar;
 		}
 
 		/// <summary>
