@@ -728,7 +728,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                 if (keyCell.ExecuteButton.Contains(e.Location))
                 {
                     shouldDoDrag = false;
-                    _smc.ExecuteFunctionKey(_smc.CurrentAccessType, key.Id, new FunctionKeyArgs(false, selectedLayers));
+                    _smc.ExecuteFunctionKey(_smc.CurrentAccessType, key.ID, new FunctionKeyArgs(false, selectedLayers));
                 }
 
                 OnPropertyInfoClicked(new FunctionKeyInfo(key));
@@ -1106,7 +1106,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                             k.Name = input.UserInput;
                             k.Page = Page;
 
-                            // AddNewID assigns k.Id, which the register below refers to. The keys
+                            // AddNewID assigns k.ID, which the register below refers to. The keys
                             // must be pushed to the server before the register points at them.
                             _functionKeys.AddNewID(k);
                             PushFunctionKeys();

@@ -1204,7 +1204,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
             // cmdMgr.EditContextMenu
             // 
             this.cmdMgr.EditContextMenu.Key = "";
-            this.cmdMgr.Id = new System.Guid("1032476e-f578-4955-a974-7de207a99cb4");
+            this.cmdMgr.ID = new System.Guid("1032476e-f578-4955-a974-7de207a99cb4");
             this.cmdMgr.LeftRebar = this.LeftRebar1;
             this.cmdMgr.RightRebar = this.RightRebar1;
             this.cmdMgr.SettingsKey = "cmdMgr";
@@ -3202,5 +3202,121 @@ namespace Vista.Controls.PropertyPanels.CommonControls
             else
                 toolTip.SetToolTip(tbArLock, "Aspect Ratio Not Locked");
         }
+
+        #region Designer fields
+
+        private System.ComponentModel.Container components;
+        private Telerik.WinControls.UI.RadGroupBox groupBoxClone;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel lbCloneOffset4;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel lbCloneOffset3;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel lbCloneOffset2;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel lbCloneOffset1;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udCloneOffset4;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udCloneOffset3;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udCloneOffset2;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udCloneOffset1;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkCloneOffset4;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadRadioButton rbCloneOffset;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkCloneOffset3;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadRadioButton rbCloneMirror;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkCloneOffset2;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadRadioButton rbCloneOff;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkCloneOffset1;
+        private Telerik.WinControls.UI.RadGroupBox groupBoxSizeAndPosition;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadToggleButton tbArLock;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udHeight;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel zenrolioRadLabel3;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper inputAbsoluteX;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper inputAbsoluteY;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel labelAbsoluteX;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel labelAbsoluteY;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udHPos;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udWidth;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udYPos;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udDuration;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label17;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label18;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label19;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label3;
+        private Janus.Windows.UI.CommandBars.UIContextMenu uiContextMenu1;
+        private Janus.Windows.UI.CommandBars.UICommand chkAllContainer1;
+        private Janus.Windows.UI.CommandBars.UICommand Separator1;
+        private Janus.Windows.UI.CommandBars.UICommand chkLeftContainer1;
+        private Janus.Windows.UI.CommandBars.UICommand chkRightContainer1;
+        private Janus.Windows.UI.CommandBars.UICommand chkTopContainer1;
+        private Janus.Windows.UI.CommandBars.UICommand chkBottomContainer1;
+        private Janus.Windows.UI.CommandBars.UICommandManager cmdMgr;
+        private Janus.Windows.UI.CommandBars.UIRebar BottomRebar1;
+        private Janus.Windows.UI.CommandBars.UIRebar LeftRebar1;
+        private Janus.Windows.UI.CommandBars.UIRebar RightRebar1;
+        private Janus.Windows.UI.CommandBars.UIRebar TopRebar1;
+        private Telerik.WinControls.UI.RadGroupBox groupBoxAttributes;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadPageView tabCropPan;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadPageViewPage tabCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadCheckBox chkCropReposition;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkTopCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label11;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label12;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkLeftCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkBottomCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label13;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkRightCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label14;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadButton btnResetCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udTopCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udLeftCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udBottomCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udRightCrop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadPageViewPage tabPage1;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkAROffset;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label22;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadButton btnARReset;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkARTotal;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udAROffset;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadPanel pnlARTotal;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udARTotal;
+        private Vista.Controls.ControlBaseClasses.ZenrolioLinkLabel lnkAdjustInputConfig;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel lblInputConfigAR;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label23;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadPageViewPage tabPan;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadButton btnResetPan;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkZoom;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label10;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label20;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkPanHorz;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkPanVert;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel label21;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udZoom;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udPanHorz;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udPanVert;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadPageViewPage tabMotion;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadPanel pnlMotionOptions;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel zenrolioRadLabel1;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udEaseOut;
+        private Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper udEaseIn;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadLabel zenrolioRadLabel2;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkEaseOut;
+        private Vista.Controls.ControlBaseClasses.ZenrolioTrackBar trkEaseIn;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadPanel panel1;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadCheckBox chkUseDefaultMotionSettings;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadButton btnResetMotion;
+        private Telerik.WinControls.UI.RadPageViewPage tabTransparency;
+        private ZenrolioTrackBarUpDownSelector trkTransparency;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadButton btnTransparencyReset;
+        private Telerik.WinControls.RadThemeManager radThemeManager1;
+        private Telerik.WinControls.RadToolTip toolTip;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadCheckBox chkSoftBottom;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadCheckBox chkSoftTop;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadCheckBox chkSoftRight;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadCheckBox chkSoftLeft;
+        private Vista.Controls.ControlBaseClasses.ZenrolioRadCheckBox chkSoftAll;
+        private Janus.Windows.UI.CommandBars.UICommand chkAllContainer;
+        private Janus.Windows.UI.CommandBars.UICommand chkLeftContainer;
+        private Janus.Windows.UI.CommandBars.UICommand chkRightContainer;
+        private Janus.Windows.UI.CommandBars.UICommand chkTopContainer;
+        private Janus.Windows.UI.CommandBars.UICommand chkBottomContainer;
+        private Vista.Controls.Themes.CustomDarkTheme customDarkTheme1;
+
+        #endregion
     }
 }
