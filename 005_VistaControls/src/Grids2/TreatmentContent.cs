@@ -30,7 +30,7 @@ namespace Vista.Controls.Grids2
       
         public TreatmentContent()
             :
-            base(typeof(TreatmentInfo), RegTypes.Treatment)
+            base(typeof(TreatmentInfo), RegTypes.Treat)
         {
             infoView.ShowThumbnail = false;
 
@@ -111,10 +111,10 @@ namespace Vista.Controls.Grids2
                 position = newPositionIndex;
             }
 
-            Register reg = new Register(RegTypes.Treatment, new_treatment.ID, newName);
+            Register reg = new Register(RegTypes.Treat, new_treatment.ID, newName);
             // The register is set before the treatment is added, in the same order used by
             // createTreatment and AddFromFile.
-            smc.SetRegister(smc.CurrentAccessType, RegTypes.Treatment, position, reg, RegisterSetOptions.Unlocked);
+            smc.SetRegister(smc.CurrentAccessType, RegTypes.Treat, position, reg, RegisterSetOptions.Unlocked);
             smc.AddTreatment(smc.CurrentAccessType, new_treatment);
         }
 
@@ -366,8 +366,8 @@ namespace Vista.Controls.Grids2
                 var treatments = smc.GetTreatmentList(smc.CurrentAccessType);
                 treatments.AddNewID(t);
 
-                var reg = new Register(RegTypes.Treatment, t.ID, t.Name);
-                smc.SetRegister(smc.CurrentAccessType, RegTypes.Treatment, registerID, reg, RegisterSetOptions.Unlocked);
+                var reg = new Register(RegTypes.Treat, t.ID, t.Name);
+                smc.SetRegister(smc.CurrentAccessType, RegTypes.Treat, registerID, reg, RegisterSetOptions.Unlocked);
                 smc.AddTreatment(smc.CurrentAccessType, t);
 
                 registerID++;
@@ -398,7 +398,7 @@ namespace Vista.Controls.Grids2
             if (keyFrame == null) return false; 
 
             TreatmentSortedList tl = smc.GetTreatmentList(smc.CurrentAccessType);
-            System.Collections.SortedList rl = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Treatment);
+            System.Collections.SortedList rl = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Treat);
 
             if (tl == null || rl == null)
             {
@@ -459,7 +459,7 @@ namespace Vista.Controls.Grids2
                     return;
             }
 
-            smc.ApplyRegister(smc.CurrentAccessType, RegTypes.Treatment, registerID, SelectedBus, true, SelectedLayers.ToArray());
+            smc.ApplyRegister(smc.CurrentAccessType, RegTypes.Treat, registerID, SelectedBus, true, SelectedLayers.ToArray());
 
            
         }
@@ -488,8 +488,8 @@ namespace Vista.Controls.Grids2
                     t.ID = -1;
                     tl.AddNewID(t);
 
-                    Register reg = new Register(RegTypes.Treatment, t.ID, t.Name);
-                    smc.SetRegister(smc.CurrentAccessType, RegTypes.Treatment, registerID, reg, RegisterSetOptions.Unlocked);
+                    Register reg = new Register(RegTypes.Treat, t.ID, t.Name);
+                    smc.SetRegister(smc.CurrentAccessType, RegTypes.Treat, registerID, reg, RegisterSetOptions.Unlocked);
                     smc.AddTreatment(smc.CurrentAccessType, t);
                 }
             }

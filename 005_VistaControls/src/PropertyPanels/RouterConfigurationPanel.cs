@@ -312,7 +312,7 @@ namespace Vista.Controls.PropertyPanels
             {
                 try
                 {
-                    if ((e.ChangeTypes & DataFieldTypes.InfoObject) > 0)
+                    if ((e.ChangeTypes & DataTypes.Routers) > 0)
                         PushToControls();
                 }
                 catch (Exception err)

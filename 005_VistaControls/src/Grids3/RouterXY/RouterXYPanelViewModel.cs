@@ -192,7 +192,7 @@ namespace Vista.Controls.Grids3.RouterXY
                     obj =>
                     {
                         // Internal crosspoints can be neither removed nor shown in properties.
-                        return SelectedRouter != null && !SelectedRouter.IsInternalCrosspoint;
+                        return SelectedRouter != null && !SelectedRouter.SourceObject.IsX20InternalCrosspoint();
                     });
                 }
                 return removeRouterCommand;
@@ -226,7 +226,7 @@ namespace Vista.Controls.Grids3.RouterXY
                                                              },
                                                              arg =>
                                                              {
-                                                                 return SelectedRouter != null && !SelectedRouter.IsInternalCrosspoint;
+                                                                 return SelectedRouter != null && !SelectedRouter.SourceObject.IsX20InternalCrosspoint();
                                                              });
                 }
                 return showPropertiesCommand;
@@ -271,7 +271,7 @@ namespace Vista.Controls.Grids3.RouterXY
         public void OnDataObjectChanged(DataObjectChangedEventArgs e)
         {
             // A bit test on the change flags; any other change type does not trigger a reload.
-            if ((e.ChangeTypes & ChangeTypes.UpdateRouterRouter) > 0)
+            if ((e.ChangeTypes & DataTypes.Routers) > 0)
                 updateRouterList();
         }
 

@@ -361,7 +361,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
             RouterData router = CurrentRouter;
             // Remove is offered only for a real router that is not an internal crosspoint, and
             // only when AllowRemove is set. Edit only needs a router to be selected.
-            bool visible = AllowRemove && router != null && !router.IsInternalCrosspoint();
+            bool visible = AllowRemove && router != null && !router.IsX20InternalCrosspoint();
             lnkRemoveRouter.Visible = visible;
             removeSeparator.Visible = visible;
 
@@ -497,7 +497,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 
                 // Internal crosspoint routers are left out of the list when
                 // IncludeInternalCrosspoint is false.
-                List<DrawingDataRouter> routers = (this.IncludeInternalCrosspoint ? data.Routers : data.Routers.Where(r => !r.IsInternalCrosspoint()).ToList());
+                List<DrawingDataRouter> routers = (this.IncludeInternalCrosspoint ? data.Routers : data.Routers.Where(r => !r.IsX20InternalCrosspoint()).ToList());
 
                 // Read before any change to the items so the same router can be selected again
                 // after the merge. With no selection this is -1, which picks the placeholder
