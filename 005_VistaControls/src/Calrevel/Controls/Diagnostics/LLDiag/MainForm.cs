@@ -348,7 +348,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listModules.Size = new System.Drawing.Size(80, 316);
             listModules.TabIndex = 0;
             listModules.UseCompatibleStateImageBehavior = false;
-            listModules.View = View.Details;
+            listModules.View = System.Windows.Forms.View.Details;
             listModules.SelectedIndexChanged += listModules_SelectedIndexChanged;
             // 
             // columnHeader1
@@ -373,7 +373,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listRegMap.Size = new System.Drawing.Size(161, 316);
             listRegMap.TabIndex = 0;
             listRegMap.UseCompatibleStateImageBehavior = false;
-            listRegMap.View = View.Details;
+            listRegMap.View = System.Windows.Forms.View.Details;
             listRegMap.SelectedIndexChanged += listRegMap_SelectedIndexChanged;
             listRegMap.DoubleClick += listRegMap_DoubleClick;
             // 
@@ -424,7 +424,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listDataElements.Size = new System.Drawing.Size(244, 316);
             listDataElements.TabIndex = 0;
             listDataElements.UseCompatibleStateImageBehavior = false;
-            listDataElements.View = View.Details;
+            listDataElements.View = System.Windows.Forms.View.Details;
             listDataElements.ColumnClick += listDataElements_ColumnClick;
             listDataElements.ItemDrag += listDataElements_ItemDrag;
             listDataElements.DoubleClick += listDataElements_DoubleClick;
@@ -1205,7 +1205,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listScript.Size = new System.Drawing.Size(430, 388);
             listScript.TabIndex = 0;
             listScript.UseCompatibleStateImageBehavior = false;
-            listScript.View = View.Details;
+            listScript.View = System.Windows.Forms.View.Details;
             listScript.ItemDrag += listScript_ItemDrag;
             listScript.DragDrop += listScript_DragDrop;
             listScript.DragOver += listScript_DragOver;
@@ -1507,27 +1507,27 @@ namespace Vista.Controls.Diagnostics.LLDiag
             panelMgr.BackColorGradientAutoHideStrip = Color.FromArgb(((int)(((byte)(196)))), ((int)(((byte)(218)))), ((int)(((byte)(250)))));
             panelMgr.ContainerControl = this;
             panelMgr.DefaultPanelSettings.DarkCaptionFormatStyle.Font = new System.Drawing.Font("Arial", 9.75F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
-            uipDataElements.ID = new Guid("e4dd13e5-5a49-451d-a852-e2cac1c4c384");
+            uipDataElements.Id = new Guid("e4dd13e5-5a49-451d-a852-e2cac1c4c384");
             uipDataElements.StaticGroup = true;
-            uipModules.ID = new Guid("eda59a54-2a3f-453b-8502-26a6973ceb37");
+            uipModules.Id = new Guid("eda59a54-2a3f-453b-8502-26a6973ceb37");
             uipDataElements.Panels.Add(uipModules);
-            uipBitmap.ID = new Guid("01769a16-ebfc-4e86-8f7d-8cf7bb568c34");
+            uipBitmap.Id = new Guid("01769a16-ebfc-4e86-8f7d-8cf7bb568c34");
             uipDataElements.Panels.Add(uipBitmap);
             panelMgr.Panels.Add(uipDataElements);
-            uipScript.ID = new Guid("402759d1-9c8d-49c8-844e-14590dee2891");
+            uipScript.Id = new Guid("402759d1-9c8d-49c8-844e-14590dee2891");
             uipScript.StaticGroup = true;
-            uipScripts.ID = new Guid("943fc928-e944-4cc2-92d3-83ab4f513597");
+            uipScripts.Id = new Guid("943fc928-e944-4cc2-92d3-83ab4f513597");
             uipScript.Panels.Add(uipScripts);
-            uipAlertViewer.ID = new Guid("14c24ea9-e05b-4c49-96ce-01670d510c60");
+            uipAlertViewer.Id = new Guid("14c24ea9-e05b-4c49-96ce-01670d510c60");
             uipScript.Panels.Add(uipAlertViewer);
             panelMgr.Panels.Add(uipScript);
-            uipRegMaps.ID = new Guid("66c9bbeb-f8d5-458a-a8e4-7f0af0ff7897");
+            uipRegMaps.Id = new Guid("66c9bbeb-f8d5-458a-a8e4-7f0af0ff7897");
             panelMgr.Panels.Add(uipRegMaps);
-            uipViewPanels.ID = new Guid("3f77c9be-cfc3-4ac1-b3ba-856f30d7cc4f");
+            uipViewPanels.Id = new Guid("3f77c9be-cfc3-4ac1-b3ba-856f30d7cc4f");
             uipViewPanels.StaticGroup = true;
-            uipManualView.ID = new Guid("6ec0686d-b17b-4bad-afd9-6d5311a2e3be");
+            uipManualView.Id = new Guid("6ec0686d-b17b-4bad-afd9-6d5311a2e3be");
             uipViewPanels.Panels.Add(uipManualView);
-            uipIntervalView.ID = new Guid("2381ed95-75fa-489e-a1b6-73a010d804bf");
+            uipIntervalView.Id = new Guid("2381ed95-75fa-489e-a1b6-73a010d804bf");
             uipViewPanels.Panels.Add(uipIntervalView);
             panelMgr.Panels.Add(uipViewPanels);
             panelMgr.BeginPanelInfo();
@@ -1816,7 +1816,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listViewElements.Size = new System.Drawing.Size(381, 417);
             listViewElements.TabIndex = 2;
             listViewElements.UseCompatibleStateImageBehavior = false;
-            listViewElements.View = View.Details;
+            listViewElements.View = System.Windows.Forms.View.Details;
             listViewElements.ItemDrag += viewElements_ItemDrag;
             listViewElements.DragDrop += viewElements_DragDrop;
             listViewElements.DragEnter += viewElements_DragEnter;
@@ -1948,7 +1948,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             listViewAutoElements.Size = new System.Drawing.Size(381, 147);
             listViewAutoElements.TabIndex = 3;
             listViewAutoElements.UseCompatibleStateImageBehavior = false;
-            listViewAutoElements.View = View.Details;
+            listViewAutoElements.View = System.Windows.Forms.View.Details;
             listViewAutoElements.ItemDrag += viewElements_ItemDrag;
             listViewAutoElements.DragDrop += viewElements_DragDrop;
             listViewAutoElements.DragEnter += viewElements_DragEnter;
