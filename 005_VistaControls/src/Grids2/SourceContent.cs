@@ -76,7 +76,7 @@ namespace Vista.Controls.Grids2
         /// </summary>
         protected override InfoBase CreateDefaultInfoFromRegister(Register reg)
         {
-            if (reg != null && sources.ContainsID(reg.Name))
+            if (reg != null && sources.ContainsKey(reg.Name))
             {
                 Source source = sources[reg.Name];
                 if (source != null)
@@ -302,7 +302,7 @@ namespace Vista.Controls.Grids2
             do
             {
                 newSourceName = String.Format("{0} (Copy {1})", sourceName, numberedName++);
-            } while (sources.ContainsID(newSourceName));
+            } while (sources.ContainsKey(newSourceName));
 
             Source src = new Source(existingSrc);
             src.Name = newSourceName;

@@ -266,7 +266,7 @@ using Vista.SystemManager.Net;
                     var op = _options.RemoteFileOperations[fileName];
                     if ((op & FileOption.CreateRegister) > 0)
                     {
-                        while (remoteRegisters != null && remoteRegisters.ContainsID(nextTempID)) nextTempID++;
+                        while (remoteRegisters != null && remoteRegisters.ContainsKey(nextTempID)) nextTempID++;
                         tempRemoteImages.Add(nextTempID++, fileName);
                     }
 
@@ -298,7 +298,7 @@ using Vista.SystemManager.Net;
                 }
                 if ((op & FileOption.CreateRegister) > 0)
                 {
-                    while (localRegisters.ContainsID(nextlocalID)) nextlocalID++;
+                    while (localRegisters.ContainsKey(nextlocalID)) nextlocalID++;
                     tempLocalImages.Add(nextlocalID++, fileName);
                 }
 
@@ -333,13 +333,13 @@ using Vista.SystemManager.Net;
             foreach (var pair in tempRemote)
             {
                 _smc.SetRegister(AccessType.Remote, RegTypes.Still, pair.Key,
-                    new Register(RegTypes.Still, pair.Key, pair.Value), RegisterSetOptions.None);
+                    new Register(RegTypes.Still, pair.Key, pair.Value), RegisterSetOptions.Overwrite);
             }
 
             foreach (var pair in tempLocal)
             {
                 _smc.SetRegister(AccessType.Local, RegTypes.Still, pair.Key,
-                    new Register(RegTypes.Still, pair.Key, pair.Value), RegisterSetOptions.None);
+                    new Register(RegTypes.Still, pair.Key, pair.Value), RegisterSetOptions.Overwrite);
             }
         }
 

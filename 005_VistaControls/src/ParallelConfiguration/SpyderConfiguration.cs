@@ -65,7 +65,7 @@ namespace Vista.Controls.ParallelConfiguration
                         return frame.HardwareType;
                     }
                 }
-                return HardwareType.Spyder;
+                return HardwareType.Spider0806;
             }
         }
 
@@ -213,7 +213,7 @@ namespace Vista.Controls.ParallelConfiguration
             //point these config updates are dispatched to the X20s.
 
             //so, lets add the new output config for sync X20 if we are in stereo mode.
-            if (this.HardwareType == HardwareType.X20)
+            if (this.HardwareType == HardwareType.Cricket)
             {
                 if(Mode == PixelSpaceSetupMode.StereoScanline || Mode == PixelSpaceSetupMode.StereoFrameSequential)
                 {
@@ -239,11 +239,11 @@ namespace Vista.Controls.ParallelConfiguration
             
             int routerIter = 0;
             bool hasX24s = false;
-            if (this.HardwareType == HardwareType.X20)
+            if (this.HardwareType == HardwareType.Cricket)
             {
                 foreach(SpyderFrame frame in this.SpyderFrames.Values)
                 {
-                    if(frame.HardwareType == HardwareType.X20)
+                    if(frame.HardwareType == HardwareType.Cricket)
                     {
                         //ok, we are losing the Router IP address in the action of copying the frames to the parallel configuration.
                         //we must make a copy of the X24 and insert it into the return value.  Lets use a multicast X24
@@ -291,7 +291,7 @@ namespace Vista.Controls.ParallelConfiguration
                         RouterData bncRouter = new RouterData(router) { ID = routerIter++ };
                         bncRouter.Name += " (BNC)";
                         RouterPatchHelper.BuildDefaultPatch(firstFrame.Layers, templateLayerIterator, firstLayerIDOnFrame,
-                            bncRouter, x20Router, RouterX20AnalogPatch.Standard_BNC);
+                            bncRouter, x20Router, RouterX20AnalogPatch.BNC);
                         returnValue.Routers.Add(bncRouter);
 
                         //then set up the dvia version
@@ -303,7 +303,7 @@ namespace Vista.Controls.ParallelConfiguration
                         // created, tying the pair together.
                         dviRouter.ControlLevel = bncRouter.ID;
                         RouterPatchHelper.BuildDefaultPatch(firstFrame.Layers, templateLayerIterator, firstLayerIDOnFrame,
-                            dviRouter, x20Router, RouterX20AnalogPatch.Standard_DVIA);
+                            dviRouter, x20Router, RouterX20AnalogPatch.DVI);
                         returnValue.Routers.Add(dviRouter);
 
                         // Skips the shared patch path below since both halves are already added.
@@ -314,7 +314,7 @@ namespace Vista.Controls.ParallelConfiguration
                         RouterData firstRouter = new RouterData(router) { ID = routerIter++ };
 
                         RouterPatchHelper.BuildDefaultPatch(firstFrame.Layers, templateLayerIterator, firstLayerIDOnFrame,
-                            firstRouter, x20Router, RouterX20AnalogPatch.Standard_Shared);
+                            firstRouter, x20Router, RouterX20AnalogPatch.Both);
 
                         returnValue.Routers.Add(firstRouter);
                     }

@@ -984,7 +984,7 @@ using Vista.SystemManager.Net;
         {
             if (key == null) return;
             var sendId = GetRegisterId(GetPositionFromId(key.KeyID));
-            if (_smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.CmdKey).ContainsID(sendId))
+            if (_smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.CmdKey).ContainsKey(sendId))
                 _smc.RemoveRegisterIDAndData(_smc.CurrentAccessType, RegTypes.CmdKey, new[] { sendId });
         }
 

@@ -905,7 +905,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
         {
             // Page tabs are rebuilt only when page names changed; every change is still passed on
             // to the grid.
-            if ((e.ChangeTypes & DataObjectChangeTypes.FunctionKeyPageNames) > 0)
+            if ((e.ChangeTypes & DataTypes.FunctionKeyPageNames) > 0)
             {
                 this.UpdatePageNames();
             }

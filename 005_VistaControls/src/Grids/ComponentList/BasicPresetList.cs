@@ -97,7 +97,7 @@ namespace Vista.Controls.Grids.ComponentList
         public override void OnDataObjectChanged(DataObjectChangedEventArgs e)
         {
             // Only structural changes rebuild the grid. Changes to values alone leave it as it is.
-            if ((e.ChangeTypes & DataObjectChangeTypes.StructureChanged) > 0)
+            if ((e.ChangeTypes & DataTypes.BasicPresets) > 0)
             {
                 // The data object has added or removed an object from a collection.
                 OnRefreshGrid();

@@ -167,7 +167,7 @@ namespace Vista.Controls.Grids.ComponentList
 			this.basicPresetList.Name = "basicPresetList";
 			this.basicPresetList.Size = new System.Drawing.Size(218, 656);
 			this.basicPresetList.TabIndex = 1;
-			this.basicPresetList.PropertyInfoClicked += new Vista.SourceLibrary.CoreRegistry.PropertyInfoHandler(this.basicPresetList_PropertyInfoClicked);
+			this.basicPresetList.PropertyInfoClicked += new Vista.Controls.PropertyInfoHandler(this.basicPresetList_PropertyInfoClicked);
 			// 
 			// udDuration
 			// 

@@ -1233,14 +1233,14 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
             if (_isUpdating) return;
 
 
-            if ((e.ChangeTypes & DataObjectChangeTypes.FunctionKeys) > 0)
+            if ((e.ChangeTypes & DataTypes.FunctionKeys) > 0)
             {
                 // Reload from the server on any key change, so other clients' edits show up.
                 _functionKeys = _smc.GetFunctionKeys(_smc.CurrentAccessType);
                 UpdateData();
             }
 
-            if ((e.ChangeTypes & DataObjectChangeTypes.SourcePropertyModified) > 0)
+            if ((e.ChangeTypes & DataTypes.SourcePropertyModified) > 0)
             {
                 RefreshBackupSourceKeys();
             }

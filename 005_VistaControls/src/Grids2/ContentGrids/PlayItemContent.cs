@@ -128,7 +128,7 @@ namespace Vista.Controls.Grids2.ContentGrids
         /// </summary>
         protected override InfoBase CreateDefaultInfoFromRegister(Register reg)
         {
-            if (reg != null && reg.Name != null && playItems.ContainsID(reg.LookupID))
+            if (reg != null && reg.Name != null && playItems.ContainsKey(reg.LookupID))
             {
                 var pi = playItems[reg.LookupID];
 

@@ -40,12 +40,12 @@ namespace Vista.Controls.ParallelConfiguration.PropertyPanels
             }
 
             cbOutputRotation.Items.Clear();
-            cbOutputRotation.Items.Add("Off", RotationMode.None );
-            cbOutputRotation.Items.Add("90 Degrees", RotationMode.RotateRight90 );
+            cbOutputRotation.Items.Add("Off", RotationMode.Off );
+            cbOutputRotation.Items.Add("90 Degrees", RotationMode.Rotate90 );
             cbOutputRotation.Items.Add("180 Degrees", RotationMode.Rotate180 );
-            cbOutputRotation.Items.Add("270 Degrees", RotationMode.RotateLeft90 );
+            cbOutputRotation.Items.Add("270 Degrees", RotationMode.Rotate270 );
             // default = no rotation.
-            cbOutputRotation.SelectedValue = RotationMode.None;
+            cbOutputRotation.SelectedValue = RotationMode.Off;
         }
         
         private PixelSpaceInfo Info

@@ -91,8 +91,8 @@ namespace Vista.Controls.ParallelConfiguration
             SpyderConfiguration spyderConfig = Configuration.GetSpyderConfig();
 
             // Check for Rotation
-            bool outputIsRotated = pixelSpace.Rotation == RotationMode.Rotated90CCW ||
-                                    pixelSpace.Rotation == RotationMode.Rotated90CW;
+            bool outputIsRotated = pixelSpace.Rotation == RotationMode.Rotate270 ||
+                                    pixelSpace.Rotation == RotationMode.Rotate90;
 
             // Check for Stereo
             bool isActiveStereo = spyderConfig.Mode == PixelSpaceSetupMode.StereoActive;
@@ -263,7 +263,7 @@ namespace Vista.Controls.ParallelConfiguration
                         InputConnector connectorType = pixelSpace.DefaultConnectorType;
 
                         // Make sure analog inputs are not enabled here (just default selected et al)
-                        outputConfig.EncoderEnabled = (connectorType == InputConnector.Analog_Composite || connectorType == InputConnector.Analog_Component);
+                        outputConfig.EncoderEnabled = (connectorType == InputConnector.Composite || connectorType == InputConnector.Analog_Component);
 
                         // IMPORTANT Only enable DVI
                         // This is specific to applying DXF as SDI too (concept, hardware)
@@ -422,7 +422,7 @@ namespace Vista.Controls.ParallelConfiguration
                                 }
 
                                 // Check if C can be added
-                                if (!outputsUsedPerModule.Contains(2) && configDX4.RotationMode == RotationMode.NoRotation)
+                                if (!outputsUsedPerModule.Contains(2) && configDX4.RotationMode == RotationMode.Off)
                                 {
                                     // Only one HStart per OutputConfig C
                                     configDX4.OutputCStart = new Point(outputConfig.HStart, outputConfig.VStart);
@@ -480,7 +480,7 @@ namespace Vista.Controls.ParallelConfiguration
                                     break;
                                 }
                                 // Check if D can be added
-                                else if (!outputsUsedPerModule.Contains(3) && configDX4.OutputCStart.Y == outputConfig.VStart && configDX4.RotationMode == RotationMode.NoRotation)
+                                else if (!outputsUsedPerModule.Contains(3) && configDX4.OutputCStart.Y == outputConfig.VStart && configDX4.RotationMode == RotationMode.Off)
                                 {
                                     // Output D is placed relative to C on the same row. It is only
                                     // allowed without rotation, as for C.
@@ -548,7 +548,7 @@ namespace Vista.Controls.ParallelConfiguration
 
                             // In case rotation is applied, don't hand over. Once the DVI13 module supports rotation,
                             // remove the condition on NoRotation check.
-                            if (!outputsUsedPerModule.Contains(0) && pixelSpace.Rotation == RotationMode.NoRotation)
+                            if (!outputsUsedPerModule.Contains(0) && pixelSpace.Rotation == RotationMode.Off)
                             {
                                 if (!testOnly)
                                 {
@@ -598,7 +598,7 @@ namespace Vista.Controls.ParallelConfiguration
             // Force tri-sync
             if (configBase is OutputConfig)
             {
-                ((OutputConfig)configBase).SyncType = OutputSyncType.Tri;
+                ((OutputConfig)configBase).SyncType = OutputSyncType.TriLevel;
             }
 
             FieldRate configRefresh = Configuration.GetSpyderConfig().VIFieldRate;

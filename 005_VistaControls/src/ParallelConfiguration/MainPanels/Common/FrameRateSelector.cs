@@ -43,7 +43,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels.Common
         {
             get
             {
-                return cbFrameRate.SelectedItem != null ? (FieldRate)cbFrameRate.SelectedItem : FieldRate.FR_60_0;
+                return cbFrameRate.SelectedItem != null ? (FieldRate)cbFrameRate.SelectedItem : FieldRate.FR_60;
             }
             set
             {
@@ -54,7 +54,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels.Common
         {
             get
             {
-                return (cbMode.SelectedValue != null ? (PixelSpaceSetupMode)cbMode.SelectedValue : PixelSpaceSetupMode.SpySync_Normal);
+                return (cbMode.SelectedValue != null ? (PixelSpaceSetupMode)cbMode.SelectedValue : PixelSpaceSetupMode.Normal);
             }
             // A value with no matching entry leaves the current selection unchanged.
             set

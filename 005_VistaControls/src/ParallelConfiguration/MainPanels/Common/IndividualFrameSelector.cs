@@ -169,7 +169,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels.Common
 
                     // adjust for unchecked items.
                     if (info != null && ((info.HardwareType == HardwareType.ProtonVII && this.allowedTypes == AllowedFrameTypes.Spyder) ||
-                        (info.HardwareType == HardwareType.Spyder && this.allowedTypes == AllowedFrameTypes.Cricket)))
+                        (info.HardwareType == HardwareType.Spider0806 && this.allowedTypes == AllowedFrameTypes.Cricket)))
                         continue;
 
                     // Without ModelInfo, the enum name is shown with underscores as spaces, so

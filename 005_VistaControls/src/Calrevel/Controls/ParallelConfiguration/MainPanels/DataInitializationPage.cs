@@ -153,7 +153,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
 			chkSources.Checked = (config.DataTypesToClear & DataTypes.Sources) > 0;
 			chkStills.Checked = (config.DataTypesToClear & DataTypes.Stills) > 0;
 			chkTreatments.Checked = (config.DataTypesToClear & DataTypes.Treatments) > 0;
-			chkInputConfigs.Checked = (config.DataTypesToClear & DataTypes.InputConfigurations) > 0;
+			chkInputConfigs.Checked = (config.DataTypesToClear & DataTypes.InputConfigs) > 0;
 
 			// The first push loads routers from the live system instead of the configuration;
 			// later pushes rebuild the list from config.Routers, and a null list leaves it empty.
@@ -190,7 +190,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
 			updateEnumValue(config, chkSources.Checked, DataTypes.Sources);
 			updateEnumValue(config, chkStills.Checked, DataTypes.Stills);
 			updateEnumValue(config, chkTreatments.Checked, DataTypes.Treatments);
-			updateEnumValue(config, chkInputConfigs.Checked, DataTypes.InputConfigurations);
+			updateEnumValue(config, chkInputConfigs.Checked, DataTypes.InputConfigs);
 			// Codecs are added to the clear set on every save, whatever the check boxes show.
 			updateEnumValue(config, true, DataTypes.Codecs);
 
@@ -310,7 +310,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
 				InputConnector.HD15,
 				InputConnector.BNC,
 				InputConnector.DVI,
-				InputConnector.HD_SDI,
+				InputConnector.SDI,
 				InputConnector.SDI};
 			foreach (InputConnector connector in inputConnectors)
 			{
