@@ -703,7 +703,7 @@ namespace Vista.Controls.Grids2
         SpyderOutputInfo spyderInfo = cell?.Info as SpyderOutputInfo;
         if(spyderInfo != null)
         {
-          if(spyderInfo.HasCapability(OutputCapability.CanBeConfigurationOutput))
+          if(spyderInfo.HasCapability(OutputCapability.VerifyTester))
           {
             bool configOutput = (data.ConfigOutput == cell.Info.ID);
             menu.Commands["SetConfigOutput"].IsVisible = true;
@@ -718,7 +718,7 @@ namespace Vista.Controls.Grids2
             menu.Commands["ShowOverlay"].IsVisible = false;
           }
 
-          bool hasStillSurface = spyderInfo.HasCapability(OutputCapability.HasStillSurface);
+          bool hasStillSurface = spyderInfo.HasCapability(OutputCapability.Capture);
           menu.Commands["LoadOutputImage"].IsVisible = hasStillSurface;
           menu.Commands["ClearOutputImage"].IsVisible = hasStillSurface;
         }

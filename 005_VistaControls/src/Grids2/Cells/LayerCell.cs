@@ -52,7 +52,7 @@ namespace Vista.Controls.Grids2.Cells
 
 				info.Thumbnail = dkf.Thumbnail;
 				info.InfoString = dkf.Source;
-                info.Name = dkf.Name;
+                info.Name = dkf.WindowLabel;
 
 				DrawingPixelSpace ps = data.GetPixelSpace(dkf.PixelSpaceID);
 				// Program tally is lit only when the layer is visible and its pixel space is a
