@@ -77,7 +77,7 @@ namespace Vista.Controls.EdidManager.Spyder.MainPanels
 			{
 				foreach (DrawingOutput output in ddata.Outputs)
 				{
-					if (output.OutputType == OutputModuleType.LowRateFlatPanel_Output)
+					if (output.OutputType == OutputModuleType.SpyderDX4)
 					{
 						// LRFPD must be handled differently
 						for (int i = 0; i < 4; ++i)
