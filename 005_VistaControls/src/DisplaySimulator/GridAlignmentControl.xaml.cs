@@ -7,7 +7,6 @@ using System.Windows.Shapes;
 using Vista.Drawing;
 using Vista.Drawing;
 
-using GlobalSettingsCore;
 
 namespace Vista.Controls.DisplaySimulator
 {
