@@ -43,7 +43,7 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
             } // end if
 
             // Only Normal bus pixel spaces shape the outline.
-            System.Collections.Generic.IEnumerable<System.Drawing.Rectangle> rects = stackup.PixelSpaces.Where(ps => ps.Bus == MixerBus.Normal).Select(ps => ps.Rect);
+            System.Collections.Generic.IEnumerable<System.Drawing.Rectangle> rects = stackup.PixelSpaces.Where(ps => ps.SourceObject.IsProgram).Select(ps => ps.Rect);
 
             System.Drawing.Rectangle outerRect = RectUtils.GetOutsideRect(rects);
 
@@ -70,7 +70,7 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
             WpfMedia.DrawingContext dc = drawing.Open();
             // The pen follows the current theme's text color, so the outline matches the theme.
             WpfMedia.Pen borderPen = new WpfMedia.Pen(Themes.BindableXPCurrentTheme.TextColor, 0.5);
-            foreach (BindableDrawingPixelSpace pixelSpace in stackup.PixelSpaces.Where(p => p.Bus == MixerBus.Normal))
+            foreach (BindableDrawingPixelSpace pixelSpace in stackup.PixelSpaces.Where(p => p.SourceObject.IsProgram))
             {
                 Windows.Rect pixelSpaceViewRect = new Windows.Rect
                 {
