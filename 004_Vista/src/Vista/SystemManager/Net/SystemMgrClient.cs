@@ -4254,6 +4254,27 @@ namespace Vista.SystemManager.Net
 			}
 		}
 
+		/// <summary>
+		/// Moves the view to the script and cue. With raiseRun this is SetScriptView(scriptID, cue);
+		/// without it only a change of script is announced (ScriptModified), and no script run
+		/// event is raised.
+		/// </summary>
+		public void SetScriptView(int scriptID, int cue, bool raiseRun) {
+			if (raiseRun) {
+				SetScriptView(scriptID, cue);
+				return;
+			}
+			int old = viewScriptID;
+			viewCue = cue;
+			viewScriptID = scriptID;
+			if (old != viewScriptID) {
+				if (currentAccessType == AccessType.Local || currentAccessType == AccessType.Both)
+					OnLocalScriptModified(scriptID);
+				if (currentAccessType == AccessType.Remote || currentAccessType == AccessType.Both)
+					OnRemoteScriptModified(scriptID);
+			}
+		}
+
 		#region Learning Functions
 
 		/// <summary>
@@ -4967,6 +4988,22 @@ namespace Vista.SystemManager.Net
 			if (t == AccessType.Local || t == AccessType.Both) {
 				localSystemMgr.Switch(RouterID, Output, Input);
 			}
+		}
+
+		/// <summary>
+		/// Puts a router back to the settings a new router of its type starts with. Its ID, name
+		/// and output patch are kept.
+		/// </summary>
+		public void ResetRouterDefaults(AccessType t, RouterData router) {
+			if (router == null)
+				return;
+			RouterBase defaults = RouterBase.Create(router.RouterType);
+			if (defaults == null)
+				return;
+			RouterData reset = new RouterData(router.ID, defaults);
+			reset.Name = router.Name;
+			reset.Patch = router.Patch;
+			AddRouters(t, new List<RouterData> { reset });
 		}
 
 		public bool AddRouters(AccessType t, List<RouterData> RouterDataArray) {
@@ -6630,6 +6667,49 @@ namespace Vista.SystemManager.Net
                     // go on with their local-only path.
                     return true;
                 }
+            }
+        }
+
+        /// <summary>
+        /// MD5 hash of a file on the server, read through a temporary local copy. Empty when the
+        /// file cannot be fetched.
+        /// </summary>
+        public byte[] GetFileMD5Hash(string RemoteFile)
+        {
+            string temp = Path.GetTempFileName();
+            try
+            {
+                if (!GetFile(temp, qftClient != null ? qftClient.ConvertAbsolutePathToRelative(RemoteFile) : RemoteFile))
+                    return new byte[0];
+                using (var md5 = MD5.Create())
+                using (var stream = File.OpenRead(temp))
+                    return md5.ComputeHash(stream);
+            }
+            finally
+            {
+                if (File.Exists(temp))
+                    File.Delete(temp);
+            }
+        }
+
+        /// <summary>
+        /// A file name not yet used in the image folder: the name itself when free, else the name
+        /// with "_1", "_2" ... before its extension. Remote access checks the server's folder.
+        /// </summary>
+        public string GetUniqueImageName(AccessType t, string fileName)
+        {
+            string name = Path.GetFileNameWithoutExtension(fileName);
+            string extension = Path.GetExtension(fileName);
+            string candidate = fileName;
+            for (int i = 1; ; i++)
+            {
+                string path = Path.Combine(ImageFolder, candidate);
+                bool used = (t == AccessType.Remote || t == AccessType.Both) && IsConnected
+                    ? FileExists(qftClient != null ? qftClient.ConvertAbsolutePathToRelative(path) : path)
+                    : File.Exists(path);
+                if (!used)
+                    return candidate;
+                candidate = name + "_" + i + extension;
             }
         }
 
