@@ -6,6 +6,12 @@ namespace Vista.Extensions
 {
     public static class OutputConfigExtensions
     {
+        /// <summary>True for the three stereo modes, as OutputConfig.Stereoscopic.</summary>
+        public static bool IsStereoscopic(this OutputMode mode)
+        {
+            return mode == OutputMode.ActiveStereo || mode == OutputMode.PassiveLeft || mode == OutputMode.PassiveRight;
+        }
+
         public static bool IsDualLinkBandwidth(this OutputConfigBase config)
         {
             return !IsSingleLinkBandwidth(config);

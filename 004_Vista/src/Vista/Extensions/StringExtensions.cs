@@ -6,6 +6,11 @@ namespace Vista.Extensions
 {
 	public static class StringExtensions
 	{
+		public static bool IsNotNullOrEmpty(this string text)
+		{
+			return !string.IsNullOrEmpty(text);
+		}
+
 		/// <summary>
 		/// The path without its root, as the file transfer server takes it: "c:\Spyder\Images\a.png"
 		/// gives "Spyder\Images\a.png".
@@ -17,6 +22,11 @@ namespace Vista.Extensions
 			string root = Path.GetPathRoot(path);
 			string relative = string.IsNullOrEmpty(root) ? path : path.Substring(root.Length);
 			return relative.TrimStart('\\', '/');
+		}
+
+		public static bool IsNotNull(this object value)
+		{
+			return value != null;
 		}
 
 		public static List<string> ImageExtensions = new List<string> 
