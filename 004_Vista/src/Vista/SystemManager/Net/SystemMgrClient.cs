@@ -5023,6 +5023,70 @@ namespace Vista.SystemManager.Net
 			return localSystemMgr == null ? null : localSystemMgr.ConfigFile;
 		}
 
+		/// <summary>
+		/// True when a still of that file name is already in the image folder (the server's for
+		/// remote access).
+		/// </summary>
+		public bool CheckIfStillNameExists(AccessType t, string stillName) {
+			string path = Path.Combine(ImageFolder, Path.GetFileName(stillName));
+			if ((t == AccessType.Remote || t == AccessType.Both) && IsConnected)
+				return FileExists(qftClient != null ? qftClient.ConvertAbsolutePathToRelative(path) : path);
+			return File.Exists(path);
+		}
+
+		/// <summary>
+		/// Renames a still in the image folder and points its still register at the new name. On
+		/// the server the file is copied to the new name and the old one deleted.
+		/// </summary>
+		public bool EditStill(AccessType t, string oldName, string newName) {
+			string oldFile = Path.GetFileName(oldName);
+			string newFile = Path.GetFileName(newName);
+			string oldPath = Path.Combine(ImageFolder, oldFile);
+			string newPath = Path.Combine(ImageFolder, newFile);
+			try {
+				if ((t == AccessType.Remote || t == AccessType.Both) && IsConnected) {
+					string oldRemote = qftClient != null ? qftClient.ConvertAbsolutePathToRelative(oldPath) : oldPath;
+					string newRemote = qftClient != null ? qftClient.ConvertAbsolutePathToRelative(newPath) : newPath;
+					string temp = Path.GetTempFileName();
+					try {
+						if (!GetFile(temp, oldRemote) || !SendFile(temp, newRemote))
+							return false;
+						lock (fileLock) {
+							if (connectQFT())
+								qftClient.DeleteFile(oldRemote);
+						}
+					}
+					finally {
+						if (File.Exists(temp))
+							File.Delete(temp);
+					}
+				}
+				if (t == AccessType.Local || (t == AccessType.Both && File.Exists(oldPath))) {
+					if (!File.Exists(oldPath) || File.Exists(newPath))
+						return false;
+					File.Move(oldPath, newPath);
+				}
+
+				// The matching registers are collected first, as setting one may change the list.
+				SortedList registers = GetRegisterList(t, RegTypes.Still);
+				var renamed = new List<KeyValuePair<int, Register>>();
+				if (registers != null) {
+					foreach (DictionaryEntry entry in registers) {
+						Register register = entry.Value as Register;
+						if (register != null && string.Equals(Path.GetFileName(register.Name), oldFile, StringComparison.OrdinalIgnoreCase))
+							renamed.Add(new KeyValuePair<int, Register>((int)entry.Key, new Register(RegTypes.Still, register.LookupID, newFile)));
+					}
+				}
+				foreach (KeyValuePair<int, Register> entry in renamed)
+					SetRegister(t, RegTypes.Still, entry.Key, entry.Value, RegisterSetOptions.Overwrite);
+				return true;
+			}
+			catch (Exception e) {
+				trace("SMC Exception in 'EditStill': " + e.Message, TracingLevel.Warning, this);
+				return false;
+			}
+		}
+
 		public bool AddRouters(AccessType t, List<RouterData> RouterDataArray) {
 			trace("SMC Call to 'AddRouters'.", TracingLevel.Information, this);
 			if (RouterDataArray == null) {
