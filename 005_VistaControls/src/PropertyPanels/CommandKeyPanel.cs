@@ -190,11 +190,11 @@ namespace Vista.Controls.PropertyPanels
 			if (current is null || smc is null || Editing)
 				return;
 
-			var list = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.CommandKeys);
+			var list = smc.GetRegisterList(smc.CurrentAccessType, RegTypes.CmdKey);
 
 			if (list != null)
 			{
-				foreach (Register reg in list)
+				foreach (Register reg in list.Values)
 				{
 					// Every command-key register whose LookupID matches this key is renamed, so
 					// the register list and the key keep the same name.
