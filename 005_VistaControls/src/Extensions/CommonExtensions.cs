@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FenvoRix;
 
 namespace Vista.Extensions
 {
     /// <summary>
-    /// Small helpers that the controls call on strings, lists, values and output modes.
+    /// Small helpers that the controls call on strings, lists and values.
     /// </summary>
     public static class CommonExtensions
     {
@@ -35,12 +34,6 @@ namespace Vista.Extensions
             if (value.CompareTo(max) > 0)
                 return max;
             return value;
-        }
-
-        /// <summary>True for the stereo output modes: passive left or right eye and active stereo.</summary>
-        public static bool IsStereoscopic(this OutputMode mode)
-        {
-            return mode == OutputMode.PassiveLeft || mode == OutputMode.PassiveRight || mode == OutputMode.ActiveStereo;
         }
     }
 }

@@ -48,20 +48,6 @@ namespace Vista.Controls.PropertyPanels.CommonControls
       }
     }
 
-    /// <summary>
-    /// Builds the one child: the radio button that shows the state, filling the control.
-    /// </summary>
-    private void InitializeComponent()
-    {
-      this.rbOnOffIndicator = new ZenrolioRadRadioButton();
-      this.SuspendLayout();
-      this.rbOnOffIndicator.Dock = DockStyle.Fill;
-      this.rbOnOffIndicator.Name = "rbOnOffIndicator";
-      this.Controls.Add(this.rbOnOffIndicator);
-      this.Name = "ZenrolioOnOffIndicator";
-      this.ResumeLayout(false);
-    }
-
     protected override void Dispose(bool disposing)
     {
       if (disposing && this.components != null)
