@@ -109,7 +109,7 @@ namespace Vista.Controls.ParallelConfiguration
                 // The folder path is built and created once, on first access.
                 if (appDataPath == null)
                 {
-                    appDataPath = Path.Combine(GlobalSettings.ApplicationDataFolder, "Configuration GUI");
+                    appDataPath = Path.Combine(GlobalSettings.UserDataFolder, "Configuration GUI");
                     if (!Directory.Exists(appDataPath))
                     {
                         Directory.CreateDirectory(appDataPath);
