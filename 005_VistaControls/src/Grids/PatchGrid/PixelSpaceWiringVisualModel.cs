@@ -12,6 +12,7 @@ using FenvoRix;
 using Vista.Drawing;
 using Vista.Extensions;
 using Vista.SystemManager;
+using OutputCell = Vista.Controls.Grids.SystemLayout.OutputCell;
 
 namespace Vista.Controls.Grids.PatchGrid
 {
