@@ -154,7 +154,7 @@ namespace Vista.Controls.ParallelConfiguration {
                 if(modelInfo!=null)
                 return modelInfo.HardwareType;
                 else
-                    return HardwareType.Wall;
+                    return HardwareType.Virtual;
             }
         }
 
