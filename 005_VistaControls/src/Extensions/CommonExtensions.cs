@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FenvoRix;
 
 namespace Vista.Extensions
 {
     /// <summary>
-    /// Small helpers that the controls call on strings, lists, values and output modes.
+    /// Small helpers that the controls call on strings, lists and values.
     /// </summary>
     public static class CommonExtensions
     {
@@ -15,20 +14,10 @@ namespace Vista.Extensions
             return string.IsNullOrEmpty(value);
         }
 
-        public static bool IsNotNullOrEmpty(this string value)
-        {
-            return !string.IsNullOrEmpty(value);
-        }
-
         /// <summary>True for a null sequence or one without items.</summary>
         public static bool IsNullOrEmpty<T>(this IEnumerable<T> items)
         {
             return items == null || !items.Any();
-        }
-
-        public static bool IsNotNull(this object value)
-        {
-            return value != null;
         }
 
         /// <summary>A sequence holding only this item.</summary>
@@ -45,12 +34,6 @@ namespace Vista.Extensions
             if (value.CompareTo(max) > 0)
                 return max;
             return value;
-        }
-
-        /// <summary>True for the stereo output modes: passive left or right eye and active stereo.</summary>
-        public static bool IsStereoscopic(this OutputMode mode)
-        {
-            return mode == OutputMode.PassiveLeft || mode == OutputMode.PassiveRight || mode == OutputMode.ActiveStereo;
         }
     }
 }
