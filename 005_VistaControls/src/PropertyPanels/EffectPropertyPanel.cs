@@ -46,7 +46,7 @@ namespace Vista.Controls.PropertyPanels
                 else if (infoObject is EffectEditInfo)
                     return (infoObject as EffectEditInfo).Bus;
                 else
-                    return MixerBus.BKGD;
+                    return MixerBus.Program;
             }
         }
 
@@ -1088,7 +1088,7 @@ namespace Vista.Controls.PropertyPanels
         {
             base.OnDataObjectChanged(sender, e);
 
-            if ( (e.ChangeTypes & DataObjectChangeTypes.Effect)>0)
+            if ( (e.ChangeTypes & DataTypes.Effects)>0)
             {
                 if (this.smc != null && EffectID != -1)
                     current = this.smc.GetEffect(this.smc.CurrentAccessType,EffectID);
@@ -1167,7 +1167,7 @@ namespace Vista.Controls.PropertyPanels
                 this.lvKeyframes.Items.Clear();
                 for (int i = 0; i < current.KeyFrames.Count; i++)
                 {
-                    KeyFrame kf = current.KeyFrames[i];
+                    KeyFrame kf = (KeyFrame)current.KeyFrames[i];
                     ListViewItem item = new ListViewItem((i + 1).ToString());
                     item.Tag = kf;
                     item.SubItems.Add("Keyframe " + (i + 1).ToString());
@@ -1186,7 +1186,7 @@ namespace Vista.Controls.PropertyPanels
                     this.explorerBar.Groups["keyframe"].Enabled = true;
                     // The keyframe is copied, so slider and editor changes only reach the effect
                     // through setFromControls and never mutate the stored keyframe directly.
-                    KeyFrame kf = new KeyFrame(current.KeyFrames[CurrentKeyFrame]);
+                    KeyFrame kf = new KeyFrame((KeyFrame)current.KeyFrames[CurrentKeyFrame]);
                     // Track bars hold the value times 1000 as an int. For example, a bias of 1.25
                     // becomes 1250, inside the -5000 to 5000 range that matches the spin editor's
                     // -5 to 5.
@@ -1248,7 +1248,7 @@ namespace Vista.Controls.PropertyPanels
                     {
                         // This indexes with CurrentKeyFrame, which reads the same Index property
                         // checked just above, so the bounds check covers it.
-                        KeyFrame kf = ef.KeyFrames[this.CurrentKeyFrame];
+                        KeyFrame kf = (KeyFrame)ef.KeyFrames[this.CurrentKeyFrame];
                         //subtle issue: we need to update the keyframe even if updating = true.
                         kf.CopyFrom(this.keyFrameEditor.KeyFrame);
                         kf.Bias = (float)this.udBias.Value;
