@@ -10,7 +10,6 @@ using Vista.Extensions;
 using Janus.Windows.ExplorerBar;
 using Vista.Net;
 using InputStereoMode = FenvoRix.InputStereoMode;
-using MasterConnectorHelpers = FenvoRix.MasterConnectorHelpers;
 using RouterData = Vista.Peripherals.Routers.RouterData;
 using Source = FenvoRix.Source;
 using FenvoRix;
@@ -651,7 +650,7 @@ namespace Vista.Controls.PropertyPanels
                 // Stereo-active is offered for any router that isn't an internal crosspoint. On an
                 // internal crosspoint it is offered only when the 1-based input is odd (1, 3, 5,
                 // ...).
-                return (currentRouter != null && !currentRouter.IsInternalCrosspoint())
+                return (currentRouter != null && !currentRouter.IsX20InternalCrosspoint())
                     || (int)udRouterInput.Value%2 != 0;
             }
         }
