@@ -94,6 +94,7 @@ namespace Telerik.WinControls.UI
         public void CheckSelectedItems() { foreach (var i in SelectedItems) i.Checked = true; }
 
         public event ListViewItemEventHandler ItemCheckedChanged;
+        public event ListViewItemEventHandler ItemMouseDoubleClick;
         public event ListViewItemMouseEventHandler ItemMouseUp;
         public event ListViewVisualItemEventHandler VisualItemFormatting;
         public event ListViewCellFormattingEventHandler CellFormatting;
@@ -211,6 +212,13 @@ namespace Telerik.WinControls.UI
         }
 
         protected override void OnMouseDown(MouseEventArgs e) { lastMouse = e.Location; base.OnMouseDown(e); }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            var hit = HitTest(e.Location);
+            if (hit.Item != null) ItemMouseDoubleClick?.Invoke(this, new ListViewItemEventArgs((ListViewDataItem)hit.Item.Tag));
+        }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {

@@ -43,7 +43,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
     public event EventHandler CancelSelected;
     FormatDisplayMode displayMode = FormatDisplayMode.FactoryFormats;
     FormatIOType ioType = FormatIOType.Input;
-    FenvoRix.HardwareType _hardwareType = FenvoRix.HardwareType.INVALID;
+    FenvoRix.HardwareType _hardwareType = (FenvoRix.HardwareType)(-1); // no hardware type yet
 
     public FormatDisplayMode DisplayMode
     {
@@ -142,7 +142,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         this.cbVesaRefresh.Items.Add( new RadListDataItem( rate.GetDescription(), rate ) );
       }
       // This call runs after the list is filled, so the initial mode also sets the visible tab.
-      this.cbVesaRefresh.SelectedValue = VerticalRefreshRate.fr60;
+      this.cbVesaRefresh.SelectedValue = VerticalRefreshRate.FR_60;
       this.updateDisplayMode();
     }
 
@@ -212,7 +212,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
       get
       {
         return VesaFormats.GenerateVesaFormat( (int)this.udVesaHActive.Value, (int)this.udVesaVActive.Value, this.chkInterlaced.Checked, 
-          ((VerticalRefreshRate)cbVesaRefresh.SelectedItem.Value).ToSingle(),
+          ((VerticalRefreshRate)cbVesaRefresh.SelectedItem.Value).GetRefreshRate(),
           this.chkVesaReduceBlanking.Checked );
       }
     }
@@ -249,7 +249,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 
       // The factory lookup lists are created at most once per call, and only when an entry of
       // their type appears.
-      OutputFormatFactorySortedList ofs = null;
+      OutputConfigFactorySortedList ofs = null;
       VideoFormatSortedList vfs = null;
 
       for ( int i = 0; i < list.Count; i++ )
@@ -261,11 +261,11 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         // The display name depends on the value type. Modes and format types are looked up in
         // factory lists, formats and input configs use their own Name, and anything else uses
         // ToString.
-        if ( val is FenvoRix.VideoMode )
+        if ( val is FactoryOutputFormat )
         {
-          FenvoRix.VideoMode vm = (FenvoRix.VideoMode)val;
+          FactoryOutputFormat vm = (FactoryOutputFormat)val;
           if ( ofs == null )
-            ofs = new OutputFormatFactorySortedList();
+            ofs = new OutputConfigFactorySortedList();
           s = ofs[vm].Name;
         }
         else if ( val is VideoFormatType )
