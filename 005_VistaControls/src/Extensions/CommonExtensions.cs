@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FenvoRix;
 
 namespace Vista.Extensions
 {
     /// <summary>
-    /// Small helpers that the controls call on strings, lists, values and output modes.
+    /// Small helpers that the controls call on strings, lists and values.
     /// </summary>
     public static class CommonExtensions
     {
