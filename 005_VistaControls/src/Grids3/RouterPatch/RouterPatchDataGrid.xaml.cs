@@ -104,7 +104,7 @@ namespace Vista.Controls.Grids3.RouterPatch
                 RouterSelectionForm form = new RouterSelectionForm(smc, router.ID);
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    RouterPatchHelper.BuildDefaultPatch(smc, router, form.SelectedRouter);
+                    RouterPatchHelper.BuildDefaultPatch(smc, router, form.SelectedRouter, RouterX20AnalogPatch.Both);
 
                     smc.AddRouters(smc.CurrentAccessType, new List<RouterData>(){router});
                 }
