@@ -623,7 +623,7 @@ namespace Vista.Controls.Grids2
         {
             // Re-populate the grid if we need to, using the dispatched local variables.
             // Not using the passed in object for efficiency reasons. It has extraneous information.
-            if ((e.ChangeTypes & RegisterExtensions.GetDataType(this.defaultRegType)) > 0)
+            if ((e.ChangeTypes & RegTypesExtensions.GetDataType(this.defaultRegType)) > 0)
             {
                 registerList = smc.GetRegisterList(smc.CurrentAccessType, defaultRegType);
                 FillCells();
@@ -672,7 +672,7 @@ namespace Vista.Controls.Grids2
                     return GlobalSettings.User.MaxStills;
                 case RegTypes.Treat:
                     return GlobalSettings.User.MaxTreatments;
-                case RegTypes.PlayItem:
+                case RegTypes.DDR:
                     return GlobalSettings.User.MaxPlayItems;
                 default:
                     break;

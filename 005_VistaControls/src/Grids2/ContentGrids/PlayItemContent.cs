@@ -33,7 +33,7 @@ namespace Vista.Controls.Grids2.ContentGrids
 
         #region Initialization
 
-        public PlayItemContent() : base(typeof(PlayItemInfo), RegTypes.PlayItem) { }
+        public PlayItemContent() : base(typeof(PlayItemInfo), RegTypes.DDR) { }
 
         /// <summary>
         /// Replaces all play items of the current access type with ten placeholder items, then
@@ -101,10 +101,10 @@ namespace Vista.Controls.Grids2.ContentGrids
             if (newPositionIndex == -1) { playIndex = existingPlayItemInfo.Index + 1; }
             else { playIndex = newPositionIndex; }
 
-            Register reg = new Register(RegTypes.PlayItem, pItem.ID, newName);
+            Register reg = new Register(RegTypes.DDR, pItem.ID, newName);
             // The register is reserved before AddPlayItem, using the Id the item holds at this
             // point.
-            smc.SetRegister(smc.CurrentAccessType, RegTypes.PlayItem, playIndex, reg, RegisterSetOptions.Reserve);
+            smc.SetRegister(smc.CurrentAccessType, RegTypes.DDR, playIndex, reg, RegisterSetOptions.Reserve);
 
             smc.AddPlayItem(smc.CurrentAccessType, pItem);
         }
@@ -217,9 +217,9 @@ namespace Vista.Controls.Grids2.ContentGrids
                     // The new ID is assigned here because the register set below needs it.
                     playItems.AddNewID(pi); 
                     smc.AddPlayItem(smc.CurrentAccessType, pi);
-                    Register reg = new Register(RegTypes.PlayItem, pi.ID, pi.Name);
+                    Register reg = new Register(RegTypes.DDR, pi.ID, pi.Name);
                     // Reserves the register at the row that was right-clicked.
-                    smc.SetRegister(smc.CurrentAccessType, RegTypes.PlayItem, popupPosition.Row, reg, RegisterSetOptions.Reserve);
+                    smc.SetRegister(smc.CurrentAccessType, RegTypes.DDR, popupPosition.Row, reg, RegisterSetOptions.Reserve);
 
                     Source src = sources == null?null:sources[pi.DefaultSource];
                     OnPropertyInfoClicked(new PlayItemInfo(pi, src));
