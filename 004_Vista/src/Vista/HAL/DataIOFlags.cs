@@ -3,7 +3,11 @@ namespace Vista.HAL
     public enum DataIOReadFlag
     {
         ReadData = 0x01,
-        OpComplete = 0x00
+        OpComplete = 0x00,
+        /// <summary>Host asks for a read (same code as ReadData).</summary>
+        RequestRead = ReadData,
+        /// <summary>Device has answered the read (same code as OpComplete).</summary>
+        Success = OpComplete
     }
 
     public enum DataIOWriteFlag
@@ -18,6 +22,10 @@ namespace Vista.HAL
         VerifyProm = 0x05,
         ReConfigure = 0x06,
         WriteEdid = 0xBAD1,
-        Erase = 0xCA0E
+        Erase = 0xCA0E,
+        /// <summary>Write pending (same code as WriteData).</summary>
+        WRITE = WriteData,
+        /// <summary>Write flag cleared by the device (same code as OpComplete).</summary>
+        NOWRITE = OpComplete
     }
 }

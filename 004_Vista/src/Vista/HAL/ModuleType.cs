@@ -35,7 +35,26 @@ namespace Vista.HAL
         CricketInput = 0x1FE,   //510
         CricketFRC = 0x208,      // 520
         // No module answered: the type word reads back all ones.
-        None = 0xFFFF
+        None = 0xFFFF,
+        // Low-level diagnostics script and view targets (600 band): the part of a system a
+        // register map is poked on; the diagnostics form turns each into a frame and port.
+        Common = 0x258,
+        Source = 0x259,
+        Destination = 0x25A,
+        Admin = 0x25B,
+        Arcnet = 0x25C,
+        Eval = 0x25D,
+        Stingray = 0x25E,
+        Ray = 0x25F,
+        CricketPHT = 0x260,
+        Tiger = 0x261,
+        CricketMini = 0x262,
+        Type420 = 0x263,
+        Type510 = 0x264,
+        InputBoard = 0x265,
+        OutputBoard = 0x266,
+        InputInterface = 0x267,
+        OutputInterface = 0x268
     }
 
 

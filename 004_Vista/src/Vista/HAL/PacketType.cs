@@ -18,7 +18,10 @@ namespace Vista.HAL
         ImageIO = 0x04,
         PgmPacket = 0x05,
         Ident = 0x06,
-        Calibration = 0x07      // Calibration Packet Added 1/28/2010
+        Calibration = 0x07,     // Calibration Packet Added 1/28/2010
+        Cricket_Diag = 0x08,    // Cricket flash program/verify/read packets
+        TEST_PACKET = 0x09,     // DataIO loopback test packet
+        RecElectrodeData = 0x0A // default packet type of a new diagnostics register map
     }
 
 }

@@ -12,7 +12,7 @@ using Vista.SystemManager.Diagnostics;
 
 namespace Vista.SystemManager
 {
-    public enum DataIOAction { WriteImage, ReadImage, WriteProm, VerifyProm, ReadEdid, WriteEdid }
+    public enum DataIOAction { WriteImage, ReadImage, WriteProm, VerifyProm, ReadEdid, WriteEdid, ProgramProm = WriteProm }
 
 	///<summary>
 	///Interface which all data io communications must follow

@@ -428,7 +428,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             this.lvItems.Size = new Size(574, 183);
             this.lvItems.TabIndex = 0;
             this.lvItems.UseCompatibleStateImageBehavior = false;
-            this.lvItems.View = View.Details;
+            this.lvItems.View = System.Windows.Forms.View.Details;
             // 
             // columnHeader1
             // 

@@ -102,5 +102,9 @@ namespace Vista.Controls.Diagnostics.LLDiag
         /// Operation complete.
         /// </summary>
         OperationComplete = 0x0000,
+        /// <summary>
+        /// No operation pending: the device has finished (same code as OperationComplete).
+        /// </summary>
+        None = OperationComplete,
     };
 }

@@ -4135,7 +4135,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             // Releases the script run toolbar button so it no longer shows as pushed once the
             // worker is done.
             tbScript.Buttons[2].Pushed = false;
-            Console.Beep();
+            System.Console.Beep();
         }
 
         private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
