@@ -314,9 +314,13 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 			// list from config.
 			string[] moduleNames = Enum.GetNames(typeof(ModuleType));
 			foreach (string name in moduleNames) {
-				ListViewItem lvi = listModules.Items.Add(name);
 				ModuleType t = (ModuleType)Enum.Parse(typeof(ModuleType), name);
-				lvi.Tag = config.GetRegMaps(t);
+				// Only types that own register maps are listed: None and the script targets
+				// (Common, Source, ...) have none, and GetRegMaps refuses them.
+				SortedList maps;
+				try { maps = config.GetRegMaps(t); } catch (NotSupportedException) { continue; }
+				ListViewItem lvi = listModules.Items.Add(name);
+				lvi.Tag = maps;
 			}
 
 			// update states and status

@@ -1441,6 +1441,8 @@ namespace Vista.Controls.Diagnostics.LLDiag
             // 
             scriptImages.ImageStream = ((ImageListStreamer)(resources.GetObject("scriptImages.ImageStream")));
             scriptImages.TransparentColor = SystemColors.Control;
+            // The image strip is not in this project's resources: blank images fill the four named slots.
+            while (scriptImages.Images.Count < 4) scriptImages.Images.Add(new Bitmap(16, 16));
             scriptImages.Images.SetKeyName(0, "");
             scriptImages.Images.SetKeyName(1, "");
             scriptImages.Images.SetKeyName(2, "");
