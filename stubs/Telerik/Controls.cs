@@ -16,8 +16,7 @@ namespace Telerik.WinControls.UI
 {
     public class StateChangedEventArgs : EventArgs
     {
-        public StateChangedEventArgs(ToggleState state) { ToggleState = state; }
-        public ToggleState ToggleState { get; }
+        internal StateChangedEventArgs() { }
     }
     public delegate void StateChangedEventHandler(object sender, StateChangedEventArgs args);
 
@@ -46,7 +45,7 @@ namespace Telerik.WinControls.UI
         public RootRadElement RootElement { get; }
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
-        public RadButtonElement ButtonElement { get; } = new RadButtonElement();
+        internal RadButtonElement ButtonElement { get; } = new RadButtonElement();
         private DisplayStyle displayStyle = DisplayStyle.ImageAndText;
         private string text = string.Empty;
         private Image image;
@@ -71,8 +70,7 @@ namespace Telerik.WinControls.UI
     {
         private readonly Timer timer = new Timer();
         public RadRepeatButton() { timer.Tick += (s, e) => { timer.Interval = Interval; OnClick(EventArgs.Empty); }; }
-        public int Delay { get; set; } = 300;
-        public int Interval { get; set; } = 33;
+        private const int Delay = 300, Interval = 33;
         protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); if (e.Button == MouseButtons.Left) { timer.Interval = Math.Max(1, Delay); timer.Start(); } }
         protected override void OnMouseUp(MouseEventArgs e) { timer.Stop(); base.OnMouseUp(e); }
         protected override void OnMouseLeave(EventArgs e) { timer.Stop(); base.OnMouseLeave(e); }
@@ -90,7 +88,7 @@ namespace Telerik.WinControls.UI
         }
         public RootRadElement RootElement { get; }
         public virtual string ThemeName { get; set; }
-        public RadToggleButtonElement ButtonElement { get; } = new RadToggleButtonElement();
+        internal RadToggleButtonElement ButtonElement { get; } = new RadToggleButtonElement();
         public ContentAlignment ImageAlignment { get => ImageAlign; set => ImageAlign = value; }
         private DisplayStyle displayStyle = DisplayStyle.ImageAndText;
         private string text = string.Empty;
@@ -105,10 +103,10 @@ namespace Telerik.WinControls.UI
             base.Image = displayStyle == DisplayStyle.Image || displayStyle == DisplayStyle.ImageAndText ? image : null;
         }
         public bool IsChecked { get => Checked; set => Checked = value; }
-        public ToggleState ToggleState { get => Checked ? ToggleState.On : ToggleState.Off; set => Checked = value == ToggleState.On; }
+        internal ToggleState ToggleState { get => Checked ? ToggleState.On : ToggleState.Off; set => Checked = value == ToggleState.On; }
         public event StateChangedEventHandler ToggleStateChanged;
-        protected override void OnCheckedChanged(EventArgs e) { base.OnCheckedChanged(e); OnToggleStateChanged(new StateChangedEventArgs(ToggleState)); }
-        protected virtual void OnToggleStateChanged(EventArgs e) => ToggleStateChanged?.Invoke(this, e as StateChangedEventArgs ?? new StateChangedEventArgs(ToggleState));
+        protected override void OnCheckedChanged(EventArgs e) { base.OnCheckedChanged(e); OnToggleStateChanged(new StateChangedEventArgs()); }
+        protected virtual void OnToggleStateChanged(EventArgs e) => ToggleStateChanged?.Invoke(this, e as StateChangedEventArgs ?? new StateChangedEventArgs());
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -119,7 +117,7 @@ namespace Telerik.WinControls.UI
         public RootRadElement RootElement { get; }
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
-        public RadCheckBoxElement ButtonElement { get; } = new RadCheckBoxElement();
+        internal RadCheckBoxElement ButtonElement { get; } = new RadCheckBoxElement();
         public ContentAlignment CheckAlignment { get => base.CheckAlign; set => base.CheckAlign = value; }
         public bool IsChecked { get => Checked; set => Checked = value; }
         public ToggleState ToggleState
@@ -128,7 +126,7 @@ namespace Telerik.WinControls.UI
             set => CheckState = value == ToggleState.On ? CheckState.Checked : value == ToggleState.Indeterminate ? CheckState.Indeterminate : CheckState.Unchecked;
         }
         public event StateChangedEventHandler ToggleStateChanged;
-        protected override void OnCheckStateChanged(EventArgs e) { base.OnCheckStateChanged(e); ToggleStateChanged?.Invoke(this, new StateChangedEventArgs(ToggleState)); }
+        protected override void OnCheckStateChanged(EventArgs e) { base.OnCheckStateChanged(e); ToggleStateChanged?.Invoke(this, new StateChangedEventArgs()); }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -139,7 +137,7 @@ namespace Telerik.WinControls.UI
         public RootRadElement RootElement { get; }
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
-        public RadRadioButtonElement ButtonElement { get; } = new RadRadioButtonElement();
+        internal RadRadioButtonElement ButtonElement { get; } = new RadRadioButtonElement();
         public bool IsChecked { get => Checked; set => Checked = value; }
         public CheckState CheckState { get => Checked ? CheckState.Checked : CheckState.Unchecked; set => Checked = value == CheckState.Checked; }
         /// <summary>A read-only button ignores clicks; its state changes only from code.</summary>
@@ -150,7 +148,7 @@ namespace Telerik.WinControls.UI
         protected override void OnCheckedChanged(EventArgs e)
         {
             base.OnCheckedChanged(e);
-            ToggleStateChanged?.Invoke(this, new StateChangedEventArgs(ToggleState));
+            ToggleStateChanged?.Invoke(this, new StateChangedEventArgs());
             CheckStateChanged?.Invoke(this, e);
         }
         public void BeginInit() { }
@@ -176,7 +174,7 @@ namespace Telerik.WinControls.UI
         public RootRadElement RootElement { get; }
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
-        public RadPanelElement PanelElement { get; } = new RadPanelElement();
+        internal RadPanelElement PanelElement { get; } = new RadPanelElement();
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -210,9 +208,8 @@ namespace Telerik.WinControls.UI
 
     public class ValueChangingEventArgs : CancelEventArgs
     {
-        public ValueChangingEventArgs(object newValue, object oldValue) { NewValue = newValue; OldValue = oldValue; }
+        internal ValueChangingEventArgs(object newValue) { NewValue = newValue; }
         public object NewValue { get; }
-        public object OldValue { get; }
     }
     public delegate void ValueChangingEventHandler(object sender, ValueChangingEventArgs e);
 
@@ -222,7 +219,7 @@ namespace Telerik.WinControls.UI
     }
 
     /// <summary>A NumericUpDown; the mouse wheel only spins it while SpinElement.EnableMouseWheel is on.</summary>
-    public class RadSpinEditor : NumericUpDown, ISupportInitialize
+    public class RadSpinEditor : NumericUpDown
     {
         public RadSpinEditor()
         {
@@ -246,7 +243,7 @@ namespace Telerik.WinControls.UI
             {
                 value = Math.Max(Minimum, Math.Min(Maximum, value));
                 if (value == base.Value) return;
-                var e = new ValueChangingEventArgs(value, base.Value);
+                var e = new ValueChangingEventArgs(value);
                 ValueChanging?.Invoke(this, e);
                 if (!e.Cancel) base.Value = value;
                 else UpdateEditText();
@@ -266,8 +263,6 @@ namespace Telerik.WinControls.UI
             if (SpinElement.EnableMouseWheel) base.OnMouseWheel(e);
             else if (e is HandledMouseEventArgs h) h.Handled = true;
         }
-        public void BeginInit() { }
-        public void EndInit() { }
     }
 
     public class RadProgressBar : ProgressBar, ISupportInitialize

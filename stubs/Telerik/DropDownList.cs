@@ -11,8 +11,7 @@ namespace Telerik.WinControls.UI.Data
 {
     public class PositionChangedEventArgs : EventArgs
     {
-        public PositionChangedEventArgs(int position) { Position = position; }
-        public int Position { get; }
+        internal PositionChangedEventArgs() { }
     }
     public delegate void PositionChangedEventHandler(object sender, PositionChangedEventArgs e);
 }
@@ -23,7 +22,6 @@ namespace Telerik.WinControls.UI
 
     public class RadListDataItem
     {
-        public RadListDataItem(string text) { Text = text; }
         public RadListDataItem(string text, object value) { Text = text; Value = value; }
 
         public string Text { get; set; }
@@ -109,7 +107,7 @@ namespace Telerik.WinControls.UI
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
-            SelectedIndexChanged?.Invoke(this, new PositionChangedEventArgs(SelectedIndex));
+            SelectedIndexChanged?.Invoke(this, new PositionChangedEventArgs());
             SelectedValueChanged?.Invoke(this, EventArgs.Empty);
         }
 

@@ -16,7 +16,7 @@ namespace Telerik.WinControls
 {
     public class ScreenTipNeededEventArgs : EventArgs
     {
-        public ScreenTipNeededEventArgs(RadItem item) { Item = item; }
+        internal ScreenTipNeededEventArgs(RadItem item) { Item = item; }
         public RadItem Item { get; }
     }
     public delegate void ScreenTipNeededEventHandler(object sender, ScreenTipNeededEventArgs e);
@@ -67,11 +67,11 @@ namespace Telerik.WinControls.UI
         public object Value { get => value ?? DataBoundItem ?? Text; set => this.value = value; }
         public object Tag { get; set; }
         public object DataBoundItem { get; internal set; }
-        public bool Selected { get => Shown.Selected; set => Shown.Selected = value; }
+        internal bool Selected { get => Shown.Selected; set => Shown.Selected = value; }
         public Font Font { get => Shown.Font; set => Shown.Font = value; }
         /// <summary>A Windows Forms list draws no item borders; the colour is kept.</summary>
         public Color BorderColor { get; set; }
-        public bool Checked { get => Shown.Checked; set => Shown.Checked = value; }
+        internal bool Checked { get => Shown.Checked; set => Shown.Checked = value; }
         public ToggleState CheckState { get => Checked ? ToggleState.On : ToggleState.Off; set => Checked = value == ToggleState.On; }
 
         /// <summary>The value shown in a column: the set value, the bound row's field, or the text for column 0.</summary>
@@ -170,50 +170,48 @@ namespace Telerik.WinControls.UI
 
     public class ListViewItemEventArgs : EventArgs
     {
-        public ListViewItemEventArgs(ListViewDataItem item) { Item = item; }
+        internal ListViewItemEventArgs(ListViewDataItem item) { Item = item; }
         public ListViewDataItem Item { get; }
     }
     public delegate void ListViewItemEventHandler(object sender, ListViewItemEventArgs e);
 
     public class ListViewItemMouseEventArgs : ListViewItemEventArgs
     {
-        public ListViewItemMouseEventArgs(ListViewDataItem item) : base(item) { }
+        internal ListViewItemMouseEventArgs(ListViewDataItem item) : base(item) { }
     }
     public delegate void ListViewItemMouseEventHandler(object sender, ListViewItemMouseEventArgs e);
 
     public class ListViewVisualItemEventArgs : EventArgs
     {
-        public ListViewVisualItemEventArgs(BaseListViewVisualItem item) { VisualItem = item; }
+        internal ListViewVisualItemEventArgs(BaseListViewVisualItem item) { VisualItem = item; }
         public BaseListViewVisualItem VisualItem { get; }
     }
     public delegate void ListViewVisualItemEventHandler(object sender, ListViewVisualItemEventArgs e);
 
     public class ListViewCellFormattingEventArgs : EventArgs
     {
-        public ListViewCellFormattingEventArgs(DetailListViewCellElement cell) { CellElement = cell; }
+        internal ListViewCellFormattingEventArgs(DetailListViewCellElement cell) { CellElement = cell; }
         public DetailListViewCellElement CellElement { get; }
     }
     public delegate void ListViewCellFormattingEventHandler(object sender, ListViewCellFormattingEventArgs e);
 
     public class ListViewColumnCreatingEventArgs : EventArgs
     {
-        public ListViewColumnCreatingEventArgs(ListViewDetailColumn column) { Column = column; }
+        internal ListViewColumnCreatingEventArgs(ListViewDetailColumn column) { Column = column; }
         public ListViewDetailColumn Column { get; set; }
     }
     public delegate void ListViewColumnCreatingEventHandler(object sender, ListViewColumnCreatingEventArgs e);
 
     public class ListViewItemEditingEventArgs : CancelEventArgs
     {
-        public ListViewItemEditingEventArgs(ListViewDataItem item, RadListViewElement element) { Item = item; ListViewElement = element; }
-        public ListViewDataItem Item { get; }
+        internal ListViewItemEditingEventArgs(RadListViewElement element) { ListViewElement = element; }
         public RadListViewElement ListViewElement { get; }
     }
     public delegate void ListViewItemEditingEventHandler(object sender, ListViewItemEditingEventArgs e);
 
     public class ListViewItemEditorRequiredEventArgs : EventArgs
     {
-        public ListViewItemEditorRequiredEventArgs(ListViewDataItem item, RadListViewElement element) { Item = item; ListViewElement = element; }
-        public ListViewDataItem Item { get; }
+        internal ListViewItemEditorRequiredEventArgs(RadListViewElement element) { ListViewElement = element; }
         public RadListViewElement ListViewElement { get; }
         public IValueEditor Editor { get; set; }
     }
@@ -221,8 +219,7 @@ namespace Telerik.WinControls.UI
 
     public class ListViewItemEditorInitializedEventArgs : EventArgs
     {
-        public ListViewItemEditorInitializedEventArgs(ListViewDataItem item, IValueEditor editor) { Item = item; Editor = editor; }
-        public ListViewDataItem Item { get; }
+        internal ListViewItemEditorInitializedEventArgs(IValueEditor editor) { Editor = editor; }
         public IValueEditor Editor { get; }
     }
     public delegate void ListViewItemEditorInitializedEventHandler(object sender, ListViewItemEditorInitializedEventArgs e);

@@ -34,7 +34,7 @@ namespace Telerik.WinControls.UI
         public RootRadElement RootElement { get; }
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
-        public RadListViewElement ListViewElement { get; }
+        internal RadListViewElement ListViewElement { get; }
 
         internal ColumnHeaderCollection ShownColumns => base.Columns;
         internal ListViewItemCollection ShownItems => base.Items;
@@ -55,7 +55,6 @@ namespace Telerik.WinControls.UI
         public bool ShowGridLines { get => GridLines; set => GridLines = value; }
         public int ItemSpacing { get; set; }
         public ImageList ImageList { get => SmallImageList; set => SmallImageList = value; }
-        public string DisplayMember { get; set; }
         public bool SelectLastAddedItem { get; set; } = true;
         private ImageList rowHeight;
         /// <summary>Only the height is used: rows take it from a blank image list when the list has no images.</summary>
@@ -149,8 +148,7 @@ namespace Telerik.WinControls.UI
             Items.Clear();
             foreach (var row in rows)
             {
-                var text = string.IsNullOrEmpty(DisplayMember) ? Convert.ToString(row) : Convert.ToString(TypeDescriptor.GetProperties(row)[DisplayMember]?.GetValue(row));
-                Items.Add(new ListViewDataItem { DataBoundItem = row, Text = text });
+                Items.Add(new ListViewDataItem { DataBoundItem = row, Text = Convert.ToString(row) });
             }
             EndUpdate();
         }
@@ -233,16 +231,16 @@ namespace Telerik.WinControls.UI
         {
             var item = SelectedItem;
             if (!AllowEdit || item == null || IsEditing) return false;
-            var editing = new ListViewItemEditingEventArgs(item, ListViewElement);
+            var editing = new ListViewItemEditingEventArgs(ListViewElement);
             ItemEditing?.Invoke(this, editing);
             if (editing.Cancel) return false;
-            var required = new ListViewItemEditorRequiredEventArgs(item, ListViewElement) { Editor = new ListViewTextBoxEditor() };
+            var required = new ListViewItemEditorRequiredEventArgs(ListViewElement) { Editor = new ListViewTextBoxEditor() };
             EditorRequired?.Invoke(this, required);
             editor = required.Editor ?? new ListViewTextBoxEditor();
             editedItem = item;
             int column = CurrentColumn == null ? 0 : Math.Max(0, Columns.IndexOf(CurrentColumn));
             editor.Value = item[column];
-            EditorInitialized?.Invoke(this, new ListViewItemEditorInitializedEventArgs(item, editor));
+            EditorInitialized?.Invoke(this, new ListViewItemEditorInitializedEventArgs(editor));
             var box = EditorControl(editor);
             var bounds = column < item.Shown.SubItems.Count ? item.Shown.SubItems[column].Bounds : item.Shown.Bounds;
             if (column == 0 && Columns.Count > 0) bounds.Width = Columns[0].Header.Width;
@@ -271,7 +269,7 @@ namespace Telerik.WinControls.UI
             return CancelEdit();
         }
 
-        public bool CancelEdit()
+        private bool CancelEdit()
         {
             if (!IsEditing) return false;
             var box = EditorControl(editor);

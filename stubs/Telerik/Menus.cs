@@ -16,16 +16,8 @@ namespace Telerik.WinControls
 
 namespace Telerik.WinControls.UI
 {
-    public class RadMenuItemBase : LightVisualElement
-    {
-        public RadItemCollection Items { get; } = new RadItemCollection();
-    }
-
-    public class RadMenuItem : RadMenuItemBase
-    {
-        public bool IsChecked { get; set; }
-        public bool CheckOnClick { get; set; }
-    }
+    public class RadMenuItemBase : LightVisualElement { }
+    public class RadMenuItem : RadMenuItemBase { }
 
     public class RadMenuButtonItem : RadMenuItemBase { }
     public class RadMenuSeparatorItem : RadMenuItemBase { }
@@ -35,7 +27,7 @@ namespace Telerik.WinControls.UI
     {
         public Font Font { get; set; } = Control.DefaultFont;
         public string ThemeName { get; set; }
-        public RadItemCollection Items { get; } = new RadItemCollection();
+        internal RadItemCollection Items { get; } = new RadItemCollection();
     }
 
     public class RadContextMenu : Component
@@ -68,13 +60,7 @@ namespace Telerik.WinControls.UI
                 Tag = item,
             };
             if (item.GetValue<Font>(VisualElement.FontProperty, null) is Font f) shown.Font = f;
-            if (item is RadMenuItem m) shown.Checked = m.IsChecked;
-            if (item is RadMenuItemBase b && b.Items.Count > 0) shown.DropDownItems.AddRange(ToStripItems(b.Items));
-            else shown.Click += (s, e) =>
-            {
-                if (item is RadMenuItem mi && mi.CheckOnClick) mi.IsChecked = !mi.IsChecked;
-                item.PerformClick();
-            };
+            shown.Click += (s, e) => item.PerformClick();
             return shown;
         }
     }

@@ -112,7 +112,7 @@ namespace Telerik.WinControls.UI
 
     public class RadTreeViewEventArgs : EventArgs
     {
-        public RadTreeViewEventArgs(RadTreeNode node) { Node = node; }
+        internal RadTreeViewEventArgs(RadTreeNode node) { Node = node; }
         public RadTreeNode Node { get; }
     }
 
@@ -122,7 +122,7 @@ namespace Telerik.WinControls.UI
         internal RadTreeNodeCollection(TreeNodeCollection shown) { this.shown = shown; }
         public RadTreeNode Add(string text) { var node = new RadTreeNode(text); shown.Add(node); return node; }
         public void Clear() => shown.Clear();
-        public int Count => shown.Count;
+        internal int Count => shown.Count;
         public RadTreeNode this[int index] => (RadTreeNode)shown[index];
     }
 
@@ -130,7 +130,7 @@ namespace Telerik.WinControls.UI
     public class RadTreeNode : TreeNode, INotifyPropertyChanged
     {
         private ToggleState state;
-        public RadTreeNode(string text) : base(text) { Nodes = new RadTreeNodeCollection(base.Nodes); }
+        internal RadTreeNode(string text) : base(text) { Nodes = new RadTreeNodeCollection(base.Nodes); }
         public new RadTreeNodeCollection Nodes { get; }
         public new bool Checked { get => CheckState == ToggleState.On; set => CheckState = value ? ToggleState.On : ToggleState.Off; }
 
@@ -155,8 +155,7 @@ namespace Telerik.WinControls.UI
         public delegate void RadTreeViewEventHandler(object sender, RadTreeViewEventArgs e);
         private bool syncing;
 
-        public RadTreeView() { Nodes = new RadTreeNodeCollection(base.Nodes); RootElement = new RootRadElement(this); }
-        public RootRadElement RootElement { get; }
+        public RadTreeView() { Nodes = new RadTreeNodeCollection(base.Nodes); }
         public virtual string ThemeName { get; set; }
         public new RadTreeNodeCollection Nodes { get; }
         public bool TriStateMode { get; set; }
@@ -206,8 +205,7 @@ namespace Telerik.WinControls.UI
     /// <summary>Picks a duration as hours, minutes and seconds.</summary>
     public class RadTimeSpanPicker : DateTimePicker, ISupportInitialize
     {
-        public RadTimeSpanPicker() { Format = DateTimePickerFormat.Custom; CustomFormat = "HH:mm:ss"; ShowUpDown = true; RootElement = new RootRadElement(this); }
-        public RootRadElement RootElement { get; }
+        public RadTimeSpanPicker() { Format = DateTimePickerFormat.Custom; CustomFormat = "HH:mm:ss"; ShowUpDown = true; }
         public virtual string ThemeName { get; set; }
         public new TimeSpan? Value
         {
@@ -241,7 +239,7 @@ namespace Telerik.WinControls.UI
             Height = 22;
             RootElement = new RootRadElement(this, ColorBoxElement.ForHost());
         }
-        public RootRadElement RootElement { get; }
+        internal RootRadElement RootElement { get; }
         public virtual string ThemeName { get; set; }
         public RadColorBoxElement ColorBoxElement { get; } = new RadColorBoxElement();
 

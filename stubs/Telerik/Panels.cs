@@ -124,7 +124,7 @@ namespace Telerik.WinControls.UI
             set { if (value) Expand(); else Collapse(); }
         }
 
-        public void Expand()
+        private void Expand()
         {
             if (expanded) return;
             var e = new CancelEventArgs();
@@ -136,7 +136,7 @@ namespace Telerik.WinControls.UI
             UpdateButton();
         }
 
-        public void Collapse()
+        private void Collapse()
         {
             if (!expanded) return;
             expandedHeight = Height;
@@ -267,37 +267,21 @@ namespace Telerik.WinControls.UI
         public SizeF ItemSize { get; set; }
     }
 
-    /// <summary>The pages, kept in step with the TabControl's own pages.</summary>
-    public class RadPageViewPageCollection : Collection<RadPageViewPage>
-    {
-        private readonly TabControl owner;
-        internal RadPageViewPageCollection(TabControl owner) { this.owner = owner; }
-        protected override void InsertItem(int index, RadPageViewPage item) { owner.TabPages.Insert(index, item); }
-        protected override void RemoveItem(int index) { owner.TabPages.Remove(this[index]); }
-        protected override void ClearItems() { owner.TabPages.Clear(); }
-        internal void Sync() { Items.Clear(); foreach (var p in owner.TabPages.OfType<RadPageViewPage>()) Items.Add(p); }
-    }
-
     /// <summary>A TabControl whose pages are RadPageViewPages.</summary>
     public class RadPageView : TabControl, ISupportInitialize
     {
         public RadPageView()
         {
-            Pages = new RadPageViewPageCollection(this);
             RootElement = new RootRadElement(this, ViewElement.ForHost());
         }
-        public RootRadElement RootElement { get; }
+        internal RootRadElement RootElement { get; }
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
-        public RadPageViewStripElement ViewElement { get; } = new RadPageViewStripElement();
-        public RadPageViewPageCollection Pages { get; }
+        internal RadPageViewStripElement ViewElement { get; } = new RadPageViewStripElement();
         public RadPageViewPage SelectedPage { get => SelectedTab as RadPageViewPage; set => SelectedTab = value; }
         /// <summary>The control's padding (TabControl.Padding is the tabs' own).</summary>
         public new Padding Padding { get => ((Control)this).Padding; set => ((Control)this).Padding = value; }
 
-        /// <summary>Pages added through Controls or TabPages (as the designer does) join Pages too.</summary>
-        protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); Pages.Sync(); }
-        protected override void OnControlRemoved(ControlEventArgs e) { base.OnControlRemoved(e); Pages.Sync(); }
         public void BeginInit() { }
         public void EndInit() { }
     }

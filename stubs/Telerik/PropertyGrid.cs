@@ -30,14 +30,13 @@ namespace Telerik.WinControls.UI
 
     public class PropertyGridItemValueChangedEventArgs : EventArgs
     {
-        public PropertyGridItemValueChangedEventArgs(GridItem item) { Item = item; }
-        public GridItem Item { get; }
+        internal PropertyGridItemValueChangedEventArgs() { }
     }
     public delegate void PropertyGridItemValueChangedEventHandler(object sender, PropertyGridItemValueChangedEventArgs e);
 
     public class CreatePropertyGridItemElementEventArgs : EventArgs
     {
-        public CreatePropertyGridItemElementEventArgs(PropertyGridItem item) { Item = item; }
+        internal CreatePropertyGridItemElementEventArgs(PropertyGridItem item) { Item = item; }
         public PropertyGridItem Item { get; }
     }
     public delegate void CreatePropertyGridItemElementEventHandler(object sender, CreatePropertyGridItemElementEventArgs e);
@@ -56,15 +55,14 @@ namespace Telerik.WinControls.UI
 
     public class PropertyGridItemFormattingEventArgs : EventArgs
     {
-        public PropertyGridItemFormattingEventArgs(PropertyGridItemElement element) { VisualElement = element; }
+        internal PropertyGridItemFormattingEventArgs(PropertyGridItemElement element) { VisualElement = element; }
         public PropertyGridItemElement VisualElement { get; }
     }
     public delegate void PropertyGridItemFormattingEventHandler(object sender, PropertyGridItemFormattingEventArgs e);
 
     public class PropertyGridEditorRequiredEventArgs : EventArgs
     {
-        public PropertyGridEditorRequiredEventArgs(GridItem item) { Item = item; }
-        public GridItem Item { get; }
+        internal PropertyGridEditorRequiredEventArgs() { }
     }
     public delegate void PropertyGridEditorRequiredEventHandler(object sender, PropertyGridEditorRequiredEventArgs e);
 
@@ -86,7 +84,7 @@ namespace Telerik.WinControls.UI
         protected override void OnSelectedGridItemChanged(SelectedGridItemChangedEventArgs e)
         {
             base.OnSelectedGridItemChanged(e);
-            if (e.NewSelection?.PropertyDescriptor != null) EditorRequired?.Invoke(this, new PropertyGridEditorRequiredEventArgs(e.NewSelection));
+            if (e.NewSelection?.PropertyDescriptor != null) EditorRequired?.Invoke(this, new PropertyGridEditorRequiredEventArgs());
         }
 
         /// <summary>
@@ -115,7 +113,7 @@ namespace Telerik.WinControls.UI
         protected override void OnPropertyValueChanged(PropertyValueChangedEventArgs e)
         {
             base.OnPropertyValueChanged(e);
-            PropertyValueChanged?.Invoke(this, new PropertyGridItemValueChangedEventArgs(e.ChangedItem));
+            PropertyValueChanged?.Invoke(this, new PropertyGridItemValueChangedEventArgs());
         }
 
         /// <summary>What the base grid shows: the object's visible properties, sub-properties filtered alike.</summary>
@@ -167,7 +165,7 @@ namespace Telerik.WinControls.UI
     {
         private object value;
         public PropertyStoreItem(Type propertyType, string propertyName, object value) { PropertyType = propertyType; PropertyName = propertyName; this.value = value; }
-        public Type PropertyType { get; }
+        internal Type PropertyType { get; }
         public string PropertyName { get; }
         public object Value
         {
