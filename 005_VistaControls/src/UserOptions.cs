@@ -86,14 +86,14 @@ namespace Vista.Controls
         {
             // Each group is tested separately, so a combined value such as Routing | SlaveHide
             // turns on both groups in one call.
-            bool slaveHide = (defaults & UserOptionDefault.SlaveHide) > 0;
-            bool routeDefaults = (defaults & UserOptionDefault.Routing) > 0;
+            bool slaveHide = (defaults & UserOptionDefault.ParallelDiscreet) > 0;
+            bool routeDefaults = (defaults & UserOptionDefault.WithPreview) > 0;
 
             // Every assignment in this method goes through its property setter. Only values that
             // actually change trigger a save and a notification, so re-applying the same defaults
             // writes nothing.
             if (enforce)
-                RepositionPixelSpaces = RepositionMode.Relative;
+                RepositionPixelSpaces = RepositionMode.AllPixelSpaces;
 
             // Both command key defaults follow the single Routing flag and cannot be set to
             // different values through this method.
@@ -814,7 +814,7 @@ namespace Vista.Controls
         /// Relative is also the value ApplyDefaults forces when called with enforce, so enforcing
         /// defaults on a fresh instance changes nothing here.
         /// </summary>
-        private RepositionMode repositionPixelSpaces = RepositionMode.Relative;
+        private RepositionMode repositionPixelSpaces = RepositionMode.AllPixelSpaces;
         [Browsable(true)]
         [Description("Determines how to move PixelSpaces around in the simulator for parallel configured systems.")]
         [Category(DisplaySimulator)]

@@ -60,6 +60,21 @@ namespace FenvoRix
             }
         }
 
+        private readonly object saveLock = new object();
+
+        /// <summary>
+        /// Saves to FileName on a thread-pool thread and returns at once; saves started this way
+        /// run one after another.
+        /// </summary>
+        public void SaveAsync()
+        {
+            System.Threading.ThreadPool.QueueUserWorkItem(state =>
+            {
+                lock (saveLock)
+                    Save();
+            });
+        }
+
         public bool Load()
         {
             return Load(FileName);
