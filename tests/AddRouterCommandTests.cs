@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
-using Advanced.Forms;
+using Vista.Controls;
 using Vista.Peripherals.Routers;
 using Vista.SystemManager.Net;
 using Xunit;

@@ -551,12 +551,12 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                 return;
             }
 
-            if (e.Data.GetDataPresent(typeof(SortedCollection<FunctionKey>)) is not true)
+            if (e.Data.GetDataPresent(typeof(FunctionKeySortedList)) is not true)
             {
                 return;
             }
 
-            if (e.Data.GetData(typeof(SortedCollection<FunctionKey>)) is not SortedCollection<FunctionKey> fk
+            if (e.Data.GetData(typeof(FunctionKeySortedList)) is not FunctionKeySortedList fk
                 || fk.Count is 0)
             {
                 return;
@@ -728,8 +728,8 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                                 functionKeyList.Remove(key.Id);
                             }
                             this.smc.SetFunctionKeys(this.smc.CurrentAccessType, functionKeyList);
-                            this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FunctionKey, this.smc
-                                .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FunctionKey, pageId).Keys
+                            this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FuncKey, this.smc
+                                .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FuncKey, pageId).Keys
                                 .ToArray());
                         }
                     }
@@ -760,9 +760,9 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                                 }
 
                                 this.smc.SetFunctionKeys(this.smc.CurrentAccessType, functionKeyList);
-                                this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FunctionKey,
+                                this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FuncKey,
                                     this.smc
-                                        .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FunctionKey, pageId).Keys
+                                        .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FuncKey, pageId).Keys
                                         .ToArray());
                             }
                             else if (dialog.Options == RemoveOptions.MoveToPage)
@@ -833,7 +833,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             return tab;
         }
 
-        private bool functionKeysOnPage(SortedCollection<FunctionKey> functionKeys, int page)
+        private bool functionKeysOnPage(FunctionKeySortedList functionKeys, int page)
         {
             if (functionKeys == null)
             {
