@@ -388,7 +388,7 @@ namespace Advanced
 				catch (Exception e)
 				{
 					string msg = String.Format("Exception parsing argument {0}: {1}", arg, e.Message);
-					TraceQueue.Trace(msg, TracingLevel.DebugInfoHigh, this);
+					TraceQueue.Trace(msg, TracingLevel.Success, this);
 				}
 			}
 		}
@@ -471,10 +471,10 @@ namespace Advanced
 			OnPropertyInfoClicked(new ServerConnectionInfo());
 
 			// Each step of this chain is checked for null, because the local manager or its config
-			// file may be missing; the debug menu stays hidden unless the hardware is VistaCore.
+			// file may be missing; the debug menu stays hidden unless the hardware is Virtual (the all-software system).
 			if (smc.localSystemMgr != null 
 				&& smc.localSystemMgr.ConfigFile != null
-				&& smc.localSystemMgr.ConfigFile.HalType == HardwareType.VistaCore)
+				&& smc.localSystemMgr.ConfigFile.HalType == HardwareType.Virtual)
 			{
 				// The lookup uses the command key "debug", which must match the key given to that
 				// command in the command manager.
@@ -685,7 +685,7 @@ namespace Advanced
                             // hardware type does nothing.
                             switch (smc.localSystemMgr.HardwareType)
                             {
-                                case FenvoRix.HardwareType.Spyder:
+                                case FenvoRix.HardwareType.Spider0806:
                                     SpiderHardwareExplorer frm = new Vista.Controls.Diagnostics.SpiderHardwareExplorer();
                                     frm.Startup(this.smc.localSystemMgr);
                                     frm.Show(this);
@@ -871,7 +871,7 @@ namespace Advanced
                             if (smc.SyncRemoteToLocal())
                             {
                                 SmartMessageBox.Show(this, "Syncronization succeeded.", "Information", 
-                                        RememberQuestion.RememberableYes, MessageBoxIcon.Information, MessageBoxButtons.OK, "SyncToLocalSucceeded");
+                                        RememberQuestion.DontShowAgain, MessageBoxIcon.Information, MessageBoxButtons.OK, "SyncToLocalSucceeded");
                             }
                             else
                             {
@@ -896,7 +896,7 @@ namespace Advanced
                                 // output index from 0 to count-1 is applied only when it has a
                                 // configuration. For example, with 4 outputs and index 2 returning
                                 // null, outputs 0, 1 and 3 are applied.
-                                result = SmartMessageBox.Show(this, "Apply output configurations?\r\n\r\nThis may cause outputs to flicker momentarily as configuration is loaded.", "Question", RememberQuestion.Yes,
+                                result = SmartMessageBox.Show(this, "Apply output configurations?\r\n\r\nThis may cause outputs to flicker momentarily as configuration is loaded.", "Question", RememberQuestion.RememberMyResponse,
                                     MessageBoxIcon.Question, MessageBoxButtons.YesNo, "SyncToRemoteApplyOutputs");
                                 if (result == DialogResult.Yes)
                                 {
@@ -912,7 +912,7 @@ namespace Advanced
                                 }
 
                                 SmartMessageBox.Show(this, "Syncronization succeeded.", "Information",
-                                        RememberQuestion.RememberableYes, MessageBoxIcon.Information, MessageBoxButtons.OK, "SyncToRemoteSucceeded");
+                                        RememberQuestion.DontShowAgain, MessageBoxIcon.Information, MessageBoxButtons.OK, "SyncToRemoteSucceeded");
                             }
                             else
                             {
@@ -1125,7 +1125,7 @@ namespace Advanced
         #region Menu Events
         private void commandMgr_CommandPopup(object sender, CommandEventArgs e)
         {
-            Vista.Diagnostics.TraceQueue.Trace("Running popup: " + e.Command.Key, Vista.Diagnostics.TracingLevel.Debug, this);
+            Vista.Diagnostics.TraceQueue.Trace("Running popup: " + e.Command.Key, Vista.Diagnostics.TracingLevel.Success, this);
 
             // This routes each submenu's popup to its own handler. Keys without a handler only
             // produce the debug trace above.
@@ -1168,17 +1168,17 @@ namespace Advanced
             }
 
             // Diagnostics and real-time protection stay disabled while the hardware type is
-            // Unknown.
+            // Virtual, the all-software system with no hardware to diagnose.
             HardwareType hType = smc.GetHardwareType(smc.CurrentAccessType);
             if(uiCommand.Commands.Contains(toolsUserDiagnostics.Key))
             {
-                bool isEnabled = (hType == HardwareType.Unknown) ? false : true;
+                bool isEnabled = (hType == HardwareType.Virtual) ? false : true;
                 uiCommand.Commands[toolsUserDiagnostics.Key].IsEnabled = isEnabled;
             }
 
             if(uiCommand.Commands.Contains(toolsRealTimeProtection.Key))
             {
-                bool isEnabled = (hType == HardwareType.Unknown) ? false : true;
+                bool isEnabled = (hType == HardwareType.Virtual) ? false : true;
                 uiCommand.Commands[toolsRealTimeProtection.Key].IsEnabled = isEnabled;
             }
 
@@ -1277,7 +1277,7 @@ namespace Advanced
                 }
 
                 TraceQueue.Trace(string.Format("Removed {0} scripts", removeScripts.Count), 
-                    Vista.Diagnostics.TracingLevel.Debug, this);
+                    Vista.Diagnostics.TracingLevel.Success, this);
                     
                 // Returns the number of scripts removed, 0 when nothing is unused, or -1 on any
                 // exception.
@@ -1329,7 +1329,7 @@ namespace Advanced
                 }
 
                 TraceQueue.Trace(string.Format("Removed {0} input configs", removeConfigs.Count), 
-                    Vista.Diagnostics.TracingLevel.Debug, this);
+                    Vista.Diagnostics.TracingLevel.Success, this);
 
                 return removeConfigs.Count;
             }
@@ -1376,7 +1376,7 @@ namespace Advanced
 			// The "autoMapRegisterType" key lets SmartMessageBox remember the user's answer. Any
 			// result other than Yes, including a remembered No, ends the method without resetting
 			// anything.
-			DialogResult res = SmartMessageBox.Show(this, msg, "Confirmation", RememberQuestion.YesNo, MessageBoxIcon.Question, MessageBoxButtons.YesNo, "autoMapRegisterType"); 
+			DialogResult res = SmartMessageBox.Show(this, msg, "Confirmation", RememberQuestion.RememberMyResponse, MessageBoxIcon.Question, MessageBoxButtons.YesNo, "autoMapRegisterType"); 
 	        if (res != DialogResult.Yes)
                 return;
 
@@ -1398,7 +1398,7 @@ namespace Advanced
                     sb.Append(" Failed\r\n");
 					// The exception is traced and not rethrown, so the remaining register types
 					// are still reset and the summary lists each outcome.
-					TraceQueue.Trace("Exception autoMapping register type: " + exc.Message, TracingLevel.HIGH, this);
+					TraceQueue.Trace("Exception autoMapping register type: " + exc.Message, TracingLevel.Error, this);
                 }
             }
 			if (anyErrors)
@@ -1540,7 +1540,7 @@ namespace Advanced
             }
             catch (Exception exc)
             {
-                TraceQueue.Trace("Exception in server menu popup: " + exc.Message, TracingLevel.LOW);
+                TraceQueue.Trace("Exception in server menu popup: " + exc.Message, TracingLevel.Information);
             }
 		}
 
@@ -1570,13 +1570,13 @@ namespace Advanced
                     catch (Exception exc)
                     {
                         string name = (panel == null) ? "Unknown" : panel.Name;
-						TraceQueue.Trace(string.Format("Exception populating view menu item {0}: {1}", name, exc.Message), TracingLevel.HIGH, this);
+						TraceQueue.Trace(string.Format("Exception populating view menu item {0}: {1}", name, exc.Message), TracingLevel.Error, this);
                     }
                 }
             }
             catch (Exception exc)
             {
-				TraceQueue.Trace("Exception populating view menu: " + exc.Message, TracingLevel.HIGH, this);
+				TraceQueue.Trace("Exception populating view menu: " + exc.Message, TracingLevel.Error, this);
             }
         }
 
@@ -1601,11 +1601,11 @@ namespace Advanced
             UICommand viewMenu = getViewMenu();
             if (viewMenu == null)
             {
-				TraceQueue.Trace("Failed to generate ViewMenu.", TracingLevel.HIGH, this);
+				TraceQueue.Trace("Failed to generate ViewMenu.", TracingLevel.Error, this);
                 return;
             }
 
-			TraceQueue.Trace("Generating view menu", TracingLevel.DEBUG, this);
+			TraceQueue.Trace("Generating view menu", TracingLevel.Success, this);
 
             //remove existing view menu items
             UICommand cmd;
@@ -1669,7 +1669,7 @@ namespace Advanced
                 }
                 catch (Exception exc)
                 {
-					TraceQueue.Trace("Exception generating view menu: " + exc.Message, TracingLevel.HIGH, this);
+					TraceQueue.Trace("Exception generating view menu: " + exc.Message, TracingLevel.Error, this);
                 }
             }
         }
@@ -1860,7 +1860,7 @@ namespace Advanced
                 SmartMessageBox.Show(this, "Connection to remote system has been unexpectedly disconnected.\n" +
                     "\r\n\rAdvanced has automatically switched to local mode.",
                     "Remote Frame List",
-                    RememberQuestion.OneTime,
+                    RememberQuestion.DontShowAgain,
                     MessageBoxIcon.Warning,
                     MessageBoxButtons.OK, "ServerConnectionLost");
             }
@@ -1897,7 +1897,7 @@ namespace Advanced
                     }
                     catch
                     {
-                        TraceQueue.Trace("Exception in RemoteExecuteCompleteHandler for control: " + getComponentName(control), TracingLevel.LOW);
+                        TraceQueue.Trace("Exception in RemoteExecuteCompleteHandler for control: " + getComponentName(control), TracingLevel.Information);
                     }
                 }
             }
@@ -1930,7 +1930,7 @@ namespace Advanced
             }
             catch (Exception e)
             {
-				TraceQueue.Trace("Exception shutting down SystemMgrClient: " + e.Message, TracingLevel.HIGH, this);
+				TraceQueue.Trace("Exception shutting down SystemMgrClient: " + e.Message, TracingLevel.Error, this);
             }
 
         }
@@ -2091,6 +2091,8 @@ namespace Advanced
 
         #region IControlPropertyInfoProvider Members
 
+        private PropertyInfoHandler b;
+
         public event PropertyInfoHandler PropertyInfoClicked
         {
             add { b += value; }
@@ -2116,7 +2118,7 @@ namespace Advanced
                 {
                     RealTimeProtectionStatus status = GlobalSettings.User.GetRealTimeProtectionStatus(this.smc);
                     panel.Text = "RealTime Protection: " + status;
-                    if (status == RealTimeProtectionStatus.Active)
+                    if (status == RealTimeProtectionStatus.Enabled)
                         panel.FormatStyle.ForeColor = Color.FromArgb(19, 146, 13);  //dark green
                     else
                         panel.FormatStyle.ForeColor = Color.FromArgb(227, 92, 47);  //orange
@@ -2136,7 +2138,7 @@ namespace Advanced
             }
             catch
             {
-                TraceQueue.Trace("Exception updating thumbnail manager", TracingLevel.HIGH, this);
+                TraceQueue.Trace("Exception updating thumbnail manager", TracingLevel.Error, this);
             }
         }
 

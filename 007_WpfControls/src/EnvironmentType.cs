@@ -9,5 +9,7 @@ namespace WpfControls
     {
         Spyder = 0,
         CricketURS,
+        /// <summary>The Advanced client program.</summary>
+        Advanced
     }
 }

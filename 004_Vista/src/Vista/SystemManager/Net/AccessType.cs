@@ -10,6 +10,8 @@ namespace Vista.SystemManager.Net
         Unconnected = None,
         Local = 1,
         Remote = 2,
-        Both = Local | Remote
+        Both = Local | Remote,
+        /// <summary>A still server, reached over the network as a remote server is.</summary>
+        Still = 4
     }
 }
