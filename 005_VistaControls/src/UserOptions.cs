@@ -196,6 +196,32 @@ namespace Vista.Controls
         }
 
         /// <summary>
+        /// Which systems realtime protection watches for this client: none while the mode is
+        /// Disabled; otherwise the systems the client works with, by its access type (Local:
+        /// LocalOnly, Remote or Still: RemoteOnly, Both: Enabled). Unknown without a client or
+        /// before it works with any system.
+        /// </summary>
+        public RealTimeProtectionStatus GetRealTimeProtectionStatus(Vista.SystemManager.Net.SystemMgrClient smc)
+        {
+            if (UserDiagnosticsMode == Vista.Controls.Diagnostics.UserDiagnostics.RealtimeProtectionMode.Disabled)
+                return RealTimeProtectionStatus.Disabled;
+            if (smc == null)
+                return RealTimeProtectionStatus.Unknown;
+            switch (smc.CurrentAccessType)
+            {
+                case Vista.SystemManager.Net.AccessType.Local:
+                    return RealTimeProtectionStatus.LocalOnly;
+                case Vista.SystemManager.Net.AccessType.Remote:
+                case Vista.SystemManager.Net.AccessType.Still:
+                    return RealTimeProtectionStatus.RemoteOnly;
+                case Vista.SystemManager.Net.AccessType.Both:
+                    return RealTimeProtectionStatus.Enabled;
+                default:
+                    return RealTimeProtectionStatus.Unknown;
+            }
+        }
+
+        /// <summary>
         /// This is a plain auto-property. Setting it neither saves the file nor raises
         /// PropertyChanged.
         /// </summary>
