@@ -89,7 +89,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 				else if (this.locatedObject is PixelSpace)
 				{
 					Rectangle rect = this.ClientRectangle;
-					wireFramer.DrawPixelSpaces(e.Graphics, Color.Black, Color.GreenYellow, this.drawingData, ((PixelSpace)this.locatedObject).Id, rect.X, rect.Y, rect.Width, rect.Height);
+					wireFramer.DrawPixelSpaces(e.Graphics, Color.Black, Color.GreenYellow, this.drawingData, ((PixelSpace)this.locatedObject).ID, rect.X, rect.Y, rect.Width, rect.Height);
 				}
 			}
 		}

@@ -233,8 +233,8 @@ using Vista.SystemManager.Net;
 						RadListDataItem item = new RadListDataItem ( space.Name, space.Id );
 						cbPixelSpace.Items.Add ( item );
 
-						if ( space.Id == selected )
-							cbPixelSpace.SelectedValue = space.Id;
+						if ( space.ID == selected )
+							cbPixelSpace.SelectedValue = space.ID;
 					}
 				}
 			}
