@@ -8,6 +8,7 @@ namespace Vista.Controls.Generic
     /// <summary>
     /// The backup and restore of the menu: asks the user for the file (.vap) and what to do, runs
     /// the client's Backup or Restore on the system it currently works with, and tells the result.
+    /// The dialogs start at the last file used.
     /// </summary>
     public class BackupRestoreHelper
     {
@@ -30,6 +31,8 @@ namespace Vista.Controls.Generic
                 dlg.Filter = fileFilter;
                 dlg.DefaultExt = "vap";
                 dlg.FileName = string.Format("Backup {0:yyyy-MM-dd}.vap", DateTime.Now);
+                if (!string.IsNullOrEmpty(lastFile.LastFileName))
+                    dlg.InitialDirectory = Path.GetDirectoryName(lastFile.LastFileName);
                 if (dlg.ShowDialog(owner) != DialogResult.OK)
                     return;
                 fileName = dlg.FileName;
@@ -41,6 +44,8 @@ namespace Vista.Controls.Generic
                 return;
 
             bool ok = run(() => smc.Backup(smc.CurrentAccessType, fileName, stills == DialogResult.Yes));
+            if (ok)
+                lastFile.LastFileName = fileName;
             if (ok)
                 MessageBox.Show(owner, "The system was backed up to " + fileName + ".", "Backup", MessageBoxButtons.OK, MessageBoxIcon.Information);
             else
@@ -58,6 +63,11 @@ namespace Vista.Controls.Generic
                 using (OpenFileDialog dlg = new OpenFileDialog())
                 {
                     dlg.Filter = fileFilter;
+                    if (!string.IsNullOrEmpty(lastFile.LastFileName))
+                    {
+                        dlg.InitialDirectory = Path.GetDirectoryName(lastFile.LastFileName);
+                        dlg.FileName = Path.GetFileName(lastFile.LastFileName);
+                    }
                     if (dlg.ShowDialog(owner) != DialogResult.OK)
                         return;
                     fileName = dlg.FileName;
@@ -70,9 +80,17 @@ namespace Vista.Controls.Generic
 
             bool ok = run(() => smc.Restore(smc.CurrentAccessType, fileName));
             if (ok)
+                lastFile.LastFileName = fileName;
+            if (ok)
                 MessageBox.Show(owner, "The system was restored.", "Restore", MessageBoxButtons.OK, MessageBoxIcon.Information);
             else
                 MessageBox.Show(owner, "The restore failed.  Check alert viewer for details.", "Restore", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        /// <summary>The last file backed up to or restored from, kept in the user options.</summary>
+        private static BackupRestoreFileInformationModel lastFile
+        {
+            get { return GlobalSettings.User.BackupRestoreFileInformationModel; }
         }
 
         private static bool run(Func<bool> job)
