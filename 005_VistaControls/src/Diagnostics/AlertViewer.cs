@@ -479,7 +479,7 @@ namespace Vista.Controls.Diagnostics {
 			this.commandMgr.ContainerControl = this;
 			this.commandMgr.ContextMenus.AddRange(new Janus.Windows.UI.CommandBars.UIContextMenu[] {
             this.uiContextMenu1});
-			this.commandMgr.ID = new System.Guid("6a43180c-a246-4d8c-884b-141ecf5ecaab");
+			this.commandMgr.Id = new System.Guid("6a43180c-a246-4d8c-884b-141ecf5ecaab");
 			this.commandMgr.ImageList = this.smallImages;
 			this.commandMgr.LeftRebar = this.LeftRebar1;
 			this.commandMgr.RightRebar = this.RightRebar1;

@@ -897,7 +897,7 @@ namespace Vista.Controls.Diagnostics
             this.cmdMgr.ContainerControl = this;
             this.cmdMgr.ContextMenus.AddRange(new Janus.Windows.UI.CommandBars.UIContextMenu[] {
             this.uiContextMenu});
-            this.cmdMgr.ID = new System.Guid("c484ea13-09bc-4423-a0e5-2b4b3f743f23");
+            this.cmdMgr.Id = new System.Guid("c484ea13-09bc-4423-a0e5-2b4b3f743f23");
             this.cmdMgr.LeftRebar = this.LeftRebar1;
             this.cmdMgr.RightRebar = this.RightRebar1;
             this.cmdMgr.TopRebar = this.TopRebar1;

@@ -169,7 +169,7 @@ namespace Vista.Controls.Diagnostics
             this.cmdTestReset});
             this.cmd.CommandsStyle = Janus.Windows.UI.CommandBars.CommandStyle.OfficeToolbar;
             this.cmd.ContainerControl = this;
-            this.cmd.ID = new System.Guid("7b5f73b7-fa2a-486b-a908-2a754411092c");
+            this.cmd.Id = new System.Guid("7b5f73b7-fa2a-486b-a908-2a754411092c");
             this.cmd.LeftRebar = this.LeftRebar1;
             this.cmd.RightRebar = this.RightRebar1;
             this.cmd.TopRebar = this.TopRebar1;

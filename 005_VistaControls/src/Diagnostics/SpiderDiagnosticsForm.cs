@@ -201,7 +201,7 @@ namespace Vista.Controls.Diagnostics
             this.cmGrid,
             this.cmModuleInfo} );
 			this.cmdMgr.EditContextMenu.SetUseJanusEditMenu( this.gridEX2, true );
-			this.cmdMgr.ID = new System.Guid( "296ce980-0e82-4136-9a8b-732cf4733a08" );
+			this.cmdMgr.Id = new System.Guid( "296ce980-0e82-4136-9a8b-732cf4733a08" );
 			this.cmdMgr.ImageList = this.imageListMenus;
 			this.cmdMgr.LargeImageList = this.imageListMenus;
 			this.cmdMgr.LeftRebar = this.LeftRebar1;
@@ -742,18 +742,18 @@ namespace Vista.Controls.Diagnostics
 			this.panelMgr.ContainerControl = this;
 			this.panelMgr.ImageList = this.imageListMenus;
 			this.panelMgr.TabbedMdi = true;
-			this.uipTestSelector.ID = new System.Guid( "56efabef-8efc-4f9a-8d12-a8791e22b874" );
+			this.uipTestSelector.Id = new System.Guid( "56efabef-8efc-4f9a-8d12-a8791e22b874" );
 			this.panelMgr.Panels.Add( this.uipTestSelector );
-			this.uiPanelGroup1.ID = new System.Guid( "cf99fb2d-2b60-42f9-be74-af6aa8f598ea" );
-			this.uipAlerts.ID = new System.Guid( "2961f796-178e-4e75-9a63-93541e7ab778" );
+			this.uiPanelGroup1.Id = new System.Guid( "cf99fb2d-2b60-42f9-be74-af6aa8f598ea" );
+			this.uipAlerts.Id = new System.Guid( "2961f796-178e-4e75-9a63-93541e7ab778" );
 			this.uiPanelGroup1.Panels.Add( this.uipAlerts );
-			this.uipModuleInfo.ID = new System.Guid( "be68b342-8e10-43e1-973d-8d278320002a" );
+			this.uipModuleInfo.Id = new System.Guid( "be68b342-8e10-43e1-973d-8d278320002a" );
 			this.uiPanelGroup1.Panels.Add( this.uipModuleInfo );
-			this.uipReportViewer.ID = new System.Guid( "d05468df-fe35-4289-90dd-6cac89287eea" );
+			this.uipReportViewer.Id = new System.Guid( "d05468df-fe35-4289-90dd-6cac89287eea" );
 			this.uiPanelGroup1.Panels.Add( this.uipReportViewer );
-			this.uipVideoPathLoopback.ID = new System.Guid( "03d805c6-c1f4-4ae6-9ee3-83580e1fc3e7" );
+			this.uipVideoPathLoopback.Id = new System.Guid( "03d805c6-c1f4-4ae6-9ee3-83580e1fc3e7" );
 			this.uiPanelGroup1.Panels.Add( this.uipVideoPathLoopback );
-			this.uipCalibration.ID = new System.Guid( "b5d51ea3-b873-4f21-b5b5-4a3349151a1e" );
+			this.uipCalibration.Id = new System.Guid( "b5d51ea3-b873-4f21-b5b5-4a3349151a1e" );
 			this.uiPanelGroup1.Panels.Add( this.uipCalibration );
 			this.panelMgr.Panels.Add( this.uiPanelGroup1 );
 			this.panelMgr.BeginPanelInfo();

@@ -772,7 +772,7 @@ namespace Vista.Controls.Grids
 			this.cmdMgr.ContextMenus.AddRange(new Janus.Windows.UI.CommandBars.UIContextMenu[] {
             this.cmGrid});
 			this.cmdMgr.EditContextMenu.Key = "";
-			this.cmdMgr.ID = new System.Guid("e5df97a6-e0d7-41de-b9ec-4acd4e9ee641");
+			this.cmdMgr.Id = new System.Guid("e5df97a6-e0d7-41de-b9ec-4acd4e9ee641");
 			this.cmdMgr.LeftRebar = this.LeftRebar1;
 			this.cmdMgr.PopupSettings.StateStyles.FormatStyle.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(51)))));
 			this.cmdMgr.PopupSettings.StateStyles.FormatStyle.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));

@@ -944,7 +944,7 @@ namespace Vista.Controls.Grids2
             this.cmd.ContextMenus.AddRange(new Janus.Windows.UI.CommandBars.UIContextMenu[] {
             this.contextMenu});
             this.cmd.EditContextMenu.Key = "";
-            this.cmd.ID = new System.Guid("42aed61d-28b1-4090-9f41-c9e234219b5c");
+            this.cmd.Id = new System.Guid("42aed61d-28b1-4090-9f41-c9e234219b5c");
             this.cmd.ImageList = this.contextMenuIcons;
             this.cmd.LeftRebar = this.LeftRebar1;
             this.cmd.PopupSettings.StateStyles.FormatStyle.BackColor = System.Drawing.Color.FromArgb(51, 51, 51);

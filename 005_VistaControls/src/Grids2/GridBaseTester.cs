@@ -177,7 +177,7 @@ namespace Vista.Controls.Grids2
             this.cmdIndicatorNext,
             this.cmdIndicatorPrev});
             this.cmd.ContainerControl = this;
-            this.cmd.ID = new System.Guid("be96f726-ab17-4dfb-9452-3a32caca02cf");
+            this.cmd.Id = new System.Guid("be96f726-ab17-4dfb-9452-3a32caca02cf");
             this.cmd.LeftRebar = this.LeftRebar1;
             this.cmd.RightRebar = this.RightRebar1;
             this.cmd.TopRebar = this.TopRebar1;

@@ -371,7 +371,7 @@ namespace Vista.Controls.PropertyPanels {
             this.groupRemove,
             this.cbFrameRate});
             this.commandMgr.ContainerControl = this.explorerBarContainerControl1;
-            this.commandMgr.ID = new System.Guid("0e948304-80a9-4a63-9be4-6b9da98ea274");
+            this.commandMgr.Id = new System.Guid("0e948304-80a9-4a63-9be4-6b9da98ea274");
             this.commandMgr.ImageList = this.images;
             this.commandMgr.LeftRebar = this.LeftRebar1;
             this.commandMgr.RightRebar = this.RightRebar1;

@@ -996,7 +996,7 @@ namespace Vista.Controls.PropertyPanels
             this.Cancel,
             this.saveRequired});
             this.cmdMgr.ContainerControl = this;
-            this.cmdMgr.ID = new System.Guid("191d1a6a-8875-44ff-bb6b-bd7bbd5fb5d2");
+            this.cmdMgr.Id = new System.Guid("191d1a6a-8875-44ff-bb6b-bd7bbd5fb5d2");
             this.cmdMgr.LeftRebar = this.LeftRebar1;
             this.cmdMgr.RightRebar = this.RightRebar1;
             this.cmdMgr.TopRebar = this.TopRebar1;

@@ -515,7 +515,7 @@ namespace Vista.Controls.PropertyPanels
             this.back,
             this.next});
             this.commandMgr.ContainerControl = this;
-            this.commandMgr.ID = new System.Guid("b9ae0e8e-38b2-4ea7-bc51-9e91ccfc02d1");
+            this.commandMgr.Id = new System.Guid("b9ae0e8e-38b2-4ea7-bc51-9e91ccfc02d1");
             this.commandMgr.ImageList = this.imageList;
             this.commandMgr.LeftRebar = this.LeftRebar1;
             this.commandMgr.RightRebar = this.RightRebar1;

@@ -292,7 +292,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
             this.cmdMgr.ContextMenus.AddRange(new Janus.Windows.UI.CommandBars.UIContextMenu[] {
             this.uiContextMenu1});
             this.cmdMgr.EditContextMenu.Key = "";
-            this.cmdMgr.ID = new System.Guid("c49171b6-c69a-4780-8eca-395cab695221");
+            this.cmdMgr.Id = new System.Guid("c49171b6-c69a-4780-8eca-395cab695221");
             this.cmdMgr.ImageList = this.icons;
             this.cmdMgr.LeftRebar = this.LeftRebar1;
             this.cmdMgr.PopupSettings.StateStyles.FormatStyle.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(51)))));

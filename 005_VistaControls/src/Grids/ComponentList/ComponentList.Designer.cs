@@ -69,7 +69,7 @@ namespace Vista.Controls.Grids.ComponentList
 			this.cmdMgr.ContainerControl = this;
 			this.cmdMgr.ContextMenus.AddRange(new Janus.Windows.UI.CommandBars.UIContextMenu[] {
             this.cmItems});
-			this.cmdMgr.ID = new System.Guid("eac12f56-bc17-4bf0-8398-bae086ea61a5");
+			this.cmdMgr.Id = new System.Guid("eac12f56-bc17-4bf0-8398-bae086ea61a5");
 			this.cmdMgr.LeftRebar = this.LeftRebar1;
 			this.cmdMgr.RightRebar = this.RightRebar1;
 			this.cmdMgr.TopRebar = this.TopRebar1;

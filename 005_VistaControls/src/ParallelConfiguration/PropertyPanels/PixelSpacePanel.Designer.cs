@@ -633,7 +633,7 @@ namespace Vista.Controls.ParallelConfiguration.PropertyPanels
             // 
             uiCommandManager1.BottomRebar = BottomRebar1;
             uiCommandManager1.ContainerControl = this;
-            uiCommandManager1.ID = new System.Guid("0fc73f9d-2c40-4f73-96d8-d7261244a346");
+            uiCommandManager1.Id = new System.Guid("0fc73f9d-2c40-4f73-96d8-d7261244a346");
             uiCommandManager1.LeftRebar = LeftRebar1;
             uiCommandManager1.RightRebar = RightRebar1;
             uiCommandManager1.TopRebar = TopRebar1;

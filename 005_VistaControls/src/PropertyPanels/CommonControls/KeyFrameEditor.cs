@@ -1204,7 +1204,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
             // cmdMgr.EditContextMenu
             // 
             this.cmdMgr.EditContextMenu.Key = "";
-            this.cmdMgr.ID = new System.Guid("1032476e-f578-4955-a974-7de207a99cb4");
+            this.cmdMgr.Id = new System.Guid("1032476e-f578-4955-a974-7de207a99cb4");
             this.cmdMgr.LeftRebar = this.LeftRebar1;
             this.cmdMgr.RightRebar = this.RightRebar1;
             this.cmdMgr.SettingsKey = "cmdMgr";

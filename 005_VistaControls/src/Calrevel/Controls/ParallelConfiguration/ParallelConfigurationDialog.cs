@@ -112,11 +112,11 @@ namespace Vista.Controls.ParallelConfiguration
             this.pnlMgr.BackColorGradientAutoHideStrip = System.Drawing.Color.FromArgb(196, 218, 250);
             this.pnlMgr.ContainerControl = this;
             this.pnlMgr.DefaultPanelSettings.BorderCaptionColor = System.Drawing.Color.FromArgb(0, 45, 150);
-            this.uipProperties.ID = new System.Guid("89c04ee7-2e44-4cd6-a28e-4d50cca13412");
+            this.uipProperties.Id = new System.Guid("89c04ee7-2e44-4cd6-a28e-4d50cca13412");
             this.pnlMgr.Panels.Add(this.uipProperties);
-            this.uipMain.ID = new System.Guid("7aabef97-4b70-467b-9d59-fdc249887cd4");
+            this.uipMain.Id = new System.Guid("7aabef97-4b70-467b-9d59-fdc249887cd4");
             this.pnlMgr.Panels.Add(this.uipMain);
-            this.uipDisplay.ID = new System.Guid("e223144c-c612-4cb1-ae00-be7efcd1f714");
+            this.uipDisplay.Id = new System.Guid("e223144c-c612-4cb1-ae00-be7efcd1f714");
             this.pnlMgr.Panels.Add(this.uipDisplay);
             // 
             // Design Time Panel Info
@@ -240,7 +240,7 @@ namespace Vista.Controls.ParallelConfiguration
             this.menuFileOpen,
             this.menuFileSaveAs});
             this.cmdMgr.ContainerControl = this;
-            this.cmdMgr.ID = new System.Guid("b3cfd5df-d908-426c-ad59-38c3cb5eaf29");
+            this.cmdMgr.Id = new System.Guid("b3cfd5df-d908-426c-ad59-38c3cb5eaf29");
             this.cmdMgr.ImageList = this.imgMenuIcons;
             this.cmdMgr.LeftRebar = this.LeftRebar1;
             this.cmdMgr.LockCommandBars = true;
