@@ -989,7 +989,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         {
             if (key == null) return;
             var regs = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FuncKey); // get the list of all function keys
-            var exists = regs.Any(x => x.LookupID == key.Id);
+            var exists = regs.Any(x => x.LookupID == key.ID);
             if (exists)
                 _smc.RemoveRegisterIDAndData(_smc.CurrentAccessType, RegTypes.FuncKey, new[] { GetRegisterId(GetPositionFromId(key.KeyID)) });
         }
@@ -1111,7 +1111,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                             _functionKeys.AddNewID(k);
                             PushFunctionKeys();
                             _smc.SetRegister(_smc.CurrentAccessType, RegTypes.FuncKey, GetRegisterId(k),
-                                new Register(RegTypes.FuncKey, k.Id, k.Name), RegisterSetOptions.Basic);
+                                new Register(RegTypes.FuncKey, k.ID, k.Name), RegisterSetOptions.Basic);
                             UpdateData();
                             OnPropertyInfoClicked(new FunctionKeyInfo(k));
                         }
@@ -1233,14 +1233,14 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
             if (_isUpdating) return;
 
 
-            if ((e.ChangeTypes & DataObjectChangeTypes.FunctionKeys) > 0)
+            if ((e.ChangeTypes & DataTypes.FunctionKeys) > 0)
             {
                 // Reload from the server on any key change, so other clients' edits show up.
                 _functionKeys = _smc.GetFunctionKeys(_smc.CurrentAccessType);
                 UpdateData();
             }
 
-            if ((e.ChangeTypes & DataObjectChangeTypes.SourcePropertyModified) > 0)
+            if ((e.ChangeTypes & DataTypes.SourcePropertyModified) > 0)
             {
                 RefreshBackupSourceKeys();
             }

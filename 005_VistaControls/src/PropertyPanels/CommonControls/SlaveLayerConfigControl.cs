@@ -230,7 +230,7 @@ using Vista.SystemManager.Net;
 						if ( space.IsProgram == false )
 							continue;
 
-						RadListDataItem item = new RadListDataItem ( space.Name, space.Id );
+						RadListDataItem item = new RadListDataItem ( space.Name, space.ID );
 						cbPixelSpace.Items.Add ( item );
 
 						if ( space.ID == selected )
