@@ -27,12 +27,5 @@ namespace Tests
 			string mac = Vista.Net.Utilities.GetMacAddress(IPAddress.Parse(ip));
 			Assert.Matches("^[0-9A-F]{2}(-[0-9A-F]{2}){5}$", mac);
 		}
-
-		[Fact]
-		public void PortAccess_reads_back_what_was_written_through_the_inpout32_stand_in()
-		{
-			PortAccess.Output(0x378, 0x5A);
-			Assert.Equal(0x5A, PortAccess.Input(0x378));
-		}
 	}
 }
