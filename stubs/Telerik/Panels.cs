@@ -274,7 +274,7 @@ namespace Telerik.WinControls.UI
         {
             RootElement = new RootRadElement(this, ViewElement.ForHost());
         }
-        internal RootRadElement RootElement { get; }
+        public RootRadElement RootElement { get; }
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
         public virtual string ThemeName { get; set; }
         internal RadPageViewStripElement ViewElement { get; } = new RadPageViewStripElement();

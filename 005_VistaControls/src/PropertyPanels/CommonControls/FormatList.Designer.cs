@@ -92,8 +92,8 @@ namespace Vista.Controls.PropertyPanels.CommonControls
       // tabs
       this.tabs.Dock = System.Windows.Forms.DockStyle.Fill;
       this.tabs.Name = "tabs";
-      this.tabs.Pages.Add(this.tabFactory);
-      this.tabs.Pages.Add(this.tabVESA);
+      this.tabs.Controls.Add(this.tabFactory);
+      this.tabs.Controls.Add(this.tabVESA);
       // panelApply
       this.btnFormatApply.Location = new System.Drawing.Point(6, 6);
       this.btnFormatApply.Size = new System.Drawing.Size(16, 16);
