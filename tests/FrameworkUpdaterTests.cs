@@ -1,5 +1,7 @@
 extern alias nf2;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 using Nf2Processor = nf2::NetFramework2Updater.ExtractedFileProcessor;
 using X20Processor = X20FrameworkUpdater.ExtractedFileProcessor;
@@ -34,6 +36,34 @@ namespace Tests
 
 			Assert.True(X20Processor.MoveFile(target + ".new", target, ref restart));
 			Assert.Equal("old", File.ReadAllText(target));
+			Assert.False(restart);
+		}
+
+		[Fact]
+		public void X20_TheProductVersionDecidesWhetherAnAssemblyIsReplaced()
+		{
+			// Two real assemblies, read through version.dll (stubs/Native): X20FrameworkUpdater.exe
+			// (0.0.0.0) is the file on disk, SharpZipLib (1.4.2) the extracted update.
+			string folder = TestFolders.NewFolder();
+			string target = Path.Combine(folder, "Library.dll");
+			string older = new System.Uri(typeof(X20Processor).Assembly.CodeBase).LocalPath;
+			string newer = typeof(ICSharpCode.SharpZipLib.Zip.ZipFile).Assembly.Location;
+			Assert.Equal(FileVersionInfo.GetVersionInfo(newer).ProductVersion, X20Processor.GetVersion(newer));
+			Assert.NotEqual(X20Processor.GetVersion(older), X20Processor.GetVersion(newer));
+			bool restart = false;
+
+			// Same version, other bytes: left as it is, the ".new" file stays.
+			File.Copy(older, target);
+			File.WriteAllBytes(target + ".new", File.ReadAllBytes(older).Concat(new byte[16]).ToArray());
+			Assert.True(X20Processor.MoveFile(target + ".new", target, ref restart));
+			Assert.Equal(new FileInfo(older).Length, new FileInfo(target).Length);
+			Assert.True(File.Exists(target + ".new"));
+
+			// Another version: moved in.
+			File.Copy(newer, target + ".new", true);
+			Assert.True(X20Processor.MoveFile(target + ".new", target, ref restart));
+			Assert.Equal(File.ReadAllBytes(newer), File.ReadAllBytes(target));
+			Assert.False(File.Exists(target + ".new"));
 			Assert.False(restart);
 		}
 
