@@ -10,7 +10,7 @@ namespace Vista.SystemManager.Spider.TestModules
     /// sub-result of a multi-result test. Each child row points at its parent through the
     /// parent's ID column, and the relations let a grid show the rows as a tree.
     /// </summary>
-    public class SpiderTest : DataSet
+    public partial class SpiderTest : DataSet
     {
         public SpiderTest()
         {
