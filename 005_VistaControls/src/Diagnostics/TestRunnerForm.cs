@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using Vista.Controls.ControlBaseClasses;
+using Vista.Testing;
 
 namespace Vista.Controls.Diagnostics
 {
