@@ -11,6 +11,8 @@ namespace FenvoRix
       Separate = 3,
       Twin = 4,
       ActiveStereo = 5,
-      PassiveStereo = 6
+      PassiveStereo = 6,
+      PairTwoHalfSizedLeftRight = 7,
+      PairOneFullSizedLeftRight = 8
    }
 }

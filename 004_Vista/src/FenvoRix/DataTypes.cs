@@ -28,5 +28,6 @@ namespace FenvoRix
       Devices = 0x8000,
       RegisterListTypes = Sources | Treatments | Stills | PlayItems | CommandKeys | FunctionKeys | ConsoleLayouts | Devices,
       All = 0xFFFF,
+      Codecs = 0x10000,
    }
 }

@@ -71,5 +71,8 @@ namespace FenvoRix
       p2048x1080_24,
       p2048x1080_23_98,
       p1920x2160_59,
+      R_DisplayPort_HDMI_DVI_3x1080i50,
+      R_DisplayPort_HDMI_DVI_3x1080i60,
+      Square_UHD,
    }
 }

@@ -13,6 +13,7 @@ namespace FenvoRix
       FR_29_97,
       FR_25,
       FR_24,
-      FR_23_98
+      FR_23_98,
+      X50
    }
 }

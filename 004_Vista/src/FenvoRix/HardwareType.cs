@@ -5,6 +5,6 @@ namespace FenvoRix
    /// </summary>
    public enum HardwareType
    {
-      Virtual, MontageMC800, Spider0806, Cricket
+      Virtual, MontageMC800, Spider0806, Cricket, XL, Matrix, ProtonVII
    }
 }

@@ -5,6 +5,6 @@ namespace FenvoRix
    /// </summary>
    public enum InputConnector
    {
-      HD15, DVI, SDI, Composite, SVid, Unknown, HDMI
+      HD15, DVI, SDI, Composite, SVid, Unknown, HDMI, Analog_Component, BNC
    }
 }

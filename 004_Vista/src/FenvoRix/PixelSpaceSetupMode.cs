@@ -8,6 +8,8 @@ namespace FenvoRix
        Normal,
        SSO_Active,
        SSO_Passive,
-       SSO2_Active
+       SSO2_Active,
+       StereoActive, StereoPassive, StereoScanline, StereoScanlineOppositeParity, StereoFrameSequential,
+       LineSequential, SpySync_Pixel_Doubling, SpySync_Every_Other_Pixel
    }
 }

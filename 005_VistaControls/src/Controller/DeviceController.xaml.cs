@@ -67,8 +67,8 @@ namespace Vista.Controls.Controller
 		{
 			InitializeComponent();
 
-			moduleControl.Segment.LcdMode = Vista.FrontPanel.Bindable.LcdDisplayMode.HoldScviLabel;
-			moduleSelection.Segment.LcdMode = Vista.FrontPanel.Bindable.LcdDisplayMode.HoldScviLabel;
+			moduleControl.Segment.LcdMode = LcdDisplayMode.HoldScviLabel;
+			moduleSelection.Segment.LcdMode = LcdDisplayMode.HoldScviLabel;
 		}
 
 		private void moduleSelection_ButtonAction(object sender, SegmentPressEventArgs e)

@@ -85,6 +85,16 @@ namespace Vista.Peripherals.Routers
             }
         }
 
+        /// <summary>A router of the given driver class with that many inputs and outputs.</summary>
+        public RouterData(int id, int inputs, int outputs, string routerType)
+            : this()
+        {
+            ID = id;
+            Inputs = inputs;
+            Outputs = outputs;
+            RouterType = routerType;
+        }
+
         public RouterData(RouterData copyFrom)
             : this()
         {
@@ -178,6 +188,16 @@ namespace Vista.Peripherals.Routers
             outputPatch.DownstreamRouterID = downstreamRouterID;
             outputPatch.DownstreamRouterInput = downstreamRouterInput;
             patch[output] = outputPatch;
+        }
+
+        /// <summary>
+        /// Patches outputs 0 to count - 1 one-to-one onto inputs 0 to count - 1 of the downstream
+        /// router.
+        /// </summary>
+        public void SetRouterOutputPatchUnity(int downstreamRouterID, int count)
+        {
+            for (int output = 0; output < count; output++)
+                SetRouterOutputPatch(output, downstreamRouterID, output);
         }
 
         /// <summary>

@@ -524,11 +524,11 @@ namespace Vista.Controls.ParallelConfiguration
                                 {
                                     if (isPassiveStereo)
                                     {
-                                        outputConfig.Mode = stereoIsEyeLeft ? OutputMode.StereoLeft : OutputMode.StereoRight;
+                                        outputConfig.Mode = stereoIsEyeLeft ? OutputMode.PassiveLeft : OutputMode.PassiveRight;
                                     }
                                     else if (isActiveStereo)
                                     {
-                                        outputConfig.Mode = OutputMode.StereoActive;
+                                        outputConfig.Mode = OutputMode.ActiveStereo;
 
                                         // This will update sync type as well
                                         applyActiveStereoSettings(outputConfig);
@@ -554,11 +554,11 @@ namespace Vista.Controls.ParallelConfiguration
                                 {
                                     if (isPassiveStereo)
                                     {
-                                        outputConfig.Mode = stereoIsEyeLeft ? OutputMode.StereoLeft : OutputMode.StereoRight;
+                                        outputConfig.Mode = stereoIsEyeLeft ? OutputMode.PassiveLeft : OutputMode.PassiveRight;
                                     }
                                     else if (isActiveStereo)
                                     {
-                                        outputConfig.Mode = OutputMode.StereoActive;
+                                        outputConfig.Mode = OutputMode.ActiveStereo;
 
                                         // This will update sync type as well
                                         applyActiveStereoSettings(outputConfig);

@@ -66,6 +66,12 @@ namespace Vista.SystemManager.FrontPanel.Bindable
             set { set(ref dim, value, "Dim"); }
         }
 
+        /// <summary>Whether the button shows lit (not dimmed), as a latched key shows pressed.</summary>
+        public bool IsPressed
+        {
+            get { return !Dim; }
+        }
+
         public ButtonFunction Function
         {
             get { return function; }
