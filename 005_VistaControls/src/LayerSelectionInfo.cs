@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using FenvoRix;
 
 namespace Vista.Controls
@@ -11,7 +12,7 @@ namespace Vista.Controls
     [Serializable]
     public class LayerSelectionInfo : InfoBase
     {
-        private readonly int[] selectedLayers;
+        private readonly List<int> selectedLayers;
 
         public MixerBus Bus { get; set; }
 
@@ -24,10 +25,10 @@ namespace Vista.Controls
         public LayerSelectionInfo(int[] selectedLayers)
             : base(String.Empty, selectedLayers != null && selectedLayers.Length > 0 ? selectedLayers[0] : -1)
         {
-            this.selectedLayers = selectedLayers ?? Array.Empty<int>();
+            this.selectedLayers = new List<int>(selectedLayers ?? Array.Empty<int>());
         }
 
-        public int[] SelectedLayers
+        public List<int> SelectedLayers
         {
             get { return selectedLayers; }
         }

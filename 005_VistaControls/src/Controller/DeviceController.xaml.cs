@@ -139,7 +139,7 @@ namespace Vista.Controls.Controller
 			{
 				case 1:
 					foreach (ControlDevice device in activeDevices)
-						smc.LayerFreeze(smc.CurrentAccessType, MixerBus.OFF, device.TopLayer, !isLayerFrozen(device.TopLayer));
+						smc.LayerFreeze(smc.CurrentAccessType, MixerBus.Program, device.TopLayer, !isLayerFrozen(device.TopLayer));
 					break;
 				case 2:
 					// The first mixer's current value decides the new state for all mixers, so a
@@ -148,7 +148,7 @@ namespace Vista.Controls.Controller
 					bool tblack = true;
 					foreach (ControlDevice device in activeDevices)
 					{
-						if (device.Type == DeviceTypes.Mixer)
+						if (device.Type == DeviceTypes.MIXR)
 						{
 							if (firstIter)
 							{
@@ -157,13 +157,13 @@ namespace Vista.Controls.Controller
 							}
 
 							device.ThruBlack = tblack;
-							smc.SetDevice(smc.CurrentAccessType, device.ID, device);
+							smc.SetDevice(smc.CurrentAccessType, device.Id, device);
 						}
 					}
 					break;
 				case 3:
 					foreach (ControlDevice device in activeDevices)
-						if (device.Type != DeviceTypes.GlobalBlendLayer)
+						if (device.Type != DeviceTypes.LYR)
 							smc.Colocate(smc.CurrentAccessType, device.TopLayer, device.BotLayer, true);
 					break;
 				case 4:
@@ -211,7 +211,7 @@ namespace Vista.Controls.Controller
 					break;
 				case 9:
 					foreach (ControlDevice device in activeDevices)
-						smc.LayerFreeze(smc.CurrentAccessType, MixerBus.OFF, device.BotLayer, !isLayerFrozen(device.BotLayer));
+						smc.LayerFreeze(smc.CurrentAccessType, MixerBus.Program, device.BotLayer, !isLayerFrozen(device.BotLayer));
 					break;
 				case 10:
 					bool first = true;
@@ -221,7 +221,7 @@ namespace Vista.Controls.Controller
 					foreach (int id in activeDevices.Keys)
 					{
 						ControlDevice device = activeDevices[id];
-						if (device.Type == DeviceTypes.Mixer)
+						if (device.Type == DeviceTypes.MIXR)
 						{
 							if (first)
 							{
@@ -236,7 +236,7 @@ namespace Vista.Controls.Controller
 					break;
 				case 11:
 					foreach (ControlDevice device in activeDevices)
-						if (device.Type == DeviceTypes.Mixer)
+						if (device.Type == DeviceTypes.MIXR)
 							smc.Colocate(smc.CurrentAccessType, device.BotLayer, device.TopLayer, true);
 					break;
 				case 12:
@@ -362,16 +362,16 @@ namespace Vista.Controls.Controller
 					LayerBus pvw = LayerBus.OFF;
 					LayerBus pgm = LayerBus.OFF;
 
-					if (device.Type == DeviceTypes.Mixer)
+					if (device.Type == DeviceTypes.MIXR)
 					{
 						getMixerBus(lcv, out pvw, out pgm);
 					}
-					else if (device.Type == DeviceTypes.Device)
+					else if (device.Type == DeviceTypes.DLYR)
 					{
 						pvw = getLayerBus(device.BotLayer);
 						pgm = getLayerBus(device.TopLayer);
 					}
-					else if (device.Type == DeviceTypes.GlobalBlendLayer)
+					else if (device.Type == DeviceTypes.LYR)
 					{
 						pvw = getLayerBus(device.TopLayer);
 						pgm = getLayerBus(device.TopLayer);
@@ -507,7 +507,7 @@ namespace Vista.Controls.Controller
 
 			foreach (ControlDevice device in _devices)
 			{
-				if (device == null || device.Type != DeviceTypes.Mixer)
+				if (device == null || device.Type != DeviceTypes.MIXR)
 					continue;
 
 				LayerBus topBus = getLayerBus(device.TopLayer);
@@ -550,11 +550,11 @@ namespace Vista.Controls.Controller
 
 			foreach (ControlDevice device in devices)
 			{
-				if (device.Type != DeviceTypes.GlobalBlendLayer)
+				if (device.Type != DeviceTypes.LYR)
 					allLayers = false;
-				if (device.Type != DeviceTypes.Mixer)
+				if (device.Type != DeviceTypes.MIXR)
 					allMixers = false;
-				if (device.Type != DeviceTypes.Device)
+				if (device.Type != DeviceTypes.DLYR)
 					allDualLayers = false;
 			}
 
@@ -591,7 +591,7 @@ namespace Vista.Controls.Controller
 		protected void getMixerBus(int deviceID, out LayerBus pvwBus, out LayerBus pgmBus)
 		{
 			ControlDevice device = _devices[deviceID];
-			if (device != null && device.Type == DeviceTypes.Mixer)
+			if (device != null && device.Type == DeviceTypes.MIXR)
 			{
 				pvwBus = getLayerBus(device.BotLayer);
 				pgmBus = getLayerBus(device.TopLayer);
@@ -727,7 +727,7 @@ namespace Vista.Controls.Controller
 		/// </summary>
 		public void OnDataObjectChanged(DataObjectChangedEventArgs e)
 		{
-			if (smc == null || (e.ChangeTypes & ObjectChangeTypes.Devices) == 0)
+			if (smc == null || (e.ChangeTypes & DataTypes.Devices) == 0)
 				return;
 
 			_devices = smc.GetDevices(smc.CurrentAccessType);

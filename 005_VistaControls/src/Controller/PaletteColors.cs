@@ -1,19 +1,26 @@
+using Vista.SystemManager.FrontPanel;
+
 namespace Vista.Controls.Controller
 {
     /// <summary>
-    /// Key colours of the device controller's on-screen segments; a value is the index of the
-    /// colour in the front panel palette (CricketColorPalette), so it casts to FrontPanelColors.
-    /// HIDDEN is the unlit colour.
+    /// Key colours of the device controller's on-screen segments, named as the controller uses
+    /// them; each is a colour of the front panel palette (CricketColorPalette). HIDDEN is the
+    /// unlit colour. WHITE and WHITE_BRIGHT show the same palette colour but are told apart.
     /// </summary>
-    public enum PaletteColors
+    public class PaletteColors : FrontPanelColors
     {
-        HIDDEN = 0,
-        RED = 2,
-        ORANGE = 3,
-        GREEN = 5,
-        WHITE = 8,
-        WHITE_BRIGHT = 8,
-        DARK_RED = 9,
-        GRAY_BRIGHT = 14
+        private PaletteColors(int value)
+            : base(value)
+        {
+        }
+
+        public static readonly PaletteColors HIDDEN = new PaletteColors(0);
+        public static readonly PaletteColors RED = new PaletteColors(2);
+        public static readonly PaletteColors ORANGE = new PaletteColors(3);
+        public static readonly PaletteColors GREEN = new PaletteColors(5);
+        public static readonly PaletteColors WHITE = new PaletteColors(8);
+        public static readonly PaletteColors WHITE_BRIGHT = new PaletteColors(8);
+        public static readonly PaletteColors DARK_RED = new PaletteColors(9);
+        public static readonly PaletteColors GRAY_BRIGHT = new PaletteColors(14);
     }
 }

@@ -39,6 +39,11 @@ namespace Vista.SystemManager
         public ElementType ElementType = ElementType.None;
         /// <summary>0 shows the layer fully, 255 hides it.</summary>
         public byte Transparency = 255;
+        /// <summary>The layer shows at all: it is not fully transparent.</summary>
+        public bool IsVisible
+        {
+            get { return Transparency != 255; }
+        }
         public bool IsMixer;
         public bool IsFrozen;
         /// <summary>The layer follows the start layer of its element.</summary>

@@ -2798,7 +2798,7 @@ namespace Vista.SystemManager.Net
         }
         #endregion Public Register Methods
         #region Public Device Methods
-        public SortedList GetDevices(AccessType t) {
+        public SortedCollection<ControlDevice> GetDevices(AccessType t) {
             trace("SMC call to GetDevices", TracingLevel.Information, this);
             SortedList devices;
             // Follows the same one-side rule as the register reads: Remote and Both read only the
@@ -2823,7 +2823,7 @@ namespace Vista.SystemManager.Net
                 }
             }
 
-            return devices;
+            return devices == null ? null : new SortedCollection<ControlDevice>(devices);
         }
 
         public void SetDevice(AccessType t, Int32 id, ControlDevice device) {
