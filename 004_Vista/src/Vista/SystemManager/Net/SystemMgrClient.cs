@@ -5551,6 +5551,15 @@ namespace Vista.SystemManager.Net
             return null;
         }
 
+        /// <summary>
+        /// The addresses GetServersAvailableAsStrings lists, as an array; empty when it lists none.
+        /// </summary>
+        public string[] GetServersIPAddresses(bool includeSlaveFrames)
+        {
+            ArrayList servers = GetServersAvailableAsStrings(includeSlaveFrames);
+            return servers == null ? new string[0] : (string[])servers.ToArray(typeof(string));
+        }
+
         // ConnectToServer -----------------------------------------------------
         public bool ConnectToServer(string ipAddr)
         {
