@@ -2798,7 +2798,7 @@ namespace Vista.SystemManager.Net
         }
         #endregion Public Register Methods
         #region Public Device Methods
-        public SortedList GetDevices(AccessType t) {
+        public SortedCollection<ControlDevice> GetDevices(AccessType t) {
             trace("SMC call to GetDevices", TracingLevel.Information, this);
             SortedList devices;
             // Follows the same one-side rule as the register reads: Remote and Both read only the
@@ -2823,7 +2823,7 @@ namespace Vista.SystemManager.Net
                 }
             }
 
-            return devices;
+            return devices == null ? null : new SortedCollection<ControlDevice>(devices);
         }
 
         public void SetDevice(AccessType t, Int32 id, ControlDevice device) {
@@ -5549,6 +5549,15 @@ namespace Vista.SystemManager.Net
             // This null is returned both when no client exists and when an exception occurred.
             // Callers must handle null rather than an empty list.
             return null;
+        }
+
+        /// <summary>
+        /// The addresses GetServersAvailableAsStrings lists, as an array; empty when it lists none.
+        /// </summary>
+        public string[] GetServersIPAddresses(bool includeSlaveFrames)
+        {
+            ArrayList servers = GetServersAvailableAsStrings(includeSlaveFrames);
+            return servers == null ? new string[0] : (string[])servers.ToArray(typeof(string));
         }
 
         // ConnectToServer -----------------------------------------------------
