@@ -125,7 +125,7 @@ namespace Vista.Controls.PropertyPanels
 			// Updating current before the send makes the next comparison use this state. Repeated
 			// events for the same edit are then dropped.
 			current = edited;
-            smc.AddTreatment(smc.CurrentAccessType, edited);
+            smc.AddTreatment(smc.CurrentAccessType, edited.ID, edited);
         }
 
         private void treatment_Changed(object sender, EventArgs e) => setFromControls();

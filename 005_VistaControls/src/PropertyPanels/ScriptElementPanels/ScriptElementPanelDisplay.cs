@@ -75,7 +75,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             else
             {
                 // Without a script there is no way to find the element type, so no panel is shown.
-                TraceQueue.Trace( "Failed to get script", Diagnostics.TracingLevel.FATAL, this );
+                TraceQueue.Trace( "Failed to get script", Vista.Diagnostics.TracingLevel.Critical, this );
             }
 
             return null;

@@ -16,7 +16,10 @@ namespace Vista.SystemManager.Diagnostics
         Temperature,
         FrameRate,
         FrameLock,
-        VideoConnection
+        VideoConnection,
+        Communication,
+        InvalidConfiguration,
+        FanSpeed
     }
 
     /// <summary>

@@ -100,19 +100,19 @@ namespace Vista.Controls.Diagnostics.UserDiagnostics
                     displayText = "Module calibration failed to load or contains invalid data.";
                 else if (warningType == DiagnosticType.Communication)
                     displayText = "Spyder is having trouble communicating with one or more modules.";
-                else if(warningType == DiagnosticType.Firmware)
+                else if(warningType == DiagnosticType.FirmwareExecution)
                     displayText = "Module firmware execution issues have been detected.";
-                else if(warningType == DiagnosticType.FirmwareVersion)
+                else if(warningType == DiagnosticType.FirmwareMatch)
                     displayText = "One or more modules are not running the correct firmware.";
-                else if(warningType == DiagnosticType.Framelock)
+                else if(warningType == DiagnosticType.FrameLock)
                     displayText = "The Genlock / Framelock signal is either missing or invalid.";
                 else if(warningType == DiagnosticType.InvalidConfiguration)
                     displayText = "An invalid module configuration was detected.";
                 else if(warningType == DiagnosticType.Temperature)
                     displayText = "One or more modules are experiencing abnormally high temperatures.";
-                else if(warningType == DiagnosticType.VideoLinkError)
+                else if(warningType == DiagnosticType.VideoConnection)
                     displayText = "Video connection link(s) within system errors have been detected.";
-                else if(warningType == DiagnosticType.FramerateMismatch)
+                else if(warningType == DiagnosticType.FrameRate)
                     displayText = "Frame rate mismatch detected on module(s).";
                 else if (warningType == DiagnosticType.FanSpeed)
                     displayText = "One or more fans are experiencing an abnormal RPM speed.";
