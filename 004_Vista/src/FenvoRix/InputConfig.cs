@@ -97,6 +97,8 @@ namespace FenvoRix
         public AutoSyncMode AutoSync { get; set; }
         public bool UseAlternateInputSyncronizationMethod { get; set; }
         public int ClockPhase { get; set; }
+        public bool UseManualPllClockPhase { get; set; }
+        public int PllClockPhase { get; set; }
         public int SOGPickOff { get; set; }
         public DCRestoreMode DCResMode { get; set; }
         public DCPulsePos DCPulsePos { get; set; }
@@ -132,6 +134,7 @@ namespace FenvoRix
         #region Stereo
         public InputStereoMode StereoMode { get; set; }
         public bool StereoInvertEyes { get; set; }
+        public bool GenerateStereoSyncWhenMissing { get; set; }
         /// <summary>Vertical offset in lines between the two eyes.</summary>
         public int StereoElevation { get; set; }
         #endregion
@@ -183,6 +186,8 @@ namespace FenvoRix
             AutoSync = source.AutoSync;
             UseAlternateInputSyncronizationMethod = source.UseAlternateInputSyncronizationMethod;
             ClockPhase = source.ClockPhase;
+            UseManualPllClockPhase = source.UseManualPllClockPhase;
+            PllClockPhase = source.PllClockPhase;
             SOGPickOff = source.SOGPickOff;
             DCResMode = source.DCResMode;
             DCPulsePos = source.DCPulsePos;
@@ -210,6 +215,7 @@ namespace FenvoRix
 
             StereoMode = source.StereoMode;
             StereoInvertEyes = source.StereoInvertEyes;
+            GenerateStereoSyncWhenMissing = source.GenerateStereoSyncWhenMissing;
             StereoElevation = source.StereoElevation;
 
             CropOffsetLeft = source.CropOffsetLeft;
@@ -281,7 +287,7 @@ namespace FenvoRix
                 && Interlaced == o.Interlaced && AspectRatio == o.AspectRatio
                 && Connector == o.Connector && SyncType == o.SyncType && ColorSpace == o.ColorSpace
                 && AutoSync == o.AutoSync && UseAlternateInputSyncronizationMethod == o.UseAlternateInputSyncronizationMethod
-                && ClockPhase == o.ClockPhase && SOGPickOff == o.SOGPickOff && DCResMode == o.DCResMode
+                && ClockPhase == o.ClockPhase && UseManualPllClockPhase == o.UseManualPllClockPhase && PllClockPhase == o.PllClockPhase && SOGPickOff == o.SOGPickOff && DCResMode == o.DCResMode
                 && DCPulsePos == o.DCPulsePos && DCResPulseWidth == o.DCResPulseWidth && DCResPulseDelay == o.DCResPulseDelay
                 && NoiseRed == o.NoiseRed && DetailEnhance == o.DetailEnhance && IsVMotionDetect == o.IsVMotionDetect
                 && IsEdgeDetect == o.IsEdgeDetect && ContrastMaster == o.ContrastMaster
@@ -289,7 +295,7 @@ namespace FenvoRix
                 && KeyerMode == o.KeyerMode && KeyColor.ToArgb() == o.KeyColor.ToArgb()
                 && KeyRedWindow == o.KeyRedWindow && KeyGreenWindow == o.KeyGreenWindow && KeyBlueWindow == o.KeyBlueWindow
                 && KeyGain == o.KeyGain && KeyColorGain == o.KeyColorGain && KeyClip == o.KeyClip
-                && StereoMode == o.StereoMode && StereoInvertEyes == o.StereoInvertEyes && StereoElevation == o.StereoElevation
+                && StereoMode == o.StereoMode && StereoInvertEyes == o.StereoInvertEyes && GenerateStereoSyncWhenMissing == o.GenerateStereoSyncWhenMissing && StereoElevation == o.StereoElevation
                 && CropOffsetLeft == o.CropOffsetLeft && CropOffsetRight == o.CropOffsetRight
                 && CropOffsetTop == o.CropOffsetTop && CropOffsetBottom == o.CropOffsetBottom;
         }

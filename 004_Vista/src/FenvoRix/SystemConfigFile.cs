@@ -393,6 +393,8 @@ namespace FenvoRix
 
         public bool WriteAlertsToEventLog { get; set; }
 
+        public bool UseLegacyApi { get; set; }
+
         public bool CheckMultipleConnections { get; set; }
 
         public int FrameID { get; set; }

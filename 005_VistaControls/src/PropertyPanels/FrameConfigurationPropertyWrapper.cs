@@ -10,7 +10,7 @@ namespace Vista.Controls.PropertyPanels
     /// </summary>
     public class FrameConfigurationPropertyWrapper
     {
-        private FrameConfiguration _config;
+        private SystemConfigFile _config;
 
         [Category("API")]
         public bool UseLegacyApi
@@ -20,7 +20,7 @@ namespace Vista.Controls.PropertyPanels
             set => _config.UseLegacyApi = value;
         }
 
-        public FrameConfigurationPropertyWrapper(FrameConfiguration config)
+        public FrameConfigurationPropertyWrapper(SystemConfigFile config)
         {
             this._config = config ?? throw new ArgumentNullException(nameof(config));
         }

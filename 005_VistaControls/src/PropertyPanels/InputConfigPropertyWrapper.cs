@@ -128,14 +128,14 @@ namespace Vista.Controls.PropertyPanels
 
         public int VStart
         {
-            get { return this.ic.VStart; }
-            set { this.ic.VStart = value; }
+            get { return this.ic.VHoldOff; }
+            set { this.ic.VHoldOff = value; }
         }
 
         public int HStart
         {
-            get { return this.ic.HStart; }
-            set { this.ic.HStart = value; }
+            get { return this.ic.HHoldOff; }
+            set { this.ic.HHoldOff = value; }
         }
 
         /// <summary>
