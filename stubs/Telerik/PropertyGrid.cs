@@ -22,6 +22,7 @@ namespace Telerik.WinControls.UI
                     GridItems.Add(new PropertyGridItem(sub, value));
         }
         internal PropertyDescriptor Descriptor { get; }
+        internal IValueEditor Editor { get; set; }
         internal object Owner { get; }
         public string Name => Descriptor.Name;
         public bool Visible { get; set; } = true;
@@ -62,7 +63,17 @@ namespace Telerik.WinControls.UI
 
     public class PropertyGridEditorRequiredEventArgs : EventArgs
     {
-        internal PropertyGridEditorRequiredEventArgs() { }
+        internal PropertyGridEditorRequiredEventArgs(PropertyGridItem item) { Item = item; }
+        public PropertyGridItem Item { get; }
+        /// <summary>An editor set here replaces the default one; a drop-down list offers its items as the values.</summary>
+        public IValueEditor Editor { get; set; }
+    }
+
+    /// <summary>A drop-down list of the values an item may take.</summary>
+    public class PropertyGridDropDownListEditor : IValueEditor
+    {
+        public List<object> Items { get; } = new List<object>();
+        public object Value { get; set; }
     }
     public delegate void PropertyGridEditorRequiredEventHandler(object sender, PropertyGridEditorRequiredEventArgs e);
 
@@ -84,7 +95,12 @@ namespace Telerik.WinControls.UI
         protected override void OnSelectedGridItemChanged(SelectedGridItemChangedEventArgs e)
         {
             base.OnSelectedGridItemChanged(e);
-            if (e.NewSelection?.PropertyDescriptor != null) EditorRequired?.Invoke(this, new PropertyGridEditorRequiredEventArgs());
+            if (e.NewSelection?.PropertyDescriptor is Filtered f)
+            {
+                var args = new PropertyGridEditorRequiredEventArgs(f.Item);
+                EditorRequired?.Invoke(this, args);
+                f.Item.Editor = args.Editor;
+            }
         }
 
         /// <summary>
@@ -134,6 +150,7 @@ namespace Telerik.WinControls.UI
         {
             private readonly PropertyGridItem item;
             public Filtered(PropertyGridItem item) : base(item.Descriptor) { this.item = item; }
+            internal PropertyGridItem Item => item;
             public override Type ComponentType => item.Descriptor.ComponentType;
             public override bool IsReadOnly => item.Descriptor.IsReadOnly;
             public override Type PropertyType => item.Descriptor.PropertyType;
@@ -142,7 +159,8 @@ namespace Telerik.WinControls.UI
             public override void ResetValue(object component) => item.Descriptor.ResetValue(item.Owner);
             public override void SetValue(object component, object value) => item.Descriptor.SetValue(item.Owner, value);
             public override bool ShouldSerializeValue(object component) => item.Descriptor.ShouldSerializeValue(item.Owner);
-            public override TypeConverter Converter => item.GridItems.Count == 0 ? item.Descriptor.Converter : new SubConverter(item);
+            public override TypeConverter Converter => item.GridItems.Count > 0 ? new SubConverter(item)
+                : item.Editor is PropertyGridDropDownListEditor list ? new ListConverter(item.Descriptor.Converter, list) : item.Descriptor.Converter;
         }
 
         private sealed class SubConverter : ExpandableObjectConverter
@@ -155,6 +173,20 @@ namespace Telerik.WinControls.UI
             public override object ConvertTo(ITypeDescriptorContext c, System.Globalization.CultureInfo culture, object v, Type t) => item.Descriptor.Converter.ConvertTo(c, culture, v, t);
             public override bool CanConvertFrom(ITypeDescriptorContext c, Type t) => item.Descriptor.Converter.CanConvertFrom(c, t);
             public override object ConvertFrom(ITypeDescriptorContext c, System.Globalization.CultureInfo culture, object v) => item.Descriptor.Converter.ConvertFrom(c, culture, v);
+        }
+
+        /// <summary>The item's own converter, offering the drop-down editor's items as its standard values.</summary>
+        private sealed class ListConverter : TypeConverter
+        {
+            private readonly TypeConverter inner;
+            private readonly PropertyGridDropDownListEditor list;
+            public ListConverter(TypeConverter inner, PropertyGridDropDownListEditor list) { this.inner = inner; this.list = list; }
+            public override bool GetStandardValuesSupported(ITypeDescriptorContext c) => true;
+            public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext c) => new StandardValuesCollection(list.Items);
+            public override bool CanConvertFrom(ITypeDescriptorContext c, Type t) => inner.CanConvertFrom(c, t);
+            public override object ConvertFrom(ITypeDescriptorContext c, System.Globalization.CultureInfo culture, object v) => inner.ConvertFrom(c, culture, v);
+            public override bool CanConvertTo(ITypeDescriptorContext c, Type t) => inner.CanConvertTo(c, t);
+            public override object ConvertTo(ITypeDescriptorContext c, System.Globalization.CultureInfo culture, object v, Type t) => inner.ConvertTo(c, culture, v, t);
         }
 
         public void BeginInit() { }

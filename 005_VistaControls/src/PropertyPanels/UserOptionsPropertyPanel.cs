@@ -97,6 +97,29 @@ namespace Vista.Controls.PropertyPanels
             }
         }
 
+        /// <summary>
+        /// The preferred network interface is picked from this machine's IPv4 addresses, so only
+        /// an address that can be bound is offered.
+        /// </summary>
+        private void Grid_EditorRequired(object sender, PropertyGridEditorRequiredEventArgs e)
+        {
+            if (e.Item == null || e.Item.Name != nameof(UserOptions.PreferredNIC))
+                return;
+
+            var editor = new PropertyGridDropDownListEditor();
+            foreach (var nic in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+            {
+                if (nic.OperationalStatus != System.Net.NetworkInformation.OperationalStatus.Up)
+                    continue;
+                foreach (var address in nic.GetIPProperties().UnicastAddresses)
+                {
+                    if (address.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                        editor.Items.Add(address.Address.ToString());
+                }
+            }
+            e.Editor = editor;
+        }
+
         #region Startup
 
         protected override void Dispose(bool disposing)
