@@ -112,20 +112,20 @@ namespace Vista.Controls.PropertyPanels
                 cbColorSpace.SelectedValue = ColorSpace.RGB;
 
                 cbSyncType.DataSource = Enum.GetValues(typeof(OutputSyncType));
-                cbSyncType.SelectedValue = OutputSyncType.Normal;
+                cbSyncType.SelectedValue = OutputSyncType.negHV;
 
                 cbABPairMode.DataSource = Enum.GetValues(typeof(DX4OutputPairMode));
                 cbCDPairMode.DataSource = Enum.GetValues(typeof(DX4OutputPairMode));
-                cbABPairMode.SelectedValue = DX4OutputPairMode.SideBySide;
-                cbCDPairMode.SelectedValue = DX4OutputPairMode.SideBySide;
+                cbABPairMode.SelectedValue = DX4OutputPairMode.Separate;
+                cbCDPairMode.SelectedValue = DX4OutputPairMode.Separate;
 
                 cbRotation.Items.Clear();
                 // Each item carries its RotationMode value, which setFromControls and
                 // pushToControls read and write through SelectedValue.
                 cbRotation.Items.Add("Off", RotationMode.Off);
-                cbRotation.Items.Add("90 Degrees", RotationMode.Clockwise90);
-                cbRotation.Items.Add("180 Degrees", RotationMode.Clockwise180);
-                cbRotation.Items.Add("270 Degrees", RotationMode.CounterClockwise90);
+                cbRotation.Items.Add("90 Degrees", RotationMode.Rotate90);
+                cbRotation.Items.Add("180 Degrees", RotationMode.Rotate180);
+                cbRotation.Items.Add("270 Degrees", RotationMode.Rotate270);
 
                 cbRotation.SelectedIndex = 0;
 
@@ -166,7 +166,7 @@ namespace Vista.Controls.PropertyPanels
         {
             // Only output changes refresh the panel, and never while Editing is set, so a change
             // this panel applied does not reload the controls in the middle of writing them.
-            if (!Editing && smc != null && OutputID != -1 && ((e.ChangeTypes & DataObjectChangeType.Output)) > 0)
+            if (!Editing && smc != null && OutputID != -1 && ((e.ChangeTypes & DataTypes.OutputConfigs)) > 0)
             {
                 // The panel edits the live output config, not the stored one; the neighbours at
                 // OutputID - 1 and OutputID + 1 are fetched so the blend control can show the
@@ -190,16 +190,16 @@ namespace Vista.Controls.PropertyPanels
         {
             if (config == null) return;
             
-            bool enableABOutputs = config.PairModeAB != DX4OutputPairMode.Duplicate ;
+            bool enableABOutputs = config.PairModeAB != DX4OutputPairMode.Mirror ;
             bool enableRotationOptions = config.RotationMode == RotationMode.Off;
             
-            bool positionAB = config.PairModeAB != DX4OutputPairMode.Duplicate;
+            bool positionAB = config.PairModeAB != DX4OutputPairMode.Mirror;
             // The second output of a pair gets its own HStart only in SideBySide mode. Duplicate
             // disables the whole pair.
-            bool enableBH = positionAB && config.PairModeAB == DX4OutputPairMode.SideBySide;
+            bool enableBH = positionAB && config.PairModeAB == DX4OutputPairMode.Separate;
 
-            bool positionCD = config.PairModeCD != DX4OutputPairMode.Duplicate;
-            bool enableDH = positionCD && config.PairModeCD == DX4OutputPairMode.SideBySide;
+            bool positionCD = config.PairModeCD != DX4OutputPairMode.Mirror;
+            bool enableDH = positionCD && config.PairModeCD == DX4OutputPairMode.Separate;
 
             // With rotation on, the panel is cut to the bottom of the outputs 1 & 2 group, which
             // hides the outputs 3 & 4 controls.
@@ -232,7 +232,7 @@ namespace Vista.Controls.PropertyPanels
             // pushToControls has already returned earlier for a null current.
             if (config == null ||
                 config.RotationMode == RotationMode.Off ||
-                config.RotationMode == RotationMode.Clockwise180)
+                config.RotationMode == RotationMode.Rotate180)
             {
                 width = config.HActive;
                 height = config.VActive;

@@ -586,6 +586,23 @@ namespace Vista.Controls.PropertyPanels
             }
         }
 
+        /// <summary>
+        /// The DX4 form of the check above: a pair in a stereo mode without a stereo license gets
+        /// the same one-time warning, and the config is not changed.
+        /// </summary>
+        protected void checkLicensing(OutputConfigDX4 config)
+        {
+            bool stereo = config.PairModeAB == DX4OutputPairMode.ActiveStereo || config.PairModeAB == DX4OutputPairMode.PassiveStereo ||
+                          config.PairModeCD == DX4OutputPairMode.ActiveStereo || config.PairModeCD == DX4OutputPairMode.PassiveStereo;
+            if (stereo && !GlobalSettings.License.StereoScopic)
+            {
+                SmartMessageBox.Show(this, "One or more stereoscopic options are selected, " +
+                                           "however no stereo license is present.  No stereoscopic options will be applied.",
+                    "Unlicensed option selected", RememberQuestion.DontShowAgain, MessageBoxIcon.Exclamation, MessageBoxButtons.OK,
+                    "unlicensedStereoOutput");
+            }
+        }
+
         public event MessagePostedHandler MessagePosted;
         public event ProgressPostedHandler ProgressPosted;
         /// <summary>
