@@ -116,6 +116,19 @@ namespace FenvoRix
         public float Hue { get; set; }
         public float Sat { get; set; }
         public float Gamma { get; set; }
+        /// <summary>BrightnessMaster, ContrastMaster, Hue and Sat read and written together; saved through them.</summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public ColorLevelsData Levels
+        {
+            get => new ColorLevelsData { Brightness = BrightnessMaster, Contrast = ContrastMaster, Hue = Hue, Saturation = Sat };
+            set
+            {
+                BrightnessMaster = value.Brightness;
+                ContrastMaster = value.Contrast;
+                Hue = value.Hue;
+                Sat = value.Saturation;
+            }
+        }
         #endregion
 
         #region Keyer
@@ -135,6 +148,8 @@ namespace FenvoRix
         public InputStereoMode StereoMode { get; set; }
         public bool StereoInvertEyes { get; set; }
         public bool GenerateStereoSyncWhenMissing { get; set; }
+        public StereoFirstEye StereoFirstEye { get; set; }
+        public bool AutoResetStereoSignal { get; set; }
         /// <summary>Vertical offset in lines between the two eyes.</summary>
         public int StereoElevation { get; set; }
         #endregion
@@ -216,6 +231,8 @@ namespace FenvoRix
             StereoMode = source.StereoMode;
             StereoInvertEyes = source.StereoInvertEyes;
             GenerateStereoSyncWhenMissing = source.GenerateStereoSyncWhenMissing;
+            StereoFirstEye = source.StereoFirstEye;
+            AutoResetStereoSignal = source.AutoResetStereoSignal;
             StereoElevation = source.StereoElevation;
 
             CropOffsetLeft = source.CropOffsetLeft;
@@ -295,7 +312,7 @@ namespace FenvoRix
                 && KeyerMode == o.KeyerMode && KeyColor.ToArgb() == o.KeyColor.ToArgb()
                 && KeyRedWindow == o.KeyRedWindow && KeyGreenWindow == o.KeyGreenWindow && KeyBlueWindow == o.KeyBlueWindow
                 && KeyGain == o.KeyGain && KeyColorGain == o.KeyColorGain && KeyClip == o.KeyClip
-                && StereoMode == o.StereoMode && StereoInvertEyes == o.StereoInvertEyes && GenerateStereoSyncWhenMissing == o.GenerateStereoSyncWhenMissing && StereoElevation == o.StereoElevation
+                && StereoMode == o.StereoMode && StereoInvertEyes == o.StereoInvertEyes && GenerateStereoSyncWhenMissing == o.GenerateStereoSyncWhenMissing && StereoFirstEye == o.StereoFirstEye && AutoResetStereoSignal == o.AutoResetStereoSignal && StereoElevation == o.StereoElevation
                 && CropOffsetLeft == o.CropOffsetLeft && CropOffsetRight == o.CropOffsetRight
                 && CropOffsetTop == o.CropOffsetTop && CropOffsetBottom == o.CropOffsetBottom;
         }

@@ -78,7 +78,7 @@ namespace Vista.Controls.PropertyPanels
         {
 			// The grid edits System.Drawing.Color, so the stored colour is converted on every read
 			// and write rather than held here.
-			get => _ic.KeyColor.ToDrawingColor();
+			get => _ic.KeyColor;
 			set => _ic.KeyColor = value;
 		}
 
@@ -127,8 +127,8 @@ namespace Vista.Controls.PropertyPanels
         [Category("Input Config")]
 		public bool UseAlternateInputSync
 		{
-			get => _ic.UseAlternateInputSync;
-			set => _ic.UseAlternateInputSync = value;
+			get => _ic.UseAlternateInputSyncronizationMethod;
+			set => _ic.UseAlternateInputSyncronizationMethod = value;
 		}
 		
         [Category("Input Config")]
