@@ -1,0 +1,93 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using FenvoRix;
+using Vista.Controls.PropertyPanels.CommonControls;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>Data the client's property panels edit, and the black level editor of the DX4 output panel.</summary>
+	public class PropertyPanelsTests
+	{
+		[Fact]
+		public void A_treatment_copy_keeps_its_transparency_flag_and_the_flag_takes_part_in_equality()
+		{
+			var t = new Treatment { Name = "T", TransparencyActive = false };
+			var copy = new Treatment(t);
+			Assert.False(copy.TransparencyActive);
+			Assert.Equal(t, copy);
+
+			copy.TransparencyActive = true;
+			Assert.NotEqual(t, copy);
+
+			t.SetAll(true);
+			Assert.True(t.TransparencyActive);
+		}
+
+		[Fact]
+		public void Input_config_levels_read_and_write_the_colour_fields_and_copies_keep_the_new_settings()
+		{
+			var ic = new InputConfig();
+			Assert.Equal(ColorLevelsData.Default.Brightness, ic.Levels.Brightness);
+			Assert.Equal(ColorLevelsData.Default.Saturation, ic.Levels.Saturation);
+
+			ic.Levels = new ColorLevelsData { Brightness = 1.5f, Contrast = 0.5f, Hue = 10f, Saturation = 0.25f };
+			Assert.Equal(1.5f, ic.BrightnessMaster);
+			Assert.Equal(0.5f, ic.ContrastMaster);
+			Assert.Equal(10f, ic.Hue);
+			Assert.Equal(0.25f, ic.Sat);
+
+			ic.UseManualPllClockPhase = true;
+			ic.PllClockPhase = 7;
+			ic.GenerateStereoSyncWhenMissing = true;
+			ic.StereoFirstEye = StereoFirstEye.Right;
+			ic.AutoResetStereoSignal = true;
+			var copy = (InputConfig)ic.Clone();
+			Assert.Equal(ic, copy);
+			Assert.Equal(7, copy.PllClockPhase);
+			Assert.Equal(StereoFirstEye.Right, copy.StereoFirstEye);
+
+			copy.PllClockPhase = 8;
+			Assert.NotEqual(ic, copy);
+		}
+
+		[Fact]
+		public void The_user_options_panel_builds_and_shows_the_user_options()
+		{
+			using (var panel = new Vista.Controls.PropertyPanels.UserOptionsPropertyPanel())
+			{
+				var grid = (Telerik.WinControls.UI.RadPropertyGrid)typeof(Vista.Controls.PropertyPanels.UserOptionsPropertyPanel)
+					.GetField("grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+				Assert.Same(Vista.Controls.GlobalSettings.User, grid.SelectedObject);
+			}
+		}
+
+		[Fact]
+		public void The_black_level_editor_edits_the_selected_channel_and_reports_the_change()
+		{
+			var output = new OutputConfigDX4();
+			output.BlendsC.BlackLevel = 12;
+			using (var editor = new BlackLevelEditor())
+			{
+				int changes = 0;
+				editor.ValueChanged += (s, e) => changes++;
+				editor.SelectedDX4Channel = 2;
+				editor.CurrentOutput = output;
+				var spin = (NumericUpDown)typeof(BlackLevelEditor).GetField("udBlackLevel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+
+				// Showing the output reports nothing.
+				Assert.Equal(12, spin.Value);
+				Assert.Equal(0, changes);
+
+				spin.Value = 40;
+				Assert.Equal(40, output.BlendsC.BlackLevel);
+				Assert.Equal(0, output.BlendsA.BlackLevel);
+				Assert.Equal(1, changes);
+
+				editor.SelectedDX4Channel = 0;
+				Assert.Equal(0, spin.Value);
+			}
+		}
+	}
+}
