@@ -53,6 +53,33 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Frame_settings_keep_the_new_settings_and_the_sync_source_is_saved_as_the_genlock_flag()
+		{
+			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SystemSettings" + Guid.NewGuid().ToString("N") + ".xml");
+			try
+			{
+				var config = new SystemConfigFile(file);
+				config.SyncSource = SyncSource.Genlock;
+				Assert.True(config.IsGenlockEnabled);
+				config.ApplyStatusDataFromHardware = true;
+				config.TemperatureDisplay = TemperatureFormat.Celsius;
+				config.UseLegacyApi = true;
+				Assert.True(config.Save(file));
+				Assert.DoesNotContain("SyncSource", System.IO.File.ReadAllText(file));
+
+				var loaded = new SystemConfigFile(file);
+				Assert.Equal(SyncSource.Genlock, loaded.SyncSource);
+				Assert.True(loaded.ApplyStatusDataFromHardware);
+				Assert.Equal(TemperatureFormat.Celsius, loaded.TemperatureDisplay);
+				Assert.True(loaded.UseLegacyApi);
+			}
+			finally
+			{
+				System.IO.File.Delete(file);
+			}
+		}
+
+		[Fact]
 		public void The_user_options_panel_builds_and_shows_the_user_options()
 		{
 			using (var panel = new Vista.Controls.PropertyPanels.UserOptionsPropertyPanel())

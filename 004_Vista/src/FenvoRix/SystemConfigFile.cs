@@ -381,6 +381,20 @@ namespace FenvoRix
 
         public bool IsGenlockEnabled { get; set; }
 
+        /// <summary>IsGenlockEnabled as a choice of sync source; saved through IsGenlockEnabled.</summary>
+        [RegularXmlSerializable(false)]
+        public SyncSource SyncSource
+        {
+            get { return IsGenlockEnabled ? SyncSource.Genlock : SyncSource.Internal; }
+            set { IsGenlockEnabled = value == SyncSource.Genlock; }
+        }
+
+        /// <summary>Whether status data read back from the hardware is applied to the system's data.</summary>
+        public bool ApplyStatusDataFromHardware { get; set; }
+
+        /// <summary>The scale module temperatures are shown in.</summary>
+        public TemperatureFormat TemperatureDisplay { get; set; }
+
         public bool UpdateBinariesIfSame { get; set; }
 
         public bool LayersVisibleOnStartup { get; set; }

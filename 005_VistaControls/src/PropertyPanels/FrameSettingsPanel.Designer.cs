@@ -1614,7 +1614,7 @@ namespace Vista.Controls.PropertyPanels
         private void cbSerialPort_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             bool b;
-            if (cbSerialPort.SelectedValue == null || (Vista.CommandProcessor.ExternalControlPort)cbSerialPort.SelectedValue == Vista.CommandProcessor.ExternalControlPort.None)
+            if (cbSerialPort.SelectedValue == null || (Vista.SystemManager.ExternalControlPort)cbSerialPort.SelectedValue == Vista.SystemManager.ExternalControlPort.None)
                 b = false;
             else
                 b = true;
@@ -1628,7 +1628,7 @@ namespace Vista.Controls.PropertyPanels
         private void cbSerialProtocol_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             bool b;
-            if (cbSerialProtocol.SelectedValue != null && (Vista.CommandProcessor.ExternalControlProtocol)cbSerialProtocol.SelectedValue == Vista.CommandProcessor.ExternalControlProtocol.Odetics)
+            if (cbSerialProtocol.SelectedValue != null && (Vista.SystemManager.ExternalControlProtocol)cbSerialProtocol.SelectedValue == Vista.SystemManager.ExternalControlProtocol.Odetics)
                 b = true;
             else
                 b = false;

@@ -159,7 +159,7 @@ namespace Vista.Controls.PropertyPanels
                 dataItem.Add(new RadListDataItem("<None>", -1));
                 for (int i = 0; i < basicPresets.Count; i++)
                 {
-                    Vista.SystemManager.BasicPreset bp = basicPresets.GetByIndex(i);
+                    Vista.SystemManager.BasicPreset bp = basicPresets.GetByIndex(i) as Vista.SystemManager.BasicPreset;
                     if (bp != null)
                         dataItem.Add(new RadListDataItem(string.Format("{0} - {1}", bp.ID, bp.Name), bp.ID));
                 }
@@ -176,7 +176,7 @@ namespace Vista.Controls.PropertyPanels
                 dataItem.Add(new RadListDataItem("<None>", -1));
                 for (int i = 0; i < count; i++)
                 {
-                    var ck = commandKeys.GetByIndex(i);
+                    var ck = commandKeys.GetByIndex(i) as CommandKeyScript;
                     if (ck != null)
                         dataItem.Add(new RadListDataItem(string.Format("{0} - {1}", ck.ScriptID, ck.DisplayText), ck.ScriptID));
                 }
@@ -201,8 +201,8 @@ namespace Vista.Controls.PropertyPanels
                 this.cbOdeticsCommandKeyPage.Items.AddRange(dataItem.ToArray());
 
                 // Push config to controls, enable if applicable.
-                this.chkUseMulticast.Checked = current.UseMulticast;
-                this.chkRealTime.Checked = current.RealTimeProtection;
+                this.chkUseMulticast.Checked = current.AllowEventMulticast;
+                this.chkRealTime.Checked = current.UserDiagnosticMonitoringEnabled;
                 this.chkApplyHwStatusData.Checked = current.ApplyStatusDataFromHardware;
                 this.txtUdpPort.Value = current.UdpControlPort;
 
@@ -308,8 +308,8 @@ namespace Vista.Controls.PropertyPanels
             try
             {
                 // Fill in values from controls.
-                current.UseMulticast = this.chkUseMulticast.Checked;
-                current.RealTimeProtection = this.chkRealTime.Checked;
+                current.AllowEventMulticast = this.chkUseMulticast.Checked;
+                current.UserDiagnosticMonitoringEnabled = this.chkRealTime.Checked;
                 current.ApplyStatusDataFromHardware = this.chkApplyHwStatusData.Checked;
                 // The numeric box holds an Int32 value type, so it is cast straight to int.
                 current.UdpControlPort = (int)this.txtUdpPort.Value;

@@ -504,6 +504,27 @@ namespace Vista.SystemManager
             set { dataObjectLastChangeType = value; }
         }
 
+        /// <summary>
+        /// The name the operator gives this frame. It is kept in FrameName.txt beside the
+        /// settings file, apart from the settings so that writing them does not change it.
+        /// </summary>
+        public virtual string FrameName {
+            get {
+                string file = frameNameFile();
+                return file != null && File.Exists(file) ? File.ReadAllText(file).Trim() : string.Empty;
+            }
+            set {
+                string file = frameNameFile();
+                if (file != null)
+                    File.WriteAllText(file, value ?? string.Empty);
+            }
+        }
+
+        private string frameNameFile() {
+            string settings = ConfigFile?.FileName;
+            return string.IsNullOrEmpty(settings) ? null : Path.Combine(Path.GetDirectoryName(Path.GetFullPath(settings)), "FrameName.txt");
+        }
+
         ///<summary>IP Address of the master Spyder.</summary>
         public virtual string MasterIPAddress {
             get{return masterIPAddress;}

@@ -9,6 +9,8 @@ namespace Vista.SystemManager.Net
         None = 0,
         Unconnected = None,
         Local = 1,
+        /// <summary>The local system manager acting as the master frame; a form of Local access.</summary>
+        LocalMaster = Local,
         Remote = 2,
         Both = Local | Remote,
         /// <summary>A still server, reached over the network as a remote server is.</summary>

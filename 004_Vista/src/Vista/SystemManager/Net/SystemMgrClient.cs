@@ -5024,6 +5024,50 @@ namespace Vista.SystemManager.Net
 		}
 
 		/// <summary>
+		/// Writes the frame's settings file: for remote access it is sent to the connected
+		/// server, for local access the local system manager takes and saves it.
+		/// </summary>
+		public bool SetFrameConfiguration(AccessType t, SystemConfigFile config) {
+			if ((t == AccessType.Remote || t == AccessType.Both) && IsConnected) {
+				try {
+					return new FrameConfigurationUtility(this).SetConfigFile(CurrentServer, config);
+				}
+				catch (Exception e) {
+					trace("SMC Exception 'SetFrameConfiguration' to Remote System Mgr:" + e.Message, TracingLevel.Error, this);
+					return false;
+				}
+			}
+			if (localSystemMgr == null || config == null)
+				return false;
+			localSystemMgr.ConfigFile = config;
+			return config.Save();
+		}
+
+		/// <summary>The name of the connected frame, or of the local one when not connected.</summary>
+		public string GetFrameName() {
+			try {
+				return IsConnected ? remoteSystemMgr.FrameName : localSystemMgr?.FrameName;
+			}
+			catch (Exception e) {
+				trace("SMC Exception 'GetFrameName': " + e.Message, TracingLevel.Warning, this);
+				return null;
+			}
+		}
+
+		/// <summary>Names the connected frame, or the local one when not connected.</summary>
+		public void SetFrameName(string name) {
+			try {
+				if (IsConnected)
+					remoteSystemMgr.FrameName = name;
+				else if (localSystemMgr != null)
+					localSystemMgr.FrameName = name;
+			}
+			catch (Exception e) {
+				trace("SMC Exception 'SetFrameName': " + e.Message, TracingLevel.Warning, this);
+			}
+		}
+
+		/// <summary>
 		/// True when a still of that file name is already in the image folder (the server's for
 		/// remote access).
 		/// </summary>
