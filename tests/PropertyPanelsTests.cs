@@ -80,6 +80,34 @@ namespace Tests
 		}
 
 		[Fact]
+		public void The_key_frame_editor_shows_a_key_frame_and_gives_it_back_as_edited()
+		{
+			using (var editor = new KeyFrameEditor())
+			{
+				var kf = new KeyFrame
+				{
+					Duration = 30, HPos = 0.25f, VPos = -0.5f, HSize = 800, AspectRatioOffset = 0.1f,
+					TopCrop = 0.1f, LeftCrop = 0.2f, Zoom = 1.5f, PanH = 12, PanV = -7,
+					CloneMode = CloneMode.Offset, CloneOffset = 0.5f, EaseIn = 0.3f, EaseOut = 0.4f,
+					UseDefaultMotionValues = false, Transparency = 100, BorderOutsideSoftTop = false,
+				};
+				int changes = 0;
+				editor.KeyFrameChanged += (s, e) => changes++;
+				editor.PushToControls(kf, 1.5f, new PixelSpace { Rect = new System.Drawing.Rectangle(0, 0, 1920, 1080) }, InputStereoMode.Off);
+
+				// Showing a key frame reports no change, and reading it back gives the same values.
+				Assert.Equal(0, changes);
+				Assert.Equal(kf, editor.KeyFrame);
+
+				var duration = (NumericUpDown)typeof(KeyFrameEditor).GetField("udDuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+				duration.Value = 45;
+				Assert.True(changes > 0);
+				Assert.Equal(45, editor.KeyFrame.Duration);
+				Assert.Equal(800, editor.KeyFrame.HSize);
+			}
+		}
+
+		[Fact]
 		public void The_user_options_panel_builds_and_shows_the_user_options()
 		{
 			using (var panel = new Vista.Controls.PropertyPanels.UserOptionsPropertyPanel())

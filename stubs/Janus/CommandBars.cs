@@ -288,6 +288,7 @@ namespace Janus.Windows.UI.CommandBars
         public ImageList ImageList { get; set; }
         public Size SmallImageSize { get => strip.ImageScalingSize; set => strip.ImageScalingSize = value; }
         public VisualStyle VisualStyle { get; set; }
+        public InheritableBoolean UseThemes { get; set; }
         internal ContextMenuStrip Strip => strip;
         public event EventHandler Popup;
         public event CommandEventHandler CommandClick;
@@ -361,6 +362,8 @@ namespace Janus.Windows.UI.CommandBars
         public ShortcutBehavior ShortcutBehavior { get; set; }
         public bool ShowShortcutInToolTips { get; set; }
         public bool UseThemes { get; set; }
+        /// <summary>The name the manager's layout is kept under.</summary>
+        public string SettingsKey { get; set; }
 
         /// <summary>The context menu the control shows on a right click; null removes it.</summary>
         public void SetContextMenu(Control control, UIContextMenu menu)

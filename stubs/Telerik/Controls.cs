@@ -103,7 +103,7 @@ namespace Telerik.WinControls.UI
             base.Image = displayStyle == DisplayStyle.Image || displayStyle == DisplayStyle.ImageAndText ? image : null;
         }
         public bool IsChecked { get => Checked; set => Checked = value; }
-        internal ToggleState ToggleState { get => Checked ? ToggleState.On : ToggleState.Off; set => Checked = value == ToggleState.On; }
+        public ToggleState ToggleState { get => Checked ? ToggleState.On : ToggleState.Off; set => Checked = value == ToggleState.On; }
         public event StateChangedEventHandler ToggleStateChanged;
         protected override void OnCheckedChanged(EventArgs e) { base.OnCheckedChanged(e); OnToggleStateChanged(new StateChangedEventArgs()); }
         protected virtual void OnToggleStateChanged(EventArgs e) => ToggleStateChanged?.Invoke(this, e as StateChangedEventArgs ?? new StateChangedEventArgs());

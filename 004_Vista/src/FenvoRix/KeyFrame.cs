@@ -62,9 +62,18 @@ namespace FenvoRix
         public int ShadowSoftness;
         public int ShadowTransparency;
 
+        // Transparency of the layer, 0 (opaque) to 255
+        public int Transparency;
+
         // Clone
         public CloneMode CloneMode = CloneMode.Off;
         public float CloneOffset;
+
+        /// <summary>The offsets of the clones; a key frame here holds one clone, at CloneOffset.</summary>
+        public float[] CloneOffsets
+        {
+            get { return new[] { CloneOffset }; }
+        }
 
         // Crop, zoom and pan
         public CropAnchorTypes CropAnchor;
@@ -155,6 +164,7 @@ namespace FenvoRix
             ShadowSoftness = kf.ShadowSoftness;
             ShadowTransparency = kf.ShadowTransparency;
 
+            Transparency = kf.Transparency;
             CloneMode = kf.CloneMode;
             CloneOffset = kf.CloneOffset;
 
@@ -221,6 +231,7 @@ namespace FenvoRix
                 && ShadowVSize == kf.ShadowVSize
                 && ShadowSoftness == kf.ShadowSoftness
                 && ShadowTransparency == kf.ShadowTransparency
+                && Transparency == kf.Transparency
                 && CloneMode == kf.CloneMode
                 && CloneOffset == kf.CloneOffset
                 && CropAnchor == kf.CropAnchor

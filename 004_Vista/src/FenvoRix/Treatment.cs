@@ -237,6 +237,9 @@ namespace FenvoRix
 					return false;
 			}
 
+			if (TransparencyActive && Transparency != kf.Transparency)
+				return false;
+
 			//otherwise it passed all tests
 			return true;
 		}
@@ -381,6 +384,8 @@ namespace FenvoRix
 				kf.PanV = PanV;
 				kf.PanH = PanH;
 			}
+			if (TransparencyActive)
+				kf.Transparency = Transparency;
 		}
 		#endregion
 

@@ -32,6 +32,199 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 {
     public partial class KeyFrameEditor : UserControl
     {
+        /// <summary>Height of the clone group with no offset rows showing: the designer's height less its four 40 px rows.</summary>
+        private const int DefaultCloneGroupHeight = 208 - 4 * 40;
+
+        /// <summary>The key frame shown; edits are read from the controls into a copy of it.</summary>
+        private KeyFrame _keyframe;
+        /// <summary>The values a reset goes back to.</summary>
+        private readonly KeyFrame _defaultKf = new KeyFrame();
+        /// <summary>The aspect ratio of the layer's input; the key frame's offset is added to it.</summary>
+        private float _aspectRatio;
+        /// <summary>The pixel space the layer is in, for the absolute position boxes; null hides nothing but disables them.</summary>
+        private PixelSpace _pixelSpace;
+        /// <summary>Label, number box and slider of each clone offset row.</summary>
+        private readonly List<Tuple<ZenrolioRadLabel, ZenrolioSpinEditorValueWrapper, ZenrolioTrackBar>> _cloneOffsetControls =
+            new List<Tuple<ZenrolioRadLabel, ZenrolioSpinEditorValueWrapper, ZenrolioTrackBar>>();
+
+        /// <summary>Set while the code writes the controls, so their change events report nothing.</summary>
+        private bool updating;
+        /// <summary>Set while the user is typing in a box; a push from outside does not overwrite it then.</summary>
+        public bool editing;
+
+        /// <summary>Raised when the user changes the key frame; read it back through KeyFrame.</summary>
+        public event EventHandler KeyFrameChanged;
+        /// <summary>Raised when the user asks to adjust the input config of the layer.</summary>
+        public event EventHandler InputConfigLinkClicked;
+
+        public KeyFrameEditor()
+        {
+            updating = true;
+            InitializeComponent();
+            // Filled only now: the designer's initial values already raise rbCloneMode_Changed.
+            _cloneOffsetControls.Add(Tuple.Create(lbCloneOffset1, udCloneOffset1, trkCloneOffset1));
+            _cloneOffsetControls.Add(Tuple.Create(lbCloneOffset2, udCloneOffset2, trkCloneOffset2));
+            _cloneOffsetControls.Add(Tuple.Create(lbCloneOffset3, udCloneOffset3, trkCloneOffset3));
+            _cloneOffsetControls.Add(Tuple.Create(lbCloneOffset4, udCloneOffset4, trkCloneOffset4));
+            subscribeAllZenrolioTrackBarWheelEventsToHandler(this);
+            rbCloneMode_Changed(this, EventArgs.Empty);
+            updating = false;
+        }
+
+        /// <summary>True while a slider is being dragged; the change is reported once, on release.</summary>
+        public bool EditingSliders { get; set; }
+
+        /// <summary>The input's aspect ratio with the key frame's offset added.</summary>
+        private float TotalAspectRatio => _aspectRatio + (float)udAROffset.Value;
+
+        /// <summary>
+        /// The key frame as edited. Setting it shows it with the aspect ratio and pixel space
+        /// already known.
+        /// </summary>
+        public KeyFrame KeyFrame
+        {
+            get
+            {
+                if (_keyframe == null)
+                    return null;
+                var kf = new KeyFrame(_keyframe);
+                setFromControls(kf);
+                return kf;
+            }
+            set { PushToControls(value, _aspectRatio, _pixelSpace, InputStereoMode.Off); }
+        }
+
+        /// <summary>
+        /// Shows a key frame of a layer whose input has the given aspect ratio, in the given pixel
+        /// space. While the user is typing or dragging, the controls are left as they are.
+        /// </summary>
+        public void PushToControls(KeyFrame kf, float aspectRatio, PixelSpace pixelSpace, InputStereoMode stereoMode)
+        {
+            _keyframe = kf == null ? null : new KeyFrame(kf);
+            _aspectRatio = aspectRatio;
+            _pixelSpace = pixelSpace;
+            Enabled = kf != null;
+            if (kf == null || editing || EditingSliders)
+                return;
+
+            updating = true;
+            try
+            {
+                udDuration.Value = kf.Duration;
+                udHPos.Value = (decimal)kf.HPos;
+                udYPos.Value = (decimal)kf.VPos;
+                udAROffset.Value = (decimal)kf.AspectRatioOffset;
+                udARTotal.Value = (decimal)(_aspectRatio + kf.AspectRatioOffset);
+                udWidth.Value = kf.HSize;
+                udHeight.Value = TotalAspectRatio > 0 ? (decimal)Math.Round(kf.HSize / TotalAspectRatio) : 0;
+
+                inputAbsoluteX.Enabled = inputAbsoluteY.Enabled = _pixelSpace != null;
+                if (_pixelSpace != null)
+                {
+                    inputAbsoluteX.Value = ConvertRelativeToPixel(kf.HPos, _pixelSpace.Rect.Width, kf.HSize);
+                    inputAbsoluteY.Value = ConvertRelativeToPixel(kf.VPos, _pixelSpace.Rect.Height, (int)udHeight.Value);
+                }
+
+                udTopCrop.Value = (decimal)kf.TopCrop;
+                udLeftCrop.Value = (decimal)kf.LeftCrop;
+                udBottomCrop.Value = (decimal)kf.BottomCrop;
+                udRightCrop.Value = (decimal)kf.RightCrop;
+                chkCropReposition.Checked = kf.CropAnchor == CropAnchorTypes.InputCenter;
+
+                udZoom.Value = (decimal)kf.Zoom;
+                udPanHorz.Value = kf.PanH;
+                udPanVert.Value = kf.PanV;
+
+                rbCloneOff.IsChecked = kf.CloneMode == CloneMode.Off;
+                rbCloneMirror.IsChecked = kf.CloneMode == CloneMode.Mirror;
+                rbCloneOffset.IsChecked = kf.CloneMode == CloneMode.Offset;
+                float[] offsets = kf.CloneOffsets;
+                for (int i = 0; i < _cloneOffsetControls.Count && i < offsets.Length; i++)
+                    _cloneOffsetControls[i].Item2.Value = (decimal)offsets[i];
+
+                chkUseDefaultMotionSettings.Checked = kf.UseDefaultMotionValues;
+                udEaseIn.Value = (decimal)kf.EaseIn;
+                udEaseOut.Value = (decimal)kf.EaseOut;
+
+                trkTransparency.Value = kf.Transparency;
+                updateSoftEdgeCheckBoxes(kf);
+
+                // The sliders follow their boxes.
+                foreach (var upDown in new[] { udTopCrop, udLeftCrop, udBottomCrop, udRightCrop, udZoom, udPanHorz, udPanVert,
+                                               udCloneOffset1, udCloneOffset2, udCloneOffset3, udCloneOffset4, udAROffset, udARTotal, udEaseIn, udEaseOut })
+                    updateSliderFromTextbox(upDown);
+                // Shows the clone rows the key frame has.
+                rbCloneMode_Changed(this, EventArgs.Empty);
+            }
+            finally
+            {
+                updating = false;
+            }
+        }
+
+        /// <summary>The largest layer the frame allows; the size boxes stop there.</summary>
+        public void SetMaximumKeyFrameSize(Size maximumSize)
+        {
+            if (maximumSize.Width > 0)
+                udWidth.Maximum = maximumSize.Width;
+            if (maximumSize.Height > 0)
+                udHeight.Maximum = maximumSize.Height;
+        }
+
+        /// <summary>Copies the controls into kf; values the editor does not show are left as they are.</summary>
+        private void setFromControls(KeyFrame kf)
+        {
+            kf.Duration = (int)udDuration.Value;
+            kf.HPos = (float)udHPos.Value;
+            kf.VPos = (float)udYPos.Value;
+            kf.HSize = (int)udWidth.Value;
+            kf.AspectRatioOffset = (float)udAROffset.Value;
+            sanityCheckAspectRatioOffset(kf);
+
+            kf.TopCrop = (float)udTopCrop.Value;
+            kf.LeftCrop = (float)udLeftCrop.Value;
+            kf.BottomCrop = (float)udBottomCrop.Value;
+            kf.RightCrop = (float)udRightCrop.Value;
+            kf.CropAnchor = chkCropReposition.Checked ? CropAnchorTypes.InputCenter : CropAnchorTypes.WindowCenter;
+
+            kf.Zoom = (float)udZoom.Value;
+            kf.PanH = (int)udPanHorz.Value;
+            kf.PanV = (int)udPanVert.Value;
+
+            kf.CloneMode = rbCloneOffset.IsChecked ? CloneMode.Offset : rbCloneMirror.IsChecked ? CloneMode.Mirror : CloneMode.Off;
+            kf.CloneOffset = (float)udCloneOffset1.Value;
+
+            kf.UseDefaultMotionValues = chkUseDefaultMotionSettings.Checked;
+            kf.EaseIn = (float)udEaseIn.Value;
+            kf.EaseOut = (float)udEaseOut.Value;
+
+            kf.Transparency = (int)trkTransparency.Value;
+            kf.BorderOutsideSoftLeft = chkSoftLeft.Checked;
+            kf.BorderOutsideSoftRight = chkSoftRight.Checked;
+            kf.BorderOutsideSoftTop = chkSoftTop.Checked;
+            kf.BorderOutsideSoftBottom = chkSoftBottom.Checked;
+        }
+
+        /// <summary>Shows which outside edges of kf are soft; All is checked when all four are.</summary>
+        private void updateSoftEdgeCheckBoxes(KeyFrame kf)
+        {
+            if (kf == null)
+                return;
+            bool wasUpdating = updating;
+            updating = true;
+            chkSoftLeft.Checked = kf.BorderOutsideSoftLeft;
+            chkSoftRight.Checked = kf.BorderOutsideSoftRight;
+            chkSoftTop.Checked = kf.BorderOutsideSoftTop;
+            chkSoftBottom.Checked = kf.BorderOutsideSoftBottom;
+            chkSoftAll.Checked = kf.BorderOutsideSoftLeft && kf.BorderOutsideSoftRight && kf.BorderOutsideSoftTop && kf.BorderOutsideSoftBottom;
+            updating = wasUpdating;
+        }
+
+        protected void OnInputConfigLinkClicked()
+        {
+            InputConfigLinkClicked?.Invoke(this, EventArgs.Empty);
+        }
+
         /// <summary>
         /// Builds the whole panel; handlers are attached before initial values are set, so setting
         /// Value, ToggleState or CheckState here fires handlers such as keyframe_changed,
