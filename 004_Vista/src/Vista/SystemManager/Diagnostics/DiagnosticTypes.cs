@@ -17,8 +17,6 @@ namespace Vista.SystemManager.Diagnostics
         FrameRate,
         FrameLock,
         VideoConnection,
-        Communication,
-        InvalidConfiguration,
         FanSpeed
     }
 

@@ -98,7 +98,7 @@ namespace Vista.Controls.Diagnostics.UserDiagnostics
                 string displayText;
                 if(warningType == DiagnosticType.Calibration)
                     displayText = "Module calibration failed to load or contains invalid data.";
-                else if (warningType == DiagnosticType.Communication)
+                else if (warningType == DiagnosticType.StatusRefresh)
                     displayText = "Spyder is having trouble communicating with one or more modules.";
                 else if(warningType == DiagnosticType.FirmwareExecution)
                     displayText = "Module firmware execution issues have been detected.";
@@ -106,7 +106,7 @@ namespace Vista.Controls.Diagnostics.UserDiagnostics
                     displayText = "One or more modules are not running the correct firmware.";
                 else if(warningType == DiagnosticType.FrameLock)
                     displayText = "The Genlock / Framelock signal is either missing or invalid.";
-                else if(warningType == DiagnosticType.InvalidConfiguration)
+                else if(warningType == DiagnosticType.ModuleType)
                     displayText = "An invalid module configuration was detected.";
                 else if(warningType == DiagnosticType.Temperature)
                     displayText = "One or more modules are experiencing abnormally high temperatures.";
