@@ -3,7 +3,7 @@ using FenvoRix;
 
 namespace Vista.Controls
 {
-    public static class Constants
+    public static partial class Constants
     {
         /// <summary>The folder of the images (stills, shapes, textures) on this machine.</summary>
         public static string ImageFolder

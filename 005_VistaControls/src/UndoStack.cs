@@ -58,7 +58,7 @@ namespace Vista.Controls
             while (undoList.Count > NumOfUndos)
                 undoList.RemoveAt(0);
 
-            undoList.Add(((ICloneable<T>)obj).Clone());
+            undoList.Add(((ICloneable)obj).Clone());
         }
 
         /// <summary>
@@ -70,10 +70,10 @@ namespace Vista.Controls
             if (undoList.Count == 0) return null;
 
             object obj = undoList[undoList.Count - 1];
-            redoList.Add(((ICloneable<T>)redoObj).Clone());
+            redoList.Add(((ICloneable)redoObj).Clone());
             undoList.Remove(obj);
 
-            return ((ICloneable<T>)obj).Clone();
+            return ((ICloneable)obj).Clone();
         }
 
         /// <summary>
@@ -88,10 +88,10 @@ namespace Vista.Controls
             while (undoList.Count > NumOfUndos)
                 undoList.RemoveAt(0);
 
-            undoList.Add(((ICloneable<T>)undoObject).Clone());
+            undoList.Add(((ICloneable)undoObject).Clone());
             redoList.Remove(obj);
 
-            return ((ICloneable<T>)obj).Clone();
+            return ((ICloneable)obj).Clone();
         }
 
         public void Dispose()

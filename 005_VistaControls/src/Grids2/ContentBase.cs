@@ -55,6 +55,24 @@ namespace Vista.Controls.Grids2
         protected RegTypes defaultRegType;
         #endregion
 
+        /// <summary>
+        /// Redraws the cells from any thread: a call from another thread is posted to the
+        /// control's own thread, and does nothing before the control has a handle.
+        /// </summary>
+        protected void InvalidateCellsOnUi()
+        {
+            if (this.IsDisposed || !this.IsHandleCreated)
+                return;
+
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(InvalidateCellsOnUi));
+                return;
+            }
+
+            grid.InvalidateCells();
+        }
+
         #region Abstract Members
         protected abstract void CopyDefault(InfoBase info, int index);
         protected abstract void AddDefaultItem(int row);

@@ -62,7 +62,7 @@ namespace Vista.Controls.Grids2
             {
                 var src = new Source("CAM" + (i + 1), i, 0, i);
                 src.Thumbnail = Constants.DummySourceThumbnailImageFileName;
-                smc.AddSource(smc.CurrentAccessType, src, true);
+                smc.AddSource(smc.CurrentAccessType, src);
             }
 
             FillCells();
@@ -200,12 +200,12 @@ namespace Vista.Controls.Grids2
 
                 case "UseBackup":
                     SourceInfo infoUseBackup = popupInfo as SourceInfo;
-                    smc.UseBackupSource(smc.CurrentAccessType, infoUseBackup.Name, GlobalSettings.User.ImmediateSwitchBackupSource);
+                    setUseBackup(infoUseBackup, true);
                     break;
 
                 case "ExitBackup":
                     SourceInfo infoExitBackup = popupInfo as SourceInfo;
-                    smc.ExitBackupSource(smc.CurrentAccessType, infoExitBackup.Name, GlobalSettings.User.ImmediateSwitchBackupSource);
+                    setUseBackup(infoExitBackup, false);
                     break;
 
                 // view control method
@@ -215,23 +215,23 @@ namespace Vista.Controls.Grids2
                     {
                         // On failure, config mode is still exited so no layer is left
                         // half-configured.
-                        SourceConfigurationResult result = smc.ConfigureSource(smc.CurrentAccessType, infoEnterConfigMode.Name);
-                        if (result.Success)
+                        // The configured source is shown on a program layer.
+                        if (smc.ConfigHelperConfigSourceMode(smc.CurrentAccessType, infoEnterConfigMode.Name, out int configLayerID, out int configOutputID, out string details))
                         {
-                            OnPropertyInfoClicked(new SpyderInputConfigInfo(result.LayerID)
+                            OnPropertyInfoClicked(new SpyderInputConfigInfo(configLayerID)
                             {
                                 Source = infoEnterConfigMode.Name,
-                                Bus = result.Bus,
+                                Bus = MixerBus.Program,
                             });
                         }
                         else
                         {
-                            string msg = "Failed to enter configuration mode.\r\n\r\nDetails:\r\n" + result.Details;
-                            TraceQueue.Warn(this, "Error entering config mode.  Details: " + result.Details);
+                            string msg = "Failed to enter configuration mode.\r\n\r\nDetails:\r\n" + details;
+                            TraceQueue.Warn(this, "Error entering config mode.  Details: " + details);
                             SmartMessageBox.Show(this, msg, "Unable to configure", RememberQuestion.DontShowAgain, MessageBoxIcon.Exclamation, MessageBoxButtons.OK, "sourceListConfigModeFailure");
 
                             // make sure the source layers have exited and cleaned up the config mode state
-                            smc.ExitSourceConfiguration(smc.CurrentAccessType);
+                            smc.ConfigHelperExitConfigSource(smc.CurrentAccessType);
                         }
                     }
                     break;
@@ -239,7 +239,7 @@ namespace Vista.Controls.Grids2
                 case "ExitConfig":
                     // These cases use return instead of break, which skips the base handler.
                     if (smc == null) return;
-                    smc.ExitSourceConfiguration(smc.CurrentAccessType);
+                    smc.ConfigHelperExitConfigSource(smc.CurrentAccessType);
                     OnPropertyInfoClicked(hoverInfo);
                     break;
                 case "SyncInputConfigNames":
@@ -257,6 +257,20 @@ namespace Vista.Controls.Grids2
                     base.ContextMenuCommandClick(e);
                     break;
             }
+        }
+
+        /// <summary>
+        /// Marks the source as using its backup source, or not, and stores it on the server (this
+        /// server keeps the flag with the source; it has no separate backup switch).
+        /// </summary>
+        private void setUseBackup(SourceInfo info, bool useBackup)
+        {
+            Source source = (info == null || smc == null) ? null : smc.GetSources(smc.CurrentAccessType)?[info.Name];
+            if (source == null)
+                return;
+
+            source.UseBackup = useBackup;
+            smc.AddSource(smc.CurrentAccessType, source);
         }
 
         /// <summary>
@@ -324,7 +338,7 @@ namespace Vista.Controls.Grids2
                             var newInputConfig = new InputConfig(existingInputConfig);
                             // The new config gets a fresh ID before it is added and before the
                             // copied source is pointed at that ID.
-                            inputConfigs.AddNewID(newInputConfig);
+                            inputConfigs.Add(-1, newInputConfig);
                             smc.AddInputConfig(smc.CurrentAccessType, newInputConfig);
                             src.InputConfigID = newInputConfig.ID;
                         }
@@ -355,12 +369,12 @@ namespace Vista.Controls.Grids2
                 regID = newRegisterID;
             }
 
-            // The register is written before the source is added. With SwapDataBlocks, a register
-            // already in the target slot is swapped rather than overwritten.
+            // The register is written before the source is added. With Insert, a register already
+            // in the target slot moves down one rather than being overwritten.
             Register reg = new Register(RegTypes.Source, -1, newSourceName);
-            smc.SetRegister(smc.CurrentAccessType, RegTypes.Source, regID, reg, RegisterSetOptions.SwapDataBlocks);
+            smc.SetRegister(smc.CurrentAccessType, RegTypes.Source, regID, reg, RegisterSetOptions.Insert);
             
-            smc.AddSource(smc.CurrentAccessType, src, true);
+            smc.AddSource(smc.CurrentAccessType, src);
         }
 
         #region  IControl Members

@@ -185,7 +185,7 @@ namespace Vista.Controls.Grids2
 
             // This list is read once before the loop. Registers created in this loop are not in
             // it, so two chosen files with the same name both get registers.
-            var registers = this.smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still);
+            var registers = this.smc.GetRegisterList(smc.CurrentAccessType, RegTypes.Still)?.Values.Cast<Register>() ?? Enumerable.Empty<Register>();
             lock (_lock)
             {
                 foreach (string fileName in files)
@@ -206,9 +206,9 @@ namespace Vista.Controls.Grids2
                         if (registers.Any(s => stillName != null && stillName.Equals(s.Name, StringComparison.InvariantCultureIgnoreCase))) continue;
 
                         Register reg = new Register(RegTypes.Still, nextSlot, stillName);
-                        // The register is set only locally. Pushing it elsewhere is left to sync
+                        // The register is only written here. Pushing it elsewhere is left to sync
                         // or automap.
-                        this.smc.SetRegister(this.smc.CurrentAccessType, RegTypes.Still, nextSlot, reg, RegisterSetOptions.SetLocallyOnly);
+                        this.smc.SetRegister(this.smc.CurrentAccessType, RegTypes.Still, nextSlot, reg, RegisterSetOptions.Overwrite);
 
                         nextSlot++; // Prepare for next time, if there is one
                     }
@@ -240,7 +240,7 @@ namespace Vista.Controls.Grids2
             {
                 // The file sync must finish before automap, so registers are made for the files it
                 // brought over.
-                this.smc.SyncDirectory(this.smc.ImageFolder, ReplicationDirection.FromClient, this.onSyncMessage);
+                this.smc.SyncDirectory(this.smc.ImageFolder, ReplicationDirection.ClientToServer, this.onSyncMessage);
                 this.smc.RegisterDataAutoMap(this.smc.CurrentAccessType, RegTypes.Still);
             }
         }
@@ -281,7 +281,7 @@ namespace Vista.Controls.Grids2
                     // The returned infos are discarded; each call only starts a background
                     // thumbnail load for that register. FillCells then runs after the dialog
                     // returns.
-                    foreach (var register in this.registerList)
+                    foreach (Register register in this.registerList.Values)
                     {
                         this.CreateDefaultInfoFromRegister(register);
                     }
@@ -396,7 +396,7 @@ namespace Vista.Controls.Grids2
 
             // Only storage changes trigger a refresh, and not while this control is adding stills
             // or syncing.
-            if ((e.ChangeTypes & DataChangedType.VistaStorage) > 0 && !_isUpdating)
+            if ((e.ChangeTypes & DataTypes.Stills) > 0 && !_isUpdating)
                 this.RefreshMyList("Refreshing...");
         }
     }
@@ -471,13 +471,13 @@ namespace Vista.Controls.Grids2
             if (localFiles == null || localStillRegisters == null) return;
 
             // Convenient lengthy references to the registers
-            var localRegisters = localStillRegisters.Items;
+            var localRegisters = localStillRegisters.Values.Cast<Register>();
             // Both server lists must be present. If either is null, the local-only branch runs.
             bool remoteDataExists = remoteStillRegisters != null && remoteFiles != null;
 
             if (remoteDataExists)
             {
-                var remoteRegisters = remoteStillRegisters.Items;
+                var remoteRegisters = remoteStillRegisters.Values.Cast<Register>();
 
                 switch (this.SyncType)
                 {

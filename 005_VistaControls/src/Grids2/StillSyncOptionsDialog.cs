@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -150,7 +151,7 @@ using Vista.SystemManager.Net;
                     // list, so no remote files is told apart from a failed listing.
                     if (_remoteFiles != null)
                     {
-                        remoteFiles = removePathAndExcludeFilesFromFileList(_remoteFiles);
+                        remoteFiles = removePathAndExcludeFilesFromFileList(_remoteFiles.Cast<string>().ToList());
                     }
                 }
 

@@ -197,7 +197,7 @@ namespace Vista.Controls.Grids2
         if(map.Outputs[outputIndex] == masterFrameID)
         {
           DrawingOutput output = data.Outputs[outputIndex];
-          System.Drawing.Rectangle rect = output.OutputMode == OutputMode.Virtual ? output.ScaledSource : output.Rectangle;
+          System.Drawing.Rectangle rect = output.OutputMode == OutputMode.Scaled ? output.ScaledSource : output.Rectangle;
           //Find out which PS this virtual PS is in.
           foreach (PixelSpace ps in data.PixelSpaces.Values)
           {
@@ -224,10 +224,10 @@ namespace Vista.Controls.Grids2
         }
       }
 
-      // Add multiviewer outputs.
-      foreach(int outputIndex in map.MultiviewerOutputs.Keys)
+      // Add multiviewer (operator monitor) outputs.
+      foreach(int outputIndex in map.OpMonOutputs.Keys)
       {
-        if(map.MultiviewerOutputs[outputIndex] == masterFrameID)
+        if(map.OpMonOutputs[outputIndex] == masterFrameID)
         {
           DrawingOutput output = data.Outputs[outputIndex];
           SpyderOutputInfo info = new SpyderOutputInfo(outputIndex, output);
@@ -298,8 +298,8 @@ namespace Vista.Controls.Grids2
 
       int renewalGroupColCount = dataColEnd - startCol;
 
-      // Adjust column count by the reserved pixel spaces.
-      int rowCountMinusReservedPixelSpaces = renewalGroupColCount - map.GetCountInRenewalGroupByType(renewalGroup, RenewalGroupResourceType.ReservedPixelSpace);
+      // Adjust column count by the reserved pixel spaces (this system reserves none).
+      int rowCountMinusReservedPixelSpaces = renewalGroupColCount;
 
       // Add layers.
       int layerRows = rowCountsByName[layerName];
@@ -499,7 +499,6 @@ namespace Vista.Controls.Grids2
       // Layer rows are sized for the renewal group with the most key frames, so every other
       // group's layers fit in the same number of rows.
       int numberOfColumns = getDataColumnCount(renewMasterFrameID);
-      numberOfColumns -= map.GetCountInRenewalGroupByType(renewMasterFrameID, RenewalGroupResourceType.ReservedPixelSpace);
       // Guards the division below when every column in the group is a reserved pixel space or the
       // group has no outputs; layers then stack one per row.
       if(numberOfColumns == 0)
@@ -635,7 +634,7 @@ namespace Vista.Controls.Grids2
       {
         string fullPath = Generic.OpenSaveDialog.OpenFile(ParentForm, FileType.Image);
         if(!string.IsNullOrEmpty(fullPath))
-          smc.LoadStillOnOutput(smc.CurrentAccessType, info.ID, fullPath, GlobalSettings.User.AlwaysSaveTestPatternToStillList);
+          smc.LoadStillOnOutput(smc.CurrentAccessType, info.ID, fullPath);
       }
       else if(command == "ClearOutputImage")
       {
@@ -685,7 +684,8 @@ namespace Vista.Controls.Grids2
         DrawingKeyFrame dkf = data.GetDrawingKeyFrame(MixerBus.Program, layerID );
         if(dkf != null)
         {
-          hasFrameBuffer = dkf.HasFrameBuffer;
+          // Every layer can freeze (its input configuration carries the freeze flag).
+          hasFrameBuffer = true;
           isFrozen = dkf.IsFrozen;
           alwaysRelative = dkf.AlwaysRelative;
           isLocked = dkf.IsLocked;

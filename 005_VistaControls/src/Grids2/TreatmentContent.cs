@@ -52,7 +52,7 @@ namespace Vista.Controls.Grids2
                 // An Id of -1 marks a treatment that has not yet been given an ID.
                 t.ID = -1;
                 t.Name = "Treatment " + (i + 1).ToString();
-                smc.AddTreatment(smc.CurrentAccessType, t);
+                smc.AddTreatment(smc.CurrentAccessType, t.ID, t);
             }
 
             FillCells();
@@ -97,9 +97,9 @@ namespace Vista.Controls.Grids2
             new_treatment.ID = -1;
             new_treatment.Name = newName;
 
-            // AddNewID must run before the Register is built, because the register stores
-            // new_treatment.ID.
-            _treatments.AddNewID(new_treatment);
+            // Adding under -1 gives the treatment a new ID. It must run before the Register is
+            // built, because the register stores new_treatment.ID.
+            _treatments.Add(-1, new_treatment);
 
             int position;
             if (newPositionIndex == -1)
@@ -114,8 +114,8 @@ namespace Vista.Controls.Grids2
             Register reg = new Register(RegTypes.Treat, new_treatment.ID, newName);
             // The register is set before the treatment is added, in the same order used by
             // createTreatment and AddFromFile.
-            smc.SetRegister(smc.CurrentAccessType, RegTypes.Treat, position, reg, RegisterSetOptions.Unlocked);
-            smc.AddTreatment(smc.CurrentAccessType, new_treatment);
+            smc.SetRegister(smc.CurrentAccessType, RegTypes.Treat, position, reg, RegisterSetOptions.Overwrite);
+            smc.AddTreatment(smc.CurrentAccessType, new_treatment.ID, new_treatment);
         }
 
         protected override void AddDefaultItem( int row)
@@ -123,7 +123,7 @@ namespace Vista.Controls.Grids2
             Treatment t = new Treatment(new KeyFrame());
             t.ID = -1;
             t.Name = "Untitled";
-            smc.AddTreatment(smc.CurrentAccessType, t);
+            smc.AddTreatment(smc.CurrentAccessType, t.ID, t);
         }
 
         protected override void RemoveDefaultItem(InfoBase info)
@@ -314,8 +314,8 @@ namespace Vista.Controls.Grids2
             GetTreatments();
 
             // IDs not present in the list are dropped.
-            var treatments = contentIds.Where(id => _treatments.Keys.Contains(id))
-                .Select(id => _treatments.FirstOrDefault(x => x.ID == id)).ToList();
+            var treatments = contentIds.Where(id => _treatments.ContainsKey(id))
+                .Select(id => _treatments[id]).ToList();
 
             string filename = OpenSaveDialog.SaveFile(ParentForm, FileType.Treatment, "TreatmentPackage");
 
@@ -361,14 +361,14 @@ namespace Vista.Controls.Grids2
 
             foreach (var t in newTreatments)
             {
-                // The list is fetched again on each pass so AddNewID sees IDs given out by earlier
-                // iterations.
+                // The list is fetched again on each pass so the new ID (adding under -1) follows
+                // the IDs given out by earlier iterations.
                 var treatments = smc.GetTreatmentList(smc.CurrentAccessType);
-                treatments.AddNewID(t);
+                treatments.Add(-1, t);
 
                 var reg = new Register(RegTypes.Treat, t.ID, t.Name);
-                smc.SetRegister(smc.CurrentAccessType, RegTypes.Treat, registerID, reg, RegisterSetOptions.Unlocked);
-                smc.AddTreatment(smc.CurrentAccessType, t);
+                smc.SetRegister(smc.CurrentAccessType, RegTypes.Treat, registerID, reg, RegisterSetOptions.Overwrite);
+                smc.AddTreatment(smc.CurrentAccessType, t.ID, t);
 
                 registerID++;
             }
@@ -406,7 +406,7 @@ namespace Vista.Controls.Grids2
                 return false;
             }
 
-            Register reg = rl[registerID];
+            Register reg = (Register)rl[registerID];
 
             if (reg != null)
             {
@@ -422,7 +422,7 @@ namespace Vista.Controls.Grids2
                 t.CopyFrom(keyFrame);
                 t.ID = reg.LookupID;
 
-                smc.AddTreatment(smc.CurrentAccessType, t);
+                smc.AddTreatment(smc.CurrentAccessType, t.ID, t);
                 
                 return true;
             }
@@ -486,11 +486,11 @@ namespace Vista.Controls.Grids2
                     Treatment t = new Treatment(kf);
                     ntd.ApplyToTreatment(t);
                     t.ID = -1;
-                    tl.AddNewID(t);
+                    tl.Add(-1, t);
 
                     Register reg = new Register(RegTypes.Treat, t.ID, t.Name);
-                    smc.SetRegister(smc.CurrentAccessType, RegTypes.Treat, registerID, reg, RegisterSetOptions.Unlocked);
-                    smc.AddTreatment(smc.CurrentAccessType, t);
+                    smc.SetRegister(smc.CurrentAccessType, RegTypes.Treat, registerID, reg, RegisterSetOptions.Overwrite);
+                    smc.AddTreatment(smc.CurrentAccessType, t.ID, t);
                 }
             }
             catch (Exception ex)
@@ -522,7 +522,6 @@ namespace Vista.Controls.Grids2
             if (t.AspectRatioActive) info.Append("AR, ");
             if (t.ZoomPanActive) info.Append("ZM, ");
             if (t.DurationActive) info.Append("DN, ");
-            if (t.TransparencyActive) info.Append("TP, ");
 
             // A trailing '(' means no code was appended; otherwise the final ", " is trimmed.
             if (info[info.Length - 1] == '(')

@@ -305,7 +305,7 @@ namespace Vista.Drawing
         /// Converts the selected ID into a list index, or -1 when the ID is not found, so that no
         /// rectangle is highlighted.
         /// </summary>
-        public void DrawPixelSpaces(Graphics g, Color psColor, Color selPsColor, Color fillColor, IList<DrawingPixelSpace> pixelSpaces, int selID, int destHStart, int destVStart, int destWidth, int destHeight)
+        public void DrawPixelSpaces(Graphics g, Color psColor, Color selPsColor, Color fillColor, IList<DrawingPixelSpace> pixelSpaces, int selID, int destHStart, int destVStart, int destWidth, int destHeight, Color selectedFillColor = default(Color))
         {
             int selectedPixelSpaceIndex = -1;
             for (int i = 0; i < pixelSpaces.Count;i++ )
@@ -318,11 +318,15 @@ namespace Vista.Drawing
             }
 
             IList<Rectangle> pixelSpaceRectangles = pixelSpaces.Select(ps=>ps.Rect).ToList();
-            DrawPixelSpaces(g, psColor, selPsColor, fillColor, pixelSpaceRectangles, selectedPixelSpaceIndex, destHStart, destVStart, destWidth, destHeight);            
+            DrawPixelSpaces(g, psColor, selPsColor, fillColor, pixelSpaceRectangles, selectedPixelSpaceIndex, destHStart, destVStart, destWidth, destHeight, selectedFillColor);
         }
 
 
-        public void DrawPixelSpaces(Graphics g, Color psColor, Color selPsColor, Color fillColor, IList<Rectangle> pixelSpaceRectangles, int selectedIndex, int destHStart, int destVStart, int destWidth, int destHeight)
+        /// <summary>
+        /// The selected rectangle is filled with selectedFillColor when one is given, otherwise
+        /// with fillColor like the others.
+        /// </summary>
+        public void DrawPixelSpaces(Graphics g, Color psColor, Color selPsColor, Color fillColor, IList<Rectangle> pixelSpaceRectangles, int selectedIndex, int destHStart, int destVStart, int destWidth, int destHeight, Color selectedFillColor = default(Color))
         {
             using (Pen p = new Pen(psColor, 1F))
             {
@@ -337,7 +341,7 @@ namespace Vista.Drawing
                     //highlight rectangle
                     if (i == selectedIndex)
                     {
-                        AddRect(g, rect.X, rect.Y, rect.Width, rect.Height, selPsColor, fillColor, 2, destWidth, destHeight);
+                        AddRect(g, rect.X, rect.Y, rect.Width, rect.Height, selPsColor, selectedFillColor.IsEmpty ? fillColor : selectedFillColor, 2, destWidth, destHeight);
                     }
                     else
                     {

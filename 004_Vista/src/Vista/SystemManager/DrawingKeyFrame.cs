@@ -41,6 +41,7 @@ namespace Vista.SystemManager
         public byte Transparency = 255;
         public bool IsMixer;
         public bool IsFrozen;
+        public bool IsLocked;
         /// <summary>The layer follows the start layer of its element.</summary>
         public bool IsSlave;
         /// <summary>Absolute scripts leave the layer alone.</summary>
@@ -148,6 +149,7 @@ namespace Vista.SystemManager
             if (sys != null)
             {
                 AlwaysRelative = sys.AlwaysRelativeLayers != null && sys.AlwaysRelativeLayers.Contains(layer.LayerID);
+                IsLocked = sys.IsLayerLocked(layer.LayerID);
                 FenvoRix.Source source = string.IsNullOrEmpty(Source) ? null : sys.GetSource(Source);
                 if (source != null)
                 {
@@ -219,6 +221,7 @@ namespace Vista.SystemManager
             Transparency = copyFrom.Transparency;
             IsMixer = copyFrom.IsMixer;
             IsFrozen = copyFrom.IsFrozen;
+            IsLocked = copyFrom.IsLocked;
             IsSlave = copyFrom.IsSlave;
             AlwaysRelative = copyFrom.AlwaysRelative;
             AutoSyncOnTimingChange = copyFrom.AutoSyncOnTimingChange;
@@ -249,7 +252,7 @@ namespace Vista.SystemManager
                 LinearKeyRouterInput == d.LinearKeyRouterInput && AspectRatio == d.AspectRatio &&
                 LayerRect == d.LayerRect && AoiRect == d.AoiRect && CloneRect == d.CloneRect &&
                 ElementType == d.ElementType && Transparency == d.Transparency &&
-                IsMixer == d.IsMixer && IsFrozen == d.IsFrozen && IsSlave == d.IsSlave &&
+                IsMixer == d.IsMixer && IsFrozen == d.IsFrozen && IsLocked == d.IsLocked && IsSlave == d.IsSlave &&
                 AlwaysRelative == d.AlwaysRelative && AutoSyncOnTimingChange == d.AutoSyncOnTimingChange &&
                 IsBackground == d.IsBackground && IsHardwarePreview == d.IsHardwarePreview &&
                 IsMixing == d.IsMixing && IsWithinPixelSpace == d.IsWithinPixelSpace &&

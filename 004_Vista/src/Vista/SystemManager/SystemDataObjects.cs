@@ -28,7 +28,7 @@ namespace Vista.SystemManager
     /// </summary>
     public enum JumpType { None, Direct, TriggerStart }
     public enum RestartMode { PowerOff, RestartServerApp, RestartSystemMgr }
-    public enum RegisterSetOptions { Overwrite, Insert }
+    public enum RegisterSetOptions { Overwrite, Insert, SwapDataBlocks }
     public enum RepositionMode { None, FrameGroupsOnly, AllPixelSpaces }
     /// <summary>
     /// Same members as CricketUpdaterError minus Busy, so the values differ after Success:

@@ -7364,6 +7364,11 @@ namespace Vista.SystemManager
 					}
 				}
 				this.regDataMap.ReLocateRegister(type, registerID, newRegisterID);
+				// SwapDataBlocks puts the register that stood at the destination into the vacated slot.
+				if (register2 != null && option == RegisterSetOptions.SwapDataBlocks)
+				{
+					this.regDataMap.AddRegister(type, registerID, register2);
+				}
 			}
 			this.PerformDataObjectChanged(new DataObjectChangedEventArgs(type.GetDataType()));
 		}

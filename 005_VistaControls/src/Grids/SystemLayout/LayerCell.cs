@@ -31,6 +31,17 @@ namespace Vista.Controls.Grids.SystemLayout
 
         public bool IsFrozen { get; set; } = false;
         public bool IsHdcpEnabled { get; set; } = false;
+        public bool IsLocked { get; set; } = false;
+        public bool IsAlwaysRelative { get; set; } = false;
+
+        /// <summary>
+        /// Every layer of this system can freeze: each layer's input configuration carries the
+        /// freeze flag to the hardware.
+        /// </summary>
+        public bool HasFrameBuffer
+        {
+            get { return true; }
+        }
 
         public LayerCell(LayerSelectionInfo info, LayerVisualModel layerVisualModel)
             : base(info, layerVisualModel)
@@ -76,6 +87,8 @@ namespace Vista.Controls.Grids.SystemLayout
                         lsi.Name = dkf.WindowLabel;
                         lsi.InfoString = dkf.Source;
                         IsFrozen = dkf.IsFrozen;
+                        IsLocked = dkf.IsLocked;
+                        IsAlwaysRelative = dkf.AlwaysRelative;
                         IsHdcpEnabled = dkf.HdcpAuthenticated;
                         bool preview = false;
                         bool program = false;
