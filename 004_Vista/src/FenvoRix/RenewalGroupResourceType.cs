@@ -12,5 +12,7 @@ namespace FenvoRix
       Layers,
       PgmPixelSpaces,
       PvwPixelSpaces,
+      /// <summary>Pixel spaces held back from layers; this system reserves none, so the count is 0.</summary>
+      ReservedPixelSpace,
    }
 }

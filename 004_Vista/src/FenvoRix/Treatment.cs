@@ -69,6 +69,11 @@ namespace FenvoRix
 		public bool ShadowActive = true;
 		public bool AspectRatioActive = true;
 		public bool ZoomPanActive = true;
+		/// <summary>
+		/// Kept with the treatment (the new treatment dialog sets it); this system's key frames carry
+		/// no layer transparency, so applying the treatment has nothing to take from it.
+		/// </summary>
+		public bool TransparencyActive = true;
 		#endregion
 
 		/// <summary>
@@ -87,6 +92,7 @@ namespace FenvoRix
 			this.ShadowActive = enable;
 			this.AspectRatioActive = enable;
 			this.ZoomPanActive = enable;
+			this.TransparencyActive = enable;
 		}
 
 		#region Copy, get, and apply functions
@@ -275,6 +281,8 @@ namespace FenvoRix
 				return false;
 			if (ZoomPanActive != t.ZoomPanActive)
 				return false;
+			if (TransparencyActive != t.TransparencyActive)
+				return false;
 
 
 			//check the KeyFrame now
@@ -305,6 +313,7 @@ namespace FenvoRix
 			this.ShadowActive = t.ShadowActive;
 			this.AspectRatioActive = t.AspectRatioActive;
 			this.ZoomPanActive = t.ZoomPanActive;
+			this.TransparencyActive = t.TransparencyActive;
 
 			// The keyframe values are copied last, after the treatment's own fields.
 			base.CopyFrom(t);

@@ -34,7 +34,7 @@ namespace Vista.Controls.Forms
             treatment.SizeActive = chkSize.Checked;
             treatment.ZoomPanActive = chkPan.Checked;
             treatment.DurationActive = chkDuration.Checked;
-            // chkTransparency is not applied: this server's treatments have no transparency part.
+            treatment.TransparencyActive = chkTransparency.Checked;
             
             // The name is copied as typed; empty or blank text is not rejected here.
             treatment.Name = txtName.Text;

@@ -792,9 +792,8 @@ using Vista.SystemManager.Net;
                     cmOutput.Commands[CaptureOutputToImage.Key].IsVisible = captureable;
                     cmOutput.Commands[LoadImageToOutput.Key].IsVisible = captureable;
                     cmOutput.Commands[ClearStillOnOutput.Key].IsVisible = captureable;
-                    // This server has no identify command, so Identify stays hidden.
-                    cmOutput.Commands[IdentifyOutput.Key].IsVisible = false;
-                    cmOutput.Commands[IdentifyAllOutputs.Key].IsVisible = false;
+                    cmOutput.Commands[IdentifyOutput.Key].IsVisible = captureable;
+                    cmOutput.Commands[IdentifyAllOutputs.Key].IsVisible = captureable;
                     show |= captureable;
                     if (show)
                     {
@@ -816,8 +815,8 @@ using Vista.SystemManager.Net;
                         // Unlock.
                         cmInput.Commands[Freeze.Key].IsVisible = lc.HasFrameBuffer && !lc.IsFrozen;
                         cmInput.Commands[UnFreeze.Key].IsVisible = lc.HasFrameBuffer && lc.IsFrozen;
-                        cmInput.Commands[IdentifyLayer.Key].IsVisible = false;
-                        cmInput.Commands[IdentifyAllLayers.Key].IsVisible = false;
+                        cmInput.Commands[IdentifyLayer.Key].IsVisible = lc.HasFrameBuffer;
+                        cmInput.Commands[IdentifyAllLayers.Key].IsVisible = lc.HasFrameBuffer;
                         cmInput.Show(this);
                     }
                 }
@@ -1002,21 +1001,24 @@ using Vista.SystemManager.Net;
                         // only the file name of the chosen path. It is then copied to the user's
                         // path and the temporary file is deleted.
                         string destPath = System.IO.Path.Combine(Constants.TempImageFolder, System.IO.Path.GetFileName(fileName));
-                        smc.CaptureOutputToImage(smc.CurrentAccessType, soi.ID, destPath);
-                        int count = 0;
-                        bool ok = smc.GetFile(fileName, destPath, null);
-                        // The copy is retried up to 3 more times, 3 seconds apart, so a slow
-                        // capture gets about 9 extra seconds. The temporary file is deleted
-                        // whether or not the copy succeeded.
-                        while (!ok && count++ < 3)
+                        if (!smc.CaptureOutputToImage(smc.CurrentAccessType, soi.ID, destPath))
                         {
-                            System.Threading.Thread.Sleep(3000);
-                            ok = smc.GetFile(fileName, destPath, null);
-                        }
-                        smc.FileDelete(destPath);
-                        if (!ok)
                             DefaultMessageBox.Show(this, "Failed to capture output to image.", "Capture Output Image", MessageBoxIcon.Warning);
-                    
+                        }
+                        else
+                        {
+                            int count = 0;
+                            bool ok = smc.GetFile(fileName, destPath, null);
+                            // The copy is retried up to 3 more times, 3 seconds apart, so a slow
+                            // capture gets about 9 extra seconds. The temporary file is deleted
+                            // whether or not the copy succeeded.
+                            while (!ok && count++ < 3)
+                            {
+                                System.Threading.Thread.Sleep(3000);
+                                ok = smc.GetFile(fileName, destPath, null);
+                            }
+                            smc.FileDelete(destPath);
+                        }
                     }), "Capturing output to image", 30, null, null, false);
                 }
             }
@@ -1029,7 +1031,7 @@ using Vista.SystemManager.Net;
                     if (!string.IsNullOrEmpty(fileName))
                     {
                         SpyderOutputInfo soi = oc.Value as SpyderOutputInfo;
-                        smc.LoadStillOnOutput(smc.CurrentAccessType, soi.ID, fileName);
+                        smc.LoadStillOnOutput(smc.CurrentAccessType, soi.ID, fileName, GlobalSettings.User.AlwaysSaveTestPatternToStillList);
                     }
                 }
             }
@@ -1090,18 +1092,21 @@ using Vista.SystemManager.Net;
                         if (!string.IsNullOrEmpty(fileName)) BusyDialog.Show(this, new WaitCallback((o) =>
                         {
                             string destPath = System.IO.Path.Combine(Constants.TempImageFolder, System.IO.Path.GetFileName(fileName));
-                            smc.CaptureLayerToImage(smc.CurrentAccessType, soi.ID, destPath);
-                            int count = 0;
-                            bool ok = smc.GetFile(fileName, destPath, null);
-                            while (!ok && count++ < 3)
+                            if (!smc.CaptureLayerToImage(smc.CurrentAccessType, soi.ID, destPath))
                             {
-                                System.Threading.Thread.Sleep(3000);
-                                ok = smc.GetFile(fileName, destPath, null);
-                            }
-                            smc.FileDelete(destPath);
-                            if (!ok)
                                 DefaultMessageBox.Show(this, "Failed to capture layer to image.", "Capture Layer Image", MessageBoxIcon.Warning);
-                        
+                            }
+                            else
+                            {
+                                int count = 0;
+                                bool ok = smc.GetFile(fileName, destPath, null);
+                                while (!ok && count++ < 3)
+                                {
+                                    System.Threading.Thread.Sleep(3000);
+                                    ok = smc.GetFile(fileName, destPath, null);
+                                }
+                                smc.FileDelete(destPath);
+                            }
                         }), "Capturing layer to image", 30, null, null, false);
                     }
                 }
@@ -1153,6 +1158,35 @@ using Vista.SystemManager.Net;
                     LayerSelectionInfo soi = lc.Value as LayerSelectionInfo;
                     smc.SetLayerLock(smc.CurrentAccessType, soi.ID, false);
                 }
+            }
+            else if (cmd == IdentifyOutput.Key)
+            {
+                OutputCell oc = popupCell as OutputCell;
+                if (oc != null)
+                {
+                    SpyderOutputInfo soi = oc.Value as SpyderOutputInfo;
+                    smc.IdentifyOutput(smc.CurrentAccessType, soi.ID);
+                }
+            }
+            else if (cmd == IdentifyAllOutputs.Key)
+            {
+                smc.IdentifyAllOutputs(smc.CurrentAccessType);
+            }
+            else if (cmd == IdentifyLayer.Key)
+            {
+                LayerCell lc = popupCell as LayerCell;
+                if (lc != null)
+                {
+                    LayerSelectionInfo soi = lc.Value as LayerSelectionInfo;
+                    // Each layer is identified on both the Program and Preview buses, so the
+                    // marker shows whichever bus currently carries it.
+                    smc.IdentifyLayer(smc.CurrentAccessType, MixerBus.Program, soi.ID);
+                    smc.IdentifyLayer(smc.CurrentAccessType, MixerBus.Preview, soi.ID);
+                }
+            }
+            else if (cmd == IdentifyAllLayers.Key)
+            {
+                smc.IdentifyAllLayers(smc.CurrentAccessType);
             }
         }
 

@@ -298,8 +298,8 @@ namespace Vista.Controls.Grids2
 
       int renewalGroupColCount = dataColEnd - startCol;
 
-      // Adjust column count by the reserved pixel spaces (this system reserves none).
-      int rowCountMinusReservedPixelSpaces = renewalGroupColCount;
+      // Adjust column count by the reserved pixel spaces.
+      int rowCountMinusReservedPixelSpaces = renewalGroupColCount - map.GetCountInRenewalGroupByType(renewalGroup, RenewalGroupResourceType.ReservedPixelSpace);
 
       // Add layers.
       int layerRows = rowCountsByName[layerName];
@@ -499,6 +499,7 @@ namespace Vista.Controls.Grids2
       // Layer rows are sized for the renewal group with the most key frames, so every other
       // group's layers fit in the same number of rows.
       int numberOfColumns = getDataColumnCount(renewMasterFrameID);
+      numberOfColumns -= map.GetCountInRenewalGroupByType(renewMasterFrameID, RenewalGroupResourceType.ReservedPixelSpace);
       // Guards the division below when every column in the group is a reserved pixel space or the
       // group has no outputs; layers then stack one per row.
       if(numberOfColumns == 0)
@@ -634,7 +635,7 @@ namespace Vista.Controls.Grids2
       {
         string fullPath = Generic.OpenSaveDialog.OpenFile(ParentForm, FileType.Image);
         if(!string.IsNullOrEmpty(fullPath))
-          smc.LoadStillOnOutput(smc.CurrentAccessType, info.ID, fullPath);
+          smc.LoadStillOnOutput(smc.CurrentAccessType, info.ID, fullPath, GlobalSettings.User.AlwaysSaveTestPatternToStillList);
       }
       else if(command == "ClearOutputImage")
       {
@@ -684,8 +685,7 @@ namespace Vista.Controls.Grids2
         DrawingKeyFrame dkf = data.GetDrawingKeyFrame(MixerBus.Program, layerID );
         if(dkf != null)
         {
-          // Every layer can freeze (its input configuration carries the freeze flag).
-          hasFrameBuffer = true;
+          hasFrameBuffer = dkf.HasFrameBuffer;
           isFrozen = dkf.IsFrozen;
           alwaysRelative = dkf.AlwaysRelative;
           isLocked = dkf.IsLocked;

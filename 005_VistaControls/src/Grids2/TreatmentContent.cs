@@ -522,6 +522,7 @@ namespace Vista.Controls.Grids2
             if (t.AspectRatioActive) info.Append("AR, ");
             if (t.ZoomPanActive) info.Append("ZM, ");
             if (t.DurationActive) info.Append("DN, ");
+            if (t.TransparencyActive) info.Append("TP, ");
 
             // A trailing '(' means no code was appended; otherwise the final ", " is trimmed.
             if (info[info.Length - 1] == '(')

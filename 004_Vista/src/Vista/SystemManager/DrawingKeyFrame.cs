@@ -42,6 +42,11 @@ namespace Vista.SystemManager
         public bool IsMixer;
         public bool IsFrozen;
         public bool IsLocked;
+        /// <summary>Every layer can freeze: its input configuration carries the freeze flag.</summary>
+        public bool HasFrameBuffer
+        {
+            get { return true; }
+        }
         /// <summary>The layer follows the start layer of its element.</summary>
         public bool IsSlave;
         /// <summary>Absolute scripts leave the layer alone.</summary>

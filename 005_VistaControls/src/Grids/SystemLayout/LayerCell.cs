@@ -33,15 +33,7 @@ namespace Vista.Controls.Grids.SystemLayout
         public bool IsHdcpEnabled { get; set; } = false;
         public bool IsLocked { get; set; } = false;
         public bool IsAlwaysRelative { get; set; } = false;
-
-        /// <summary>
-        /// Every layer of this system can freeze: each layer's input configuration carries the
-        /// freeze flag to the hardware.
-        /// </summary>
-        public bool HasFrameBuffer
-        {
-            get { return true; }
-        }
+        public bool HasFrameBuffer { get; set; } = false;
 
         public LayerCell(LayerSelectionInfo info, LayerVisualModel layerVisualModel)
             : base(info, layerVisualModel)
@@ -89,6 +81,7 @@ namespace Vista.Controls.Grids.SystemLayout
                         IsFrozen = dkf.IsFrozen;
                         IsLocked = dkf.IsLocked;
                         IsAlwaysRelative = dkf.AlwaysRelative;
+                        HasFrameBuffer = dkf.HasFrameBuffer;
                         IsHdcpEnabled = dkf.HdcpAuthenticated;
                         bool preview = false;
                         bool program = false;

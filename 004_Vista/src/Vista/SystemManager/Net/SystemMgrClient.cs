@@ -2162,7 +2162,10 @@ namespace Vista.SystemManager.Net
             }
         }
 
-        public void CaptureLayerToImage(AccessType t, int layerID, string fileName)
+        /// <summary>
+        /// False when the remote manager threw; the capture itself is not waited for.
+        /// </summary>
+        public bool CaptureLayerToImage(AccessType t, int layerID, string fileName)
         {
             trace("SMC Call to 'CaptureLayerToImage'.", TracingLevel.Information, this);
             if (t == AccessType.Both || t == AccessType.Remote)
@@ -2175,10 +2178,12 @@ namespace Vista.SystemManager.Net
                     catch
                     {
                         trace("SMC Exception in 'CaptureLayerToImage' to Remote System Mgr", TracingLevel.Error, this);
+                        return false;
                     }
             }
             if (t == AccessType.Both || t == AccessType.Local)
                 localSystemMgr.CaptureLayerToImage(layerID, fileName);
+            return true;
         }
 
         public void CaptureLayerToThumbnail(AccessType t, int layerID, string fileName)
@@ -3678,7 +3683,10 @@ namespace Vista.SystemManager.Net
             }
         }
 
-        public void CaptureOutputToImage(AccessType t, int outputID, string fileName)
+        /// <summary>
+        /// False when the remote manager threw; the capture itself is not waited for.
+        /// </summary>
+        public bool CaptureOutputToImage(AccessType t, int outputID, string fileName)
         {
             trace("SMC Call to 'CaptureOutputToImage'.", TracingLevel.Information, this);
 
@@ -3700,9 +3708,11 @@ namespace Vista.SystemManager.Net
                     catch
                     {
                         trace("SMC Exception 'CaptureOutputToImage' to Remote System Mgr", TracingLevel.Error, this);
+                        return false;
                     }
                 }
             }
+            return true;
         }
 
         public void SetOpMonOverlay(AccessType t, bool enable)

@@ -1,0 +1,33 @@
+using System;
+using System.Collections;
+using System.IO;
+using FenvoRix;
+
+namespace Vista.SystemManager.Net
+{
+    public partial class SystemMgrClient
+    {
+        /// <summary>
+        /// Loads the image on the output; with addToStillList the image also gets a still
+        /// register (at the first free slot) unless a still register of that file name exists.
+        /// </summary>
+        public void LoadStillOnOutput(AccessType t, int outputID, string fileName, bool addToStillList)
+        {
+            LoadStillOnOutput(t, outputID, fileName);
+            if (!addToStillList || string.IsNullOrEmpty(fileName))
+                return;
+
+            string stillName = Path.GetFileName(fileName);
+            SortedList registers = GetRegisterList(t, RegTypes.Still);
+            if (registers != null)
+            {
+                foreach (Register reg in registers.Values)
+                {
+                    if (string.Equals(reg.Name, stillName, StringComparison.OrdinalIgnoreCase))
+                        return;
+                }
+            }
+            SetRegister(t, RegTypes.Still, -1, new Register(RegTypes.Still, -1, stillName), RegisterSetOptions.Overwrite);
+        }
+    }
+}
