@@ -10,6 +10,7 @@ using FenvoRix;
 using Vista.Net;
 using WpfControls.ValueConverters;
 using Vista.SystemManager.Net;
+using Vista.QFT;
 
 namespace Vista.Controls.ValueConverters
 {
@@ -61,9 +62,9 @@ namespace Vista.Controls.ValueConverters
             if (string.IsNullOrEmpty(localFileName))
                 return sourceImage;
 
-            // Files are fetched from the server only when connected with admin access; otherwise
+            // Files are fetched from the server only when connected to it (remote access); otherwise
             // whatever exists locally is shown.
-            if (smc.IsConnected && smc.CurrentAccessType == AccessType.Admin)
+            if (smc.IsConnected && smc.CurrentAccessType == AccessType.Remote)
             {
                 // A download runs when the file is missing, or when the client reports the local
                 // and remote copies as the same.

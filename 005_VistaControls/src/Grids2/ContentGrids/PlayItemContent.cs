@@ -42,7 +42,7 @@ namespace Vista.Controls.Grids2.ContentGrids
         public override void AddDummyContent()
         {
             if (smc == null) return;
-            smc.ClearData(smc.CurrentAccessType, DataTypes.PlayItemList);
+            smc.ClearData(smc.CurrentAccessType, DataTypes.PlayItems);
             for (int i = 0; i < 10; i++)
             {
                 // This source is built but never attached to the play item.
@@ -104,7 +104,7 @@ namespace Vista.Controls.Grids2.ContentGrids
             Register reg = new Register(RegTypes.DDR, pItem.ID, newName);
             // The register is reserved before AddPlayItem, using the Id the item holds at this
             // point.
-            smc.SetRegister(smc.CurrentAccessType, RegTypes.DDR, playIndex, reg, RegisterSetOptions.Reserve);
+            smc.SetRegister(smc.CurrentAccessType, RegTypes.DDR, playIndex, reg, RegisterSetOptions.Overwrite);
 
             smc.AddPlayItem(smc.CurrentAccessType, pItem);
         }
@@ -215,11 +215,11 @@ namespace Vista.Controls.Grids2.ContentGrids
                 {
                     pi = new PlayItem(dlg.UserInput);
                     // The new ID is assigned here because the register set below needs it.
-                    playItems.AddNewID(pi); 
+                    playItems.Add(-1, pi); 
                     smc.AddPlayItem(smc.CurrentAccessType, pi);
                     Register reg = new Register(RegTypes.DDR, pi.ID, pi.Name);
                     // Reserves the register at the row that was right-clicked.
-                    smc.SetRegister(smc.CurrentAccessType, RegTypes.DDR, popupPosition.Row, reg, RegisterSetOptions.Reserve);
+                    smc.SetRegister(smc.CurrentAccessType, RegTypes.DDR, popupPosition.Row, reg, RegisterSetOptions.Overwrite);
 
                     Source src = sources == null?null:sources[pi.DefaultSource];
                     OnPropertyInfoClicked(new PlayItemInfo(pi, src));
@@ -227,15 +227,15 @@ namespace Vista.Controls.Grids2.ContentGrids
             }
             else if (key == "Stop")
             {
-                if (smc != null && pi != null) smc.MachineManager.PlayItemCommand(smc.CurrentAccessType, Peripherals.MachineControl.MachineCommand.Stop, cmdItms);
+                if (smc != null && pi != null) smc.MachineManager.PlayItemCommand(smc.CurrentAccessType, Peripherals.MachineCommand.Stop, cmdItms);
             }
             else if (key == "Cue")
             {
-                if (smc != null && pi != null) smc.MachineManager.PlayItemCommand(smc.CurrentAccessType, Peripherals.MachineControl.MachineCommand.Cue, cmdItms);
+                if (smc != null && pi != null) smc.MachineManager.PlayItemCommand(smc.CurrentAccessType, Peripherals.MachineCommand.CueTo, cmdItms);
             }
             else if (key == "Play")
             {
-                if (smc != null && pi != null) smc.MachineManager.PlayItemCommand(smc.CurrentAccessType, Peripherals.MachineControl.MachineCommand.Play, cmdItms);
+                if (smc != null && pi != null) smc.MachineManager.PlayItemCommand(smc.CurrentAccessType, Peripherals.MachineCommand.Play, cmdItms);
             }
             else if (key.Contains("jump"))
             {
@@ -243,7 +243,7 @@ namespace Vista.Controls.Grids2.ContentGrids
                 {
                     string str = key.Replace("jump", string.Empty);
                     int seconds = int.Parse(str);
-                    smc.MachineManager.PlayItemJump(smc.CurrentAccessType,cmdItms,seconds);
+                    smc.MachineManager.PlayItemJump(smc.CurrentAccessType,new System.Collections.ArrayList(cmdItms),seconds);
                 }
             }
             else
@@ -354,8 +354,8 @@ namespace Vista.Controls.Grids2.ContentGrids
                                 // and rollout.
                                 if (cued) status = Peripherals.MachineControl.PlayItemStatus.Cued;
                                 else if (playing) status = Peripherals.MachineControl.PlayItemStatus.Playing;
-                                else if (preRoll) status = Peripherals.MachineControl.PlayItemStatus.Preroll;
-                                else if(rollOut) status = Peripherals.MachineControl.PlayItemStatus.Rollout;
+                                else if (preRoll) status = Peripherals.MachineControl.PlayItemStatus.PreRoll;
+                                else if(rollOut) status = Peripherals.MachineControl.PlayItemStatus.RollOut;
                             }// else it stays Unknown
                         }
                         string str;
@@ -375,11 +375,11 @@ namespace Vista.Controls.Grids2.ContentGrids
                         {
                             str = "Cued - " + time;
                         }
-                        else if (status == Peripherals.MachineControl.PlayItemStatus.Preroll)
+                        else if (status == Peripherals.MachineControl.PlayItemStatus.PreRoll)
                         {
                             str = "PreRoll - " + time;
                         }
-                        else if (status == Peripherals.MachineControl.PlayItemStatus.Rollout)
+                        else if (status == Peripherals.MachineControl.PlayItemStatus.RollOut)
                         {
                             str = "RollOut - " + time;
                         }

@@ -4,7 +4,8 @@ namespace Vista.Peripherals.MachineControl
     /// <summary>
     /// Enumerates the states of a media player's current clip.
     /// </summary>
-    public enum PlayItemStatus { Cued, Playing, Stopped, PreRoll, RollOut, Unknown }
+    /// <summary>Enabled: decks are enabled for the item, none cued or playing it.</summary>
+    public enum PlayItemStatus { Cued, Playing, Stopped, PreRoll, RollOut, Unknown, Enabled }
     /// <summary>
     /// Interface representing a machine object.
     /// </summary>

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
 using FenvoRix;
 
 namespace Vista.SystemManager.Net
@@ -28,6 +30,24 @@ namespace Vista.SystemManager.Net
                 }
             }
             SetRegister(t, RegTypes.Still, -1, new Register(RegTypes.Still, -1, stillName), RegisterSetOptions.Overwrite);
+        }
+    
+        /// <summary>
+        /// True when the local file and the server's file of the same path have the same MD5
+        /// hash; false when either is missing or they differ.
+        /// </summary>
+        public bool LocalAndRemoteFileAreSame(string localFileName)
+        {
+            if (string.IsNullOrEmpty(localFileName) || !File.Exists(localFileName))
+                return false;
+
+            byte[] remoteHash = GetFileMD5Hash(localFileName);
+            if (remoteHash.Length == 0)
+                return false;
+
+            using (var md5 = MD5.Create())
+            using (var stream = File.OpenRead(localFileName))
+                return md5.ComputeHash(stream).SequenceEqual(remoteHash);
         }
     }
 }
