@@ -69,10 +69,6 @@ namespace FenvoRix
 		public bool ShadowActive = true;
 		public bool AspectRatioActive = true;
 		public bool ZoomPanActive = true;
-		/// <summary>
-		/// Kept with the treatment (the new treatment dialog sets it); this system's key frames carry
-		/// no layer transparency, so applying the treatment has nothing to take from it.
-		/// </summary>
 		public bool TransparencyActive = true;
 		#endregion
 

@@ -235,7 +235,7 @@ namespace Vista.Controls.Grids2
 
                         BackgroundStill stillInfo = new BackgroundStill
                         {
-                            Id = -1,
+                            ID = -1,
                             Name = Path.GetFileNameWithoutExtension(source),
                             FileName = Path.GetFileName(remote),
                             Thumbnail = Path.GetFileName(remote),

@@ -1,0 +1,17 @@
+using System;
+
+namespace FenvoRix
+{
+    /// <summary>
+    /// Content a background mix effect can show on a pixel space: a still (BackgroundStill) or a
+    /// live source (BackgroundSource). ID is its own; PixelSpaceID is the pixel space it belongs to.
+    /// </summary>
+    [Serializable]
+    public abstract class BackgroundContent
+    {
+        public int ID = -1;
+        public string Name = string.Empty;
+        public string Thumbnail = string.Empty;
+        public int PixelSpaceID = -1;
+    }
+}
