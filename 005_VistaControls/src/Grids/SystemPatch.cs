@@ -21,6 +21,7 @@ namespace Vista.Controls.Grids
     using Vista.Controls.Generic;
     using Vista.Controls.Grids.PatchGrid;
     using LayerCell = Vista.Controls.Grids.SystemLayout.LayerCell;
+    using OutputCell = Vista.Controls.Grids.SystemLayout.OutputCell;
     using LayerVisualModel = Vista.Controls.Grids.SystemLayout.LayerVisualModel;
     using LayerWiringVisualModel = Vista.Controls.Grids.SystemLayout.LayerWiringVisualModel;
     using Vista.Controls.InfoObjects;
@@ -853,7 +854,7 @@ using Vista.SystemManager.Net;
                 for (int i = 0; i < messagelayergroup.Count; i++)
                 {
                     int layerId = messagelayergroup[i];
-                    DrawingKeyFrame dkf = drawingData.GetDrawingKeyFrame(MixerBus.Program, layerId, false);
+                    DrawingKeyFrame dkf = drawingData.GetDrawingKeyFrame(MixerBus.Program, layerId);
                     if (dkf != null) smc.LayerFreeze(smc.CurrentAccessType, MixerBus.Program, layerId, !dkf.IsFrozen);
                 }
             }
@@ -861,7 +862,7 @@ using Vista.SystemManager.Net;
             {
                 // T dissolves the whole selection together on Program. An empty list is still
                 // sent.
-                smc.LiveTrans(smc.CurrentAccessType, MixerTransType.Dissolve, MixerBus.Program, 60, messagelayergroup);
+                smc.LiveTrans(smc.CurrentAccessType, MixerTransType.Mix, MixerBus.Program, 60, messagelayergroup);
             }
             else if (e.KeyCode == Keys.R)    //rem
             {
@@ -872,9 +873,9 @@ using Vista.SystemManager.Net;
 
         public void OnDataObjectChanged(DataObjectChangedEventArgs e)
         {
-            // The grid is rebuilt from scratch only on redundancy changes. Other data changes
-            // arrive through OnDrawingDataUpdate.
-            if ((e.ChangeTypes & ChangeTypes.Redundancy) > 0)
+            // The grid is rebuilt from scratch only on frame configuration (redundancy) changes.
+            // Other data changes arrive through OnDrawingDataUpdate.
+            if ((e.ChangeTypes & DataTypes.FrameConfigs) > 0)
             {
                 reformatGrid();
                 refreshGrid();

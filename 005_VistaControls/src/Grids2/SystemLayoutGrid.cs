@@ -197,7 +197,7 @@ namespace Vista.Controls.Grids2
         if(map.Outputs[outputIndex] == masterFrameID)
         {
           DrawingOutput output = data.Outputs[outputIndex];
-          System.Drawing.Rectangle rect = output.OutputMode == OutputMode.Virtual ? output.ScaledSource : output.Rectangle;
+          System.Drawing.Rectangle rect = output.OutputMode == OutputMode.Scaled ? output.ScaledSource : output.Rectangle;
           //Find out which PS this virtual PS is in.
           foreach (PixelSpace ps in data.PixelSpaces.Values)
           {
@@ -224,10 +224,10 @@ namespace Vista.Controls.Grids2
         }
       }
 
-      // Add multiviewer outputs.
-      foreach(int outputIndex in map.MultiviewerOutputs.Keys)
+      // Add multiviewer (operator monitor) outputs.
+      foreach(int outputIndex in map.OpMonOutputs.Keys)
       {
-        if(map.MultiviewerOutputs[outputIndex] == masterFrameID)
+        if(map.OpMonOutputs[outputIndex] == masterFrameID)
         {
           DrawingOutput output = data.Outputs[outputIndex];
           SpyderOutputInfo info = new SpyderOutputInfo(outputIndex, output);
