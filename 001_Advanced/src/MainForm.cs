@@ -25,6 +25,7 @@ using Vista.SystemManager.Diagnostics;
 using Vista.SystemManager.Net;
 using WpfControls;
 using WpfControls.Diagnostics;
+using AlertViewer = WpfControls.Diagnostics.AlertViewer;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Dock;
 using Advanced.Forms;
