@@ -16,7 +16,8 @@ namespace Vista.SystemManager.Diagnostics
         Temperature,
         FrameRate,
         FrameLock,
-        VideoConnection
+        VideoConnection,
+        FanSpeed
     }
 
     /// <summary>
