@@ -28,6 +28,14 @@ namespace FenvoRix
         public string LinearKeySource = string.Empty;
         #endregion
 
+        /// <summary>
+        /// A source with no router whose RouterInput names the layer it is wired to.
+        /// </summary>
+        public bool DirectToLayer
+        {
+            get { return RouterID < 0 && RouterInput >= 0; }
+        }
+
         #region contructor
 
         public Source()

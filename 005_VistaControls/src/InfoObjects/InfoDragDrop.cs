@@ -157,7 +157,7 @@ namespace Vista.Controls.InfoObjects
                     else if (dd.SystemLayerMode == SystemLayerMode.NoRouter)
                     {
 
-                        DrawingKeyFrame kf = dd.GetDrawingKeyFrame(lsInfo.Bus, lsInfo.LayerID, false);
+                        DrawingKeyFrame kf = dd.GetDrawingKeyFrame(lsInfo.Bus, lsInfo.LayerID);
                         if (!isLayerPatchedToRouter(smc, lsInfo.Bus, kf, sInfo.Name) ||
                             !smc.IsAddingSourceToPixelSpaceAllowed(smc.CurrentAccessType, lsInfo.Bus, kf.LayerID, sInfo.Name))
                             return false;
@@ -230,7 +230,7 @@ namespace Vista.Controls.InfoObjects
                         //get the actual program pixel space. Intersects with will not work with 0,0 position of input source so need to check size as well
                         foreach( PixelSpace pixelSpace in dd.PixelSpaces.Values)
                         {
-                            if (pixelSpace.IsAllProgram && pixelSpace.Rect.IntersectsWith(psInput.Rect))
+                            if (pixelSpace.IsProgram && pixelSpace.Rect.IntersectsWith(psInput.Rect))
                             {
                                 firstProgramPS = pixelSpace;
                                 prevPS = dd.GetPreviewPixelSpace( pixelSpace.ID);
@@ -252,7 +252,7 @@ namespace Vista.Controls.InfoObjects
                         if (firstProgramPS == null)
                             return false;
 
-                        OutputConfig oc = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfo.ID);
+                        OutputConfig oc = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfo.ID) as OutputConfig;
                         // An output with zero active width or height gets the factory 1080p60
                         // format for its connector before it is configured.
                         if(oc.HActive==0 || oc.VActive==0)
@@ -297,8 +297,8 @@ namespace Vista.Controls.InfoObjects
                         if (testOnly)
                             return true;
 
-                        OutputConfig ocFrom = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfoFrom.ID);
-                        OutputConfig ocTo = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfo.ID);
+                        OutputConfig ocFrom = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfoFrom.ID) as OutputConfig;
+                        OutputConfig ocTo = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfo.ID) as OutputConfig;
 
                         if (ocFrom != null && ocTo != null)
                         {
@@ -323,7 +323,7 @@ namespace Vista.Controls.InfoObjects
                         // though the config is only fetched when the drop is applied.
                         if (!testOnly)
                         {
-                            OutputConfig ocTo = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfo.ID);
+                            OutputConfig ocTo = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfo.ID) as OutputConfig;
                             if (ocTo != null)
                             {
                                 ocTo.Mode = OutputMode.Auxiliary;
@@ -542,7 +542,7 @@ namespace Vista.Controls.InfoObjects
                             if (testOnly)
                                 return true;
 
-                            OutputConfig ocTo = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfo1.ID);
+                            OutputConfig ocTo = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfo1.ID) as OutputConfig;
                             if (ocTo == null)
                                 return false;
 
@@ -643,7 +643,7 @@ namespace Vista.Controls.InfoObjects
             List<int> frameIDs = new List<int>();
             IDragDropControl control = sender as IDragDropControl;
             if (control != null && control.GetDragDropVIPosition(out ctlPoint))
-                frameIDs = dd.GetFrameConfigIDs(ctlPoint.ToCDSPointI());
+                frameIDs = dd.GetFrameConfigIDs(ctlPoint);
 
             //If shift key is pressed (control == none) or no point available, we will instead use the main pixel space to determine the frame group...
             if (frameIDs == null || frameIDs.Count == 0)
@@ -667,17 +667,17 @@ namespace Vista.Controls.InfoObjects
 
                         //If the destination supports stereo (target pixel space is stereo), ensure that we move on if the primary for this ID
                         //has a configsource. This will keep us from dropping the secondary eye into the drop zone
-                        bool isPreviewStereoAlternate = (bus == MixerBus.Program && kf.IsVisible && psFor != null && psFor.IsPreview);
+                        bool isPreviewStereoAlternate = (bus == MixerBus.Program && kf.Visible && psFor != null && psFor.IsPreview);
                         // A layer counts as free if it is not visible, has no pixel space, or is
                         // the preview stereo alternate on the program bus.
-                        if (!kf.IsVisible || psFor == null || isPreviewStereoAlternate)
+                        if (!kf.Visible || psFor == null || isPreviewStereoAlternate)
                         {
                             //Check if the primary has this layer as the secondary-alternate. Loaded in that manner.
                             MixerBus secondaryBus = bus == MixerBus.Program ? MixerBus.Preview : MixerBus.Program;
                             DrawingKeyFrame kf2Resolve = dd.GetDrawingKeyFrame(secondaryBus, i);
                             // A layer is skipped if the same layer on the other bus is visible as
                             // a stereo alternate, because it holds that eye.
-                            if (kf2Resolve != null && kf2Resolve.IsVisible && kf2Resolve.StereoMode.IsStereoAlternate())
+                            if (kf2Resolve != null && kf2Resolve.Visible && kf2Resolve.StereoMode.IsStereoAlternate())
                                 continue;
                             else if (isPreviewStereoAlternate && kf == kf2Resolve)
                                 continue;
@@ -700,9 +700,9 @@ namespace Vista.Controls.InfoObjects
                                     // In a stereo pixel space, a stereo primary needs an empty
                                     // next layer for its second eye.
                                     DrawingKeyFrame kfNext = dd.GetDrawingKeyFrame(bus, i + 1);
-                                    bool nextIsEmpty = kfNext != null && !kfNext.IsVisible;
+                                    bool nextIsEmpty = kfNext != null && !kfNext.Visible;
                                     DrawingKeyFrame kfPrev = dd.GetDrawingKeyFrame(bus, i - 1);
-                                    bool prevIsEmpty = kfPrev != null && !kfPrev.IsVisible;
+                                    bool prevIsEmpty = kfPrev != null && !kfPrev.Visible;
 
                                     PixelSpace lsPS = dd.GetPixelSpace(kf.PixelSpaceID);
                                     if (lsPS != null && lsPS.Stereoscopic)
@@ -762,7 +762,7 @@ namespace Vista.Controls.InfoObjects
         {
             DrawingData dd = smc.DrawingData;
             if (dd != null && !string.IsNullOrEmpty(dd.ConfigSource))
-                smc.ExitSourceConfiguration(smc.CurrentAccessType);
+                smc.ConfigHelperExitConfigSource(smc.CurrentAccessType);
         }
 
         private static bool isLayerPatchedToRouter(SystemMgrClient smc, MixerBus bus, DrawingKeyFrame kf, string source)
