@@ -76,6 +76,15 @@ namespace Vista.SystemManager
         public int ConfigLayer = -1;
         public int ConfigOutput = -1;
         public string ConfigSource = string.Empty;
+
+        /// <summary>
+        /// Layers here take their sources through their router patches (RouterPatchHelper checks
+        /// each path, the internal crosspoint included), so the system is in NoRouter mode.
+        /// </summary>
+        public SystemLayerMode SystemLayerMode
+        {
+            get { return SystemLayerMode.NoRouter; }
+        }
         public FieldRate SystemFrameRate = FieldRate.NTSC;
         public SortedList<DiagnosticType, DiagnosticStatus> DiagnosticWarnings = new SortedList<DiagnosticType, DiagnosticStatus>();
         #endregion

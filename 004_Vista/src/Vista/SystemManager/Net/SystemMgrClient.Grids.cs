@@ -49,5 +49,15 @@ namespace Vista.SystemManager.Net
             using (var stream = File.OpenRead(localFileName))
                 return md5.ComputeHash(stream).SequenceEqual(remoteHash);
         }
+    
+        /// <summary>
+        /// Routes the named source to the layer (leaving any source configuration mode), then
+        /// shows the layer on the pixel space with the key frame.
+        /// </summary>
+        public void LiveShowLayer(AccessType t, MixerBus bus, int layerID, int pixelSpaceID, string sourceName, KeyFrame kf)
+        {
+            SelectSources(t, sourceName, bus, layerID, false, true);
+            LiveShowLayer(t, bus, layerID, pixelSpaceID, kf);
+        }
     }
 }
