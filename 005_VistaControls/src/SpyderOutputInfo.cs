@@ -35,10 +35,13 @@ namespace Vista.Controls
             OutputMode = output.OutputMode;
             OutputViewPort = output.Rectangle;
             infoString = output.Name;
+            OutputType = output.OutputType;
             capabilities = capabilitiesOf(output.OutputType);
         }
 
         public OutputMode OutputMode { get; set; }
+
+        public OutputModuleType OutputType { get; set; }
 
         public Rectangle OutputViewPort { get; set; }
 

@@ -10,7 +10,7 @@ namespace FenvoRix
     /// base output config.
     /// </summary>
     [Serializable]
-    public class OutputConfig : OutputConfigBase, ICloneable
+    public class OutputConfig : OutputConfigBase, ICloneable, IOutputConfigOpMon, IOutputConfigScaled
     {
         /// <summary>
         /// Position of this output on the desktop; ApplyClip measures clip edges relative to these
@@ -276,6 +276,20 @@ namespace FenvoRix
             this.HStart = this.OpMonPreviewSource.X;
 
             this.Blends.DisableBlends();
+        }
+
+        /// <summary>
+        /// Program in the upper half, preview in the lower; with no preview pixel space the
+        /// program is shown in both halves.
+        /// </summary>
+        public void SetAsOpMon(PixelSpace program, PixelSpace preview)
+        {
+            this.SetAsOpMonShowingProgramPixelSpaces(new ArrayList() { program }, new ArrayList() { preview ?? program });
+        }
+
+        public void SetAsScaled(System.Collections.Generic.IEnumerable<PixelSpace> pixelSpaces)
+        {
+            this.SetAsScaledOutputShowingPixelSpaces(new ArrayList(System.Linq.Enumerable.ToList(pixelSpaces)));
         }
 
         /// <summary>

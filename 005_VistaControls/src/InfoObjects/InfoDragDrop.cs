@@ -254,9 +254,9 @@ namespace Vista.Controls.InfoObjects
 
                         OutputConfig oc = smc.GetOutputConfigFromOutput(smc.CurrentAccessType, outInfo.ID) as OutputConfig;
                         // An output with zero active width or height gets the factory 1080p60
-                        // format for its connector before it is configured.
+                        // format before it is configured.
                         if(oc.HActive==0 || oc.VActive==0)
-                            oc.CopyFrom(smc.GetFactoryOutputFormats(smc.CurrentAccessType, oc.Connector)?[VideoMode.Mode_1080P_60p_2Ki_12G  /*if current format is blank, auto set this one*/]);
+                            oc.CopyFrom(smc.GetFactoryOutputFormats(smc.CurrentAccessType)?[FactoryOutputFormat.p1080_59  /*if current format is blank, auto set this one*/]);
                         
                         IOutputConfigOpMon opMon = oc as IOutputConfigOpMon;
                         // If the config supports both, OpMon wins, because it is tried before
@@ -284,14 +284,14 @@ namespace Vista.Controls.InfoObjects
                     else if (dragInfo is SpyderOutputInfo)
                     {
                         SpyderOutputInfo outInfoFrom = dragInfo as SpyderOutputInfo;
-                        // An output can only take its config from a different output on the same
-                        // connector type.
-                        if (outInfoFrom.ID == outInfo.ID || outInfoFrom.Connector != outInfo.Connector)
+                        // An output can only take its config from a different output of the same
+                        // output module type.
+                        if (outInfoFrom.ID == outInfo.ID || outInfoFrom.OutputType != outInfo.OutputType)
                             return false;
 
-                        // A source output with mode NONE can go anywhere; any other mode must
-                        // match the target's mode.
-                        if (outInfoFrom.OutputMode != OutputMode.NONE && outInfo.OutputMode != outInfoFrom.OutputMode)
+                        // The source output's mode must match the target's mode (every output here
+                        // has a mode; none is without one).
+                        if (outInfo.OutputMode != outInfoFrom.OutputMode)
                             return false;
 
                         if (testOnly)
@@ -551,7 +551,7 @@ namespace Vista.Controls.InfoObjects
                                 return false;
 
                             if (ocTo.HActive == 0 || ocTo.VActive == 0)
-                                ocTo.CopyFrom(smc.GetFactoryOutputFormats(smc.CurrentAccessType, ocTo.Connector)?[VideoMode.Mode_1080P_60p_2Ki_12G  /*if current format is blank, auto set this one*/]);
+                                ocTo.CopyFrom(smc.GetFactoryOutputFormats(smc.CurrentAccessType)?[FactoryOutputFormat.p1080_59  /*if current format is blank, auto set this one*/]);
 
 
                             IOutputConfigOpMon opMon = ocTo as IOutputConfigOpMon;
