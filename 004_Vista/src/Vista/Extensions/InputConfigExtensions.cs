@@ -108,5 +108,21 @@ namespace Vista.Extensions
             // primary config.
             return alternateEyeConfig;
         }
+
+        /// <summary>
+        /// The primary eye of a two-layer stereo pair (a left-eye mode); its alternate eye takes
+        /// the next layer.
+        /// </summary>
+        public static bool IsStereoPrimary(this InputConfig config)
+        {
+            return config != null &&
+                (config.StereoMode == InputStereoMode.ActiveLeft || config.StereoMode == InputStereoMode.PassiveLeft);
+        }
+
+        /// <summary>The alternate (right) eye of a two-layer stereo pair.</summary>
+        public static bool IsStereoAlternate(this InputStereoMode mode)
+        {
+            return mode == InputStereoMode.ActiveRight || mode == InputStereoMode.PassiveRight;
+        }
     }
 }
