@@ -7364,10 +7364,23 @@ namespace Vista.SystemManager
 					}
 				}
 				this.regDataMap.ReLocateRegister(type, registerID, newRegisterID);
-				// SwapDataBlocks puts the register that stood at the destination into the vacated slot.
+				// SwapDataBlocks puts the register that stood at the destination into the vacated slot
+				// (a command or function key behind it moves to that slot's page and key).
 				if (register2 != null && option == RegisterSetOptions.SwapDataBlocks)
 				{
 					this.regDataMap.AddRegister(type, registerID, register2);
+					CommandKey swappedCommandKey = type == RegTypes.CmdKey ? this.GetCommandKey(register2.LookupID) : null;
+					if (swappedCommandKey != null)
+					{
+						swappedCommandKey.Page = registerID / 1000;
+						swappedCommandKey.KeyID = registerID % 1000;
+					}
+					FunctionKey swappedFunctionKey = type == RegTypes.FuncKey ? this.GetFunctionKey(register2.LookupID) : null;
+					if (swappedFunctionKey != null)
+					{
+						swappedFunctionKey.Page = registerID / 1000;
+						swappedFunctionKey.KeyID = registerID % 1000;
+					}
 				}
 			}
 			this.PerformDataObjectChanged(new DataObjectChangedEventArgs(type.GetDataType()));
