@@ -90,6 +90,7 @@ namespace Tests
 			ui.Start();
 
 			string saved = null;
+			bool closed = false;
 			try
 			{
 				Assert.True(waitFor(() => server != null && server.Initialized.WaitOne(0), TimeSpan.FromSeconds(90)), "the init worker did not finish");
@@ -109,8 +110,9 @@ namespace Tests
 			{
 				if (server != null && server.IsHandleCreated)
 					server.BeginInvoke(new MethodInvoker(server.Close));
-				Assert.True(ui.Join(TimeSpan.FromSeconds(60)), "the window did not close");
+				closed = ui.Join(TimeSpan.FromSeconds(60));
 			}
+			Assert.True(closed, "the window did not close");
 			Assert.Null(uiError);
 			// the shutdown worker saved and shut the system down
 			Assert.Null(server.System);
