@@ -64,6 +64,7 @@ namespace Janus.Windows.EditControls
         public int Count => items.Count;
         public UIComboBoxItem this[int index] => (UIComboBoxItem)items[index];
         public UIComboBoxItem this[string text] => items.Cast<UIComboBoxItem>().FirstOrDefault(i => i.Text == text);
+        public UIComboBoxItem this[object value] => items.OfType<UIComboBoxItem>().FirstOrDefault(i => Equals(i.Value, value));
         public int Add(UIComboBoxItem item) => items.Add(item);
         public int Add(object value, string text) => items.Add(new UIComboBoxItem(text, value));
         public int Add(string text, object value) => items.Add(new UIComboBoxItem(text, value));

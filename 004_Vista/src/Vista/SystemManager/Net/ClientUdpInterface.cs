@@ -177,6 +177,15 @@ namespace Vista.SystemManager.Net
             return info.Deserialize(response) ? info : null;
         }
 
+        /// <summary>
+        /// Applies a parallel configuration on the server (PPE with the serialized configuration);
+        /// result gets the server's answer.
+        /// </summary>
+        public bool SetParallelConfiguration(FenvoRix.ParallelConfiguration configuration, out string result)
+        {
+            return GenericStringRetrieve(out result, "PPE " + configuration.Serialize()) == UdpCommandResponse.None;
+        }
+
         public UdpCommandResponse GenericStringRetrieve(string command)
         {
             string response;
