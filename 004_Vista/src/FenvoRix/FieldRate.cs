@@ -13,7 +13,6 @@ namespace FenvoRix
       FR_29_97,
       FR_25,
       FR_24,
-      FR_23_98,
-      X50
+      FR_23_98
    }
 }

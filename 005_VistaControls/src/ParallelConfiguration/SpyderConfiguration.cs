@@ -38,7 +38,7 @@ namespace Vista.Controls.ParallelConfiguration
         [RegularXmlArray(typeof(RouterData))]
         public List<RouterData> Routers = new List<RouterData>();
 
-        public FieldRate VIFieldRate = FieldRate.X50;
+        public FieldRate VIFieldRate = FieldRate.PAL;
         public FactoryOutputFormat PreviewFormat = FactoryOutputFormat.Square_UHD;
         public bool PreviewEnabled = false;
         public PixelSpaceSetupMode Mode;
