@@ -31,6 +31,9 @@ namespace Vista.Controls.Grids.SystemLayout
 
         public bool IsFrozen { get; set; } = false;
         public bool IsHdcpEnabled { get; set; } = false;
+        public bool IsLocked { get; set; } = false;
+        public bool IsAlwaysRelative { get; set; } = false;
+        public bool HasFrameBuffer { get; set; } = false;
 
         public LayerCell(LayerSelectionInfo info, LayerVisualModel layerVisualModel)
             : base(info, layerVisualModel)
@@ -76,6 +79,9 @@ namespace Vista.Controls.Grids.SystemLayout
                         lsi.Name = dkf.WindowLabel;
                         lsi.InfoString = dkf.Source;
                         IsFrozen = dkf.IsFrozen;
+                        IsLocked = dkf.IsLocked;
+                        IsAlwaysRelative = dkf.AlwaysRelative;
+                        HasFrameBuffer = dkf.HasFrameBuffer;
                         IsHdcpEnabled = dkf.HdcpAuthenticated;
                         bool preview = false;
                         bool program = false;

@@ -2162,7 +2162,10 @@ namespace Vista.SystemManager.Net
             }
         }
 
-        public void CaptureLayerToImage(AccessType t, int layerID, string fileName)
+        /// <summary>
+        /// False when the remote manager threw; the capture itself is not waited for.
+        /// </summary>
+        public bool CaptureLayerToImage(AccessType t, int layerID, string fileName)
         {
             trace("SMC Call to 'CaptureLayerToImage'.", TracingLevel.Information, this);
             if (t == AccessType.Both || t == AccessType.Remote)
@@ -2175,10 +2178,12 @@ namespace Vista.SystemManager.Net
                     catch
                     {
                         trace("SMC Exception in 'CaptureLayerToImage' to Remote System Mgr", TracingLevel.Error, this);
+                        return false;
                     }
             }
             if (t == AccessType.Both || t == AccessType.Local)
                 localSystemMgr.CaptureLayerToImage(layerID, fileName);
+            return true;
         }
 
         public void CaptureLayerToThumbnail(AccessType t, int layerID, string fileName)
@@ -3678,7 +3683,10 @@ namespace Vista.SystemManager.Net
             }
         }
 
-        public void CaptureOutputToImage(AccessType t, int outputID, string fileName)
+        /// <summary>
+        /// False when the remote manager threw; the capture itself is not waited for.
+        /// </summary>
+        public bool CaptureOutputToImage(AccessType t, int outputID, string fileName)
         {
             trace("SMC Call to 'CaptureOutputToImage'.", TracingLevel.Information, this);
 
@@ -3700,9 +3708,11 @@ namespace Vista.SystemManager.Net
                     catch
                     {
                         trace("SMC Exception 'CaptureOutputToImage' to Remote System Mgr", TracingLevel.Error, this);
+                        return false;
                     }
                 }
             }
+            return true;
         }
 
         public void SetOpMonOverlay(AccessType t, bool enable)
@@ -5021,6 +5031,50 @@ namespace Vista.SystemManager.Net
 				}
 			}
 			return localSystemMgr == null ? null : localSystemMgr.ConfigFile;
+		}
+
+		/// <summary>
+		/// Writes the frame's settings file: for remote access it is sent to the connected
+		/// server, for local access the local system manager takes and saves it.
+		/// </summary>
+		public bool SetFrameConfiguration(AccessType t, SystemConfigFile config) {
+			if ((t == AccessType.Remote || t == AccessType.Both) && IsConnected) {
+				try {
+					return new FrameConfigurationUtility(this).SetConfigFile(CurrentServer, config);
+				}
+				catch (Exception e) {
+					trace("SMC Exception 'SetFrameConfiguration' to Remote System Mgr:" + e.Message, TracingLevel.Error, this);
+					return false;
+				}
+			}
+			if (localSystemMgr == null || config == null)
+				return false;
+			localSystemMgr.ConfigFile = config;
+			return config.Save();
+		}
+
+		/// <summary>The name of the connected frame, or of the local one when not connected.</summary>
+		public string GetFrameName() {
+			try {
+				return IsConnected ? remoteSystemMgr.FrameName : localSystemMgr?.FrameName;
+			}
+			catch (Exception e) {
+				trace("SMC Exception 'GetFrameName': " + e.Message, TracingLevel.Warning, this);
+				return null;
+			}
+		}
+
+		/// <summary>Names the connected frame, or the local one when not connected.</summary>
+		public void SetFrameName(string name) {
+			try {
+				if (IsConnected)
+					remoteSystemMgr.FrameName = name;
+				else if (localSystemMgr != null)
+					localSystemMgr.FrameName = name;
+			}
+			catch (Exception e) {
+				trace("SMC Exception 'SetFrameName': " + e.Message, TracingLevel.Warning, this);
+			}
 		}
 
 		/// <summary>
