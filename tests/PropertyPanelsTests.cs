@@ -115,6 +115,22 @@ namespace Tests
 				var grid = (Telerik.WinControls.UI.RadPropertyGrid)typeof(Vista.Controls.PropertyPanels.UserOptionsPropertyPanel)
 					.GetField("grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
 				Assert.Same(Vista.Controls.GlobalSettings.User, grid.SelectedObject);
+
+				// Selecting the preferred network interface offers this machine's addresses.
+				GridItem root = grid.SelectedGridItem;
+				while (root.Parent != null)
+					root = root.Parent;
+				GridItem nic = null;
+				foreach (GridItem category in root.GridItems)
+					foreach (GridItem item in category.GridItems)
+						if (item.PropertyDescriptor?.Name == nameof(Vista.Controls.UserOptions.PreferredNIC))
+							nic = item;
+				Assert.NotNull(nic);
+				nic.Select();
+				var converter = nic.PropertyDescriptor.Converter;
+				Assert.True(converter.GetStandardValuesSupported(null));
+				foreach (string address in converter.GetStandardValues(null))
+					Assert.True(System.Net.IPAddress.TryParse(address, out _));
 			}
 		}
 

@@ -159,8 +159,7 @@ namespace Telerik.WinControls.UI
             public override void ResetValue(object component) => item.Descriptor.ResetValue(item.Owner);
             public override void SetValue(object component, object value) => item.Descriptor.SetValue(item.Owner, value);
             public override bool ShouldSerializeValue(object component) => item.Descriptor.ShouldSerializeValue(item.Owner);
-            public override TypeConverter Converter => item.GridItems.Count > 0 ? new SubConverter(item)
-                : item.Editor is PropertyGridDropDownListEditor list ? new ListConverter(item.Descriptor.Converter, list) : item.Descriptor.Converter;
+            public override TypeConverter Converter => item.GridItems.Count > 0 ? new SubConverter(item) : (TypeConverter)new ListConverter(item);
         }
 
         private sealed class SubConverter : ExpandableObjectConverter
@@ -175,18 +174,26 @@ namespace Telerik.WinControls.UI
             public override object ConvertFrom(ITypeDescriptorContext c, System.Globalization.CultureInfo culture, object v) => item.Descriptor.Converter.ConvertFrom(c, culture, v);
         }
 
-        /// <summary>The item's own converter, offering the drop-down editor's items as its standard values.</summary>
+        /// <summary>
+        /// The item's own converter; once EditorRequired has given the item a drop-down list, its
+        /// items are offered as the standard values. The grid may keep a converter, so the editor
+        /// is looked up on each call.
+        /// </summary>
         private sealed class ListConverter : TypeConverter
         {
-            private readonly TypeConverter inner;
-            private readonly PropertyGridDropDownListEditor list;
-            public ListConverter(TypeConverter inner, PropertyGridDropDownListEditor list) { this.inner = inner; this.list = list; }
-            public override bool GetStandardValuesSupported(ITypeDescriptorContext c) => true;
-            public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext c) => new StandardValuesCollection(list.Items);
+            private readonly PropertyGridItem item;
+            public ListConverter(PropertyGridItem item) { this.item = item; }
+            private TypeConverter inner => item.Descriptor.Converter;
+            private PropertyGridDropDownListEditor list => item.Editor as PropertyGridDropDownListEditor;
+            public override bool GetStandardValuesSupported(ITypeDescriptorContext c) => list != null || inner.GetStandardValuesSupported(c);
+            public override bool GetStandardValuesExclusive(ITypeDescriptorContext c) => list == null && inner.GetStandardValuesExclusive(c);
+            public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext c) => list != null ? new StandardValuesCollection(list.Items) : inner.GetStandardValues(c);
             public override bool CanConvertFrom(ITypeDescriptorContext c, Type t) => inner.CanConvertFrom(c, t);
             public override object ConvertFrom(ITypeDescriptorContext c, System.Globalization.CultureInfo culture, object v) => inner.ConvertFrom(c, culture, v);
             public override bool CanConvertTo(ITypeDescriptorContext c, Type t) => inner.CanConvertTo(c, t);
             public override object ConvertTo(ITypeDescriptorContext c, System.Globalization.CultureInfo culture, object v, Type t) => inner.ConvertTo(c, culture, v, t);
+            public override bool GetPropertiesSupported(ITypeDescriptorContext c) => inner.GetPropertiesSupported(c);
+            public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext c, object value, Attribute[] attributes) => inner.GetProperties(c, value, attributes);
         }
 
         public void BeginInit() { }
