@@ -2162,7 +2162,10 @@ namespace Vista.SystemManager.Net
             }
         }
 
-        public void CaptureLayerToImage(AccessType t, int layerID, string fileName)
+        /// <summary>
+        /// False when the remote manager threw; the capture itself is not waited for.
+        /// </summary>
+        public bool CaptureLayerToImage(AccessType t, int layerID, string fileName)
         {
             trace("SMC Call to 'CaptureLayerToImage'.", TracingLevel.Information, this);
             if (t == AccessType.Both || t == AccessType.Remote)
@@ -2175,10 +2178,12 @@ namespace Vista.SystemManager.Net
                     catch
                     {
                         trace("SMC Exception in 'CaptureLayerToImage' to Remote System Mgr", TracingLevel.Error, this);
+                        return false;
                     }
             }
             if (t == AccessType.Both || t == AccessType.Local)
                 localSystemMgr.CaptureLayerToImage(layerID, fileName);
+            return true;
         }
 
         public void CaptureLayerToThumbnail(AccessType t, int layerID, string fileName)
@@ -2798,7 +2803,7 @@ namespace Vista.SystemManager.Net
         }
         #endregion Public Register Methods
         #region Public Device Methods
-        public SortedList GetDevices(AccessType t) {
+        public SortedCollection<ControlDevice> GetDevices(AccessType t) {
             trace("SMC call to GetDevices", TracingLevel.Information, this);
             SortedList devices;
             // Follows the same one-side rule as the register reads: Remote and Both read only the
@@ -2823,7 +2828,7 @@ namespace Vista.SystemManager.Net
                 }
             }
 
-            return devices;
+            return devices == null ? null : new SortedCollection<ControlDevice>(devices);
         }
 
         public void SetDevice(AccessType t, Int32 id, ControlDevice device) {
@@ -3678,7 +3683,10 @@ namespace Vista.SystemManager.Net
             }
         }
 
-        public void CaptureOutputToImage(AccessType t, int outputID, string fileName)
+        /// <summary>
+        /// False when the remote manager threw; the capture itself is not waited for.
+        /// </summary>
+        public bool CaptureOutputToImage(AccessType t, int outputID, string fileName)
         {
             trace("SMC Call to 'CaptureOutputToImage'.", TracingLevel.Information, this);
 
@@ -3700,9 +3708,11 @@ namespace Vista.SystemManager.Net
                     catch
                     {
                         trace("SMC Exception 'CaptureOutputToImage' to Remote System Mgr", TracingLevel.Error, this);
+                        return false;
                     }
                 }
             }
+            return true;
         }
 
         public void SetOpMonOverlay(AccessType t, bool enable)
@@ -5593,6 +5603,15 @@ namespace Vista.SystemManager.Net
             // This null is returned both when no client exists and when an exception occurred.
             // Callers must handle null rather than an empty list.
             return null;
+        }
+
+        /// <summary>
+        /// The addresses GetServersAvailableAsStrings lists, as an array; empty when it lists none.
+        /// </summary>
+        public string[] GetServersIPAddresses(bool includeSlaveFrames)
+        {
+            ArrayList servers = GetServersAvailableAsStrings(includeSlaveFrames);
+            return servers == null ? new string[0] : (string[])servers.ToArray(typeof(string));
         }
 
         // ConnectToServer -----------------------------------------------------
