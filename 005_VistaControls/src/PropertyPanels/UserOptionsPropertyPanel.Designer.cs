@@ -210,7 +210,6 @@ namespace Vista.Controls.PropertyPanels
             // 
             this.udKeyframeHSize.Name = "udKeyframeHSize";
             this.udKeyframeHSize.Dock = System.Windows.Forms.DockStyle.Top;
-            this.udKeyframeHSize.Minimum = new decimal(new int[] { 2, 0, 0, 0 });
             this.udKeyframeHSize.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.udKeyframeHSize.ValueChanged += new System.EventHandler(this.valueChanged);
             // 
@@ -267,7 +266,6 @@ namespace Vista.Controls.PropertyPanels
             // 
             this.upDownScriptMinColumnWidth.Name = "upDownScriptMinColumnWidth";
             this.upDownScriptMinColumnWidth.Dock = System.Windows.Forms.DockStyle.Top;
-            this.upDownScriptMinColumnWidth.Minimum = new decimal(new int[] { 2, 0, 0, 0 });
             this.upDownScriptMinColumnWidth.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.upDownScriptMinColumnWidth.ValueChanged += new System.EventHandler(this.ScriptMinColumnWidthValueChanged);
             // 

@@ -103,7 +103,6 @@ namespace Vista.Controls.PropertyPanels.CommonControls
             _keyframe = kf == null ? null : new KeyFrame(kf);
             _aspectRatio = aspectRatio;
             _pixelSpace = pixelSpace;
-            Enabled = kf != null;
             if (kf == null || editing || EditingSliders)
                 return;
 
