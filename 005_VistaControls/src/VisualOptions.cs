@@ -28,6 +28,18 @@ namespace Vista.Controls
         public bool UseRoundedCorners;
         public int RoundPercent = 20;
 
+        public VisualOptions()
+        {
+        }
+
+        /// <summary>
+        /// Default options on the given cell colour (the grids pass one of PaletteColors).
+        /// </summary>
+        public VisualOptions(Color backColor)
+        {
+            BackColor = backColor;
+        }
+
         public object Clone()
         {
             return MemberwiseClone();

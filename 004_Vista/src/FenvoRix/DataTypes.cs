@@ -29,5 +29,7 @@ namespace FenvoRix
       RegisterListTypes = Sources | Treatments | Stills | PlayItems | CommandKeys | FunctionKeys | ConsoleLayouts | Devices,
       All = 0xFFFF,
       Codecs = 0x10000,
+      FunctionKeyPageNames = 0x80000,
+      SourcePropertyModified = 0x100000,
    }
 }

@@ -68,6 +68,24 @@ namespace FenvoRix
         }
 
         /// <summary>
+        /// Whether this model has the given feature. Both platforms with frames of their own
+        /// (Spider and Cricket) run the background image mixer; stills load straight onto layers
+        /// only on the Spider platform.
+        /// </summary>
+        public bool HasCapability(ModelCapability capability)
+        {
+            switch (capability)
+            {
+                case ModelCapability.BackgroundMixEffect:
+                    return HardwareType == HardwareType.Spider0806 || HardwareType == HardwareType.Cricket;
+                case ModelCapability.SfpStillsGrid:
+                    return HardwareType == HardwareType.Spider0806;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
         /// Two models are equal only when all six fields match, including the Name string and the
         /// hardware type.
         /// </summary>

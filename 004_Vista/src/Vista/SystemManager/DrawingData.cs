@@ -653,6 +653,25 @@ namespace Vista.SystemManager
             return frames;
         }
 
+        /// <summary>
+        /// Model of the master frame: the frame named by the frames' RenewMasterFrameID, else the
+        /// first frame. Null when there are no frames. A model outside the catalog (custom,
+        /// virtual) is described by its enum value and the system's hardware type.
+        /// </summary>
+        public ModelInfo GetMasterFrameModelInfo()
+        {
+            if (Frames.Count == 0)
+                return null;
+
+            DrawingFrame frame = Frames.Values[0];
+            DrawingFrame master;
+            if (Frames.TryGetValue(frame.RenewMasterFrameID, out master) && master != null)
+                frame = master;
+
+            return SpyderModel.GetByEnum(frame.Model)
+                ?? new ModelInfo { Model = frame.Model, Name = frame.Model.ToString(), HardwareType = HardwareType };
+        }
+
         public DrawingOutput GetOutputConfig(int outputID)
         {
             if (this.Outputs == null)

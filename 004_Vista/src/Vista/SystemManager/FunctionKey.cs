@@ -136,11 +136,16 @@ namespace Vista.SystemManager
 
         #region ICloneable Members
 
-        public object Clone()
+        object ICloneable.Clone()
+        {
+            return Clone();
+        }
+
+        public FunctionKey Clone()
         {
             // MemberwiseClone is shallow, so the clone shares the AbsoluteLayers array with this
             // key.
-            return base.MemberwiseClone();
+            return (FunctionKey)base.MemberwiseClone();
         }
         #endregion
     }

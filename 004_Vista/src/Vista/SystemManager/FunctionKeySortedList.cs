@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using Vista.SystemManager;
 
 
@@ -9,12 +11,22 @@ namespace Vista.SystemManager
     /// obselete
     /// </summary>
     [Serializable]
-    public class FunctionKeySortedList : SortedList
+    public class FunctionKeySortedList : SortedList, IEnumerable<FunctionKey>
     {
         #region Contruction
 
         public FunctionKeySortedList()
         {
+        }
+
+        /// <summary>
+        /// A list of the given keys, each under its own ID (as a drag of selected keys carries
+        /// them).
+        /// </summary>
+        public FunctionKeySortedList(IEnumerable<FunctionKey> keys)
+        {
+            foreach (FunctionKey key in keys)
+                Add(key);
         }
         #endregion
 
@@ -47,6 +59,33 @@ namespace Vista.SystemManager
 
                 base.Add(key, functionKey);
             }
+        }
+
+        /// <summary>
+        /// Adds the key under its own ID, replacing a key with the same ID.
+        /// </summary>
+        public void Add(FunctionKey functionKey)
+        {
+            if (functionKey != null)
+                Add(functionKey.ID, functionKey);
+        }
+
+        /// <summary>
+        /// Adds the key under the next free ID (one past the largest), writes that ID onto the
+        /// key and returns it.
+        /// </summary>
+        public int AddNewID(FunctionKey functionKey)
+        {
+            Add(-1, functionKey);
+            return functionKey.ID;
+        }
+
+        /// <summary>
+        /// Whether the list holds a key with this key's ID.
+        /// </summary>
+        public bool Contains(FunctionKey functionKey)
+        {
+            return functionKey != null && ContainsKey(functionKey.ID);
         }
         #region Remove
 
@@ -108,5 +147,13 @@ namespace Vista.SystemManager
             return f;
         }
         #endregion
+
+        /// <summary>
+        /// Enumerates the keys (the values) in ID order, as CommandKeySortedList does.
+        /// </summary>
+        public new IEnumerator<FunctionKey> GetEnumerator()
+        {
+            return Values.Cast<FunctionKey>().GetEnumerator();
+        }
     }
 }

@@ -1737,14 +1737,14 @@ namespace Vista.SystemManager
 				functionKeyPages[id] = name;
 			else
 				functionKeyPages.Add(id, name);
-			PerformDataObjectChanged(DataTypes.FunctionKeys);
+			PerformDataObjectChanged(DataTypes.FunctionKeys | DataTypes.FunctionKeyPageNames);
 		}
 		public void RemoveFunctionKeyPage(int id)
 		{
 			if(functionKeyPages.ContainsKey(id))
 			{
 				functionKeyPages.Remove(id);
-				PerformDataObjectChanged(DataTypes.FunctionKeys);
+				PerformDataObjectChanged(DataTypes.FunctionKeys | DataTypes.FunctionKeyPageNames);
 			}
 		}
 		public void AddFunctionKey(int id, FunctionKey key)
@@ -3963,7 +3963,8 @@ namespace Vista.SystemManager
                 regDataMap.EditSource(origName, newName);
             }
 
-            PerformDataObjectChanged(DataTypes.Sources);
+            // An edited source (its name or settings) is told apart from sources added or removed.
+            PerformDataObjectChanged(DataTypes.Sources | DataTypes.SourcePropertyModified);
         }
 
         #endregion

@@ -53,6 +53,14 @@ namespace Vista.Controls.Grids.CommandKeyGrid
         private bool _isUpdating;
         #endregion
         #region Constructor
+        /// <summary>
+        /// As the designer places it: the grid keeps an aggregator of its own.
+        /// </summary>
+        public PagedFunctionKeyGrid()
+            : this(new EventAggregator())
+        {
+        }
+
         public PagedFunctionKeyGrid(IEventAggregator eventAggregator)
         {
             _eventAggregator = eventAggregator;
@@ -434,8 +442,9 @@ namespace Vista.Controls.Grids.CommandKeyGrid
         /// <summary>Ensures tab pages are updated with function key page names.</summary>
         private void UpdatePageNames()
         {
-            this.functionKeyPages = this.smc.GetFunctionKeyPages(this.smc.CurrentAccessType)
-                ?? new SortedList<int, string>();
+            var pages = this.smc.GetFunctionKeyPages(this.smc.CurrentAccessType);
+            this.functionKeyPages = new SortedList<int, string>();
+            if (pages != null) foreach (DictionaryEntry page in pages) this.functionKeyPages.Add((int)page.Key, (string)page.Value);
 
             this.EnsureTabCount();
 
@@ -730,7 +739,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                             this.smc.SetFunctionKeys(this.smc.CurrentAccessType, functionKeyList);
                             this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FuncKey, this.smc
                                 .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FuncKey, pageId).Keys
-                                .ToArray());
+                                .Cast<int>().ToArray());
                         }
                     }
                     else
@@ -763,7 +772,7 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                                 this.smc.RemoveRegister(smc.CurrentAccessType, RegTypes.FuncKey,
                                     this.smc
                                         .GetRegisterList(this.smc.CurrentAccessType, RegTypes.FuncKey, pageId).Keys
-                                        .ToArray());
+                                        .Cast<int>().ToArray());
                             }
                             else if (dialog.Options == RemoveOptions.MoveToPage)
                             {

@@ -573,7 +573,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
             // Backup source keys keep a copy of their source's name. When a source is renamed, the
             // copy is updated and written back, but only if it actually differs.
             var backupSourceKeys = _functionKeys.Where(x => x is BackupSourcePresetKey).Select(y => y).ToList();
-            var sourceRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.Source).ToList();
+            var sourceRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.Source).Values.Cast<Register>().ToList();
 
             foreach(var funcKey in backupSourceKeys)
             {
@@ -608,7 +608,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
             _functionKeyRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FuncKey);
             if (_functionKeyRegisters == null) return;
 
-            foreach (var r in _functionKeyRegisters)
+            foreach (Register r in _functionKeyRegisters.Values)
             {
 
                 //Get the associated FunctionKey
@@ -797,7 +797,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         {
             // The server move happens first, then the local KeyID is updated to match. The old
             // register id must be computed before KeyID changes.
-            _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.FuncKey, GetRegisterId(existingFunctionKey), neweRegisterId, RegisterSetOptions.BasicData);
+            _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.FuncKey, GetRegisterId(existingFunctionKey), neweRegisterId, RegisterSetOptions.Overwrite);
             existingFunctionKey.KeyID = neweRegisterId;
         }
 
@@ -810,7 +810,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                 //that will not allow pasting to itself for the first register. Everything else can move
                 new PageCellId(Page, GetIdFromPosition(pos))
             };
-            var availableCells = GridUtils.GetAvailableCells(this, Page, MaxNumberOfAllowedRegisters, _functionKeyRegisters.Keys.Select(r => new PageCellId(r)), itmes.Count, cellsToSkip);
+            var availableCells = GridUtils.GetAvailableCells(this, Page, MaxNumberOfAllowedRegisters, _functionKeyRegisters.Keys.Cast<int>().Select(r => new PageCellId(r)), itmes.Count, cellsToSkip);
 
             return AddMultipleItems(itmes, availableCells, move, true);
         }
@@ -818,7 +818,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         public IEnumerable<PageCellId> PasteMultipleItemsBasedOnSelection(List<FunctionKey> itmes, bool move, bool promptForNewName)
         {
             //This just checks that every cell is empty, doesn't check moving to self
-            var availableCells = GridUtils.GetAvailableCellsBasedOnSelection(this, Page, MaxNumberOfAllowedRegisters, _functionKeyRegisters.Keys.Select(r => new PageCellId(r)), itmes.Count);
+            var availableCells = GridUtils.GetAvailableCellsBasedOnSelection(this, Page, MaxNumberOfAllowedRegisters, _functionKeyRegisters.Keys.Cast<int>().Select(r => new PageCellId(r)), itmes.Count);
 
             return AddMultipleItems(itmes, availableCells, move, promptForNewName);
         }
@@ -827,7 +827,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         {
             // int.MaxValue lets the helper look beyond the visible grid size when moving to
             // another page.
-            var availableCells = GridUtils.GetAvailableCells(this, page, int.MaxValue, _functionKeyRegisters.Keys.Select(r => new PageCellId(r)), itmes.Count, new List<PageCellId>());
+            var availableCells = GridUtils.GetAvailableCells(this, page, int.MaxValue, _functionKeyRegisters.Keys.Cast<int>().Select(r => new PageCellId(r)), itmes.Count, new List<PageCellId>());
 
             return AddMultipleItems(itmes, availableCells, true, false);
         }
@@ -989,7 +989,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         {
             if (key == null) return;
             var regs = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FuncKey); // get the list of all function keys
-            var exists = regs.Any(x => x.LookupID == key.ID);
+            var exists = regs.Values.Cast<Register>().Any(x => x.LookupID == key.ID);
             if (exists)
                 _smc.RemoveRegisterIDAndData(_smc.CurrentAccessType, RegTypes.FuncKey, new[] { GetRegisterId(GetPositionFromId(key.KeyID)) });
         }
@@ -1111,7 +1111,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                             _functionKeys.AddNewID(k);
                             PushFunctionKeys();
                             _smc.SetRegister(_smc.CurrentAccessType, RegTypes.FuncKey, GetRegisterId(k),
-                                new Register(RegTypes.FuncKey, k.ID, k.Name), RegisterSetOptions.Basic);
+                                new Register(RegTypes.FuncKey, k.ID, k.Name), RegisterSetOptions.Overwrite);
                             UpdateData();
                             OnPropertyInfoClicked(new FunctionKeyInfo(k));
                         }
@@ -1155,7 +1155,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
             var reg = new Register(RegTypes.FuncKey, regId, newFunctionKey.Name);
 
             _smc.SetRegister(_smc.CurrentAccessType, RegTypes.FuncKey, newRegisterId, reg,
-                             RegisterSetOptions.BasicData);
+                             RegisterSetOptions.Overwrite);
             // Re-read the registers after each set, so later availability checks in the same batch
             // see this cell as taken.
             _functionKeyRegisters = _smc.GetRegisterList(_smc.CurrentAccessType, RegTypes.FuncKey);

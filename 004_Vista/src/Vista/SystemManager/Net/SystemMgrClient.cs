@@ -2783,6 +2783,43 @@ namespace Vista.SystemManager.Net
             return registers;
         }
 
+        /// <summary>
+        /// Removes each of the given registers, one RemoveRegister call per ID.
+        /// </summary>
+        public void RemoveRegister(AccessType t, RegTypes type, params Int32[] registerIDs) {
+            foreach (Int32 registerID in registerIDs)
+                RemoveRegister(t, type, registerID);
+        }
+
+        /// <summary>
+        /// The registers of one page (IDs page*1000 to page*1000+999), read from the same side as
+        /// GetRegisterList(t, type): null when the read failed or there was no connection.
+        /// </summary>
+        public SortedList GetRegisterList(AccessType t, RegTypes type, int page) {
+            trace("SMC call to GetRegisterList", TracingLevel.Information, this);
+            SortedList registers;
+            if ((t == AccessType.Remote) || (t == AccessType.Both)) {
+                if (IsConnected) {
+                    try {
+                        registers = this.remoteSystemMgr.GetRegisterList(type, page);
+                    } catch (Exception e) {
+                        trace("Exception in GetRegisterList: " + e.Message, TracingLevel.Warning, this);
+                        registers = null;
+                    }
+                } else {
+                    return null;
+                }
+            } else {
+                try {
+                    registers = this.localSystemMgr.GetRegisterList(type, page);
+                } catch (Exception e) {
+                    trace("Exception in GetRegisterList: " + e.Message, TracingLevel.Warning, this);
+                    registers = null;
+                }
+            }
+            return registers;
+        }
+
         public void RelocateRegister(AccessType t, RegTypes type, Int32 registerID, Int32 newRegisterID, RegisterSetOptions option) {
             trace("SMC call to RelocateRegister", TracingLevel.Information, this);
             if ((t == AccessType.Remote) || (t == AccessType.Both)) {
@@ -4619,6 +4656,13 @@ namespace Vista.SystemManager.Net
 			}
 			if (t == AccessType.Local || t == AccessType.Both)
 				this.localSystemMgr.AddFunctionKey(id, key);
+		}
+
+		/// <summary>
+		/// Writes the key back under its own ID.
+		/// </summary>
+		public void AddFunctionKey(AccessType t, FunctionKey key) {
+			AddFunctionKey(t, key == null ? -1 : key.ID, key);
 		}
 
 		public virtual FunctionKey GetFunctionKey(AccessType t, int id) {

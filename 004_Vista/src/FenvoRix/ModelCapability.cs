@@ -1,0 +1,14 @@
+namespace FenvoRix
+{
+    /// <summary>
+    /// A feature that a frame model may or may not have; asked through ModelInfo.HasCapability.
+    /// </summary>
+    public enum ModelCapability
+    {
+        /// <summary>The background image mixer (the Mix BG function key) runs on the frame.</summary>
+        BackgroundMixEffect,
+
+        /// <summary>Stills are loaded straight onto layers (the Still function key).</summary>
+        SfpStillsGrid,
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+
+namespace Vista.SystemManager
+{
+    /// <summary>
+    /// Controls the backup of one source. The key keeps the source's register lookup id and a
+    /// copy of its name; the function key grid renews the name when the source is renamed.
+    /// </summary>
+    [Serializable]
+    public class BackupSourcePresetKey : FunctionKey
+    {
+        /// <summary>LookupID of the source's register, or -1 when no source is set.</summary>
+        public int SourceLookupId = -1;
+
+        /// <summary>Name of the source, as last read from its register.</summary>
+        public string SourceName;
+
+        public BackupSourcePresetKey()
+            : base("Backup Source", false)
+        {
+        }
+
+        /// <summary>
+        /// Key fields are copied only from another BackupSourcePresetKey; the base fields are
+        /// always copied.
+        /// </summary>
+        public override void CopyFrom(FunctionKey copyFrom)
+        {
+            if (copyFrom is BackupSourcePresetKey k)
+            {
+                SourceLookupId = k.SourceLookupId;
+                SourceName = k.SourceName;
+            }
+            base.CopyFrom(copyFrom);
+        }
+
+        public override bool Equals(object obj)
+        {
+            if (!(obj is BackupSourcePresetKey k))
+                return false;
+            if (k.SourceLookupId != SourceLookupId || k.SourceName != SourceName)
+                return false;
+            return base.Equals(obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+    }
+}
