@@ -1105,21 +1105,6 @@ namespace Vista.SystemManager
     [Serializable]
     public class CommandKeyScript : CommandKey, ICloneable
     {
-        private int scriptID;
-        private bool absolute;
-
-        public int ScriptID
-        {
-            get => scriptID;
-            set => scriptID = value;
-        }
-
-        public bool Absolute
-        {
-            get => absolute;
-            set => absolute = value;
-        }
-
         ///<summary>Creates a blank CommandKeyScript</summary>
         public CommandKeyScript()
         {
@@ -1130,9 +1115,8 @@ namespace Vista.SystemManager
         ///<param name="keyID">The function key ID of the command the key will trigger.</param>
         ///<param name="displayText">The display text of the command key.</param>
         ///<param name="scriptID">The ID of the script this key will trigger.</param>
-        public CommandKeyScript( int id, int keyID, string displayText, int scriptID ) : base( id, keyID, displayText )
+        public CommandKeyScript( int id, int keyID, string displayText, int scriptID ) : base( id, keyID, displayText, scriptID )
         {
-            this.scriptID = scriptID;
         }
     }
 }

@@ -35,6 +35,12 @@ namespace Vista.SystemManager
 		/// Neither constructor sets this, so it starts at 0, while id and keyID start at -1.
 		/// </summary>
 		int page;
+
+		private int scriptID;
+		private bool absolute;
+		private bool isMultiple;
+		private bool hasCustomColor;
+		private CDS.Drawing.Color customColor = CDS.Drawing.Color.LightBlue;
 		#endregion
 
 		#region Properties
@@ -70,6 +76,60 @@ namespace Vista.SystemManager
 			get { return displayText; }
 			set { displayText = value; }
 		}
+
+		/// <summary>
+		/// The script the key runs (for a key of several scripts, the one its cell opens).
+		/// </summary>
+		public int ScriptID
+		{
+			get { return scriptID; }
+			set { scriptID = value; }
+		}
+
+		/// <summary>
+		/// Whether the key runs absolute (on the script's own layers) or relative. A key of one
+		/// script follows its script file's Absolute (see UpdateScriptType).
+		/// </summary>
+		public bool Absolute
+		{
+			get { return absolute; }
+			set { absolute = value; }
+		}
+
+		/// <summary>
+		/// True for a key that runs several scripts (made by SystemMgr.AddMultiCommandKey).
+		/// </summary>
+		public bool IsMultiple
+		{
+			get { return isMultiple; }
+			set { isMultiple = value; }
+		}
+
+		/// <summary>Whether the key's cell is drawn in CustomColor.</summary>
+		public bool HasCustomColor
+		{
+			get { return hasCustomColor; }
+			set { hasCustomColor = value; }
+		}
+
+		public CDS.Drawing.Color CustomColor
+		{
+			get { return customColor; }
+			set { customColor = value; }
+		}
+
+		/// <summary>
+		/// Absolute or relative, of one script or of several, from Absolute and IsMultiple.
+		/// </summary>
+		public ScriptType ScriptType
+		{
+			get
+			{
+				if (isMultiple)
+					return absolute ? ScriptType.MultiAbsolute : ScriptType.MultiRelative;
+				return absolute ? ScriptType.Absolute : ScriptType.Relative;
+			}
+		}
 		#endregion
 
 		#region Construction
@@ -96,6 +156,19 @@ namespace Vista.SystemManager
 			this.keyID = keyID;
 			this.displayText = displayText;
 		}
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="CommandKey"/> class that runs a script.
+		/// </summary>
+		/// <param name="id">The key identifier.</param>
+		/// <param name="keyID">The key ID.</param>
+		/// <param name="displayText">The display text.</param>
+		/// <param name="scriptID">The ID of the script the key runs.</param>
+		public CommandKey(int id, int keyID, string displayText, int scriptID)
+			: this(id, keyID, displayText)
+		{
+			this.scriptID = scriptID;
+		}
 		#endregion
 
 		#region Public Methods
@@ -106,6 +179,15 @@ namespace Vista.SystemManager
 		/// <param name="sys">The system manager object to send the commands to.</param>
 		public virtual void ExecuteCommandKey(SystemMgr sys)
 		{
+		}
+
+		/// <summary>
+		/// Makes the key absolute or relative; called when the key is switched, or when the
+		/// script of a key of one script changed its Absolute.
+		/// </summary>
+		public void UpdateScriptType(bool isAbsolute)
+		{
+			absolute = isAbsolute;
 		}
 		#endregion
 

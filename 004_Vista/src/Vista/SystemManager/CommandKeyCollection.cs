@@ -7,6 +7,16 @@ namespace Vista.SystemManager
 {
     public class CommandKeyCollection : CollectionBase
     {
+        public CommandKeyCollection()
+        {
+        }
+
+        public CommandKeyCollection(IEnumerable<CommandKey> keys)
+        {
+            foreach (CommandKey key in keys)
+                Add(key);
+        }
+
         public virtual bool IsFixed
         {
             get

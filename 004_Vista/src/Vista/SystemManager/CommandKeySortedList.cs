@@ -8,7 +8,7 @@ namespace Vista.SystemManager
     /// This class is used to keep a list of CommandKey objects.
     /// </summary>
     [Serializable()]
-    public class CommandKeySortedList : SortedList
+    public class CommandKeySortedList : SortedList, IEnumerable<CommandKey>
     {
         public CommandKeySortedList()
         {
@@ -41,6 +41,15 @@ namespace Vista.SystemManager
                 this.Remove(useID);
             }
             base.Add(useID, commandKey);
+        }
+
+        /// <summary>
+        /// Adds the key under its own ID; a negative ID gets the next free one (see Add(id, key)).
+        /// </summary>
+        public void Add(CommandKey commandKey)
+        {
+            if (commandKey != null)
+                Add(commandKey.ID, commandKey);
         }
 
         public void Remove(int id)
@@ -79,9 +88,10 @@ namespace Vista.SystemManager
             return null;
         }
 
-        public System.Collections.IEnumerator GetEnumerator()
+        public new IEnumerator<CommandKey> GetEnumerator()
         {
-            return Values.GetEnumerator();
+            foreach (CommandKey key in Values)
+                yield return key;
         }
     }
 }

@@ -1656,6 +1656,7 @@ namespace Vista.SystemManager
 			scriptMgr.SetScript(scrID, sf);
 			CommandKeyScript ck = new CommandKeyScript(-1, keyID, name, sf.ID);
 			ck.Page = page;
+			ck.Absolute = sf.Absolute;
 			scriptMgr.SetCommandKey(-1, ck);
 			// The register key packs page and key together: page 3, key 12 gives 3012. Key IDs of
 			// 1000 or more would collide with the next page.
@@ -1669,6 +1670,33 @@ namespace Vista.SystemManager
 			return ck;
 		}
 		
+		/// <summary>
+		/// A new key of several scripts (IsMultiple) at page and keyID, with an empty script of its
+		/// own that the grid opens: ABSOLUTE makes it absolute, MIXER_RELATIVE relative to the
+		/// mixers' layers, REVERSE_RELATIVE relative to the plain layers. Registered like
+		/// LearnCommandKey's keys.
+		/// </summary>
+		public virtual CommandKey AddMultiCommandKey(string name, int page, int keyID, Vista.Controller.ScriptType scriptType)
+		{
+			bool relative = scriptType != Vista.Controller.ScriptType.ABSOLUTE;
+			int scrID = GetNextScriptID();
+			ScriptFile sf = ScriptFromScreens(scrID, name, false, false, relative, scriptType == Vista.Controller.ScriptType.MIXER_RELATIVE);
+			scriptMgr.SetScript(scrID, sf);
+			CommandKey ck = new CommandKey(-1, keyID, name, sf.ID);
+			ck.Page = page;
+			ck.IsMultiple = true;
+			ck.Absolute = !relative;
+			scriptMgr.SetCommandKey(-1, ck);
+			int combId = (page*1000) + keyID;
+			Register reg = new Register(RegTypes.CmdKey, ck.ID, ck.DisplayText);
+			lock(regDataMap.SyncRoot)
+			{
+				regDataMap.AddRegister(RegTypes.CmdKey, combId, reg);
+			}
+			PerformDataObjectChanged(DataTypes.CommandKeys);
+			return ck;
+		}
+
 		public virtual void SetCommandKey(int id, CommandKey key)
 		{
 			scriptMgr.SetCommandKey(id, key);

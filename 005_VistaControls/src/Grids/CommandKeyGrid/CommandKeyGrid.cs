@@ -77,7 +77,7 @@ using Vista.SystemManager.Net;
             ReverseRows = false;
             SetGridBorderMode(SourceGrid2.SelectionBorderMode.FocusedSelection);
 
-            _commandKeyVisualModel = new CommandKeyVisualModel(new VisualOptions(PaletteColors.DarkRufous));
+            _commandKeyVisualModel = new CommandKeyVisualModel(new VisualOptions(Grids.PaletteColors.DarkRufous));
             _commandKeyDataModel = new CommandKeyDataModel();
             _commandKeyDataModel.NameChanged += commandKeyDataModel_NameChanged;
         }
@@ -123,7 +123,7 @@ using Vista.SystemManager.Net;
         {
             // ChangeTypes is a flag set. The grid reloads only when the CommandKeys bit is
             // present.
-            if ((e.ChangeTypes & DataObjectChangedTypes.CommandKeys) > 0)
+            if ((e.ChangeTypes & DataTypes.CommandKeys) > 0)
             {
                 UpdateRegisterList();
                 UpdateVisualData();
@@ -769,7 +769,7 @@ using Vista.SystemManager.Net;
             // The old register ID is computed before KeyID is overwritten, because it has to come
             // from the key's current page and slot.
             _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.CmdKey, GetRegisterId(existingCommandKey),
-                newRegisterId, RegisterSetOptions.VideoRam);
+                newRegisterId, RegisterSetOptions.Overwrite);
             existingCommandKey.KeyID = newRegisterId;
         }
 
@@ -783,7 +783,7 @@ using Vista.SystemManager.Net;
         public IEnumerable<PageCellId> PasteMultipleItems(List<CommandKey> itmes, SourceGrid2.Position pos, bool move)
         {
             var availableCells = GridUtils.GetAvailableCells(this, Page, MaxNumberOfAllowedRegisters,
-                _commandKeyRegisters.Keys.Select(r => new PageCellId(r)), itmes.Count,
+                _commandKeyRegisters.Keys.Cast<int>().Select(r => new PageCellId(r)), itmes.Count,
                 new List<PageCellId> { new PageCellId(Page, GetIdFromPosition(pos)) });
             return AddMultipleItems(itmes, availableCells, move);
         }
@@ -791,7 +791,7 @@ using Vista.SystemManager.Net;
         public IEnumerable<PageCellId> PasteMultipleItemsBasedOnSelection(List<CommandKey> itmes, bool move)
         {
             var availableCells = GridUtils.GetAvailableCellsBasedOnSelection(this, Page, MaxNumberOfAllowedRegisters,
-                _commandKeyRegisters.Keys.Select(r => new PageCellId(r)), itmes.Count);
+                _commandKeyRegisters.Keys.Cast<int>().Select(r => new PageCellId(r)), itmes.Count);
             return AddMultipleItems(itmes, availableCells, move);
         }
         public IEnumerable<PageCellId> MoveItemsToPage(List<CommandKey> itmes, int page)
@@ -799,7 +799,7 @@ using Vista.SystemManager.Net;
             // int.MaxValue passed as the allowed count places no per-page capacity limit on the
             // target page.
             var availableCells = GridUtils.GetAvailableCells(this, page, int.MaxValue,
-                _commandKeyRegisters.Keys.Select(r => new PageCellId(r)), itmes.Count, new List<PageCellId>());
+                _commandKeyRegisters.Keys.Cast<int>().Select(r => new PageCellId(r)), itmes.Count, new List<PageCellId>());
             return AddMultipleItems(itmes, availableCells, true);
         }
 
@@ -845,7 +845,7 @@ using Vista.SystemManager.Net;
             // Duplicates the source key's script, or uses a blank script when the source key has
             // none, and gives it a fresh ID. This keeps the copy from sharing a script with the
             // original.
-            Vista.SystemManager.ScriptFile script = GetScript(cmdKey)?.Clone() ?? new ScriptFile();
+            Vista.SystemManager.ScriptFile script = GetScript(cmdKey)?.Clone() as Vista.SystemManager.ScriptFile ?? new ScriptFile();
             script.ID = GetNextScriptId();
             
             CommandKey newCommandKey = MakeNewCommandKey(cmdKey, script, userInput, registerId);
@@ -856,7 +856,7 @@ using Vista.SystemManager.Net;
         private static CommandKey MakeNewCommandKey(CommandKey cmdKey, Vista.SystemManager.ScriptFile scriptFile, string userInput, int newRegisterId) =>
         new CommandKey(-1, newRegisterId, userInput, scriptFile.ID)
         {
-            ScriptType = scriptFile.IsAbsolute ? ScriptType.ABSOLUTE : ScriptType.MIXER_RELATIVE,
+            Absolute = scriptFile.Absolute,
             HasCustomColor = cmdKey.HasCustomColor,
             CustomColor = cmdKey.CustomColor,
         };
@@ -867,7 +867,7 @@ using Vista.SystemManager.Net;
             SetScript(scriptFile);
             // The register template is looked up before UpdateRegisterList replaces the
             // collection.
-            PushCommandKey(newCommandKey, tempRegisterId, _commandKeyRegisters[tempRegisterId]);
+            PushCommandKey(newCommandKey, tempRegisterId, (Register)_commandKeyRegisters[(int)tempRegisterId]);
             UpdateRegisterList();
         }
 
@@ -884,11 +884,11 @@ using Vista.SystemManager.Net;
 
             var newRegister = new Register(register)
             {
-                Id = newRegisterId,
+                RegisterID = newRegisterId,
                 LookupID = newCommandKey.ID,
                 Name = newCommandKey.DisplayText,
             };
-            SetCommandKeyRegister(newRegisterId, newRegister, RegisterSetOptions.VideoRam);
+            SetCommandKeyRegister(newRegisterId, newRegister, RegisterSetOptions.Overwrite);
         }
 
         private void SetCommandKeyRegister(int newRegisterId, Register newRegister, RegisterSetOptions setOption)
@@ -1243,7 +1243,7 @@ using Vista.SystemManager.Net;
             // New keys are absolute unless the user default is relative.
             var absolute = !GlobalSettings.User.DefaultRelative;
             var colorMixer = GlobalSettings.User.DefaultMixers;
-            CommandKey cmdKey = _smc.LearnCommandKey(_smc.CurrentAccessType, userInput, _page, keyId, learnPreview, learnProgram, absolute, colorMixer);
+            CommandKey cmdKey = _smc.LearnCommandKey(_smc.CurrentAccessType, userInput, _page, keyId, learnPreview, learnProgram, !absolute, colorMixer);
             if (cmdKey == null) return;
             RefreshAndSetScriptView(cmdKey);
         }
@@ -1277,7 +1277,7 @@ using Vista.SystemManager.Net;
             {
                 Vista.SystemManager.ScriptFile scriptFile = GetScript(cmdKey);
                 if(scriptFile == null) { return; }
-                scriptFile.IsAbsolute = toAbsolute;
+                scriptFile.Absolute = toAbsolute;
                 SetScript(scriptFile);
             }
             Refresh(cmdKey);
@@ -1298,7 +1298,7 @@ using Vista.SystemManager.Net;
                 // RegCopyNoVideo is used here, whereas new and moved keys use VideoRam.
                 PushCommandKeys();
                 SetScript(GetScript(key));
-                Register reg = _commandKeyRegisters[key.KeyID];
+                Register reg = (Register)_commandKeyRegisters[key.KeyID];
                 if (reg == null)
                 {
                     string msg = string.Format("Failed to get register for ScriptID {0} at KeyID {1}", key.ScriptID,
@@ -1308,7 +1308,7 @@ using Vista.SystemManager.Net;
                 else
                 {
                     reg.Name = key.DisplayText;
-                    SetCommandKeyRegister(key.KeyID, reg, RegisterSetOptions.RegCopyNoVideo);
+                    SetCommandKeyRegister(key.KeyID, reg, RegisterSetOptions.Overwrite);
                 }
             }
         }
@@ -1335,7 +1335,7 @@ using Vista.SystemManager.Net;
             foreach (var cmdKey in _commandKeys)
             {
                 if (cmdKey.ScriptID != scriptId) continue;
-                cmdKey.UpdateScriptType(scriptFile.IsAbsolute);
+                cmdKey.UpdateScriptType(scriptFile.Absolute);
                 Refresh();
                 break;
             }

@@ -4376,6 +4376,25 @@ namespace Vista.SystemManager.Net
 			return null;
 		}
 
+		public virtual CommandKey AddMultiCommandKey(AccessType t, string name, int page, int keyID, Vista.Controller.ScriptType scriptType) {
+			trace("SMC Call to 'AddMultiCommandKey'", TracingLevel.Information, this);
+			if (t == AccessType.Remote || t == AccessType.Both) {
+				if (IsConnected == true) {
+					try {
+						return this.remoteSystemMgr.AddMultiCommandKey(name, page, keyID, scriptType);
+					}
+					catch {
+						trace("SMC Exception 'AddMultiCommandKey' on Remote System Mgr", TracingLevel.Error, this);
+					}
+				}
+			}
+
+			if (t == AccessType.Local || t == AccessType.Both) {
+				return localSystemMgr.AddMultiCommandKey(name, page, keyID, scriptType);
+			}
+			return null;
+		}
+
 		public virtual CommandKeySortedList GetCommandKeys(AccessType t) {
 			trace("SMC Call to 'GetCommandKeys' ", TracingLevel.Information, this);
 			// For Both this always returns the local list, so the remote branch below is only
