@@ -9,11 +9,14 @@ namespace Vista.SystemManager.Net
         None = 0,
         Unconnected = None,
         Local = 1,
-        /// <summary>The local system manager acting as the master frame; a form of Local access.</summary>
-        LocalMaster = Local,
         Remote = 2,
         Both = Local | Remote,
         /// <summary>A still server, reached over the network as a remote server is.</summary>
-        Still = 4
+        Still = 4,
+        /// <summary>
+        /// The local system manager acting as the master frame, which panels treat as Local access.
+        /// A value of its own, so that Local keeps its name; no client is set to it here.
+        /// </summary>
+        LocalMaster = 8
     }
 }
