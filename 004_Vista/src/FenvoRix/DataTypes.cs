@@ -29,5 +29,8 @@ namespace FenvoRix
       RegisterListTypes = Sources | Treatments | Stills | PlayItems | CommandKeys | FunctionKeys | ConsoleLayouts | Devices,
       All = 0xFFFF,
       Codecs = 0x10000,
+      BackgroundContentAdded = 0x20000,
+      BackgroundContentReplaced = 0x40000,
+      PixelSpace = PixelSpaces,
    }
 }

@@ -37,6 +37,10 @@ namespace FenvoRix
         public int FlickerFilter;
         public OutputMode Mode;
         public float Pedastel;
+
+        /// <summary>In Auxiliary mode: the kind of source the output shows unscaled, and its ID.</summary>
+        public UnscaledAuxSourceType UnscaledAuxSourceType;
+        public int UnscaledAuxSourceId;
         
         /// <summary>
         /// Surely this can be done with less storage
@@ -91,6 +95,8 @@ namespace FenvoRix
                 this.SDIEnabled = src2.SDIEnabled;
                 this.DVIEnabled = src2.DVIEnabled;
                 this.Mode = src2.Mode;
+                this.UnscaledAuxSourceType = src2.UnscaledAuxSourceType;
+                this.UnscaledAuxSourceId = src2.UnscaledAuxSourceId;
                 this.ScaledDest = src2.ScaledDest;
                 this.ScaledSource = src2.ScaledSource;
                 this.OpMonPreviewDest = src2.OpMonPreviewDest;
@@ -129,6 +135,8 @@ namespace FenvoRix
                     FlickerFilter != src.FlickerFilter ||
                     Pedastel != src.Pedastel ||
                     Mode != src.Mode ||
+                    UnscaledAuxSourceType != src.UnscaledAuxSourceType ||
+                    UnscaledAuxSourceId != src.UnscaledAuxSourceId ||
                     ScaledSource != src.ScaledSource ||
                     ScaledDest != src.ScaledDest ||
                     OpMonPreviewSource != src.OpMonPreviewSource ||

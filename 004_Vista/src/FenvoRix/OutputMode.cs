@@ -1,7 +1,8 @@
 namespace FenvoRix
 {
     /// <summary>
-    /// Normal is 0. SourceMon is last at 7, after the stereo modes.
+    /// Normal is 0. SourceMon is 7, after the stereo modes. Auxiliary, last, is an unscaled
+    /// auxiliary output showing the source its config's UnscaledAuxSourceType and Id name.
     /// </summary>
     public enum OutputMode
     {
@@ -13,6 +14,7 @@ namespace FenvoRix
         PassiveRight,
         ActiveStereo,
         SourceMon,
-        Optioplex
+        Optioplex,
+        Auxiliary
     }
 }

@@ -1,7 +1,7 @@
 namespace FenvoRix
 {
    /// <summary>
-   /// Values run from Effect 0 to Still 9. Appending new members keeps earlier numbers stable.
+   /// Values run from Effect 0 to Still 9, then BackgroundContent 10. Appending new members keeps earlier numbers stable.
    /// </summary>
    public enum RegTypes
    {
@@ -14,6 +14,7 @@ namespace FenvoRix
       Source,
       FuncKey,
       Device,
-      Still
+      Still,
+      BackgroundContent
    }
 }

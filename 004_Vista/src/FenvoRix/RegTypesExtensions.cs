@@ -6,7 +6,8 @@ namespace FenvoRix
         /// The data list a register type's registers point into, as reported to clients when
         /// the registers of that type change. The eight register list types map to the members
         /// of DataTypes.RegisterListTypes (DDR registers hold play items); effect and
-        /// transition duration registers report the effects.
+        /// transition duration registers report the effects, and background content registers a
+        /// change (replacement) of the background contents.
         /// </summary>
         public static DataTypes GetDataType(this RegTypes type)
         {
@@ -20,6 +21,7 @@ namespace FenvoRix
                 case RegTypes.FuncKey: return DataTypes.FunctionKeys;
                 case RegTypes.Layout: return DataTypes.ConsoleLayouts;
                 case RegTypes.Device: return DataTypes.Devices;
+                case RegTypes.BackgroundContent: return DataTypes.BackgroundContentReplaced;
                 case RegTypes.Effect:
                 case RegTypes.TransDur:
                     return DataTypes.Effects;

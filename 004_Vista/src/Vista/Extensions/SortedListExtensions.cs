@@ -106,6 +106,13 @@ namespace Vista.Extensions
             }
         }
 
+        /// <summary>The value under the key, or null when the key is not there.</summary>
+        public static TValue GetValueOrNull<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key) where TValue : class
+        {
+            TValue value;
+            return dictionary.TryGetValue(key, out value) ? value : null;
+        }
+
         public static bool Equals<TValue>(this SortedList<int, TValue> targetList, SortedList<int, TValue> sourceList, ListItemIDHandler<TValue> itemIDFinder)
         {
             // The itemIDFinder argument is unused; items are compared with Equals.

@@ -22,7 +22,7 @@ namespace Vista.SystemManager
     public class DrawingData : System.EventArgs
     {
         #region constants
-        private const byte VERSION = 19;
+        private const byte VERSION = 20;
         private const int HEADER_SIZE = 7;
         private const int PACKET_DATA_SIZE = 1400;
         #endregion
@@ -63,6 +63,9 @@ namespace Vista.SystemManager
         public SortedList<int, DrawingKeyFrame> PreviewDrawingKeyFrames = new SortedList<int, DrawingKeyFrame>();
 
         public SortedList<int, DrawingPixelSpace> PixelSpaces = new SortedList<int, DrawingPixelSpace>();
+
+        // Mix effects by ID
+        public SortedList<int, DrawingMixEffect> MixEffects = new SortedList<int, DrawingMixEffect>();
 
         // Elements -  savable status
         public List<DrawingDataRouter> Routers = new List<DrawingDataRouter>();
@@ -312,6 +315,14 @@ namespace Vista.SystemManager
                     }
                 }
 
+                //Mix effects
+                lock (sys.MixEffects.SyncRoot)
+                {
+                    this.MixEffects.EnsureSize(sys.MixEffects.Keys.Cast<int>().ToList());
+                    foreach (MixEffect me in sys.MixEffects)
+                        this.MixEffects[me.ID].CopyFrom(me);
+                }
+
             }
             catch (Exception ex)
             {
@@ -516,6 +527,15 @@ namespace Vista.SystemManager
                 DrawingDataRouter drR = dD.Routers[i];
 
                 if (!dR.Equals(drR))
+                    return false;
+            }
+
+            //Mix effects
+            if (dD.MixEffects.Count != this.MixEffects.Count)
+                return false;
+            for (int i = 0; i < dD.MixEffects.Count; i++)
+            {
+                if (!this.MixEffects.Values[i].Equals(dD.MixEffects.Values[i]))
                     return false;
             }
 
@@ -987,6 +1007,9 @@ namespace Vista.SystemManager
                 (DrawingDataMachine machine) => { return machine.Port; },
                 (DrawingDataMachine sourceItem, DrawingDataMachine targetItem) => { targetItem.CopyFrom(sourceItem); });
 
+            this.MixEffects.UpdateList<int, DrawingMixEffect>(source.MixEffects,
+                (DrawingMixEffect sourceItem, DrawingMixEffect targetItem) => { targetItem.CopyFrom(sourceItem); });
+
             
 
             this.LastFrontPanelMsg = source.LastFrontPanelMsg;
@@ -1060,6 +1083,23 @@ namespace Vista.SystemManager
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Gets the background mix effect of the pixel space.
+        /// </summary>
+        /// <returns>null if the pixel space has no background mix effect</returns>
+        public DrawingMixEffect GetBackgroundMixEffectForPixelSpace(int pixelSpaceID)
+        {
+            return this.MixEffects.Values.FirstOrDefault(me => me.Type == MixEffectType.Background && me.BackgroundPixelSpaceId == pixelSpaceID);
+        }
+
+        /// <summary>
+        /// Gets the Normal mix effects not selected onto a layer.
+        /// </summary>
+        public IEnumerable<DrawingMixEffect> GetAvailableNormalMixEffects()
+        {
+            return this.MixEffects.Values.Where(me => me.Type == MixEffectType.Normal && me.LayerID < 0);
         }
 
         #region machine handling
@@ -1236,6 +1276,7 @@ namespace Vista.SystemManager
             this.Machines.Clear();
             this.Frames.Clear();
             this.RunningScripts.Clear();
+            this.MixEffects.Clear();
 
             int index = 0;
 
@@ -1608,6 +1649,25 @@ namespace Vista.SystemManager
                 DiagnosticType type = (DiagnosticType)Stream[index++];
 
                 DiagnosticWarnings.Add(type, status);
+            }
+
+            // unpack mix effects
+            int mec = getShort(Stream, ref index);
+            for (int i = 0; i < mec; i++)
+            {
+                DrawingMixEffect me = new DrawingMixEffect();
+                me.ID = getShort(Stream, ref index);
+                me.Type = (MixEffectType)Stream[index++];
+                me.BackgroundPixelSpaceId = getShort(Stream, ref index);
+                me.LayerID = getShort(Stream, ref index);
+                me.LayerBus = (MixerBus)Stream[index++];
+                byte meFlags = Stream[index++];
+                me.TopIsFrozen = (meFlags & 0x01) != 0;
+                me.BottomIsFrozen = (meFlags & 0x02) != 0;
+                me.Name = getString(Stream, ref index);
+                me.TopContentName = getString(Stream, ref index);
+                me.BottomContentName = getString(Stream, ref index);
+                this.MixEffects[me.ID] = me;
             }
         }
 
@@ -2264,6 +2324,21 @@ namespace Vista.SystemManager
                     DiagnosticStatus status = this.DiagnosticWarnings[type];
                     this.txBuffer[index++] = (byte)status;
                     this.txBuffer[index++] = (byte)type;
+                }
+
+                // then the mix effects
+                this.addShort(this.txBuffer, ref index, (short)this.MixEffects.Count);
+                foreach (DrawingMixEffect me in this.MixEffects.Values)
+                {
+                    this.addShort(this.txBuffer, ref index, (short)me.ID);
+                    this.txBuffer[index++] = (byte)me.Type;
+                    this.addShort(this.txBuffer, ref index, (short)me.BackgroundPixelSpaceId, (short)me.LayerID);
+                    this.txBuffer[index++] = (byte)me.LayerBus;
+                    byte meFlags = 0x00;
+                    if (me.TopIsFrozen) meFlags |= 0x01;
+                    if (me.BottomIsFrozen) meFlags |= 0x02;
+                    this.txBuffer[index++] = meFlags;
+                    this.addString(this.txBuffer, ref index, me.Name, me.TopContentName, me.BottomContentName);
                 }
 
                 this.lastTxPacketSize = index;

@@ -7498,6 +7498,10 @@ namespace Vista.SystemManager
 												{
 													this.RemoveFunctionKey(lookupID);
 												}
+												else if (regType == RegTypes.BackgroundContent)
+												{
+													this.RemoveBackgroundContent(lookupID);
+												}
 												else
 												{
 													// An unsupported type aborts with false partway
