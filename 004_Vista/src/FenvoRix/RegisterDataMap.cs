@@ -82,6 +82,8 @@ namespace FenvoRix
 		public SortedList Devices = new SortedList();
 		[RegularXmlArray(true, KeyType = typeof(Int32))]
 		public SortedList StillRegs = new SortedList();
+		[RegularXmlArray(true, KeyType = typeof(Int32))]
+		public SortedList BackgroundContentRegs = new SortedList();
 
 		public bool ShowLayerOnTreatmentApply = true;
 		/// <summary>
@@ -154,6 +156,10 @@ namespace FenvoRix
 			else if (type == RegTypes.Still)
 			{
 				return this.StillRegs;
+			}
+			else if (type == RegTypes.BackgroundContent)
+			{
+				return this.BackgroundContentRegs;
 			}
 			return null;
 		}

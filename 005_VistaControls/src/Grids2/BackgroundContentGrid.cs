@@ -209,7 +209,7 @@ namespace Vista.Controls.Grids2
                                 OnMessagePosted(m);
                                 OnProgressPosted(progress);
                             }, 
-                            allowOverwrite: false);
+                            allowRename: true);
 
                     // An empty remote path means the upload failed; that counts as an error, but
                     // the loop goes on with the next file.
@@ -567,7 +567,7 @@ namespace Vista.Controls.Grids2
         {
             var pixelSpaces = smc.GetPixelSpaces(smc.CurrentAccessType);
             var bgContents = smc.GetBackgroundContents(smc.CurrentAccessType);
-            return pixelSpaces.Where(ps => bgContents.Any(bc => bc.PixelSpaceID == ps.ID)).ToList();
+            return pixelSpaces.Values.Cast<PixelSpace>().Where(ps => bgContents.Any(bc => bc.PixelSpaceID == ps.ID)).ToList();
         }
 
         protected override bool removeRegisterIDAndData(List<int> registerIDs)

@@ -1086,6 +1086,30 @@ namespace Vista.SystemManager
         }
 
         /// <summary>
+        /// Gets the system-wide IDs of the frame's inputs, the inputs of its internal crosspoint:
+        /// frames in ID order number their inputs on from those of the frames before them.
+        /// </summary>
+        /// <returns>an empty list for a frame with no internal crosspoint or no such frame</returns>
+        public List<int> GetInputIDs(int frameID)
+        {
+            List<int> inputIDs = new List<int>();
+            int firstInputID = 0;
+            foreach (DrawingFrame frame in this.Frames.Values)
+            {
+                DrawingDataRouter router = this.Routers.FirstOrDefault(r => r.IsX20InternalCrosspoint() && r.ControlLevel == frame.FrameID);
+                int inputCount = router == null ? 0 : router.Inputs;
+                if (frame.FrameID == frameID)
+                {
+                    for (int i = 0; i < inputCount; i++)
+                        inputIDs.Add(firstInputID + i);
+                    break;
+                }
+                firstInputID += inputCount;
+            }
+            return inputIDs;
+        }
+
+        /// <summary>
         /// Gets the background mix effect of the pixel space.
         /// </summary>
         /// <returns>null if the pixel space has no background mix effect</returns>

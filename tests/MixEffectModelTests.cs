@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using FenvoRix;
+using Vista.SystemManager;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The mix effect model the drag and drop and the background content grid rest on, through
+	/// SystemMgr on the Virtual hardware.
+	/// </summary>
+	public class MixEffectModelTests
+	{
+		[Fact]
+		public void A_background_still_added_to_a_pixel_space_gets_its_background_mix_effect_whose_content_the_drawing_data_carries()
+		{
+			var sys = new SystemMgr();
+			sys.Post();
+			sys.AppInit();
+			var ps = new PixelSpace(-1, "Main", new Rectangle(0, 0, 1920, 1080));
+			sys.AddPixelSpace(ps);
+
+			var still = new BackgroundStill { Name = "Sky", FileName = "sky.png", PixelSpaceID = ps.ID };
+			int? id = sys.AddBackgroundContent(still, -1);
+
+			Assert.NotNull(id);
+			Assert.Same(still, sys.GetBackgroundContent(id.Value));
+			Assert.Contains(sys.GetRegisterList(RegTypes.BackgroundContent).Values.Cast<Register>(), r => r.LookupID == id.Value && r.Name == "Sky");
+			MixEffect me = Assert.Single(sys.MixEffects, m => m.Type == MixEffectType.Background && m.BackgroundPixelSpaceId == ps.ID);
+
+			sys.ApplyContentToMixEffect(me.ID, MixEffectBus.Top, still);
+
+			var data = new DrawingData(sys);
+			Assert.Equal("Sky", data.GetBackgroundMixEffectForPixelSpace(ps.ID)?.TopContentName);
+
+			// and through the packets the server broadcasts
+			var packets = new List<byte[]>();
+			Assert.True(data.ToPacketArray(1, true, null, packets, out int count, out int lastSize));
+			var received = new DrawingData();
+			for (int i = 0; i < count; i++)
+				received.FromByteArray(packets[i], 0, string.Empty);
+			Assert.Equal("Sky", received.GetBackgroundMixEffectForPixelSpace(ps.ID)?.TopContentName);
+		}
+	}
+}
