@@ -69,19 +69,17 @@ namespace SourceGrid2
         public int Right => Left + Width;
     }
 
-    public class RowInfoCollection : LineCollection<RowInfo>
+    public class RowInfoCollection : SourceGrid3.RowsBase
     {
         public RowInfoCollection(GridEngine grid) : base(grid, 20) { }
         public int GetTop(int row) => GetStart(row);
-        public int GetHeight(int row) => GetSize(row);
         public void SetHeight(int row, int height) => this[row].Height = height;
     }
 
-    public class ColumnInfoCollection : LineCollection<ColumnInfo>
+    public class ColumnInfoCollection : SourceGrid3.ColumnsBase
     {
         public ColumnInfoCollection(GridEngine grid) : base(grid, 80) { }
         public int GetLeft(int col) => GetStart(col);
-        public int GetWidth(int col) => GetSize(col);
         public void SetWidth(int col, int width) => this[col].Width = width;
     }
 

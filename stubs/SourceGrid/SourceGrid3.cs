@@ -13,6 +13,20 @@ using ColumnInfoCollection = SourceGrid2.ColumnInfoCollection;
 
 namespace SourceGrid3
 {
+    /// <summary>Base of a grid's rows: the height of each row.</summary>
+    public abstract class RowsBase : SourceGrid2.LineCollection<SourceGrid2.RowInfo>
+    {
+        protected RowsBase(SourceGrid2.GridEngine grid, int defaultSize) : base(grid, defaultSize) { }
+        public int GetHeight(int row) => GetSize(row);
+    }
+
+    /// <summary>Base of a grid's columns: the width of each column.</summary>
+    public abstract class ColumnsBase : SourceGrid2.LineCollection<SourceGrid2.ColumnInfo>
+    {
+        protected ColumnsBase(SourceGrid2.GridEngine grid, int defaultSize) : base(grid, defaultSize) { }
+        public int GetWidth(int col) => GetSize(col);
+    }
+
     public struct Position : IEquatable<Position>
     {
         public static readonly Position Empty = new Position(-1, -1);

@@ -59,6 +59,22 @@ namespace Vista.SystemManager
         [RegularXmlArray(typeof(string), KeyType = typeof(int))]
         public SourceNameSortedList Sources = new SourceNameSortedList();
 
+        /// <summary>
+        /// The content of each entry of Sources (a cue, or a layer of an input array) under the
+        /// same key: each names a source.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public SortedList<int, ContentData> Contents
+        {
+            get
+            {
+                SortedList<int, ContentData> contents = new SortedList<int, ContentData>();
+                foreach (DictionaryEntry entry in (SortedList)Sources)
+                    contents.Add((int)entry.Key, new ContentData() { Name = (string)entry.Value, Type = ContentType.Source });
+                return contents;
+            }
+        }
+
         [RegularXmlArray(typeof(SlaveLayerConfig), KeyType = typeof(int))]
         public SortedList<int, SlaveLayerConfig> Slaves = new SortedList<int, SlaveLayerConfig>();
 

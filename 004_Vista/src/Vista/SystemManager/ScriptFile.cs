@@ -727,6 +727,9 @@ namespace Vista.SystemManager
                 case ElementType.InputArray:
                     bb = new ElementInputArray();
                     break;
+                case ElementType.MixEffect:
+                    bb = new ElementMixEffect();
+                    break;
             }
             if (bb != null)
             {

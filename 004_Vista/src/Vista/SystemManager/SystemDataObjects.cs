@@ -8,7 +8,7 @@ namespace Vista.SystemManager
 {
     // ###############  IMS SETTINGS - Must be set prior to connecting to IMS. ####################
 
-    public enum ElementType : int { None, InputArray, Mixer, Source, Still, Off };
+    public enum ElementType : int { None, InputArray, Mixer, Source, Still, Off, Take, Close, Pip, MixEffect };
     public enum OutputModuleType : int { SpyderDX4, SpyderUniversal, X20, URS, OutputBase }
     public enum SourceSelectionResult { Success, LayerWasNull, InvalidSource, RouterPatchFailed, Execution }
     public enum LayerOffsetType { Pixels, RelativeCoordiates }

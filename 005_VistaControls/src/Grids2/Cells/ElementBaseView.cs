@@ -159,9 +159,9 @@ namespace Vista.Controls.Grids2.Cells
                                 }
                                 else
                                 {
-                                    if (!string.IsNullOrEmpty(element.Thumbnail))
+                                    if (!string.IsNullOrEmpty(element.ThumbNail))
                                     {
-                                        ThumbnailImage thImage = ThumbnailManager.GetThumbnail(element.Thumbnail, true);
+                                        ThumbnailImage thImage = ThumbnailManager.GetThumbnail(element.ThumbNail, true);
                                         if (thImage != null)
                                         {
                                             Image img = thImage.Image;
@@ -216,8 +216,8 @@ namespace Vista.Controls.Grids2.Cells
 
             if (grid != null && content.Name.IsNotNullOrEmpty() )
             {
-                FenvoRix.SourceList srcs = grid.SourceList;
-                if (srcs != null && srcs.ContainsID(content.Name))
+                FenvoRix.SourceSortedList srcs = grid.SourceList;
+                if (srcs != null && srcs.ContainsKey(content.Name))
                 {
                     Source src = srcs[content.Name];
                     if(src?.Thumbnail != null) return src.Thumbnail;
@@ -236,7 +236,7 @@ namespace Vista.Controls.Grids2.Cells
 
             string str = element.Name;
             if (element is ElementSource) { str = (element as ElementSource).Source; }
-            else if (element is ElementStill) { str = System.IO.Path.GetFileName((element as ElementStill).Still); }
+            else if (element is ElementStill) { str = System.IO.Path.GetFileName((element as ElementStill).FileName); }
             else if (element is ElementMixer) { str = string.Format("Mixer {0} & {1}", element.StartLayer + 1, element.StartLayer + 2); }
 
             return str;
