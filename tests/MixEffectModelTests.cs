@@ -19,29 +19,36 @@ namespace Tests
 			var sys = new SystemMgr();
 			sys.Post();
 			sys.AppInit();
-			var ps = new PixelSpace(-1, "Main", new Rectangle(0, 0, 1920, 1080));
-			sys.AddPixelSpace(ps);
+			try
+			{
+				var ps = new PixelSpace(-1, "Main", new Rectangle(0, 0, 1920, 1080));
+				sys.AddPixelSpace(ps);
 
-			var still = new BackgroundStill { Name = "Sky", FileName = "sky.png", PixelSpaceID = ps.ID };
-			int? id = sys.AddBackgroundContent(still, -1);
+				var still = new BackgroundStill { Name = "Sky", FileName = "sky.png", PixelSpaceID = ps.ID };
+				int? id = sys.AddBackgroundContent(still, -1);
 
-			Assert.NotNull(id);
-			Assert.Same(still, sys.GetBackgroundContent(id.Value));
-			Assert.Contains(sys.GetRegisterList(RegTypes.BackgroundContent).Values.Cast<Register>(), r => r.LookupID == id.Value && r.Name == "Sky");
-			MixEffect me = Assert.Single(sys.MixEffects, m => m.Type == MixEffectType.Background && m.BackgroundPixelSpaceId == ps.ID);
+				Assert.NotNull(id);
+				Assert.Same(still, sys.GetBackgroundContent(id.Value));
+				Assert.Contains(sys.GetRegisterList(RegTypes.BackgroundContent).Values.Cast<Register>(), r => r.LookupID == id.Value && r.Name == "Sky");
+				MixEffect me = Assert.Single(sys.MixEffects, m => m.Type == MixEffectType.Background && m.BackgroundPixelSpaceId == ps.ID);
 
-			sys.ApplyContentToMixEffect(me.ID, MixEffectBus.Top, still);
+				sys.ApplyContentToMixEffect(me.ID, MixEffectBus.Top, still);
 
-			var data = new DrawingData(sys);
-			Assert.Equal("Sky", data.GetBackgroundMixEffectForPixelSpace(ps.ID)?.TopContentName);
+				var data = new DrawingData(sys);
+				Assert.Equal("Sky", data.GetBackgroundMixEffectForPixelSpace(ps.ID)?.TopContentName);
 
-			// and through the packets the server broadcasts
-			var packets = new List<byte[]>();
-			Assert.True(data.ToPacketArray(1, true, null, packets, out int count, out int lastSize));
-			var received = new DrawingData();
-			for (int i = 0; i < count; i++)
-				received.FromByteArray(packets[i], 0, string.Empty);
-			Assert.Equal("Sky", received.GetBackgroundMixEffectForPixelSpace(ps.ID)?.TopContentName);
+				// and through the packets the server broadcasts
+				var packets = new List<byte[]>();
+				Assert.True(data.ToPacketArray(1, true, null, packets, out int count, out int lastSize));
+				var received = new DrawingData();
+				for (int i = 0; i < count; i++)
+					received.FromByteArray(packets[i], 0, string.Empty);
+				Assert.Equal("Sky", received.GetBackgroundMixEffectForPixelSpace(ps.ID)?.TopContentName);
+			}
+			finally
+			{
+				sys.Shutdown();
+			}
 		}
 	}
 }
