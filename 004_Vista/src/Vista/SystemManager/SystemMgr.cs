@@ -7527,6 +7527,10 @@ namespace Vista.SystemManager
 												{
 													this.RemoveFunctionKey(lookupID);
 												}
+												else if (regType == RegTypes.BackgroundContent)
+												{
+													this.RemoveBackgroundContent(lookupID);
+												}
 												else
 												{
 													// An unsupported type aborts with false partway
