@@ -6,6 +6,7 @@ using System.Windows.Forms.Integration;
 using System.Collections.Generic;
 
 using Vista.Drawing;
+using CDS.Drawing;
 using Vista.Diagnostics;
 
 using Telerik.WinControls.UI;
@@ -167,7 +168,7 @@ namespace Vista.Controls.PropertyPanels
 				cbType.SelectedValue = current?.Absolute;
 				cbClockSource.SelectedValue = current?.ClockSourceId;
 				chkCustomColorDefined.Checked = current?.HasCustomColor ?? false;
-				btnRegisterColor.Value = (current?.CustomColor ?? Vista.Drawing.Color.LightBlue).ToDrawingColor();
+				btnRegisterColor.Value = (current?.CustomColor ?? CDS.Drawing.Color.LightBlue).ToDrawingColor();
 				var commandKeys = smc?.GetCommandKeys(smc.CurrentAccessType);
 				_commandKeyListEditorViewModel.Update(commandKeys, current);
 				// The key list is shown only for keys with IsMultiple set.
@@ -201,7 +202,7 @@ namespace Vista.Controls.PropertyPanels
 					if (reg.LookupID == current.ID)
 					{
 						reg.Name = txtName.Text;
-						smc.SetRegister(smc.CurrentAccessType, RegTypes.CommandKeys, reg.ID, reg);
+						smc.SetRegister(smc.CurrentAccessType, RegTypes.CmdKey, reg.RegisterID, reg, RegisterSetOptions.Overwrite);
 					}
 				}
 			}
@@ -497,7 +498,7 @@ namespace Vista.Controls.PropertyPanels
 		/// </summary>
 		private void btnRegisterColor_Validated(object sender, EventArgs e)
 		{
-			if(Vista.Drawing.Color.TryParse(btnRegisterColor.ColorBoxElement.Text, out Vista.Drawing.Color c))
+			if(CDS.Drawing.Color.TryParse(btnRegisterColor.ColorBoxElement.Text, out CDS.Drawing.Color c))
 				btnRegisterColor.Value = c.ToDrawingColor();
 		}
 	}

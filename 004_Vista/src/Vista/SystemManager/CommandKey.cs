@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Vista.SystemManager
 {
@@ -41,6 +42,8 @@ namespace Vista.SystemManager
 		private bool isMultiple;
 		private bool hasCustomColor;
 		private CDS.Drawing.Color customColor = CDS.Drawing.Color.LightBlue;
+		private int clockSourceId = -1;
+		private List<int> scriptIds = new List<int>();
 		#endregion
 
 		#region Properties
@@ -116,6 +119,24 @@ namespace Vista.SystemManager
 		{
 			get { return customColor; }
 			set { customColor = value; }
+		}
+
+		/// <summary>
+		/// Port of the machine control whose time code clocks the key's script, or -1 for none.
+		/// </summary>
+		public int ClockSourceId
+		{
+			get { return clockSourceId; }
+			set { clockSourceId = value; }
+		}
+
+		/// <summary>
+		/// For a key of several scripts (IsMultiple), the scripts it runs, in order.
+		/// </summary>
+		public List<int> ScriptIds
+		{
+			get { return scriptIds; }
+			set { scriptIds = value; }
 		}
 
 		/// <summary>

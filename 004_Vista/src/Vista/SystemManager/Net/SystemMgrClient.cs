@@ -224,6 +224,15 @@ namespace Vista.SystemManager.Net
                 RemoteScriptModified(this, scriptID);
             }
         }
+
+        /// <summary>
+        /// Announces that a script on the server changed (as a change read back from the server
+        /// would), for example after its command key was edited here.
+        /// </summary>
+        public void FireRemoteScriptModified(int scriptID)
+        {
+            OnRemoteScriptModified(scriptID);
+        }
         #endregion
 
         // ---- members that stood in SystemMgrClient.2.cs ----
@@ -4682,6 +4691,22 @@ namespace Vista.SystemManager.Net
 		/// </summary>
 		public void AddFunctionKey(AccessType t, FunctionKey key) {
 			AddFunctionKey(t, key == null ? -1 : key.ID, key);
+		}
+
+		public virtual CommandKey GetCommandKey(AccessType t, int id) {
+			trace("SMC call to GetCommandKey", TracingLevel.Information, this);
+			// As GetFunctionKey: a failed or missing remote link falls back to the local key.
+			if (t == AccessType.Remote || t == AccessType.Both) {
+				if (IsConnected == true) {
+					try {
+						return this.remoteSystemMgr.GetCommandKey(id);
+					}
+					catch {
+						trace("Exception in GetCommandKey", TracingLevel.Warning, this);
+					}
+				}
+			}
+			return this.localSystemMgr.GetCommandKey(id);
 		}
 
 		public virtual FunctionKey GetFunctionKey(AccessType t, int id) {
