@@ -28,6 +28,11 @@ namespace Vista.Controls
             this.selectedLayers = new List<int>(selectedLayers ?? Array.Empty<int>());
         }
 
+        public LayerSelectionInfo(IEnumerable<int> selectedLayers)
+            : this(selectedLayers == null ? null : new List<int>(selectedLayers).ToArray())
+        {
+        }
+
         public List<int> SelectedLayers
         {
             get { return selectedLayers; }

@@ -116,7 +116,7 @@ public partial class DisplaySimulator : UserControl, INotifyPropertyChanged, IDr
     }
     private void UserOptions_PropertyChanged(object? sender, PropertyChangedEventArgs e)
     {
-        if (e.PropertyName == nameof(UserGlobalPreferences.ShowOutputOverlays))
+        if (e.PropertyName == nameof(UserOptions.ShowOutputOverlays))
             resetSimulatorDisplayItemList();
     }
     private void DisplaySimulator_DataContextChanged(object? sender, DependencyPropertyChangedEventArgs e)

@@ -26,6 +26,7 @@ using Vista.SystemManager.Net;
 using Vista.SystemManager;
 using Common = FenvoRix;
 using SD = System.Drawing;
+using Color = System.Drawing.Color;
 
 namespace Vista.Controls.DisplaySimulator
     {
@@ -198,7 +199,7 @@ namespace Vista.Controls.DisplaySimulator
             // Slave layers follow the change across views only when the user setting asks for it.
             this.smc.BumpWindows(smc.CurrentAccessType, this.selectedLayers, new LayerResizeOptions()
                 {
-                AutoLinkSlaveLayersMode = GlobalSettings.User.AutoLinkSlaveLayers?SlaveLayerLinkingMode.CrossView:SlaveLayerLinkingMode.None,
+                AutoLinkSlaveLayers = GlobalSettings.User.AutoLinkSlaveLayers,
                 Bus = bus,
                 HResize = step,
                 UpdateElements = true,
@@ -233,7 +234,7 @@ namespace Vista.Controls.DisplaySimulator
 
             var options = new LayerRepositionOptions()
                 {
-                AutoLinkSlaveLayersMode = GlobalSettings.User.AutoLinkSlaveLayers?SlaveLayerLinkingMode.CrossView:SlaveLayerLinkingMode.None,
+                AutoLinkSlaveLayers = GlobalSettings.User.AutoLinkSlaveLayers,
                 UpdateElements = true,
                 Bus = bus
                 };
@@ -242,7 +243,7 @@ namespace Vista.Controls.DisplaySimulator
             options.VOffset = vStep;
             // Relative, so the step is added to each layer's current position rather than
             // replacing it.
-            options.OffsetType = LayerOffsetType.Relative;
+            options.OffsetType = LayerOffsetType.RelativeCoordiates;
 
             this.smc.BumpWindows(smc.CurrentAccessType, this.selectedLayers, options);
             }
@@ -654,7 +655,7 @@ namespace Vista.Controls.DisplaySimulator
                         return;
 
                     // Passed by ref, so the name sent below is the one EnsureImageAtServer leaves.
-                    smc.EnsureImageAtServer(ref fileName, true); // client doesn't have access to the file system on the server, upload it to the server.
+                    smc.EnsureStillAtServer(ref fileName); // client doesn't have access to the file system on the server, upload it to the server.
 
                     if(buffer == BackgroundImageBuffer.Current)
                         this.smc.LoadBackgroundImage(smc.CurrentAccessType, pixelSpaceID, fileName);
@@ -737,7 +738,7 @@ namespace Vista.Controls.DisplaySimulator
                         // anything else. Grid sizing comes from the user's grid align settings.
                         this.smc.ApplyLayerAlignment(smc.CurrentAccessType, new LayerAlignmentOptions()
                             {
-                                AutoLinkSlaveLayersMode = GlobalSettings.User.AutoLinkSlaveLayers?SlaveLayerLinkingMode.CrossView:SlaveLayerLinkingMode.None,
+                                AutoLinkSlaveLayers = GlobalSettings.User.AutoLinkSlaveLayers,
                                 AlignEffect = (AlignmentEffect)param,
                                 LayerIDs = this.selectedLayers,
                                 Duration = this.viewModel.Duration,
@@ -869,12 +870,12 @@ namespace Vista.Controls.DisplaySimulator
                             dlg.StartPosition = FormStartPosition.CenterParent;
                             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                                 {
-                                var treatment = new Treatment(kf.KeyFrame);
+                                var treatment = new Treatment(kf.KeyFrame.SourceObject);
                                 // The id is set before the dialog values are applied and the
                                 // treatment is sent.
                                 treatment.ID = -1;
                                 dlg.ApplyToTreatment(treatment);
-                                smc.AddTreatment(smc.CurrentAccessType, treatment);
+                                smc.AddTreatment(smc.CurrentAccessType, treatment.ID, treatment);
                                 }
                             }
                         });
@@ -896,7 +897,7 @@ namespace Vista.Controls.DisplaySimulator
                         if(param is int)
                             {
                             viewModel.AddUndoStep();
-                            smc.ApplyRegister(smc.CurrentAccessType, RegTypes.ApplyTreatment, (int)param, getMixerBus(null), true, this.selectedLayers.ToArray());
+                            smc.ApplyRegister(smc.CurrentAccessType, RegTypes.Treat, (int)param, getMixerBus(null), true, this.selectedLayers.ToArray());
                             }
                         });
 

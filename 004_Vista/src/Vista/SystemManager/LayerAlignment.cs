@@ -349,7 +349,8 @@ namespace Vista.SystemManager
 						else
 						{
 							layer.ApplyKeyFrame(keyFrame, options.UpdateElements);
-							createSlaveLayers(options.Bus, options.LayerIDs);
+							if (options.AutoLinkSlaveLayers)
+								createSlaveLayers(options.Bus, options.LayerIDs);
 						}
 					}
 				}

@@ -111,6 +111,12 @@ namespace Vista.SystemManager
         }
 
         /// <summary>
+        /// Whether slave layers are linked again to the aligned layers; on unless a caller turns it
+        /// off.
+        /// </summary>
+        public bool AutoLinkSlaveLayers { get; set; } = true;
+
+        /// <summary>
         /// Whether to update the elements, or the layer store.
         /// </summary>
         public bool UpdateElements

@@ -143,6 +143,16 @@ namespace Vista.SystemManager.Net.Bindable
             this.LastCue = copyFrom.LastCue;
             this.Source = copyFrom.Source;
             this.LoadedStill = copyFrom.LoadedStill;
+            // The frame and the lock have no setters here; they are taken as they are and
+            // announced with the properties read from them.
+            BaseObject.FrameConfig = copyFrom.FrameConfig;
+            BaseObject.IsLocked = copyFrom.IsLocked;
+            BaseObject.IsBackground = copyFrom.IsBackground;
+            OnPropertyChanged("HardwareType");
+            OnPropertyChanged("FrameAOR");
+            OnPropertyChanged("IsLocked");
+            OnPropertyChanged("IsVisible");
+            OnPropertyChanged("IsDrawingApplicable");
             // Dual-layer mode depends on StereoMode, the active size and LoadedStill. Those are
             // all assigned above, so it has to be worked out again only after the last of them is
             // set. Setting HActive, VActive and StereoMode above already triggers a recompute, but
@@ -747,5 +757,35 @@ namespace Vista.SystemManager.Net.Bindable
             }
         }
         #endregion
+            /// <summary>The hardware of the frame the layer is on.</summary>
+        public HardwareType HardwareType
+        {
+            get { return BaseObject.HardwareType; }
+        }
+
+        /// <summary>The area of the frame the layer is on, in VI pixels.</summary>
+        public Rectangle FrameAOR
+        {
+            get { return BaseObject.FrameConfig == null ? Rectangle.Empty : BaseObject.FrameConfig.FrameAOR; }
+        }
+
+        public Boolean IsLocked
+        {
+            get { return BaseObject.IsLocked; }
+        }
+
+        /// <summary>Shown at all: not fully transparent.</summary>
+        public Boolean IsVisible
+        {
+            get { return BaseObject.IsVisible; }
+        }
+
+        /// <summary>
+        /// Border, shadow and title are drawn for every layer but the pixel space backgrounds.
+        /// </summary>
+        public Boolean IsDrawingApplicable
+        {
+            get { return !BaseObject.IsBackground; }
+        }
     }
 }

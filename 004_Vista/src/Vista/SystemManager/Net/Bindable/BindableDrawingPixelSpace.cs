@@ -95,5 +95,24 @@ namespace Vista.SystemManager.Net.Bindable
                 }
             }
         }
+            private MixerBus bus = MixerBus.Program;
+
+        /// <summary>
+        /// The bus this pixel space is shown on; set by whoever lays the pixel spaces out for a
+        /// bus (BindableDrawingData).
+        /// </summary>
+        [Category("General")]
+        public MixerBus Bus
+        {
+            get { return bus; }
+            set
+            {
+                if (bus != value)
+                {
+                    bus = value;
+                    OnPropertyChanged("Bus");
+                }
+            }
+        }
     }
 }
