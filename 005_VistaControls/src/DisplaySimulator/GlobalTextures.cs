@@ -215,7 +215,7 @@ namespace Vista.Controls.DisplaySimulator
                         // Fetching from the system manager is tried only when connected with Read
                         // access. On failure the name is marked unavailable and dropped from the
                         // queue, so later requests return null until forceReload is used.
-                        if (!SMC.IsConnected || SMC.CurrentAccessType != Net.AccessType.Read || !SMC.GetFile(loadInfo.FileName, loadInfo.FileName, null))
+                        if (!SMC.IsConnected || SMC.CurrentAccessType != AccessType.Read || !SMC.GetFile(loadInfo.FileName, loadInfo.FileName, null))
                         {
                             lock (unavailableFilesLock)
                             {

@@ -44,6 +44,32 @@ namespace Vista.IO
         }
 
         /// <summary>
+        /// True when the file exists and can be opened for reading now, that is no writer holds it
+        /// shut.
+        /// </summary>
+        public static bool IsFileReadable(string file)
+        {
+            if (string.IsNullOrEmpty(file) || !File.Exists(file))
+                return false;
+
+            try
+            {
+                using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    return true;
+                }
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Creates a new empty folder under the temp path and returns its path.
         /// </summary>
         public static string CreateTempDirectory()

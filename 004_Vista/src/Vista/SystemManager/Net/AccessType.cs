@@ -17,6 +17,11 @@ namespace Vista.SystemManager.Net
         /// The local system manager acting as the master frame, which panels treat as Local access.
         /// A value of its own, so that Local keeps its name; no client is set to it here.
         /// </summary>
-        LocalMaster = 8
+        LocalMaster = 8,
+        /// <summary>
+        /// A client that only reads from the connected server; the simulator then fetches the
+        /// textures it lacks from the server. A value of its own; no client is set to it here.
+        /// </summary>
+        Read = 16
     }
 }
