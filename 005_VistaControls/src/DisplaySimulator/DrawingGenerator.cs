@@ -9,19 +9,19 @@ using System.Windows.Media.Effects;
 using System.Windows.Shapes;
 using Vista.SystemManager;
 using CDSDrawing = CDS.Drawing;
-using DrawingHelper = Vista.Drawing.Extensions.DrawingHelper;
+using DrawingHelper = CDS.Drawing.Extensions.DrawingHelper;
 using WriteableBitmap = System.Windows.Media.Imaging.WriteableBitmap;
 
-using DrawingData = Vista.SystemManager.DrawingData;
-using Point = Vista.Drawing.Point;
-using Size = Vista.Drawing.Size;
-using SizeI = Vista.Drawing.SizeI;
-using Rectangle = Vista.Drawing.Rectangle;
+using DrawingData = CDS.Drawing.DrawingData;
+using Point = CDS.Drawing.Point;
+using Size = CDS.Drawing.Size;
+using SizeI = CDS.Drawing.SizeI;
+using Rectangle = CDS.Drawing.Rectangle;
 using Bitmap = System.Drawing.Bitmap;
 using PixelFormat = System.Drawing.Imaging.PixelFormat;
 using WPFImage = System.Windows.Controls.Image;
 using Path = System.Windows.Shapes.Path;
-using Stretch = Vista.Drawing.Stretch;
+using Stretch = CDS.Drawing.Stretch;
 
 namespace Vista.Controls.DisplaySimulator;
 

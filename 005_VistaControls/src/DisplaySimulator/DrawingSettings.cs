@@ -4,10 +4,13 @@ using Vista.Drawing;
 
 using Geometry = System.Windows.Media.Geometry;
 using Brush = System.Windows.Media.Brush;
-using Stretch = Vista.Drawing.Stretch;
-using Point = Vista.Drawing.Point;
-using Size2d = Vista.Drawing.Size;
-using Color = Vista.Drawing.Color;
+using Stretch = CDS.Drawing.Stretch;
+using Point = CDS.Drawing.Point;
+using Size2d = CDS.Drawing.Size;
+using Color = CDS.Drawing.Color;
+using Side = CDS.Drawing.Side;
+using TextSize = CDS.Drawing.TextSize;
+using TextPosition = CDS.Drawing.TextPosition;
 
 
 namespace Vista.Controls.DisplaySimulator

@@ -4,7 +4,7 @@ namespace Vista.Controls.DisplaySimulator
 {
 	public interface IDrawingGenerator
 	{
-		Vista.SystemManager.DrawingData GenerateData(DrawingSettings settings);
+		CDS.Drawing.DrawingData GenerateData(DrawingSettings settings);
 
 		/// <summary>
 		/// Size and Point here are WPF types from System.Windows, not System.Drawing.
