@@ -106,6 +106,8 @@ namespace FenvoRix
         VF_1920x1080_60,
         VF_2048x1200_60,
         VF_2560x1600_60,
-        VF_1680x1050_60
+        VF_1680x1050_60,
+        // 3840x2160 at 60 Hz, the format new sources start from.
+        Smart4K60
     }
 }

@@ -94,6 +94,12 @@ namespace FenvoRix
         public InputConnector Connector { get; set; }
         public InputSyncType SyncType { get; set; }
         public ColorSpace ColorSpace { get; set; }
+        /// <summary>Chroma subsampling of the signal.</summary>
+        public Chroma Chroma { get; set; }
+        /// <summary>High dynamic range transfer of the signal.</summary>
+        public HdrMode HDR { get; set; }
+        public ColorRange ColorRange { get; set; }
+        public BitDepth BitDepth { get; set; }
         public AutoSyncMode AutoSync { get; set; }
         public bool UseAlternateInputSyncronizationMethod { get; set; }
         public int ClockPhase { get; set; }
@@ -198,6 +204,10 @@ namespace FenvoRix
             Connector = source.Connector;
             SyncType = source.SyncType;
             ColorSpace = source.ColorSpace;
+            Chroma = source.Chroma;
+            HDR = source.HDR;
+            ColorRange = source.ColorRange;
+            BitDepth = source.BitDepth;
             AutoSync = source.AutoSync;
             UseAlternateInputSyncronizationMethod = source.UseAlternateInputSyncronizationMethod;
             ClockPhase = source.ClockPhase;

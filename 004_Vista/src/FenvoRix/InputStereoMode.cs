@@ -12,6 +12,10 @@ namespace FenvoRix
       ActiveRight,
       Interleaved,
       TwoDimensional,
-      Global
+      Global,
+      // Frame-packed stereo formats of one input carrying both eyes.
+      FrameSequential,
+      SideBySide,
+      TopBottom
    }
 }

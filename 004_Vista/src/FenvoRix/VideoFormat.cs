@@ -344,6 +344,7 @@ namespace FenvoRix
 			Add(VideoFormatType.VF_2048x1200_60, "2048x1200(60)", 2048,1200, 60f, 2208, 1235, 0f, 0f, ColorSpace.RGB, 1.7066f);
             Add(VideoFormatType.VF_2560x1600_60, "2560x1600(60)", 2560, 1600, 60f, 2720, 1646, 0f, 0f, ColorSpace.RGB, 1.6f);
             Add(VideoFormatType.VF_1680x1050_60, "1680x1050(60)", 1680, 1050, 60f, 2240, 1089, 0f, 0f, ColorSpace.RGB, 1.6f);
+            Add(VideoFormatType.Smart4K60, "3840x2160(60)", 3840, 2160, 60f, 4400, 2250, 0f, 0f, ColorSpace.RGB, 1.777f);
 
         }
 

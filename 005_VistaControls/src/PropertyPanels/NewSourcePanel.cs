@@ -10,6 +10,7 @@ using Vista.Extensions;
 using Janus.Windows.ExplorerBar;
 using Vista.Net;
 using InputStereoMode = FenvoRix.InputStereoMode;
+using StereoMode = Vista.Controls.PropertyPanels.CommonControls.StereoMode;
 using RouterData = Vista.Peripherals.Routers.RouterData;
 using Source = FenvoRix.Source;
 using FenvoRix;
@@ -57,7 +58,7 @@ namespace Vista.Controls.PropertyPanels
 
         private int layerID = -1;
         private bool _isVirtual;
-        private MixerBus bus = MixerBus.IASrc;
+        private MixerBus bus = MixerBus.Preview;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -68,7 +69,7 @@ namespace Vista.Controls.PropertyPanels
         public NewSourcePanel()
         {
             InitializeComponent();
-            foreach (ConnectorType v in Enum.GetValues(typeof (ConnectorType)))
+            foreach (InputConnector v in Enum.GetValues(typeof (InputConnector)))
                 cbConnectorType.Items.Add(
                     new Telerik.WinControls.UI.RadListDataItem(v.GetDescription(), v));
 
@@ -112,7 +113,7 @@ namespace Vista.Controls.PropertyPanels
         /// </summary>
         private string generateUniqueName()
         {
-            SourceList sources = smc.GetSources(smc.CurrentAccessType);
+            SourceSortedList sources = smc.GetSources(smc.CurrentAccessType);
 
             string srcName = txtName.Text.Length > 0 ? txtName.Text : "Source 1";
             bool found;
@@ -121,7 +122,7 @@ namespace Vista.Controls.PropertyPanels
             do
             {
                 found = false;
-                foreach (string s in sources.IDs)
+                foreach (string s in sources.Keys)
                 {
                     if (string.Compare(srcName, s, true) == 0)
                     {
@@ -449,7 +450,7 @@ namespace Vista.Controls.PropertyPanels
         private bool ensureUniqueName()
         {
             string source = txtName.Text;
-            SourceList sources = smc.GetSources(smc.CurrentAccessType);
+            SourceSortedList sources = smc.GetSources(smc.CurrentAccessType);
             foreach (Source s in sources)
             {
                 if (string.Compare(s.Name, source, true) == 0)
@@ -496,7 +497,7 @@ namespace Vista.Controls.PropertyPanels
                     // the first input. Otherwise the input stays where it is.
                     if (dd != null && cbRouter.CurrentRouter?.RouterType == "Internal_Crosspoint")
                     {
-                        Net.DrawingDataRouter drouter = dd.GetRouter(cbRouter.CurrentRouterID + 1);
+                        DrawingDataRouter drouter = dd.GetRouter(cbRouter.CurrentRouterID + 1);
                         if (drouter?.RouterType == "Internal_Crosspoint")
                         {
                             cbRouter.CurrentRouterID = drouter.ID;
@@ -534,11 +535,12 @@ namespace Vista.Controls.PropertyPanels
             // as 4.
             s.RouterInput = (int)udRouterInput.Value - 1;
 
-            ConnectorType t = (ConnectorType)cbConnectorType.SelectedValue;
+            InputConnector t = (InputConnector)cbConnectorType.SelectedValue;
 
             // Every source gets its own copy of the Smart4K60 factory format, converted for the
             // selected connector type and renamed to match the source.
-            InputConfig inputConfig = factoryFormats[VideoFormatType.Smart4K60].ToInputConfig(t);
+            InputConfig inputConfig = factoryFormats.InputConfigFromFormat(VideoFormatType.Smart4K60);
+            inputConfig.Connector = t;
             inputConfig.Name = s.Name;
 
             InputConfigSortedList configCollection =
@@ -550,10 +552,10 @@ namespace Vista.Controls.PropertyPanels
             // are left untouched.
             if (GlobalSettings.License.StereoScopic)
             {
-                s.StereoRouterID = _stereoModeControl.RouterID;
+                s.StereoSyncRouterID = _stereoModeControl.RouterID;
                 // The stereo control holds a 1-based input, so it is shifted the same way as the
                 // main input.
-                s.StereoRouterInput = _stereoModeControl.RouterInput - 1;
+                s.StereoSyncRouterInput = _stereoModeControl.RouterInput - 1;
 
                 switch (_stereoModeControl.StereoMode)
                 {
@@ -575,16 +577,16 @@ namespace Vista.Controls.PropertyPanels
 
             // The config is added before the source, so its Id is read afterwards and copied into
             // InputConfigID.
-            configCollection.AddNewID(inputConfig);
+            configCollection.Add(-1, inputConfig);
             smc.AddInputConfig(smc.CurrentAccessType, inputConfig);
             s.InputConfigID = inputConfig.ID;
 
-            Register r = new Register(RegTypes.InputSetInfo, -1, s.Name);
+            Register r = new Register(RegTypes.Source, -1, s.Name);
             // Each add takes the next register slot. OnInfoBaseChanged resets the counter from the
             // info object's index, or to 0 when there is none.
-            smc.SetRegister(smc.CurrentAccessType, RegTypes.InputSetInfo, registerId++, r, RegisterSetOptions.None);
+            smc.SetRegister(smc.CurrentAccessType, RegTypes.Source, registerId++, r, RegisterSetOptions.Overwrite);
 
-            smc.AddSource(smc.CurrentAccessType, s, true);
+            smc.AddSource(smc.CurrentAccessType, s);
 
             return s;
         }
@@ -600,14 +602,14 @@ namespace Vista.Controls.PropertyPanels
             cbConnectorType.SelectedValue = masterFrame.Connector;
             // Stereo options are shown only when the drawing uses a stereo mode and the license
             // allows stereoscopic sources.
-            stereoOptionsExplorerBarGroup.Visible = smc.DrawingData.StereoMode != StereoMode.None && GlobalSettings.License.StereoScopic;
+            stereoOptionsExplorerBarGroup.Visible = smc.DrawingData.StereoMode != PixelSpaceStereoMode.Off && GlobalSettings.License.StereoScopic;
         }
 
         public void OnDataObjectChanged(DataObjectChangedEventArgs e)
         {
 
             // Controls refresh only on complete data changes, not on partial ones.
-            if (e.ChangeTypes == DataObjectChangedEventArgs.ChangeType.Complete)
+            if (e.ChangeTypes == DataTypes.All)
             {
                 UpdateControlsState();
             }

@@ -58,6 +58,14 @@ namespace Vista.SystemManager
         // This dictionary that holds the pixel space ID and the pixel space ID of the additional frame that block transfer needs per stereo mode
         public SortedList<int, int> StereoPixelSpaceIDs = new SortedList<int,int>();
 
+        /// <summary>
+        /// The drawing's stereo mode: Stereo once any pixel space has a stereo partner, else Off.
+        /// </summary>
+        public PixelSpaceStereoMode StereoMode
+        {
+            get { return StereoPixelSpaceIDs.Count > 0 ? PixelSpaceStereoMode.Stereo : PixelSpaceStereoMode.Off; }
+        }
+
         // Key frame data
         public SortedList<int, DrawingKeyFrame> DrawingKeyFrames = new SortedList<int, DrawingKeyFrame>();
         public SortedList<int, DrawingKeyFrame> PreviewDrawingKeyFrames = new SortedList<int, DrawingKeyFrame>();

@@ -2147,7 +2147,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                 // The connector list holds one item per ConnectorType value, with the enum
                 // description as text and the enum value as the item value, so SelectedValue can
                 // be set straight from a config.
-                foreach (ConnectorType typ in Enum.GetValues(typeof(ConnectorType)))
+                foreach (InputConnector typ in Enum.GetValues(typeof(InputConnector)))
                 {
                     cbConnector.Items.Add(new RadListDataItem(typ.GetDescription(), typ));
                 }
@@ -2672,7 +2672,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                 udKeyBlueWindow.Value = current.KeyBlueWindow;
                 // The key colour is set on the picker and on the RGB spin editors. Both can be set
                 // here without feedback because editing is true.
-                bnKeyColor.SelectedColor = current.KeyColor.ToDrawingColor();
+                bnKeyColor.SelectedColor = current.KeyColor;
                 udKeyRed.Value = current.KeyColor.R;
                 udKeyGreen.Value = current.KeyColor.G;
                 udKeyBlue.Value = current.KeyColor.B;
@@ -2725,13 +2725,13 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         {
             // No selection or a wrong value type falls back to Normal, which hides both key
             // panels.
-            var mode = cbKeyMode.SelectedValue.CastOrDefault(KeyerMode.Normal);
-            if (mode == KeyerMode.ChromaKey)
+            var mode = cbKeyMode.SelectedValue.CastOrDefault(KeyerMode.Off);
+            if (mode == KeyerMode.Color)
             {
                 pnlColorKey.Visible = true;
                 pnlLumaKey.Visible = false;
             }
-            else if (mode == KeyerMode.LumaKey)
+            else if (mode == KeyerMode.Luma)
             {
                 pnlColorKey.Visible = false;
                 pnlLumaKey.Visible = true;
@@ -2762,7 +2762,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                 config.ID = current.ID;
                 config.Name = txtName.Text;
                 // DVI is the fallback when no connector is selected.
-                config.Connector = cbConnector.SelectedValue.CastOrDefault(ConnectorType.DVI);
+                config.Connector = cbConnector.SelectedValue.CastOrDefault(InputConnector.DVI);
                 config.Gamma = (float)udGamma.Value;
                 config.Levels = new ColorLevelsData
                 {
@@ -2772,13 +2772,13 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                     Saturation = (float)udSaturation.Value
                 };
 
-                config.KeyerMode = cbKeyMode.SelectedValue.CastOrDefault(KeyerMode.Normal); ;
+                config.KeyerMode = cbKeyMode.SelectedValue.CastOrDefault(KeyerMode.Off); ;
                 config.KeyRedWindow = (Byte)udKeyRedWindow.Value;
                 config.KeyGreenWindow = (Byte)udKeyGreenWindow.Value;
                 config.KeyBlueWindow = (Byte)udKeyBlueWindow.Value;
                 // The key colour is taken from the RGB spin editors, not the picker. The two are
                 // kept in sync in OnEditComplete.
-                config.KeyColor = Vista.Drawing.Color.FromArgb((Int32)udKeyRed.Value, (Int32)udKeyGreen.Value, (Int32)udKeyBlue.Value);
+                config.KeyColor = System.Drawing.Color.FromArgb((Int32)udKeyRed.Value, (Int32)udKeyGreen.Value, (Int32)udKeyBlue.Value);
 
                 // Keyer gains are read from the sliders, while crop values are read from the spin
                 // editors. Both are kept equal by the sync handlers.
@@ -2936,16 +2936,16 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 
         private void Scroll_Step(object sender, ScrollButtonEventArgs e)
         {
-            var scrollButton = sender as ScrollButton;
+            var scrollButton = sender as Vista.Controls.Generic.ScrollButton;
             if (scrollButton != null && scrollButton.Tag != null)
             {
                 var location =
-                    (BlendEdgeLocation)
-                    Enum.Parse(typeof(BlendEdgeLocation), scrollButton.Tag.ToString(), true);
+                    (OutputEdge)
+                    Enum.Parse(typeof(OutputEdge), scrollButton.Tag.ToString(), true);
 
                 // Right edges move by the delta and all other edges by its negative, so the same
                 // scroll direction grows the raster on each side. Current must not be null here.
-                current.SetRasterSizePos(location, location == BlendEdgeLocation.Right ? e.Delta : -e.Delta);
+                current.SetRasterSizePos(location, location == OutputEdge.Right ? e.Delta : -e.Delta);
 
                 onInputConfigChanged(EventArgs.Empty);
             }
@@ -3014,7 +3014,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
             // controls.
             _smc.DataObjectChanged += (s, e) =>
             {
-                if (e.ChangeTypes == DataObjectProperties.All)
+                if (e.ChangeTypes == DataTypes.All)
                     UpdateControlsState();
             };
         }
@@ -3032,7 +3032,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                 cbConnector.SelectedValue = _smc.DrawingData.GetMasterFrameModelInfo().Connector;
                 // Stereo controls are shown only when the drawing data's stereo mode is on and the
                 // license allows stereoscopic use.
-                cbStereoMode.Visible = lblStereoMode.Visible = _smc.DrawingData.StereoMode != StereoMode.Off && GlobalSettings.License.StereoScopic;
+                cbStereoMode.Visible = lblStereoMode.Visible = _smc.DrawingData.StereoMode != PixelSpaceStereoMode.Off && GlobalSettings.License.StereoScopic;
 
                 colorLevelsPanel.Visible = df?.HasCapability(ModelCapability.ColorEffects) ?? false;
 

@@ -21,5 +21,13 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         /// Interleaved.
         /// </summary>
         Interleaved,
+        /// <summary>
+        /// Both eyes side by side in one input.
+        /// </summary>
+        SideBySide,
+        /// <summary>
+        /// Both eyes one above the other in one input.
+        /// </summary>
+        TopBottom,
     }
 }

@@ -57,6 +57,11 @@ namespace Vista.SystemManager.Net
         // Remote event handlers
         public event EventHandler RemoteAutoSyncComplete;
         public event DataObjectChangeHandler RemoteDataObjectChanged;
+        /// <summary>
+        /// The data object changes of the system manager the client works with now
+        /// (CurrentAccessType): the local ones for Local, the remote ones otherwise.
+        /// </summary>
+        public event DataObjectChangeHandler DataObjectChanged;
         public event EventHandler RemoteEffectComplete;
         public event EventHandler RemoteInputConfigLoaded;
         public event EventHandler RemoteOutputConfigLoaded;
@@ -144,6 +149,8 @@ namespace Vista.SystemManager.Net
             {
                 LocalDataObjectChanged(this, e);
             }
+            if (CurrentAccessType == AccessType.Local)
+                DataObjectChanged?.Invoke(this, e);
         }
 
         /// <summary>
@@ -185,6 +192,8 @@ namespace Vista.SystemManager.Net
             {
                 RemoteDataObjectChanged(this, e);
             }
+            if (CurrentAccessType != AccessType.Local)
+                DataObjectChanged?.Invoke(this, e);
         }
 
         protected virtual void OnRemoteDrawingUpdate(DrawingData data)
@@ -7651,6 +7660,14 @@ namespace Vista.SystemManager.Net
             // Falls back to the local hardware type whenever the remote is not selected, not
             // connected, or throws. Even a Local request lands here.
             return localSystemMgr.HardwareType;
+        }
+
+        /// <summary>
+        /// Whether the server of the given access runs without hardware (HardwareType.Virtual).
+        /// </summary>
+        public bool IsVirtualServer(AccessType t)
+        {
+            return GetHardwareType(t) == HardwareType.Virtual;
         }
 
         /// <summary>
