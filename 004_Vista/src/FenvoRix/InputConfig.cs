@@ -251,10 +251,12 @@ namespace FenvoRix
             CropOffsetBottom = source.CropOffsetBottom;
         }
 
-        public object Clone()
+        public InputConfig Clone()
         {
             return new InputConfig(this);
         }
+
+        object ICloneable.Clone() => Clone();
 
         /// <summary>
         /// Moves one edge of the captured raster by delta pixels (lines for top and bottom);

@@ -65,12 +65,14 @@ namespace FenvoRix
         /// <summary>
         /// Cloning goes through CopyFrom, so the clone holds exactly the fields copied there.
         /// </summary>
-        public object Clone()
+        public Source Clone()
         {
             Source clonedSource = new Source();
             clonedSource.CopyFrom(this);
             return clonedSource;
         }
+
+        object ICloneable.Clone() => Clone();
 
         /// <summary>
         /// Does nothing for null. Strings are immutable, so sharing them between copies cannot leak

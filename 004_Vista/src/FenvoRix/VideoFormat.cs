@@ -113,6 +113,32 @@ namespace FenvoRix
         #endregion
 
         /// <summary>
+        /// An input config with this format's timing, as VideoFormatSortedList.InputConfigFromFormat
+        /// builds it (ID -1, hold-off the part of the total left after active and delay), on the
+        /// given connector.
+        /// </summary>
+        public InputConfig ToInputConfig(InputConnector connector)
+        {
+            InputConfig config = new InputConfig();
+            config.AspectRatio = AspectRatio;
+            config.ColorSpace = Colorspace;
+            config.HActive = HActive;
+            config.HDelay = HDelay;
+            config.HTotal = HTotal;
+            config.ID = -1;
+            config.Interlaced = Interlaced;
+            config.Name = Name;
+            config.VActive = VActive;
+            config.VDelay = VDelay;
+            config.VerticalFreq = VerticalFreq;
+            config.VTotal = VTotal;
+            config.VHoldOff = VTotal - VActive - (int)VDelay;
+            config.HHoldOff = HTotal - HActive - (int)HDelay;
+            config.Connector = connector;
+            return config;
+        }
+
+        /// <summary>
         /// Returns the string representation of this instance.
         /// </summary>
         /// <returns>

@@ -1,7 +1,7 @@
 using FenvoRix;
 using Vista.Controls.PropertyPanels.CommonControls;
 
-namespace Vista.Controls.Extensions
+namespace Vista.Extensions
 {
     /// <summary>
     /// The stereo mode an input config's InputStereoMode shows as in the stereo mode lists.

@@ -808,7 +808,7 @@ namespace Vista.Controls.PropertyPanels
             }
             // A still image or a missing input config falls back to the key frame's aspect ratio
             // and Independent stereo; otherwise the input config decides both.
-            keyFrameEditor.PushToControls(kf.KeyFrame, (kf.IsStillLoaded || (currentInput == null)) ? kf.AspectRatio : currentInput.AspectRatio, e.GetPixelSpace(kf.PixelSpaceID), (kf.IsStillLoaded || (currentInput == null)) ? InputStereoMode.Independent : currentInput.StereoMode);
+            keyFrameEditor.PushToControls(kf.KeyFrame, (kf.IsStillLoaded || (currentInput == null)) ? kf.AspectRatio : currentInput.AspectRatio, e.GetPixelSpace(kf.PixelSpaceID), (kf.IsStillLoaded || (currentInput == null)) ? InputStereoMode.Off : currentInput.StereoMode);
             inputConfigControl.UpdateInputStatus(kf.InputConnectionDetected);
         }
 
@@ -948,7 +948,7 @@ namespace Vista.Controls.PropertyPanels
                 {
                     BorderShadowPanel.Visible = true;
                     KeyFramePanel.Visible = true;
-                    ModelInfoBase frameModel = GetFrameModelInfoForCurrentLayer();
+                    ModelInfo frameModel = GetFrameModelInfoForCurrentLayer();
                     if (frameModel.HasCapability(ModelCapability.BitmapTestPattern))
                     {
                         testPattern.SetBitmapTPG();
@@ -1103,7 +1103,7 @@ namespace Vista.Controls.PropertyPanels
                     case "GenerateStereoSyncWhenMissing":
                     case "StereoElevation":
                         // Stereo rows need both a stereo drawing mode and a stereoscopic license.
-                        item.Visible = smc.DrawingData.StereoMode != default(StereoMode) && GlobalSettings.License.StereoScopic;
+                        item.Visible = smc.DrawingData.StereoMode != PixelSpaceStereoMode.Off && GlobalSettings.License.StereoScopic;
                         break;
                     case "Levels":
                         item.Visible = frame?.HasCapability(ModelCapability.Levels) ?? false;
@@ -1199,10 +1199,10 @@ namespace Vista.Controls.PropertyPanels
                 // A new config is added only when the stereo mode crosses to or from Independent;
                 // any other change is applied to the layer in place. Example: Independent to a
                 // stereo mode adds, while one stereo mode to another applies.
-                bool assignNewConfig = (currentInput?.StereoMode == InputStereoMode.Independent)
-                    && (newInput?.StereoMode != InputStereoMode.Independent)
-                    || (currentInput?.StereoMode != InputStereoMode.Independent
-                        && newInput?.StereoMode == InputStereoMode.Independent);
+                bool assignNewConfig = (currentInput?.StereoMode == InputStereoMode.Off)
+                    && (newInput?.StereoMode != InputStereoMode.Off)
+                    || (currentInput?.StereoMode != InputStereoMode.Off
+                        && newInput?.StereoMode == InputStereoMode.Off);
 
                 currentInput = newInput;
                 if ((currentInput != null) && (InputConfigID != -1))
@@ -1258,7 +1258,7 @@ namespace Vista.Controls.PropertyPanels
                     if (string.Compare(afterEditName, beforeEditName, true) != 0)
                     {
                         // verify there are no source name collisions
-                        SourceList sources = smc.GetSources(smc.CurrentAccessType);
+                        SourceSortedList sources = smc.GetSources(smc.CurrentAccessType);
                         foreach (Source item in sources)
                         {
                             // if name does match
@@ -1424,7 +1424,7 @@ namespace Vista.Controls.PropertyPanels
         {
             if (smc == null || LayerID == -1)
                 return;
-            ConnectorType connectorType = currentInput?.Connector ?? ConnectorType.None;
+            InputConnector connectorType = currentInput?.Connector ?? InputConnector.Unknown;
             InputConfig newConfig = null;
             if (formatList.VesaFormatSelected)
             {
@@ -1477,7 +1477,7 @@ namespace Vista.Controls.PropertyPanels
             if (smc == null || LayerID == -1 || sourceEditor.Source.InputConfigID == -1)
                 return;
 
-            smc.SaveInputAsConfig(smc.CurrentAccessType, ActiveMixerBus, LayerID);
+            smc.SaveInputAsConfig(smc.CurrentAccessType, LayerID, InputConfigID);
             sourceEditor.UpdateInputConfigList();
             SaveRequired = false;
         }
@@ -1510,7 +1510,7 @@ namespace Vista.Controls.PropertyPanels
 
             SortedList configsList = new SortedList();
 
-            VideoFormatSortedList vidConfigs = smc.GetFactoryFormats();
+            VideoFormatSortedList vidConfigs = smc.GetFactoryFormats(smc.CurrentAccessType);
             if (vidConfigs != null)
             {
                 foreach (VideoFormat item in vidConfigs)
@@ -1737,7 +1737,7 @@ namespace Vista.Controls.PropertyPanels
             }
         }
 
-        private ModelInfoBase GetFrameModelInfoForCurrentLayer()
+        private ModelInfo GetFrameModelInfoForCurrentLayer()
         {
             var keyFrame = currentKeyframe;
             // A missing key frame or unknown model falls back to the HardwareModel.None info, so
@@ -1746,7 +1746,7 @@ namespace Vista.Controls.PropertyPanels
                    ModelInfoFactory.GetModelInfo(HardwareModel.None);
         }
 
-        private ModelInfoBase GetFrameModelInfoForCurrentInput()
+        private ModelInfo GetFrameModelInfoForCurrentInput()
         {
             var id = GetCurrentInputId();
             if (id > -1)

@@ -539,8 +539,7 @@ namespace Vista.Controls.PropertyPanels
 
             // Every source gets its own copy of the Smart4K60 factory format, converted for the
             // selected connector type and renamed to match the source.
-            InputConfig inputConfig = factoryFormats.InputConfigFromFormat(VideoFormatType.Smart4K60);
-            inputConfig.Connector = t;
+            InputConfig inputConfig = factoryFormats[VideoFormatType.Smart4K60].ToInputConfig(t);
             inputConfig.Name = s.Name;
 
             InputConfigSortedList configCollection =
