@@ -350,7 +350,7 @@ namespace Vista.Controls.PropertyPanels
             this.formatList.BackColor = Color.FromArgb(30, 30, 30);
             this.formatList.DisplayMode = FormatDisplayMode.FactoryFormats;
             this.formatList.Dock = DockStyle.Fill;
-            this.formatList.HardwareType = HardwareType.Unknown;
+            this.formatList.HardwareType = HardwareType.Virtual;
             this.formatList.IOType = FormatIOType.Input;
             this.formatList.Location = new Point(0, 0);
             this.formatList.Name = "formatList";
@@ -741,7 +741,7 @@ namespace Vista.Controls.PropertyPanels
                 RequestDataObjectChangedBasedOnAccessType();
         }
 
-        private void RequestDataObjectChangedBasedOnAccessType() => smc._localSystemMgr.PerformDataObjectChanged(DataTypes.DrawingData);
+        private void RequestDataObjectChangedBasedOnAccessType() => smc.localSystemMgr.PerformDataObjectChanged(DataTypes.Stills);
 
         #endregion Constructors
 
@@ -853,7 +853,7 @@ namespace Vista.Controls.PropertyPanels
                             // The source's config ID is cleared when it no longer names a known
                             // config, so later checks treat the source as having none and skip the
                             // per-layer comparison below.
-                            if ((configs == null) || !configs.ContainsID(currentSource.InputConfigID))
+                            if ((configs == null) || !configs.ContainsKey(currentSource.InputConfigID))
                                 InputConfigID = -1;
 
                             var maxSize = smc.GetInputMaxHActive(smc.CurrentAccessType, sourceName);
@@ -1552,19 +1552,19 @@ namespace Vista.Controls.PropertyPanels
             if (smc == null)
                 return;
 
-            bool isCurrentlyConfiguring = smc.IsConfiguringSource(smc.CurrentAccessType);
+            bool isCurrentlyConfiguring = smc.ConfigHelperIsInConfigMode(smc.CurrentAccessType);
             if (isCurrentlyConfiguring)
             {
-                smc.ExitSourceConfiguration(smc.CurrentAccessType);
+                smc.ConfigHelperExitConfigSource(smc.CurrentAccessType);
             }
             else
             {
                 // Config mode is a toggle: an active configuration session is ended; otherwise one
                 // is started for this source.
-                SourceConfigurationResult result = smc.ConfigureSource(smc.CurrentAccessType, GetSourceName());
-                if (!result.Success)
+                bool success = smc.ConfigHelperConfigSourceMode(smc.CurrentAccessType, GetSourceName(), out int configLayerID, out int configOutputID, out string details);
+                if (!success)
                 {
-                    string errMsg = "Failed to enter configuration mode.\r\n\r\nDetails:\r\n" + result.Details;
+                    string errMsg = "Failed to enter configuration mode.\r\n\r\nDetails:\r\n" + details;
                     SmartMessageBox.Show(this, errMsg, "Unable to configure", RememberQuestion.DontShowAgain, MessageBoxIcon.Warning, MessageBoxButtons.OK, "configModeError");
                 }
             }
@@ -1724,7 +1724,7 @@ namespace Vista.Controls.PropertyPanels
                     // Only internal crosspoint routers map a router input to an input ID; other
                     // routers give -1.
                     var router = drawingData.Routers[routerId];
-                    if (router?.IsInternalCrosspoint() ?? false)
+                    if (router?.IsX20InternalCrosspoint() ?? false)
                     {
                         var inputIds = drawingData.GetInputIDs(router.ControlLevel);
                         // The range check keeps an out-of-range router input from throwing and
@@ -1742,8 +1742,8 @@ namespace Vista.Controls.PropertyPanels
             var keyFrame = currentKeyframe;
             // A missing key frame or unknown model falls back to the HardwareModel.None info, so
             // callers never get null.
-            return (keyFrame == null ? null : ModelInfoFactory.GetModelInfo(keyFrame.FrameModel)) ??
-                   ModelInfoFactory.GetModelInfo(HardwareModel.None);
+            return (keyFrame == null ? null : SpyderModel.GetByEnum(keyFrame.FrameConfig.Model)) ??
+                   new ModelInfo(SpyderModels.Unknown, "None", 0, 0, 0);
         }
 
         private ModelInfo GetFrameModelInfoForCurrentInput()
@@ -1754,10 +1754,10 @@ namespace Vista.Controls.PropertyPanels
                 foreach (var frame in drawingData.Frames.Values)
                 {
                     if (drawingData.GetInputIDs(frame.FrameID).Contains(id))
-                        return ModelInfoFactory.GetModelInfo(frame.Model);
+                        return SpyderModel.GetByEnum(frame.Model);
                 }
             }
-            return ModelInfoFactory.GetModelInfo(HardwareModel.None);
+            return new ModelInfo(SpyderModels.Unknown, "None", 0, 0, 0);
         }
         #endregion Private Support Methods
 

@@ -26,6 +26,8 @@ namespace Vista.SystemManager
         public string WindowLabel = string.Empty;
         public string Source = string.Empty;
         public string LoadedStill = string.Empty;
+        /// <summary>True while a still, not a source, is loaded on the layer.</summary>
+        public bool IsStillLoaded => !string.IsNullOrEmpty(LoadedStill);
         public int SourceRouterID = -1;
         public int SourceRouterInput = -1;
         public int InputConfigID = -1;
