@@ -6,6 +6,8 @@ namespace FenvoRix
    public enum MixerBus
    {
       Preview,
-      Program
+      Program,
+      // No bus: no layer is selected.
+      Unknown
    }
 }

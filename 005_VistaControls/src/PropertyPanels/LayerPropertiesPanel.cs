@@ -122,7 +122,7 @@ namespace Vista.Controls.PropertyPanels
                     return info.Bus;
                 else if ((currentSource != null) &&
                     (currentSource.Name == drawingData?.ConfigSource))
-                    return drawingData.ConfigBus;
+                    return MixerBus.Program;
                 return MixerBus.Unknown;
             }
         }
