@@ -1391,7 +1391,7 @@ namespace Vista.Controls.PropertyPanels
                         src.Thumbnail = Path.GetFileName(file);
                         sourceEditor.Source = src;
                         setSourceFromControls();
-                        smc.SyncFile(smc.ImageFolder, smc.ImageFolder, file);
+                        smc.EnsureStillAtServer(ref file);
                         smc.AddStillRegister(smc.CurrentAccessType, file);
                     }
                 });
@@ -1592,7 +1592,7 @@ namespace Vista.Controls.PropertyPanels
                     }
                     // Wait for ALL sub systems to recieve data object changed event. (500ms is a guess)
                     Thread.Sleep(500);
-                    smc.SyncFile(smc.ImageFolder, smc.ImageFolder, fileName);
+                    smc.EnsureStillAtServer(ref fileName);
                     if (currentSource != null && sourceEditor.Source != null &&
                         (File.Exists(fileName) || smc.GetFile(fileName, fileName)))
                     {

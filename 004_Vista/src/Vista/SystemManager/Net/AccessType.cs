@@ -17,6 +17,11 @@ namespace Vista.SystemManager.Net
         /// The local system manager acting as the master frame, which panels treat as Local access.
         /// A value of its own, so that Local keeps its name; no client is set to it here.
         /// </summary>
-        LocalMaster = 8
+        LocalMaster = 8,
+        /// <summary>
+        /// A client driven over GPI, which keeps no captured files of its own. No client is set to
+        /// it here.
+        /// </summary>
+        Gpi = 16
     }
 }

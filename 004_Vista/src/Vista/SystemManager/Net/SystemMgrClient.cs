@@ -2195,6 +2195,31 @@ namespace Vista.SystemManager.Net
             return true;
         }
 
+        /// <summary>
+        /// Captures the thumbnail of the layer as the overload without a bus does (a layer's
+        /// capture is taken by its ID on either bus); false when the remote manager threw.
+        /// </summary>
+        public bool CaptureLayerToThumbnail(AccessType t, MixerBus bus, int layerID, string fileName)
+        {
+            trace("SMC Call to 'CaptureLayerToThumbnail'.", TracingLevel.Information, this);
+            if (t == AccessType.Both || t == AccessType.Remote)
+            {
+                if (IsConnected)
+                    try
+                    {
+                        remoteSystemMgr.CaptureLayerToThumbnail(layerID, fileName);
+                    }
+                    catch
+                    {
+                        trace("SMC Exception in 'CaptureLayerToThumbnail' to Remote System Mgr", TracingLevel.Error, this);
+                        return false;
+                    }
+            }
+            if (t == AccessType.Both || t == AccessType.Local)
+                localSystemMgr.CaptureLayerToThumbnail(layerID, fileName);
+            return true;
+        }
+
         public void CaptureLayerToThumbnail(AccessType t, int layerID, string fileName)
         {
             trace("SMC Call to 'CaptureLayerToThumbnail'.", TracingLevel.Information, this);
@@ -6312,6 +6337,20 @@ namespace Vista.SystemManager.Net
         #endregion
 
         // ---- members that stood in SystemMgrClient.8.cs ----
+        /// <summary>
+        /// Gives the still file a Still register entry, named by its file name, unless one exists.
+        /// </summary>
+        public void AddStillRegister(AccessType t, string fileName)
+        {
+            SortedList list = GetRegisterList(t, RegTypes.Still);
+            if (list == null)
+                return;
+            string fileOnly = Path.GetFileName(fileName);
+            if (list.Values.Cast<Register>().Any(r => string.Compare(fileOnly, r.Name, true) == 0))
+                return;
+            SetRegister(t, RegTypes.Still, -1, new Register(RegTypes.Still, -1, fileOnly), RegisterSetOptions.Insert);
+        }
+
         /// <summary>
         /// Makes sure the named still is in the local image folder, has a Still register entry, and
         /// is on the server with the same modified time. On success the ref argument is set to the
