@@ -118,7 +118,7 @@ namespace Vista.Controls.PropertyPanels
             }
             catch (Exception e)
             {
-                TraceQueue.Trace("Exception encountered while showing property panel: " + e.Message, TracingLevel.Alert, this);
+                TraceQueue.Trace("Exception encountered while showing property panel: " + e.Message, TracingLevel.Warning, this);
             }
         }
 
@@ -188,7 +188,7 @@ namespace Vista.Controls.PropertyPanels
             // Each call builds, starts and caches a panel, so the first real selection of these
             // types reuses it.
             getPropertyPanel(new LayerSelectionInfo(0)); 
-            getPropertyPanel(new ScriptElementBaseInfo(-1, new ElementBase(ElementType.StipeElement)));
+            getPropertyPanel(new ScriptElementBaseInfo(-1, new ElementSource()));
             getPropertyPanel(new ServerConnectionInfo());
         }
 
@@ -440,7 +440,7 @@ namespace Vista.Controls.PropertyPanels
             }
             catch (Exception e)
             {
-                TraceQueue.Trace("Exception shutting down panel: " + e.Message, TracingLevel.Alert, this);
+                TraceQueue.Trace("Exception shutting down panel: " + e.Message, TracingLevel.Warning, this);
             }
         }
 
@@ -870,7 +870,7 @@ namespace Vista.Controls.PropertyPanels
             }
             catch (System.Exception ex)
             {
-                TraceQueue.Trace("Exception navigating forward: " + ex.Message, TracingLevel.Alert, this);
+                TraceQueue.Trace("Exception navigating forward: " + ex.Message, TracingLevel.Warning, this);
             }
             finally
             {
@@ -894,7 +894,7 @@ namespace Vista.Controls.PropertyPanels
             }
             catch (System.Exception ex)
             {
-                TraceQueue.Trace("Exception navigating back: " + ex.Message, TracingLevel.Alert, this);
+                TraceQueue.Trace("Exception navigating back: " + ex.Message, TracingLevel.Warning, this);
             }
             finally
             {
@@ -1016,7 +1016,7 @@ namespace Vista.Controls.PropertyPanels
             // Forwarded only when the panel on view implements the input-config consumer
             // interface.
             IControlInputConfigEventConsumer consumer = this.ForegroundPanel as IControlInputConfigEventConsumer;
-            if (consumer != null) consumer.OnAutoSyncComplete(layerID);
+            if (consumer != null) consumer.OnInputConfigApplied(layerID);
         }
         
         public void OnInputConfigApplied(int layerID)
