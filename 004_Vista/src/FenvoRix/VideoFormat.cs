@@ -113,6 +113,32 @@ namespace FenvoRix
         #endregion
 
         /// <summary>
+        /// An input config with this format's timing, as VideoFormatSortedList.InputConfigFromFormat
+        /// builds it (ID -1, hold-off the part of the total left after active and delay), on the
+        /// given connector.
+        /// </summary>
+        public InputConfig ToInputConfig(InputConnector connector)
+        {
+            InputConfig config = new InputConfig();
+            config.AspectRatio = AspectRatio;
+            config.ColorSpace = Colorspace;
+            config.HActive = HActive;
+            config.HDelay = HDelay;
+            config.HTotal = HTotal;
+            config.ID = -1;
+            config.Interlaced = Interlaced;
+            config.Name = Name;
+            config.VActive = VActive;
+            config.VDelay = VDelay;
+            config.VerticalFreq = VerticalFreq;
+            config.VTotal = VTotal;
+            config.VHoldOff = VTotal - VActive - (int)VDelay;
+            config.HHoldOff = HTotal - HActive - (int)HDelay;
+            config.Connector = connector;
+            return config;
+        }
+
+        /// <summary>
         /// Returns the string representation of this instance.
         /// </summary>
         /// <returns>
@@ -344,6 +370,7 @@ namespace FenvoRix
 			Add(VideoFormatType.VF_2048x1200_60, "2048x1200(60)", 2048,1200, 60f, 2208, 1235, 0f, 0f, ColorSpace.RGB, 1.7066f);
             Add(VideoFormatType.VF_2560x1600_60, "2560x1600(60)", 2560, 1600, 60f, 2720, 1646, 0f, 0f, ColorSpace.RGB, 1.6f);
             Add(VideoFormatType.VF_1680x1050_60, "1680x1050(60)", 1680, 1050, 60f, 2240, 1089, 0f, 0f, ColorSpace.RGB, 1.6f);
+            Add(VideoFormatType.Smart4K60, "3840x2160(60)", 3840, 2160, 60f, 4400, 2250, 0f, 0f, ColorSpace.RGB, 1.777f);
 
         }
 

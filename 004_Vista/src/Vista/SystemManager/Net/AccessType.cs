@@ -22,6 +22,11 @@ namespace Vista.SystemManager.Net
         /// A client that only reads from the connected server; the simulator then fetches the
         /// textures it lacks from the server. A value of its own; no client is set to it here.
         /// </summary>
-        Read = 16
+        Read = 16,
+        /// <summary>
+        /// A client driven over GPI, which keeps no captured files of its own. No client is set to
+        /// it here.
+        /// </summary>
+        Gpi = 32
     }
 }
