@@ -49,7 +49,7 @@ public class TestPatternControl : UserControl
     IEnumerable<TestPatternType> _supportedHardwareTPG;
 
     private TestPatternGenerator _tpGenerator = new TestPatternGenerator();
-    private TestPattern _tp = new TestPattern();  // the test pattern displayed with the selected values
+    private FenvoRix.TestPatterns.TestPattern _tp = new FenvoRix.TestPatterns.TestPattern();  // the test pattern displayed with the selected values
     /// <summary>
     /// While true, the control's event handlers return early. This flag must be set around any
     /// change the code makes to the controls or lists itself.

@@ -1,0 +1,48 @@
+
+
+namespace FenvoRix.TestPatterns
+{
+    /// <summary>
+    /// The values of one test pattern that TestPatternGenerator draws. Setting Type brings the
+    /// overlays and colours back to that type's defaults.
+    /// </summary>
+    public class TestPattern
+    {
+        private TestPatternType type;
+
+        public TestPattern()
+        {
+            Type = TestPatternType.Main;
+        }
+
+        public TestPatternType Type
+        {
+            get { return type; }
+            set
+            {
+                type = value;
+                setDefaults();
+            }
+        }
+
+        public bool IsOutlineEnabled { get; set; }
+        public bool IsXEnabled { get; set; }
+        public bool IsCenterCircleEnabled { get; set; }
+        public bool IsCirclesEnabled { get; set; }
+        public bool IsGridEnabled { get; set; }
+        public Color BackgroundColor { get; set; }
+        public Color ForegroundColor { get; set; }
+
+        private void setDefaults()
+        {
+            bool main = type == TestPatternType.Main;
+            IsOutlineEnabled = main || type == TestPatternType.Crosshatch;
+            IsGridEnabled = main || type == TestPatternType.Crosshatch;
+            IsXEnabled = main;
+            IsCenterCircleEnabled = main;
+            IsCirclesEnabled = main;
+            BackgroundColor = type == TestPatternType.Color ? Color.White : Color.Black;
+            ForegroundColor = Color.White;
+        }
+    }
+}
