@@ -371,6 +371,15 @@ namespace FenvoRix
 
         public bool LockFrontPanelOnStartup { get; set; }
 
+        /// <summary>True once a frame password has been chosen (or left off) by an operator.</summary>
+        public bool IsSecurityConfigured { get; set; }
+
+        /// <summary>When set, clients must give the frame password before connecting.</summary>
+        public bool IsAuthenticationEnabled { get; set; }
+
+        /// <summary>Base64 salt and salted SHA-256 hash of the frame password, "salt:hash"; empty when none.</summary>
+        public string PasswordHash { get; set; }
+
         public bool UseUserConfigsForAutoSyncLookups { get; set; }
 
         public bool UserDiagnosticMonitoringEnabled { get; set; }

@@ -49,9 +49,17 @@ namespace FenvoRix
 		}
 
 		/// <summary>
+		/// Gets the Major.Minor.Build version; its text is "Major.Minor.Build".
+		/// </summary>
+		public static Version GetLocalVersion()
+		{
+			return new Version(LocalMajor, LocalMinor, LocalBuild);
+		}
+
+		/// <summary>
 		/// Gets the "Major.Minor.Build" version.
 		/// </summary>
-		public static string GetLocalVersion()
+		public static string GetLocalVersionText()
 		{
 			return string.Format("{0}.{1}.{2}",LocalMajor, LocalMinor,LocalBuild);
 		}

@@ -183,7 +183,7 @@ namespace Vista.Controls.PropertyPanels
             {
                 string serverIP = string.Empty;
 
-                if (smc != null && smc.CurrentAccessType != Net.AccessType.None && smc.IsConnected)
+                if (smc != null && smc.CurrentAccessType != AccessType.None && smc.IsConnected)
                     serverIP = smc.RemotingClient.CurrentServerIP;
 
                 CurrentServer = serverIP;
@@ -462,7 +462,7 @@ namespace Vista.Controls.PropertyPanels
         /// Creates and shows the SecuritySettingsView dialog. If the dialog is successful
         /// in saving changes SetSecuritySettings() is raised on the SystemManager.
         /// </summary>
-        private bool ShowSecuritySettingsView(Vista.SystemManager.ISystemManager rsm, bool isConfigured, bool isEnabled)
+        private bool ShowSecuritySettingsView(Vista.SystemManager.SystemMgr rsm, bool isConfigured, bool isEnabled)
         {
             var ssv = new SecuritySettingsView(isConfigured, isEnabled);
             bool retry = true;
@@ -648,7 +648,7 @@ namespace Vista.Controls.PropertyPanels
             updateServerList();
         }
 
-        private void smc_ServerListChanged()
+        private void smc_ServerListChanged(object sender, EventArgs e)
         {
             updateServerList();
         }

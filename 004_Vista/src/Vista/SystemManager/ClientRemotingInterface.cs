@@ -909,6 +909,12 @@ namespace Vista.SystemManager
             return null;
         }
 
+        /// <summary>The server listed at the address, or null when none is.</summary>
+        public RemotedSystemManager GetServer(string address)
+        {
+            return (RemotedSystemManager)this.ServerList[address];
+        }
+
         public RemotedSystemManager GetRemotedSystemManager(IPAddress address)
         {
             if(this.ServerList.Contains(address.ToString()))

@@ -61,6 +61,12 @@ namespace Vista.SystemManager
         public ushort Data = new ushort();
         public byte[] StatusData;
         public ushort SecurityCode = 254;
+
+        /// <summary>The version the server announced, as Major.Minor.Build.</summary>
+        public Version Version { get { return new Version(VersionMajor, VersionMinor, VersionBuild); } }
+
+        /// <summary>The frame's name, asked of the server while connected; null otherwise.</summary>
+        public string Name { get { return (Active && sys != null) ? sys.FrameName : null; } }
         #endregion //Public Data
 
         #region Private Data

@@ -41,6 +41,21 @@ namespace Vista.SystemManager.Net
 
 
         /// <summary>
+        /// Initializes the FrameConfigurationUtility to a remoting client alone, for callers that
+        /// have no SystemMgrClient; it answers as the SystemMgrClient constructor's does.
+        /// </summary>
+        public FrameConfigurationUtility( ClientRemotingInterface remoting )
+        {
+            this.remoting = remoting;
+        }
+
+        ClientRemotingInterface remoting;   //  Set by the remoting-client constructor
+
+        /// <summary>The remoting client of smc, else the one given alone.</summary>
+        ClientRemotingInterface remotingClient => smc != null ? smc.RemotingClient : remoting;
+
+
+        /// <summary>
         /// Returns a string array of all Master and Slave frames available.
         /// </summary>
         /// <returns>String array containing IPAddresses of all active Master and Slave servers found</returns>
@@ -50,9 +65,9 @@ namespace Vista.SystemManager.Net
             // SortedList key order, so the result is not sorted as a whole.
             var frames = new ArrayList();
 
-            if( smc != null && smc.RemotingClient != null )
+            if( remotingClient != null )
             {
-                SortedList servers = smc.RemotingClient.ServerList;
+                SortedList servers = remotingClient.ServerList;
                 for( int i = 0; i < servers.Count; i++ )
                 {
                     string key = servers.GetKey( i ).ToString();
@@ -62,7 +77,7 @@ namespace Vista.SystemManager.Net
                         frames.Add( key );
                 }
 
-                SortedList slaves = smc.RemotingClient.SlaveList;
+                SortedList slaves = remotingClient.SlaveList;
                 if( slaves != null )
                 {
                     for( int i = 0; i < slaves.Count; i++ )
@@ -99,7 +114,7 @@ namespace Vista.SystemManager.Net
             // Only the smc path is allowed here. A utility built with a ServerListManager always
             // throws at this point, even though GetFrameVersion could answer through the list
             // manager.
-            if( smc == null || smc.RemotingClient == null )
+            if( remotingClient == null )
             {
                 throw new NullReferenceException( "SystemMgrClient has not been initialized." );
             }
@@ -155,9 +170,9 @@ namespace Vista.SystemManager.Net
         /// </summary>
         public string GetServerApplicationPath( IPAddress frameIP )
         {
-            if( smc != null && smc.RemotingClient != null )
+            if( remotingClient != null )
             {
-                SortedList servers = smc.RemotingClient.ServerList;
+                SortedList servers = remotingClient.ServerList;
                 if( servers != null )
                 {
                     for( int i = 0; i < servers.Count; i++ )
@@ -194,9 +209,9 @@ namespace Vista.SystemManager.Net
 
         public HardwareType GetHardwareType( IPAddress frameIP )
         {
-            if( smc != null && smc.RemotingClient != null )
+            if( remotingClient != null )
             {
-                SortedList servers = smc.RemotingClient.ServerList;
+                SortedList servers = remotingClient.ServerList;
                 if( servers != null )
                 {
                     for( int i = 0; i < servers.Count; i++ )
@@ -209,7 +224,7 @@ namespace Vista.SystemManager.Net
                     }
                 }
 
-                SortedList slaves = smc.RemotingClient.SlaveList;
+                SortedList slaves = remotingClient.SlaveList;
                 if( slaves != null )
                 {
                     for( int i = 0; i < slaves.Count; i++ )
@@ -247,9 +262,9 @@ namespace Vista.SystemManager.Net
             // Lookup order is ServerList, then SlaveList, then the list manager. The all-zero
             // result only happens when no source exists at all. When a source exists but the frame
             // is missing from it, this throws instead.
-            if( smc != null && smc.RemotingClient != null )
+            if( remotingClient != null )
             {
-                SortedList servers = smc.RemotingClient.ServerList;
+                SortedList servers = remotingClient.ServerList;
                 if( servers != null )
                 {
                     for( int i = 0; i < servers.Count; i++ )
@@ -265,7 +280,7 @@ namespace Vista.SystemManager.Net
                     }
                 }
 
-                SortedList slaves = smc.RemotingClient.SlaveList;
+                SortedList slaves = remotingClient.SlaveList;
                 if( slaves != null )
                 {
                     for( int i = 0; i < slaves.Count; i++ )
@@ -423,7 +438,7 @@ namespace Vista.SystemManager.Net
                 if( updateState.RestartWhenComplete )
                 {
                     //  Determine if we should wait for this frame to restart (through the sys mgr client)
-                    if( smc != null && smc.RemotingClient != null )
+                    if( remotingClient != null )
                     {
                         // The 30 second pause gives the restarting frame time to drop out of the
                         // server list before polling begins. Otherwise a stale entry could match
@@ -435,7 +450,7 @@ namespace Vista.SystemManager.Net
 
 
                         string serverIPStr = serverIP.ToString( );
-                        ClientRemotingInterface remoting = smc.RemotingClient;
+                        ClientRemotingInterface remoting = remotingClient;
 
 
                         //  Don't wait longer than 1 hour for frame to respond

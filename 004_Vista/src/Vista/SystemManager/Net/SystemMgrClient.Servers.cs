@@ -1,0 +1,20 @@
+using System.Net;
+using FenvoRix;
+
+namespace Vista.SystemManager.Net
+{
+    public partial class SystemMgrClient
+    {
+        /// <summary>The name of the frame at the address, or null when it is not among the active servers.</summary>
+        public string GetFrameName(IPAddress address)
+        {
+            return clientRemotingInterface?.GetSystemMgrRef(address)?.FrameName;
+        }
+
+        /// <summary>True when the server reached through t runs without hardware (HardwareType.Virtual).</summary>
+        public bool IsVirtualServer(AccessType t)
+        {
+            return GetHardwareType(t) == HardwareType.Virtual;
+        }
+    }
+}
