@@ -1,5 +1,4 @@
 using System.Net;
-using FenvoRix;
 
 namespace Vista.SystemManager.Net
 {
@@ -9,12 +8,6 @@ namespace Vista.SystemManager.Net
         public string GetFrameName(IPAddress address)
         {
             return clientRemotingInterface?.GetSystemMgrRef(address)?.FrameName;
-        }
-
-        /// <summary>True when the server reached through t runs without hardware (HardwareType.Virtual).</summary>
-        public bool IsVirtualServer(AccessType t)
-        {
-            return GetHardwareType(t) == HardwareType.Virtual;
         }
     }
 }

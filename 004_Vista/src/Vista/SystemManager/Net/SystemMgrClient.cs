@@ -7654,6 +7654,14 @@ namespace Vista.SystemManager.Net
         }
 
         /// <summary>
+        /// Whether the server of the given access runs without hardware (HardwareType.Virtual).
+        /// </summary>
+        public bool IsVirtualServer(AccessType t)
+        {
+            return GetHardwareType(t) == HardwareType.Virtual;
+        }
+
+        /// <summary>
         /// Gets the text from the LCD.
         /// </summary>
         public List<string> GetLCDDisplayText(IPAddress frameIP)
