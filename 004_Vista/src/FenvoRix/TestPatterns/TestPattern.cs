@@ -15,6 +15,19 @@ namespace FenvoRix.TestPatterns
             Type = TestPatternType.Main;
         }
 
+        /// <summary>The pattern a client sent, with its own colours and overlays.</summary>
+        public TestPattern(TestPatternData data)
+        {
+            Type = data.Type.ToTestPatternType();
+            IsOutlineEnabled = data.IsOutlineEnabled;
+            IsXEnabled = data.IsXEnabled;
+            IsCenterCircleEnabled = data.IsCenterCircleEnabled;
+            IsCirclesEnabled = data.IsCirclesEnabled;
+            IsGridEnabled = data.IsGridEnabled;
+            BackgroundColor = new Color(data.BackgroundColor);
+            ForegroundColor = new Color(data.ForegroundColor);
+        }
+
         public TestPatternType Type
         {
             get { return type; }

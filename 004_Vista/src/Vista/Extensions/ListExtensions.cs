@@ -332,7 +332,7 @@ namespace Vista.Extensions
 
             //remove them from the end first  (don't iterate, it will cause collection changed exception)
             if (indicies != null && indicies.Length > 0)
-                foreach (int index in indicies.Reverse())
+                foreach (int index in Enumerable.Reverse(indicies))
                     targetList.RemoveAt(index);
         }
     }

@@ -1,7 +1,6 @@
 using System;
-using FenvoRix;
 
-namespace Vista.Controls.Extensions
+namespace FenvoRix
 {
     /// <summary>
     /// Skia drawing of the newer test pattern model (FenvoRix.TestPatterns.TestPattern) for
