@@ -54,7 +54,7 @@ namespace Vista.Controls.PropertyPanels
          try
          {
 
-            if ( ( e.ChangeTypes & DataObjectChangedEventInfo.DataObjectChangeTypes.PixelSpaceChanged ) > 0 )
+            if ( ( e.ChangeTypes & DataTypes.PixelSpaces ) > 0 )
             {
                FenvoRix.PixelSpace updated = smc.GetPixelSpace(smc.CurrentAccessType, infoObject.ID);
                // A null result or a value equal to the cached copy leaves the controls untouched,
@@ -65,14 +65,14 @@ namespace Vista.Controls.PropertyPanels
                // The stereoscopic toggle is shown only when the license allows it and the system
                // stereo mode is not off; either condition alone hides it.
                bool enableStereoscopic = GlobalSettings.License.StereoScopic &&
-                  ((smc.GetStereoMode(smc.CurrentAccessType) != StereoModeEnum.StereoOff));
+                  ((smc.GetStereoMode(smc.CurrentAccessType) != PixelSpaceStereoMode.Off));
                lblStereoscopic.Visible = enableStereoscopic;
                tbStereoscopic.Visible = enableStereoscopic;
 
 
                // A clone is kept so later edits to current cannot alter the object returned by the
                // system manager.
-               current = updated.Clone();
+               current = (FenvoRix.PixelSpace)updated.Clone();
 
                // Titling and Test Pattern only available if model is Master (not passive slave)
                bool roleMasterOrActive = smc.DrawingData.GetMasterFrameModelInfo().HasCapability(FenvoRix.ModelCapability.Master);
@@ -126,8 +126,8 @@ namespace Vista.Controls.PropertyPanels
             cbTitleLocation.SelectedValue = current.LayerTitleLocation;
             cbTitlePosition.SelectedValue = current.LayerTitlePosition;
             cbTitleSize.SelectedValue = current.LayerTitleSize;
-            btnTitleBackground.Value = current.LayerTitleBackground.ToDrawingColor();
-            btnTitleForeground.Value = current.LayerTitleForeground.ToDrawingColor();
+            btnTitleBackground.Value = current.LayerTitleBackground;
+            btnTitleForeground.Value = current.LayerTitleForeground;
 
             String title = $"PixelSpace (ID: {current.ID})";
             this.PixelSpacePanel.HeaderText = title;
@@ -158,7 +158,7 @@ namespace Vista.Controls.PropertyPanels
             Editing = true;
 
             // Get the current PixelSpace of the selected item
-            FenvoRix.PixelSpace val = current.Clone();
+            FenvoRix.PixelSpace val = (FenvoRix.PixelSpace)current.Clone();
             // Edits go to a clone first so current stays unchanged if any conversion below throws.
             val.Name = txtName.Text;
             // The spin editors are capped at 65535, so these casts always fit in an int.
