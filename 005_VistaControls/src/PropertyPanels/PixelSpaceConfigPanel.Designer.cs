@@ -513,6 +513,9 @@ namespace Vista.Controls.PropertyPanels
          this.testPattern2.Padding = new System.Windows.Forms.Padding(0, 6, 0, 0);
          this.testPattern2.Size = new System.Drawing.Size(243, 426);
          this.testPattern2.TabIndex = 0;
+         this.testPattern2.LoadTestPattern += this.loadTestPattern;
+         this.testPattern2.ClearTestPattern += this.clearTestPattern;
+         this.testPattern2.SaveTestPattern += this.saveTestPattern;
          // 
          // PixelSpacePanel
          // 
