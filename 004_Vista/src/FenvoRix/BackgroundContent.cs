@@ -7,11 +7,15 @@ namespace FenvoRix
     /// live source (BackgroundSource). ID is its own; PixelSpaceID is the pixel space it belongs to.
     /// </summary>
     [Serializable]
-    public abstract class BackgroundContent
+    public abstract class BackgroundContent : IVideoContent
     {
         public int ID = -1;
         public string Name = string.Empty;
         public string Thumbnail = string.Empty;
         public int PixelSpaceID = -1;
+
+        string IVideoContent.Name => Name;
+
+        string IVideoContent.Thumbnail => Thumbnail;
     }
 }

@@ -10,6 +10,6 @@ namespace FenvoRix
     [Serializable]
     public class BackgroundSource : BackgroundContent
     {
-        public SortedList<int, BackgroundInput> BackgroundInputs = new SortedList<int, BackgroundInput>();
+        public SortedList<int, BackgroundSourceInput> BackgroundInputs = new SortedList<int, BackgroundSourceInput>();
     }
 }

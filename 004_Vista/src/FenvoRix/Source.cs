@@ -8,7 +8,7 @@ namespace FenvoRix
     /// has to be added to CopyFrom and Equals to take part in cloning and comparison.
     /// </summary>
     [Serializable]
-    public class Source : ICloneable
+    public class Source : ICloneable, IVideoContent
     {
         #region fields
 
@@ -27,6 +27,10 @@ namespace FenvoRix
         public int StereoAlternateRouterInput = -1;
         public string LinearKeySource = string.Empty;
         #endregion
+
+        string IVideoContent.Name => Name;
+
+        string IVideoContent.Thumbnail => Thumbnail;
 
         /// <summary>
         /// A source with no router whose RouterInput names the layer it is wired to.

@@ -1031,7 +1031,7 @@ namespace Vista.Controls.PropertyPanels
                 sourceSelectionGrid.Items.Add(new SelectionGridItem() 
                 {
                     Name = drawingData.GetSpyderSInputChannelName(inputID),
-                    Bounds = input.DisplayRect.ToDrawingRectangle(),
+                    Bounds = input.DisplayRect,
                     Tag = input
                 });
             }
@@ -1079,7 +1079,7 @@ namespace Vista.Controls.PropertyPanels
                 {
                     txtSourceName.Text = source.Name;
                     txtThumbnail.Text = source.Thumbnail;
-                    lblSourcePixelSpaceID.Text = $"{drawingData.GetPixelSpace(source.PixelSpaceID)?.DisplayName} (ID: {source.PixelSpaceID})";
+                    lblSourcePixelSpaceID.Text = $"{drawingData.GetPixelSpace(source.PixelSpaceID)?.Name} (ID: {source.PixelSpaceID})";
                     SetSourceSelectionGrid(source);
 
                     // update input resolution label
@@ -1107,7 +1107,7 @@ namespace Vista.Controls.PropertyPanels
                 else if(currentContent is BackgroundStill still)
                 {
                     txtStillName.Text = still.Name;
-                    lblStillPixelSpaceID.Text = $"{drawingData.GetPixelSpace(still.PixelSpaceID)?.DisplayName} (ID: {still.PixelSpaceID})";
+                    lblStillPixelSpaceID.Text = $"{drawingData.GetPixelSpace(still.PixelSpaceID)?.Name} (ID: {still.PixelSpaceID})";
                     // Shows the thumbnail if set, otherwise the still's own file.
                     await stillPreviewImage.LoadImageAsync(smc, still.Thumbnail ?? still.FileName);
                 }

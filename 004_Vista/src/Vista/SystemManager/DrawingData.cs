@@ -1137,6 +1137,24 @@ namespace Vista.SystemManager
         }
 
         /// <summary>
+        /// Gets the name of a system-wide input ID (see GetInputIDs): the ID of its frame and its
+        /// number on that frame from 1, as "frame-input"; an ID no frame has is named by itself.
+        /// </summary>
+        public string GetSpyderSInputChannelName(int inputID)
+        {
+            int firstInputID = 0;
+            foreach (DrawingFrame frame in this.Frames.Values)
+            {
+                DrawingDataRouter router = this.Routers.FirstOrDefault(r => r.IsX20InternalCrosspoint() && r.ControlLevel == frame.FrameID);
+                int inputCount = router == null ? 0 : router.Inputs;
+                if (inputID >= firstInputID && inputID < firstInputID + inputCount)
+                    return frame.FrameID + "-" + (inputID - firstInputID + 1);
+                firstInputID += inputCount;
+            }
+            return inputID.ToString();
+        }
+
+        /// <summary>
         /// Gets the background mix effect of the pixel space.
         /// </summary>
         /// <returns>null if the pixel space has no background mix effect</returns>
@@ -1715,9 +1733,13 @@ namespace Vista.SystemManager
                 byte meFlags = Stream[index++];
                 me.TopIsFrozen = (meFlags & 0x01) != 0;
                 me.BottomIsFrozen = (meFlags & 0x02) != 0;
+                me.TopSupportsFreeze = (meFlags & 0x04) != 0;
+                me.BottomSupportsFreeze = (meFlags & 0x08) != 0;
                 me.Name = getString(Stream, ref index);
                 me.TopContentName = getString(Stream, ref index);
                 me.BottomContentName = getString(Stream, ref index);
+                me.TopContentThumbnail = getString(Stream, ref index);
+                me.BottomContentThumbnail = getString(Stream, ref index);
                 this.MixEffects[me.ID] = me;
             }
         }
@@ -2388,8 +2410,10 @@ namespace Vista.SystemManager
                     byte meFlags = 0x00;
                     if (me.TopIsFrozen) meFlags |= 0x01;
                     if (me.BottomIsFrozen) meFlags |= 0x02;
+                    if (me.TopSupportsFreeze) meFlags |= 0x04;
+                    if (me.BottomSupportsFreeze) meFlags |= 0x08;
                     this.txBuffer[index++] = meFlags;
-                    this.addString(this.txBuffer, ref index, me.Name, me.TopContentName, me.BottomContentName);
+                    this.addString(this.txBuffer, ref index, me.Name, me.TopContentName, me.BottomContentName, me.TopContentThumbnail, me.BottomContentThumbnail);
                 }
 
                 this.lastTxPacketSize = index;

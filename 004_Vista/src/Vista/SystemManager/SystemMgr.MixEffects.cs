@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Linq;
+using System.Threading.Tasks;
 using FenvoRix;
 
 namespace Vista.SystemManager
@@ -81,6 +82,25 @@ namespace Vista.SystemManager
             return content.ID;
         }
 
+        /// <summary>
+        /// Puts the content in place of the stored one with the same ID; a content whose ID is not
+        /// stored is not added.
+        /// </summary>
+        public virtual void SetBackgroundContent(BackgroundContent content)
+        {
+            if (content == null)
+                return;
+
+            lock (backgroundContents.SyncRoot)
+            {
+                if (!backgroundContents.ContainsID(content.ID))
+                    return;
+                backgroundContents[content.ID] = content;
+            }
+
+            PerformDataObjectChanged(DataTypes.BackgroundContentReplaced);
+        }
+
         /// <summary>Removes the content with that ID; its registers are removed by the caller.</summary>
         public virtual void RemoveBackgroundContent(int id)
         {
@@ -96,11 +116,12 @@ namespace Vista.SystemManager
         }
 
         /// <summary>
-        /// Puts the content on the mix effect's top (program) or bottom (preview) bus. On a
-        /// background mix effect a still is loaded as that bus's background image of its pixel
-        /// space.
+        /// Puts the content (a source, still, mix effect or background content) on the mix
+        /// effect's top (program) or bottom (preview) bus: the bus records its name and thumbnail,
+        /// and whether it can be frozen (live sources can). On a background mix effect a
+        /// background still is loaded as that bus's background image of its pixel space.
         /// </summary>
-        public virtual void ApplyContentToMixEffect(int mixEffectID, MixEffectBus bus, BackgroundContent content)
+        public virtual void ApplyContentToMixEffect(int mixEffectID, MixEffectBus bus, IVideoContent content)
         {
             MixEffect me;
             lock (mixEffects.SyncRoot)
@@ -110,15 +131,120 @@ namespace Vista.SystemManager
                     return;
 
                 string name = content == null ? string.Empty : content.Name;
+                string thumbnail = content == null ? string.Empty : content.Thumbnail;
+                bool supportsFreeze = content is Source || content is BackgroundSource;
                 if (bus == MixEffectBus.Top)
+                {
                     me.TopContentName = name;
+                    me.TopContentThumbnail = thumbnail;
+                    me.TopSupportsFreeze = supportsFreeze;
+                }
                 else
+                {
                     me.BottomContentName = name;
+                    me.BottomContentThumbnail = thumbnail;
+                    me.BottomSupportsFreeze = supportsFreeze;
+                }
             }
 
             BackgroundStill still = content as BackgroundStill;
             if (me.Type == MixEffectType.Background && still != null)
                 LoadBackgroundImage(bus == MixEffectBus.Top ? MixerBus.Program : MixerBus.Preview, me.BackgroundPixelSpaceId, still.FileName);
+        }
+
+        /// <summary>The mix effect with that ID, or null.</summary>
+        public virtual MixEffect GetMixEffect(int mixEffectID)
+        {
+            lock (mixEffects.SyncRoot)
+            {
+                return mixEffects[mixEffectID];
+            }
+        }
+
+        public virtual void SetMixEffectName(int mixEffectID, string name)
+        {
+            lock (mixEffects.SyncRoot)
+            {
+                MixEffect me = mixEffects[mixEffectID];
+                if (me != null)
+                    me.Name = name ?? string.Empty;
+            }
+        }
+
+        public virtual void SetMixEffectType(int mixEffectID, MixEffectType type)
+        {
+            lock (mixEffects.SyncRoot)
+            {
+                MixEffect me = mixEffects[mixEffectID];
+                if (me != null)
+                    me.Type = type;
+            }
+        }
+
+        /// <summary>
+        /// Cuts each mix effect: its top and bottom buses swap their contents (name, thumbnail and
+        /// whether it can be frozen), so the preview goes to program and the program to preview.
+        /// </summary>
+        public virtual void CutMixEffect(params int[] mixEffectIDs)
+        {
+            if (mixEffectIDs == null)
+                return;
+
+            lock (mixEffects.SyncRoot)
+            {
+                foreach (int id in mixEffectIDs)
+                {
+                    MixEffect me = mixEffects[id];
+                    if (me == null)
+                        continue;
+
+                    string name = me.TopContentName;
+                    me.TopContentName = me.BottomContentName;
+                    me.BottomContentName = name;
+
+                    string thumbnail = me.TopContentThumbnail;
+                    me.TopContentThumbnail = me.BottomContentThumbnail;
+                    me.BottomContentThumbnail = thumbnail;
+
+                    bool supportsFreeze = me.TopSupportsFreeze;
+                    me.TopSupportsFreeze = me.BottomSupportsFreeze;
+                    me.BottomSupportsFreeze = supportsFreeze;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Transitions each mix effect over duration frames (30 a second): when it is over, the
+        /// buses have swapped as in CutMixEffect. A duration of 0 or less cuts at once.
+        /// </summary>
+        public virtual void TransitionMixEffect(int duration, params int[] mixEffectIDs)
+        {
+            if (duration <= 0)
+                CutMixEffect(mixEffectIDs);
+            else
+                Task.Delay(duration * 1000 / 30).ContinueWith(t => CutMixEffect(mixEffectIDs));
+        }
+
+        /// <summary>Freezes the bus of each mix effect that is not frozen, unfreezes it where it is.</summary>
+        public virtual void ToggleMixEffectFreeze(MixEffectBus bus, params int[] mixEffectIDs)
+        {
+            if (mixEffectIDs == null)
+                return;
+
+            lock (mixEffects.SyncRoot)
+            {
+                foreach (int id in mixEffectIDs)
+                {
+                    MixEffect me = mixEffects[id];
+                    if (me == null)
+                        continue;
+
+                    if (bus == MixEffectBus.Top)
+                        me.TopIsFrozen = !me.TopIsFrozen;
+                    else
+                        me.BottomIsFrozen = !me.BottomIsFrozen;
+                }
+            }
         }
 
         /// <summary>

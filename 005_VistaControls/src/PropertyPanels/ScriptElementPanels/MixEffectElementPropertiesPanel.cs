@@ -582,9 +582,9 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             // element.
             _globalSettingsEnabled = smc.GetFrameConfiguration(smc.CurrentAccessType).EnableElementsGlobalSettings;
             this.txtName.Text = mix.Name;
-            this.txtThumbnail.Text = Path.GetFileName(mix.Thumbnail);
+            this.txtThumbnail.Text = Path.GetFileName(mix.ThumbNail);
             // image
-            this.SetPanelHeaderImage(this.MixerElementColPanel, ThumbnailManager.GetThumbnail(mix.Thumbnail, true));
+            this.SetPanelHeaderImage(this.MixerElementColPanel, ThumbnailManager.GetThumbnail(mix.ThumbNail, true));
             this._overrideGlobalSettings.Checked = mix.OverrideGlobalSettings;
             this.optionsEntrance.Duration = mix.MixOnRate;
             this.optionsEntrance.EffectType = mix.OnEffectType;
@@ -651,7 +651,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             // The script stores a path inside the client's image folder, while the box shows only
             // the file name. For example, "a.png" is stored as Path.Combine(ImageFolder, "a.png").
             // An empty box stores an empty string.
-            mix.Thumbnail = this.txtThumbnail.Text.Length == 0 ? string.Empty :
+            mix.ThumbNail = this.txtThumbnail.Text.Length == 0 ? string.Empty :
                 Path.Combine(smc.ImageFolder, Path.GetFileName(this.txtThumbnail.Text));
             mix.Slaves = this.slaveLayer.SelectedElement.Slaves;
             int mixerID;
@@ -663,7 +663,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
                 mix.MixEffectID = mixerID;
             }
             // image
-            this.SetPanelHeaderImage(this.MixerElementColPanel, ThumbnailManager.GetThumbnail(mix.Thumbnail, true));
+            this.SetPanelHeaderImage(this.MixerElementColPanel, ThumbnailManager.GetThumbnail(mix.ThumbNail, true));
             onScriptEdited(_script);
         }
 

@@ -72,7 +72,7 @@ namespace Vista.SystemManager.Net
             return remoteID ?? localID;
         }
 
-        public void ApplyContentToMixEffect(AccessType t, int mixEffectID, MixEffectBus bus, BackgroundContent content)
+        public void ApplyContentToMixEffect(AccessType t, int mixEffectID, MixEffectBus bus, IVideoContent content)
         {
             trace("SMC Call to 'ApplyContentToMixEffect'.", TracingLevel.Information, this);
             if (t == AccessType.Both || t == AccessType.Remote)
@@ -133,6 +133,149 @@ namespace Vista.SystemManager.Net
             }
             if (t == AccessType.Both || t == AccessType.Local)
                 localSystemMgr.SetMixEffectFreeze(bus, freeze, mixEffectID);
+        }
+
+        public MixEffect GetMixEffect(AccessType t, int mixEffectID)
+        {
+            trace("SMC Call to 'GetMixEffect'.", TracingLevel.Information, this);
+            if (t == AccessType.Remote && IsConnected)
+            {
+                try
+                {
+                    return remoteSystemMgr.GetMixEffect(mixEffectID);
+                }
+                catch
+                {
+                    trace("SMC Exception 'GetMixEffect' to Remote System Mgr", TracingLevel.Error, this);
+                }
+            }
+            return localSystemMgr.GetMixEffect(mixEffectID);
+        }
+
+        public void SetBackgroundContent(AccessType t, BackgroundContent content)
+        {
+            trace("SMC Call to 'SetBackgroundContent'.", TracingLevel.Information, this);
+            if (t == AccessType.Both || t == AccessType.Remote)
+            {
+                if (IsConnected)
+                {
+                    try
+                    {
+                        remoteSystemMgr.SetBackgroundContent(content);
+                    }
+                    catch
+                    {
+                        trace("SMC Exception in 'SetBackgroundContent' to Remote System Mgr", TracingLevel.Error, this);
+                    }
+                }
+            }
+            if (t == AccessType.Both || t == AccessType.Local)
+                localSystemMgr.SetBackgroundContent(content);
+        }
+
+        public void SetMixEffectName(AccessType t, int mixEffectID, string name)
+        {
+            trace("SMC Call to 'SetMixEffectName'.", TracingLevel.Information, this);
+            if (t == AccessType.Both || t == AccessType.Remote)
+            {
+                if (IsConnected)
+                {
+                    try
+                    {
+                        remoteSystemMgr.SetMixEffectName(mixEffectID, name);
+                    }
+                    catch
+                    {
+                        trace("SMC Exception in 'SetMixEffectName' to Remote System Mgr", TracingLevel.Error, this);
+                    }
+                }
+            }
+            if (t == AccessType.Both || t == AccessType.Local)
+                localSystemMgr.SetMixEffectName(mixEffectID, name);
+        }
+
+        public void SetMixEffectType(AccessType t, int mixEffectID, MixEffectType type)
+        {
+            trace("SMC Call to 'SetMixEffectType'.", TracingLevel.Information, this);
+            if (t == AccessType.Both || t == AccessType.Remote)
+            {
+                if (IsConnected)
+                {
+                    try
+                    {
+                        remoteSystemMgr.SetMixEffectType(mixEffectID, type);
+                    }
+                    catch
+                    {
+                        trace("SMC Exception in 'SetMixEffectType' to Remote System Mgr", TracingLevel.Error, this);
+                    }
+                }
+            }
+            if (t == AccessType.Both || t == AccessType.Local)
+                localSystemMgr.SetMixEffectType(mixEffectID, type);
+        }
+
+        public void CutMixEffect(AccessType t, params int[] mixEffectIDs)
+        {
+            trace("SMC Call to 'CutMixEffect'.", TracingLevel.Information, this);
+            if (t == AccessType.Both || t == AccessType.Remote)
+            {
+                if (IsConnected)
+                {
+                    try
+                    {
+                        remoteSystemMgr.CutMixEffect(mixEffectIDs);
+                    }
+                    catch
+                    {
+                        trace("SMC Exception in 'CutMixEffect' to Remote System Mgr", TracingLevel.Error, this);
+                    }
+                }
+            }
+            if (t == AccessType.Both || t == AccessType.Local)
+                localSystemMgr.CutMixEffect(mixEffectIDs);
+        }
+
+        public void TransitionMixEffect(AccessType t, int duration, params int[] mixEffectIDs)
+        {
+            trace("SMC Call to 'TransitionMixEffect'.", TracingLevel.Information, this);
+            if (t == AccessType.Both || t == AccessType.Remote)
+            {
+                if (IsConnected)
+                {
+                    try
+                    {
+                        remoteSystemMgr.TransitionMixEffect(duration, mixEffectIDs);
+                    }
+                    catch
+                    {
+                        trace("SMC Exception in 'TransitionMixEffect' to Remote System Mgr", TracingLevel.Error, this);
+                    }
+                }
+            }
+            if (t == AccessType.Both || t == AccessType.Local)
+                localSystemMgr.TransitionMixEffect(duration, mixEffectIDs);
+        }
+
+        public void ToggleMixEffectFreeze(AccessType t, MixEffectBus bus, params int[] mixEffectIDs)
+        {
+            trace("SMC Call to 'ToggleMixEffectFreeze'.", TracingLevel.Information, this);
+            if (t == AccessType.Both || t == AccessType.Remote)
+            {
+                if (IsConnected)
+                {
+                    try
+                    {
+                        remoteSystemMgr.ToggleMixEffectFreeze(bus, mixEffectIDs);
+                    }
+                    catch
+                    {
+                        trace("SMC Exception in 'ToggleMixEffectFreeze' to Remote System Mgr", TracingLevel.Error, this);
+                    }
+                }
+            }
+            if (t == AccessType.Both || t == AccessType.Local)
+                localSystemMgr.ToggleMixEffectFreeze(bus, mixEffectIDs);
         }
 
         public bool IsAddingSourceToPixelSpaceAllowed(AccessType t, MixerBus bus, int layerID, string sourceName)

@@ -297,7 +297,7 @@ namespace Vista.Controls.Grids3.MixEffects
 
             Func<int, MixEffectItemViewModel> createDummy = new Func<int, MixEffectItemViewModel>(id => new MixEffectItemViewModel()
             {
-                Id = id,
+                ID = id,
                 Name = $"{id}",
                 BottomContentName = "GFX-A",
                 BottomContentThumbnail = "GFX-A-Thumb.png",
