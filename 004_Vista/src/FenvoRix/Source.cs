@@ -26,6 +26,14 @@ namespace FenvoRix
         public int StereoSyncRouterInput = -1;
         public int StereoAlternateRouterInput = -1;
         public string LinearKeySource = string.Empty;
+
+        /// <summary>
+        /// Whether the source has a backup: Source when BackupSource names one, else None.
+        /// </summary>
+        public SourceBackup BackupType
+        {
+            get { return string.IsNullOrEmpty(BackupSource) ? SourceBackup.None : SourceBackup.Source; }
+        }
         #endregion
 
         /// <summary>

@@ -188,23 +188,23 @@ namespace Vista.Controls.PropertyPanels
             if (e.ChangeTypes.HasFlag(DataTypes.Sources))
             {
                 if (current is AssignSourceKey)
-                    GetAndSetSourceList(cbSource, smc.GetSources(smc.CurrentAccessType));
+                    GetAndSetSourceList(cbSource, smc.GetSources(smc.CurrentAccessType).Values.Cast<Source>());
                 else if (current is BackupSourcePresetKey)
                     GetAndSetSourceList(
                         cbBackupSourceList,
-                        smc.GetSources(smc.CurrentAccessType).Where(x => x.BackupType != SourceBackup.None)
+                        smc.GetSources(smc.CurrentAccessType).Values.Cast<Source>().Where(x => x.BackupType != SourceBackup.None)
                     );
                 else if (current is SelectOutputAuxKey)
-                    GetAndSetSourceList(cbAuxSource, smc.GetSources(smc.CurrentAccessType));
+                    GetAndSetSourceList(cbAuxSource, smc.GetSources(smc.CurrentAccessType).Values.Cast<Source>());
             }
 
-            if (e.ChangeTypes.HasFlag(DataTypes.Outputs))
+            if (e.ChangeTypes.HasFlag(DataTypes.OutputConfigs))
             {
                 if (current is SelectOutputAuxKey)
-                    GetAndSetOutputList(cbOutputs, smc.GetOutputConfigs(smc.CurrentAccessType));
+                    GetAndSetOutputList(cbOutputs, smc.GetUserOutputConfigs(smc.CurrentAccessType).Values.Cast<OutputConfig>());
             }
 
-            if (e.ChangeTypes.HasFlag(DataTypes.MultiviewerActiveConfigs))
+            if (e.ChangeTypes.HasFlag(DataTypes.OutputConfigs))
             {
                 if (current is MultiViewerPresetKey)
                     GetAndSetMultiViewerActiveConfigurations();
@@ -375,8 +375,8 @@ namespace Vista.Controls.PropertyPanels
                 {
                     targetPanelName = PositionOffsetColPanel.Name;
                     PositionOffsetKey key = current as PositionOffsetKey;
-                    udOffsetHorizontal.Value = key.HOffset;
-                    udOffsetVertical.Value = key.VOffset;
+                    udOffsetHorizontal.Value = (decimal)key.HOffset;
+                    udOffsetVertical.Value = (decimal)key.VOffset;
                     udOffsetDuration.Value = key.Duration;
                 }
                 else if (current is AssignSourceKey)
@@ -409,7 +409,7 @@ namespace Vista.Controls.PropertyPanels
                 {
                     targetPanelName = DeviceFreezeColPanel.Name;
                     FreezeDeviceKey key = current as FreezeDeviceKey;
-                    cbDeviceFreezeAction.SelectedValue = key.FreezeEnabled;
+                    cbDeviceFreezeAction.SelectedValue = key.FreezeEnabled ? FreezeKeyAction.Freeze : FreezeKeyAction.UnFreeze;
                     chkDeviceFreezeTop.Checked = key.SetTopLayer;
                     chkDeviceFreezeBottom.Checked = key.SetBottomLayer;
 
@@ -676,7 +676,7 @@ namespace Vista.Controls.PropertyPanels
 				else if (current is FreezeDeviceKey)
 				{
 					FreezeDeviceKey freeze = current as FreezeDeviceKey;
-					freeze.FreezeEnabled = (FreezeKeyAction)cbDeviceFreezeAction.SelectedValue;
+					freeze.FreezeEnabled = (FreezeKeyAction)cbDeviceFreezeAction.SelectedValue == FreezeKeyAction.Freeze;
 					freeze.SetTopLayer = chkDeviceFreezeTop.Checked;
 					freeze.SetBottomLayer = chkDeviceFreezeBottom.Checked;
 
@@ -745,7 +745,7 @@ namespace Vista.Controls.PropertyPanels
 					if (source is FenvoRix.Source sourceToMakePrimary)
 					{
 						var sources = smc?.GetRegisterList(smc.CurrentAccessType, RegTypes.Source);
-						var sourceRegister = sources?.FirstOrDefault(x =>
+						var sourceRegister = sources?.Values.Cast<Register>().FirstOrDefault(x =>
 							x.Name.Equals(sourceToMakePrimary.Name, StringComparison.InvariantCultureIgnoreCase));
 
 						backupSourcePresetKey.SourceName = sourceToMakePrimary.Name;
@@ -771,16 +771,16 @@ namespace Vista.Controls.PropertyPanels
 					// register list shows the new name.
 					System.Collections.SortedList systemKeys = smc.GetRegisterList(
 						smc.CurrentAccessType,
-						RegTypes.SysKef);
+						RegTypes.FuncKey);
 
 					if (systemKeys is not null)
 					{
-						foreach (Register register in systemKeys)
+						foreach (Register register in systemKeys.Values)
 						{
 							if (register.LookupID == current.ID)
 							{
 								register.Name = txtName.Text;
-								smc.SetRegister(smc.CurrentAccessType, RegTypes.SysKef, register.ID, register);
+								smc.SetRegister(smc.CurrentAccessType, RegTypes.FuncKey, register.RegisterID, register, RegisterSetOptions.Overwrite);
 							}
 						}
 					}

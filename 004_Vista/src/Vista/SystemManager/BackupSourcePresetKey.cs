@@ -15,6 +15,17 @@ namespace Vista.SystemManager
         /// <summary>Name of the source, as last read from its register.</summary>
         public string SourceName;
 
+        /// <summary>The source's backup (Source.BackupSource) when the key was set up.</summary>
+        public string BackupSourceName;
+
+        /// <summary>The source's Source.BackupType when the key was set up.</summary>
+        public FenvoRix.SourceBackup BackupType;
+
+        public BackupSourcePresetAction Action;
+
+        /// <summary>Whether the switch is made at once rather than at the next take.</summary>
+        public bool ImmediateSwitch;
+
         public BackupSourcePresetKey()
             : base("Backup Source", false)
         {
@@ -30,6 +41,10 @@ namespace Vista.SystemManager
             {
                 SourceLookupId = k.SourceLookupId;
                 SourceName = k.SourceName;
+                BackupSourceName = k.BackupSourceName;
+                BackupType = k.BackupType;
+                Action = k.Action;
+                ImmediateSwitch = k.ImmediateSwitch;
             }
             base.CopyFrom(copyFrom);
         }
@@ -38,7 +53,9 @@ namespace Vista.SystemManager
         {
             if (!(obj is BackupSourcePresetKey k))
                 return false;
-            if (k.SourceLookupId != SourceLookupId || k.SourceName != SourceName)
+            if (k.SourceLookupId != SourceLookupId || k.SourceName != SourceName
+                || k.BackupSourceName != BackupSourceName || k.BackupType != BackupType
+                || k.Action != Action || k.ImmediateSwitch != ImmediateSwitch)
                 return false;
             return base.Equals(obj);
         }

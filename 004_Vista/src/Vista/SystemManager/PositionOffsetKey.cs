@@ -11,6 +11,9 @@ namespace Vista.SystemManager
     {
         public float VOffset;
         public float HOffset;
+
+        /// <summary>Frames the move to the offset position takes.</summary>
+        public int Duration = 60;
         
         public PositionOffsetKey()
             : base("Offset", true)
@@ -34,10 +37,10 @@ namespace Vista.SystemManager
                     if (layer != null && key != null)
                     {
                         // The offset is relative, so each press adds to the current position. The
-                        // change is then morphed in over 60 steps.
+                        // change is then morphed in over Duration steps.
                         key.HPos += HOffset;
                         key.VPos += VOffset;
-                        layer.MorphToKeyFrame(key, 60, false);
+                        layer.MorphToKeyFrame(key, Duration, false);
                     }
                 }
             }
@@ -50,6 +53,7 @@ namespace Vista.SystemManager
             if (key == null) return;
             this.HOffset = key.HOffset;
             this.VOffset = key.VOffset;
+            this.Duration = key.Duration;
         }
 
         public override bool Equals(object obj)
@@ -58,6 +62,7 @@ namespace Vista.SystemManager
             if (key == null) return false;
             if (key.VOffset != this.VOffset) return false;
             if (key.HOffset != this.HOffset) return false;
+            if (key.Duration != this.Duration) return false;
             return base.Equals(obj);
         }
 

@@ -1840,6 +1840,46 @@ namespace Vista.SystemManager.Net
             return localSystemMgr.GetKeyFrameFromLayer(bus, layerID);
         }
 
+        /// <summary>
+        /// The multiviewers running now: the outputs in operator monitor mode, each with its
+        /// output ID, name and frame (from the drawing data of the same side). Empty when that
+        /// side cannot be read.
+        /// </summary>
+        public List<FenvoRix.Multiviewer.MultiviewerConfigData> GetActiveMultiviewerConfigs(AccessType t)
+        {
+            DrawingData data = GetDrawingData(t);
+            if (data == null)
+                return new List<FenvoRix.Multiviewer.MultiviewerConfigData>();
+            return data.Outputs
+                .Where(o => o.OutputMode == OutputMode.OpMon)
+                .Select(o => new FenvoRix.Multiviewer.MultiviewerConfigData { ID = o.ID, Name = o.Name, FrameId = o.FrameID })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The stored multiviewer configurations that can be loaded onto a running multiviewer:
+        /// the user output configs in operator monitor mode (each holds a monitor layout). An
+        /// output config is not tied to a frame, so each is listed once for every frame that runs
+        /// a multiviewer (GetActiveMultiviewerConfigs), with that frame's ID.
+        /// </summary>
+        public List<FenvoRix.Multiviewer.MultiviewerConfigData> GetInactiveMultiviewerConfigs(AccessType t)
+        {
+            var result = new List<FenvoRix.Multiviewer.MultiviewerConfigData>();
+            OutputConfigSortedList configs = GetUserOutputConfigs(t);
+            if (configs == null)
+                return result;
+
+            List<OutputConfig> layouts = configs.Values.OfType<OutputConfig>()
+                .Where(c => c.Mode == OutputMode.OpMon && !c.IsFactory)
+                .ToList();
+            foreach (int frameId in GetActiveMultiviewerConfigs(t).Select(m => m.FrameId).Distinct())
+            {
+                foreach (OutputConfig layout in layouts)
+                    result.Add(new FenvoRix.Multiviewer.MultiviewerConfigData { ID = layout.ID, Name = layout.Name, FrameId = frameId });
+            }
+            return result;
+        }
+
         public DrawingData GetDrawingData(AccessType t)
         {
             trace("SMC Call to 'GetDrawingData'.", TracingLevel.Information, this);

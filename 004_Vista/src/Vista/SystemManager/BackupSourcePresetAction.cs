@@ -1,0 +1,11 @@
+namespace Vista.SystemManager
+{
+    /// <summary>
+    /// What a BackupSourcePresetKey makes its source use: its own input or its backup.
+    /// </summary>
+    public enum BackupSourcePresetAction
+    {
+        UsePrimary,
+        UseBackup,
+    }
+}
