@@ -122,7 +122,7 @@ namespace Vista.Controls.PropertyPanels
                     return info.Bus;
                 else if ((currentSource != null) &&
                     (currentSource.Name == drawingData?.ConfigSource))
-                    return drawingData.ConfigBus;
+                    return MixerBus.Program;
                 return MixerBus.Unknown;
             }
         }
@@ -350,7 +350,7 @@ namespace Vista.Controls.PropertyPanels
             this.formatList.BackColor = Color.FromArgb(30, 30, 30);
             this.formatList.DisplayMode = FormatDisplayMode.FactoryFormats;
             this.formatList.Dock = DockStyle.Fill;
-            this.formatList.HardwareType = HardwareType.Unknown;
+            this.formatList.HardwareType = HardwareType.Virtual;
             this.formatList.IOType = FormatIOType.Input;
             this.formatList.Location = new Point(0, 0);
             this.formatList.Name = "formatList";
@@ -741,7 +741,7 @@ namespace Vista.Controls.PropertyPanels
                 RequestDataObjectChangedBasedOnAccessType();
         }
 
-        private void RequestDataObjectChangedBasedOnAccessType() => smc._localSystemMgr.PerformDataObjectChanged(DataTypes.DrawingData);
+        private void RequestDataObjectChangedBasedOnAccessType() => smc.localSystemMgr.PerformDataObjectChanged(DataTypes.Stills);
 
         #endregion Constructors
 
@@ -808,7 +808,7 @@ namespace Vista.Controls.PropertyPanels
             }
             // A still image or a missing input config falls back to the key frame's aspect ratio
             // and Independent stereo; otherwise the input config decides both.
-            keyFrameEditor.PushToControls(kf.KeyFrame, (kf.IsStillLoaded || (currentInput == null)) ? kf.AspectRatio : currentInput.AspectRatio, e.GetPixelSpace(kf.PixelSpaceID), (kf.IsStillLoaded || (currentInput == null)) ? InputStereoMode.Independent : currentInput.StereoMode);
+            keyFrameEditor.PushToControls(kf.KeyFrame, (kf.IsStillLoaded || (currentInput == null)) ? kf.AspectRatio : currentInput.AspectRatio, e.GetPixelSpace(kf.PixelSpaceID), (kf.IsStillLoaded || (currentInput == null)) ? InputStereoMode.Off : currentInput.StereoMode);
             inputConfigControl.UpdateInputStatus(kf.InputConnectionDetected);
         }
 
@@ -853,7 +853,7 @@ namespace Vista.Controls.PropertyPanels
                             // The source's config ID is cleared when it no longer names a known
                             // config, so later checks treat the source as having none and skip the
                             // per-layer comparison below.
-                            if ((configs == null) || !configs.ContainsID(currentSource.InputConfigID))
+                            if ((configs == null) || !configs.ContainsKey(currentSource.InputConfigID))
                                 InputConfigID = -1;
 
                             var maxSize = smc.GetInputMaxHActive(smc.CurrentAccessType, sourceName);
@@ -948,7 +948,7 @@ namespace Vista.Controls.PropertyPanels
                 {
                     BorderShadowPanel.Visible = true;
                     KeyFramePanel.Visible = true;
-                    ModelInfoBase frameModel = GetFrameModelInfoForCurrentLayer();
+                    ModelInfo frameModel = GetFrameModelInfoForCurrentLayer();
                     if (frameModel.HasCapability(ModelCapability.BitmapTestPattern))
                     {
                         testPattern.SetBitmapTPG();
@@ -1103,7 +1103,7 @@ namespace Vista.Controls.PropertyPanels
                     case "GenerateStereoSyncWhenMissing":
                     case "StereoElevation":
                         // Stereo rows need both a stereo drawing mode and a stereoscopic license.
-                        item.Visible = smc.DrawingData.StereoMode != default(StereoMode) && GlobalSettings.License.StereoScopic;
+                        item.Visible = smc.DrawingData.StereoMode != PixelSpaceStereoMode.Off && GlobalSettings.License.StereoScopic;
                         break;
                     case "Levels":
                         item.Visible = frame?.HasCapability(ModelCapability.Levels) ?? false;
@@ -1199,10 +1199,10 @@ namespace Vista.Controls.PropertyPanels
                 // A new config is added only when the stereo mode crosses to or from Independent;
                 // any other change is applied to the layer in place. Example: Independent to a
                 // stereo mode adds, while one stereo mode to another applies.
-                bool assignNewConfig = (currentInput?.StereoMode == InputStereoMode.Independent)
-                    && (newInput?.StereoMode != InputStereoMode.Independent)
-                    || (currentInput?.StereoMode != InputStereoMode.Independent
-                        && newInput?.StereoMode == InputStereoMode.Independent);
+                bool assignNewConfig = (currentInput?.StereoMode == InputStereoMode.Off)
+                    && (newInput?.StereoMode != InputStereoMode.Off)
+                    || (currentInput?.StereoMode != InputStereoMode.Off
+                        && newInput?.StereoMode == InputStereoMode.Off);
 
                 currentInput = newInput;
                 if ((currentInput != null) && (InputConfigID != -1))
@@ -1258,7 +1258,7 @@ namespace Vista.Controls.PropertyPanels
                     if (string.Compare(afterEditName, beforeEditName, true) != 0)
                     {
                         // verify there are no source name collisions
-                        SourceList sources = smc.GetSources(smc.CurrentAccessType);
+                        SourceSortedList sources = smc.GetSources(smc.CurrentAccessType);
                         foreach (Source item in sources)
                         {
                             // if name does match
@@ -1391,7 +1391,7 @@ namespace Vista.Controls.PropertyPanels
                         src.Thumbnail = Path.GetFileName(file);
                         sourceEditor.Source = src;
                         setSourceFromControls();
-                        smc.SyncFile(smc.ImageFolder, smc.ImageFolder, file);
+                        smc.EnsureStillAtServer(ref file);
                         smc.AddStillRegister(smc.CurrentAccessType, file);
                     }
                 });
@@ -1424,7 +1424,7 @@ namespace Vista.Controls.PropertyPanels
         {
             if (smc == null || LayerID == -1)
                 return;
-            ConnectorType connectorType = currentInput?.Connector ?? ConnectorType.None;
+            InputConnector connectorType = currentInput?.Connector ?? InputConnector.Unknown;
             InputConfig newConfig = null;
             if (formatList.VesaFormatSelected)
             {
@@ -1477,7 +1477,7 @@ namespace Vista.Controls.PropertyPanels
             if (smc == null || LayerID == -1 || sourceEditor.Source.InputConfigID == -1)
                 return;
 
-            smc.SaveInputAsConfig(smc.CurrentAccessType, ActiveMixerBus, LayerID);
+            smc.SaveInputAsConfig(smc.CurrentAccessType, LayerID, InputConfigID);
             sourceEditor.UpdateInputConfigList();
             SaveRequired = false;
         }
@@ -1510,7 +1510,7 @@ namespace Vista.Controls.PropertyPanels
 
             SortedList configsList = new SortedList();
 
-            VideoFormatSortedList vidConfigs = smc.GetFactoryFormats();
+            VideoFormatSortedList vidConfigs = smc.GetFactoryFormats(smc.CurrentAccessType);
             if (vidConfigs != null)
             {
                 foreach (VideoFormat item in vidConfigs)
@@ -1552,19 +1552,19 @@ namespace Vista.Controls.PropertyPanels
             if (smc == null)
                 return;
 
-            bool isCurrentlyConfiguring = smc.IsConfiguringSource(smc.CurrentAccessType);
+            bool isCurrentlyConfiguring = smc.ConfigHelperIsInConfigMode(smc.CurrentAccessType);
             if (isCurrentlyConfiguring)
             {
-                smc.ExitSourceConfiguration(smc.CurrentAccessType);
+                smc.ConfigHelperExitConfigSource(smc.CurrentAccessType);
             }
             else
             {
                 // Config mode is a toggle: an active configuration session is ended; otherwise one
                 // is started for this source.
-                SourceConfigurationResult result = smc.ConfigureSource(smc.CurrentAccessType, GetSourceName());
-                if (!result.Success)
+                bool success = smc.ConfigHelperConfigSourceMode(smc.CurrentAccessType, GetSourceName(), out int configLayerID, out int configOutputID, out string details);
+                if (!success)
                 {
-                    string errMsg = "Failed to enter configuration mode.\r\n\r\nDetails:\r\n" + result.Details;
+                    string errMsg = "Failed to enter configuration mode.\r\n\r\nDetails:\r\n" + details;
                     SmartMessageBox.Show(this, errMsg, "Unable to configure", RememberQuestion.DontShowAgain, MessageBoxIcon.Warning, MessageBoxButtons.OK, "configModeError");
                 }
             }
@@ -1592,7 +1592,7 @@ namespace Vista.Controls.PropertyPanels
                     }
                     // Wait for ALL sub systems to recieve data object changed event. (500ms is a guess)
                     Thread.Sleep(500);
-                    smc.SyncFile(smc.ImageFolder, smc.ImageFolder, fileName);
+                    smc.EnsureStillAtServer(ref fileName);
                     if (currentSource != null && sourceEditor.Source != null &&
                         (File.Exists(fileName) || smc.GetFile(fileName, fileName)))
                     {
@@ -1724,7 +1724,7 @@ namespace Vista.Controls.PropertyPanels
                     // Only internal crosspoint routers map a router input to an input ID; other
                     // routers give -1.
                     var router = drawingData.Routers[routerId];
-                    if (router?.IsInternalCrosspoint() ?? false)
+                    if (router?.IsX20InternalCrosspoint() ?? false)
                     {
                         var inputIds = drawingData.GetInputIDs(router.ControlLevel);
                         // The range check keeps an out-of-range router input from throwing and
@@ -1737,16 +1737,16 @@ namespace Vista.Controls.PropertyPanels
             }
         }
 
-        private ModelInfoBase GetFrameModelInfoForCurrentLayer()
+        private ModelInfo GetFrameModelInfoForCurrentLayer()
         {
             var keyFrame = currentKeyframe;
             // A missing key frame or unknown model falls back to the HardwareModel.None info, so
             // callers never get null.
-            return (keyFrame == null ? null : ModelInfoFactory.GetModelInfo(keyFrame.FrameModel)) ??
-                   ModelInfoFactory.GetModelInfo(HardwareModel.None);
+            return (keyFrame == null ? null : SpyderModel.GetByEnum(keyFrame.FrameConfig.Model)) ??
+                   new ModelInfo(SpyderModels.Unknown, "None", 0, 0, 0);
         }
 
-        private ModelInfoBase GetFrameModelInfoForCurrentInput()
+        private ModelInfo GetFrameModelInfoForCurrentInput()
         {
             var id = GetCurrentInputId();
             if (id > -1)
@@ -1754,10 +1754,10 @@ namespace Vista.Controls.PropertyPanels
                 foreach (var frame in drawingData.Frames.Values)
                 {
                     if (drawingData.GetInputIDs(frame.FrameID).Contains(id))
-                        return ModelInfoFactory.GetModelInfo(frame.Model);
+                        return SpyderModel.GetByEnum(frame.Model);
                 }
             }
-            return ModelInfoFactory.GetModelInfo(HardwareModel.None);
+            return new ModelInfo(SpyderModels.Unknown, "None", 0, 0, 0);
         }
         #endregion Private Support Methods
 

@@ -57,6 +57,11 @@ namespace Vista.SystemManager.Net
         // Remote event handlers
         public event EventHandler RemoteAutoSyncComplete;
         public event DataObjectChangeHandler RemoteDataObjectChanged;
+        /// <summary>
+        /// The data object changes of the system manager the client works with now
+        /// (CurrentAccessType): the local ones for Local, the remote ones otherwise.
+        /// </summary>
+        public event DataObjectChangeHandler DataObjectChanged;
         public event EventHandler RemoteEffectComplete;
         public event EventHandler RemoteInputConfigLoaded;
         public event EventHandler RemoteOutputConfigLoaded;
@@ -144,6 +149,8 @@ namespace Vista.SystemManager.Net
             {
                 LocalDataObjectChanged(this, e);
             }
+            if (CurrentAccessType == AccessType.Local)
+                DataObjectChanged?.Invoke(this, e);
         }
 
         /// <summary>
@@ -185,6 +192,8 @@ namespace Vista.SystemManager.Net
             {
                 RemoteDataObjectChanged(this, e);
             }
+            if (CurrentAccessType != AccessType.Local)
+                DataObjectChanged?.Invoke(this, e);
         }
 
         protected virtual void OnRemoteDrawingUpdate(DrawingData data)
@@ -2232,6 +2241,31 @@ namespace Vista.SystemManager.Net
             }
             if (t == AccessType.Both || t == AccessType.Local)
                 localSystemMgr.CaptureLayerToImage(layerID, fileName);
+            return true;
+        }
+
+        /// <summary>
+        /// Captures the thumbnail of the layer as the overload without a bus does (a layer's
+        /// capture is taken by its ID on either bus); false when the remote manager threw.
+        /// </summary>
+        public bool CaptureLayerToThumbnail(AccessType t, MixerBus bus, int layerID, string fileName)
+        {
+            trace("SMC Call to 'CaptureLayerToThumbnail'.", TracingLevel.Information, this);
+            if (t == AccessType.Both || t == AccessType.Remote)
+            {
+                if (IsConnected)
+                    try
+                    {
+                        remoteSystemMgr.CaptureLayerToThumbnail(layerID, fileName);
+                    }
+                    catch
+                    {
+                        trace("SMC Exception in 'CaptureLayerToThumbnail' to Remote System Mgr", TracingLevel.Error, this);
+                        return false;
+                    }
+            }
+            if (t == AccessType.Both || t == AccessType.Local)
+                localSystemMgr.CaptureLayerToThumbnail(layerID, fileName);
             return true;
         }
 
@@ -6432,6 +6466,20 @@ namespace Vista.SystemManager.Net
 
         // ---- members that stood in SystemMgrClient.8.cs ----
         /// <summary>
+        /// Gives the still file a Still register entry, named by its file name, unless one exists.
+        /// </summary>
+        public void AddStillRegister(AccessType t, string fileName)
+        {
+            SortedList list = GetRegisterList(t, RegTypes.Still);
+            if (list == null)
+                return;
+            string fileOnly = Path.GetFileName(fileName);
+            if (list.Values.Cast<Register>().Any(r => string.Compare(fileOnly, r.Name, true) == 0))
+                return;
+            SetRegister(t, RegTypes.Still, -1, new Register(RegTypes.Still, -1, fileOnly), RegisterSetOptions.Insert);
+        }
+
+        /// <summary>
         /// Makes sure the named still is in the local image folder, has a Still register entry, and
         /// is on the server with the same modified time. On success the ref argument is set to the
         /// cached copy's path, so callers should use the returned name afterwards. Returns true
@@ -7779,6 +7827,14 @@ namespace Vista.SystemManager.Net
             // Falls back to the local hardware type whenever the remote is not selected, not
             // connected, or throws. Even a Local request lands here.
             return localSystemMgr.HardwareType;
+        }
+
+        /// <summary>
+        /// Whether the server of the given access runs without hardware (HardwareType.Virtual).
+        /// </summary>
+        public bool IsVirtualServer(AccessType t)
+        {
+            return GetHardwareType(t) == HardwareType.Virtual;
         }
 
         /// <summary>
