@@ -39,5 +39,39 @@ namespace Tests
 				smc.Shutdown();
 			}
 		}
+
+		[Fact]
+		public void The_script_database_keeps_a_command_key_s_colour_and_scripts()
+		{
+			var smc = new SystemMgrClient();
+			string file = System.IO.Path.Combine(TestFolders.NewFolder(), "Scripts.xml");
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				CommandKey key = smc.AddMultiCommandKey(AccessType.Local, "Multi", 0, 1, Vista.Controller.ScriptType.ABSOLUTE);
+				key.HasCustomColor = true;
+				key.CustomColor = CDS.Drawing.Color.FromArgb(10, 20, 30);
+				key.ScriptIds = new System.Collections.Generic.List<int> { 4, 2 };
+				smc.SetCommandKey(AccessType.Local, key);
+
+				ScriptManager saved = smc.localSystemMgr.ScriptManager;
+				saved.FileName = file;
+				Assert.True(saved.Save());
+				var loaded = new ScriptManager(smc.localSystemMgr) { FileName = file };
+				loaded.Load();
+
+				CommandKey back = loaded.GetCommandKey(key.ID);
+				Assert.True(back.IsMultiple);
+				Assert.True(back.Absolute);
+				Assert.True(back.HasCustomColor);
+				Assert.Equal("#FF0A141E", back.CustomColor.ToString());
+				Assert.Equal(new[] { 4, 2 }, back.ScriptIds);
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
 	}
 }
