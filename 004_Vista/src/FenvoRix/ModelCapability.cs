@@ -10,5 +10,8 @@ namespace FenvoRix
 
         /// <summary>Stills are loaded straight onto layers (the Still function key).</summary>
         SfpStillsGrid,
+
+        /// <summary>Layers can be frozen (the simulator's Toggle Freeze).</summary>
+        Freeze,
     }
 }

@@ -80,6 +80,9 @@ namespace FenvoRix
                     return HardwareType == HardwareType.Spider0806 || HardwareType == HardwareType.Cricket;
                 case ModelCapability.SfpStillsGrid:
                     return HardwareType == HardwareType.Spider0806;
+                case ModelCapability.Freeze:
+                    // Every layer of a frame has a frame buffer to freeze (DrawingKeyFrame.HasFrameBuffer).
+                    return HardwareType == HardwareType.Spider0806 || HardwareType == HardwareType.Cricket;
                 default:
                     return false;
             }
