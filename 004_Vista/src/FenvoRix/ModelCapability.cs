@@ -10,5 +10,11 @@ namespace FenvoRix
 
         /// <summary>Stills are loaded straight onto layers (the Still function key).</summary>
         SfpStillsGrid,
+
+        /// <summary>An input's colour levels (brightness, contrast, hue, saturation) apply.</summary>
+        ColorEffects,
+
+        /// <summary>An input can be colour or luma keyed.</summary>
+        ChromaKeying,
     }
 }

@@ -18,6 +18,11 @@ namespace FenvoRix
         /// Defaults to Spider0806. Only the six-argument constructor or CopyFrom can change it.
         /// </summary>
         public HardwareType HardwareType = HardwareType.Spider0806;
+        /// <summary>
+        /// Connector of the model's inputs, which new input configurations take; HD15, as a new
+        /// InputConfig has it, unless a catalog entry says otherwise.
+        /// </summary>
+        public InputConnector Connector = InputConnector.HD15;
 
         public ModelInfo() { }
 
@@ -64,6 +69,7 @@ namespace FenvoRix
                 this.UniOutputs = copyFrom.UniOutputs;
                 this.DX4Boards = copyFrom.DX4Boards;
                 this.HardwareType = copyFrom.HardwareType;
+                this.Connector = copyFrom.Connector;
             }
         }
 
@@ -80,6 +86,11 @@ namespace FenvoRix
                     return HardwareType == HardwareType.Spider0806 || HardwareType == HardwareType.Cricket;
                 case ModelCapability.SfpStillsGrid:
                     return HardwareType == HardwareType.Spider0806;
+                case ModelCapability.ColorEffects:
+                case ModelCapability.ChromaKeying:
+                    // Both platforms apply an input's colour levels and keyer (Spider input config
+                    // packets, Cricket FRC config packets).
+                    return HardwareType == HardwareType.Spider0806 || HardwareType == HardwareType.Cricket;
                 default:
                     return false;
             }

@@ -35,6 +35,15 @@ namespace Vista.SystemManager
         /// SpyderModel type
         /// </summary>
         public SpyderModels Model;
+
+        /// <summary>
+        /// Whether the frame's model has the feature; false for a model outside the catalog.
+        /// </summary>
+        public bool HasCapability(ModelCapability capability)
+        {
+            ModelInfo info = SpyderModel.GetByEnum(Model);
+            return info != null && info.HasCapability(capability);
+        }
         /// <summary>
         /// default Constructor 
         /// </summary>
