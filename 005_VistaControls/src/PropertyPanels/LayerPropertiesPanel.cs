@@ -1106,7 +1106,7 @@ namespace Vista.Controls.PropertyPanels
                         item.Visible = smc.DrawingData.StereoMode != PixelSpaceStereoMode.Off && GlobalSettings.License.StereoScopic;
                         break;
                     case "Levels":
-                        item.Visible = frame?.HasCapability(ModelCapability.Levels) ?? false;
+                        item.Visible = frame?.HasCapability(ModelCapability.ColorEffects) ?? false;
                         break;
                     case "KeyerMode":
                     case "KeyColor":
@@ -1116,7 +1116,7 @@ namespace Vista.Controls.PropertyPanels
                     case "KeyColorGain":
                     case "KeyGain":
                     case "KeyClip":
-                        item.Visible = frame?.HasCapability(ModelCapability.Keyer) ?? false;
+                        item.Visible = frame?.HasCapability(ModelCapability.ChromaKeying) ?? false;
                         break;
                 }
             }
