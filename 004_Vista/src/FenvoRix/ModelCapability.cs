@@ -13,5 +13,11 @@ namespace FenvoRix
 
         /// <summary>Layers can be frozen (the simulator's Toggle Freeze).</summary>
         Freeze,
+
+        /// <summary>An input's colour levels (brightness, contrast, hue, saturation) apply.</summary>
+        ColorEffects,
+
+        /// <summary>An input can be colour or luma keyed.</summary>
+        ChromaKeying,
     }
 }
