@@ -10,5 +10,8 @@ namespace FenvoRix
 
         /// <summary>Stills are loaded straight onto layers (the Still function key).</summary>
         SfpStillsGrid,
+
+        /// <summary>The frame can be its system's master (not only a passive slave).</summary>
+        Master,
     }
 }

@@ -80,6 +80,10 @@ namespace FenvoRix
                     return HardwareType == HardwareType.Spider0806 || HardwareType == HardwareType.Cricket;
                 case ModelCapability.SfpStillsGrid:
                     return HardwareType == HardwareType.Spider0806;
+                case ModelCapability.Master:
+                    // Every model can be the master frame; passive slave is a role a frame's
+                    // configuration gives it, not something the model rules out.
+                    return true;
                 default:
                     return false;
             }
