@@ -19,5 +19,8 @@ namespace FenvoRix
 
         /// <summary>An input can be colour or luma keyed.</summary>
         ChromaKeying,
+
+        /// <summary>The frame can be its system's master (not only a passive slave).</summary>
+        Master,
     }
 }

@@ -93,6 +93,10 @@ namespace FenvoRix
                     // Both platforms apply an input's colour levels and keyer (Spider input config
                     // packets, Cricket FRC config packets).
                     return HardwareType == HardwareType.Spider0806 || HardwareType == HardwareType.Cricket;
+                case ModelCapability.Master:
+                    // Every model can be the master frame; passive slave is a role a frame's
+                    // configuration gives it, not something the model rules out.
+                    return true;
                 default:
                     return false;
             }
