@@ -565,7 +565,7 @@ using Vista.SystemManager.Net;
 
             if (_smc == null || _commandKeyRegisters == null) return;
 
-            foreach (Register commandKeyRegister in _commandKeyRegisters)
+            foreach (Register commandKeyRegister in _commandKeyRegisters.Values)
             {
                 var commandKey = _commandKeys[commandKeyRegister.LookupID];
                 // Registers with no matching key, and keys that belong to other pages, are
