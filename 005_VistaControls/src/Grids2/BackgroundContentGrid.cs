@@ -376,7 +376,7 @@ namespace Vista.Controls.Grids2
         private void RefreshMyList(string waitMessage)
         {
             FillCells();
-            foreach (Register reg in registerList)
+            foreach (Register reg in registerList.Values)
                 CreateDefaultInfoFromRegister(reg);
         }
 
