@@ -11,7 +11,7 @@ namespace Vista.Controls.DisplaySimulator
     public partial class MixEffectThumbnail : UserControl
     {
         public static readonly DependencyProperty DisplayBusProperty = DependencyProperty.Register("DisplayBus", typeof(FenvoRix.MixEffectBus), typeof(MixEffectThumbnail), new PropertyMetadata(FenvoRix.MixEffectBus.Program, OnMixEffectDisplayBusChanged));
-        public static readonly DependencyProperty MixEffectProperty = DependencyProperty.Register("MixEffect", typeof(WpfControls.Bindable.Net.BindableMixEffect), typeof(MixEffectThumbnail), new PropertyMetadata(OnMixEffectPropertyChanged));
+        public static readonly DependencyProperty MixEffectProperty = DependencyProperty.Register("MixEffect", typeof(Vista.SystemManager.Net.Bindable.BindableMixEffect), typeof(MixEffectThumbnail), new PropertyMetadata(OnMixEffectPropertyChanged));
 
         private static void OnMixEffectDisplayBusChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -37,9 +37,9 @@ namespace Vista.Controls.DisplaySimulator
             set { SetValue(DisplayBusProperty, value); }
         }
 
-        public WpfControls.Bindable.Net.BindableMixEffect MixEffect
+        public Vista.SystemManager.Net.Bindable.BindableMixEffect MixEffect
         {
-            get { return (WpfControls.Bindable.Net.BindableMixEffect)GetValue(MixEffectProperty); }
+            get { return (Vista.SystemManager.Net.Bindable.BindableMixEffect)GetValue(MixEffectProperty); }
             set { SetValue(MixEffectProperty, value); }
         }
 
@@ -49,10 +49,10 @@ namespace Vista.Controls.DisplaySimulator
             {
                 // Unhook the old mix effect first so a replaced instance no longer drives
                 // refreshes on this control.
-                if (e.OldValue is WpfControls.Bindable.Net.BindableMixEffect oldMixEffect)
+                if (e.OldValue is Vista.SystemManager.Net.Bindable.BindableMixEffect oldMixEffect)
                     oldMixEffect.PropertyChanged -= ctl.MixEffect_PropertyChanged;
 
-                if (e.NewValue is WpfControls.Bindable.Net.BindableMixEffect mixEffect)
+                if (e.NewValue is Vista.SystemManager.Net.Bindable.BindableMixEffect mixEffect)
                 {
                     mixEffect.PropertyChanged += ctl.MixEffect_PropertyChanged;
                     // Opacity follows the mix effect's top-layer opacity one way; cleared below
