@@ -349,6 +349,38 @@ namespace FenvoRix
         {
         }
 
+        /// <summary>
+        /// Whether the input sees a signal on its configured connector, as measured; an input
+        /// without hardware measures a fixed signal and so always sees one.
+        /// </summary>
+        public virtual bool InputConnectionDetected
+        {
+            get
+            {
+                InputMeasurementResults results = getConfigFromMeasurements();
+                return results != null && results.ConnectionDetected;
+            }
+        }
+
+        /// <summary>
+        /// Asserts hot plug on the input's connector, so the source connected to it reads the
+        /// EDID again and restarts its signal; an input without hardware has no connector to
+        /// signal on.
+        /// </summary>
+        public virtual void AssertHotPlug()
+        {
+        }
+
+        /// <summary>
+        /// Resets the input: it is made to measure its timing again and its configuration is
+        /// written to it anew.
+        /// </summary>
+        public virtual void ResetInput()
+        {
+            forceInputTimingChanged();
+            writeInputConfig();
+        }
+
         public virtual void SetHdcpMode(HDCPMode mode)
         {
         }

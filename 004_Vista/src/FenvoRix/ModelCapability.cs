@@ -22,5 +22,11 @@ namespace FenvoRix
 
         /// <summary>The frame can be its system's master (not only a passive slave).</summary>
         Master,
+
+        /// <summary>
+        /// Test patterns are drawn as bitmaps and loaded as a layer's still (the layer panel's
+        /// test pattern section), rather than made by a generator in the input hardware.
+        /// </summary>
+        BitmapTestPattern,
     }
 }

@@ -1,6 +1,8 @@
 namespace FenvoRix
 {
     using System;
+    using System.Collections.Generic;
+    using System.Drawing;
 
     /// <summary>
     /// Describes one processor model by its layer count, its uni output count and its DX4 board
@@ -93,6 +95,10 @@ namespace FenvoRix
                     // Both platforms apply an input's colour levels and keyer (Spider input config
                     // packets, Cricket FRC config packets).
                     return HardwareType == HardwareType.Spider0806 || HardwareType == HardwareType.Cricket;
+                case ModelCapability.BitmapTestPattern:
+                    // Both platforms load a still straight onto a layer (LayerSpider and
+                    // LayerCricket LoadStill), which is how a bitmap test pattern is shown.
+                    return HardwareType == HardwareType.Spider0806 || HardwareType == HardwareType.Cricket;
                 case ModelCapability.Master:
                     // Every model can be the master frame; passive slave is a role a frame's
                     // configuration gives it, not something the model rules out.
@@ -100,6 +106,27 @@ namespace FenvoRix
                 default:
                     return false;
             }
+        }
+
+        /// <summary>
+        /// The test patterns the model's input hardware generates itself. No model here has an
+        /// input pattern generator: their test patterns are bitmaps (BitmapTestPattern).
+        /// </summary>
+        public IEnumerable<TestPatternType> SupportedHardwareTPG
+        {
+            get { return new TestPatternType[0]; }
+        }
+
+        /// <summary>
+        /// The largest size the model allows for the layer at the index on its frame: both
+        /// platforms write a layer's window size in 16-bit fields (InputRTDPacket, IPRTDPacket).
+        /// Size.Empty (no limit known) for an index the model has no layer at.
+        /// </summary>
+        public Size GetLayerMaximumSize(int layerIndex)
+        {
+            if (layerIndex < 0 || layerIndex >= Layers)
+                return Size.Empty;
+            return new Size(ushort.MaxValue, ushort.MaxValue);
         }
 
         /// <summary>

@@ -331,6 +331,13 @@ namespace Vista.SystemManager
                         this.MixEffects[me.ID].CopyFrom(me);
                 }
 
+                // The layers' inputs and places on their frames, once frames and routers are known.
+                foreach (DrawingKeyFrame dkf in this.DrawingKeyFrames.Values.Concat(this.PreviewDrawingKeyFrames.Values))
+                {
+                    dkf.CurrentInputID = getInputID(dkf.SourceRouterID, dkf.SourceRouterInput);
+                    DrawingKeyFrame first = dkf.IsBackground || dkf.FrameConfig == null ? null : GetFirstLayerOnFrame(dkf.FrameConfig.FrameID);
+                    dkf.LayerIndex = first == null ? -1 : dkf.LayerID - first.LayerID;
+                }
             }
             catch (Exception ex)
             {
@@ -1202,6 +1209,22 @@ namespace Vista.SystemManager
         ///<summary>
         ///Returns a router definition with the specified index.
         ///</summary>
+        /// <summary>
+        /// The system-wide input ID (see GetInputIDs) a router input comes in on: with no router
+        /// (a negative router ID) the router input is the input ID itself; through a frame's
+        /// internal crosspoint it is that frame's input; otherwise -1.
+        /// </summary>
+        private int getInputID(int routerID, int routerInput)
+        {
+            if (routerID < 0)
+                return routerInput;
+            DrawingDataRouter router = GetRouter(routerID);
+            if (router == null || !router.IsX20InternalCrosspoint())
+                return -1;
+            List<int> inputIDs = GetInputIDs(router.ControlLevel);
+            return routerInput >= 0 && routerInput < inputIDs.Count ? inputIDs[routerInput] : -1;
+        }
+
         public DrawingDataRouter GetRouter(int routerID)
         {
             if (this.Routers == null || this.Routers.Count == 0)
@@ -1507,6 +1530,9 @@ namespace Vista.SystemManager
                 dkf.IsMixing = (flags & 0x10) > 0;
                 dkf.IsWithinPixelSpace = (flags & 0x20) > 0;
                 dkf.HdcpAuthenticated = (flags & 0x40) > 0;
+                dkf.InputConnectionDetected = (flags & 0x80) > 0;
+                dkf.CurrentInputID = getShort(Stream, ref index);
+                dkf.LayerIndex = getShort(Stream, ref index);
 
                 kf.BorderThickness = getShort(Stream, ref index);
                 kf.HSize = getShort(Stream, ref index);
@@ -2136,7 +2162,9 @@ namespace Vista.SystemManager
                     if (dkf.IsMixing) flags |= 0x10;
                     if (dkf.IsWithinPixelSpace) flags |= 0x20;
                     if (dkf.HdcpAuthenticated) flags |= 0x40;
+                    if (dkf.InputConnectionDetected) flags |= 0x80;
                     this.txBuffer[index++] = flags;
+                    this.addShort(this.txBuffer, ref index, (short)dkf.CurrentInputID, (short)dkf.LayerIndex);
 
                     // send shorts as unsigned data. Shorts are signed so need to handle negative values
                     this.txBuffer[index++] = (byte)(kf.BorderThickness & 255);

@@ -66,6 +66,20 @@ namespace Vista.SystemManager
         /// <summary>The layer rectangle lies inside its pixel space.</summary>
         public bool IsWithinPixelSpace;
         public bool HdcpAuthenticated;
+        /// <summary>The layer's input sees a signal on its connector.</summary>
+        public bool InputConnectionDetected;
+        /// <summary>
+        /// The system-wide ID of the input the layer's source comes in on (see
+        /// DrawingData.GetInputIDs), -1 when it has none.
+        /// </summary>
+        public int CurrentInputID = -1;
+        /// <summary>The layer's place among the layers of its frame from 0, -1 for a background.</summary>
+        public int LayerIndex = -1;
+        /// <summary>Border, shadow and title are drawn for every layer but the pixel space backgrounds.</summary>
+        public bool IsDrawingApplicable
+        {
+            get { return !IsBackground; }
+        }
         public InputStereoMode StereoMode = InputStereoMode.Off;
         /// <summary>The frame the layer is on.</summary>
         public DrawingFrame FrameConfig = new DrawingFrame();
@@ -119,6 +133,7 @@ namespace Vista.SystemManager
             IsBackground = layer.IsBackground;
             IsMixing = layer.IsMixing;
             IsHardwarePreview = layer.IsPreviewLayer && layer.GetType() != typeof(LayerBase);
+            InputConnectionDetected = layer.InputConnectionDetected;
             LastScript = layer.LastScript;
             LastCue = layer.LastCueOffset;
             EffectID = layer.Effect == null ? -1 : layer.Effect.ID;
@@ -242,6 +257,9 @@ namespace Vista.SystemManager
             IsMixing = copyFrom.IsMixing;
             IsWithinPixelSpace = copyFrom.IsWithinPixelSpace;
             HdcpAuthenticated = copyFrom.HdcpAuthenticated;
+            InputConnectionDetected = copyFrom.InputConnectionDetected;
+            CurrentInputID = copyFrom.CurrentInputID;
+            LayerIndex = copyFrom.LayerIndex;
             StereoMode = copyFrom.StereoMode;
             FrameConfig.CopyFrom(copyFrom.FrameConfig);
             KeyFrame.CopyFrom(copyFrom.KeyFrame);
@@ -269,6 +287,8 @@ namespace Vista.SystemManager
                 IsBackground == d.IsBackground && IsHardwarePreview == d.IsHardwarePreview &&
                 IsMixing == d.IsMixing && IsWithinPixelSpace == d.IsWithinPixelSpace &&
                 HdcpAuthenticated == d.HdcpAuthenticated && StereoMode == d.StereoMode &&
+                InputConnectionDetected == d.InputConnectionDetected && CurrentInputID == d.CurrentInputID &&
+                LayerIndex == d.LayerIndex &&
                 Equals(FrameConfig, d.FrameConfig) && Equals(KeyFrame, d.KeyFrame);
         }
 

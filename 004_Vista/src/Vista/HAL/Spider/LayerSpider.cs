@@ -70,6 +70,12 @@ namespace Vista.HAL.Spider
             }
         }
 
+        /// <summary>Judged by the status of the active connector (see ConnectionStatus).</summary>
+        public override bool InputConnectionDetected
+        {
+            get { return ConnectionStatus == ConnectionStatus.Connected; }
+        }
+
         //Constructors
         public LayerSpider(int id)
             : base(id)

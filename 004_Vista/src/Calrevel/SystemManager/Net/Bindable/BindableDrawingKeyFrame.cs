@@ -785,7 +785,7 @@ namespace Vista.SystemManager.Net.Bindable
         /// </summary>
         public Boolean IsDrawingApplicable
         {
-            get { return !BaseObject.IsBackground; }
+            get { return BaseObject.IsDrawingApplicable; }
         }
     }
 }
