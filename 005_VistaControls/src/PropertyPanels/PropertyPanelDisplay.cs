@@ -10,6 +10,7 @@ using Janus.Windows.UI.CommandBars;
 using Vista.Diagnostics;
 using System.Drawing;
 using FenvoRix;
+using Prism.Events;
 
 namespace Vista.Controls.PropertyPanels
 {
@@ -162,8 +163,16 @@ namespace Vista.Controls.PropertyPanels
         /// <summary>
         /// Initializes a new instance of the <see cref="PropertyPanelDisplay"/> class.
         /// </summary>
+        /// <summary>
+        /// The aggregator handed to the layer panels this display makes. The application publishes
+        /// ApplicationLoadedEvent on it once it has loaded; until then those panels ignore edits.
+        /// </summary>
+        public IEventAggregator EventAggregator { get; } = new EventAggregator();
+        private bool applicationLoaded;
+
         public PropertyPanelDisplay()
         {
+            EventAggregator.GetEvent<ApplicationLoadedEvent>().Subscribe(o => applicationLoaded = true);
             InitializeComponent();
 
             // Static registry used by ShowPropertyPage. Startup and Shutdown add this display to
@@ -237,7 +246,10 @@ namespace Vista.Controls.PropertyPanels
             }
             else if (infoBase is SourceInfo || infoBase is LayerSelectionInfo || infoBase is SpyderInputConfigInfo) //Layer Edit
             {
-                ppb = new LayerPropertiesPanel();
+                ppb = new LayerPropertiesPanel(EventAggregator);
+                // A panel made after the application loaded hears the event again.
+                if (applicationLoaded)
+                    EventAggregator.GetEvent<ApplicationLoadedEvent>().Publish(null);
                 lookupTypes.Add(typeof(SourceInfo));
                 lookupTypes.Add(typeof(LayerSelectionInfo));
                 lookupTypes.Add(typeof(SpyderInputConfigInfo));
