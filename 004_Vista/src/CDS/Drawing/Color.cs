@@ -36,6 +36,12 @@ namespace CDS.Drawing
             return System.Drawing.Color.FromArgb(A, R, G, B);
         }
 
+        /// <summary>The colour as one 0xAARRGGBB value, as test pattern data carries it.</summary>
+        public uint Value
+        {
+            get { return ((uint)A << 24) | ((uint)R << 16) | ((uint)G << 8) | B; }
+        }
+
         /// <summary>
         /// Reads "#AARRGGBB" or "#RRGGBB" (the # may be left out, ToString writes the first),
         /// "R, G, B" or "A, R, G, B", or a known colour name such as "LightBlue".

@@ -1,4 +1,4 @@
-
+using Color = CDS.Drawing.Color;
 
 namespace FenvoRix.TestPatterns
 {
@@ -24,8 +24,8 @@ namespace FenvoRix.TestPatterns
             IsCenterCircleEnabled = data.IsCenterCircleEnabled;
             IsCirclesEnabled = data.IsCirclesEnabled;
             IsGridEnabled = data.IsGridEnabled;
-            BackgroundColor = new Color(data.BackgroundColor);
-            ForegroundColor = new Color(data.ForegroundColor);
+            BackgroundColor = fromArgb(data.BackgroundColor);
+            ForegroundColor = fromArgb(data.ForegroundColor);
         }
 
         public TestPatternType Type
@@ -46,6 +46,14 @@ namespace FenvoRix.TestPatterns
         public Color BackgroundColor { get; set; }
         public Color ForegroundColor { get; set; }
 
+        private static readonly Color black = Color.FromArgb(0, 0, 0);
+        private static readonly Color white = Color.FromArgb(255, 255, 255);
+
+        private static Color fromArgb(uint argb)
+        {
+            return Color.FromArgb((int)(argb >> 24) & 0xFF, (int)(argb >> 16) & 0xFF, (int)(argb >> 8) & 0xFF, (int)argb & 0xFF);
+        }
+
         private void setDefaults()
         {
             bool main = type == TestPatternType.Main;
@@ -54,8 +62,8 @@ namespace FenvoRix.TestPatterns
             IsXEnabled = main;
             IsCenterCircleEnabled = main;
             IsCirclesEnabled = main;
-            BackgroundColor = type == TestPatternType.Color ? Color.White : Color.Black;
-            ForegroundColor = Color.White;
+            BackgroundColor = type == TestPatternType.Color ? white : black;
+            ForegroundColor = white;
         }
     }
 }
