@@ -1907,6 +1907,7 @@ namespace Advanced
         private void MainFormWeek1_Load(object sender, EventArgs e)
         {
             this.BringToFront();
+            propertyPanelDisplay1.EventAggregator.GetEvent<Vista.Controls.ApplicationLoadedEvent>().Publish(null);
         }
 
         /// <summary>
