@@ -69,6 +69,33 @@ namespace Tests
 		[Fact]
 		public void ServerMaster_starts_the_Virtual_system_with_its_remoting_interface_and_saves_when_closed()
 		{
+			// Mono's Windows Forms posts a BackgroundWorker's completion to the thread that made the
+			// process's first control, and other tests make controls on threads that no longer pump;
+			// so the server window runs in an application domain of its own, as in its own program.
+			var domain = AppDomain.CreateDomain("server", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				var run = (InOwnDomain)domain.CreateInstanceAndUnwrap(typeof(InOwnDomain).Assembly.FullName, typeof(InOwnDomain).FullName);
+				string failure = run.Run();
+				Assert.True(failure == null, failure);
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+			}
+		}
+
+		public class InOwnDomain : MarshalByRefObject
+		{
+			public string Run()
+			{
+				try { startAndClose(); return null; }
+				catch (Exception ex) { return ex.ToString(); }
+			}
+		}
+
+		static void startAndClose()
+		{
 			var config = new SystemConfigFile();
 			Assert.Equal(HardwareType.Virtual, config.HalType);
 			string address = Vista.Net.Utilities.GetFirstLocalIPAddress();
