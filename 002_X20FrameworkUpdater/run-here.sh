@@ -16,7 +16,7 @@ set -e
 here=$(cd "$(dirname "$0")" && pwd)
 run=${1:-/tmp/x20frameworkupdater-run}
 rm -rf "$run" && mkdir -p "$run/bin" "$run/pkg/Applications" "$run/c:\\/Applications"
-cp "$here"/bin/Debug/net48/* "$run/bin/"
+cp -r "$here"/bin/Debug/net48/* "$run/bin/"
 sed -i "s|<value>c:\\\\applications\\\\newupdate</value>|<value>$run/NewUpdate</value>|" "$run/bin/X20FrameworkUpdater.exe.config"
 echo "old panel settings" > "$run/c:\\/Applications/panel.ini"
 echo "new panel settings" > "$run/pkg/Applications/panel.ini"

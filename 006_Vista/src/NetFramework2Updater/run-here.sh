@@ -11,7 +11,7 @@ set -e
 here=$(cd "$(dirname "$0")" && pwd)
 run=${1:-/tmp/netframework2updater-run}
 rm -rf "$run" && mkdir -p "$run/bin" "$run/pkg/Applications" "$run/c:\\/Applications" "$run/c:\\windows\\microsoft.net\\framework\\v2.0.50727"
-cp "$here"/bin/Debug/net48/* "$run/bin/"
+cp -r "$here"/bin/Debug/net48/* "$run/bin/"
 echo "old panel settings" > "$run/c:\\/Applications/panel.ini"
 echo "new panel settings" > "$run/pkg/Applications/panel.ini"
 (cd "$run/pkg" && zip -qrD "$run/bin/ReplacementFiles.zip" Applications && zip -qrD "$run/bin/Version 1.0.1.zip" Applications)
