@@ -92,10 +92,11 @@ namespace Janus.Windows.EditControls
         public VisualStyle VisualStyle { get; set; }
         public bool UseThemes { get; set; }
 
+        // Entries are UIComboBoxItems, or the plain values of a DataSource.
         public new object SelectedValue
         {
-            get => SelectedItem?.Value;
-            set => SelectedItem = Items.Cast<UIComboBoxItem>().FirstOrDefault(i => Equals(i.Value, value));
+            get => base.SelectedItem is UIComboBoxItem item ? item.Value : base.SelectedItem;
+            set => base.SelectedItem = Items.Cast<object>().FirstOrDefault(i => i is UIComboBoxItem item ? Equals(item.Value, value) : Equals(i, value));
         }
 
         public event EventHandler SelectedItemChanged;
