@@ -2249,6 +2249,9 @@ namespace Vista.SystemManager.Net
         /// capture is taken by its ID on either bus); false when the remote manager threw.
         /// </summary>
         public bool CaptureLayerToThumbnail(AccessType t, MixerBus bus, int layerID, string fileName)
+            => CaptureLayerToThumbnail(t, layerID, fileName);
+
+        public bool CaptureLayerToThumbnail(AccessType t, int layerID, string fileName)
         {
             trace("SMC Call to 'CaptureLayerToThumbnail'.", TracingLevel.Information, this);
             if (t == AccessType.Both || t == AccessType.Remote)
@@ -2267,25 +2270,6 @@ namespace Vista.SystemManager.Net
             if (t == AccessType.Both || t == AccessType.Local)
                 localSystemMgr.CaptureLayerToThumbnail(layerID, fileName);
             return true;
-        }
-
-        public void CaptureLayerToThumbnail(AccessType t, int layerID, string fileName)
-        {
-            trace("SMC Call to 'CaptureLayerToThumbnail'.", TracingLevel.Information, this);
-            if (t == AccessType.Both || t == AccessType.Remote)
-            {
-                if (IsConnected)
-                    try
-                    {
-                        remoteSystemMgr.CaptureLayerToThumbnail(layerID, fileName);
-                    }
-                    catch
-                    {
-                        trace("SMC Exception in 'CaptureLayerToThumbnail' to Remote System Mgr", TracingLevel.Error, this);
-                    }
-            }
-            if (t == AccessType.Both || t == AccessType.Local)
-                localSystemMgr.CaptureLayerToThumbnail(layerID, fileName);
         }
 
         #region Getting Preview Pixel Spaces
