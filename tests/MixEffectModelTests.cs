@@ -50,5 +50,39 @@ namespace Tests
 				sys.Shutdown();
 			}
 		}
+
+		/// <summary>The cut the mix effects panel sends: the buses swap contents, as the drawing data carries.</summary>
+		[Fact]
+		public void A_cut_swaps_the_top_and_bottom_contents_and_whether_each_can_be_frozen()
+		{
+			var sys = new SystemMgr();
+			sys.Post();
+			sys.AppInit();
+			try
+			{
+				var ps = new PixelSpace(-1, "Main", new Rectangle(0, 0, 1920, 1080));
+				sys.AddPixelSpace(ps);
+				var live = new BackgroundSource { Name = "Cam", Thumbnail = "cam.png", PixelSpaceID = ps.ID };
+				sys.AddBackgroundContent(live, -1);
+				MixEffect me = sys.MixEffects.Single(m => m.BackgroundPixelSpaceId == ps.ID);
+
+				sys.ApplyContentToMixEffect(me.ID, MixEffectBus.Top, new Still("sky.png"));
+				sys.ApplyContentToMixEffect(me.ID, MixEffectBus.Bottom, live);
+				sys.TransitionMixEffect(0, me.ID);
+
+				var packets = new List<byte[]>();
+				Assert.True(new DrawingData(sys).ToPacketArray(1, true, null, packets, out int count, out int lastSize));
+				var received = new DrawingData();
+				for (int i = 0; i < count; i++)
+					received.FromByteArray(packets[i], 0, string.Empty);
+				DrawingMixEffect drawn = received.GetBackgroundMixEffectForPixelSpace(ps.ID);
+				Assert.Equal(("Cam", "cam.png", true), (drawn.TopContentName, drawn.TopContentThumbnail, drawn.TopSupportsFreeze));
+				Assert.Equal(("sky.png", "sky.png", false), (drawn.BottomContentName, drawn.BottomContentThumbnail, drawn.BottomSupportsFreeze));
+			}
+			finally
+			{
+				sys.Shutdown();
+			}
+		}
 	}
 }

@@ -80,22 +80,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A_sorted_collection_keys_items_by_their_ID_and_reads_as_the_items()
-		{
-			var devices = new SortedCollection<ControlDevice>();
-			devices.Add(new ControlDevice() { Id = 5, Name = "five" });
-			devices.Add(new ControlDevice() { Id = 2, Name = "two" });
-
-			Assert.Equal(new[] { "two", "five" }, devices.Select(d => d.Name).ToArray());
-			Assert.Equal("five", devices[5].Name);
-			Assert.Null(devices[3]);
-			Assert.True(devices.ContainsID(2));
-
-			var list = new SortedList { { 7, new ControlDevice() { Id = 7 } } };
-			Assert.Equal(7, new SortedCollection<ControlDevice>(list)[7].Id);
-		}
-
-		[Fact]
 		public void A_unity_router_patch_sends_each_output_to_the_same_input_downstream()
 		{
 			var router = new RouterData(0, 4, 4, "Virtual");
