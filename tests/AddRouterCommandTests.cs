@@ -10,7 +10,8 @@ namespace Tests
 	/// <summary>
 	/// The main menu's "add new router" command: the client's NewRouterForm offers the system's
 	/// router types, and the router it gives is stored through the client (AddRouters), as the
-	/// main window's command handler does.
+	/// main window's command handler does; the handler then opens the router panel by the form's
+	/// router ID, since a server does not hand back an ID it gives.
 	/// </summary>
 	[Collection("ServerPorts")]
 	public class AddRouterCommandTests
@@ -26,6 +27,7 @@ namespace Tests
 				smc.DisconnectFromServer();
 				Assert.Equal(AccessType.Local, smc.CurrentAccessType);
 				int before = smc.GetRouters(AccessType.Local).Count;
+				int id;
 
 				using (var form = new NewRouterForm(smc))
 				{
@@ -36,12 +38,14 @@ namespace Tests
 					form.Controls.OfType<NumericUpDown>().First().Value = 4;
 
 					RouterData routerData = form.GetRouterData();
+					id = routerData.ID;
 					Assert.True(smc.AddRouters(smc.CurrentAccessType, new System.Collections.Generic.List<RouterData> { routerData }));
 				}
 
 				var routers = smc.GetRouters(AccessType.Local);
 				Assert.Equal(before + 1, routers.Count);
-				RouterData added = routers.Single(r => r.Name == "Test Router");
+				RouterData added = routers.Single(r => r.ID == id);
+				Assert.Equal("Test Router", added.Name);
 				Assert.Equal(4, added.Inputs);
 			}
 			finally

@@ -1,3 +1,4 @@
+using System.Linq;
 using FenvoRix;
 using Vista.SystemManager;
 using Vista.SystemManager.Net;
@@ -7,7 +8,8 @@ namespace Tests
 {
 	/// <summary>
 	/// The command key grid's "Add Multi Script" command: the system makes a key of several
-	/// scripts on the given page and cell, which the grid then finds in that page's registers.
+	/// scripts on the given page and cell, which the grid then finds in that page's registers; Tools >
+	/// Remove Unused Scripts reads every command key, a multi key too, as a script key.
 	/// </summary>
 	[Collection("ServerPorts")]
 	public class CommandKeyModelTests
@@ -33,6 +35,34 @@ namespace Tests
 				// Switching the key to absolute is shown as a multi absolute key.
 				key.UpdateScriptType(true);
 				Assert.Equal(ScriptType.MultiAbsolute, key.ScriptType);
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void Remove_unused_scripts_with_a_multi_key_present_removes_only_the_scripts_no_key_runs()
+		{
+			var smc = new SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				CommandKey key = smc.AddMultiCommandKey(AccessType.Local, "Multi", 1, 1, Vista.Controller.ScriptType.ABSOLUTE);
+				smc.SetScript(AccessType.Local, new ScriptFile { ID = smc.GetNextScriptID(AccessType.Local), Name = "Unused" });
+
+				// The steps of MainForm.removeUnusedScriptFiles (MainForm does not load under Mono).
+				var inUse = new System.Collections.Generic.List<int>();
+				foreach (CommandKeyScript scr in smc.GetCommandKeys(AccessType.Local).Values)
+					inUse.Add(scr.ScriptID);
+				var remove = smc.GetScripts(AccessType.Local).Values.Cast<ScriptFile>().Where(sf => !inUse.Contains(sf.ID)).ToList();
+				foreach (ScriptFile sf in remove)
+					smc.RemoveScript(AccessType.Local, sf.ID);
+
+				Assert.Equal("Unused", remove.Single().Name);
+				Assert.NotNull(smc.GetScript(AccessType.Local, key.ScriptID));
 			}
 			finally
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Vista.Peripherals.Routers;
 using Vista.SystemManager.Net;
@@ -18,6 +19,7 @@ namespace Vista.Controls
         private NumericUpDown udInputs;
         private NumericUpDown udOutputs;
         private Button btnOk;
+        private SystemMgrClient smc;
 
         private class RouterTypeItem
         {
@@ -27,6 +29,7 @@ namespace Vista.Controls
 
         public NewRouterForm(SystemMgrClient smc)
         {
+            this.smc = smc;
             Text = "New Router";
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MinimizeBox = false;
@@ -63,11 +66,14 @@ namespace Vista.Controls
         }
 
         /// <summary>
-        /// The router as entered, with ID -1 so that the router manager gives it a free ID.
+        /// The router as entered, with the lowest ID that no router of the system holds, so that
+        /// the caller knows the ID the router is added under (a server does not return it).
         /// </summary>
         public RouterData GetRouterData()
         {
             RouterData data = new RouterData();
+            var ids = smc.GetRouters(smc.CurrentAccessType).Select(r => r.ID).ToList();
+            data.ID = Enumerable.Range(0, ids.Count + 1).First(id => !ids.Contains(id));
             data.Name = txtName.Text.Trim();
             data.RouterType = ((RouterTypeItem)cbRouterType.SelectedItem).Type;
             data.Inputs = (int)udInputs.Value;

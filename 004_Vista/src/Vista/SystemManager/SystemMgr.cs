@@ -1682,7 +1682,7 @@ namespace Vista.SystemManager
 			int scrID = GetNextScriptID();
 			ScriptFile sf = ScriptFromScreens(scrID, name, false, false, relative, scriptType == Vista.Controller.ScriptType.MIXER_RELATIVE);
 			scriptMgr.SetScript(scrID, sf);
-			CommandKey ck = new CommandKey(-1, keyID, name, sf.ID);
+			CommandKey ck = new CommandKeyScript(-1, keyID, name, sf.ID);
 			ck.Page = page;
 			ck.IsMultiple = true;
 			ck.Absolute = !relative;
