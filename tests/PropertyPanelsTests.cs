@@ -135,6 +135,30 @@ namespace Tests
 		}
 
 		[Fact]
+		public void User_options_are_saved_and_read_back()
+		{
+			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "UserOptions" + Guid.NewGuid().ToString("N") + ".xml");
+			try
+			{
+				var options = new Vista.Controls.UserOptions();
+				options.HotSyncOptions.BackupServerIP = "10.1.2.3";
+				options.HotSyncOptions.PushRouters = false;
+				options.DialogResponses["question"] = "Yes";
+				Assert.True(options.Save(file));
+
+				var loaded = new Vista.Controls.UserOptions();
+				Assert.True(loaded.Load(file));
+				Assert.Equal("10.1.2.3", loaded.HotSyncOptions.BackupServerIP);
+				Assert.False(loaded.HotSyncOptions.PushRouters);
+				Assert.Equal("Yes", loaded.DialogResponses["question"]);
+			}
+			finally
+			{
+				System.IO.File.Delete(file);
+			}
+		}
+
+		[Fact]
 		public void The_black_level_editor_edits_the_selected_channel_and_reports_the_change()
 		{
 			var output = new OutputConfigDX4();

@@ -57,10 +57,5 @@ namespace Vista.Controls
             get { return infoString; }
             set { infoString = value; }
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 }

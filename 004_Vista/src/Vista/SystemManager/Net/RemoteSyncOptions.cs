@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using Vista.Runtime.Serialization;
 
 namespace Vista.SystemManager.Net
 {
@@ -27,6 +28,7 @@ namespace Vista.SystemManager.Net
         }
 
         /// <summary>The address of the backup server; IPAddress.None when BackupServerIP is not an address.</summary>
+        [RegularXmlSerializable(false)]
         public IPAddress BackupServer
         {
             get
