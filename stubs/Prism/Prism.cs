@@ -78,8 +78,6 @@ namespace Prism.Events
             return token;
         }
 
-        public void Unsubscribe(SubscriptionToken token) { lock (subscribers) subscribers.RemoveAll(s => s.Token == token); }
-
         public void Publish(TPayload payload)
         {
             (SubscriptionToken, Action<TPayload> Action)[] now;

@@ -278,7 +278,7 @@ namespace FenvoRix
 		public virtual int Post()
 		{
 			TraceQueue.Trace("Posting Phase", TracingLevel.Information, this);
-            // Only the all-software hardware (MockSpyder above, HardwareType.Virtual) builds its
+            // Only the all-software hardware (HardwareType.Virtual) builds its
             // demo layers and outputs and starts the simulated timer before the interrupt thread
             // starts.
             if (type == HardwareType.Virtual)

@@ -119,21 +119,7 @@ namespace FenvoRix
         /// </summary>
         public InputConfig ToInputConfig(InputConnector connector)
         {
-            InputConfig config = new InputConfig();
-            config.AspectRatio = AspectRatio;
-            config.ColorSpace = Colorspace;
-            config.HActive = HActive;
-            config.HDelay = HDelay;
-            config.HTotal = HTotal;
-            config.ID = -1;
-            config.Interlaced = Interlaced;
-            config.Name = Name;
-            config.VActive = VActive;
-            config.VDelay = VDelay;
-            config.VerticalFreq = VerticalFreq;
-            config.VTotal = VTotal;
-            config.VHoldOff = VTotal - VActive - (int)VDelay;
-            config.HHoldOff = HTotal - HActive - (int)HDelay;
+            InputConfig config = new VideoFormatSortedList().InputConfigFromFormat(this);
             config.Connector = connector;
             return config;
         }

@@ -406,7 +406,7 @@ namespace Vista.Controls.Diagnostics {
 			// 
 			this.smallImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("smallImages.ImageStream")));
 			this.smallImages.TransparentColor = System.Drawing.Color.Transparent;
-			// The image strip is not in this project's resources: blank images fill the seven named slots.
+			// Blank images fill the seven named slots that the image strip leaves empty.
 			while (this.smallImages.Images.Count < 7) this.smallImages.Images.Add(new System.Drawing.Bitmap(16, 16));
 			this.smallImages.Images.SetKeyName(0, "");
 			this.smallImages.Images.SetKeyName(1, "");

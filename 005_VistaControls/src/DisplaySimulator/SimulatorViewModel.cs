@@ -271,18 +271,6 @@ namespace Vista.Controls.DisplaySimulator
             return null;
         }
 
-        /// <summary>The top-most unlocked layer of the bus under a point, or null.</summary>
-        public BindableDrawingKeyFrame? HitTestForLayer(MixerBus bus, Point position)
-        {
-            foreach (BindableDrawingKeyFrame dkf in getDrawingData(bus).DrawingKeyFrames.OrderByDescending(kf => kf.LayerID))
-            {
-                System.Drawing.Rectangle r = dkf.LayerRect;
-                if (dkf.IsVisible && position.X >= r.X && position.X < r.Right && position.Y >= r.Y && position.Y < r.Bottom)
-                    return dkf;
-            }
-            return null;
-        }
-
         private BindableDrawingData getDrawingData(MixerBus bus)
         {
             return bus == MixerBus.Program ? ProgramDrawingData : PreviewDrawingData;
@@ -305,7 +293,9 @@ namespace Vista.Controls.DisplaySimulator
         public void Event_MouseDown(DisplaySimulator sender, Point position, MouseButtonEventArgs e)
         {
             LastSelectedBus = sender.DisplayBus;
-            BindableDrawingKeyFrame? layer = HitTestForLayer(sender.DisplayBus, position);
+            BindableDrawingKeyFrame? layer = getDrawingData(sender.DisplayBus).DrawingKeyFrames.OrderByDescending(kf => kf.LayerID)
+                .FirstOrDefault(kf => kf.IsVisible && position.X >= kf.LayerRect.X && position.X < kf.LayerRect.Right
+                    && position.Y >= kf.LayerRect.Y && position.Y < kf.LayerRect.Bottom);
             bool ctrl = (Keyboard.Modifiers & ModifierKeys.Control) != 0;
 
             if (layer == null)

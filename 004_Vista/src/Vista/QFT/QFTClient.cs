@@ -175,32 +175,9 @@ namespace Vista.QFT
             return askYesNo('3', remoteFile);
         }
 
-        public bool DirectoryExists(string remoteDirectory)
-        {
-            return askYesNo('B', remoteDirectory);
-        }
-
         public bool CreateDirectory(string remoteDirectory)
         {
             return askYesNo('C', remoteDirectory);
-        }
-
-        public long GetFileSize(string remoteFile)
-        {
-            lock (syncRoot)
-            {
-                try
-                {
-                    sendCommand('0', remoteFile);
-                    byte[] data = readExactly(8);
-                    return BitConverter.ToInt64(data, 0);
-                }
-                catch (Exception ex)
-                {
-                    fail("GetFileSize", ex);
-                    return 0;
-                }
-            }
         }
 
         /// <summary>The last write time of the file on the server, DateTime.MinValue on failure.</summary>
@@ -220,12 +197,6 @@ namespace Vista.QFT
                     return DateTime.MinValue;
                 }
             }
-        }
-
-        /// <summary>Sets the last write time of a file on the server.</summary>
-        public bool SetModifiedTime(string remoteFile, DateTime time)
-        {
-            return askYesNo('E', remoteFile + ":" + time.ToUniversalTime().ToFileTimeUtc());
         }
 
         /// <summary>The names of the files in a folder of the server.</summary>
@@ -422,7 +393,7 @@ namespace Vista.QFT
             {
                 Directory.CreateDirectory(localDirectory);
             }
-            if (!DirectoryExists(remoteDirectory) && !CreateDirectory(remoteDirectory))
+            if (!askYesNo('B', remoteDirectory) && !CreateDirectory(remoteDirectory))
             {
                 return false;
             }
@@ -452,7 +423,7 @@ namespace Vista.QFT
                 if (toServer && local.Value > remoteTime.AddSeconds(2))
                 {
                     string localFile = Path.Combine(localDirectory, local.Key);
-                    ok &= SendFile(localFile, remoteFile, false, progress) && SetModifiedTime(remoteFile, local.Value);
+                    ok &= SendFile(localFile, remoteFile, false, progress) && askYesNo('E', remoteFile + ":" + local.Value.ToUniversalTime().ToFileTimeUtc());
                 }
                 else if (toClient && remoteTime > local.Value.AddSeconds(2))
                 {

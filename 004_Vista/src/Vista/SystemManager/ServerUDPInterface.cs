@@ -69,9 +69,6 @@ namespace Vista.SystemManager
             get { return running; }
         }
 
-        /// <summary>A command arrived; raised before it is processed.</summary>
-        public event EventHandler<UDPCommandEventArgs> CommandReceived;
-
         public void Startup(int frameID, HardwareType hardware, int eventPort, int controlPort, bool allowMulticast)
         {
             Shutdown();
@@ -414,11 +411,6 @@ namespace Vista.SystemManager
         {
             try
             {
-                EventHandler<UDPCommandEventArgs> handler = CommandReceived;
-                if (handler != null)
-                {
-                    handler(this, new UDPCommandEventArgs(client, command));
-                }
                 string response = commandProcessor == null ? ((int)StringCommandError.Header).ToString() : commandProcessor(command);
                 byte[] reply = Encoding.ASCII.GetBytes(response ?? string.Empty);
                 socket.SendTo(reply, client);

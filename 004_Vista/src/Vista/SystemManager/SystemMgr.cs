@@ -839,7 +839,6 @@ namespace Vista.SystemManager
         public SystemMgr() : this(@"c:\SystemSettings.xml") { }
         #endregion
 
-        // ---- members that stood in SystemMgr.2.cs ----
     // <summary>
     // Main system manager class provides all functional capabilities for controller applications.
     // </summary>
@@ -1796,7 +1795,6 @@ namespace Vista.SystemManager
 		}
 		#endregion
 
-        // ---- members that stood in SystemMgr.3.cs ----
     // <summary>
     // The SystemMgr class offers a homogeneous interface to the internals of a
     // Zallavex through the HAL.  It is not necessary to understand
@@ -3449,7 +3447,6 @@ namespace Vista.SystemManager
         }
         #endregion
 
-        // ---- members that stood in SystemMgr.4.cs ----
         #region Methods
 
         #region Source functions
@@ -4854,7 +4851,6 @@ namespace Vista.SystemManager
         #endregion
         #endregion
 
-        // ---- members that stood in SystemMgr.5.cs ----
         public virtual void ClearPixelSpaces()
         {
             PreviewPixelSpaces.Clear();
@@ -6070,7 +6066,6 @@ namespace Vista.SystemManager
             PerformShutdownApplication();
         }
 
-        // ---- members that stood in SystemMgr.6.cs ----
     // <summary>
     // This class is the main interface between the GUI and the rest of the back-end.  Essentially it provides wrapper functions around the
     // back end and translate the data that the GUI passes in (mostly strings and ints) into the format that the back end expects.
@@ -7110,7 +7105,6 @@ namespace Vista.SystemManager
             layerIDs.ForEach(layerID => Colocate(bus, layerID, updateElements));
         }
 
-        // ---- members that stood in SystemMgr.7.cs ----
 		/// <summary>
 		/// Copies the key frame of a visible layer onto its paired layer, starting from either side
 		/// of the pair. If either layer is missing or hidden, nothing happens.

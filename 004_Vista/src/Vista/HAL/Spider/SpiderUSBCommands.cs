@@ -65,7 +65,7 @@ namespace Vista.HAL.Spider
         EnableMainBoot = 0xc5,      // No data returned / sets boot bit to re-enable main flash bootloader.
         /// <summary>
         /// Status reads (one byte, 1 = on) of the switches above, and two maintenance requests.
-        /// The first commit gives no codes for these; they take the free 0xB0 block.
+        /// The device codes of these commands are not known; they take the free 0xB0 block.
         /// </summary>
         SimulateIntStatus = 0xB0,
         LoopBackEP1Status = 0xB1,

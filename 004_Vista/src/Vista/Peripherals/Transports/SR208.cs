@@ -481,8 +481,18 @@ namespace Vista.Peripherals.Transports
 		/// </remarks>
 		bool ITransport.Transmit(byte[] TransmitBuffer, params string[] Options)
 		{
+			return getPortAndFlags(Port, out byte mainPort, out byte flags, out IPAddress address) &&
+				Transmit(TransmitBuffer, mainPort, flags, address);
+		}
+
+		/// <summary>
+		/// Sends the buffer to the port and port flags of the unit at the address, in packets of
+		/// at most 255 bytes; false when a packet is not acknowledged.
+		/// </summary>
+		internal bool Transmit(byte[] TransmitBuffer, byte mainPort, byte flags, IPAddress address)
+		{
 			bool success = false;
-			if (TransmitBuffer != null && getPortAndFlags(Port, out byte mainPort, out byte flags, out IPAddress address))
+			if (TransmitBuffer != null)
 			{
 				byte[] rxData = new byte[RxBufferLength];                           // allocated Rx Buffer
 				// Example: a 600-byte buffer gives 2 full pages plus 90 bytes left over, so 3
@@ -538,11 +548,21 @@ namespace Vista.Peripherals.Transports
 		/// </remarks>
 		bool ITransport.Retrieve(byte[] TxData, byte[] RxData, TerminationType rxTermType, int rxTermValue, int timeout, params string[] Options)
 		{
+			return getPortAndFlags(Port, out byte mainPort, out byte flags, out IPAddress address) &&
+				Retrieve(TxData, RxData, rxTermType, rxTermValue, timeout, mainPort, flags, address);
+		}
+
+		/// <summary>
+		/// Sends TxData to the port and port flags of the unit at the address and reads its reply
+		/// into RxData.
+		/// </summary>
+		internal bool Retrieve(byte[] TxData, byte[] RxData, TerminationType rxTermType, int rxTermValue, int timeout, byte mainPort, byte flags, IPAddress address)
+		{
 			// Clamped so the timeout fits the single RxTimeout header byte.
 			if (timeout > MaxTimeout) timeout = MaxTimeout;
 			// Data longer than 255 bytes is rejected rather than chunked, since one Receive packet
 			// must carry all of it.
-			if ((TxData.Length > MaxTimeout) || !getPortAndFlags(Port, out byte mainPort, out byte flags, out IPAddress address))
+			if (TxData.Length > MaxTimeout)
 				return false;
 
 			// Sized for the 6-byte reply header plus as much data as RxData can hold.

@@ -2,45 +2,26 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 
-using Vista.Diagnostics;
-
 namespace Vista.Peripherals.Transports
 {
     /// <summary>
     /// The SourceMaster serial switchers that carry machine control: a master and a slave unit on
     /// the network, four serial ports each, addressed as ports 0 to 3 (master) and 4 to 7
-    /// (slave). Single instance (Create); it talks over the shared device socket with the packet
-    /// layout of the SR208 units: a nine-byte header (destination, source, command, port, port
-    /// mask, data length, terminator type, terminator value, timeout) followed by the data, and a
-    /// reply whose third byte is the result and fifth the data length, the data starting at
-    /// byte six.
+    /// (slave). Single instance (Create); its packets go through SR208's transfers, sent to the
+    /// unit's address with the lowest addressed port and the unit's port mask.
     /// </summary>
     public class SourceMaster
     {
         public const string DefaultMasterIP = "172.16.3.1";
         public const string DefaultSlaveIP = "172.16.3.2";
 
-        public const int Client_Port = SR208.Client_Port;
-        public const int Device_Port = SR208.SR208_Port;
-
         public const int PortCount = 8;
         private const int PortsPerUnit = 4;
-
-        private const int HeaderLength = 9;
-        private const int ResponseHeaderLength = 6;
-        private const int MaxChunk = 255;
-        private const int RxBufferLength = 2048;
-        private const int AckTimeout = 30;
-
-        private const byte DestinationController = (byte)SR208.Destination.Controller;
-        private const byte DestinationDevice = (byte)SR208.Destination.SR208;
-        private const int RESULT_BYTE = 2;
-        private const int LENGTH_BYTE = 4;
 
         private static readonly object syncRoot = new object();
         private static SourceMaster instance;
 
-        private SyncUdpSocket socket;
+        private SR208 transport;
         private IPAddress masterIP;
         private IPAddress slaveIP;
 
@@ -57,21 +38,20 @@ namespace Vista.Peripherals.Transports
             {
                 if (instance == null)
                     instance = new SourceMaster();
-                if (instance.socket == null)
-                    instance.startup();
+                instance.transport = SR208.Create();
                 return instance;
             }
         }
 
         /// <summary>
-        /// Lets go of the socket; a later Create starts the same instance again.
+        /// Lets go of the transport; a later Create starts the same instance again.
         /// </summary>
         public static void Destroy()
         {
             lock (syncRoot)
             {
                 if (instance != null)
-                    instance.socket = null;
+                    instance.transport = null;
             }
         }
 
@@ -99,7 +79,7 @@ namespace Vista.Peripherals.Transports
 
         /// <summary>
         /// Sends the data to every given port (port numbers as text). The ports of one unit get
-        /// the data together, in packets of at most 255 bytes.
+        /// the data together.
         /// </summary>
         public bool Transmit(byte[] txData, params string[] ports)
         {
@@ -116,26 +96,19 @@ namespace Vista.Peripherals.Transports
 
             lock (syncRoot)
             {
-                if (socket == null)
+                if (transport == null || !transport.Initialized)
                 {
-                    LastErrorMessage = "SourceMaster socket is not open.";
+                    LastErrorMessage = "SourceMaster transport is not open.";
                     return false;
                 }
 
                 foreach (KeyValuePair<int, byte> unit in masks)
                 {
                     IPAddress address = unit.Key == 0 ? MasterIP : SlaveIP;
-                    for (int start = 0; start < txData.Length; start += MaxChunk)
+                    if (!transport.Transmit(txData, firstPort(unit.Value), unit.Value, address))
                     {
-                        int length = Math.Min(MaxChunk, txData.Length - start);
-                        byte[] packet = buildPacket(SR208.SR208CommandType.Transmit, unit.Value, txData, start, length, 0, 0, 0);
-                        byte[] reply = new byte[RxBufferLength];
-                        if (!socket.Retrieve(packet, reply, AckTimeout, address, Device_Port, false) ||
-                            reply[0] != DestinationController || reply[RESULT_BYTE] != (byte)SR208.SR208Result.Success)
-                        {
-                            LastErrorMessage = string.Format("SourceMaster transmit to {0} failed.", address);
-                            return false;
-                        }
+                        LastErrorMessage = string.Format("SourceMaster transmit to {0} failed.", address);
+                        return false;
                     }
                 }
             }
@@ -149,9 +122,9 @@ namespace Vista.Peripherals.Transports
         public bool Retrieve(byte[] txData, byte[] rxData, int terminationValue, int timeout, params string[] ports)
         {
             LastErrorMessage = string.Empty;
-            if (txData == null || rxData == null || txData.Length > MaxChunk)
+            if (txData == null || rxData == null)
             {
-                LastErrorMessage = "SourceMaster retrieve needs send data of at most 255 bytes and a receive buffer.";
+                LastErrorMessage = "SourceMaster retrieve needs send data and a receive buffer.";
                 return false;
             }
 
@@ -163,44 +136,23 @@ namespace Vista.Peripherals.Transports
                 return false;
             }
 
-            if (timeout > MaxChunk) timeout = MaxChunk;
             IPAddress address = masks.Keys[0] == 0 ? MasterIP : SlaveIP;
-            byte[] packet = buildPacket(SR208.SR208CommandType.Receive, masks.Values[0], txData, 0, txData.Length,
-                (byte)TerminationType.Value, (byte)terminationValue, (byte)timeout);
-            byte[] reply = new byte[ResponseHeaderLength + rxData.Length];
 
             lock (syncRoot)
             {
-                if (socket == null)
+                if (transport == null || !transport.Initialized)
                 {
-                    LastErrorMessage = "SourceMaster socket is not open.";
+                    LastErrorMessage = "SourceMaster transport is not open.";
                     return false;
                 }
 
-                if (socket.Retrieve(packet, reply, timeout + AckTimeout, address, Device_Port, false) &&
-                    reply[0] == DestinationController && reply[RESULT_BYTE] == (byte)SR208.SR208Result.Success)
-                {
-                    int count = Math.Min(rxData.Length, reply[LENGTH_BYTE]);
-                    Array.Copy(reply, ResponseHeaderLength, rxData, 0, count);
+                if (transport.Retrieve(txData, rxData, TerminationType.Value, terminationValue, timeout,
+                    firstPort(masks.Values[0]), masks.Values[0], address))
                     return true;
-                }
             }
 
             LastErrorMessage = string.Format("SourceMaster retrieve from {0} port {1} failed.", address, ports[0]);
             return false;
-        }
-
-        private void startup()
-        {
-            try
-            {
-                socket = SharedDeviceSocket.GetInstance(Client_Port);
-            }
-            catch (Exception ex)
-            {
-                TraceQueue.Trace("Exception starting up SourceMaster: " + ex.Message, TracingLevel.Error, this);
-                socket = null;
-            }
         }
 
         /// <summary>
@@ -233,31 +185,14 @@ namespace Vista.Peripherals.Transports
             return true;
         }
 
-        private static byte[] buildPacket(SR208.SR208CommandType command, byte portMask, byte[] data, int start, int length,
-            byte terminatorType, byte terminatorValue, byte timeout)
+        private static byte firstPort(byte portMask)
         {
-            byte firstPort = 0;
             for (byte i = 0; i < PortsPerUnit; i++)
             {
                 if ((portMask & (1 << i)) != 0)
-                {
-                    firstPort = i;
-                    break;
-                }
+                    return i;
             }
-
-            byte[] packet = new byte[HeaderLength + length];
-            packet[0] = DestinationDevice;
-            packet[1] = DestinationController;
-            packet[2] = (byte)command;
-            packet[3] = firstPort;
-            packet[4] = portMask;
-            packet[5] = (byte)length;
-            packet[6] = terminatorType;
-            packet[7] = terminatorValue;
-            packet[8] = timeout;
-            Array.Copy(data, start, packet, HeaderLength, length);
-            return packet;
+            return 0;
         }
     }
 }

@@ -244,7 +244,6 @@ namespace Vista.SystemManager.Net
         }
         #endregion
 
-        // ---- members that stood in SystemMgrClient.2.cs ----
         #region --- Events ---
         #region --- DataObject events ---
         private EventHandler remoteEvent;
@@ -1255,7 +1254,6 @@ namespace Vista.SystemManager.Net
         }
         #endregion
 
-        // ---- members that stood in SystemMgrClient.3.cs ----
         #region Effects
 
         public Effect GetEffect(AccessType t, int effectID)
@@ -2246,12 +2244,15 @@ namespace Vista.SystemManager.Net
 
         /// <summary>
         /// Captures the thumbnail of the layer as the overload without a bus does (a layer's
-        /// capture is taken by its ID on either bus); false when the remote manager threw.
+        /// capture is taken by its ID on either bus); always true.
         /// </summary>
         public bool CaptureLayerToThumbnail(AccessType t, MixerBus bus, int layerID, string fileName)
-            => CaptureLayerToThumbnail(t, layerID, fileName);
+        {
+            CaptureLayerToThumbnail(t, layerID, fileName);
+            return true;
+        }
 
-        public bool CaptureLayerToThumbnail(AccessType t, int layerID, string fileName)
+        public void CaptureLayerToThumbnail(AccessType t, int layerID, string fileName)
         {
             trace("SMC Call to 'CaptureLayerToThumbnail'.", TracingLevel.Information, this);
             if (t == AccessType.Both || t == AccessType.Remote)
@@ -2264,12 +2265,10 @@ namespace Vista.SystemManager.Net
                     catch
                     {
                         trace("SMC Exception in 'CaptureLayerToThumbnail' to Remote System Mgr", TracingLevel.Error, this);
-                        return false;
                     }
             }
             if (t == AccessType.Both || t == AccessType.Local)
                 localSystemMgr.CaptureLayerToThumbnail(layerID, fileName);
-            return true;
         }
 
         #region Getting Preview Pixel Spaces
@@ -2292,7 +2291,6 @@ namespace Vista.SystemManager.Net
         }
         #endregion
 
-        // ---- members that stood in SystemMgrClient.4.cs ----
         /**
          * PixelSpace Commands
          */
@@ -3140,7 +3138,6 @@ namespace Vista.SystemManager.Net
 
         #endregion
 
-        // ---- members that stood in SystemMgrClient.5.cs ----
         /// <summary>
         /// Returns the remote time for Remote or Both when reachable. In every other case,
         /// including a remote exception, it returns the local manager's time.
@@ -4257,7 +4254,6 @@ namespace Vista.SystemManager.Net
             this.RunScript(t, viewScriptID, cue, enableTriggers);
 		}
 
-        // ---- members that stood in SystemMgrClient.6.cs ----
 	// <summary>
 	// Provides a single interface to the local (machine) SystemMgr when the SMC is configured to manage a local machine, and
 	// the remote SystemMgr when the SMC is configured to manage a remote machine.
@@ -5349,7 +5345,6 @@ namespace Vista.SystemManager.Net
 		
 		#endregion
 
-        // ---- members that stood in SystemMgrClient.7.cs ----
         // Methods  --------------------------------
 
         #region Public
@@ -6448,7 +6443,6 @@ namespace Vista.SystemManager.Net
         }
         #endregion
 
-        // ---- members that stood in SystemMgrClient.8.cs ----
         /// <summary>
         /// Gives the still file a Still register entry, named by its file name, unless one exists.
         /// </summary>
@@ -7852,7 +7846,6 @@ namespace Vista.SystemManager.Net
             }
         }
 
-        // ---- members that stood in SystemMgrClient.9.cs ----
     // <summary>
     // Object that provides proxy access to a SystemMgr in .NET Remoting.
     // </summary>

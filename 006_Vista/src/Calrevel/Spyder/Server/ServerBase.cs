@@ -82,33 +82,8 @@ namespace Calrevel.Spyder.Server
                     foreach (Process p in processes)
                         if (p.Id != thisProcess.Id)
                             return true;
-                return anotherMonoInstanceRunning(processName, thisProcess.Id);
+                return MonoProcesses.AnotherInstanceRunning(processName, thisProcess.Id);
             }
-        }
-
-        /// <summary>
-        /// Under Mono another program shows the runtime's process name ("mono") rather than its
-        /// assembly name, so there a copy of this program is known by its command line, which
-        /// names processName.exe.
-        /// </summary>
-        private static bool anotherMonoInstanceRunning(string processName, int thisProcessId)
-        {
-            if (Type.GetType("Mono.Runtime") == null)
-                return false;
-            foreach (string host in new string[] { "mono", "mono-sgen" })
-                foreach (Process p in Process.GetProcessesByName(host))
-                {
-                    try
-                    {
-                        if (p.Id == thisProcessId)
-                            continue;
-                        foreach (string arg in System.IO.File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0'))
-                            if (string.Compare(System.IO.Path.GetFileName(arg), processName + ".exe", true) == 0)
-                                return true;
-                    }
-                    catch (Exception) { } // gone meanwhile, or its command line cannot be read
-                }
-            return false;
         }
 
         /// <summary>

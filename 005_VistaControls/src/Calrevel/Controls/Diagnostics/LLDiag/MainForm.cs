@@ -1441,7 +1441,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             // 
             scriptImages.ImageStream = ((ImageListStreamer)(resources.GetObject("scriptImages.ImageStream")));
             scriptImages.TransparentColor = SystemColors.Control;
-            // The image strip is not in this project's resources: blank images fill the four named slots.
+            // Blank images fill the four named slots that the image strip leaves empty.
             while (scriptImages.Images.Count < 4) scriptImages.Images.Add(new Bitmap(16, 16));
             scriptImages.Images.SetKeyName(0, "");
             scriptImages.Images.SetKeyName(1, "");
