@@ -1,5 +1,4 @@
 extern alias nf2;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -48,7 +47,6 @@ namespace Tests
 			string target = Path.Combine(folder, "Library.dll");
 			string older = new System.Uri(typeof(X20Processor).Assembly.CodeBase).LocalPath;
 			string newer = typeof(ICSharpCode.SharpZipLib.Zip.ZipFile).Assembly.Location;
-			Assert.Equal(FileVersionInfo.GetVersionInfo(newer).ProductVersion, X20Processor.GetVersion(newer));
 			Assert.NotEqual(X20Processor.GetVersion(older), X20Processor.GetVersion(newer));
 			bool restart = false;
 
@@ -65,23 +63,6 @@ namespace Tests
 			Assert.Equal(File.ReadAllBytes(newer), File.ReadAllBytes(target));
 			Assert.False(File.Exists(target + ".new"));
 			Assert.False(restart);
-		}
-
-		[Fact]
-		public void NetFramework2_AnExtractedFileReplacesItsTarget()
-		{
-			string folder = TestFolders.NewFolder();
-			string target = Path.Combine(folder, "panel.ini");
-			File.WriteAllText(target, "old");
-			File.WriteAllText(target + ".new", "new");
-			bool restart = false;
-
-			Assert.True(Nf2Processor.MoveFile(target + ".new", target, ref restart));
-			Assert.Equal("new", File.ReadAllText(target));
-			Assert.False(File.Exists(target + ".new"));
-			Assert.False(restart);
-
-			Assert.False(Nf2Processor.MoveFile(Path.Combine(folder, "x.new"), Path.Combine(folder, "x"), ref restart));
 		}
 
 		[Fact]

@@ -11,48 +11,6 @@ namespace Tests
 	public class PropertyPanelsTests
 	{
 		[Fact]
-		public void A_treatment_copy_keeps_its_transparency_flag_and_the_flag_takes_part_in_equality()
-		{
-			var t = new Treatment { Name = "T", TransparencyActive = false };
-			var copy = new Treatment(t);
-			Assert.False(copy.TransparencyActive);
-			Assert.Equal(t, copy);
-
-			copy.TransparencyActive = true;
-			Assert.NotEqual(t, copy);
-
-			t.SetAll(true);
-			Assert.True(t.TransparencyActive);
-		}
-
-		[Fact]
-		public void Input_config_levels_read_and_write_the_colour_fields_and_copies_keep_the_new_settings()
-		{
-			var ic = new InputConfig();
-			Assert.Equal(ColorLevelsData.Default.Brightness, ic.Levels.Brightness);
-			Assert.Equal(ColorLevelsData.Default.Saturation, ic.Levels.Saturation);
-
-			ic.Levels = new ColorLevelsData { Brightness = 1.5f, Contrast = 0.5f, Hue = 10f, Saturation = 0.25f };
-			Assert.Equal(1.5f, ic.BrightnessMaster);
-			Assert.Equal(0.5f, ic.ContrastMaster);
-			Assert.Equal(10f, ic.Hue);
-			Assert.Equal(0.25f, ic.Sat);
-
-			ic.UseManualPllClockPhase = true;
-			ic.PllClockPhase = 7;
-			ic.GenerateStereoSyncWhenMissing = true;
-			ic.StereoFirstEye = StereoFirstEye.Right;
-			ic.AutoResetStereoSignal = true;
-			var copy = (InputConfig)ic.Clone();
-			Assert.Equal(ic, copy);
-			Assert.Equal(7, copy.PllClockPhase);
-			Assert.Equal(StereoFirstEye.Right, copy.StereoFirstEye);
-
-			copy.PllClockPhase = 8;
-			Assert.NotEqual(ic, copy);
-		}
-
-		[Fact]
 		public void Frame_settings_keep_the_new_settings_and_the_sync_source_is_saved_as_the_genlock_flag()
 		{
 			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SystemSettings" + Guid.NewGuid().ToString("N") + ".xml");

@@ -16,8 +16,8 @@ namespace Tests
 	/// <summary>
 	/// The server program itself (006's ServerMaster and Vista.Spider.Server.exe) on the Virtual
 	/// hardware: its window's init worker starts the system and the remoting interface, closing
-	/// the window saves, and a second copy of the program refuses to start. (ServerTests covers a
-	/// SystemMgrClient talking to the system manager.)
+	/// the window saves, and a second copy of the program refuses to start. (ClientConnectionTests
+	/// covers a SystemMgrClient talking to the system manager.)
 	/// </summary>
 	public class ServerProgramTests
 	{

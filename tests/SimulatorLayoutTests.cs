@@ -24,26 +24,17 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Program_pixel_spaces_are_moved_by_the_origin_and_zoomed()
+		public void Pixel_spaces_are_moved_by_the_origin_and_zoomed_and_a_preview_matte_is_drawn_where_its_program_pixel_space_is()
 		{
 			var program = new BindableDrawingData(MixerBus.Program);
 			program.Update(twoMattes(), 0.5, new Point(1920, 0));
-
-			var ps = Assert.Single(program.PixelSpaces);
-			Assert.Equal(new Rectangle(0, 0, 960, 540), ps.Rect);
-			Assert.Equal(MixerBus.Program, ps.Bus);
-		}
-
-		[Fact]
-		public void A_preview_matte_is_drawn_where_its_program_pixel_space_is()
-		{
 			var preview = new BindableDrawingData(MixerBus.Preview);
 			preview.Update(twoMattes(), 0.5, new Point(1920, 0));
 
-			var ps = Assert.Single(preview.PixelSpaces);
-			Assert.Equal(2, ps.ID);
-			Assert.Equal(new Rectangle(0, 0, 960, 540), ps.Rect);
-			Assert.Equal(MixerBus.Preview, ps.Bus);
+			var pgm = Assert.Single(program.PixelSpaces);
+			var pvw = Assert.Single(preview.PixelSpaces);
+			Assert.Equal((1, MixerBus.Program, new Rectangle(0, 0, 960, 540)), (pgm.ID, pgm.Bus, pgm.Rect));
+			Assert.Equal((2, MixerBus.Preview, new Rectangle(0, 0, 960, 540)), (pvw.ID, pvw.Bus, pvw.Rect));
 		}
 	}
 }
