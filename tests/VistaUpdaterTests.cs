@@ -105,6 +105,32 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ChangedRebootReplacementFileRequestsARestart()
+		{
+			string saved = Directory.GetCurrentDirectory();
+			string root = TestFolders.NewFolder();
+			Directory.SetCurrentDirectory(root);
+			try
+			{
+				writeConfig(root, "Version 1.0.0", "server.sh");
+				string drive = Directory.CreateDirectory(Path.Combine(root, @"c:\")).FullName;
+				File.WriteAllText(Path.Combine(drive, "driver.sys"), "old");
+				TestFolders.WriteZip(Path.Combine(root, "NewUpdate", "Version 2.0.0.zip"),
+					new[] { "Applications/SpyderServer/Version 2.0.0/ReplacementFilesRequiringReboot/driver.sys", "new driver" });
+
+				var client = new AppUpdater();
+				Assert.True(client.LoadConfigFile());
+				client.EnsureEnvironmentIsValid();
+				bool reboot = false;
+				Assert.True(client.Update(ref reboot));
+
+				Assert.True(reboot);
+				Assert.Contains("Restart requested", File.ReadAllText(Path.Combine(root, "restart-requested.txt")));
+			}
+			finally { Directory.SetCurrentDirectory(saved); }
+		}
+
+		[Fact]
 		public void ExecutablePathFollowsTheRedirectFile()
 		{
 			string saved = Directory.GetCurrentDirectory();

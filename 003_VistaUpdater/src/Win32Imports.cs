@@ -28,7 +28,7 @@ namespace Vista.Updater
         [DllImport("version.dll")]
         public static extern bool VerQueryValue(byte[] pBlock, String pSubBlock, out string pValue, out uint len);
 
-        [DllImport("kernel32.dll", ExactSpelling = true)]
+        [DllImport("kernel32", ExactSpelling = true)]
         static extern IntPtr GetCurrentProcess();
 
         [DllImport("advapi32.dll", ExactSpelling = true, SetLastError = true)]
