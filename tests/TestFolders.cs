@@ -52,7 +52,7 @@ namespace Tests
 			return Path.Combine(folder, Path.GetFileName(programPath));
 		}
 
-		/// <summary>How a .NET program is started under mono in a working folder, with Mono's registry kept in that folder.</summary>
+		/// <summary>How a .NET program is started under mono in a working folder, with Mono's registry (HKEY_LOCAL_MACHINE through MONO_REGISTRY_PATH, HKEY_CURRENT_USER under HOME) kept in that folder.</summary>
 		public static ProcessStartInfo StartInfo(string programPath, string workingDirectory)
 		{
 			var info = new ProcessStartInfo("mono", "\"" + programPath + "\"")
@@ -63,6 +63,7 @@ namespace Tests
 				RedirectStandardError = true,
 			};
 			info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(workingDirectory, "registry");
+			info.EnvironmentVariables["HOME"] = workingDirectory;
 			return info;
 		}
 
