@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.Remoting.Lifetime;
 using System.Threading;
 using FenvoRix;
 using Vista.SystemManager;
@@ -77,6 +80,49 @@ namespace Tests
 				Assert.True(sys.Save());
 				sys.Shutdown();
 				Assert.True(File.Exists(saved));
+			}
+		}
+
+		[Fact]
+		public void The_published_system_manager_still_answers_once_a_remoting_lease_would_have_run_out()
+		{
+			// remoting leases of one second, in an application domain of its own
+			var domain = AppDomain.CreateDomain("lease", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				var run = (IdleServer)domain.CreateInstanceAndUnwrap(typeof(IdleServer).Assembly.FullName, typeof(IdleServer).FullName);
+				Assert.Equal(HardwareType.Virtual, run.AskAfterIdle());
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+			}
+		}
+
+		public class IdleServer : MarshalByRefObject
+		{
+			public HardwareType AskAfterIdle()
+			{
+				LifetimeServices.LeaseTime = LifetimeServices.RenewOnCallTime = TimeSpan.FromSeconds(1);
+				LifetimeServices.LeaseManagerPollTime = TimeSpan.FromMilliseconds(100);
+				var probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+				var sys = new SystemMgr();
+				sys.ConfigFile.MarshallingPort = port;
+				var remoting = new ServerRemotingInterface(sys);
+				remoting.Startup();
+				try
+				{
+					Thread.Sleep(3000);
+					var remote = (SystemMgr)Activator.GetObject(typeof(SystemMgr), "tcp://127.0.0.1:" + port + "/" + ServerRemotingInterface.ObjectUri);
+					return remote.HardwareType;
+				}
+				finally
+				{
+					remoting.Shutdown();
+				}
 			}
 		}
 	}

@@ -837,6 +837,9 @@ namespace Vista.SystemManager
         /// Initializes a new instance of the SystemMgr class.
         /// </summary>
         public SystemMgr() : this(@"c:\SystemSettings.xml") { }
+
+        /// <summary>No lease: once published for remoting the manager stays reachable until it is disconnected.</summary>
+        public override object InitializeLifetimeService() { return null; }
         #endregion
 
         // ---- members that stood in SystemMgr.2.cs ----

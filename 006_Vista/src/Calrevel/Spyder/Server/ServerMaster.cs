@@ -248,8 +248,6 @@ namespace Calrevel.Spyder.Server
                     busIndex = sDIF.Value;
                 }
 
-                Vista.Controls.Diagnostics.LLDiag.MainForm m = new Vista.Controls.Diagnostics.LLDiag.MainForm();
-
                 IUSBInterface bus = sys.GetBus(busIndex);
                 if (bus == null)
                 {
@@ -257,6 +255,7 @@ namespace Calrevel.Spyder.Server
                         "Unable to Start", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
+                Vista.Controls.Diagnostics.LLDiag.MainForm m = new Vista.Controls.Diagnostics.LLDiag.MainForm();
                 m.Startup(bus);
                 m.Show(this);
             }
