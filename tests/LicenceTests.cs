@@ -1,17 +1,16 @@
-using Vista.Licensing;
+using Vista.HAL.Spider;
 using Xunit;
 
 namespace Tests
 {
-	/// <summary>The licence check that the server's start runs (GetLicensedOptions, Version3).</summary>
+	/// <summary>The licence check that the server's start runs (the hardware layer's GetLicensedOptions, Version3).</summary>
 	public class LicenceTests
 	{
 		[Fact]
-		public void Without_a_licence_file_on_this_machine_Version3_is_not_enabled()
+		public void On_Spider0806_without_a_licence_file_Version3_is_not_enabled()
 		{
-			var options = new SpyderLicensedOptions();
-			Assert.False(options.ProcessLicenseFile(false));
-			Assert.False(options.Version3);
+			var options = new HALSpider(null, null).GetLicensedOptions();
+			Assert.True(options == null || !options.Version3);
 		}
 	}
 }

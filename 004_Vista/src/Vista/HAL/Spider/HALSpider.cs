@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using FenvoRix;
 using Vista.Diagnostics;
+using Vista.Licensing;
 using Vista.SystemManager;
 
 namespace Vista.HAL.Spider
@@ -351,6 +352,26 @@ namespace Vista.HAL.Spider
         }
 
         #endregion
+
+        public override SpyderLicensedOptions GetLicensedOptions()
+        {
+            try
+            {
+                SpyderLicensedOptions spyderLicensedOptions = new SpyderLicensedOptions();
+                if (!spyderLicensedOptions.ProcessLicenseFile(false))
+                {
+                    TraceQueue.Trace("Failed to load license file on local frame.", TracingLevel.Warning, this);
+                    return null;
+                }
+
+                return spyderLicensedOptions;
+            }
+            catch (Exception ex)
+            {
+                TraceQueue.Trace("Exception generating license: " + ex.Message, TracingLevel.Error, this);
+                return SpyderLicensedOptions.AllDisabled;
+            }
+        }
 
         #region IDataIOChannel of the control module
 
