@@ -39,7 +39,7 @@ namespace Tests
 			}
 		}
 
-		static bool listening(string address, int port)
+		internal static bool listening(string address, int port)
 		{
 			try
 			{
@@ -55,7 +55,7 @@ namespace Tests
 			}
 		}
 
-		static bool waitFor(Func<bool> condition, TimeSpan timeout)
+		internal static bool waitFor(Func<bool> condition, TimeSpan timeout)
 		{
 			var watch = Stopwatch.StartNew();
 			while (!condition())
