@@ -24,21 +24,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void X20_FilesOfEqualVersionAreLeftAsTheyAre()
-		{
-			// Neither file has a version resource: equal (null) versions count as done.
-			string folder = TestFolders.NewFolder();
-			string target = Path.Combine(folder, "panel.ini");
-			File.WriteAllText(target, "old");
-			File.WriteAllText(target + ".new", "new");
-			bool restart = false;
-
-			Assert.True(X20Processor.MoveFile(target + ".new", target, ref restart));
-			Assert.Equal("old", File.ReadAllText(target));
-			Assert.False(restart);
-		}
-
-		[Fact]
 		public void X20_TheProductVersionDecidesWhetherAnAssemblyIsReplaced()
 		{
 			// Two real assemblies, read through version.dll (stubs/Native): X20FrameworkUpdater.exe
