@@ -71,6 +71,50 @@ namespace Tests
 		}
 
 		[Fact]
+		public void A_command_key_pasted_in_the_grid_is_a_script_key_running_its_own_copy_of_the_script()
+		{
+			var smc = new SystemMgrClient();
+			var grid = new Vista.Controls.Grids.CommandKeyGrid.CommandKeyGrid();
+			// Accepts the name dialog the paste opens, keeping the offered name.
+			var ok = new System.Windows.Forms.Timer { Interval = 50 };
+			ok.Tick += (s, e) =>
+			{
+				foreach (var dlg in System.Windows.Forms.Application.OpenForms.OfType<Vista.Controls.Generic.DialogInput>().ToList())
+					dlg.DialogResult = System.Windows.Forms.DialogResult.OK;
+			};
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				CommandKeyScript original = smc.LearnCommandKey(AccessType.Local, "Original", 0, 0, false, false, false, false);
+				grid.Startup(smc);
+
+				ok.Start();
+				grid.PasteMultipleItems(new System.Collections.Generic.List<CommandKey> { original }, new SourceGrid2.Position(0, 1), false);
+				ok.Stop();
+
+				CommandKey pasted = smc.GetCommandKeys(AccessType.Local).Values.Cast<CommandKey>().Single(k => k.ID != original.ID);
+				Assert.IsType<CommandKeyScript>(pasted);
+				Assert.Equal("Original", pasted.DisplayText);
+				Assert.NotEqual(original.ScriptID, pasted.ScriptID);
+
+				// The steps of MainForm.removeUnusedScriptFiles keep the pasted key's script.
+				var inUse = new System.Collections.Generic.List<int>();
+				foreach (CommandKeyScript scr in smc.GetCommandKeys(AccessType.Local).Values)
+					inUse.Add(scr.ScriptID);
+				foreach (ScriptFile sf in smc.GetScripts(AccessType.Local).Values.Cast<ScriptFile>().Where(sf => !inUse.Contains(sf.ID)).ToList())
+					smc.RemoveScript(AccessType.Local, sf.ID);
+				Assert.NotNull(smc.GetScript(AccessType.Local, pasted.ScriptID));
+			}
+			finally
+			{
+				ok.Dispose();
+				grid.Dispose();
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
 		public void The_script_database_keeps_a_command_key_s_colour_and_scripts()
 		{
 			var smc = new SystemMgrClient();

@@ -854,7 +854,7 @@ using Vista.SystemManager.Net;
         }
 
         private static CommandKey MakeNewCommandKey(CommandKey cmdKey, Vista.SystemManager.ScriptFile scriptFile, string userInput, int newRegisterId) =>
-        new CommandKey(-1, newRegisterId, userInput, scriptFile.ID)
+        new CommandKeyScript(-1, newRegisterId, userInput, scriptFile.ID)
         {
             Absolute = scriptFile.Absolute,
             HasCustomColor = cmdKey.HasCustomColor,
