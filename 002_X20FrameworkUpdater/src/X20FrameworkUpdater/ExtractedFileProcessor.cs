@@ -49,21 +49,21 @@ namespace X20FrameworkUpdater
 			}
 
 		/// <summary>
-		/// Returns false unless both files already exist, so a file in the archive with no current
-		/// copy on disk is never installed.
+		/// Returns false unless the extracted file exists; a file in the archive with no current
+		/// copy on disk is installed as new.
 		/// </summary>
 		public static bool MoveFile(string tempFileName, string targetFileName, ref bool restartRequired)
 			{
-			if(!File.Exists(tempFileName) || !File.Exists(targetFileName))
+			if(!File.Exists(tempFileName))
 				return false;
 
 			if(File.Exists(targetFileName))
 				{
 				var currentVersion = GetVersion(targetFileName);
 				var updateVersion = GetVersion(tempFileName);
-				// Equal versions, including both null when neither file has a version resource,
-				// count as success and leave the ".new" file in place.
-				if(String.Compare(currentVersion, updateVersion) == 0)
+				// Equal versions count as success and leave the ".new" file in place; a target
+				// with no version resource is always replaced.
+				if(currentVersion != null && String.Compare(currentVersion, updateVersion) == 0)
 					return true;
 				}
 
