@@ -84,12 +84,15 @@ namespace X20FrameworkUpdater
 				RegistryAccess.FrameworkV4UpdateStarted = true;
 				Process process = Process.Start(new ProcessStartInfo(installerFileName, Settings.Default.FrameworkInstallArgs));
 				process.WaitForExit();
+				if (process.ExitCode != 0 && process.ExitCode != 3010)
+					throw new Exception(String.Format("Framework installer exited with code {0}", process.ExitCode));
 				RegistryAccess.FrameworkV4UpdateCompleted = true;
 				Console.WriteLine("Installation completed");
 
 				updaterFrontPanelManager.Line2 = "Completed";
 				updaterFrontPanelManager.StopCountDown();
 
+				Directory.CreateDirectory(@"c:\temp");
 				File.WriteAllText(@"c:\temp\Net4 Install Time.txt", String.Format("Install completed in {0}", DateTime.Now.Subtract(start)));
 				rebootRequired = true;
 				}
