@@ -405,6 +405,10 @@ namespace X20FrameworkUpdater
 						}
 					}
 				}
+			catch (System.Exception ex)
+				{
+				Console.WriteLine("LCD front panel error: " + ex.Message);
+				}
 			finally
 				{
 				// Disconnect from the front panel.
