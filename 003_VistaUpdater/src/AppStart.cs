@@ -151,6 +151,7 @@ namespace Vista.Updater
                     else
                     {
                         Log("Executable not found", EventLogEntryType.Warning, execPath);
+                        System.Threading.Thread.Sleep(1000);
                     }
 
                     if(null != execProc)
