@@ -204,6 +204,7 @@ namespace Vista.Updater
             {
                 cf.CurBuild = curBuild;
                 AppStart.Log("Exception Copying Zip Files to Extract Directory", e);
+                return false;
             }
             finally
             {
