@@ -22,6 +22,14 @@ namespace Vista.Updater
             if (String.Compare(v1, v2, true) != 0)
                 return false;
 
+            byte[] b1 = File.ReadAllBytes(file1);
+            byte[] b2 = File.ReadAllBytes(file2);
+            if (b1.Length != b2.Length)
+                return false;
+            for (int i = 0; i < b1.Length; i++)
+                if (b1[i] != b2[i])
+                    return false;
+
             return true;
         }
 
@@ -116,7 +124,7 @@ namespace Vista.Updater
 
             try
             {
-                FileAttributes fa = File.GetAttributes(targetFileName);
+                FileAttributes fa = File.Exists(targetFileName) ? File.GetAttributes(targetFileName) : FileAttributes.Normal;
                 if ((fa & FileAttributes.ReadOnly) > 0)
                 {
                     fa = fa & ~FileAttributes.ReadOnly;
