@@ -26,7 +26,17 @@ namespace Vista.Updater
         public static unsafe extern bool VerQueryValue(byte[] pBlock, String pSubBlock, out short* pValue, out uint len);
 
         [DllImport("version.dll")]
-        public static extern bool VerQueryValue(byte[] pBlock, String pSubBlock, out string pValue, out uint len);
+        public static extern bool VerQueryValue(byte[] pBlock, String pSubBlock, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(BorrowedAnsiStringMarshaler))] out string pValue, out uint len);
+
+        private sealed class BorrowedAnsiStringMarshaler : ICustomMarshaler
+        {
+            public static ICustomMarshaler GetInstance(string cookie) { return new BorrowedAnsiStringMarshaler(); }
+            public object MarshalNativeToManaged(IntPtr pNativeData) { return pNativeData == IntPtr.Zero ? null : Marshal.PtrToStringAnsi(pNativeData); }
+            public IntPtr MarshalManagedToNative(object managedObj) { return IntPtr.Zero; }
+            public void CleanUpNativeData(IntPtr pNativeData) { }
+            public void CleanUpManagedData(object managedObj) { }
+            public int GetNativeDataSize() { return -1; }
+        }
 
         [DllImport("kernel32", ExactSpelling = true)]
         static extern IntPtr GetCurrentProcess();
