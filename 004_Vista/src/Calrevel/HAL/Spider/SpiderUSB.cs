@@ -1152,12 +1152,12 @@ namespace Vista.HAL.Spider
 						ret = EndPointXferData(1,ref data,ref length);
 						if (ret)
 						{	// count is low byte first 
-							// Builds the count with data[0] as the high byte and data[1] as the
-							// low byte, and casts through ushort so it wraps at 65535. For
-							// example, bytes 0x01,0x2C give 300.
-							interruptCount = (ulong)(ushort)((data[1] + (data[0] << 8)));
+							// Builds the count with data[0] as the low byte and data[1] as the
+							// high byte, and casts through ushort so it wraps at 65535. For
+							// example, bytes 0x2C,0x01 give 300.
+							interruptCount = (ulong)(ushort)((data[0] + (data[1] << 8)));
 							// missed interrupts (caused by lsb of interruptCount)
-							missedInterruptCount = (ulong)(ushort)(data[3] + (data[2] << 8));
+							missedInterruptCount = (ulong)(ushort)(data[2] + (data[3] << 8));
 							
 							// Copies the delegate first so that an unsubscribe on another thread
 							// between the null check and the call cannot leave a null handler.
