@@ -1530,12 +1530,21 @@ namespace Vista.SystemManager
 
             //  Get it back
             ArrayList responsePixels = DataIOProcessor.GetLineAsPixelArray(usb, channel.FrameID, channel.PortID, page, row, start, width, pageIs8Bit);
+            if (responsePixels == null)
+            {
+                TraceQueue.Trace("Error Reading FB Line Frame:" + channel.FrameID +
+                                    " PortID: " + channel.PortID +
+                                    " Page: " + page +
+                                    " at Row:" + row, TracingLevel.Error);
+                channel.MonitorDisable(false);
+                return false;
+            }
 
             int error = 0;
             for (int i = 0; i < width; i++)
             {
                 UInt32 expected = (testPixels[i] is Pixel8Bit) ? ((Pixel8Bit)testPixels[i]).Word32 : ((Pixel10Bit)testPixels[i]).Word32;
-                // responsePixels is null when any read fails. Both lists must hold at least width
+                // A failed read has already returned above. Both lists must hold at least width
                 // entries for this comparison.
                 UInt32 read = (responsePixels[i] is Pixel8Bit) ? ((Pixel8Bit)responsePixels[i]).Word32 : ((Pixel10Bit)responsePixels[i]).Word32;
 
