@@ -114,10 +114,13 @@ namespace Vista.SystemManager.Net.Bindable
             this.LayerRect = copyFrom.LayerRect;
             this.AoiRect = copyFrom.AoiRect;
             this.Thumbnail = copyFrom.Thumbnail;
-            // Transparency here is the byte from the source, and this setter inverts it back into
-            // the 0..1 scale through the property setter. For example, a source byte of 0 becomes
-            // 1.0 here and is stored back as byte 0, so the round trip keeps the value.
-            this.Transparency = (decimal)(Byte.MaxValue - copyFrom.Transparency) / Byte.MaxValue;
+            // Transparency here is the byte from the source, and it is copied directly onto the
+            // wrapped object, so the copy keeps the exact byte value.
+            if (BaseObject.Transparency != copyFrom.Transparency)
+            {
+                BaseObject.Transparency = copyFrom.Transparency;
+                OnPropertyChanged("Transparency");
+            }
             this.WindowLabel = copyFrom.WindowLabel;
             this.IsFrozen = copyFrom.IsFrozen;
             this.HActive = copyFrom.HActive;
@@ -155,8 +158,8 @@ namespace Vista.SystemManager.Net.Bindable
             OnPropertyChanged("IsDrawingApplicable");
             // Dual-layer mode depends on StereoMode, the active size and LoadedStill. Those are
             // all assigned above, so it has to be worked out again only after the last of them is
-            // set. Setting HActive, VActive and StereoMode above already triggers a recompute, but
-            // LoadedStill is assigned after them and its setter does not trigger one.
+            // set. Setting HActive, VActive, StereoMode and LoadedStill above already triggers a
+            // recompute, but only when the value changes.
             updateDualLayerMode();
         }
         #endregion
@@ -266,6 +269,7 @@ namespace Vista.SystemManager.Net.Bindable
                 {
                     BaseObject.LoadedStill = value;
                     OnPropertyChanged("LoadedStill");
+                    updateDualLayerMode();
                 }
             }
         }
