@@ -29,9 +29,11 @@ namespace Vista.SystemManager
 
         /// <summary>
         /// Each worker removes its own channel from this list, and the worker that empties it runs
-        /// the final jump and the completion events. Pool threads share this list with no lock.
+        /// the final jump and the completion events. Pool threads change this list only under chanLock.
         /// </summary>
         ArrayList chanList = new ArrayList();
+
+        readonly object chanLock = new object();
 
         bool erase;
         /// <summary>
@@ -90,14 +92,14 @@ namespace Vista.SystemManager
             }
 
 
-            // The interrupt monitor is stopped before the empty-list check, so an empty or null
-            // list returns with the monitor off. Only a run that reaches its end starts it again.
-            hal.USB.ShutdownInterruptMonitor();
-
+            // The interrupt monitor is stopped after the empty-list check. Only a run that reaches
+            // its end starts it again.
             if (channels == null || channels.Count == 0)
             {
                 return SpiderUpdaterError.NoChannelToUpdate;
             }
+
+            hal.USB.ShutdownInterruptMonitor();
 
             // A copy is taken so that later changes to the caller's list cannot affect the run.
             chanList = new ArrayList(channels);
@@ -118,10 +120,12 @@ namespace Vista.SystemManager
                 TraceQueue.Trace("Spyder Updater is Busy, can't perform new actions until done ", TracingLevel.Error, this);
             }
 
+            if (channels == null || channels.Count == 0)
+            {
+                return SpiderUpdaterError.NoChannelToUpdate;
+            }
+
             hal.USB.ShutdownInterruptMonitor();
-            // Unlike ProgramProms, there is no null or empty check here. A null list throws from
-            // the ArrayList constructor. An empty list queues a run that programs nothing and
-            // never raises EraseComplete.
             chanList = new ArrayList(channels);
 
             erase = true;
@@ -480,6 +484,8 @@ namespace Vista.SystemManager
 
         void programSingleChannel(object obj)
         {
+            bool done = false;
+
             if (obj is IDataIOChannel)
             {
                 IDataIOChannel chan = obj as IDataIOChannel;
@@ -495,6 +501,7 @@ namespace Vista.SystemManager
                 // empties and the run never completes.
                 if ( ret == false )
                 {
+                    lock (chanLock)
                     if ( chanList.Contains(chan) )
                     {
                         chanList.Remove(chan);            
@@ -540,16 +547,17 @@ namespace Vista.SystemManager
                     }
                 }
                
+                lock (chanLock)
                 if (chanList.Contains(chan))
                 {
+                    done = chanList.Count == 1;
                     chanList.Remove(chan);            
                 }
              
             }
 
-            // Every worker reaches this check, even one whose object was not a channel. Two
-            // workers that each see the list empty could both run the final jump.
-            if (chanList.Count == 0)
+            // Only the worker that removed the last channel from the list runs the final jump.
+            if (done)
             {
 
                 TraceQueue.Trace("Mass Programming of prom 1 Complete",TracingLevel.Information);
