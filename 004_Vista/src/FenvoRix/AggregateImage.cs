@@ -131,17 +131,19 @@ namespace FenvoRix
         {
             if (aggregateImage != null)
             {
+                bool saved = false;
                 try
                 {
                     // Try to do the work in a try statement so we can dispose of the factory image
                     aggregateImage.Save(fileName);
+                    saved = true;
                 }
                 catch
                 {
                 }
                 finally
                 {
-                    if (aggregateImage != null)
+                    if (saved && aggregateImage != null)
                     {
                         aggregateImage.Dispose();
                         aggregateImage = null;
@@ -278,17 +280,19 @@ namespace FenvoRix
             {
                 if (aggregateImage != null)
                 {
+                    bool saved = false;
                     try
                     {
                         // Try to do the work in a try statement so we can dispose of the factory image
                         aggregateImage.Save(this.fileName);
+                        saved = true;
                     }
                     catch
                     {
                     }
                     finally
                     {
-                        if (aggregateImage != null)
+                        if (saved && aggregateImage != null)
                         {
                             aggregateImage.Dispose();
                             aggregateImage = null;
