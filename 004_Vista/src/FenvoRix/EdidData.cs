@@ -81,15 +81,15 @@ namespace FenvoRix
 			{
 				get
 				{
-					// Little-endian: the lower address holds the low byte.
-					ushort result = (ushort)raw[startIndex];
-					result |= (ushort)((ushort)raw[startIndex + 1] << 8);
+					// Big-endian: the lower address holds the high byte.
+					ushort result = (ushort)((ushort)raw[startIndex] << 8);
+					result |= (ushort)raw[startIndex + 1];
 					return result;
 				}
 				set
 				{
-					raw[startIndex] = (byte)(value & 0xFF);
-					raw[startIndex + 1] = (byte)((value >> 8) & 0xFF);
+					raw[startIndex] = (byte)((value >> 8) & 0xFF);
+					raw[startIndex + 1] = (byte)(value & 0xFF);
 				}
 			}
 
@@ -684,8 +684,8 @@ namespace FenvoRix
 			}
 
 			/// <summary>
-			/// Adds 2^-i for each set bit i in 0..9. Worked example: value 3 (bits 0 and 1) gives 1
-			/// + 0.5 = 1.5.
+			/// Adds 2^(i-10) for each set bit i in 0..9. Worked example: value 768 (bits 9 and 8)
+			/// gives 0.5 + 0.25 = 0.75.
 			/// </summary>
 			public static float Convert(ushort value)
 			{
@@ -694,7 +694,7 @@ namespace FenvoRix
 				{
 					if ((value & (1 << i)) > 0)
 					{
-						result += (float)Math.Pow(2.0, (double)(-i));
+						result += (float)Math.Pow(2.0, (double)(i - 10));
 					}
 				}
 				return result;
@@ -710,7 +710,7 @@ namespace FenvoRix
 					value *= 2f;
 					if (value >= 1f)
 					{
-						result |= (ushort)(1 << 10 - i);
+						result |= (ushort)(1 << 9 - i);
 					}
 				}
 				return result;
