@@ -80,7 +80,7 @@ namespace FenvoRix
             }
 
             int checksum = 0;
-            int stop = ExtendedDataSize - 1;
+            int stop = ExtendedDataSize;
             for (int i = 0; i < stop; i++)
             {
                 checksum += buffer[startIndex + i];
