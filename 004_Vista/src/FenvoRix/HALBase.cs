@@ -675,7 +675,7 @@ namespace FenvoRix
 		{
 			// The first read sets the starting frame count. Each later wake-up compares the
 			// timer's fresh count against lastFrames, not against this local value.
-			int frames = (int)simTimer.ElapsedFrames60hz;
+			int frames = (simTimer != null) ? (int)simTimer.ElapsedFrames60hz : lastFrames;
 
 			//We have to process all the delta frames (if any);
 			//the sync of the queue to the physical output is as good as the race condition allows;
