@@ -50,7 +50,7 @@ namespace FenvoRix
 		}
 
 		/// <summary>
-		/// Shifts the frames found at offsets index to index+count-1 up by count. The stack hands
+		/// Shifts the frames found at offsets index and above up by count. The stack hands
 		/// the highest offsets back first, so each frame moves before a lower one could land on its
 		/// key.
 		/// </summary>
@@ -62,10 +62,10 @@ namespace FenvoRix
 			System.Collections.Stack kf = new System.Collections.Stack();
 
 			// Pull out the keys that are affected...
-			for(int i = 0; i < count; i++)
+			foreach(int k in this.Keys)
 			{
-				if(this[index + i] != null)
-					kf.Push(index + i);
+				if(k >= index)
+					kf.Push(k);
 			}
 
 			while(kf.Count > 0)
@@ -74,8 +74,7 @@ namespace FenvoRix
 
 				KeyFrame frame = this[key];
 				this.Remove(key);
-				// Add replaces any frame already at key + count, so a frame outside the scanned
-				// range at that offset is lost.
+				// Any frame that was at key + count has already been moved up, so nothing is lost.
 				this.Add(key + count, frame);
 			}
 		}
