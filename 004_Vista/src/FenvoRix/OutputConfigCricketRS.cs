@@ -472,10 +472,10 @@ namespace FenvoRix
 
         list.Add( VideoFormatType.VF_1080p_23, 4 );
         list.Add( VideoFormatType.VF_1080i_25, 5 );
-        list.Add( VideoFormatType.VF_1080p_59, 6 );
+        list.Add( VideoFormatType.VF_1080i_29, 6 );
 
-        list.Add( VideoFormatType.VF_1080p_25, 7 );
-        list.Add( VideoFormatType.VF_1080p_50, 8 );
+        list.Add( VideoFormatType.VF_1080p_24, 7 );
+        list.Add( VideoFormatType.VF_1080p_25, 8 );
 
         list.Add( VideoFormatType.VF_1080p_30, 9 );
         list.Add( VideoFormatType.VF_1080p_50, 10 );
