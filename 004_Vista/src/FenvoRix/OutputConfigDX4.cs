@@ -102,9 +102,9 @@ namespace FenvoRix {
         /// Creates a configuration object based on anothe.
         /// </summary>
         /// <param name="src">The source configuration</param>
-        public OutputConfigDX4(OutputConfigBase src) {
-            // Unlike the default constructor, this path never fills the BlendData list, so it
-            // stays empty here.
+        public OutputConfigDX4(OutputConfigBase src) : this() {
+            // The default constructor fills the BlendData list first, so it matches the
+            // default-constructed layout here.
             CopyFrom(src);
         }
 
