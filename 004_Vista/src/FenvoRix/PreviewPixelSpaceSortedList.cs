@@ -107,9 +107,14 @@ namespace FenvoRix
         /// <returns>The PixelSpace at that index</returns>
         public PixelSpace GetByIndex(int Index)
         {
-            // The stored values are preview IDs, so this cast only succeeds if PixelSpace objects
-            // were added through the base list.
-            return (Index >= 0 && Index < Count) ? (PixelSpace)base.GetByIndex(Index) : null;
+            // The stored values are preview IDs, resolved through the inner list; a PixelSpace
+            // added through the base list is returned as is.
+            if (Index < 0 || Index >= Count)
+            {
+                return null;
+            }
+            object value = base.GetByIndex(Index);
+            return (value as PixelSpace) ?? innerPixelSpace[(int)value];
         }
 
         /// <summary>
