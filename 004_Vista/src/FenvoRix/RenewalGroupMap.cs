@@ -120,26 +120,28 @@ namespace FenvoRix
         }
 
         /// <summary>
-        /// Returns the master frame ID for the specified 1-based renewal group index
+        /// Returns the master frame ID for the specified 0-based renewal group index
         /// </summary>
         public int GetMasterFrameID(int renewalGroupIndex)
         {
-            // previousGroup is never updated, so every frame whose group is not 0 adds to
-            // groupCount. The index counts frames rather than distinct groups unless each group
-            // appears only once.
-            int groupCount = 0;
-            int previousGroup = 0;
+            // groupCount advances once per distinct group, in order of first appearance, so the
+            // first group is index 0, as the callers count from 0 to RenewalGroupCount() - 1.
+            int groupCount = -1;
+            List<int> previousGroups = new List<int>();
 
             for (int i = 0, iEnd = Frames.Count; i < iEnd; i++)
             {
                 int currentGroup = Frames[i];
-                if (currentGroup != previousGroup)
+                if (!previousGroups.Contains(currentGroup))
+                {
+                    previousGroups.Add(currentGroup);
                     groupCount++;
+                }
                 if (groupCount == renewalGroupIndex)
                     return currentGroup;
             }
 
-            // -1 means no match, including an empty map or an index of 0 or less.
+            // -1 means no match, including an empty map or a negative index.
             return -1;
         }
 
