@@ -80,15 +80,14 @@ namespace FenvoRix
         /// <param name="count">Number of cues to create space for</param>
         public void Insert(int index, int count)
         {
-            // Only keys in index..index+count-1 are shifted up by count. Keys at index+count and
-            // above are not moved. The stack pops the highest key first, so a moved key never
-            // lands on one that has not been moved yet.
+            // All keys at index and above are shifted up by count. The stack pops the highest
+            // key first, so a moved key never lands on one that has not been moved yet.
             Stack moveKeys = new Stack();
-            for (int i = 0; i < count; i++)
+            foreach (int key in this.Keys)
             {
-                if (this[index + i] != null)
+                if (key >= index)
                 {
-                    moveKeys.Push(index + i);
+                    moveKeys.Push(key);
                 }
             }
             while (moveKeys.Count > 0)
