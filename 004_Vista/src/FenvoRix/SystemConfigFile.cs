@@ -86,7 +86,7 @@ namespace FenvoRix
         protected HDCPMode hdcpMode = HDCPMode.Disabled;
         /// <summary>
         /// No initializer, so this is the enum's zero value unless a load succeeds or the
-        /// failed-load path below sets it.
+        /// missing-file or failed-load path below sets it.
         /// </summary>
         protected HardwareType hardwareType;
         /// <summary>
@@ -121,7 +121,9 @@ namespace FenvoRix
             // Determine whether the file exists.
             if (string.IsNullOrEmpty(loadFrom) || !File.Exists(loadFrom))
             {
-                // There is no file present... write default.
+                // There is no file present... write default with the hardware type for this build.
+                string lowercase = this.BinPath.ToLower();
+                this.hardwareType = lowercase.Contains("spyderserver") ? HardwareType.Spider0806 : lowercase.Contains("cricketserver") ? HardwareType.Cricket : HardwareType.Virtual;
                 this.Save();
             }
             else
