@@ -127,7 +127,7 @@ namespace FenvoRix
             set
             {
                 // Wraps at 24, so 25 becomes 1.
-                int temp = value % 24;
+                int temp = ((value % 24) + 24) % 24;
 
                 if (hours != temp)
                 {
@@ -278,7 +278,7 @@ namespace FenvoRix
         {
             //convert frames into miliseconds
             int milli = (int)(frames / (float)(framesPerSec()) * 1000);
-            return new TimeSpan(hours, minutes, seconds, milli);
+            return new TimeSpan(0, hours, minutes, seconds, milli);
         }
         /// <summary>
         /// The date part is always today's local date; only the time of day comes from this
@@ -719,10 +719,10 @@ namespace FenvoRix
             TimeCode newTime = new TimeCode();
             newTime.fps = timeCode1.fps;
 
-            newTime.Frames = timeCode1.Frames + timeCode2.Frames;
-            newTime.Seconds = timeCode1.Seconds + timeCode2.Seconds;
-            newTime.Minutes = timeCode1.Minutes + timeCode2.Minutes;
             newTime.Hours = timeCode1.Hours + timeCode2.Hours;
+            newTime.Minutes = timeCode1.Minutes + timeCode2.Minutes;
+            newTime.Seconds = timeCode1.Seconds + timeCode2.Seconds;
+            newTime.Frames = timeCode1.Frames + timeCode2.Frames;
 
             return newTime;
 
