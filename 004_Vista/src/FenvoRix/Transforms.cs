@@ -219,7 +219,8 @@ namespace FenvoRix
 				{
 					kf.CloneMode = CloneMode.Mirror;
 					// Mirror to Mirror follows the key's current mirror offset, with no blend.
-					kf.CloneOffset = kf.MirrorOffset;
+					val1 = kf.MirrorOffset;
+					val2 = kf.MirrorOffset;
 				}
 			}
 			else if(startKey.CloneMode == CloneMode.Offset)
