@@ -375,6 +375,9 @@ namespace FenvoRix
 				kf.ShadowSoftness = ShadowSoftness;
 				kf.ShadowHSize = ShadowHSize;
 				kf.ShadowVSize = ShadowVSize;
+				kf.ShadowRed = ShadowRed;
+				kf.ShadowGreen = ShadowGreen;
+				kf.ShadowBlue = ShadowBlue;
 			}
 			if (AspectRatioActive)
 				kf.AspectRatioOffset = AspectRatioOffset;
