@@ -38,7 +38,7 @@ namespace FenvoRix
 
             // If the key already exists, remove the old one.
             if (this.ContainsKey(_id))
-                this.Remove(_id);
+                base.Remove(_id);
 
             // A clone is stored, so later changes to the caller's treatment do not reach the list.
             base.Add(_id, treatment.Clone());
