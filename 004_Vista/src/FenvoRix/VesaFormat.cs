@@ -330,7 +330,7 @@ namespace FenvoRix
             float vsync_rnd = findVSyncWidth(aspect_ratio);
             float vsync_rnd_int = (float)Math.Truncate(vsync_rnd);
             float vporch_rnd = (float)Math.Truncate(min_vporch_rnd);
-            float interlace = UseReducedBlanking ? 0.5f : 0.0f;
+            float interlace = Interlaced ? 0.5f : 0.0f;
             // With these constants c_prime is 30 and m_prime is 300, so the duty cycle below is 30
             // - 0.3 * hperiod.
             float c_prime = (c - j) * k / 256.0f + j;
@@ -555,8 +555,8 @@ namespace FenvoRix
         }
 
         /// <summary>
-        /// Each band's upper bound is exclusive, so a value of exactly 60 maps to FR_60 and 59.94
-        /// to FR_59_94.
+        /// Each band's upper bound is exclusive except the FR_30 band, which includes 30, so a
+        /// value of exactly 60 maps to FR_60 and 59.94 to FR_59_94.
         /// </summary>
         private VerticalRefreshRate calculateRate(float vFreq)
         {
@@ -566,7 +566,7 @@ namespace FenvoRix
                 return VerticalRefreshRate.FR_24;
             if (vFreq < 29)
                 return VerticalRefreshRate.FR_25;
-            if (vFreq < 30)
+            if (vFreq <= 30)
                 return VerticalRefreshRate.FR_30;
             if (vFreq < 49)
                 return VerticalRefreshRate.FR_48;
