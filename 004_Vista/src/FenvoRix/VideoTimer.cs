@@ -48,8 +48,12 @@ namespace FenvoRix
 			base.Start();
 			
 			_eventInterval = EventInterval;
-			// Each Start creates a new timer without stopping the one before, so repeated starts
-			// stack up Elapsed events.
+			// Each Start stops and releases the timer before creating a new one.
+			if (timer != null)
+			{
+				timer.Stop();
+				timer.Dispose();
+			}
 			timer = new System.Timers.Timer(_eventInterval);
 			timer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
 			timer.Start();
@@ -59,6 +63,12 @@ namespace FenvoRix
         public new long Stop()
         {
             base.Stop();
+            if (timer != null)
+            {
+                timer.Stop();
+                timer.Dispose();
+                timer = null;
+            }
             return ElapsedTicks;
         }
 
