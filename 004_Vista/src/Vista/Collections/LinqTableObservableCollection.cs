@@ -62,6 +62,16 @@ namespace Vista.Collections
             OnTableUpdated(EventArgs.Empty);
         }
 
+        protected override void ClearItems()
+        {
+            if (linqTable != null)
+            {
+                foreach (T item in this)
+                    linqTable.DeleteOnSubmit(item);
+            }
+            base.ClearItems();
+        }
+
         protected override void OnCollectionItemChanged(NotifyCollectionItemEventArgs<T> e)
         {
             base.OnCollectionItemChanged(e);
