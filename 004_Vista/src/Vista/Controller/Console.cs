@@ -811,19 +811,19 @@ namespace Vista.Controller
 
                     if (xm > 0)
                     {
-                        xm -= JOY_X_WINDOW;
+                        xm = Math.Max(0, xm - JOY_X_WINDOW);
                     }
                     else if (xm < 0)
                     {
-                        xm += JOY_X_WINDOW;
+                        xm = Math.Min(0, xm + JOY_X_WINDOW);
                     }
                     if (ym > 0)
                     {
-                        ym -= JOY_Y_WINDOW;
+                        ym = Math.Max(0, ym - JOY_Y_WINDOW);
                     }
                     else if (ym < 0)
                     {
-                        ym += JOY_Y_WINDOW;
+                        ym = Math.Min(0, ym + JOY_Y_WINDOW);
                     }
 
                     this.sys.BumpWindows(layerIDs, new Vista.SystemManager.LayerRepositionOptions()
@@ -842,11 +842,11 @@ namespace Vista.Controller
 
                     if (zm > 0)
                     {
-                        zm -= JOY_Z_WINDOW;
+                        zm = Math.Max(0, zm - JOY_Z_WINDOW);
                     }
                     else if (zm < 0)
                     {
-                        zm += JOY_Z_WINDOW;
+                        zm = Math.Min(0, zm + JOY_Z_WINDOW);
                     }
 
                     this.sys.BumpWindows(layerIDs, new Vista.SystemManager.LayerResizeOptions()
@@ -929,7 +929,7 @@ namespace Vista.Controller
 
         /// <summary>
         /// Removes a layout. If it is the active one, the layout before it in key order is loaded
-        /// first, or the first layout when it is at index 0. Example: keys 0, 3, 5 with 3 active
+        /// first, or the layout after it when it is at index 0. Example: keys 0, 3, 5 with 3 active
         /// load 0, then remove 3. An unknown id does nothing.
         /// </summary>
         public void DeletePanelLayout(int id)
@@ -944,7 +944,7 @@ namespace Vista.Controller
 
                     if (newidx < 0)
                     {
-                        newidx = 0;
+                        newidx = idx + 1;
                     }
 
                     if (this.data.Layouts.Count == 0)
@@ -953,8 +953,11 @@ namespace Vista.Controller
                         newidx = 0;
                     }
 
-                    int nextReg = (int)this.data.Layouts.GetKey(newidx);
-                    this.LoadPanelLayout(nextReg);
+                    if (newidx < this.data.Layouts.Count)
+                    {
+                        int nextReg = (int)this.data.Layouts.GetKey(newidx);
+                        this.LoadPanelLayout(nextReg);
+                    }
                 }
 
                 this.data.Layouts.Remove(id);
@@ -5233,7 +5236,7 @@ namespace Vista.Controller
                 {
                     // get layer info
                     FenvoRix.LayerBus topLayerBus =
-                            this.sys.GetLayerBus(dev.TopLayer);
+                            this.sys.GetLayerBus(dev.BotLayer);
                     off = this.busColor(topLayerBus);
 
                     seg.SetButton(
@@ -5254,7 +5257,7 @@ namespace Vista.Controller
 
                     // get layer info
                     topLayerBus =
-                            this.sys.GetLayerBus(dev.BotLayer);
+                            this.sys.GetLayerBus(dev.TopLayer);
                     off = this.busColor(topLayerBus);
 
                     seg.SetButton(
