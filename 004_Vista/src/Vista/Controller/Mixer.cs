@@ -84,10 +84,10 @@ namespace Vista.Controller
 			}
 			else if (pgmbus == LayerBus.PVW)
 			{
-				pgmLayer.KeyFrame.Clone();
+				KeyFrame pgmKeyFrame = pgmLayer.KeyFrame.Clone() as KeyFrame;
 
-				sys.LiveShowLayer(MixerBus.Program, pgmLayer.LayerID, pgmSrcID, pgmLayer.KeyFrame);
-				sys.LiveShowLayer(MixerBus.Program, pvwLayer.LayerID, pgmSrcID, pgmLayer.KeyFrame);
+				sys.LiveShowLayer(MixerBus.Program, pgmLayer.LayerID, prvSrcID, pgmKeyFrame);
+				sys.LiveShowLayer(MixerBus.Program, pvwLayer.LayerID, pgmSrcID, (KeyFrame)pvwLayer.KeyFrame);
 
 				// The program layer is forced fully opaque, so a cut never leaves it part-way
 				// through a fade.
