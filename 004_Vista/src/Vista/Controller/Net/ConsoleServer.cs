@@ -52,7 +52,7 @@ namespace Vista.Controller.Net
 				DataChanged(this, e);
 			}
 
-		private int uiCmdSkip = 0;
+		private Hashtable uiCmdSkips = new Hashtable();
 		string localIP = string.Empty;
 
 		/// <summary>
@@ -319,7 +319,7 @@ namespace Vista.Controller.Net
 				
 				// If the console has restarted, reset our count of commands
 				if (status.Revision == 0 || status.Revision == 1)
-					uiCmdSkip = 0;
+					uiCmdSkips[ipAddr] = 0;
 
 				IPPortStatus ps = new IPPortStatus(data, 20);
 				if (ps.Status == PortStatus.Mod_EncAnalogD)
@@ -346,9 +346,9 @@ namespace Vista.Controller.Net
 					{
 					if (status.UICmdCount > 0)
 						{
-						int firstCmd = this.uiCmdSkip;
+						int firstCmd = uiCmdSkips.ContainsKey(ipAddr) ? (int)uiCmdSkips[ipAddr] : 0;
 						int cmdCount = status.UICmdCount;
-						for (int i = 0; i < uiCmdSkip; i++)
+						for (int i = 0; i < firstCmd; i++)
 							{
 							UICueCmd cmd = status.GetUICmd(i);
 							string txt = String.Format("Skipping {0} Port: {1} Control: {2} Action: {3}", ipAddr, cmd.PortID, cmd.ControlID, cmd.ControlValue);
@@ -385,7 +385,7 @@ namespace Vista.Controller.Net
 						}
 					
 
-					uiCmdSkip = status.UICmdCount;
+					uiCmdSkips[ipAddr] = status.UICmdCount;
 					con.LastUDPRevision = status.Revision;
 					}
 
