@@ -171,10 +171,13 @@ namespace Vista.Diagnostics
 				thread = null;
 			}
 
-			// Clears the static TracePosted handlers and CurrentQueue, so static Trace calls do
-			// nothing until CurrentQueue is set again.
-			TracePosted = null;
-			currentQueue = null;
+			// When this is the current queue, clears the static TracePosted handlers and CurrentQueue,
+			// so static Trace calls do nothing until CurrentQueue is set again.
+			if (currentQueue == this)
+			{
+				TracePosted = null;
+				currentQueue = null;
+			}
 			// A null queue makes WriteIf return immediately.
 			eventQueue = null;
 		}
