@@ -160,7 +160,7 @@ namespace Vista.Drawing
 
             if (layer.IsStillLoaded)
             {
-                SetFill(layer.LoadedStill);
+                SetFill(layer.LoadedStillFullPath);
             }
             else
             {
