@@ -114,11 +114,11 @@ namespace Vista.Drawing.Drawing2D
             // Calculate the max velocity of the semi-hypotenuse riding across the plains of time.
             c = 1.0f / (2f - a - b);
 
-            // With a or b at zero but a nonzero sum, the division by that zero is never reached,
-            // because t < 0 or t >= 1 is then needed to enter its branch.
+            // With a at zero the division by a is never reached, because t < 0 is then needed to
+            // enter its branch; with b at zero the constant-speed branch also covers t >= 1.
             if (t < a)
                 return (float)((c / a) * (t * t));
-            else if (t < 1.0 - b)
+            else if (t < 1.0 - b || b == 0f)
                 return (float)(c * (2 * t - a));
             else
             {
@@ -151,7 +151,7 @@ namespace Vista.Drawing.Drawing2D
             float _v = d / (ta / 2f + td / 2f + tc);
             float _a = _v / ta;
             float _d = _v / td;
-            float da = (float)(.5f * _a * Math.Pow(ta, 2f));
+            float da = .5f * _v * ta;
             float dd = (float)(.5f * _d * Math.Pow(td, 2f));
 
             // t is rounded to a whole step, so the output moves in duration steps rather than
@@ -161,7 +161,8 @@ namespace Vista.Drawing.Drawing2D
             float cd;
             if (cur < ta)
                 cd = (float)(.5f * _a * Math.Pow(cur, 2.0));
-            else if (cur < ta + tc)
+            // With no deceleration phase the cruise also covers the end, where _d is infinite.
+            else if (cur < ta + tc || td == 0f)
                 cd = _v * (cur - ta) + da;
             else
             {
@@ -184,9 +185,9 @@ namespace Vista.Drawing.Drawing2D
         public static float Gamma(float t, float gamma, float start, float end)
         {
             float difference = end - start;
-            // The exponent applies to the scaled difference; start is not added back to the
-            // result.
-            return (float)Math.Pow(difference * t, gamma);
+            // The exponent applies to t; the result is scaled by the difference and offset by
+            // start.
+            return start + difference * (float)Math.Pow(t, gamma);
         }
 
         /// <summary>
