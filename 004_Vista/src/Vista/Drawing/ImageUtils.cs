@@ -34,8 +34,9 @@ namespace Vista.Drawing
         unsafe public static Pixel24* GetPixel24(Image image, int startAdd, int width, int height, int line, int pixel)
         {
             // Row-major address: with width 100 and a 3-byte pixel, line 2 pixel 5 is startAdd +
-            // 615. No row padding is added, and image and height are not used.
-            Pixel24* p = (Pixel24*)(startAdd + ((line * width) + pixel) * sizeof(Pixel24));
+            // 615. Each row is padded to a multiple of 4 bytes, and image and height are not used.
+            int stride = (width * sizeof(Pixel24) + 3) & ~3;
+            Pixel24* p = (Pixel24*)(startAdd + (line * stride) + pixel * sizeof(Pixel24));
             return p;
         }
 
