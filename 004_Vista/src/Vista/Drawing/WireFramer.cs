@@ -248,9 +248,12 @@ namespace Vista.Drawing
                 }
             }
 
-            using (Pen p = new Pen(color, lineWidth))
+            if (points.Length > 0)
             {
-                g.DrawLines(p, points);
+                using (Pen p = new Pen(color, lineWidth))
+                {
+                    g.DrawLines(p, points);
+                }
             }
         }
 
