@@ -154,20 +154,21 @@ namespace Vista.Extensions
                 }
 
             //remove extra items
-            if (targetList.Count > sourceList.Count)
+            int sourceCount = sourceList.Count(item => item != null);
+            if (targetList.Count > sourceCount)
             {
                 // The trim starts at index 0 and only advances past kept items, so removal does
                 // not skip the item shifted into a removed slot.
                 int itemIndex = 0;
-                // Stops as soon as the counts match, so if the source held null items or duplicate
-                // IDs, target items with no matching ID can still remain after the trim.
-                while (targetList.Count > sourceList.Count)
+                // Stops as soon as the count matches the non-null source items, so if the source held
+                // duplicate IDs, target items with no matching ID can still remain after the trim.
+                while (targetList.Count > sourceCount)
                 {
                     //get item ID
                     int targetItemID = targetIDFinder(targetList[itemIndex]);
 
                     //look for item in source list
-                    SourceType sourceItem = sourceList.FirstOrDefault(item => (sourceIDFinder(item) == targetItemID));
+                    SourceType sourceItem = sourceList.FirstOrDefault(item => (item != null && sourceIDFinder(item) == targetItemID));
                     // For a reference source type, a null result means no source item carries this
                     // target's ID. Example: source IDs {1,3}, target IDs {1,2,3}: ID 2 is removed
                     // and the loop stops with {1,3}.
@@ -253,20 +254,21 @@ namespace Vista.Extensions
             }
 
             //remove extra items
-            if (targetList.Count > sourceList.Count)
+            int sourceCount = sourceList.Count(item => item != null);
+            if (targetList.Count > sourceCount)
             {
                 // After the value-type branch the counts already match, so this trim only runs for
                 // reference types.
                 int itemIndex = 0;
                 // Removes target items whose ID is absent from the source, scanning from the front
                 // until the counts agree; items with surviving IDs keep their order.
-                while (targetList.Count > sourceList.Count)
+                while (targetList.Count > sourceCount && itemIndex < targetList.Count)
                 {
                     //get item ID
                     int targetItemID = itemIDFinder(targetList[itemIndex]);
 
                     //look for item in source list
-                    T sourceItem = sourceList.FirstOrDefault(item => (itemIDFinder(item) == targetItemID));
+                    T sourceItem = sourceList.FirstOrDefault(item => (item != null && itemIDFinder(item) == targetItemID));
                     // The item is kept when some source item has the same ID, even if other source
                     // items share that ID.
                     if (sourceItem == null)
