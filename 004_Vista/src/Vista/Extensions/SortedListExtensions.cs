@@ -43,12 +43,15 @@ namespace Vista.Extensions
             where TValue : new()
         {
             // Assigning to the lambda parameter does not reach the target list, so for reference
-            // types this handler leaves existing entries unchanged and adds fresh defaults for new
-            // keys.
+            // types the entries are then assigned directly from the source list.
             UpdateList<TKey, TValue>(targetList, sourceList, (sourceItem, targetItem) => 
             {
                 targetItem = sourceItem;
             });
+            if (sourceList != null)
+                foreach (TKey id in sourceList.Keys)
+                    if (sourceList[id] != null)
+                        targetList[id] = sourceList[id];
         }
 
         // summary
