@@ -141,7 +141,8 @@ namespace Vista.HAL.Cricket
         public override bool Startup()
         {
             TraceQueue.Trace("Creating USB Interface to Cricket Hardware ", TracingLevel.Information, this);
-            base.Startup();
+            if (!base.Startup())
+                return false;
             TraceQueue.Trace("USB Opened Successfully ", TracingLevel.Success, this);
             // Endpoints 2 and 3 are the bulk send and receive pipes used by LoopbackTest; both get
             // the same timeout before any traffic.
