@@ -198,7 +198,7 @@ namespace Vista.HAL.Spider
 
             // Here is where the new input config packet diverges:
             this[25] = (ushort)(layer.IsFrozen ? 1 : 0);
-            this[26] = 0x4;
+            this[26] = (ushort)(layer.IsFrozen ? 0 : 0x4);
             this[27] = 0;
             this[28] = 0x4;
             // This changes the layer's own InputConfig, not just the packet. It has to come before
