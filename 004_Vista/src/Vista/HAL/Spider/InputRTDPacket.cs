@@ -176,9 +176,8 @@ namespace Vista.HAL.Spider
             if (generateSSO)//SSO to SDI DRAWING
             {
                 // SSO drawing puts the clone half the input width to the right, moved by the
-                // stereo elevation; i is not null when this runs, since generateSSO is only set
-                // with an input config or a still.
-                base[14] = (ushort)(halfVIW + i.StereoElevation + 65536);
+                // stereo elevation; a still with no input config has no elevation.
+                base[14] = (ushort)(halfVIW + (i != null ? i.StereoElevation : 0) + 65536);
             }
             else if (kf.CloneMode == CloneMode.Mirror || kf.CloneMode == CloneMode.Offset)
             {
