@@ -19,8 +19,8 @@ namespace Vista.HAL.Spider
 		#region Variables
 
 		/// <summary>
-		/// Blend state last compared in ApplyEdgeBlends; it is never reassigned, so the comparison
-		/// is always against a default BlendData.
+		/// Blend state last written by ApplyEdgeBlends; it starts as a default BlendData and takes
+		/// a copy of each applied blend state.
 		/// </summary>
 		private BlendData last = new BlendData();
 
@@ -403,6 +403,8 @@ namespace Vista.HAL.Spider
 						DataIOProcessor.WriteBlcLut(this, lhs, e, mode, 0);
 					}
 				}
+
+				last.CopyFrom(lhs);
 			}
 		}
 
