@@ -397,7 +397,7 @@ namespace Vista.HAL.Spider
                     ControlCalibrationPacket controlcal = ControlCalibration;
 
                     //make sure we have calibration
-                    if (!controlcal.Equals(readPacket))
+                    if (controlcal == null || !controlcal.Equals(readPacket))
                         pass = false;
                 }
 
@@ -421,7 +421,7 @@ namespace Vista.HAL.Spider
                     InputCalibrationPacket inputcal = InputCalibrations[(int)ident.PortID] as InputCalibrationPacket;
 
                     //make sure we have calibration
-                    if (!inputcal.Equals(readPacket))
+                    if (inputcal == null || !inputcal.Equals(readPacket))
                         pass = false;
                 }
 
@@ -444,7 +444,7 @@ namespace Vista.HAL.Spider
                     OutputCalibrationPacket outputcal = OutputCalibrations[(int)ident.PortID] as OutputCalibrationPacket;
 
                     //make sure we have calibration
-                    if (!outputcal.Equals(readPacket))
+                    if (outputcal == null || !outputcal.Equals(readPacket))
                         pass = false;
                 }
             }
