@@ -391,9 +391,12 @@ namespace Vista.HAL.Spider
 
         public void MonitorDisable(bool disable)
         {
+            if (usb == null)
+                return;
+
             CfgPacket.MonitorDisable = disable;
 
-            // Unlike the other writers this one does not check for a missing USB link, and it
+            // Like the other writers this one returns quietly without a USB link, but it
             // ignores the write result.
             usb.WritePacket(CfgPacket, FrameID, PortID, PacketType.Config, 0, 0, 0);
         }
