@@ -79,11 +79,10 @@ namespace Vista.Peripherals.MachineControl
 
     public override bool Eject()
     {
-	    byte[] txBuf = new byte[4];
-	    txBuf[0] = 0x61;
-	    txBuf[1] = 0x0C;
-	    txBuf[2] = 0x03;
-	    txBuf[3] = getCheckSum(txBuf);
+	    byte[] txBuf = new byte[3];
+	    txBuf[0] = 0x20;
+	    txBuf[1] = 0x0F;
+	    txBuf[2] = getCheckSum(txBuf);
       return transmit(txBuf);
     }
 
