@@ -121,9 +121,10 @@ namespace Vista.Peripherals.MachineControl
 
         protected void sync()
         {
-            if (smc != null)
+            SystemMgrClient client = smc;
+            if (client != null)
             {
-                sync(smc.GetDrawingData(smc.CurrentAccessType));
+                sync(client.GetDrawingData(client.CurrentAccessType));
             }
         }
 
@@ -242,9 +243,10 @@ namespace Vista.Peripherals.MachineControl
             {
                 // Commands run on the thread pool so the caller does not block on the machine; the
                 // clock then refreshes from the latest drawing data.
+                SystemMgrClient client = smc;
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate(object state)
                 {
-                    smc.MachineManager.MachineCommand(smc.CurrentAccessType, MachineCommand.CueTo, Flags, Timecode);
+                    client.MachineManager.MachineCommand(client.CurrentAccessType, MachineCommand.CueTo, Flags, Timecode);
                     sync();
                 });
             }
@@ -268,9 +270,10 @@ namespace Vista.Peripherals.MachineControl
         {
             if (smc != null && MachineFlags > 0)
             {
+                SystemMgrClient client = smc;
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate(object state)
                 {
-                    smc.MachineManager.MachineCommand(smc.CurrentAccessType, MachineCommand.Stop, MachineFlags, null);
+                    client.MachineManager.MachineCommand(client.CurrentAccessType, MachineCommand.Stop, MachineFlags, null);
                     sync();
                 });
             }
@@ -292,9 +295,10 @@ namespace Vista.Peripherals.MachineControl
         {
             if (smc != null && MachineFlags > 0)
             {
+                SystemMgrClient client = smc;
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate(object state)
                 {
-                    smc.MachineManager.MachineCommand(smc.CurrentAccessType, MachineCommand.Still, MachineFlags, null);
+                    client.MachineManager.MachineCommand(client.CurrentAccessType, MachineCommand.Still, MachineFlags, null);
                     sync();
                 });
             }
@@ -316,9 +320,10 @@ namespace Vista.Peripherals.MachineControl
         {
             if (smc != null && MachineFlags > 0)
             {
+                SystemMgrClient client = smc;
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate(object state)
                 {
-                    smc.MachineManager.MachineCommand(smc.CurrentAccessType, MachineCommand.Play, MachineFlags, null);
+                    client.MachineManager.MachineCommand(client.CurrentAccessType, MachineCommand.Play, MachineFlags, null);
                     sync();
                 });
             }
@@ -340,9 +345,10 @@ namespace Vista.Peripherals.MachineControl
         {
             if (smc != null && MachineFlags > 0)
             {
+                SystemMgrClient client = smc;
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate(object state)
                 {
-                    smc.MachineManager.MachineCommand(smc.CurrentAccessType, MachineCommand.FastForward, MachineFlags, null);
+                    client.MachineManager.MachineCommand(client.CurrentAccessType, MachineCommand.FastForward, MachineFlags, null);
                     sync();
                 });
             }
@@ -364,9 +370,10 @@ namespace Vista.Peripherals.MachineControl
         {
             if (smc != null && MachineFlags > 0)
             {
+                SystemMgrClient client = smc;
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate(object state)
                 {
-                    smc.MachineManager.MachineCommand(smc.CurrentAccessType, MachineCommand.Rewind, MachineFlags, null);
+                    client.MachineManager.MachineCommand(client.CurrentAccessType, MachineCommand.Rewind, MachineFlags, null);
                     sync();
                 });
             }
@@ -389,9 +396,10 @@ namespace Vista.Peripherals.MachineControl
         {
             if (smc != null && MachineFlags > 0)
             {
+                SystemMgrClient client = smc;
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate(object state)
                 {
-                    smc.MachineManager.MachineCommand(smc.CurrentAccessType, MachineCommand.Shuttle, MachineFlags, Multiplier);
+                    client.MachineManager.MachineCommand(client.CurrentAccessType, MachineCommand.Shuttle, MachineFlags, Multiplier);
                     sync();
                 });
             }
