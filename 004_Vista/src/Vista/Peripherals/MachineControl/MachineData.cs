@@ -77,11 +77,27 @@ namespace Vista.Peripherals.MachineControl
                 return false;
             if (LastPlayItem != other.LastPlayItem)
                 return false;
-            // Transport must be the same instance, so an entry built by CopyFrom, which clones it,
-            // never equals its source.
-            if (!ReferenceEquals(Transport, other.Transport))
+            // Transport is compared by its data, so an entry built by CopyFrom, which clones it,
+            // equals its source.
+            if (!TransportEquals(Transport, other.Transport))
                 return false;
             return true;
+        }
+
+        private static bool TransportEquals(TransportData a, TransportData b)
+        {
+            if (ReferenceEquals(a, b))
+                return true;
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null) || a.GetType() != b.GetType())
+                return false;
+            SourceMasterSerialPortData serialA = a as SourceMasterSerialPortData;
+            if (serialA != null)
+                return Equals(serialA.Port, ((SourceMasterSerialPortData)b).Port);
+            AMPSocketData socketA = a as AMPSocketData;
+            if (socketA != null)
+                return Equals(socketA.ServerIP, ((AMPSocketData)b).ServerIP)
+                    && Equals(socketA.PortName, ((AMPSocketData)b).PortName);
+            return a.Equals(b);
         }
 
         public void CopyFrom(MachineData copyFrom)
