@@ -1045,7 +1045,7 @@ namespace Vista.Peripherals.MachineControl
                     // Drops any monitored item that has the same ID or shares a machine with an
                     // incoming item, so each machine is monitored for at most one item and the Add
                     // below does not hit a duplicate key.
-                    if ( stopPlayItemList.ContainsKey( pi.ID ) || ( pi.MachineFlags & machines ) > 0 )
+                    if ( items.Any( n => n.ID == pi.ID ) || ( pi.MachineFlags & machines ) > 0 )
                         stopPlayItemList.RemoveAt( i );
                     else
                         i++;
@@ -1436,9 +1436,8 @@ namespace Vista.Peripherals.MachineControl
                         if ( item != null )
                         {
                             machines |= item.MachineFlags;
-                            // The whole array is passed for each non-null item, so every item is
-                            // removed, and repeated removals have no further effect.
-                            removePlayItemFromMonitoringList( pi );
+                            // Each non-null item is removed from monitoring on its own.
+                            removePlayItemFromMonitoringList( item );
                         }
                     }
 
