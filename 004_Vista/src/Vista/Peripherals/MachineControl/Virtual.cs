@@ -128,9 +128,8 @@ namespace Vista.Peripherals.MachineControl
             if (Multiplier < 0)
             {
                 playReverse = true;
-                // ~m - 1 equals -m - 2, so -1 becomes -1 and -255 becomes 253 rather than the
-                // plain magnitude.
-                Multiplier = ~Multiplier - 1;
+                // ~m + 1 equals -m, so -1 becomes 1 and -255 becomes 255, the plain magnitude.
+                Multiplier = ~Multiplier + 1;
             }
             else
                 playReverse = false;
