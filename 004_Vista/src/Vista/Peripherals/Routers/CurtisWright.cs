@@ -117,7 +117,10 @@ namespace Vista.Peripherals.Routers
 
                 for (int j = 0; j < Inputs; j++)
                 {
-                    foreach (int output in queryInput(j))
+                    int[] inputOutputs = queryInput(j);
+                    if (inputOutputs == null)
+                        return false;
+                    foreach (int output in inputOutputs)
                     {
                         // Out-of-range outputs above the count are dropped; if two inputs claim
                         // one output, the higher-numbered input wins.
@@ -175,13 +178,16 @@ namespace Vista.Peripherals.Routers
                     }
 
                 }
+                else
+                    return null;
             }
             catch(Exception ex)
             {
                 TraceQueue.Trace("Exception querying input: " + ex.Message, TracingLevel.Warning, this);
+                return null;
             }
 
-            // A failed or malformed query looks the same as an input feeding nothing, so its
+            // A malformed reply looks the same as an input feeding nothing, so its
             // outputs drop to -1 in the map.
             return new int[] { };
         }
