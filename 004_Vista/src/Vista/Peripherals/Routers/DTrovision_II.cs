@@ -91,11 +91,17 @@ namespace Vista.Peripherals.Routers
                 // retry setting output witt older style command
                 Vista.Diagnostics.TraceQueue.Trace("Stepping down to older communication format...", Diagnostics.TracingLevel.Information, this);
                 // Clearing the flag means the retry below can't take this branch again, so it
-                // recurses at most once. The early return leaves event firing to the retried call.
+                // recurses at most once. The retried call sees the cache already updated, so the
+                // change event is fired here before the early return.
                 this.newStyleRouter = false;
                 this.msDelayAfterCommand = 40;
                 System.Threading.Thread.Sleep(40);
                 this.SetOutput(Output, Input);
+                if (currentOutput != this.GetOutput(Output))
+                {
+                    // if the output has changed, fire the event
+                    this.fireOutputChanged(Output, Input);
+                }
                 return;
             }
 
