@@ -22,8 +22,8 @@ namespace Vista.Peripherals.Routers
 		}
 
 		/// <summary>
-		/// Reads one output route from an "STA O n" reply; the input number is taken from after the
-		/// last comma and before the ")".
+		/// Reads one output route from an "STA O n" reply; the input number is taken from the last
+		/// comma part, between the "(" and the ")".
 		/// </summary>
 		public override bool QueryOutput(int Output)
 		{
@@ -49,8 +49,7 @@ namespace Vista.Peripherals.Routers
 				if(rxText.IndexOf("STA O") >= 0)
 				{
 					// For a reply like "Ok, O 2 (1)" the last comma part is " O 2 (1)"; the cut
-					// stops at ")" so TryParse gets " O 2 (1", which only parses if the reply has
-					// no text before the number.
+					// keeps the text between "(" and ")" so TryParse gets "1".
 					var sta = rxText.Split(',');
 
 					if(sta != null)
@@ -63,6 +62,7 @@ namespace Vista.Peripherals.Routers
 							if(idx > 0)
 							{
 								l = l.Substring(0, idx);
+								l = l.Substring(l.LastIndexOf('(') + 1);
 
 								int x;
 								if(int.TryParse(l, out x))
