@@ -54,9 +54,8 @@ namespace Vista.Peripherals.Routers
 
                     // parse the number
                     int chars = 0;
-                    // This loop has no end-of-line check, so a line that ends in digits runs past
-                    // the end and throws IndexOutOfRangeException.
-                    while (Char.IsNumber(line[loc + chars]))
+                    // This loop stops at the first non-digit or at the end of the line.
+                    while (loc + chars < line.Length && Char.IsNumber(line[loc + chars]))
                     {
                         chars++;
                     }
