@@ -112,7 +112,12 @@ namespace Vista.Peripherals.Routers
         override public void SetOutput(int Output, int Input)
         {
             int curInput = GetOutput(Output);
-            base.SetOutput(Output, Input);
+            if (isVirtual == true || isStacking == true)
+            {
+                base.SetOutput(Output, Input);
+                if (curInput != GetOutput(Output))
+                    fireOutputChanged(Output, GetOutput(Output));
+            }
 
             if (isVirtual == true)
                 return;
