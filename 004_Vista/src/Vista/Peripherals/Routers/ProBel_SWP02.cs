@@ -99,8 +99,8 @@ namespace Vista.Peripherals.Routers
         }
         
         /// <summary>
-        /// Example: output 300 and input 5 give dest 44, src 5 and multiplier 0x80; only bits 6 and
-        /// 7 hold the output high part, so a value of 4 or more shifts out of the byte.
+        /// Example: output 300 and input 5 give dest 44, src 5 and multiplier 0x20; bits 4 to 6
+        /// hold the output high part.
         /// </summary>
         private void calcMultiplierDestSrcBytes(int output, int input, out byte multiplier, out byte destination, out byte source)
         {
@@ -108,17 +108,17 @@ namespace Vista.Peripherals.Routers
             source = (byte)((input) % 128);
             multiplier = (byte)0x00;
             // High 3 bits set by output >> 7
-            multiplier |= (byte)(((7 & output/128)) << 6);
+            multiplier |= (byte)(((7 & output/128)) << 4);
             // Low 3 bits set by input >> 7
             multiplier |= (byte)(((7 & input/128)));           
         }
 
         private void calcInputOutput(byte multiplier, byte dest, byte src, out int input, out int output)
         {
-            // This reverses the encoding; multiplier 0x80, dest 44 and src 5 give output 300 and
+            // This reverses the encoding; multiplier 0x20, dest 44 and src 5 give output 300 and
             // input 5.
             input = 128 * (multiplier & 7) + src; // Low three bits shifted to high 128 (2^7)
-            output = 128 * (((multiplier >> 6) & 7)) + dest; // High three bits shifted to high 128 (2^7)
+            output = 128 * (((multiplier >> 4) & 7)) + dest; // High three bits shifted to high 128 (2^7)
         }
 
         private byte calcChecksum(byte command, params byte[] messages)
