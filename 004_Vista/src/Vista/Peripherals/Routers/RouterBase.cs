@@ -408,9 +408,8 @@ namespace Vista.Peripherals.Routers
 			System.Reflection.Assembly assembly;
 			string exceptionText;
 
-			// Searches the process's current directory, which may differ from the executable's
-			// folder if the working directory was changed.
-			string[] pluginFiles = System.IO.Directory.GetFiles( System.Environment.CurrentDirectory, "CustomRouter_*.dll" );
+			// Searches the application's base directory, where the executable resides.
+			string[] pluginFiles = System.IO.Directory.GetFiles( System.AppDomain.CurrentDomain.BaseDirectory, "CustomRouter_*.dll" );
 
 			foreach ( string file in pluginFiles )
 			{
@@ -676,8 +675,8 @@ namespace Vista.Peripherals.Routers
 			{
 				return;
 			}
-			// Setting the input an output already has does nothing and raises no event.
-			if ( Input != GetOutput( Output ) )
+			// Outside stacking, setting the input an output already has does nothing and raises no event.
+			if ( isStacking || Input != GetOutput( Output ) )
 			{
 				oldInput = GetOutput( Output );
 				// While stacking, only stackList changes; crosspoints still hold the old input
