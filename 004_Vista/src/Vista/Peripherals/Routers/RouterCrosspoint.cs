@@ -32,7 +32,7 @@ namespace Vista.Peripherals.Routers
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unchecked((((RouterID * 397) ^ Input) * 397) ^ Output);
         }
     }
 }
