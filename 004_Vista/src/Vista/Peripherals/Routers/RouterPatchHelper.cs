@@ -173,7 +173,7 @@ namespace Vista.Peripherals.Routers
 			{
 				for (int i = 0, max = Math.Min(router.Outputs, downstreamRouter.Inputs); i < max; i++)
 				{
-					router.SetRouterOutputPatch(i, -1, i);
+					router.SetRouterOutputPatch(i, downstreamRouter.ID, i);
 				}
 			}
 
@@ -1015,7 +1015,7 @@ namespace Vista.Peripherals.Routers
 				MixerBus presentationBus = (space.Scale == 1f ? MixerBus.Program : MixerBus.Preview);
 				int x20Output = GetX20CrosspointOutput(presentationBus, RouterPatchTargetType.Video, dkf.LayerID, data);
 
-				if (dkf.StereoMode == InputStereoMode.ActiveLeft || inputConfig.IsDualLinkResolution())
+				if (dkf.StereoMode == InputStereoMode.ActiveLeft || (inputConfig != null && inputConfig.IsDualLinkResolution()))
 				{
 					DrawingDataRouter x20Router = data.Routers.FirstOrDefault(r =>
 						r.IsX20InternalCrosspoint() && r.ControlLevel == dkf.FrameConfig.FrameID);
@@ -1038,7 +1038,8 @@ namespace Vista.Peripherals.Routers
 					int linearKeyOutput = GetX20CrosspointOutput(presentationBus, RouterPatchTargetType.LinearKey, dkf.LayerID, data);
 					Source linearKeySource = systemData.SourceList[dkf.LinearKeySource];
 
-					SortedList<int, RouterPatchHelperCrosspoint> x20Patch = findExistingUpstreamConnections(systemData,
+					SortedList<int, RouterPatchHelperCrosspoint> x20Patch = linearKeySource == null ? null :
+						findExistingUpstreamConnections(systemData,
 						linearKeySource, RouterPatchTargetType.LinearKey, dkf.FrameConfig.FrameID, linearKeyOutput);
 
 					if (x20Patch != null)
