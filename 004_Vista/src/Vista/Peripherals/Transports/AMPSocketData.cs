@@ -44,7 +44,7 @@ namespace Vista.Peripherals.Transports
 
 		public override bool Equals(object obj)
 		{
-			AMPSocket amp = obj as AMPSocket;
+			AMPSocketData amp = obj as AMPSocketData;
 
 			if(amp == null)
 				return false;
