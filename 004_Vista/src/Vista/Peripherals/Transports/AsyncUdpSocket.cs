@@ -143,7 +143,14 @@ namespace Vista.Peripherals.Transports
             {
                 // Set before closing so the completing receive callback sees it.
                 this.disposing = true;
-                socket.Shutdown(SocketShutdown.Both);
+                try
+                {
+                    socket.Shutdown(SocketShutdown.Both);
+                }
+                catch (SocketException)
+                {
+                    // A datagram socket that was never connected has nothing to shut down.
+                }
                 socket.Close();
             }
 
