@@ -390,7 +390,7 @@ namespace Vista.Peripherals.Transports
 				byte[] data = { 3, (byte)Destination.Controller, (byte)SR208CommandType.Config, 0, 0, 0, 0, 0 };
 				data[3] = (byte)Bits;
 				lock (SyncRoot)
-					return socket.Transmit(data, new IPEndPoint(address, mainPort));				
+					return socket.Transmit(data, new IPEndPoint(address, SR208_Port));				
 			}
 			return false;
 		}
@@ -524,8 +524,8 @@ namespace Vista.Peripherals.Transports
 					lock (SyncRoot)
 						success = socket.Retrieve(txPacket, rxData, 30, address, SR208_Port, false);
 
-					if (success && rxData != null && rxData[DEST_BYTE] == (byte)Destination.Controller && rxData[RESULT_BYTE] == PEXERR_SUCCESS)
-						success = true;
+					if (!(success && rxData != null && rxData[DEST_BYTE] == (byte)Destination.Controller && rxData[RESULT_BYTE] == PEXERR_SUCCESS))
+						success = false;
 					// A failed chunk stops the loop. Chunks already sent are not recalled.
 					if (!success)
 					{
@@ -577,7 +577,7 @@ namespace Vista.Peripherals.Transports
 			for (int retry = 0; retry < 3; retry++)
 			{
 				lock (SyncRoot)
-					if (!socket.Retrieve(txPacket, rxPacket, rxTermValue, address, SR208_Port, false))
+					if (!socket.Retrieve(txPacket, rxPacket, timeout, address, SR208_Port, false))
 					{
 						TraceQueue.Trace("SR208 Socket Retrieve Failed.", TracingLevel.Warning, this);
 						continue;
