@@ -38,11 +38,13 @@ namespace Vista.Peripherals.Transports
                 }
                 else
                 {
-                    // The socket is started before it is stored, so an exception from Startup
+                    // The socket is started before it is stored, so a failed Startup
                     // leaves nothing in the list and the next call retries.
                     socket = new SyncUdpSocket (localPort);
-                    socket.Startup();
-                    sockets.Add(localPort, socket);
+                    if (socket.Startup())
+                    {
+                        sockets.Add(localPort, socket);
+                    }
                 }
                 
                 return socket;
