@@ -653,6 +653,12 @@ namespace Vista.QFT
 					}
 				}
 
+				if (fileSize > 0)
+				{
+					TraceQueue.Trace("Failed to receive entire file: " + fileSize + " bytes failed to receive.", TracingLevel.Warning, this);
+					return;
+				}
+
 				if (enableCompression)
 				{
 					Xceed.Compression.Licenser.LicenseKey = Vista.Properties.Resources.XceedCompressionLicenseKey;
@@ -671,12 +677,6 @@ namespace Vista.QFT
 				{
 					File.Copy(tempFileName, fileName, true);
 					File.Delete(tempFileName);
-				}
-
-				if (fileSize > 0)
-				{
-					TraceQueue.Trace("Failed to receive entire file: " + fileSize + " bytes failed to receive.", TracingLevel.Warning, this);
-					return;
 				}
 
 				if (new FileInfo(fileName).Length <= 0)
