@@ -79,8 +79,8 @@ namespace Vista.Runtime.Serialization
 
 
             this.Serialize( Writer, Graph );
-            // Only the underlying stream is flushed here. The XmlTextWriter is not flushed, so
-            // buffered output depends on the writer having pushed it through already.
+            // The XmlTextWriter is flushed first so its buffered output reaches the stream.
+            Writer.Flush();
             SerializationStream.Flush();
         }
 
@@ -179,8 +179,15 @@ namespace Vista.Runtime.Serialization
 
                 using( FileStream configFile = new FileStream( fileName, FileMode.Open, FileAccess.Read, FileShare.Read ) )
                 {
-                    var serializer = new RegularXmlSerializer( type, throwErrors );
-                    serializer.Deserialize( configFile, obj );
+                    // Unreadable XML throws here and returns false; a member that fails to read
+                    // is still skipped unless throwErrors is set.
+                    if( configFile.Length > 0 )
+                    {
+                        XmlDocument GraphDoc = new XmlDocument();
+                        GraphDoc.XmlResolver = null;
+                        GraphDoc.Load( configFile );
+                        XmlSerializationUtility.ReadInstance( new DeserializerState(), GraphDoc.DocumentElement, obj, throwErrors );
+                    }
                 }
 
                 return true;
@@ -231,7 +238,7 @@ namespace Vista.Runtime.Serialization
             try
             {
                 writer = new RegularXmlSerializer( type, throwErrors );
-                using( XmlTextWriter xmlWriter = new XmlTextWriter( tempFile, Encoding.ASCII ) )
+                using( XmlTextWriter xmlWriter = new XmlTextWriter( tempFile, Encoding.UTF8 ) )
                 {
                     xmlWriter.Formatting = Formatting.Indented;
                     xmlWriter.Indentation = 3;
@@ -255,7 +262,7 @@ namespace Vista.Runtime.Serialization
                     File.SetAttributes( fileName, FileAttributes.Normal );
 
                 string dir = Path.GetDirectoryName( fileName );
-                if( !Directory.Exists( dir ) )
+                if( !string.IsNullOrEmpty( dir ) && !Directory.Exists( dir ) )
                     Directory.CreateDirectory(dir);
 
                 File.Copy( tempFile, fileName, true );
