@@ -473,7 +473,7 @@ namespace Vista.SystemManager
 
             lock (unreachableServersLock)
             {
-                if (!backupMode || unreachableServers.ContainsKey(serverAddress))
+                if (!backupMode || (unreachableServers.ContainsKey(serverAddress) && unreachableServers[serverAddress] >= maxConnectionRetries))
                     return;
             }//lock
 
