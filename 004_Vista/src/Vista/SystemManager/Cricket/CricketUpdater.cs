@@ -1420,7 +1420,15 @@ namespace Vista.SystemManager.Cricket
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            WorkerState state = e.Result as WorkerState;
+            WorkerState state = null;
+            if (e.Error != null)
+            {
+                TraceQueue.Trace("Exception in update worker: " + e.Error.Message, TracingLevel.Error, this);
+            }
+            else
+            {
+                state = e.Result as WorkerState;
+            }
             if (state != null)
             {
                 if (state.EraseOnly)
