@@ -303,9 +303,8 @@ namespace Vista.SystemManager.Cricket.LE
                 return;
             }
 
-            // This guard only covers versions below the lowest key. A version above the highest
-            // key, such as 7 in a slot below 8, is not in the list, so the indexer below throws
-            // KeyNotFoundException.
+            // Versions below the lowest key are not capable. A version above the highest key is
+            // further along than expected and is capable at any revision.
             if (hardwareVersion < minRevLevels.Keys.Min())
             {
                 // This board is not of capable hardware types
@@ -314,7 +313,11 @@ namespace Vista.SystemManager.Cricket.LE
             }
 
             hardwareCanSupportHdcp = true;
-            minRevLevel            = minRevLevels[hardwareVersion].ToString();
+            char level;
+            if (minRevLevels.TryGetValue(hardwareVersion, out level))
+            {
+                minRevLevel        = level.ToString();
+            }
         }
 
         #region Data Storage and Access
