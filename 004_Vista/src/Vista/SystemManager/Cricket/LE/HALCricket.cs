@@ -273,7 +273,7 @@ namespace Vista.SystemManager.Cricket.LE
                 {
                     // A new router takes the lowest ID not used by any existing router.
                     int newID = 0;
-                    while (routerList.Any(r => r.ID == newID))
+                    while (routerList.Any(r => r.ID == newID) || modifiedRouterList.Any(r => r.ID == newID))
                     {
                         newID++;
                     }
@@ -281,6 +281,7 @@ namespace Vista.SystemManager.Cricket.LE
                     routerData = new RouterData()
                     {
                         ID = newID,
+                        ControlLevel = frame.FrameID,
                         Name = String.Format("Internal Crosspoint (ID: {0})", frame.FrameID),
                         RouterType = typeof(Internal_Crosspoint).Name                        
                     };
@@ -500,17 +501,18 @@ namespace Vista.SystemManager.Cricket.LE
 
         public override IDataIOChannel GetDataIOWriter(int frameID, int portID)
         {
-            // frameID is compared with the frame count and then used as a list index. Port 0
+            // The frame is looked up by its frame ID. Port 0
             // returns the frame itself, and other ports are searched first in layers, then in
             // outputs.
-            if (frameID >= frames.Count)
+            CricketFrame writerFrame = GetFrame(frameID);
+            if (writerFrame == null)
             {
                 return null;
             }
 
             if (portID == 0)
             {
-                return (IDataIOChannel)frames[frameID];
+                return (IDataIOChannel)writerFrame;
             }
 
             foreach (LayerBase layer in layers)
@@ -698,7 +700,7 @@ namespace Vista.SystemManager.Cricket.LE
                 {
                     // Background layers are skipped. Only non-background LayerCricket instances
                     // receive VI timing.
-                    if (!layer.IsBackground)
+                    if (!layer.IsBackground && layer.FrameID == frame.FrameID)
                     {
                         LayerCricket crixLayer = layer as LayerCricket;
                         if (crixLayer != null && !crixLayer.ApplyVIConfiguration(configPacket.ActualVI_HActive, configPacket.VI_HTotal, configPacket.VI_VActive, config.FieldRate))
@@ -711,7 +713,7 @@ namespace Vista.SystemManager.Cricket.LE
                 foreach (OutputBase output in outputs)
                 {
                     OutputCricket crixOutput = output as OutputCricket;
-                    if (crixOutput != null && !crixOutput.ApplyVIConfiguration(configPacket.ActualVI_HActive, configPacket.VI_HTotal, configPacket.VI_VActive, config.FieldRate))
+                    if (crixOutput != null && output.FrameID == frame.FrameID && !crixOutput.ApplyVIConfiguration(configPacket.ActualVI_HActive, configPacket.VI_HTotal, configPacket.VI_VActive, config.FieldRate))
                     {
                         success = false;
                     }
@@ -884,8 +886,8 @@ namespace Vista.SystemManager.Cricket.LE
 
         public override CricketFlashModuleListing GetUpdatesAvailable(int frameID, int slotID, bool includeMatchingVersions, CricketUpdateTarget updateTypes)
         {
-            // frames is indexed by position here, not looked up by FrameID as GetFrame does.
-            CricketFrame frame = frames[frameID] as CricketFrame;
+            // The frame is looked up by its FrameID.
+            CricketFrame frame = GetFrame(frameID);
             if (frame != null && frame.Slots.ContainsKey(slotID))
             {
                 CricketSlot slot = frame.Slots[slotID];
