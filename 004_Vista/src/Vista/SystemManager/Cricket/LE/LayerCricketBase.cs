@@ -245,7 +245,7 @@ namespace Vista.SystemManager.Cricket.LE
                     }
                     else
                     {
-                        this.sys.SwitchToLayer(this.sys.GetSource(curSource), this);
+                        this.sys.SwitchToLayer(this.sys.GetSource(curSource), previewLayer);
                     }
                     previewLayer.frameNeedsUpdate = true;
                 }
