@@ -483,7 +483,7 @@ namespace Vista.SystemManager.Cricket.LE
 
             // Each write is checked on its own, and a failed KSV write does not stop the key
             // write. The result is false if either write fails.
-            if (ioRet < 0 || ioRet >= DataIOProcessor.Settings.HdcpInputWritePollCount)
+            if (ioRet < 0 || ioRet >= DataIOProcessor.Settings.HdcpFactoryKeyWritePollCount)
             {
                 ret = false;
                 string msg = string.Format("Failed to write KSV data to slot {0} port {1}", this.SlotID, this.PortID);
@@ -512,7 +512,7 @@ namespace Vista.SystemManager.Cricket.LE
                 DataIOProcessor.Settings.HdcpFactoryKeyWriteDelayBetweenPolls,
                 DataIOProcessor.Settings.HdcpFactoryKeyWritePollCount);
 
-            if (ioRet < 0 || ioRet >= DataIOProcessor.Settings.HdcpInputWritePollCount)
+            if (ioRet < 0 || ioRet >= DataIOProcessor.Settings.HdcpFactoryKeyWritePollCount)
             {
                 ret = false;
                 string msg = string.Format("Failed to write KEY data to slot {0} port {1}", this.SlotID, this.PortID);
