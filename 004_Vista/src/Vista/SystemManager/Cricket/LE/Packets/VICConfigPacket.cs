@@ -71,7 +71,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
         {
             SrcMonBackground = Color.Black;
             VI_HTotal = (ushort)2165;
-            VI_HActive = (ushort)2048;
+            VI_HActive = (ushort)(2048 / 8);
             VI_VActive = (ushort)1202;
         }
 
