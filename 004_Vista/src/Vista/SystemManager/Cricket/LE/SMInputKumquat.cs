@@ -776,9 +776,8 @@ namespace Vista.SystemManager.Cricket.LE
                 DataIOProcessor.Settings.HdcpFactoryKeyWriteDelayBetweenPolls,
                 DataIOProcessor.Settings.HdcpFactoryKeyWritePollCount);
 
-            // Success is judged against the input write poll count, not the factory key poll count
-            // used for the write itself.
-            if (retry < 0 || retry >= DataIOProcessor.Settings.HdcpInputWritePollCount)
+            // Success is judged against the factory key poll count used for the write itself.
+            if (retry < 0 || retry >= DataIOProcessor.Settings.HdcpFactoryKeyWritePollCount)
             {
                 success = false;
                 string msg = string.Format("Failed to write KSV data to slot {0} port {1}", SlotID, PortID);
@@ -814,7 +813,7 @@ namespace Vista.SystemManager.Cricket.LE
                 DataIOProcessor.Settings.HdcpFactoryKeyWriteDelayBetweenPolls,
                 DataIOProcessor.Settings.HdcpFactoryKeyWritePollCount);
 
-            if (retry < 0 || retry >= DataIOProcessor.Settings.HdcpInputWritePollCount)
+            if (retry < 0 || retry >= DataIOProcessor.Settings.HdcpFactoryKeyWritePollCount)
             {
                 success = false;
                 string msg = string.Format("Failed to write KEY data to slot {0} port {1}", SlotID, PortID);
