@@ -55,9 +55,9 @@ namespace Vista.SystemManager.Diagnostics.Cricket.LE
                 // Fahrenheit is used only for the displayed text.
                 info = string.Format("{0} Temperature: {1}F", name, convertCelciusToFarenheit(temperature));
                 // The threshold applies to the raw Celsius reading, not the converted value. A
-                // reading of exactly 80 is still reported as Warning, so every sensor yields an
+                // reading of exactly 80 is still reported as Normal, so every sensor yields an
                 // entry.
-                status = (temperature > 80) ? DiagnosticStatus.Failed : DiagnosticStatus.Warning;
+                status = (temperature > 80) ? DiagnosticStatus.Failed : DiagnosticStatus.Normal;
 
                 source.LastTestRunInfo.Add(info, status);
             }
