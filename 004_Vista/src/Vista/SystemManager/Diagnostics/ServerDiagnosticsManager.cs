@@ -272,11 +272,29 @@ namespace Vista.SystemManager.Diagnostics
                         Vista.Diagnostics.TraceQueue.Trace(msg, Vista.Diagnostics.TracingLevel.Warning, this);
                     }
                     bool success;
-                    lock (lockObject)
+                    // Waits for the lock in short steps so that a Shutdown joining this thread while
+                    // holding the lock is noticed, and the poll is abandoned.
+                    bool lockTaken = false;
+                    while (!(lockTaken = Monitor.TryEnter(lockObject, 100)))
+                    {
+                        if (!running)
+                        {
+                            break;
+                        }
+                    }
+                    if (!lockTaken)
+                    {
+                        break;
+                    }
+                    try
                     {
                         // The lock keeps a single-module poll from overlapping a full update or
                         // counter reset on the same frame.
                         success = currentFrame.UpdateSingleModule(sys, this.nextPortToPoll);
+                    }
+                    finally
+                    {
+                        Monitor.Exit(lockObject);
                     }
                     if (!success)
                     {
