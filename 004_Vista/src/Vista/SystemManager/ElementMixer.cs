@@ -182,14 +182,14 @@ namespace Vista.SystemManager
 			{
 				// A full-scale visible layer from a foreign pixel space is faded off over 60.
 				// Otherwise it is made transparent immediately.
-				if( top.IsVisible && top.PixelSpace.Scale == 1f )
+				if( top.IsVisible && top.PixelSpace != null && top.PixelSpace.Scale == 1f )
 					top.MixOff( 60 );
 				else
 					top.ApplyTransparency( 255 );
 			}
 			if( bottom.PixelSpace != programSpace && bottom.PixelSpace != previewSpace )
 			{
-				if( bottom.IsVisible && bottom.PixelSpace.Scale == 1f )
+				if( bottom.IsVisible && bottom.PixelSpace != null && bottom.PixelSpace.Scale == 1f )
 					bottom.MixOff( 60 );
 				else
 					bottom.ApplyTransparency( 255 );
