@@ -306,8 +306,8 @@ namespace Vista.SystemManager
                     continue;
 
                 ePlayItem = elementsAtCue[i] as ElementPlayItem;
-                // Elements that share this element's play item are skipped here.
-                if (ePlayItem.PlayItemID == PlayItemID)
+                // This element and elements with a different play item are skipped here.
+                if (ePlayItem == this || ePlayItem.PlayItemID != PlayItemID)
                     continue;
 
                 // Priority is decided by the trigger set for the next cue, the one this cue leads
@@ -321,9 +321,9 @@ namespace Vista.SystemManager
                     {
                         TimeCode tc1 = TimeTriggers[nextCueOffset] as TimeCode;
                         TimeCode tc2 = ePlayItem.TimeTriggers[nextCueOffset] as TimeCode;
-                        // On equal trigger times this element yields, so two elements cannot both
-                        // claim master.
-                        if (tc1 >= tc2)
+                        // On equal trigger times the element on the higher layer wins, so two
+                        // elements cannot both claim master.
+                        if (tc1 >= tc2 && (!(tc2 >= tc1) || ePlayItem.StartLayer > StartLayer))
                             return false;
                         // The other element's TimeCode is greater.  This element can interact with the machine.
                     }
