@@ -62,7 +62,7 @@ namespace Vista.SystemManager.FrontPanel
         {
             int altMapIndex = primaryColorIndex + 1;
             if (altMapIndex >= HardwareColors.Count)
-                altMapIndex--; //go backwards
+                altMapIndex = primaryColorIndex - 1; //go backwards
 
             return altMapIndex;
         }
