@@ -130,7 +130,14 @@ namespace Vista.SystemManager
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = ID;
+                hash = hash * 31 + KeyID;
+                hash = hash * 31 + Page;
+                hash = hash * 31 + (Name != null ? Name.GetHashCode() : 0);
+                return hash;
+            }
         }
         #endregion
 
