@@ -161,7 +161,7 @@ namespace Vista.SystemManager
 							sys.AssignLayerToPixelSpace(keyFrame.LayerID, layer.PixelSpace.ID);
 							sys.ApplyKeyFrame(bus, keyFrame.LayerID, layer.KeyFrame);
 							sys.SelectSource(layer.CurSource, bus, keyFrame.LayerID);
-							sys.LiveOn(bus, 1, layerIDs);
+							sys.LiveOn(bus, 1, new List<int> { keyFrame.LayerID });
 							LinkedRenewFrames.Remove(keyFrame.RenewMasterFrameID);
 						}
 
@@ -700,7 +700,7 @@ namespace Vista.SystemManager
 				int layerID = layerIDs[i];
 				LayerBase layer = sys.GetLayer(options.Bus, layerID);
 				KeyFrame keyFrame = sys.GetKeyFrameFromLayer(options.Bus, layerID);
-				if (layer == null || layer.PixelSpace == null) continue;
+				if (layer == null || layer.PixelSpace == null || keyFrame == null) continue;
 
 				Rectangle layerRect = layer.GetAbsoluteRectangle();
 				Rectangle pixelSpaceRect = layer.PixelSpace.Rect;
@@ -1391,8 +1391,8 @@ namespace Vista.SystemManager
 			
 			// Uses options.LayerCount rather than layerIDs.Count throughout, so LayerCount must
 			// not exceed layerIDs.Count or indexing layerIDs[i] throws. With no array size given,
-			// the grid is the square root rounded down, widened by one column when the count does
-			// not divide evenly. For example 5 layers gives sqrt 2.23, so height 2, width 3, and
+			// the grid height is the square root rounded down and the width is the count divided
+			// by the height, rounded up. For example 5 layers gives sqrt 2.23, so height 2, width 3, and
 			// room for 6.
 			SortedList<int, KeyFrame> arrangedFrames = new SortedList<int, KeyFrame>(options.LayerCount);
 
@@ -1407,7 +1407,7 @@ namespace Vista.SystemManager
 				height = (int)result;
 				width = (int)result;
 
-				if (options.LayerCount % width != 0) width = width + 1;
+				width = (options.LayerCount + height - 1) / height;
 			}
 
 			int hSize = getHSize(options);
@@ -1543,7 +1543,7 @@ namespace Vista.SystemManager
 				{
 					PixelSpace space = layer.PixelSpace;
 					float availHeight = space.Rect.Height / space.Scale;
-					float vSize = availHeight / options.ArraySize.Height;
+					float vSize = availHeight / getGridSize(options).Height;
 					aspectRatio = hSize / vSize;
 					return true;
 				}
@@ -1597,7 +1597,7 @@ namespace Vista.SystemManager
 				{
 					PixelSpace space = layer.PixelSpace;
 					int availWidth = (int)(space.Rect.Width / space.Scale);
-					return availWidth / options.ArraySize.Width;
+					return availWidth / getGridSize(options).Width;
 				}
 				//the hsize needs to match the layer which has the largest hsize (ie widest layer)
 				if (options.HResizeSetting == LayerAlignmentHResizing.LargestLayer)
@@ -1619,6 +1619,21 @@ namespace Vista.SystemManager
 
 			//return 0 if there isnt a value set. hsize should never be 0
 			return hSize;
+		}
+
+		/// <summary>
+		/// Returns the grid columns and rows, derived from the layer count when no array size is given.
+		/// </summary>
+		private Size getGridSize(LayerAlignmentOptions options)
+		{
+			int width = options.ArraySize.Width;
+			int height = options.ArraySize.Height;
+			if (width == 0 && height == 0)
+			{
+				height = (int)Math.Sqrt(options.LayerCount);
+				width = (options.LayerCount + height - 1) / height;
+			}
+			return new Size(width, height);
 		}
 
 		/// <summary>
