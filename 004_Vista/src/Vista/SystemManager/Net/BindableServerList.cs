@@ -147,6 +147,9 @@ namespace Vista.SystemManager.Net
         /// </summary>
         private void updateCollection()
         {
+            if (listManager == null)
+                return;
+
             //Only work with the IList of the dictionary's values.
             IList<ServerEntry> servers = new List<ServerEntry>(listManager.ServerList.Values);
 
