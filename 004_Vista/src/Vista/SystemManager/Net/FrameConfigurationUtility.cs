@@ -417,13 +417,17 @@ namespace Vista.SystemManager.Net
                 {
                     //  Sleep a second after connecting
                     Thread.Sleep( 1000 );
-                    // If the connection fails, the file is never sent, yet the code still goes on
-                    // to restart the frame.
+                    // If the file cannot be sent, the frame is not restarted.
                     if( !remote.SendFile( fullLocalFilePath, remoteFile, false ) )
                     {
                         TraceQueue.Trace( string.Format( "{0}: Failed to send update file to remote frame", serverIP ), TracingLevel.Warning, this );
                         return;
                     }
+                }
+                else
+                {
+                    TraceQueue.Trace( string.Format( "{0}: Failed to connect to remote frame to send update file", serverIP ), TracingLevel.Warning, this );
+                    return;
                 }
 
 
@@ -629,10 +633,10 @@ namespace Vista.SystemManager.Net
             //  were updated above (config won't have been already set in this case, so will force update always)
             Thread.Sleep( 10000 );
 
-            // The master goes last with ID 0 and n-1 downstream frames. If nothing changed
-            // anywhere, the master is forced to restart anyway. Otherwise it restarts only if its
-            // own configuration changed.
-            var restartOp = configWasAlreadySet ? RestartOptions.ForceRestart : RestartOptions.RestartIfNeeded;
+            // The master goes last with ID 0 and n-1 downstream frames. If any slave changed, the
+            // master is forced to restart. Otherwise it restarts only if its own configuration
+            // changed.
+            var restartOp = configWasAlreadySet ? RestartOptions.RestartIfNeeded : RestartOptions.ForceRestart;
             if( !SetFrameID( frameIPAddresses[ 0 ], 0, rate, frames - 1, restartOp, out var result ) )
                 success = false;
             if( !result )
