@@ -154,7 +154,7 @@ namespace Vista.SystemManager
             {
                 for (int j=0; j<numLayers; j++)
                 {
-                    eb = GetElement(startCue + i, startLayer + j);
+                    eb = GetElementIntersecting(startCue + i, startLayer + j);
                     if (eb != null)
                         return false;
                 }
@@ -781,14 +781,16 @@ namespace Vista.SystemManager
         public virtual void ReIndexElements()
         {
             // All elements are re-keyed after positions change. Two elements ending up on the same
-            // cue and layer make Add throw partway through, leaving Elements cleared and only
-            // partly refilled.
+            // cue and layer make Add throw before Elements is changed.
             ArrayList al = new ArrayList(Elements.Values);
-            Elements.Clear();
+            SortedList rekeyed = new SortedList();
             foreach(ElementBase eb in al)
             {
-                Elements.Add(eb.GetSortKey(), eb);	
+                rekeyed.Add(eb.GetSortKey(), eb);	
             }
+            Elements.Clear();
+            foreach (DictionaryEntry de in rekeyed)
+                Elements.Add(de.Key, de.Value);
         }
 
         /// <summary>
