@@ -129,8 +129,8 @@ namespace Vista.SystemManager
         /// <param name="args">arguments to be used when specific FunctionKeys are executed, may be null.</param>
         public override void Execute(SystemMgr sys, FunctionKeyArgs args)
         {
-            // Execution also needs non-null args, even though they are not otherwise used here.
-            if (sys == null || args == null)
+            // Execution needs a system manager; args are not used here and may be null.
+            if (sys == null)
             {
                 return;
             }
