@@ -340,7 +340,7 @@ namespace Vista.SystemManager
                                 }
 
                                 off += consumed;
-                            } while (off < bytesAvailable || consumed == 0);
+                            } while (off < bytesAvailable && consumed > 0);
                         }
                     }
                 }
