@@ -111,7 +111,7 @@ namespace Vista.SystemManager
         /// <returns>A reference to a new <see cref="Effect"/>.</returns>
         public Effect BuildEffect(SystemMgr sys, Net.SlideLayoutEntry slide, int pixelSpaceID, out int mixOnDuration)
         {
-            // The out value is set before any early return, so a caller always gets at least 1.
+            // The out value is set before any early return, so a caller gets 1 when no effect is built.
             mixOnDuration = 1;
             if (sys == null)
                 return null;
@@ -129,7 +129,9 @@ namespace Vista.SystemManager
                 return null;
             }
 
-            return BuildEffect(sys, target);
+            Effect effect = BuildEffect(sys, target);
+            mixOnDuration = target.MixDuration;
+            return effect;
         }
 
         public Effect BuildEffect(SystemMgr sys, SlideTargetDefinition slide)
