@@ -98,6 +98,7 @@ namespace Vista.SystemManager.Spider.TestModules
 				}
 			}
 			this.passCounter = 0;
+			this.start = DateTime.Now;
 		}
 
 		public void RunOnePass()
@@ -108,7 +109,7 @@ namespace Vista.SystemManager.Spider.TestModules
 		/// <summary>
 		/// With useModulator, an element runs only on passes where passCounter % Modulator is 0,
 		/// and skipped elements keep their last stored result. A Modulator of 0 would throw.
-		/// passCounter is never incremented here.
+		/// passCounter is incremented after each pass.
 		/// </summary>
 		public void RunOnePass(bool resetCounters, bool useModulator)
 		{
@@ -165,6 +166,8 @@ namespace Vista.SystemManager.Spider.TestModules
 					}
 				}
 			}
+			this.passCounter++;
+			this.end = DateTime.Now;
 		}
 
 		/// <summary>
