@@ -269,7 +269,8 @@ namespace Vista.SystemManager
 						write(item.Line0, item.Line1);
 						// Sleeps outside any lock, so new Write calls can enqueue while a message
 						// is on screen.
-						Thread.Sleep(item.DisplayTime);
+						if (item.DisplayTime != DELAY_FOREVER)
+							Thread.Sleep(item.DisplayTime);
 					}
 				}
 				catch (System.Exception ex)
