@@ -218,7 +218,7 @@ namespace Vista.SystemManager
                     // its bottom layer. The token is replaced by that layer number as plain text,
                     // so the handler then sees an ordinary numeric layer argument.
                     layerID = (mixerBus == MixerBus.Program) ? dvce.TopLayer : dvce.BotLayer; 
-                    newCmd = cmd.Replace(match.Value, layerID.ToString());
+                    newCmd = newCmd.Replace(match.Value, layerID.ToString());
                 }
             }
             return newCmd;
@@ -731,7 +731,7 @@ namespace Vista.SystemManager
                     if (layersToCut.Count > 0)
                         sys.LiveOff(MixerBus.Program, dur, layersToCut);
                     if (layersToAlign.Count > 0)
-                        sys.LiveTrans(MixerTransType.Mix, MixerBus.Program, dur, layers);
+                        sys.LiveTrans(MixerTransType.Mix, MixerBus.Program, dur, layersToAlign);
                 }
                 else
                     return StringCommandError.ArgValue;
@@ -792,7 +792,7 @@ namespace Vista.SystemManager
                     frozenLayer.KeyFrame.LeftCrop = 0;
                     frozenLayer.KeyFrame.RightCrop = 0;
 
-                    KeyFrame kf = frozenLayer.GetKeyFrame();
+                    KeyFrame kf = new KeyFrame(layer.KeyFrame);
                     Rectangle rect = frozenLayer.GetAbsoluteRectangle();
 
                     if (horizontal)
@@ -927,15 +927,18 @@ namespace Vista.SystemManager
                         Rectangle absRect = layer.GetAbsoluteRectangle();
                         float layerX = xPos;
                         float layerY = yPos;
-                        // Absolute mode takes screen coordinates. The window origin is removed and
-                        // the layer's current edge added, so the point becomes a position inside
-                        // the window.
+                        // Absolute mode takes screen coordinates, so the window origin is removed
+                        // and the point becomes a position inside the window. Offset mode adds the
+                        // layer's current edge inside the window.
                         if (absolute)
                         {
                             layerX -= winRect.X;
                             layerY -= winRect.Y;
-                            layerX += absRect.Left;
-                            layerY += absRect.Top;
+                        }
+                        else
+                        {
+                            layerX += absRect.Left - winRect.X;
+                            layerY += absRect.Top - winRect.Y;
                         }
                         // The keyframe stores the layer centre. Half the layer size, unscaled, is
                         // added to the left/top edge. For example, left 400 and width 800 at scale
