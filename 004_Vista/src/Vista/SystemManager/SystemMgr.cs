@@ -648,7 +648,7 @@ namespace Vista.SystemManager
             TraceQueue.Trace("Saving ScriptManager...");
             // The system file may already be written when this fails, so a false result can mean
             // the system file and the script data no longer match.
-            if (!scriptMgr.Save()) {
+            if (scriptMgr != null && !scriptMgr.Save()) {
                 TraceQueue.Trace("Failed to save ScriptManager data", TracingLevel.Error, this);
                 return false;
             }
