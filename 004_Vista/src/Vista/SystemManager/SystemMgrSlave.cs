@@ -153,7 +153,7 @@ namespace Vista.SystemManager
 
       // QFT and UDP start only after the USB attempt and the mailbox write.
       if( this.udp != null )
-        this.udp.Startup( this.config.FrameID, this.config.HalType, this.config.UdpEventPort, this.config.UdpControlPort, this.config.AllowEventMulticast );
+        this.udp.Startup( this.FrameID, this.config.HalType, this.config.UdpEventPort, this.config.UdpControlPort, this.config.AllowEventMulticast );
 
       // Update the frontpanel.
       string IP = Vista.Net.Utilities.GetFirstLocalIPAddress();
