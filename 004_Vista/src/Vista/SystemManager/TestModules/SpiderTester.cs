@@ -125,6 +125,7 @@ namespace Vista.SystemManager.TestModules
                 foreach (TestElement element in module.Elements.Values)
                     element.ResetResult();
             passCounter = 0;
+            start = DateTime.Now;
         }
 
         public void RunOnePass()
@@ -186,6 +187,8 @@ namespace Vista.SystemManager.TestModules
                     }
                 }
             }
+            ++passCounter;
+            end = DateTime.Now;
         }
 
         public void SetTestEnabled(string moduleName, string testName, bool enabled)
