@@ -192,8 +192,8 @@ namespace Vista.SystemManager
             {
                 this.Machines.Clear();
                 this.Routers.Clear();
-                this.Script.Clear();
-                this.StereoPixelSpaces.Clear();
+                if (this.Script != null) this.Script.Clear();
+                if (this.StereoPixelSpaces != null) this.StereoPixelSpaces.Clear();
                 this.PixelSpaces.Clear();
                 this.PlayItems.Clear();
                 this.InputConfigs.Clear();
@@ -201,7 +201,7 @@ namespace Vista.SystemManager
                 this.Effects.Clear();
                 this.Sources.Clear();
                 this.PreviewPixelSpaces.Clear();
-                this.Presets.Clear();
+                if (this.Presets != null) this.Presets.Clear();
                 this.BasicPresets.Clear();
                 this.Treatments.Clear();
                 this.FunctionKeys.Clear();
