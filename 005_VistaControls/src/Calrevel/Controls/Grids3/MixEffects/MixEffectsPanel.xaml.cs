@@ -89,6 +89,7 @@ namespace Vista.Controls.Grids3.MixEffects
                     _dragStartItem.Type));
                 // DoDragDrop returns only once the drag ends. The state is then cleared as a drag,
                 // so the press does not toggle selection.
+                (sender as ListBox).LostMouseCapture -= ListBox_LostMouseCapture;
                 DragDrop.DoDragDrop(sender as DependencyObject, dragData, DragDropEffects.Move);
                 ClearDragState(sender as ListBox, true);
             }
