@@ -135,10 +135,10 @@ namespace Vista.Controls.ParallelConfiguration
 
                         locOutput.Add(outputID, new List<int>(outputsUsed[fromFrameID][outputID]));
 
-                        // The clone is looked up by position in spyderFrames while the key is a
-                        // frame ID. This only matches when frame IDs equal their add order.
-                        if (fromFrameID < spyderFrames.Count && spyderFrames[fromFrameID].OutputConfigs.ContainsKey(outputID))
-                            locOutputConfigBase.Add(outputID, spyderFrames[fromFrameID].OutputConfigs[outputID].Clone() as OutputConfigBase);
+                        // The clone is taken from the frame in spyderFrames whose frame ID
+                        // matches the key.
+                        if (spyderFrames.Any(sf => sf.FrameID == fromFrameID && sf.OutputConfigs.ContainsKey(outputID)))
+                            locOutputConfigBase.Add(outputID, spyderFrames.First(sf => sf.FrameID == fromFrameID).OutputConfigs[outputID].Clone() as OutputConfigBase);
                     }
 
                     locOutputsUsed.Add(fromFrameID, locOutput);
@@ -309,6 +309,10 @@ namespace Vista.Controls.ParallelConfiguration
                                 if (testOnly && locOutputConfigBases[frame.FrameID].ContainsKey(spyderOutputIndex))
                                 {
                                     configDX4 = (OutputConfigDX4)locOutputConfigBases[frame.FrameID][spyderOutputIndex];
+
+                                    // Check rotation match
+                                    if (configDX4.RotationMode != pixelSpace.Rotation)
+                                        continue;
                                 }
                                 else if (frame.OutputConfigs.ContainsKey(spyderOutputIndex))
                                 {
