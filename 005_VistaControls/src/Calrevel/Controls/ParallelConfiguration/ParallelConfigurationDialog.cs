@@ -487,6 +487,9 @@ namespace Vista.Controls.ParallelConfiguration
 
         public void Shutdown()
         {
+            Configuration.SpyderConfigurationChanged -= Configuration_SpyderConfigurationChanged;
+            Configuration.GUIDisplayModeChanged -= new EventHandler(Configuration_GUIDisplayModeChanged);
+
             if (this.propertyPanel != null)
             {
                 propertyPanel.Shutdown();
