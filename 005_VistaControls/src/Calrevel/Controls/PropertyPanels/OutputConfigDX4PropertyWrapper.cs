@@ -691,13 +691,15 @@ namespace Vista.Controls.PropertyPanels
 
         /// <summary>
         /// Called by every ramp start and ramp end setter with the edge being edited and both
-        /// bounds. The body only calls ForceValid on that edge, so any rule about how a ramp's
+        /// bounds. The body stores both bounds on that edge and then calls ForceValid, so any rule about how a ramp's
         /// start and end relate to each other is up to BlendEdge.
         /// </summary>
         private void setBlackLevelRamps(BlendEdge targetEdge, int rampStartValue, int rampEndValue) 
         {
             // This runs after every start or end edit, on whichever of the four edges of A, B, C
             // or D was changed.
+            targetEdge.BlcRampStart = rampStartValue;
+            targetEdge.BlcRampEnd = rampEndValue;
             targetEdge.ForceValid();
         }
 
