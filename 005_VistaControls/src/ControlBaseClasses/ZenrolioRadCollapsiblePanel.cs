@@ -35,9 +35,9 @@ namespace Vista.Controls.ControlBaseClasses
 
     public override Font Font
     {
-      // The getter always returns a new bold 12-point Roboto Condensed, so a font set through this
-      // property is validated and stored but never reported back.
-      get => new Font("Roboto Condensed", 12, FontStyle.Bold);
+      // The getter returns the stored font; a font set through this
+      // property is validated before it is stored.
+      get => base.Font;
       set => base.Font = FontHelper.ValidateFont(value);
     }
 
