@@ -71,15 +71,16 @@ namespace Vista.Controls.Controller
             // 1.12).
             double deltaZoom = ApplyZoom(this.Zoom + e.Delta / 1000f);
             var position = e.GetPosition(ScrollViewer);
-            // Offset of the pointer from the viewport centre. Scaling it along with the scroll
-            // offset keeps the content under the pointer in place. Example: at ratio 1.12 with the
-            // pointer 100px right of centre, the view moves another 112px.
+            // Offset of the pointer from the viewport centre. The view zooms about its centre and
+            // moves by this offset times (ratio - 1), which keeps the content under the pointer in
+            // place. Example: at ratio 1.12 with the pointer 100px right of centre, the view moves
+            // another 12px.
             double leftOver = position.X - halfWidth;
             double upOver = position.Y - halfHeight;
-            upOver *= deltaZoom;
-            leftOver *= deltaZoom;
-            ScrollViewer.ScrollToHorizontalOffset(ScrollViewer.HorizontalOffset * deltaZoom + leftOver);
-            ScrollViewer.ScrollToVerticalOffset(ScrollViewer.VerticalOffset * deltaZoom + upOver);
+            upOver *= (deltaZoom - 1);
+            leftOver *= (deltaZoom - 1);
+            ScrollViewer.ScrollToHorizontalOffset((ScrollViewer.HorizontalOffset + halfWidth) * deltaZoom - halfWidth + leftOver);
+            ScrollViewer.ScrollToVerticalOffset((ScrollViewer.VerticalOffset + halfHeight) * deltaZoom - halfHeight + upOver);
             // Marks the wheel event handled so the ScrollViewer does not also scroll the content.
             e.Handled = true;
         }
