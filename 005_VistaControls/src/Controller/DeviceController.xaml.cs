@@ -91,18 +91,19 @@ namespace Vista.Controls.Controller
 				}
 				else if ((Keyboard.Modifiers & ModifierKeys.Shift) > 0)
 				{
-					// The anchor is read after Clear, so it is always 0 here and a Shift range
-					// runs from device 0 to the pressed button, e.g. pressing 5 selects 0..5.
+					// The anchor is read before Clear, so a Shift range runs from the previous
+					// first selection to the pressed button.
+					int anchor = firstSelectedDeviceID;
 					selectedDevices.Clear();
 
-					if (buttonID > firstSelectedDeviceID)
+					if (buttonID > anchor)
 					{
-						for (int lcv = firstSelectedDeviceID; lcv <= buttonID; lcv++)
+						for (int lcv = anchor; lcv <= buttonID; lcv++)
 							selectedDevices.Add(lcv);
 					}
 					else
 					{
-						for (int lcv = buttonID; lcv <= firstSelectedDeviceID; lcv++)
+						for (int lcv = buttonID; lcv <= anchor; lcv++)
 							selectedDevices.Add(lcv);
 					}
 				}
