@@ -649,7 +649,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                     return;
 
             }
-            else if (state.FlashFileOffset == -1) {
+            if (state.FlashFileOffset == -1) {
                 MessageBox.Show("Failed to find correct file offset for flash.  Possibly the 'Vista' header block is missing from the file?",
                                 "Unable to proceed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -821,8 +821,8 @@ namespace Vista.Controls.Diagnostics.LLDiag
                     // 0x100 and listing start 0x2000 seek to 0x2100, and the packet address
                     // becomes (0x2100 - 0x100) / 2 = 0x1000.
                     part.Seek(state.FlashFileOffset + curListing.StartAddress, SeekOrigin.Begin);
-                    // EndAddress is treated as inclusive. Each pass reads a full 492-byte chunk,
-                    // which is 246 words.
+                    // EndAddress is treated as inclusive. Each pass reads a 492-byte chunk,
+                    // which is 246 words, and the last chunk is trimmed at EndAddress.
                     while (part.Position - state.FlashFileOffset <= curListing.EndAddress) {
                         if (backgroundWorker.CancellationPending)
                             return;
@@ -842,6 +842,12 @@ namespace Vista.Controls.Diagnostics.LLDiag
                             state.Error = true;
                             return;
                         }
+
+                        int maxFilePos = state.FlashFileOffset + curListing.EndAddress;
+                        if (part.Position >= maxFilePos)
+                            numbytes -= (int)(part.Position - maxFilePos);
+                        if (numbytes <= 0)
+                            break;
 
                         // No reason to write block to flash if it is
                         if (Array.TrueForAll<byte>(buffer, (byte b) => { return (b == 0xFF); })) 
