@@ -47,8 +47,8 @@ namespace Vista.Controls.Diagnostics.LLDiag
                                     {   running = false; refreshEvent.Set();    };
 
             this.usb        =   usb;
-            // Only CricketUSB is subscribed to; for any other interface the form closes and
-            // returns before the refresh thread starts.
+            // Only CricketUSB is subscribed to; for any other interface the form closes once
+            // loaded, and the constructor returns before the refresh thread starts.
             if (usb is HAL.Cricket.CricketUSB)
             {
                 ((HAL.Cricket.CricketUSB)usb).Interrupt += this.InterruptDataViewer_Interrupt;
@@ -57,7 +57,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
             {
                 MessageBox.Show(this, "Interrupt viewer is only valid for use with Cricket USB", 
                                 "Unable to view", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                this.Close();
+                this.Load   +=  delegate(object s, EventArgs args) { this.Close(); };
                 return;
             }
 
@@ -210,6 +210,8 @@ namespace Vista.Controls.Diagnostics.LLDiag
 
         private void refreshBackgroundWorker()
         {
+            try
+            {
             while (running)
             {
                 // A timeout (false) is the auto-refresh tick; a signal comes from Update Now or
@@ -261,6 +263,15 @@ namespace Vista.Controls.Diagnostics.LLDiag
                     // or Bad Things(TM) will happen
                     this.Invoke(threadStart);
                 }
+            }
+            }
+            catch (ObjectDisposedException)
+            {
+                // The form closed while an invoke was pending.
+            }
+            catch (InvalidOperationException)
+            {
+                // The form's handle was destroyed while an invoke was pending.
             }
         }
 
