@@ -301,7 +301,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 
 			// Must run after scriptPath, viewPath and appPath are set and created, since the old
 			// files are moved into them.
-			checkForFilesInOldDataPath();
+			if (type.Length > 0) checkForFilesInOldDataPath();
 
 			TraceQueue.Trace("Creating LLDiag Config", TracingLevel.Success, this);
 			config = new LLDiagConfig();
