@@ -70,7 +70,7 @@ namespace Vista.Controls.Diagnostics {
         }
 
         private void grid_RowCheckStateChanged(object sender, RowCheckStateChangeEventArgs e) {
-            Boolean check = e.CheckState == RowCheckState.Unchecked;
+            Boolean check = e.CheckState == RowCheckState.Checked;
             // A null row is treated as the header check box, and the whole test set is toggled.
             if(e.Row == null) {
                 ds.EnableAllTests(sys, check);
@@ -102,7 +102,7 @@ namespace Vista.Controls.Diagnostics {
         }
 
         private void grid_FormattingRow(object sender, RowLoadEventArgs e) {
-            if(sender != null)
+            if(sender == null)
                 return;
             // Result is derived per row: any error gives "Failure", otherwise no runs gives blank,
             // otherwise "Pass". For example, Run_Count 5 with Error_Count 1 shows Failure, and
