@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
+using Vista.Diagnostics;
 using Vista.Controls.ControlBaseClasses;
 using Vista.Testing;
 
@@ -56,7 +57,7 @@ namespace Vista.Controls.Diagnostics
         private void BuildTestTree()
         {
             // get all the tests
-            _allTests = _testMgr.Tests;
+            _allTests = _testMgr?.Tests ?? Array.Empty<ITest>();
 
             // BeginEdit/EndEdit bracket the rebuild so the tree doesn't redraw after every node is
             // added.
@@ -178,7 +179,7 @@ namespace Vista.Controls.Diagnostics
 
                 // find the enabled tests
                 // group the tests into parallelism siblings
-                // for each sibling, run a task that executes the task sequentially
+                // run the siblings one after another, the tests of each sibling in parallel
 
                 var enabledTests = _allTests.Where(t => t.Enable);
 
@@ -199,11 +200,13 @@ namespace Vista.Controls.Diagnostics
                 {
                     try
                     {
-                        // WaitOne returns true once the token is cancelled, so the loop ends at
-                        // the first check after cancellation; a false result means the 1000 ms
-                        // timeout elapsed, giving a refresh about once a second.
-                        while (!ct.WaitHandle.WaitOne(1000))
+                        // WaitOne returns true once the token is cancelled, so the loop ends
+                        // after one last refresh following cancellation; a false result means the
+                        // 1000 ms timeout elapsed, giving a refresh about once a second.
+                        bool cancelled;
+                        do
                         {
+                            cancelled = ct.WaitHandle.WaitOne(1000);
                             // The enabled-tests query is re-evaluated on every pass, so each
                             // step's current Result object is read; a result replaced during a run
                             // is still picked up here.
@@ -216,6 +219,7 @@ namespace Vista.Controls.Diagnostics
                                 this._uiCtx.Post((_) => results[stepIndex].CopyFrom(stepResult), null);
                             }
                         }
+                        while (!cancelled);
                     }
                     catch (Exception)
                     {
@@ -224,26 +228,27 @@ namespace Vista.Controls.Diagnostics
                 }
 
                 Task updatedResults = Task.Run(() => updateResults(cts.Token), cts.Token);
-                await Task
-                    .WhenAll(
-                        FindParallelTasks(enabledTests)
-                        .Select(tests => Task.Run(() =>
-                            {
-                                try
+                foreach (var tests in FindParallelTasks(enabledTests))
+                {
+                    await Task
+                        .WhenAll(
+                            tests
+                            .Select(test => Task.Run(() =>
                                 {
-                                    foreach (var test in tests)
+                                    try
                                     {
                                         // Every test gets a fresh start time and the same
-                                        // duration. Tests in one group run one after another, so a
-                                        // group takes roughly its test count times the duration.
+                                        // duration. Tests in one group run at the same time, so a
+                                        // group takes roughly one duration.
                                         test.Run(DateTime.UtcNow, _testDuration.Value!.Value); // run the test for the allocated time
                                     }
-                                }
-                                catch (Exception)
-                                {
-                                    // ignored
-                                }
-                            })));
+                                    catch (Exception ex)
+                                    {
+                                        // The other tests go on; the failure is reported.
+                                        TraceQueue.Trace(string.Format("Test '{0}' failed: {1}", test.Name, ex.Message), TracingLevel.Error, this);
+                                    }
+                                })));
+                }
 
                 // Cancel only after every group has finished, so the results grid keeps refreshing
                 // for the whole run; awaiting the loop task makes sure no more refreshes are
@@ -563,8 +568,8 @@ namespace Vista.Controls.Diagnostics
         private List<List<ITest>> FindParallelTasks(IEnumerable<ITest> tests)
         {
             // Greedy packing: each pass takes every remaining test whose resources don't overlap
-            // any already taken in that pass. Each inner list then runs on its own task, one test
-            // after another. Example: A{x}, B{y}, C{x,y} gives [A,B] and [C].
+            // any already taken in that pass. The tests of an inner list then run in parallel, and
+            // the lists run one after another. Example: A{x}, B{y}, C{x,y} gives [A,B] and [C].
             List<List<ITest>> parallelTasks = new List<List<ITest>>();
             HashSet<ITest> remainingTests = new HashSet<ITest>(tests);
 
