@@ -598,6 +598,15 @@ namespace Vista.Controls.DisplaySimulator
             }
             #endregion // Border or Shadow
 
+            #region Crop
+
+            if (property == "CropAnchor" || property == "LeftCrop" || property == "RightCrop" ||
+                    property == "TopCrop" || property == "BottomCrop" || property == "Zoom" ||
+                    property == "PanH" || property == "PanV")
+                return true;    // Crop requires regeneration (Will only generate if Borders applicable)
+
+            #endregion // Crop
+
             return false;       // All changes do not affect Border/Shadow
         }
 
