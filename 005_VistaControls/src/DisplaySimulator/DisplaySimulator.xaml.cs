@@ -112,7 +112,13 @@ public partial class DisplaySimulator : UserControl, INotifyPropertyChanged, IDr
         DataContextChanged += DisplaySimulator_DataContextChanged;
 
         // Rebuilds the item list when the overlay placement setting changes.
-        GlobalSettings.User.PropertyChanged += UserOptions_PropertyChanged;
+        Loaded += (s, e) =>
+        {
+            GlobalSettings.User.PropertyChanged -= UserOptions_PropertyChanged;
+            GlobalSettings.User.PropertyChanged += UserOptions_PropertyChanged;
+            resetSimulatorDisplayItemList();
+        };
+        Unloaded += (s, e) => GlobalSettings.User.PropertyChanged -= UserOptions_PropertyChanged;
     }
     private void UserOptions_PropertyChanged(object? sender, PropertyChangedEventArgs e)
     {
