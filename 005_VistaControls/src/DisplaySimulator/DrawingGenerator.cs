@@ -428,6 +428,7 @@ public class DrawingGenerator : IDrawingGenerator
 				});
 		}
 
+		pixelBitmap.AddDirtyRect(new Int32Rect(0, 0, pixelBitmap.PixelWidth, pixelBitmap.PixelHeight));
 		pixelBitmap.Unlock();
 
 		return pixelBitmap;
@@ -687,7 +688,7 @@ public class DrawingGenerator : IDrawingGenerator
 				// soft content is drawn on top.
 				if(settings.ContentBrush == null) {
 
-					drawingContext.PushOpacityMask(new ImageBrush(GenerateSoftnessMask(settings, data)));
+					drawingContext.PushOpacityMask(new ImageBrush(GenerateSoftnessMask(settings, data)) { Viewport = new Rect(data.TotalSize.ToMediaSize()), ViewportUnits = BrushMappingMode.Absolute });
 
 					drawingContext.DrawGeometry(settings.BorderBrush, null, contentGeometry);
 					drawingContext.Pop();
