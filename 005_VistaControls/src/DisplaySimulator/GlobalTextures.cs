@@ -208,9 +208,13 @@ namespace Vista.Controls.DisplaySimulator
                         if (unavailableFiles.Contains(fileNameOnly)) unavailableFiles.Remove(fileNameOnly);
                     }                    
 
-                    loadInfo.FileName = GetFileLocationFromImageFolderOrTempImageFolder(loadInfo.FileName);
+                    string fileLocation = GetFileLocationFromImageFolderOrTempImageFolder(loadInfo.FileName);
           
-                    if (string.IsNullOrWhiteSpace(loadInfo.FileName))
+                    if (!string.IsNullOrWhiteSpace(fileLocation))
+                    {
+                        loadInfo.FileName = fileLocation;
+                    }
+                    else
                     {
                         // Fetching from the system manager is tried only when connected with Read
                         // access. On failure the name is marked unavailable and dropped from the
@@ -273,9 +277,14 @@ namespace Vista.Controls.DisplaySimulator
                 }
                 catch (Exception ex)
                 {
-                    // The exception is logged and the loop carries on. The item is still at the
-                    // head of the queue, so it is tried again on the next pass.
+                    // The exception is logged and the item at the head of the queue is dropped,
+                    // so the loop carries on with the next request.
                     TraceQueue.Warn(this, "Exception loading texture: " + ex.Message);
+
+                    lock (loadListLock)
+                    {
+                        if (loadList.Count > 0) loadList.RemoveAt(0);
+                    }
                 }
             }
 
