@@ -80,11 +80,17 @@ namespace Vista.Controls.DisplaySimulator
         {
             InitializeComponent();
 
-            GlobalTextures.Instance.ImageLoadCompleted += GlobalTextures_ImageLoadCompleted;
+            Loaded += (s, e) =>
+            {
+                GlobalTextures.Instance.ImageLoadCompleted -= GlobalTextures_ImageLoadCompleted;
+                GlobalTextures.Instance.ImageLoadCompleted += GlobalTextures_ImageLoadCompleted;
+                UpdateThumbnailImages();
+            };
+            Unloaded += (s, e) => GlobalTextures.Instance.ImageLoadCompleted -= GlobalTextures_ImageLoadCompleted;
         }
         /// <summary>
-        /// The static event holds this control alive, so this finalizer cannot run while still
-        /// subscribed.
+        /// Unloaded removes the subscription to the static event, so a control that has left the
+        /// UI can be collected.
         /// </summary>
         ~MixEffectThumbnail()
         {
