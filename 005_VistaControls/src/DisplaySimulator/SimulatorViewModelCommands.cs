@@ -1014,8 +1014,8 @@ namespace Vista.Controls.DisplaySimulator
                         (param) =>
                         {
                         // Enabled only when the master frame model reports the Freeze capability.
-                        var frameModel = smc.DrawingData.GetMasterFrameModelInfo();
-                        return frameModel.HasCapability(ModelCapability.Freeze);
+                        var frameModel = smc?.DrawingData?.GetMasterFrameModelInfo();
+                        return frameModel?.HasCapability(ModelCapability.Freeze) == true;
                         });
 
                 return freezeLayer;
