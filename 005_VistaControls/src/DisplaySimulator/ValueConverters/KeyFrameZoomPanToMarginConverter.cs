@@ -123,9 +123,9 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
 
                     // The content is enlarged so that the visible fraction fills the window. For
                     // example, with left 0.25 and right 0.75 on a 100 px window, the total width
-                    // is 150 and the left margin is -37.5.
-                    double totalWidth = windowWidth * (1 + ((rectMarginLeft) + (1 - rectMarginRight)));
-                    double totalHeight = windowHeight * (1 + ((rectMarginTop) + (1 - rectMarginBottom)));
+                    // is 200 and the left margin is -50.
+                    double totalWidth = windowWidth / (rectMarginRight - rectMarginLeft);
+                    double totalHeight = windowHeight / (rectMarginBottom - rectMarginTop);
 
                     Thickness retVal = new Thickness
                     {
