@@ -131,7 +131,10 @@ namespace Vista.Controls.EdidManager.X20
             // unchanged.
             if (result.HasValue  &&  result.Value)
             {
-                EdidData    edid    =   new EdidData(dlg.FileName);
+                // Load reports an unreadable or invalid file by returning false.
+                EdidData    edid    =   new EdidData();
+                if (!edid.Load(dlg.FileName))
+                    edid    =   null;
                 if (edid == null)
                 {
                     string      msg =   "Failed to load EDID from specified file.  The format may not "    +
