@@ -16,7 +16,8 @@ namespace Vista.Controls.Extensions {
          using(SKImage image = SKImage.FromBitmap(skBitmap))
          using(SKData data = image.Encode(SKEncodedImageFormat.Png, 100))
          using(MemoryStream stream = new MemoryStream(data.ToArray())) {
-            return new Bitmap(stream);
+            using(Bitmap decoded = new Bitmap(stream))
+               return new Bitmap(decoded);
          }
       }
    }
