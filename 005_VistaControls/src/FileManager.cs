@@ -174,9 +174,9 @@ namespace Vista.Controls
 
                         if (File.Exists(f))
                         {
-                            // Two treatments that share an image add the same key twice; Add then
-                            // throws and the save fails.
-                            entries.Add(Path.Combine("Images", treatment.BorderShapeFile), f);
+                            // Two treatments that share an image map to the same key; the entry is
+                            // simply written again.
+                            entries[Path.Combine("Images", treatment.BorderShapeFile)] = f;
                         }
                     }
 
@@ -190,7 +190,7 @@ namespace Vista.Controls
 
                         if (File.Exists(f))
                         {
-                            entries.Add(Path.Combine("Images", treatment.BorderTextureFile), f);
+                            entries[Path.Combine("Images", treatment.BorderTextureFile)] = f;
                         }
                     }
                 }
@@ -218,7 +218,7 @@ namespace Vista.Controls
 
         /// <summary>
         /// Returns null on any failure. Referenced images are copied into the image folder,
-        /// possibly under a unique name that the treatment is not updated to use.
+        /// possibly under a unique name that the treatment is updated to use.
         /// </summary>
         public static IEnumerable<Treatment> LoadTreatments(SystemMgrClient smc, string file, Action<string, int> progress = null)
         {
@@ -241,7 +241,8 @@ namespace Vista.Controls
                         var f = GetPackageImagePath(tempDirectory, treatment.BorderShapeFile);
                         if (f != null && File.Exists(f))
                         {
-                            AddFileToImages(smc, f, progress);
+                            var stored = AddFileToImages(smc, f, progress);
+                            if (stored.IsNotNullOrEmpty()) treatment.BorderShapeFile = Path.GetFileName(stored);
                         }
                     }
 
@@ -250,7 +251,8 @@ namespace Vista.Controls
                         var f = GetPackageImagePath(tempDirectory, treatment.BorderTextureFile);
                         if (f != null && File.Exists(f))
                         {
-                            AddFileToImages(smc, f, progress);
+                            var stored = AddFileToImages(smc, f, progress);
+                            if (stored.IsNotNullOrEmpty()) treatment.BorderTextureFile = Path.GetFileName(stored);
                         }
                     }
                 }
@@ -298,7 +300,7 @@ namespace Vista.Controls
 
                         if (File.Exists(f))
                         {
-                            entries.Add(Path.Combine("Images", key.FileName), f);
+                            entries[Path.Combine("Images", key.FileName)] = f;
                         }
                     }
                 }
@@ -349,7 +351,8 @@ namespace Vista.Controls
                             var f = GetPackageImagePath(tempDirectory, slk.FileName);
                             if (f != null && File.Exists(f))
                             {
-                                AddFileToImages(smc, f, progress);
+                                var stored = AddFileToImages(smc, f, progress);
+                                if (stored.IsNotNullOrEmpty()) slk.FileName = Path.GetFileName(stored);
                             }
                         }
                     }
