@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Telerik.WinControls.ThemeResources;
 
 using Vista.Controls.ControlBaseClasses;
+using Vista.Diagnostics;
 
 using Telerik.WinControls.UI;
 using System.ComponentModel;
@@ -46,6 +47,7 @@ namespace Vista.Controls.Forms {
         public WaitCallback Command;
         int stepsSinceLastIncrement = 0;
         bool isDisposing = false;
+        Exception commandError = null;
         #endregion
         #region Properties & Constructor
 
@@ -96,11 +98,24 @@ namespace Vista.Controls.Forms {
         }
 
         /// <summary>
-        /// Normally runs on the worker thread as the AsyncCallback. The timer path passes null
+        /// Normally called on the worker thread as the AsyncCallback, then rerun on the UI thread. The timer path passes null
         /// instead. The bar is filled one step at a time so it visibly reaches the end. The
         /// isDisposing check stops the loop once the form is going away.
         /// </summary>
         private void methodFinished(IAsyncResult ar) {
+            if (ar != null) {
+                try {
+                    Command.EndInvoke(ar);
+                } catch (Exception ex) {
+                    commandError = ex;
+                    TraceQueue.Error(typeof(BusyDialog), ex, "The busy dialog's command failed.");
+                }
+            }
+            if (InvokeRequired) {
+                if (!isDisposing)
+                    BeginInvoke(new Action(() => methodFinished(null)));
+                return;
+            }
             _refreshTimer.Stop();
             _stopwatch.Stop();
 
@@ -115,7 +130,7 @@ namespace Vista.Controls.Forms {
             Thread.Sleep(33);  //Let the progress bar visiably complete
 
             setCursor(System.Windows.Forms.Cursors.Arrow);
-            DialogResult = DialogResult.OK;
+            DialogResult = (commandError == null ? DialogResult.OK : DialogResult.Abort);
         }
 
         public int MaxTime {
@@ -285,7 +300,7 @@ namespace Vista.Controls.Forms {
         }
 
         private void refreshTimer_Tick(object sender, EventArgs e) {
-            if (_stopwatch.Elapsed.Seconds > MaxTime)
+            if (_stopwatch.Elapsed.TotalSeconds > MaxTime)
                 methodFinished(null);
             else {
                 // Restarting the timer measures the next interval from the end of this step.
