@@ -36,6 +36,15 @@ namespace Vista.Controls.Forms {
             if (getLastResponseExists(key))
                return getLastResponse(key);
 
+            // If no parent is provided, try to find the active window.  This would prevent
+            // the application from switching focus to another window when this dialog is shown
+            if (parent == null)
+               parent = WindowsHelper.GetActiveWindowOrDefault();
+
+            // The box must be built on the thread that owns the parent, so the whole call moves there.
+            if (parent is Control owner && owner.InvokeRequired)
+               return (DialogResult)owner.Invoke(new Func<DialogResult>(() => Show(parent, message, caption, remember, icon, buttons, key)));
+
             using (var box = new SmartMessageBox()) {
                setMessageBoxButtons(box, buttons);
                setMessageBoxIcon(box, icon);
@@ -43,22 +52,13 @@ namespace Vista.Controls.Forms {
                setMessageBoxMessage(box, message);
                box.Text = caption;
 
-               // If no parent is provided, try to find the active window.  This would prevent
-               // the application from switching focus to another window when this dialog is shown
-               if (parent == null)
-                  parent = WindowsHelper.GetActiveWindowOrDefault();
-
                // With no owner window the dialog shows in the taskbar and stays on top so it
                // cannot end up hidden behind other windows.
                box.ShowInTaskbar = parent == null;
                box.TopMost = parent == null;
                box.StartPosition = parent == null ? FormStartPosition.CenterScreen : FormStartPosition.CenterParent;
 
-               // ShowDialog must run on the thread that created the parent control, so a parent
-               // owned by another thread gets the call marshalled through Invoke.
-               var result = parent is Control control && control.InvokeRequired
-                  ? (DialogResult)control.Invoke(new Func<DialogResult>(() => box.ShowDialog(parent))) // Cross-thread dialog
-                  : box.ShowDialog(parent); // Parent is null or parent is a Form created by the current thread.
+               var result = box.ShowDialog(parent);
 
                // The answer is saved only after the dialog closes, and only if the check box was
                // ticked.
