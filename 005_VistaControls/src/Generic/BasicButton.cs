@@ -46,7 +46,8 @@ namespace Vista.Controls.Generic
 			get => base.BackColor;
 			set 
 			{ 
-				button1.BackColor = value; 
+				if (button1 != null)
+					button1.BackColor = value; 
 				base.BackColor = value; 
 			}
 		}
