@@ -46,14 +46,17 @@ namespace Vista.Controls.Generic
 
 		void Control_HandleDestroyed(object sender, EventArgs e)
 		{
-			// After release the control reference is dropped, so later messages report a null
-			// sender.
+			// Unless the handle is being recreated, the control reference is dropped after release,
+			// so later messages report a null sender.
 			ReleaseHandle();
 
-			_control.HandleCreated -= Control_HandleCreated;
-			_control.HandleDestroyed -= Control_HandleDestroyed;
+			if (!_control.RecreatingHandle)
+			{
+				_control.HandleCreated -= Control_HandleCreated;
+				_control.HandleDestroyed -= Control_HandleDestroyed;
 
-			_control = null;
+				_control = null;
+			}
 		}
 
 		protected override void WndProc(ref Message m)
