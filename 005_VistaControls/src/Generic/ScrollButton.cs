@@ -70,6 +70,7 @@ namespace Vista.Controls.Generic
         protected Point mousePoint = new Point(0, 0);
         protected bool flyOver = false;
         protected string toolTipText = "";
+        private ToolTip toolTip = null;
 
         public ScrollButton()
         {
@@ -153,6 +154,8 @@ namespace Vista.Controls.Generic
             {
                 if (components != null)
                     components.Dispose();
+                if (toolTip != null)
+                    toolTip.Dispose();
 
                 // The surface is created from the bitmap, so the two are disposed together.
                 if (bitmap != null)
@@ -459,9 +462,11 @@ namespace Vista.Controls.Generic
         {
             if (toolTipText.Length > 0)
             {
-                // A ToolTip is created on each hover, using the current ToolTipText. An empty text
+                // A single ToolTip is reused on each hover, using the current ToolTipText. An empty text
                 // shows nothing.
-                ToolTip tt = new ToolTip();
+                if (toolTip == null)
+                    toolTip = new ToolTip();
+                ToolTip tt = toolTip;
                 tt.SetToolTip(this, toolTipText);
                 tt.Active = true;
             }
