@@ -162,6 +162,7 @@ namespace Vista.Controls.Generic
             {
                 btnUp.Enabled = !value;
                 btnDown.Enabled = !value;
+                txtBox.ReadOnly = value;
                 txtBox.Enabled = !value;
             }
         }
@@ -296,7 +297,9 @@ namespace Vista.Controls.Generic
         {
             // While the text box has focus, typed text that is not yet applied is the base for the
             // step.
-            decimal currentValue = txtBox.Focused ? Decimal.Parse(txtBox.Text) : Value;
+            decimal currentValue;
+            if (!(txtBox.Focused && Decimal.TryParse(txtBox.Text, out currentValue)))
+                currentValue = Value;
             if (Value + Increment < Maximum)
                 Value = currentValue + Increment;
             else
@@ -305,7 +308,9 @@ namespace Vista.Controls.Generic
 
         private void btnDown_Click(object sender, EventArgs e)
         {
-            decimal currentValue = txtBox.Focused ? Decimal.Parse(txtBox.Text) : Value;
+            decimal currentValue;
+            if (!(txtBox.Focused && Decimal.TryParse(txtBox.Text, out currentValue)))
+                currentValue = Value;
             // A step that would reach or pass Minimum lands on it. For example, 0.5 - 1 with
             // Minimum 0 gives 0.
             if (currentValue - Increment > Minimum)
