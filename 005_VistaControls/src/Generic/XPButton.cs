@@ -260,6 +260,7 @@ namespace Vista.Controls.Generic
             else
                 g.Clear(Color.FromKnownColor(KnownColor.Control));
             
+            g.Dispose();
             base.OnPaint(e);
         }
 
@@ -537,7 +538,7 @@ namespace Vista.Controls.Generic
 
                         // A pixel equal to a set TransparencyColor is given alpha 0, so the next
                         // check copies it through unchanged instead of greying it.
-                        if (color == this.transColor && this.transColor != Color.Empty)
+                        if (color.ToArgb() == this.transColor.ToArgb() && this.transColor != Color.Empty)
                             color = Color.FromArgb(0, color.R, color.G, color.B);
 
                         if (color.A != 0)
@@ -600,6 +601,7 @@ namespace Vista.Controls.Generic
                 c.Dispose();
 
                 g.DrawImage(textImage, origin);
+                textImage.Dispose();
             }
 
             // when text mode 2 is selected, we draw subText below the text
@@ -631,6 +633,7 @@ namespace Vista.Controls.Generic
                     c.Dispose();
 
                     g.DrawImage(textImage, origin);
+                    textImage.Dispose();
                 }
             }
         }
