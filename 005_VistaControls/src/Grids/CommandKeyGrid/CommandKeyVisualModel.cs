@@ -107,14 +107,14 @@ namespace Vista.Controls.Grids.CommandKeyGrid
                     Rectangle prw = ffCell.PreviewButton;
                     // Fill goes before the outline and label so the border and "PVW" are drawn on
                     // top of the yellow.
-                    if (ffCell.PreviewActive) e.Graphics.FillRectangle(new SolidBrush(vo.PreviewYellow), prw);
+                    if (ffCell.PreviewActive) using (SolidBrush prwBrush = new SolidBrush(vo.PreviewYellow)) e.Graphics.FillRectangle(prwBrush, prw);
                     e.Graphics.DrawRectangle(imgPen, prw);
                     e.Graphics.DrawString("PVW", infoFont, imgBrush, prw);
 
                     // Draw the Program Button, Fill the Program color if register is active on program
                     Rectangle pgm = ffCell.ProgramButton;
                     // Same order as preview: red fill first, then border and "PGM" over it.
-                    if (ffCell.ProgramActive) e.Graphics.FillRectangle(new SolidBrush(vo.ProgramRed), pgm);
+                    if (ffCell.ProgramActive) using (SolidBrush pgmBrush = new SolidBrush(vo.ProgramRed)) e.Graphics.FillRectangle(pgmBrush, pgm);
                     e.Graphics.DrawRectangle(imgPen, pgm);
                     e.Graphics.DrawString("PGM", infoFont, imgBrush, pgm);
                 }
