@@ -126,6 +126,11 @@ namespace Vista.Controls.Grids.ComponentList
                 // Dropping on an occupied row first opens a slot there by shifting that row and
                 // the ones after it down.
                 insertBeforeID(position.Row);
+                basicPresets = new BasicPresetSortedList();
+                basicPresets.CopyFrom(smc.GetBasicPresets(smc.CurrentAccessType));
+                bp = basicPresets[info.ID >= position.Row ? info.ID + 1 : info.ID];
+                if (bp == null)
+                    return;
             }
             else if (!(((GridVirtual)grid).GetCell(position) is EmptyCell))
                 return;
