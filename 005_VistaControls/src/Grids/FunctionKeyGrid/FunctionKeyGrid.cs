@@ -626,7 +626,7 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
                 int row;
                 int col;
                 GetRowColFromID(key.KeyID, out row, out col);
-                if (row < 0 || col < 0) continue;
+                if (row < 0 || col < 0 || row >= DataRows) continue;
 
                 SetDataCell(row, col, 1, cell);
 
@@ -842,27 +842,33 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
         {
             _isUpdating = true;
             var queue = new Queue<PageCellId>(availableCells);
-            foreach (var item in itmes)
+            try
             {
-                var newRegisterId = queue.Dequeue();
-                if (move)
+                foreach (var item in itmes)
                 {
-                    RelocateRegister(item, newRegisterId);
-                }
-                else
-                {
-                    // Items are cloned so the clipboard or source keys are never re-paged. A false
-                    // result means the user cancelled the name prompt, which stops the loop.
-                    if (!CreateRegisterAndFunctionKey(item.Clone(), newRegisterId, promptForNewName))
+                    var newRegisterId = queue.Dequeue();
+                    if (move)
                     {
-                        // On cancel, trim the returned cells to those actually filled: the unused
-                        // queue entries and the cancelled cell are dropped.
-                        availableCells = availableCells.Except(queue).Except(newRegisterId.ToEnumerable());
-                        break;
+                        RelocateRegister(item, newRegisterId);
+                    }
+                    else
+                    {
+                        // Items are cloned so the clipboard or source keys are never re-paged. A false
+                        // result means the user cancelled the name prompt, which stops the loop.
+                        if (!CreateRegisterAndFunctionKey(item.Clone(), newRegisterId, promptForNewName))
+                        {
+                            // On cancel, trim the returned cells to those actually filled: the unused
+                            // queue entries and the cancelled cell are dropped.
+                            availableCells = availableCells.Except(queue).Except(newRegisterId.ToEnumerable());
+                            break;
+                        }
                     }
                 }
             }
-            _isUpdating = false;
+            finally
+            {
+                _isUpdating = false;
+            }
             // Copies added keys to the local collection only, so they must be pushed as a whole.
             // Moves went through RelocateRegister on the server, so UpdateData(move) re-reads the
             // keys instead.
@@ -923,10 +929,10 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
             AddFromFile.IsVisible = isEmpty;
             AddBackupSourceControl.IsVisible = isEmpty;
 
-            var drawingData = _smc.DrawingData.GetMasterFrameModelInfo();
-            var hasMixEffect = _smc.DrawingData?.MixEffects?.Any(me => me.Value.Type == MixEffectType.Ppme) ?? false;
-            AddBgMixKey1.IsVisible = isEmpty && (drawingData.HasCapability(ModelCapability.BackgroundMixEffect) || hasMixEffect);
-            AddStillLoader1.IsVisible = isEmpty && drawingData.HasCapability(ModelCapability.SfpStillsGrid);
+            var drawingData = _smc?.DrawingData?.GetMasterFrameModelInfo();
+            var hasMixEffect = _smc?.DrawingData?.MixEffects?.Any(me => me.Value.Type == MixEffectType.Ppme) ?? false;
+            AddBgMixKey1.IsVisible = isEmpty && ((drawingData?.HasCapability(ModelCapability.BackgroundMixEffect) ?? false) || hasMixEffect);
+            AddStillLoader1.IsVisible = isEmpty && (drawingData?.HasCapability(ModelCapability.SfpStillsGrid) ?? false);
 
             AddSelectOutputAux.IsVisible = false;
             AddDirectAuxPreset.IsVisible = false;
