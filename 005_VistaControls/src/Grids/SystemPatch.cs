@@ -592,10 +592,9 @@ using Vista.SystemManager.Net;
             else if (info is SpyderOutputInfo)
             {
                 ClearSelection();
-                // Output rows are selected from the bottom up (id 0 maps to DataRows - 1).
-                // refreshGrid, however, fills outputs top-down with row equal to the index, so
-                // this depends on how SpyderOutputInfo ids line up with rows.
-                AddDataSelection(DataRows - 1 - info.ID, 4);
+                // Output rows are selected top-down (id 0 maps to row 0), matching refreshGrid,
+                // which fills outputs with row equal to the index used as the SpyderOutputInfo id.
+                AddDataSelection(info.ID, 4);
             }
         }
 
