@@ -74,6 +74,7 @@ namespace Vista.Controls.Grids2.Cells
 				bool pvw = dkfpvw != null ? dkfpvw.Visible : false ;
 
 				SetTally( pvw, TallyProgram );
+                SetConfigMode(dkf.LayerID == data.ConfigLayer);
 			}
 		}
 	}
