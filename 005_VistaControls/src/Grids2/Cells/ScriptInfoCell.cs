@@ -34,7 +34,7 @@ namespace Vista.Controls.Grids2.Cells
 					this.CountDown.CopyFrom( tc );
                     Invalidate();
 				}
-				else if( CountDown.GetTotalFrames() > 0 )
+				else if( tc == null && CountDown.GetTotalFrames() > 0 )
 				{
 					this.CountDown.CopyFrom( TimeCode.Empty );
                     Invalidate();
