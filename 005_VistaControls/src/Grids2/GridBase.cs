@@ -346,7 +346,7 @@ namespace Vista.Controls.Grids2
         protected Position getPositionFromMousePosition(DragEventArgs e) {
             // DragEventArgs carries screen coordinates, so they are converted to client
             // coordinates first.
-            Point pt = this.PointToClient(new Point(e.X, e.Y));
+            Point pt = grid.PointToClient(new Point(e.X, e.Y));
             return getPositionFromMousePosition(pt);
         }
 
@@ -540,7 +540,7 @@ namespace Vista.Controls.Grids2
 
 			Cell dataCell = new Vista.Controls.Grids2.Cells.EmptyCell(view, new InfoBase(t, row));
 
-			SetDataCell(row, col, dataCell);
+			SetHeaderCell(row, col, dataCell);
 		}
         
         protected virtual void AddCommand(string cmd, string text) {
@@ -719,8 +719,10 @@ namespace Vista.Controls.Grids2
 				}
 			}
 			
-			grid.Width = width;
-			grid.Height = height;
+			if (initialized && autoSizeColumns)
+				grid.Width = width;
+			if (initialized && autoSizeRows)
+				grid.Height = height;
 		}
 
 		public virtual void AddDummyContent() {
