@@ -520,8 +520,7 @@ namespace Vista.Controls.Grids2
                             foreach (string localFile in localFiles)
                             {
                                 // file remove
-                                if (remoteRegisters.All(reg =>
-                                        String.Compare(localFile, reg.Name, StringComparison.OrdinalIgnoreCase) != 0))
+                                if (!this.ListContains(localFile, remoteFiles))
                                     this.SetFileOperation(FileLocation.Local, localFile, FileOption.DeleteFile);
                             }
                         }
