@@ -51,6 +51,7 @@ using Vista.SystemManager.Net;
         public StillSyncOptionsDialog(SystemMgrClient smc)
         {
             InitializeComponent();
+            _smc = smc;
 
             SetComboBox(cbSyncDirection, typeof(StillSyncType));
             cbSyncDirection.DataBindings.Add("SelectedValue", _options, "SyncType");
@@ -65,9 +66,8 @@ using Vista.SystemManager.Net;
             SetComboBox(cbNoRegister, typeof(StillRegisterOption));
             cbNoRegister.DataBindings.Add("SelectedValue", _options, "RegisterOption");
 
-            // The status is set before _smc is assigned; updateProgress does not use _smc.
+            // The status is set directly here; updateProgress does not use _smc.
             updateProgress("Ready", progressBar.Minimum);
-            _smc = smc;
         }
 
         #endregion Public Constructors
@@ -347,6 +347,14 @@ using Vista.SystemManager.Net;
         private void syncWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             setPreviewButtonEnabled(true);
+            if (e.Error != null)
+            {
+                TraceQueue.Error(this, e.Error, "Exception during still sync: " + e.Error.Message);
+                updateProgress("Sync failed", 100);
+                DefaultMessageBox.Show(this, "Still sync failed.  Check alert log for details.",
+                    "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
             updateProgress("Ready", 100);
         }
 
