@@ -299,7 +299,7 @@ namespace Vista.Controls.Grids2
       int renewalGroupColCount = dataColEnd - startCol;
 
       // Adjust column count by the reserved pixel spaces.
-      int rowCountMinusReservedPixelSpaces = renewalGroupColCount - map.GetCountInRenewalGroupByType(renewalGroup, RenewalGroupResourceType.ReservedPixelSpace);
+      int rowCountMinusReservedPixelSpaces = renewalGroupColCount - map.GetCountInRenewalGroupByType(masterFrameID, RenewalGroupResourceType.ReservedPixelSpace);
 
       // Add layers.
       int layerRows = rowCountsByName[layerName];
@@ -484,32 +484,32 @@ namespace Vista.Controls.Grids2
         counts[frameID]++;
       }
 
-      int max = 0;
-      int renewMasterFrameID = 0;
-      foreach(int key in counts.Keys)
+      int rows = 0;
+      int renewalGroupCount = map.RenewalGroupCount();
+      for(int RG = 0; RG < renewalGroupCount; RG++)
       {
-        int value = counts[key];
-        if(value > max)
-        {
-          renewMasterFrameID = key;
-          max = value;
-        }
-      }
+        int renewMasterFrameID = map.GetMasterFrameID(RG);
+        int max;
+        if(!counts.TryGetValue(renewMasterFrameID, out max))
+          continue;
 
-      // Layer rows are sized for the renewal group with the most key frames, so every other
-      // group's layers fit in the same number of rows.
-      int numberOfColumns = getDataColumnCount(renewMasterFrameID);
-      numberOfColumns -= map.GetCountInRenewalGroupByType(renewMasterFrameID, RenewalGroupResourceType.ReservedPixelSpace);
-      // Guards the division below when every column in the group is a reserved pixel space or the
-      // group has no outputs; layers then stack one per row.
-      if(numberOfColumns == 0)
-        numberOfColumns++;
-          
-      // Ceiling division of the busiest group's layer count by its usable columns. For example, 10
-      // layers over 4 columns gives 10 / 4 = 2 with a remainder, so 3 rows.
-      int rows = max / numberOfColumns;
-      if((max % numberOfColumns) != 0)
-        rows++;
+        // Layer rows are sized for the renewal group needing the most rows, so every other
+        // group's layers fit in the same number of rows.
+        int numberOfColumns = getDataColumnCount(renewMasterFrameID);
+        numberOfColumns -= map.GetCountInRenewalGroupByType(renewMasterFrameID, RenewalGroupResourceType.ReservedPixelSpace);
+        // Guards the division below when every column in the group is a reserved pixel space or the
+        // group has no outputs; layers then stack one per row.
+        if(numberOfColumns == 0)
+          numberOfColumns++;
+
+        // Ceiling division of the group's layer count by its usable columns. For example, 10
+        // layers over 4 columns gives 10 / 4 = 2 with a remainder, so 3 rows.
+        int groupRows = max / numberOfColumns;
+        if((max % numberOfColumns) != 0)
+          groupRows++;
+        if(groupRows > rows)
+          rows = groupRows;
+      }
 
       return rows;
     }
