@@ -257,7 +257,7 @@ namespace Vista.Controls.Grids2
             else if (tag == "Apply")
             {
                 if (info != null)
-                    applyTreatment(info.ID);
+                    applyTreatment(info.Index);
             }
             else if (tag == "Default")
             {
@@ -438,7 +438,7 @@ namespace Vista.Controls.Grids2
 
         /// <summary>
         /// The caller's argument goes straight to ApplyRegister as the register index. The
-        /// double-click path passes info.Index, while the menu path passes info.ID.
+        /// double-click path and the menu path both pass info.Index.
         /// </summary>
         private void applyTreatment(int registerID)
         {
