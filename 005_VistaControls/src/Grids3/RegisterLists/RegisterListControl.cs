@@ -251,9 +251,8 @@ namespace Vista.Controls.Grids3.RegisterLists
     /// </summary>
     private void listBox_MouseDown(object sender, MouseButtonEventArgs e)
     {
-      // Hit tests at the position stored by the preceding preview mouse down rather than at this
-      // event's position. That works because the preview event always fires first.
-      if (InputHitTest(mouseDownPoint) is FrameworkElement item)
+      // Hit tests at this event's own position, so clicks outside any item container raise nothing.
+      if (InputHitTest(e.GetPosition(this)) is FrameworkElement item)
       {
         // Placeholder slots raise no click events; only real registers do.
         if (item.DataContext is IRegister register && !(register is EmptyRegister))
@@ -287,7 +286,7 @@ namespace Vista.Controls.Grids3.RegisterLists
         if (Math.Abs(point.X - mouseDownPoint.X) > 5
           || Math.Abs(point.Y - mouseDownPoint.Y) > 5)
         {
-          if (InputHitTest(mouseDownPoint) is FrameworkElement hit && hit.DataContext != null)
+          if (InputHitTest(mouseDownPoint) is FrameworkElement hit && hit.DataContext != null && !(hit.DataContext is EmptyRegister))
           {
             DataObject dragData = new DataObject(DragDataFormat, hit.DataContext);
             // DoDragDrop blocks until the drop finishes or is cancelled. Resetting mouseDown
