@@ -67,8 +67,8 @@ namespace Vista.Controls.InfoObjects
             smc.LocalScriptRun += (sender, scriptID, cue, complete) =>
             {
                 // Script runs are checked here against Local or Both instead of going through
-                // SystemEventIterator alone. Even so, when the type is Both the else branches
-                // still go through SystemEventIterator and deliver nothing.
+                // SystemEventIterator alone. The branches below then deliver through
+                // SystemEventIterator, which also passes events on when the type is Both.
                 if (smc.CurrentAccessType == AccessType.Local || smc.CurrentAccessType == AccessType.Both)
                 {
                     if (GlobalSettings.User.ScriptViewFollows)
@@ -226,10 +226,10 @@ namespace Vista.Controls.InfoObjects
         // This is a way to iterate only over controls that will consume messages of the specified type
         protected void SystemEventIterator<T>(AccessType t, IControlHandler<T> controlHandler) where T : class, IControl
         {
-            // An event is delivered only when its side matches the current access type exactly.
-            // When the access type is Both, neither the Local nor the Remote form of these events
-            // reaches any control.
-            if (t == smc.CurrentAccessType)
+            // An event is delivered when its side matches the current access type. When the access
+            // type is Both, both the Local and the Remote form of these events reach the
+            // controls.
+            if (t == smc.CurrentAccessType || smc.CurrentAccessType == AccessType.Both)
                 IterateControls(controlHandler);
         }
 
