@@ -155,7 +155,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
                 try
                 {
                     //disconnect local client from remoting interface.
-                    if (this.smc.CurrentAccessType != AccessType.None)
+                    if (this.smc != null && this.smc.CurrentAccessType != AccessType.None)
                     {
                         this.smc.DisconnectFromServer();
                     }
@@ -359,7 +359,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
                 DateTime start = DateTime.Now;
                 while (true)
                 {
-                    if(smc.Save(serverIPs[0]))
+                    if(smc == null || smc.Save(serverIPs[0]))
                     {
                         break;
                     }
@@ -455,7 +455,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels
 
             while (true)
             {
-                if(smc.ConnectToServer(firstIP))
+                if(smc == null || smc.ConnectToServer(firstIP))
                 {
                     break;
                 }
