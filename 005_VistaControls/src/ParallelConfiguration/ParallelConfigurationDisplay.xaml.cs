@@ -47,9 +47,9 @@ namespace Vista.Controls.ParallelConfiguration
             var outerRect = RectUtils.GetOutsideRect(data.PixelSpaces.Values);
             var size = new Size(this.itemsControl.ActualWidth, this.itemsControl.ActualHeight);
 
-            // A control that has not been laid out yet may report zero here. Only negative or
+            // A control that has not been laid out yet may report zero here. Zero, negative or
             // infinite sizes stop the update.
-            if (size.Width < 0 || size.Height < 0 || double.IsInfinity(size.Width) || double.IsInfinity(size.Height))
+            if (size.Width <= 0 || size.Height <= 0 || double.IsInfinity(size.Width) || double.IsInfinity(size.Height))
                 return;
 
             double srcRatio = (double)outerRect.Width / (double)outerRect.Height;
