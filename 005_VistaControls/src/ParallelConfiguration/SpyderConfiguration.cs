@@ -414,8 +414,8 @@ namespace Vista.Controls.ParallelConfiguration
                 }
             }
 
-            // The result is always false, even after frames and allocations have been filled in.
-            return false;
+            // The result is true once frames and allocations have been filled in.
+            return true;
         }
 
         public bool Save()
