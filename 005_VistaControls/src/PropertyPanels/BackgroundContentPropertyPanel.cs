@@ -983,8 +983,8 @@ namespace Vista.Controls.PropertyPanels
 
             // if this source is being used to display any background content, update those as well
             var mixEffect = drawingData?.GetBackgroundMixEffectForPixelSpace(currentContent.PixelSpaceID);
-            if (mixEffect.TopContentName == currentContent.Name) smc.SetBackgroundContent(smc.CurrentAccessType, currentContent);
-            if (mixEffect.BottomContentName == currentContent.Name) smc.SetBackgroundContent(smc.CurrentAccessType, currentContent);
+            if (mixEffect?.TopContentName == currentContent.Name) smc.SetBackgroundContent(smc.CurrentAccessType, currentContent);
+            if (mixEffect?.BottomContentName == currentContent.Name) smc.SetBackgroundContent(smc.CurrentAccessType, currentContent);
         }
 
         /// <summary>
