@@ -142,5 +142,20 @@ namespace Tests
 				Assert.Equal(0, spin.Value);
 			}
 		}
+
+		[Fact]
+		public void A_black_level_ramp_edited_in_the_DX4_output_grid_is_kept()
+		{
+			// The DX4 output panel's property grid edits its output through this wrapper.
+			var output = new OutputConfigDX4();
+			var wrapper = new Vista.Controls.PropertyPanels.OutputConfigDX4PropertyWrapper(output);
+			var properties = System.ComponentModel.TypeDescriptor.GetProperties(wrapper);
+			properties["RampEndOutputCRight"].SetValue(wrapper, 400);
+			properties["RampStartOutputCRight"].SetValue(wrapper, 300);
+
+			Assert.Equal(300, output.BlendsC.Right.BlcRampStart);
+			Assert.Equal(400, output.BlendsC.Right.BlcRampEnd);
+			Assert.Equal(258, output.BlendsA.Right.BlcRampEnd);
+		}
 	}
 }
