@@ -6,8 +6,7 @@
 # The program's folder (bin/) holds ReplacementFiles.zip and an update "Version 1.0.1.zip"; its
 # X20FrameworkUpdater.exe.config sets NewUpdateDirectory to the run folder's NewUpdate, where the
 # update is copied. The version stand-in (libversion.so, stubs/Native) reads the files' version
-# resources; panel.ini, a text file, has none, so both versions are null and the replacement is left
-# beside its target as "<name>.new" (the program's rule for files of equal version).
+# resources; panel.ini, a text file, has none, so the replacement is put in place of its target.
 # With "install": the framework folder is left out and FrameworkFileName names install-framework.sh
 # (a script that only logs); the updater runs it, then asks for a restart through the Shutdown.exe
 # stand-in (stubs/Shutdown, which mono finds in the working folder) and waits for the restart for ever, so the run is ended here
