@@ -11,15 +11,16 @@ namespace Tests
 	public class FrameworkUpdaterTests
 	{
 		[Fact]
-		public void X20_AFileWithNoCopyOnDiskIsNeverInstalled()
+		public void X20_AFileWithNoCopyOnDiskIsInstalled()
 		{
 			string folder = TestFolders.NewFolder();
 			string target = Path.Combine(folder, "absent.dll");
 			File.WriteAllText(target + ".new", "update");
 			bool restart = false;
 
-			Assert.False(X20Processor.MoveFile(target + ".new", target, ref restart));
-			Assert.False(File.Exists(target));
+			Assert.True(X20Processor.MoveFile(target + ".new", target, ref restart));
+			Assert.Equal("update", File.ReadAllText(target));
+			Assert.False(File.Exists(target + ".new"));
 			Assert.False(restart);
 		}
 
