@@ -101,7 +101,7 @@ namespace Tests
 			int exitCode = TestFolders.Run(program, root, out output);
 
 			Assert.True(exitCode == 0, output);
-			Assert.Equal("new", File.ReadAllText(target + ".new"));
+			Assert.Equal("new", File.ReadAllText(target));
 			Assert.True(File.Exists(Path.Combine(root, "NewUpdate", "Version 1.0.1.zip")), output);
 			Assert.DoesNotContain("Installing", output);
 		}
