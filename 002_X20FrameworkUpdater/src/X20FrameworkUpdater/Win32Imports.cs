@@ -13,7 +13,18 @@ namespace X20FrameworkUpdater
 		[DllImport("version.dll")]
 		public static extern bool GetFileVersionInfo(string sFileName, int handle, int size, byte[] infoBuffer);
 		[DllImport("version.dll")]
-		public static extern unsafe bool VerQueryValue(byte[] pBlock, String pSubBlock, out string pValue, out uint len);
+		public static extern unsafe bool VerQueryValue(byte[] pBlock, String pSubBlock, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(BorrowedAnsiStringMarshaler))] out string pValue, out uint len);
+
+		// The string VerQueryValue returns points into the caller's buffer: it is read, never freed.
+		private sealed class BorrowedAnsiStringMarshaler : ICustomMarshaler
+			{
+			public static ICustomMarshaler GetInstance(string cookie) { return new BorrowedAnsiStringMarshaler(); }
+			public object MarshalNativeToManaged(IntPtr pNativeData) { return pNativeData == IntPtr.Zero ? null : Marshal.PtrToStringAnsi(pNativeData); }
+			public IntPtr MarshalManagedToNative(object managedObj) { return IntPtr.Zero; }
+			public void CleanUpNativeData(IntPtr pNativeData) { }
+			public void CleanUpManagedData(object managedObj) { }
+			public int GetNativeDataSize() { return -1; }
+			}
 
 		[DllImport("version.dll")]
 		public static extern unsafe bool VerQueryValue(byte[] pBlock, String pSubBlock, out Int16* pValue, out uint len);
