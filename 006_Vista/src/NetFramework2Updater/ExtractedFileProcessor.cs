@@ -7,12 +7,11 @@ namespace NetFramework2Updater {
     private ExtractedFileProcessor() { }
 
     /// <summary>
-    /// Returns false unless both the ".new" file and the target exist, so this never creates files
-    /// that were not already present. Matching version strings count as done and leave the ".new"
-    /// file in place.
+    /// Returns false unless the ".new" file exists; a target not yet present is created. Matching
+    /// version strings count as done and leave the ".new" file in place.
     /// </summary>
     public static bool MoveFile(string tempFileName, string targetFileName, ref bool restartRequired) {
-      if (!File.Exists(tempFileName) || !File.Exists(targetFileName)) return false;
+      if (!File.Exists(tempFileName)) return false;
   
       if (File.Exists(targetFileName)) {
         string version1 = GetVersion(targetFileName);
