@@ -383,6 +383,10 @@ namespace NetFramework2Updater
                     }
                 }
             }
+            catch (Exception exception)
+            {
+                Console.WriteLine("LCD front panel error: " + exception.Message);
+            }
             finally
             {
                 if (frontPanel != null)
