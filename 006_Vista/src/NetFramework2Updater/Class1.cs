@@ -314,7 +314,7 @@ namespace NetFramework2Updater {
       try {
         Console.Write("Installing .Net 2.0 Framework: ");
         string sFile = Path.Combine(netFxTempDirectory, "install.exe");
-        bool rtn = runProcess(sFile, "/q");
+        bool rtn = runProcess(sFile, "/q", true);
         Console.WriteLine(rtn ? "OK" : "Failed");
         return rtn;
       } catch (Exception ex) {
@@ -364,16 +364,16 @@ namespace NetFramework2Updater {
     }
 
     /// <summary>
-    /// Returns true once the process has exited, whatever its exit code; false means only that it
-    /// could not be started.
+    /// Returns true once the process has exited, with checkExitCode only on exit code 0 or 3010
+    /// (success, restart needed); otherwise false, as when it could not be started.
     /// </summary>
-    private static bool runProcess(string processName, string args) {
+    private static bool runProcess(string processName, string args, bool checkExitCode = false) {
       Process p = null;
       try {
         ProcessStartInfo info = new ProcessStartInfo(processName, args);
         p = Process.Start(info);
         p.WaitForExit();
-        return true;
+        return !checkExitCode || p.ExitCode == 0 || p.ExitCode == 3010;
       } catch (Exception ex) {
         Console.WriteLine("Process Exception: " + ex.Message);
         return false;
