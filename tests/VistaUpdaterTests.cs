@@ -131,6 +131,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AReplacementFileOfTheSameSizeWithNewContentIsCopied()
+		{
+			string saved = Directory.GetCurrentDirectory();
+			string root = TestFolders.NewFolder();
+			Directory.SetCurrentDirectory(root);
+			try
+			{
+				writeConfig(root, "Version 1.0.0", "server.sh");
+				string drive = Directory.CreateDirectory(Path.Combine(root, @"c:\")).FullName;
+				File.WriteAllText(Path.Combine(drive, "panel.ini"), "old settings");
+				TestFolders.WriteZip(Path.Combine(root, "NewUpdate", "Version 2.0.0.zip"),
+					new[] { "Applications/SpyderServer/Version 2.0.0/ReplacementFiles/panel.ini", "new settings" });
+
+				var client = new AppUpdater();
+				Assert.True(client.LoadConfigFile());
+				client.EnsureEnvironmentIsValid();
+				bool reboot = false;
+				Assert.True(client.Update(ref reboot));
+
+				Assert.Equal("new settings", File.ReadAllText(Path.Combine(drive, "panel.ini")));
+			}
+			finally { Directory.SetCurrentDirectory(saved); }
+		}
+
+		[Fact]
 		public void ExecutablePathFollowsTheRedirectFile()
 		{
 			string saved = Directory.GetCurrentDirectory();
