@@ -52,9 +52,8 @@ namespace Vista.Peripherals.MachineControl
 	      byte[] txBuf = new byte[4];
 	      txBuf[0] = 0x21;
 	      txBuf[1] = 0x23; //Set clutch on reverse (default remote wiring)
-	      // Ones' complement of a negative number gives its magnitude minus one: -1 sends 0 and
-	      // -255 sends 254.
-	      txBuf[2] = (byte)(~Multiplier & 0xFF);
+	      // The reverse speed is the plain magnitude: -1 sends 1 and -255 sends 255.
+	      txBuf[2] = (byte)(-Multiplier);
 	      txBuf[3] = getCheckSum(txBuf);
         return transmit(txBuf);
       }
