@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.Remoting.Lifetime;
@@ -48,6 +49,38 @@ namespace Tests
 			}
 			finally
 			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void The_client_still_finds_a_server_that_was_unreachable_when_it_first_pinged()
+		{
+			var smc = new SystemMgrClient();
+			ServerUDPInterface early = new ServerUDPInterface(command => "0");
+			try
+			{
+				smc.Startup();
+				// the server's pings start before its remoting interface listens, so the first connect fails
+				var config = smc.localSystemMgr.ConfigFile;
+				early.Startup(0, HardwareType.Virtual, config.UdpEventPort, config.UdpControlPort, config.AllowEventMulticast);
+				Thread.Sleep(3000);
+				early.Shutdown();
+				smc.TEST_StartupLocalSystemAsRemote();
+				string address = Vista.Net.Utilities.GetFirstLocalIPAddress();
+
+				var wait = Stopwatch.StartNew();
+				var servers = smc.GetServersAvailableAsStrings();
+				while (wait.ElapsedMilliseconds < 20000 && (servers == null || !servers.Contains(address)))
+				{
+					Thread.Sleep(200);
+					servers = smc.GetServersAvailableAsStrings();
+				}
+				Assert.Contains(address, servers.Cast<string>());
+			}
+			finally
+			{
+				early.Shutdown();
 				smc.Shutdown();
 			}
 		}
