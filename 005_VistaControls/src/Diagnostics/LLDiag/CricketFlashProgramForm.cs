@@ -675,10 +675,15 @@ namespace Vista.Controls.Diagnostics.LLDiag
 
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
             try {
-                // Cancelled must be tested before Result is read, because Result throws when the
-                // work was cancelled.
+                // Cancelled and Error must be tested before Result is read, because Result throws when
+                // the work was cancelled or failed.
                 if (e.Cancelled)
                     return;
+
+                if (e.Error != null) {
+                    MessageBox.Show(this, e.Error.Message, "Error(s)", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
 
                 WorkerState state = e.Result as WorkerState;
                 if (state != null) {
