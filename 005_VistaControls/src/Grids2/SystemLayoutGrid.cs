@@ -360,8 +360,7 @@ namespace Vista.Controls.Grids2
 
     protected override void GridDragOver(DragEventArgs e)
     {
-      Point clientPoint = PointToClient(new Point(e.X, e.Y));
-      InfoCell cell = getCellFromMousePosition(clientPoint) as InfoCell;
+      InfoCell cell = getCellFromMousePosition(e) as InfoCell;
       e.Effect = InfoDragDrop.DragOver(this, smc, e, cell?.Info);
     }
 
