@@ -101,11 +101,12 @@ namespace Vista.Controls.Grids.SystemLayout
                         }
                         SetTally(preview, program);
                         SetSource(dkf.Source);
-                        SetConfigMode(dkf.LayerID == data.ConfigLayer);
                         // Invalidate is called even if SetSource already did, so tally, freeze and
                         // config changes still repaint.
                         Invalidate();
                     }
+                    // The configured layer can change while this layer's key frame stays the same.
+                    SetConfigMode(dkf.LayerID == data.ConfigLayer);
                     //we found our layer so bail out
                     break;
                 }
