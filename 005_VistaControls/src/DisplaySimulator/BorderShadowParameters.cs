@@ -117,7 +117,7 @@ namespace Vista.Controls.DisplaySimulator
             LayerTitleText = layer.CurrentSource;
             // A loaded still wins; otherwise black is used only when the border thickness or
             // inside softness is zero, and any other case keeps the previous fill.
-            if (layer.IsStillLoaded) SetFill(layer.LoadedStill);
+            if (layer.IsStillLoaded) SetFill(layer.LoadedStillFullPath);
             else if (KeyFrame.BorderThickness == 0 || KeyFrame.BorderInsideSoftness == 0) SetFill(System.Windows.Media.Colors.Black.ToCDSColor());
             BackgroundColor = System.Windows.Media.Color.FromArgb(0, 0,0,0);
         }
