@@ -304,9 +304,12 @@ namespace Vista.Drawing
 
                 qGraphPoints[n] = new Point(qX, qY);
             }
-            using (var pen = new Pen(color, lineWidth))
+            if (qGraphPoints.Length > 0)
             {
-                g.DrawLines(pen, qGraphPoints);
+                using (var pen = new Pen(color, lineWidth))
+                {
+                    g.DrawLines(pen, qGraphPoints);
+                }
             }
         }
 
