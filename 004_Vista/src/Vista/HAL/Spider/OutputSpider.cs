@@ -733,6 +733,8 @@ namespace Vista.HAL.Spider
 		/// <param name="disable">True to turn off display port monitoring, False to turn it back on.</param>
 		public void MonitorDisable(bool disable)
 		{
+			if (usb == null)
+				return;
 			this.cfg.MonitorDisable = disable;
 			// The write result is ignored here, unlike the other config writes.
 			this.usb.WritePacket(this.cfg, this.frameID, this.portID, PacketType.Config, 0, 0, 0);
