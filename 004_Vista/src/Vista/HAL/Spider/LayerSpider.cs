@@ -751,6 +751,8 @@ namespace Vista.HAL.Spider
 
         public void MonitorDisable(bool disable)
         {
+            if (usb == null)
+                return;
             cfg.MonitorDisable = disable;
             this.usb.WritePacket(this.cfg, this.frameID, this.portID, PacketType.Config, 0,0,0);
             
