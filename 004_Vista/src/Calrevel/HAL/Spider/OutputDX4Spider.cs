@@ -569,7 +569,7 @@ namespace Vista.HAL.Spider
         /// </summary>
         public void MonitorDisable(bool disable)
         {
-            if (cfg != null)
+            if (cfg != null && usb != null)
             {
                 if (disable && cfg.RotationMode != RotationMode.Off)
                 {
