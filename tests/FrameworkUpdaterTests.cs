@@ -11,15 +11,16 @@ namespace Tests
 	public class FrameworkUpdaterTests
 	{
 		[Fact]
-		public void X20_AFileWithNoCopyOnDiskIsNeverInstalled()
+		public void X20_AFileWithNoCopyOnDiskIsInstalled()
 		{
 			string folder = TestFolders.NewFolder();
 			string target = Path.Combine(folder, "absent.dll");
 			File.WriteAllText(target + ".new", "update");
 			bool restart = false;
 
-			Assert.False(X20Processor.MoveFile(target + ".new", target, ref restart));
-			Assert.False(File.Exists(target));
+			Assert.True(X20Processor.MoveFile(target + ".new", target, ref restart));
+			Assert.Equal("update", File.ReadAllText(target));
+			Assert.False(File.Exists(target + ".new"));
 			Assert.False(restart);
 		}
 
@@ -100,7 +101,7 @@ namespace Tests
 			int exitCode = TestFolders.Run(program, root, out output);
 
 			Assert.True(exitCode == 0, output);
-			Assert.Equal("new", File.ReadAllText(target + ".new"));
+			Assert.Equal("new", File.ReadAllText(target));
 			Assert.True(File.Exists(Path.Combine(root, "NewUpdate", "Version 1.0.1.zip")), output);
 			Assert.DoesNotContain("Installing", output);
 		}

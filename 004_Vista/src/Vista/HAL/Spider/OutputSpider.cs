@@ -19,8 +19,8 @@ namespace Vista.HAL.Spider
 		#region Variables
 
 		/// <summary>
-		/// Blend state last compared in ApplyEdgeBlends; it is never reassigned, so the comparison
-		/// is always against a default BlendData.
+		/// Blend state last written by ApplyEdgeBlends; it starts as a default BlendData and takes
+		/// a copy of each applied blend state.
 		/// </summary>
 		private BlendData last = new BlendData();
 
@@ -403,6 +403,8 @@ namespace Vista.HAL.Spider
 						DataIOProcessor.WriteBlcLut(this, lhs, e, mode, 0);
 					}
 				}
+
+				last.CopyFrom(lhs);
 			}
 		}
 
@@ -731,6 +733,8 @@ namespace Vista.HAL.Spider
 		/// <param name="disable">True to turn off display port monitoring, False to turn it back on.</param>
 		public void MonitorDisable(bool disable)
 		{
+			if (usb == null)
+				return;
 			this.cfg.MonitorDisable = disable;
 			// The write result is ignored here, unlike the other config writes.
 			this.usb.WritePacket(this.cfg, this.frameID, this.portID, PacketType.Config, 0, 0, 0);
