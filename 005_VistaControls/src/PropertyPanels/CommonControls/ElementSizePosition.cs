@@ -146,7 +146,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
       this.udStartCue.Font = new System.Drawing.Font("Segoe UI", 7.5F);
       this.udStartCue.Location = new System.Drawing.Point(64, 64);
       this.udStartCue.Maximum = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
@@ -165,7 +165,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
       this.udCueLength.Font = new System.Drawing.Font("Segoe UI", 7.5F);
       this.udCueLength.Location = new System.Drawing.Point(64, 98);
       this.udCueLength.Maximum = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
