@@ -294,9 +294,9 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         item.Tag = key;
 
         this.lvFormatList.Items.Add( item );
-        // This index is 1, which is the second row, and it is set again on each pass through the
+        // This index is 0, which is the first row, and it is set again on each pass through the
         // loop.
-        this.lvFormatList.SelectedIndex = 1;
+        this.lvFormatList.SelectedIndex = 0;
         this.lvFormatList.AllowEdit = false;
       }
     }
