@@ -900,7 +900,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
             // tbArLock
             // 
             this.tbArLock.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.tbArLock.DisplayStyle = Telerik.WinControls.DisplayStyle.Text;
+            this.tbArLock.DisplayStyle = Telerik.WinControls.DisplayStyle.Image;
             this.tbArLock.Font = new System.Drawing.Font("Roboto Condensed", 8.75F);
             this.tbArLock.Image = global::Vista.Controls.Properties.Resources.ChainLinkLocked;
             this.tbArLock.ImageAlignment = System.Drawing.ContentAlignment.MiddleCenter;
