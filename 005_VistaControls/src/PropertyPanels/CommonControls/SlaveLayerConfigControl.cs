@@ -178,8 +178,13 @@ using Vista.SystemManager.Net;
 		{
 			this.smc = smc;
 			// Fills the grid for whatever element is set so far; setting SelectedElement later
-			// refills it.
-			populateLayerGrid();
+			// refills it. An element set before this call gets its slaves ticked by pushToControls,
+			// which fills the grid under the editing flag, so the new rows are not read back as
+			// edits that drop its slaves.
+			if ( selectedElement == null )
+				populateLayerGrid();
+			else
+				pushToControls();
 		}
 
 		/// <summary>
