@@ -105,10 +105,13 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 		{
 			// For example, 512 of 2048 bytes gives 25.
 			int percentComplete = (int)(((float)downloaded / (float)totalSize) * 100);
-      // Marshals to the UI thread only once the handle exists. Otherwise it sets the bar directly.
-      if( progressBar.Created && progressBar.InvokeRequired )
+      // Marshals to the UI thread through this control, since the hidden bar may have no handle
+      // of its own yet. Updates that arrive before this control's handle exists are dropped.
+      if( !IsHandleCreated )
+        return;
+      if( InvokeRequired )
       {
-        progressBar.BeginInvoke( new MethodInvoker( () =>
+        BeginInvoke( new MethodInvoker( () =>
         {
           progressBar.Visible = true;
           progressBar.Value1 = percentComplete;
