@@ -146,10 +146,12 @@ namespace Vista.Controls.PropertyPanels
             }
             else
             {
-                // Only adjacent pairs are offered, so there are count - 1 entries. With 3
-                // keyframes the items are "Layers 1 and 2" (value 2) and "Layers 2 and 3" (value
-                // 3). With 0 or 1 keyframe the list stays empty.
-                for (int i = 0; i < count - 1; i++)
+                // The keyframes include the two background layers (IDs 0 and 1), so the layers a
+                // device can use are IDs 2 to count - 1, and only adjacent pairs of them are
+                // offered: count - 3 entries. With 5 keyframes the items are "Layers 1 and 2"
+                // (value 2) and "Layers 2 and 3" (value 3). With 3 keyframes or fewer the list
+                // stays empty.
+                for (int i = 0; i < count - 3; i++)
                 {
                     int layer1 = i + 1;
                     int layer2 = layer1 + 1;
