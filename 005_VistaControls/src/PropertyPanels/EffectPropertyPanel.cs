@@ -1020,8 +1020,7 @@ namespace Vista.Controls.PropertyPanels
             if (current == null || LayerID == -1) return;
 
             // Setting updating blocks the list's selection events during the insert.
-            // pushToControls clears it in finally, except on the early return when infoObject or
-            // current is null.
+            // It is cleared just before pushToControls, which skips its work while updating is set.
             updating = true;
             FenvoRix.KeyFrame kf = new FenvoRix.KeyFrame();
             int position = 0;
@@ -1041,6 +1040,7 @@ namespace Vista.Controls.PropertyPanels
             // keyframe when the list is rebuilt.
             this.OnPropertyInfoClicked(new EffectEditInfo(position, this.current, this.LayerID));
             this.smc.AddEffect(this.smc.CurrentAccessType,this.current);
+            updating = false;
             this.pushToControls();
         }
 
