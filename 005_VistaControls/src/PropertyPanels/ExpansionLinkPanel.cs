@@ -23,6 +23,7 @@ namespace Vista.Controls.PropertyPanels {
         #endregion
 
         private bool updatingList = false;
+        private bool applyCancelled = false;
         private TreeNode selectedNode = null;
         private Rectangle dragRectangle = Rectangle.Empty;
         private Janus.Windows.ExplorerBar.ExplorerBar explorerBar1;
@@ -693,7 +694,9 @@ namespace Vista.Controls.PropertyPanels {
                     // After an apply the tree is reset, so every frame shows as unmodified until
                     // it is placed again.
                     applySettings();
-                    resetAllToUnmodified();
+                    if (!applyCancelled) {
+                        resetAllToUnmodified();
+                    }
                     break;
                 case "cancelChanges":
 
@@ -778,6 +781,7 @@ namespace Vista.Controls.PropertyPanels {
         }
         #endregion
         private void applySettings() {
+            applyCancelled = false;
             try {
                 updatingList = true;
 
@@ -789,6 +793,7 @@ namespace Vista.Controls.PropertyPanels {
                     DialogResult result = SmartMessageBox.Show(this.ParentForm, message, "Information", RememberQuestion.DontShowAgain, MessageBoxIcon.Information, MessageBoxButtons.OKCancel,"expansionLinkConfigure");
 
                     if (result != DialogResult.OK) {
+                        applyCancelled = true;
                         return;
                     }
                     smc.DisconnectFromServer();
@@ -870,6 +875,9 @@ namespace Vista.Controls.PropertyPanels {
                     }
                     if (tn.Tag is ExpansionGroup) {
                         int frameCount = tn.Nodes.Count;
+                        if (frameCount == 0) {
+                            continue;
+                        }
 
                         IPAddress[] addresses = new IPAddress[frameCount];
 
