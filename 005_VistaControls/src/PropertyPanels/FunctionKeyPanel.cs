@@ -484,7 +484,7 @@ namespace Vista.Controls.PropertyPanels
                             {
                                 var data = x.Value as MultiViewerPreset;
                                 return data?.InactiveMultiviewerId == multiKey.Preset.InactiveMultiviewerId
-                                       && data.PresetName == multiKey.Preset.PresetName;
+                                       && data.PresetType == multiKey.Preset.PresetType;
                             });
                         }
 
