@@ -597,6 +597,8 @@ namespace Vista.Controls.PropertyPanels
                 return;
 
             _isVirtual = smc.IsVirtualServer(smc.CurrentAccessType);
+            if (smc.DrawingData == null)
+                return;
             var masterFrame = smc.DrawingData.GetMasterFrameModelInfo();
             cbConnectorType.SelectedValue = masterFrame.Connector;
             // Stereo options are shown only when the drawing uses a stereo mode and the license
