@@ -50,7 +50,7 @@ namespace Vista.Controls.PropertyPanels
         public override void Shutdown()
         {
             base.Shutdown();
-            sizePosition.Startup(smc);
+            sizePosition.Shutdown();
         }
 
         protected override void OnInfoBaseChanged()
@@ -64,7 +64,7 @@ namespace Vista.Controls.PropertyPanels
             base.OnScriptChanged(sender, script);
             // The controls are refreshed only when the incoming script differs in ID or revision,
             // so repeated notifications of the same script do not reset them.
-            if (script != null && !_script.HasTheSameIDAndRevision(script))
+            if (script != null && (_script == null || !_script.HasTheSameIDAndRevision(script)))
             {
                 _lastScriptVersion = script.Revision;
                 _script = script;
