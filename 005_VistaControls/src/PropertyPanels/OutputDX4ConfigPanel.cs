@@ -177,7 +177,7 @@ namespace Vista.Controls.PropertyPanels
                 OutputConfigBase og = smc.GetOutputConfig(smc.CurrentAccessType, OutputID);
                 // The working copy is compared with the stored config for the same output, so the
                 // save warning shows whenever the live settings differ from what was last saved.
-                saveRequired1.IsVisible = !current.Equals(og);
+                saveRequired1.IsVisible = current != null && !current.Equals(og);
                 pushToControls();
             }
         }
