@@ -676,7 +676,7 @@ namespace Vista.Controls.PropertyPanels
 
             //Initialize the blank panel (1st control)
             PropertyPanelBase ppb_blank = this.Controls[0] as PropertyPanelBase;
-            if (ppb_blank != null)
+            if (ppb_blank != null && ppb_blank.IsStarted == false)
                 initializeAndAddPanelToCache(ppb_blank, String.Empty);
         }
         public override void Shutdown()
