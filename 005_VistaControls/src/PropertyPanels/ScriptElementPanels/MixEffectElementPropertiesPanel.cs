@@ -673,7 +673,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 
             // Reloads only when the incoming script differs in ID or revision from the cached one,
             // so echoes of this panel's own edits do not reset the controls.
-            if (script != null && !_script.HasTheSameIDAndRevision(script))
+            if (script != null && (_script == null || !_script.HasTheSameIDAndRevision(script)))
             {
                 this._lastScriptVersion = script.Revision;
                 _script = script;
