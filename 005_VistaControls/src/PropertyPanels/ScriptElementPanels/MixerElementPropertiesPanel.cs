@@ -761,7 +761,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 
             // A script with the same ID and revision as the cached one is ignored, so the panel
             // does not reload itself after writing its own edit.
-            if (script != null && !_script.HasTheSameIDAndRevision(script))
+            if (script != null && (_script == null || !_script.HasTheSameIDAndRevision(script)))
             {
                 _lastScriptVersion = script.Revision;
                 _script = script;
