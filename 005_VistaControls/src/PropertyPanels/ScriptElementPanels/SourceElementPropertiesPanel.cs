@@ -791,7 +791,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
             base.OnScriptChanged(sender, script);
             // Skips the refresh when the incoming script has the same ID and revision as the
             // cached one, avoiding redundant control updates.
-            if (script != null && !_script.HasTheSameIDAndRevision(script))
+            if (script != null && (_script == null || !_script.HasTheSameIDAndRevision(script)))
             {
                 _lastScriptVersion = script.Revision;
                 _script = script;
