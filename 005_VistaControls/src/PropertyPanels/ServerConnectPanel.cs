@@ -248,6 +248,19 @@ namespace Vista.Controls.PropertyPanels
                     // Set list DataSource
 
                     serverConnectionItemBindingSource.DataSource = serverInfoItems;
+
+                    if (selectedServerAddress != null)
+                    {
+                        foreach (ListViewDataItem item in lvServerList.Items)
+                        {
+                            if (item.DataBoundItem is ServerConnectionItem serverItem && selectedServerAddress.Equals(serverItem.Address))
+                            {
+                                serverConnectionItemBindingSource.Position = serverInfoItems.IndexOf(serverItem);
+                                lvServerList.Select(new ListViewDataItem[] { item });
+                                break;
+                            }
+                        }
+                    }
                 }
                 catch (Exception e)
                 {
