@@ -225,7 +225,7 @@ namespace Vista.Controls.PropertyPanels
 
             // An empty or unchanged name (compared case-insensitively) restores the current name
             // and keeps focus in the box instead of sending a rename.
-            if (txtStillName.Text.Length == 0 || txtStillName.Text.Trim().Equals(name, StringComparison.OrdinalIgnoreCase))
+            if (txtStillName.Text.Trim().Length == 0 || txtStillName.Text.Trim().Equals(name, StringComparison.OrdinalIgnoreCase))
             {
                 txtStillName.Text = name;
                 txtStillName.SelectAll();
