@@ -232,7 +232,8 @@ namespace Vista.Controls.PropertyPanels
 
 			try
 			{
-				using (var img = Image.FromFile(imageFile))
+				using (var ms = new MemoryStream(File.ReadAllBytes(imageFile)))
+				using (var img = Image.FromStream(ms))
 				{
 					RotateFlipType rotation;
 					if (rotate == RotationMode.Rotate90)
