@@ -106,6 +106,7 @@ public class TestPatternControl : UserControl
         // Animation applies only to hardware.
         _bitmapTPGControls.ForEach(c => c.Visible = IsBitmapTPG);
         ckbAnimation.Visible = !IsBitmapTPG;
+        UpdateCategories();  // updates the list of pattern categories (e.g, Geometric, Color, etc.)
         UpdateTypes();  // updates the list of test pattern types (e.g., Main, Convergence::Crosshatch, etc.)
         UpdateHeight();
     }
