@@ -64,6 +64,7 @@ namespace Vista.Controls.PropertyPanels.ViewModels
             if (cmdKey != null)
             {
                 AddCommandKey(new CommandKeyListItem { SelectedCommandKey = cmdKey, AllCommandKeys = AllCommandKeys });
+                ((DelegateCommand<CommandKeyListItem>)RemoveCommandKeyCommand).RaiseCanExecuteChanged();
                 _pushToServer();
             }
         }
