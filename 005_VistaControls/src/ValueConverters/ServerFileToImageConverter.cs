@@ -67,8 +67,8 @@ namespace Vista.Controls.ValueConverters
             if (smc.IsConnected && smc.CurrentAccessType == AccessType.Remote)
             {
                 // A download runs when the file is missing, or when the client reports the local
-                // and remote copies as the same.
-                if (!File.Exists(localFileName) || smc.LocalAndRemoteFileAreSame(localFileName))
+                // and remote copies as different.
+                if (!File.Exists(localFileName) || !smc.LocalAndRemoteFileAreSame(localFileName))
                 {
                     try
                     {
