@@ -30,7 +30,7 @@ namespace Vista.Controls
                 currentApp = System.Windows.Application.Current;
                 // The WPF window list may only be read on the dispatcher thread, so the lookup is
                 // marshalled there when needed.
-                active = currentApp.Dispatcher.CheckAccess() ? nf() : currentApp.Dispatcher.Invoke<IWin32Window>(nf);
+                active = currentApp == null ? null : (currentApp.Dispatcher.CheckAccess() ? nf() : currentApp.Dispatcher.Invoke<IWin32Window>(nf));
 
                 if (active == null && ((openForms = System.Windows.Forms.Application.OpenForms.OfType<Form>().ToList()) != null && openForms.Count > 0))
                 {
