@@ -75,7 +75,7 @@ namespace Vista.HAL.Spider {
       // Clear comes after setting the cursor state so the display is cleared when invisible
       if (cursorState == CursorState.Invisible) writeCommand(0x0C); // 00001100
       else if (cursorState == CursorState.Visible && cursorState != CursorState.Blinking) writeCommand(0x0E); // 00001110
-      else if (cursorState == CursorState.Visible && cursorState == CursorState.Blinking) writeCommand(0x0F); // 00001111
+      else if (cursorState == CursorState.Blinking) writeCommand(0x0F); // 00001111
 
       Clear();
 
