@@ -87,20 +87,22 @@ namespace Vista.SystemManager {
     #region data update methods 
 
     public void Write(int line, int position, char c) {
-      //control the size of the queue
-      while (msgQueue.Count > 30) msgQueue.Dequeue();
-      
       FrontPanelData data = new FrontPanelData(line, position, c);
-      msgQueue.Enqueue(data);
+      lock (msgQueue.SyncRoot) {
+        //control the size of the queue
+        while (msgQueue.Count > 30) msgQueue.Dequeue();
+        msgQueue.Enqueue(data);
+      }
       msgReady.Set();
     }
 
     public void Write(string line0, string line1) {
-      //control the size of the queue
-      while (msgQueue.Count > 30) msgQueue.Dequeue();
-      
       FrontPanelData data = new FrontPanelData(line0, line1);
-      msgQueue.Enqueue(data);
+      lock (msgQueue.SyncRoot) {
+        //control the size of the queue
+        while (msgQueue.Count > 30) msgQueue.Dequeue();
+        msgQueue.Enqueue(data);
+      }
       msgReady.Set();
     }
 
@@ -119,7 +121,7 @@ namespace Vista.SystemManager {
 
     public void AddToMessageLoop(string line0, string line1) {
       lock (msgLoop.SyncRoot) {
-        if (msgQueue.Count > 50) msgQueue.Dequeue();
+        lock (msgQueue.SyncRoot) if (msgQueue.Count > 50) msgQueue.Dequeue();
         FrontPanelData data = new FrontPanelData(line0, line1);
         msgLoop.Add(data);
       }
@@ -151,7 +153,8 @@ namespace Vista.SystemManager {
         msgReady.WaitOne();
         try {
           while (msgQueue.Count > 0) {
-            FrontPanelData data = (FrontPanelData) msgQueue.Dequeue();
+            FrontPanelData data;
+            lock (msgQueue.SyncRoot) data = (FrontPanelData) msgQueue.Dequeue();
             if (data.Mode == WriteMode.FullDisplay) {
               if (data.Line0 != null || data.Line1 != null) {
                 if (data.Line0 == null) write(1, data.Line1);
@@ -159,11 +162,12 @@ namespace Vista.SystemManager {
                 else write(data.Line0, data.Line1);
               }
             } else if (data.Mode == WriteMode.SingleCharacter) write(data.WriteLine, data.WriteCharIndex, data.WriteChar);
+            if (msgLoop.Count > 0) Thread.Sleep(DELAY_SHORT);
           }
           // The loop messages are queued again only after everything queued directly is shown, and
           // the Set below keeps them repeating without a new Write.
           if (msgQueue.Count == 0 && msgLoop.Count > 0) {
-            foreach (FrontPanelData data in msgLoop) msgQueue.Enqueue(data);
+            lock (msgLoop.SyncRoot) lock (msgQueue.SyncRoot) foreach (FrontPanelData data in msgLoop) msgQueue.Enqueue(data);
           }
           if (msgQueue.Count > 0) msgReady.Set();
         } catch {
