@@ -206,6 +206,15 @@ namespace WpfControls.Diagnostics
                         }
                     }
                 }
+                else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
+                {
+                    foreach (var oldLog in this.LogProviders.Where(log => !this.AlertProviders.Any(p => p == log.Provider)).ToList())
+                    {
+                        oldLog.PropertyChanged -= logProvider_PropertyChanged;
+                        oldLog.Shutdown();
+                        this.LogProviders.Remove(oldLog);
+                    }
+                }
             }
             if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add ||
                 e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
@@ -269,8 +278,15 @@ namespace WpfControls.Diagnostics
             detailsForm.Activate();
         }
 
+        /// <summary>
+        /// The providers taken out on unload, so that their logs shut down; put back on the next
+        /// load.
+        /// </summary>
+        private IAlertViewerProvider[] unloadedProviders;
+
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            this.unloadedProviders = this.AlertProviders.ToArray();
             this.AlertProviders.Clear();
         }
 
@@ -370,7 +386,14 @@ namespace WpfControls.Diagnostics
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-
+            if (this.unloadedProviders != null)
+            {
+                foreach (IAlertViewerProvider provider in this.unloadedProviders)
+                {
+                    this.AlertProviders.Add(provider);
+                }
+                this.unloadedProviders = null;
+            }
         }
 
         private void contextMessageCount_SubmenuOpened(object sender, RoutedEventArgs e)
