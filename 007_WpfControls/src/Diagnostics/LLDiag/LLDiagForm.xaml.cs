@@ -569,7 +569,7 @@ namespace WpfControls.Diagnostics.LLDiag
 
 		/// <summary>
 		/// The profile is added before the file is parsed. A missing element or a bad number throws
-		/// partway through and leaves the profile and everything imported so far in Data. The
+		/// partway through; everything imported so far is then taken out of Data again. The
 		/// expected layout is a root LLDiagConfig whose children are modules. Each module's
 		/// children are register maps, each with a Value element.
 		/// </summary>
@@ -601,6 +601,7 @@ namespace WpfControls.Diagnostics.LLDiag
 
 			List<PacketType> knownPacketTypes = new List<PacketType>();
 
+			try {
 			XDocument doc = XDocument.Load(openFileDialog.FileName);
 
 			// If the root is not LLDiagConfig, root is null and the loop below throws
@@ -702,6 +703,28 @@ namespace WpfControls.Diagnostics.LLDiag
 						}
 					}
 				}
+			}
+			} catch (Exception ex) {
+				var modules = Data.ModuleTypes.Where(m => m.Profile == importedProfile.ID).ToArray();
+				var links = Data.ValidModulesForRegMaps.Where(v => modules.Any(m => m.ID == v.ModuleType)).ToArray();
+				var regMaps = Data.RegMaps.Where(r => links.Any(v => v.RegMap == r.ID)).ToArray();
+				foreach (var elem in Data.Elements.Where(el => regMaps.Any(r => r.ID == el.RegMap)).ToArray()) {
+					Data.Elements.Remove(elem);
+				}
+				foreach (var link in links) {
+					Data.ValidModulesForRegMaps.Remove(link);
+				}
+				foreach (var map in regMaps) {
+					Data.RegMaps.Remove(map);
+				}
+				foreach (var moduleType in modules) {
+					Data.ModuleTypes.Remove(moduleType);
+				}
+				foreach (var packetType in knownPacketTypes) {
+					Data.PacketTypes.Remove(packetType);
+				}
+				Data.Profiles.Remove(importedProfile);
+				System.Windows.MessageBox.Show("The profile could not be imported: " + ex.Message);
 			}
 		}
 		#endregion
