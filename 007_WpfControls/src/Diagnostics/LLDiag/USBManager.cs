@@ -113,8 +113,8 @@ namespace WpfControls.Diagnostics.LLDiag
 
         /// <summary>
         /// Read-modify-write: fetch the word, replace only the element's bits, send it, then read
-        /// back in the finally even when the send fails. A null item, null usb or unknown element
-        /// returns without touching hardware.
+        /// back in the finally even when the send fails. A failed fetch sends nothing. A null item,
+        /// null usb or unknown element returns without touching hardware.
         /// </summary>
         public static void SetViewItemData(ViewItem item, USBInterface usb, UInt16 newValue)
         {
@@ -128,7 +128,8 @@ namespace WpfControls.Diagnostics.LLDiag
                 return;
 
             USBPacket packet = new USBPacket(item);
-            UpdateViewItem(packet, usb);
+            if (!UpdateViewItem(packet, usb))
+                return;
             packet.SetValue(element.WordOffset, element.BitOffset, element.BitCount, newValue);
 
             // write the packet back to hardware
@@ -136,7 +137,9 @@ namespace WpfControls.Diagnostics.LLDiag
             {
                 long delay = 512L;
                 packet.Write = true;
-                bool bResult = usb.EndPointXferData((byte)CricketUSB.EPNames.Host2Slotbrd, ref packet.Raw, ref delay);
+                bool bResult;
+                lock (usb.Lock)
+                    bResult = usb.EndPointXferData((byte)CricketUSB.EPNames.Host2Slotbrd, ref packet.Raw, ref delay);
                 if (!bResult)
                 {
                     TraceQueue.Trace("Tx Failed", TracingLevel.Failure);
