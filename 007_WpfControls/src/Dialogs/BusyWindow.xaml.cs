@@ -98,6 +98,8 @@ namespace WpfControls.Dialogs
 
 		private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			worker.ProgressChanged -= new ProgressChangedEventHandler(worker_ProgressChanged);
+			worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
 			if (e.Error != null || e.Cancelled)
 			{
 				this.DialogResult = false;
