@@ -36,6 +36,7 @@ namespace WpfControls.ValueConverters
 				// Enum attributes sit on the named field, not the enum type, so the field is
 				// looked up by the value's name.
 				FieldInfo f = t.GetField(value.ToString(), BindingFlags.Static | BindingFlags.Public | BindingFlags.GetField);
+				if (f != null)
 				foreach (Attribute a in f.GetCustomAttributes(false))
 				{
 					string atype = a.GetType().Name;
@@ -49,7 +50,7 @@ namespace WpfControls.ValueConverters
 			else
 			{
 				// Here TypeDescriptor supplies the instance's attributes, and the match is
-				// returned as ToString rather than through getText.
+				// returned through getText.
 				AttributeCollection attrs = TypeDescriptor.GetAttributes(value);
 				if (attrs != null)
 				{
@@ -60,7 +61,7 @@ namespace WpfControls.ValueConverters
 
 							if (string.Compare(atype, typeName, true) == 0)
 							{
-								attribValue = a.ToString();
+								attribValue = this.getText((Attribute)a);
 								break;
 							}
 						}
