@@ -25,12 +25,12 @@ namespace WpfControls.ValueConverters
 
 			double value;
 			// A first value that is not numeric leaves the target unset instead of showing text.
-			if (!double.TryParse(values[0].ToString(), out value))
+			if (values[0] == null || !double.TryParse(values[0].ToString(), out value))
 				return System.Windows.DependencyProperty.UnsetValue;
 
 			int precision = 0;
 			// A missing or unparsable precision counts as 0.
-			if (values.Length > 1 && !int.TryParse(values[1].ToString(), out precision))
+			if (values.Length > 1 && (values[1] == null || !int.TryParse(values[1].ToString(), out precision)))
 				precision = 0;
 
 			// For example, 3.7 gives "3" at precision 0, since the cast truncates toward zero
