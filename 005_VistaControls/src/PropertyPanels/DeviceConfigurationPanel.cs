@@ -133,9 +133,9 @@ namespace Vista.Controls.PropertyPanels
             this.cbLayers.Items.Clear();
             if (device.Type == DeviceTypes.LYR)
             {
-                // Each keyframe becomes one entry. With 3 keyframes the items are "Layer
-                // 1".."Layer 3" with values 2, 3, 4.
-                for (int i = 0; i < count; i++)
+                // Each keyframe past the two background layers becomes one entry. With 5
+                // keyframes the items are "Layer 1".."Layer 3" with values 2, 3, 4.
+                for (int i = 0; i < count - 2; i++)
                 {
                     Telerik.WinControls.UI.RadListDataItem item = new Telerik.WinControls.UI.RadListDataItem(string.Format("Layer {0}", i + 1), i + 2);
                     this.cbLayers.Items.Add(item);
