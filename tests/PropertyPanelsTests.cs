@@ -66,6 +66,96 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Edits_made_after_inserting_a_key_frame_in_the_effect_panel_are_saved()
+		{
+			var smc = new Vista.SystemManager.Net.SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				var effect = new Effect(900);
+				effect.KeyFrames.Add(new KeyFrame());
+				smc.AddEffect(smc.CurrentAccessType, effect);
+				using (var panel = new Vista.Controls.PropertyPanels.EffectPropertyPanel())
+				{
+					panel.Startup(smc);
+					panel.InfoObject = new Vista.Controls.EffectInfo("effect", 0, 900) { LayerID = 2 };
+					typeof(Vista.Controls.PropertyPanels.EffectPropertyPanel).GetMethod("btnAddKeyframe_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+						.Invoke(panel, new object[] { null, EventArgs.Empty });
+					Assert.Equal(2, smc.GetEffect(smc.CurrentAccessType, 900).KeyFrames.Count);
+
+					var loop = (CheckBox)typeof(Vista.Controls.PropertyPanels.EffectPropertyPanel).GetField("chkLoop", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+					loop.CheckState = CheckState.Checked;
+					Assert.True(smc.GetEffect(smc.CurrentAccessType, 900).IsLoop);
+				}
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void Ticking_a_slave_layer_keeps_the_slaves_of_an_element_set_before_startup()
+		{
+			var smc = new Vista.SystemManager.Net.SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				var element = new Vista.SystemManager.ElementSource { StartLayer = 2 };
+				element.Slaves.Add(3, new SlaveLayerConfig(3));
+				using (var control = new SlaveLayerConfigControl())
+				{
+					// The element panels set the element before they start the control.
+					control.SelectedElement = element;
+					control.Startup(smc);
+					var grid = (Janus.Windows.GridEX.GridEX)typeof(SlaveLayerConfigControl).GetField("grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+					for (int i = 0; i < grid.RowCount; i++)
+						if ((int)grid.GetRow(i).Cells[0].Value == 4)
+							grid.GetRow(i).Cells[1].Value = true;
+
+					Assert.Equal(new[] { 3, 4 }, element.Slaves.Keys);
+				}
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void The_last_layer_pair_offered_for_a_mixer_device_is_the_pair_stored()
+		{
+			var smc = new Vista.SystemManager.Net.SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				smc.localSystemMgr.GetDevice(0);
+				int layers = smc.GetLayerCount(smc.CurrentAccessType);
+				using (var panel = new Vista.Controls.PropertyPanels.DeviceConfigurationPanel())
+				{
+					panel.Startup(smc);
+					panel.InfoObject = new Vista.Controls.DeviceInfo(0);
+					var list = (Telerik.WinControls.UI.RadDropDownList)typeof(Vista.Controls.PropertyPanels.DeviceConfigurationPanel)
+						.GetField("cbLayers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+					list.SelectedIndex = list.Items.Count - 1;
+
+					// Layers 0 and 1 are the backgrounds, so the last pair is the last two layers.
+					var device = smc.localSystemMgr.GetDevice(0);
+					Assert.Equal(layers - 2, device.BotLayer);
+					Assert.Equal(layers - 1, device.TopLayer);
+					Assert.Equal(list.Items.Count - 1, list.SelectedIndex);
+				}
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
 		public void The_user_options_panel_builds_and_shows_the_user_options()
 		{
 			using (var panel = new Vista.Controls.PropertyPanels.UserOptionsPropertyPanel())
