@@ -589,7 +589,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 
       // Only a script with a different ID or revision is taken in, so the echo of this panel's own
       // edit does not reload the controls it just wrote from.
-      if (script != null && !_script.HasTheSameIDAndRevision(script))
+      if (script != null && (_script == null || !_script.HasTheSameIDAndRevision(script)))
       {
         _lastScriptVersion = script.Revision;
         _script = script;
