@@ -851,7 +851,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 			base.OnScriptChanged(sender, script);
 			// A script with the same ID and revision as the cached one is ignored, so repeated
 			// notifications do not reload the controls.
-			if (script != null && !_script.HasTheSameIDAndRevision(script))
+			if (script != null && (_script == null || !_script.HasTheSameIDAndRevision(script)))
 			{
 				_lastScriptVersion = script.Revision;
 				_script = script;
