@@ -3,11 +3,13 @@ using System.Reflection;
 using System.Windows.Forms;
 using FenvoRix;
 using Vista.Controls.PropertyPanels.CommonControls;
+using Vista.SystemManager;
+using Vista.SystemManager.Net;
 using Xunit;
 
 namespace Tests
 {
-	/// <summary>Data the client's property panels edit, and the black level editor of the DX4 output panel.</summary>
+	/// <summary>Data the client's property panels edit, the black level editor of the DX4 output panel, and the script element panels.</summary>
 	public class PropertyPanelsTests
 	{
 		[Fact]
@@ -246,6 +248,42 @@ namespace Tests
 			Assert.Equal(300, output.BlendsC.Right.BlcRampStart);
 			Assert.Equal(400, output.BlendsC.Right.BlcRampEnd);
 			Assert.Equal(258, output.BlendsA.Right.BlcRampEnd);
+		}
+
+		[Fact]
+		public void Selecting_a_script_element_shows_its_panel_the_first_time()
+		{
+			var smc = new SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				var types = new[] { ElementType.Source, ElementType.Mixer, ElementType.Still,
+					ElementType.InputArray, ElementType.Off };
+				var script = new ScriptFile { ID = smc.GetNextScriptID(AccessType.Local), Name = "Script" };
+				for (int i = 0; i < types.Length; i++)
+					script.AddElement(types[i], i * 2, 2);
+				smc.SetScript(AccessType.Local, script);
+				smc.ViewScriptID = script.ID;
+
+				using (var display = new Vista.Controls.PropertyPanels.ScriptElementPanels.ScriptElementPanelDisplay())
+				{
+					display.Startup(smc);
+					var elements = smc.GetViewScript(AccessType.Local).Elements.Values;
+					Assert.Equal(types.Length, elements.Count);
+					foreach (ElementBase element in elements)
+					{
+						// Each type's panel is made on its first selection and comes to the front holding it.
+						var info = new Vista.Controls.ScriptElementBaseInfo(script.ID, element);
+						display.InfoObject = info;
+						Assert.Same(info, (display.Controls[0] as Vista.Controls.PropertyPanels.PropertyPanelBase)?.InfoObject);
+					}
+				}
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
 		}
 	}
 }
