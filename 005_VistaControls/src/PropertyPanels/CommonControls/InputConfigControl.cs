@@ -3023,6 +3023,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         {
             if (_smc == null) return;
             _isVirtual = _smc.IsVirtualServer(_smc.CurrentAccessType);
+            if (_smc.DrawingData == null) return;
             // Capabilities are read from frame 0. If there is no such frame, df is null and colour
             // levels and keying are hidden.
             _smc.DrawingData.Frames.TryGetValue(0, out DrawingFrame df);
