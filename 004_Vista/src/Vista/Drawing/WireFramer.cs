@@ -224,7 +224,7 @@ namespace Vista.Drawing
             // Negative when the area is taller than it is wide; those points then fall to the k >=
             // 0 test below.
             int start = (destWidth - destHeight) / 2;
-            Point[] points = new Point[totallength];
+            List<Point> points = new List<Point>(totallength);
 
             for (int i = 0; i < totallength; i++)
             {
@@ -240,19 +240,19 @@ namespace Vista.Drawing
                     // one pixel to the right of the unmirrored range.
                     k = totallength - i + start;
                 }
-                // A skipped point stays at its default (0,0) in the fixed-size array and is still
-                // drawn, so the line jumps to the corner. A zero destHeight gives an empty array.
+                // Skipped points are left out of the list, so the line does not jump to the
+                // corner; fewer than two points draw nothing.
                 if (k >= 0 && j >= 0)
                 {
-                    points[i] = new Point(k, j);
+                    points.Add(new Point(k, j));
                 }
             }
 
-            if (points.Length > 0)
+            if (points.Count > 1)
             {
                 using (Pen p = new Pen(color, lineWidth))
                 {
-                    g.DrawLines(p, points);
+                    g.DrawLines(p, points.ToArray());
                 }
             }
         }

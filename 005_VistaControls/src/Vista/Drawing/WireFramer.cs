@@ -283,7 +283,7 @@ namespace Vista.Drawing
         {
             int qCurveWidth = destHeight;
             var qGutterSize = (destWidth - destHeight)/2;
-            var qGraphPoints = new Point[qCurveWidth];
+            var qGraphPoints = new List<Point>(qCurveWidth);
 
             for (var n = 0; n < qCurveWidth; n++)
             {
@@ -302,13 +302,13 @@ namespace Vista.Drawing
                 if (qX < 0 || qY < 0)
                     continue;
 
-                qGraphPoints[n] = new Point(qX, qY);
+                qGraphPoints.Add(new Point(qX, qY));
             }
-            if (qGraphPoints.Length > 0)
+            if (qGraphPoints.Count > 1)
             {
                 using (var pen = new Pen(color, lineWidth))
                 {
-                    g.DrawLines(pen, qGraphPoints);
+                    g.DrawLines(pen, qGraphPoints.ToArray());
                 }
             }
         }
