@@ -73,12 +73,14 @@ namespace Vista.Controls.Grids3.MixEffects
                 if (renameCommand == null)
                 {
                     // The dialog is owned by the WPF main window through Win32 interop so it stays
-                    // modal over it. Cancel sends nothing, and the local item is not renamed here.
+                    // modal over it; a WinForms-only application has no WPF application object, so
+                    // the dialog then gets no owner. Cancel sends nothing, and the local item is not
+                    // renamed here.
                     renameCommand = new RelayCommand("Rename...", param =>
                     {
                         if (param is MixEffectItemViewModel mixEffect)
                         {
-                            var win32parent = WinFormsInteropHelper.GetIWin32Window(System.Windows.Application.Current.MainWindow);
+                            var win32parent = WinFormsInteropHelper.GetIWin32Window(System.Windows.Application.Current?.MainWindow);
 
                             var dlg = new DialogInput()
                             {
