@@ -39,5 +39,19 @@ namespace Tests
 				smc.Shutdown();
 			}
 		}
+
+		[Fact]
+		public void The_layer_panel_s_bitmap_test_pattern_control_offers_the_patterns_of_a_category()
+		{
+			using (var control = new Vista.Controls.PropertyPanels.TestPatternControl())
+			{
+				control.SetBitmapTPG();
+
+				var types = (Telerik.WinControls.UI.RadDropDownList)typeof(Vista.Controls.PropertyPanels.TestPatternControl)
+					.GetField("cbPatternType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control);
+				Assert.NotEmpty(types.Items);
+				Assert.IsType<TestPatternType>(types.SelectedValue);
+			}
+		}
 	}
 }
