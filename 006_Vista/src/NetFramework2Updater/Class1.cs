@@ -208,10 +208,16 @@ namespace NetFramework2Updater {
                 Console.WriteLine(" - Skipping entry outside target directory: " + tempEntry.Name);
                 continue;
               }
+              // A folder entry only makes its folder; a file's folder is made before it is written.
+              if (tempEntry.IsDirectory) {
+                Directory.CreateDirectory(tempFileName);
+                continue;
+              }
               // Each entry is first written beside its target with ".new" appended, so the target
               // stays intact until MoveFile replaces it.
               string extractedFileName = tempFileName + ".new";
               try {
+                Directory.CreateDirectory(Path.GetDirectoryName(tempFileName));
                 // A leftover ".new" from an earlier run is removed so File.Create starts from an
                 // empty file.
                 if (File.Exists(extractedFileName)) File.Delete(extractedFileName);
