@@ -191,11 +191,19 @@ namespace X20FrameworkUpdater
 							allFilesMoved = false;
 							continue;
 							}
+						// A folder entry only makes its folder; a file's folder is made before it is
+						// written.
+						if(zipEntry.IsDirectory)
+							{
+							Directory.CreateDirectory(fileToWriteTo);
+							continue;
+							}
 						// Extracts beside the target as ".new" so the target stays whole if
 						// extraction fails.
 						string fileToWriteFrom = fileToWriteTo + ".new";
 						try
 							{
+							Directory.CreateDirectory(Path.GetDirectoryName(fileToWriteTo));
 							if(File.Exists(fileToWriteFrom))
 								File.Delete(fileToWriteFrom);
 
