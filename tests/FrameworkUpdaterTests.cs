@@ -74,6 +74,25 @@ namespace Tests
 			Assert.True(File.Exists(Path.Combine(root, @"c:\applications\newupdate", "Version 1.0.1.zip")), output);
 		}
 
+		[Fact]
+		public void NetFramework2_ProgramMakesTheFoldersOfReplacementFiles()
+		{
+			string root = TestFolders.NewFolder();
+			string bin = Directory.CreateDirectory(Path.Combine(root, "bin")).FullName;
+			string program = TestFolders.CopyProgram(new System.Uri(typeof(Nf2Processor).Assembly.CodeBase).LocalPath, bin);
+			Directory.CreateDirectory(Path.Combine(root, @"c:\windows\microsoft.net\framework\v2.0.50727"));
+			string drive = Path.Combine(root, @"c:\");
+			// A folder entry, a file in it, and a file in a folder that has no entry: none is on disk yet.
+			TestFolders.WriteZip(Path.Combine(bin, "ReplacementFiles.zip"), new[] { "Fonts/", "" }, new[] { "Fonts/panel.fnt", "font" }, new[] { "Skins/blue.ini", "blue" });
+
+			string output;
+			int exitCode = TestFolders.Run(program, root, out output);
+
+			Assert.True(exitCode == 0, output);
+			Assert.Equal("font", File.ReadAllText(Path.Combine(drive, "Fonts", "panel.fnt")));
+			Assert.Equal("blue", File.ReadAllText(Path.Combine(drive, "Skins", "blue.ini")));
+		}
+
 		/// <summary>A run folder of the X20 updater: its program in bin/ with ReplacementFiles.zip and an update zip, a file of the "C: drive" (c:\ here) to replace, and NewUpdateDirectory set in its config.</summary>
 		static string x20RunFolder(out string program, out string target)
 		{
@@ -104,6 +123,23 @@ namespace Tests
 			Assert.Equal("new", File.ReadAllText(target));
 			Assert.True(File.Exists(Path.Combine(root, "NewUpdate", "Version 1.0.1.zip")), output);
 			Assert.DoesNotContain("Installing", output);
+		}
+
+		[Fact]
+		public void X20_ProgramMakesTheFoldersOfReplacementFiles()
+		{
+			string program, target;
+			string root = x20RunFolder(out program, out target);
+			Directory.CreateDirectory(Path.Combine(root, @"c:\windows\microsoft.net\framework\v4.0.30319"));
+			string drive = Path.Combine(root, @"c:\");
+			TestFolders.WriteZip(Path.Combine(Path.GetDirectoryName(program), "ReplacementFiles.zip"), new[] { "Fonts/", "" }, new[] { "Fonts/panel.fnt", "font" }, new[] { "Skins/blue.ini", "blue" });
+
+			string output;
+			int exitCode = TestFolders.Run(program, root, out output);
+
+			Assert.True(exitCode == 0, output);
+			Assert.Equal("font", File.ReadAllText(Path.Combine(drive, "Fonts", "panel.fnt")));
+			Assert.Equal("blue", File.ReadAllText(Path.Combine(drive, "Skins", "blue.ini")));
 		}
 
 		[Fact]
