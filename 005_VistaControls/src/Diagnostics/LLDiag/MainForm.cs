@@ -1118,6 +1118,9 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 			// A read-modify-write: the whole register map is read first so that writing it back
 			// keeps the other fields in the register intact.
 			Packet pkt = readRegMapFromUSB(rm, getViewFrameId(ve), ve.Port);
+			// A failed read leaves the map stale, and writing it back would spoil the other fields.
+			if (pkt == null)
+				return;
 			if (increment) {
 				// Increment stops at the element's MaxValue; pressing '+' at the maximum still
 				// re-reads, rewrites and refreshes without changing the value.
@@ -1421,6 +1424,8 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 
 					Packet pkt;
 					pkt = readRegMapFromUSB(rm, getViewFrameId(ve), ve.Port);
+					if (pkt == null)
+						continue;
 					// UserNumber is cast to ushort, so values above 65535 are truncated; no
 					// MaxValue check is made here.
 					de.SetValue(ref pkt, (ushort)ne.UserNumber);
@@ -2769,6 +2774,8 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                         // Without batching, each poke reads the whole register map, changes one
                         // field and writes it back.
                         Packet packet = readRegMapFromUSB(regMap, frame, port);
+                        if (packet == null)
+                            return;
                         de.SetValue(ref packet, se.Value);
                         writeRegMapToUSB(regMap, frame, port);
                     }
@@ -2781,7 +2788,9 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             {
                 foreach (PendingTransaction pt in pendingTransactions)
                 {
-                    writeRegMapToUSB(pt.RegMap, pt.FrameID, pt.PortID);
+                    // A transaction whose opening read failed holds no packet and is not written.
+                    if (pt.Packet != null)
+                        writeRegMapToUSB(pt.RegMap, pt.FrameID, pt.PortID);
                 }
             }
             // The list is cleared even when batching is off, so no stale transaction stays behind
@@ -3700,8 +3709,11 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 
             if (usb != null)
             {
-                // Unlike the read, this single write does not take usb.Lock.
-                bool resultTx = usb.EndPointXferData((byte)2, ref packet.Raw, ref size);
+                // The write takes usb.Lock as the read does, so it cannot slip between another
+                // thread's request and reply.
+                bool resultTx;
+                lock (usb.Lock)
+                    resultTx = usb.EndPointXferData((byte)2, ref packet.Raw, ref size);
                 if (!resultTx)
                 {
                     TraceQueue.Trace("Tx Failed", TracingLevel.Error, this);
