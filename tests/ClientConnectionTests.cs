@@ -89,16 +89,10 @@ namespace Tests
 		public void The_published_system_manager_still_answers_once_a_remoting_lease_would_have_run_out()
 		{
 			// remoting leases of one second, in an application domain of its own
+			// The domain is left loaded, as the server program test's is.
 			var domain = AppDomain.CreateDomain("lease", null, AppDomain.CurrentDomain.SetupInformation);
-			try
-			{
-				var run = (IdleServer)domain.CreateInstanceAndUnwrap(typeof(IdleServer).Assembly.FullName, typeof(IdleServer).FullName);
-				Assert.Equal(HardwareType.Virtual, run.AskAfterIdle());
-			}
-			finally
-			{
-				AppDomain.Unload(domain);
-			}
+			var run = (IdleServer)domain.CreateInstanceAndUnwrap(typeof(IdleServer).Assembly.FullName, typeof(IdleServer).FullName);
+			Assert.Equal(HardwareType.Virtual, run.AskAfterIdle());
 		}
 
 		public class IdleServer : MarshalByRefObject

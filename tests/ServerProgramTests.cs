@@ -72,17 +72,12 @@ namespace Tests
 			// Mono's Windows Forms posts a BackgroundWorker's completion to the thread that made the
 			// process's first control, and other tests make controls on threads that no longer pump;
 			// so the server window runs in an application domain of its own, as in its own program.
+			// The domain is left loaded: unloading it makes Mono free the assemblies that only it had
+			// loaded, and later tests that use their generic types then crash the test host.
 			var domain = AppDomain.CreateDomain("server", null, AppDomain.CurrentDomain.SetupInformation);
-			try
-			{
-				var run = (InOwnDomain)domain.CreateInstanceAndUnwrap(typeof(InOwnDomain).Assembly.FullName, typeof(InOwnDomain).FullName);
-				string failure = run.Run();
-				Assert.True(failure == null, failure);
-			}
-			finally
-			{
-				AppDomain.Unload(domain);
-			}
+			var run = (InOwnDomain)domain.CreateInstanceAndUnwrap(typeof(InOwnDomain).Assembly.FullName, typeof(InOwnDomain).FullName);
+			string failure = run.Run();
+			Assert.True(failure == null, failure);
 		}
 
 		public class InOwnDomain : MarshalByRefObject
