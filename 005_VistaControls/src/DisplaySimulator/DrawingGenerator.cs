@@ -616,7 +616,7 @@ public class DrawingGenerator : IDrawingGenerator
 			double newHeight = settings.Size.Height + settings.BorderThickness * verMultiplier;
 
 			// Check max width and adapt border thickness
-			// Due to the multipliers it's possible for width and height to go below 0, which obviously needs to be correct. Math.Max(0, ...) (Issue 1367)
+			// Due to the multipliers it's possible for width and height to go below 0, which obviously needs to be correct. Math.Max(0, ...)
 
 			if(settings.MaximumSize.Width > 0 && newWidth > settings.MaximumSize.Width) {
 				// Gives the largest thickness that fits. For example, a maximum of 2000, a width
