@@ -36,7 +36,7 @@ namespace X20FrameworkUpdater
 				string outvalstr;
 				// The translation entry is two 16-bit values (language, code page), each formatted
 				// as four hex digits to build the StringFileInfo path.
-				string infoQuery = @"\StringFileInfo\" + ((Int16)(*outval)).ToString("X4") + ((Int16)(*(outval + 1))).ToString("X4") + @"\ProductVersion";
+				string infoQuery = @"\StringFileInfo\" + (*outval).ToString("X4") + (*(outval + 1)).ToString("X4") + @"\ProductVersion";
 				if(!Win32Imports.VerQueryValue(infoBuffer, infoQuery, out outvalstr, out len))
 					return null;
 
