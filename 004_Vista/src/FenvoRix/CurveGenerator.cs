@@ -23,18 +23,18 @@ namespace FenvoRix
                 {
                     if (blend)
                     {
-                        incrementDivisor = (float)blendSize;
+                        incrementDivisor = blendSize;
                     }
                     else
                     {
-                        incrementDivisor = (float)tableSize;
+                        incrementDivisor = tableSize;
                     }
 
                     if (calcType == BlendCalculations.Bezier)
                     {
                         // The Bezier runs from 0 to 1024 with control points scaled from the 0..1
                         // inputs.
-                        crvWork = Vista.Drawing.Drawing2D.Transforms.Bezier(((float)crvCount / incrementDivisor), 0, bezier1 * _Max10Bit, bezier2 * _Max10Bit, _Max10Bit);
+                        crvWork = Vista.Drawing.Drawing2D.Transforms.Bezier((crvCount / incrementDivisor), 0, bezier1 * _Max10Bit, bezier2 * _Max10Bit, _Max10Bit);
                     }
                     else if (calcType == BlendCalculations.Gamma)
                     {
@@ -42,16 +42,16 @@ namespace FenvoRix
                         {
                             // The blend gamma is mirrored so the curve is eased at the top rather
                             // than the bottom.
-                            crvWork = 1023F - Vista.Drawing.Drawing2D.Transforms.Gamma(1F - ((float)crvCount / incrementDivisor), gamma, 1023F);
+                            crvWork = 1023F - Vista.Drawing.Drawing2D.Transforms.Gamma(1F - (crvCount / incrementDivisor), gamma, 1023F);
                         }
                         else
                         {
-                            crvWork = Vista.Drawing.Drawing2D.Transforms.Gamma((float)crvCount / incrementDivisor, gamma, 1023F);
+                            crvWork = Vista.Drawing.Drawing2D.Transforms.Gamma(crvCount / incrementDivisor, gamma, 1023F);
                         }
                     }
                     else if (calcType == BlendCalculations.Velocity)
                     {
-                        crvWork = 1023F - Vista.Drawing.Drawing2D.Transforms.Velocity(1f - ((float)crvCount / incrementDivisor), velocity1, velocity2, 0f, 1023F, tableSize);
+                        crvWork = 1023F - Vista.Drawing.Drawing2D.Transforms.Velocity(1f - (crvCount / incrementDivisor), velocity1, velocity2, 0f, 1023F, tableSize);
                     }
                 }
                 else
@@ -78,7 +78,7 @@ namespace FenvoRix
                 float inc, work;
                 if (crvCount < curveSize)
                 {
-                    inc = ((float)crvCount / (float)curveSize);
+                    inc = (crvCount / (float)curveSize);
                     work = 1023F - Vista.Drawing.Drawing2D.Transforms.Velocity(1f - inc, velocity1, velocity2, 0f, 1023F, tableSize);
                 }
                 else

@@ -82,8 +82,8 @@ namespace FenvoRix
 				get
 				{
 					// Big-endian: the lower address holds the high byte.
-					ushort result = (ushort)((ushort)raw[startIndex] << 8);
-					result |= (ushort)raw[startIndex + 1];
+					ushort result = (ushort)(raw[startIndex] << 8);
+					result |= raw[startIndex + 1];
 					return result;
 				}
 				set
@@ -97,8 +97,8 @@ namespace FenvoRix
 			{
 				get
 				{
-					ushort result = (ushort)raw[startIndex + 2];
-					result |= (ushort)((ushort)raw[startIndex + 3] << 8);
+					ushort result = raw[startIndex + 2];
+					result |= (ushort)(raw[startIndex + 3] << 8);
 					return result;
 				}
 				set
@@ -366,7 +366,7 @@ namespace FenvoRix
 					}
 					// Stored as gamma*100 - 100. Worked example: byte 120 reads as 2.2. Byte 255
 					// is reserved and read as -1.
-					return ((float)b + 100f) / 100f;
+					return (b + 100f) / 100f;
 				}
 				set
 				{
@@ -694,7 +694,7 @@ namespace FenvoRix
 				{
 					if ((value & (1 << i)) > 0)
 					{
-						result += (float)Math.Pow(2.0, (double)(i - 10));
+						result += (float)Math.Pow(2.0, i - 10);
 					}
 				}
 				return result;
@@ -706,7 +706,7 @@ namespace FenvoRix
 				for (int i = 0; i < 10; i++)
 				{
 					int integerPart = (int)value;
-					value -= (float)integerPart;
+					value -= integerPart;
 					value *= 2f;
 					if (value >= 1f)
 					{
@@ -1987,7 +1987,7 @@ namespace FenvoRix
 			{
 				get
 				{
-					return EdidColorCharacteristics.Convert((ushort)raw[startIndex + 4]);
+					return EdidColorCharacteristics.Convert(raw[startIndex + 4]);
 				}
 				set
 				{
@@ -2036,7 +2036,7 @@ namespace FenvoRix
 			{
 				get
 				{
-					return EdidColorCharacteristics.Convert((ushort)raw[startIndex + 9]);
+					return EdidColorCharacteristics.Convert(raw[startIndex + 9]);
 				}
 				set
 				{
@@ -2065,8 +2065,8 @@ namespace FenvoRix
 
 			protected float getValue(int highByteOffset, int lowByteOffset, int lowByteBitOffset)
 			{
-				ushort high = (ushort)raw[startIndex + highByteOffset];
-				ushort low = (ushort)raw[startIndex + lowByteOffset];
+				ushort high = raw[startIndex + highByteOffset];
+				ushort low = raw[startIndex + lowByteOffset];
 				ushort shortValue = 0;
 				shortValue |= (ushort)(high << 2);
 				shortValue |= (ushort)((low >> lowByteBitOffset) & 3);

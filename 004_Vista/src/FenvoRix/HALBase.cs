@@ -1154,11 +1154,11 @@ namespace FenvoRix
                         // The layer's transparency is inverted into the low byte before it is
                         // written. For example, a transparency of 64 (0x40) is stored as 191
                         // (0xBF), and 255 is stored as 0.
-                        layer0Transparency = (ushort)(~(int)layer.Transparency & 0x00ff);
+                        layer0Transparency = (ushort)(~layer.Transparency & 0x00ff);
                     }
                     else
                     {
-                        layer1Transparency = (ushort)(~(int)layer.Transparency & 0x00ff);
+                        layer1Transparency = (ushort)(~layer.Transparency & 0x00ff);
                     }
                     writeBackgroundLayers();
                 }
@@ -1195,7 +1195,7 @@ namespace FenvoRix
 
             // This uses the layer at index 2, the first layer after the two backgrounds. A
             // collection with fewer than three layers throws here.
-            LayerBase layer = layers[2] as LayerBase;
+            LayerBase layer = layers[2];
             if (layer != null)
             {
                 DateTime startTime;

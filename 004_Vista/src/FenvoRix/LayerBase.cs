@@ -204,16 +204,16 @@ namespace FenvoRix {
         /// </summary>
         public bool IsVisible {
             get {
-                return (this.transparency < ((Byte)(255)));
+                return (this.transparency < 255);
             }
             set {
                 this.mixingNow = false;
                 if ((value != this.IsVisible)) {
                     if (value) {
-                        this.ApplyTransparency(((Byte)(0)));
+                        this.ApplyTransparency(0);
                     }
                     else {
-                        this.ApplyTransparency(((Byte)(255)));
+                        this.ApplyTransparency(255);
                     }
                     this.processTransparencyChange();
                 }
@@ -246,13 +246,13 @@ namespace FenvoRix {
         
         public bool IsMixingOff {
             get {
-                return (this.mixingNow && (this.mixEnd == ((Byte)(255))));
+                return (this.mixingNow && (this.mixEnd == 255));
             }
         }
         
         public bool IsMixingOn {
             get {
-                return (this.mixingNow && (this.mixEnd == ((Byte)(0))));
+                return (this.mixingNow && (this.mixEnd == 0));
             }
         }
         
@@ -566,7 +566,7 @@ namespace FenvoRix {
             try {
                 // Restarting a mix while one is running begins from the current transparency.
                 // Reversing partway through does not jump.
-                System.Threading.Monitor.Enter((object)(this.mixerLock));
+                System.Threading.Monitor.Enter(this.mixerLock);
                 this.mixPos = 0;
                 this.mixDuration = dur;
                 this.mixStart = this.transparency;
@@ -574,7 +574,7 @@ namespace FenvoRix {
                 this.mixingNow = true;
             }
             finally {
-                System.Threading.Monitor.Exit((object)(this.mixerLock));
+                System.Threading.Monitor.Exit(this.mixerLock);
             }
         }
         
@@ -589,7 +589,7 @@ namespace FenvoRix {
         
         public virtual void MixTo(int dur, Byte endTransparency) {
             try {
-                System.Threading.Monitor.Enter((object)(this.mixerLock));
+                System.Threading.Monitor.Enter(this.mixerLock);
                 this.mixPos = 0;
                 this.mixDuration = dur;
                 this.mixStart = this.transparency;
@@ -597,13 +597,13 @@ namespace FenvoRix {
                 this.mixingNow = true;
             }
             finally {
-                System.Threading.Monitor.Exit((object)(this.mixerLock));
+                System.Threading.Monitor.Exit(this.mixerLock);
             }
         }
         
         public virtual void MixOff(int dur) {
             try {
-                System.Threading.Monitor.Enter((object)(this.mixerLock));
+                System.Threading.Monitor.Enter(this.mixerLock);
                 this.mixPos = 0;
                 this.mixDuration = dur;
                 this.mixStart = this.transparency;
@@ -611,7 +611,7 @@ namespace FenvoRix {
                 this.mixingNow = true;
             }
             finally {
-                System.Threading.Monitor.Exit((object)(this.mixerLock));
+                System.Threading.Monitor.Exit(this.mixerLock);
             }
         }
         
@@ -624,12 +624,12 @@ namespace FenvoRix {
         public void ApplyTransparency(Byte transparency) {
             
             try {
-                System.Threading.Monitor.Enter((object)(this.mixerLock));
+                System.Threading.Monitor.Enter(this.mixerLock);
                 this.transparency = transparency;
                 this.transparecyNeedsUpdate = true;
             }
             finally {
-                System.Threading.Monitor.Exit((object)(this.mixerLock));
+                System.Threading.Monitor.Exit(this.mixerLock);
             }
         }
         
@@ -657,7 +657,7 @@ namespace FenvoRix {
             // Don't do it if we're already running that transition (for instance, from a cue).
             if (this.CanSmoothTransitionToKeyFrame(kf)) {
                 try {
-                    System.Threading.Monitor.Enter((object)(this.effectLock));
+                    System.Threading.Monitor.Enter(this.effectLock);
                     // A running effect whose second keyframe already equals kf is left alone. A
                     // cue and a manual move to the same target would otherwise restart the morph
                     // from its partway position.
@@ -679,8 +679,8 @@ namespace FenvoRix {
                     this.curEffect = new Effect(25000);
                     if (((this.sys != null) 
                                 && (this.sys.ConfigFile != null))) {
-                        this.curEffect.MotionType = ((CalcType)(this.sys.ConfigFile.ScriptDefaultMotionType));
-                        this.curEffect.SpeedType = ((CalcType)(this.sys.ConfigFile.ScriptDefaultSpeedType));
+                        this.curEffect.MotionType = sys.ConfigFile.ScriptDefaultMotionType;
+                        this.curEffect.SpeedType = sys.ConfigFile.ScriptDefaultSpeedType;
                     }
                     this.curEffect.KeyFrames.Add(this.GetKeyFrame());
                     // A clone of kf is stored, so later changes the caller makes to kf do not
@@ -703,7 +703,7 @@ namespace FenvoRix {
                     this.effectRunning = true;
                 }
                 finally {
-                    System.Threading.Monitor.Exit((object)(this.effectLock));
+                    System.Threading.Monitor.Exit(this.effectLock);
                 }
             }
             else {
@@ -736,7 +736,7 @@ namespace FenvoRix {
         
         public void RunEffectOn(Effect effect) {
             try {
-                System.Threading.Monitor.Enter((object)(this.effectLock));
+                System.Threading.Monitor.Enter(this.effectLock);
                 this.ResetEffect();
                 this.curEffect = effect;
                 if ((this.curEffect != null)) {
@@ -744,13 +744,13 @@ namespace FenvoRix {
                 }
             }
             finally {
-                System.Threading.Monitor.Exit((object)(this.effectLock));
+                System.Threading.Monitor.Exit(this.effectLock);
             }
         }
         
         public void RunEffectOff(Effect effect) {
             try {
-                System.Threading.Monitor.Enter((object)this.effectLock);
+                System.Threading.Monitor.Enter(effectLock);
                 this.ResetEffect();
                 this.curEffect = effect;
                 if ((this.curEffect != null)) {
@@ -758,13 +758,13 @@ namespace FenvoRix {
                 }
             }
             finally {
-                System.Threading.Monitor.Exit((object)(this.effectLock));
+                System.Threading.Monitor.Exit(this.effectLock);
             }
         }
         
         public void RunEffect(Effect effect) {
             try {
-                System.Threading.Monitor.Enter((object)this.effectLock);
+                System.Threading.Monitor.Enter(effectLock);
                 this.ResetEffect();
                 this.curEffect = effect;
                 if ((this.curEffect != null)) {
@@ -772,20 +772,20 @@ namespace FenvoRix {
                 }
             }
             finally {
-                System.Threading.Monitor.Exit((object)(this.effectLock));
+                System.Threading.Monitor.Exit(this.effectLock);
             }
         }
         
         public void ResetEffect() {
             try {
-                System.Threading.Monitor.Enter((object)(this.effectLock));
+                System.Threading.Monitor.Enter(this.effectLock);
                 this.effectRunning = false;
                 this.curEffect = null;
                 this.effectPosition = 0;
                 this.effectKeyFrame = 0;
             }
             finally {
-                System.Threading.Monitor.Exit((object)(this.effectLock));
+                System.Threading.Monitor.Exit(this.effectLock);
             }
         }
         
@@ -845,7 +845,7 @@ namespace FenvoRix {
                         // For example, 1920x1080 gives an aspect ratio of about 1.78. The input
                         // raster is set to match the image exactly, with no blanking (Total equals
                         // Active).
-                        this.AspectRatio = (((Single)(image.Width)) / ((Single)(image.Height)));
+                        this.AspectRatio = (image.Width / ((Single)(image.Height)));
                         // If it's in a key input, we MUST modify the HActive/HTotal, and VActive/VTotal values, 
                         // otherwise the image will be SOL.
                         this.InputConfig.HActive = image.Width;
@@ -908,8 +908,8 @@ namespace FenvoRix {
                 this.KeyFrame.HPos = 0;
                 this.KeyFrame.VPos = 0;
                 this.KeyFrame.HSize = ps.Rect.Width;
-                this.aspectRatio = ((Single)((((Single)(ps.Rect.Width)) 
-                            / ((Single)(ps.Rect.Height)))));
+                this.aspectRatio = (ps.Rect.Width
+                            / ((Single)(ps.Rect.Height)));
             }
             if (changed) {
                 this.frameNeedsUpdate = true;
@@ -1265,7 +1265,7 @@ namespace FenvoRix {
         protected virtual void fireStillProgress(string msg, int pos, int total) {
             if ((this.StillProgress != null)) {
                 // A total of 0 gives infinity or NaN as the progress fraction instead of throwing.
-                this.StillProgress(this, new ProgressEventArgs(msg, ((float)(((float)(pos)) / ((float)(total))))));
+                this.StillProgress(this, new ProgressEventArgs(msg, ((float)(pos / ((float)(total))))));
             }
         }
         
@@ -1547,13 +1547,13 @@ namespace FenvoRix {
         private void processTransition() {
             byte outputTransparency;
             try {
-                System.Threading.Monitor.Enter((object)(this.mixerLock));
+                System.Threading.Monitor.Enter(this.mixerLock);
                 if (this.mixingNow) {
                     this.mixPos++;
                     // mixPos is incremented first, so the first field of a mix is already past
                     // mixStart. A mixDuration of 0 divides to infinity as a float instead of
                     // throwing.
-                    outputTransparency = ((Byte)(Vista.Drawing.Drawing2D.Transforms.Linear((((Single)(this.mixPos)) 
+                    outputTransparency = ((Byte)(Vista.Drawing.Drawing2D.Transforms.Linear((this.mixPos
                                         / ((Single)(this.mixDuration))), this.mixStart, this.mixEnd)));
                     this.ApplyTransparency(outputTransparency);
                     // Stop mixing.
@@ -1567,7 +1567,7 @@ namespace FenvoRix {
                 }
             }
             finally {
-                System.Threading.Monitor.Exit((object)(this.mixerLock));
+                System.Threading.Monitor.Exit(this.mixerLock);
             }
         }
         

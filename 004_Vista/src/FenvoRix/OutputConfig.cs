@@ -183,13 +183,13 @@ namespace FenvoRix
 
              */
 
-            this.Clip.Y = (int)(absoluteRect.Y - VStart);
+            this.Clip.Y = absoluteRect.Y - VStart;
             // Height and Width here hold the margin left past the far edge, not a size. For
             // example VStart 0, VActive 480, Y 100 and Height 220 gives Clip.Y 100 and Clip.Height
             // 160.
             this.Clip.Height = (VStart + VActive) - (absoluteRect.Y + absoluteRect.Height);
 
-            this.Clip.X = (int)(absoluteRect.X - HStart);
+            this.Clip.X = absoluteRect.X - HStart;
             this.Clip.Width = (HStart + HActive) - (absoluteRect.X + absoluteRect.Width);
         }
 
@@ -320,7 +320,7 @@ namespace FenvoRix
         {
             source = RectUtils.GetOutsideRect(rects);
 
-            float ar = (float)source.Width / (float)source.Height;
+            float ar = source.Width / (float)source.Height;
 
             // Never scales up: the width limit drops to the source width when the source is
             // narrower.

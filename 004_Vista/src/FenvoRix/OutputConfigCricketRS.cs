@@ -297,7 +297,7 @@ namespace FenvoRix
       // Pixel clock in Hz is HTotal × VTotal × VerticalFreq, rounded up to whole MHz. 2200 × 1125
       // × 60 = 148.5 MHz becomes 149, which is not above. Anything over 165.0 MHz, even slightly,
       // rounds to at least 166 and counts as above; exactly 165 does not.
-      float clockFreq = (float)config.HTotal * (float)config.VTotal * (float)config.VerticalFreq;
+      float clockFreq = config.HTotal * (float)config.VTotal * (float)config.VerticalFreq;
       int result = (int)Math.Ceiling( clockFreq / 1000000.0f );
       if( result > 165 )
         return true;
@@ -508,7 +508,7 @@ namespace FenvoRix
         {
           if( !format.Interlaced )
           {
-            float clockFreq = (float)format.HTotal * (float)format.VTotal * (float)format.VerticalFreq;
+            float clockFreq = format.HTotal * (float)format.VTotal * format.VerticalFreq;
             if( clockFreq < 165000000.0f )
               list.Add( type );
           }

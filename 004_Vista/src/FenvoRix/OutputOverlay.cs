@@ -27,17 +27,17 @@ namespace FenvoRix
         /// </summary>
         public static Rectangle GetOutputOverlay(Rectangle layer, Rectangle dest, Rectangle clip, Rectangle source, bool isProgram)
         {
-            float fRatio = (float)dest.Width / (float)source.Width;
+            float fRatio = dest.Width / (float)source.Width;
             Rectangle overlay = layer;
             overlay.X = (int)((overlay.X - source.X) * fRatio) + dest.X;
             overlay.Y = (int)((overlay.Y - source.Y) * fRatio) + dest.Y;
-            overlay.Width = (int)((float)overlay.Width * fRatio);
-            overlay.Height = (int)((float)overlay.Height * fRatio);
+            overlay.Width = (int)(overlay.Width * fRatio);
+            overlay.Height = (int)(overlay.Height * fRatio);
 
             clip.X = (int)((clip.X - source.X) * fRatio) + dest.X;
             clip.Y = (int)((clip.Y - source.Y) * fRatio) + dest.Y;
-            clip.Width = (int)((float)clip.Width * fRatio);
-            clip.Height = (int)((float)clip.Height * fRatio);
+            clip.Width = (int)(clip.Width * fRatio);
+            clip.Height = (int)(clip.Height * fRatio);
 
             // bump in the clipping area a bit so that overlay doesn't hide the safety margins
             clip.X += marginLeft;

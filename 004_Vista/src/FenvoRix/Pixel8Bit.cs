@@ -59,7 +59,7 @@ namespace FenvoRix
 			get
 			{
 				// Example: G 0x34, B 0x12 gives 0x3412.
-				return (UInt16)(((int)(color.B)) | ((int)(color.G) << 8));
+				return (UInt16)(color.B | (color.G << 8));
 			}
 		}
 		/// <summary>
@@ -70,7 +70,7 @@ namespace FenvoRix
 		{
 			get
 			{
-				return (UInt16)(((int)(color.R)) | ((int)(color.A) << 8));
+				return (UInt16)(color.R | (color.A << 8));
 			}
 		}
 
@@ -80,7 +80,7 @@ namespace FenvoRix
 			{
 				// LSW sits in the low half; R 1, G 2, B 3, A 4 gives 0x04010203.
 				return
-					(UInt32)LSW |
+                    LSW |
 					((UInt32)MSW << 16);
 			}
 		}

@@ -583,9 +583,9 @@ namespace FenvoRix
             ArrayList bars = getColorBarArray();
 
             // Top section.
-            int barY1 = (int) ((float)vSize * 0.666f);
+            int barY1 = (int) (vSize * 0.666f);
             // Middle section.
-            int barY2 = (int) ((float)vSize * 0.0833333f);
+            int barY2 = (int) (vSize * 0.0833333f);
 
             for (x = 0; x < hSize; x += colorBarsHSpacing)
             {
@@ -664,9 +664,9 @@ namespace FenvoRix
             ArrayList bars = getColorBarArray();
 
             // Top section.
-            int barY1 = (int)((float)vSize * 0.666f);
+            int barY1 = (int)(vSize * 0.666f);
             // Middle section.
-            int barY2 = (int)((float)vSize * 0.0833333f);
+            int barY2 = (int)(vSize * 0.0833333f);
             // Bottom section...
             int barY3 = vSize - barY1 - barY2;
 
@@ -735,9 +735,9 @@ namespace FenvoRix
             int x;
 
             // Top section.
-            int barY1 = (int)((float)vSize * 0.666f);
+            int barY1 = (int)(vSize * 0.666f);
             // Middle section.
-            int barY2 = (int)((float)vSize * 0.0833333f);
+            int barY2 = (int)(vSize * 0.0833333f);
             // Bottom section...
             int barY3 = vSize - barY1 - barY2;
 
@@ -745,7 +745,7 @@ namespace FenvoRix
             for (x = 0; x < hSize; x += 1)
             {
                 // Figure out the value of "gray" material...
-                byte b = (byte)(((float)i / (float)grayScaleSteps) * 255);
+                byte b = (byte)((i / (float)grayScaleSteps) * 255);
                 if (isGrayScaleReversed)
                 {
                     b = (byte)(255 - b);
@@ -793,14 +793,14 @@ namespace FenvoRix
                 // i runs from 0 to steps inclusive before wrapping, so there are steps + 1 levels
                 // and the last one is exactly 255. The cast truncates: with 16 steps, i = 8 gives
                 // 127.5, which becomes 127.
-                byte b = (byte) (((float)i / (float) grayScaleSteps) * 255);
+                byte b = (byte) ((i / (float) grayScaleSteps) * 255);
 
                 if (isGrayScaleReversed)
                 {
                     b = (byte)(255 - b);
                 }
 
-               Color c = Color.FromArgb((int)b, (int)b, (int)b);
+               Color c = Color.FromArgb(b, b, b);
                drawBlock(c, new Rectangle(0, y, hSize, grayScaleVSpacing));
 
                i++;
@@ -820,14 +820,14 @@ namespace FenvoRix
             {
                 // Same level formula as the horizontal scale: steps + 1 levels from 0 to 255, with
                 // truncation.
-                byte b = (byte)(((float)i / (float)grayScaleSteps) * 255);
+                byte b = (byte)((i / (float)grayScaleSteps) * 255);
 
                 if (isGrayScaleReversed)
                 {
                     b = (byte)(255 - b);
                 }
 
-                Color c = Color.FromArgb((int)b, (int)b, (int)b);
+                Color c = Color.FromArgb(b, b, b);
                 drawBlock(c, new Rectangle(x, 0, grayScaleHSpacing, vSize));
 
                 i++;
@@ -846,21 +846,21 @@ namespace FenvoRix
             for (x = 0; x < hSize; x += grayScaleHSpacing)
             {
                 // Draw the top half...
-                byte b = (byte)(((float)i / (float)grayScaleSteps) * 255);
+                byte b = (byte)((i / (float)grayScaleSteps) * 255);
 
                 if (isGrayScaleReversed)
                 {
                     b = (byte)(255 - b);
                 }
 
-                Color c = Color.FromArgb((int)b, (int)b, (int)b);
+                Color c = Color.FromArgb(b, b, b);
                 // Each half stops 20 pixels short of the middle, which leaves a 40-pixel band of
                 // the black clear color between them.
                 drawBlock(c, new Rectangle(x, 0, grayScaleHSpacing, vSize/2-20));
 
                 // Fill in next to size...
                 byte b2 = (byte)(255 - b);
-                c = Color.FromArgb((int)b2, (int)b2, (int)b2);
+                c = Color.FromArgb(b2, b2, b2);
                 drawBlock(c, new Rectangle(x, vSize/2+20, grayScaleHSpacing, vSize / 2 - 20));
 
                 i++;

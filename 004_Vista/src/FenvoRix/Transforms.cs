@@ -25,7 +25,7 @@ namespace FenvoRix
 			KeyFrame nextNextKey = (KeyFrame)e.KeyFrames[e.NextNextFrame(curKey)];
 			// Normalised segment time, curPos / Duration; with Duration 25 and curPos 10 this is
 			// 0.4. A Duration of zero gives infinity or NaN here rather than an exception.
-			float time = 1.0f/(float)endKey.Duration*curPos;
+			float time = 1.0f/ endKey.Duration * curPos;
 			// Tension, continuity and bias are blended linearly with the raw time, before the
 			// speed curve reshapes it.
 			float tension = TransformsD.Linear(time, endKey.Tension, nextKey.Tension);
@@ -46,8 +46,8 @@ namespace FenvoRix
 			{
 				// The Hermite path is the only one that uses startKey and nextNextKey as the outer
 				// control points.
-				TransformedKey.HPos = (float)TransformsD.Hermite(time, tension, cont, bias, startKey.HPos, endKey.HPos, nextKey.HPos, nextNextKey.HPos);
-				TransformedKey.VPos = (float)TransformsD.Hermite(time, tension, cont, bias, startKey.VPos, endKey.VPos, nextKey.VPos, nextNextKey.VPos);
+				TransformedKey.HPos = TransformsD.Hermite(time, tension, cont, bias, startKey.HPos, endKey.HPos, nextKey.HPos, nextNextKey.HPos);
+				TransformedKey.VPos = TransformsD.Hermite(time, tension, cont, bias, startKey.VPos, endKey.VPos, nextKey.VPos, nextNextKey.VPos);
 				// HSize is rounded, while the shadow values below are truncated toward zero by the
 				// int cast.
 				TransformedKey.HSize = (int)Math.Round((float)TransformsD.Hermite(time, tension, cont, bias, startKey.HSize, endKey.HSize, nextKey.HSize, nextNextKey.HSize));
@@ -57,11 +57,11 @@ namespace FenvoRix
 				TransformedKey.ShadowVOffset = (int)TransformsD.Hermite(time, tension, cont, bias, startKey.ShadowVOffset, endKey.ShadowVOffset, nextKey.ShadowVOffset, nextNextKey.ShadowVOffset);
 				TransformedKey.ShadowHSize = (int)TransformsD.Hermite(time, tension, cont, bias, startKey.ShadowHSize, endKey.ShadowHSize, nextKey.ShadowHSize, nextNextKey.ShadowHSize);
 				TransformedKey.ShadowVSize = (int)TransformsD.Hermite(time, tension, cont, bias, startKey.ShadowVSize, endKey.ShadowVSize, nextKey.ShadowVSize, nextNextKey.ShadowVSize);
-				TransformedKey.TopCrop = (float)TransformsD.Hermite(time, tension, cont, bias, (float)startKey.TopCrop, endKey.TopCrop, nextKey.TopCrop, nextNextKey.TopCrop);
-				TransformedKey.LeftCrop = (float)TransformsD.Hermite(time, tension, cont, bias, (float)startKey.LeftCrop, endKey.LeftCrop, nextKey.LeftCrop, nextNextKey.LeftCrop);
-				TransformedKey.BottomCrop = (float)TransformsD.Hermite(time, tension, cont, bias, (float)startKey.BottomCrop, endKey.BottomCrop, nextKey.BottomCrop, nextNextKey.BottomCrop);
-				TransformedKey.RightCrop = (float)TransformsD.Hermite(time, tension, cont, bias, (float)startKey.RightCrop, endKey.RightCrop, nextKey.RightCrop, nextNextKey.RightCrop);
-				TransformedKey.AspectRatioOffset = (float)TransformsD.Hermite(time, tension, cont, bias, (float)startKey.AspectRatioOffset, endKey.AspectRatioOffset, nextKey.AspectRatioOffset, nextNextKey.AspectRatioOffset);
+				TransformedKey.TopCrop = TransformsD.Hermite(time, tension, cont, bias, startKey.TopCrop, endKey.TopCrop, nextKey.TopCrop, nextNextKey.TopCrop);
+				TransformedKey.LeftCrop = TransformsD.Hermite(time, tension, cont, bias, startKey.LeftCrop, endKey.LeftCrop, nextKey.LeftCrop, nextNextKey.LeftCrop);
+				TransformedKey.BottomCrop = TransformsD.Hermite(time, tension, cont, bias, startKey.BottomCrop, endKey.BottomCrop, nextKey.BottomCrop, nextNextKey.BottomCrop);
+				TransformedKey.RightCrop = TransformsD.Hermite(time, tension, cont, bias, startKey.RightCrop, endKey.RightCrop, nextKey.RightCrop, nextNextKey.RightCrop);
+				TransformedKey.AspectRatioOffset = TransformsD.Hermite(time, tension, cont, bias, startKey.AspectRatioOffset, endKey.AspectRatioOffset, nextKey.AspectRatioOffset, nextNextKey.AspectRatioOffset);
 			}
 			else if (e.MotionType == CalcType.Velocity)
 			{
@@ -76,11 +76,11 @@ namespace FenvoRix
 				TransformedKey.ShadowVOffset = (int)TransformsD.Linear(time, endKey.ShadowVOffset, nextKey.ShadowVOffset);
 				TransformedKey.ShadowHSize = (int)TransformsD.Linear(time, endKey.ShadowHSize, nextKey.ShadowHSize);
 				TransformedKey.ShadowVSize = (int)TransformsD.Linear(time, endKey.ShadowVSize, nextKey.ShadowVSize);
-				TransformedKey.TopCrop = TransformsD.Linear(time, (float)endKey.TopCrop, (float)nextKey.TopCrop);
-				TransformedKey.LeftCrop = TransformsD.Linear(time, (float)endKey.LeftCrop, (float)nextKey.LeftCrop);
-				TransformedKey.BottomCrop = TransformsD.Linear(time, (float)endKey.BottomCrop, (float)nextKey.BottomCrop);
-				TransformedKey.RightCrop = TransformsD.Linear(time, (float)endKey.RightCrop, (float)nextKey.RightCrop);
-				TransformedKey.AspectRatioOffset = TransformsD.Linear(time, (float)endKey.AspectRatioOffset, (float)nextKey.AspectRatioOffset);
+				TransformedKey.TopCrop = TransformsD.Linear(time, endKey.TopCrop, nextKey.TopCrop);
+				TransformedKey.LeftCrop = TransformsD.Linear(time, endKey.LeftCrop, nextKey.LeftCrop);
+				TransformedKey.BottomCrop = TransformsD.Linear(time, endKey.BottomCrop, nextKey.BottomCrop);
+				TransformedKey.RightCrop = TransformsD.Linear(time, endKey.RightCrop, nextKey.RightCrop);
+				TransformedKey.AspectRatioOffset = TransformsD.Linear(time, endKey.AspectRatioOffset, nextKey.AspectRatioOffset);
 			}
 			else
 			{
@@ -93,11 +93,11 @@ namespace FenvoRix
 				TransformedKey.ShadowVOffset = (int)TransformsD.Linear(time, endKey.ShadowVOffset, nextKey.ShadowVOffset);
 				TransformedKey.ShadowHSize = (int)TransformsD.Linear(time, endKey.ShadowHSize, nextKey.ShadowHSize);
 				TransformedKey.ShadowVSize = (int)TransformsD.Linear(time, endKey.ShadowVSize, nextKey.ShadowVSize);
-				TransformedKey.TopCrop = TransformsD.Linear(time, (float)endKey.TopCrop, (float)nextKey.TopCrop);
-				TransformedKey.LeftCrop = TransformsD.Linear(time, (float)endKey.LeftCrop, (float)nextKey.LeftCrop);
-				TransformedKey.BottomCrop = TransformsD.Linear(time, (float)endKey.BottomCrop, (float)nextKey.BottomCrop);
-				TransformedKey.RightCrop = TransformsD.Linear(time, (float)endKey.RightCrop, (float)nextKey.RightCrop);
-				TransformedKey.AspectRatioOffset = TransformsD.Linear(time, (float)endKey.AspectRatioOffset, (float)nextKey.AspectRatioOffset);
+				TransformedKey.TopCrop = TransformsD.Linear(time, endKey.TopCrop, nextKey.TopCrop);
+				TransformedKey.LeftCrop = TransformsD.Linear(time, endKey.LeftCrop, nextKey.LeftCrop);
+				TransformedKey.BottomCrop = TransformsD.Linear(time, endKey.BottomCrop, nextKey.BottomCrop);
+				TransformedKey.RightCrop = TransformsD.Linear(time, endKey.RightCrop, nextKey.RightCrop);
+				TransformedKey.AspectRatioOffset = TransformsD.Linear(time, endKey.AspectRatioOffset, nextKey.AspectRatioOffset);
 			}
 			// Clone offset is worked out first because some of its cases read kf.HSize and
 			// kf.HPos, which were interpolated above.

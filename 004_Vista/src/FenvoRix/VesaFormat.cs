@@ -325,7 +325,7 @@ namespace FenvoRix
             float rb_v_fporch = 3f;
             float h_sync_percentage = 8f;
 
-            float aspect_ratio = (float)HActive / (float)VActive;
+            float aspect_ratio = HActive / (float)VActive;
 
             float vsync_rnd = findVSyncWidth(aspect_ratio);
             float vsync_rnd_int = (float)Math.Truncate(vsync_rnd);
@@ -344,7 +344,7 @@ namespace FenvoRix
             int hpixels_rnd = HActive;
             // Truncating 8.4999 gives a cell of 8, so the active width is rounded down to a
             // multiple of 8. HActive 1366 is timed as 1360, while HActive itself stays 1366.
-            int hpixels_int_rnd = (int)((float)hpixels_rnd / (float)cell_gran_rnd_int) * cell_gran_rnd_int;
+            int hpixels_int_rnd = (int)(hpixels_rnd / (float)cell_gran_rnd_int) * cell_gran_rnd_int;
             float left_margin = 0.0f;
             float right_margin = 0.0f;
             float top_margin = 0.0f;
@@ -483,7 +483,7 @@ namespace FenvoRix
             config.SyncType = InputSyncType.AutoDetect;
             config.VActive = VActive;
             config.VTotal = VTotal;
-            config.AspectRatio = (float)HActive / (float)VActive;
+            config.AspectRatio = HActive / (float)VActive;
         }
         public OutputConfigBase ToOutputConfig()
         {

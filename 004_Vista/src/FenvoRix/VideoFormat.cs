@@ -656,7 +656,7 @@ namespace FenvoRix
                 format.Colorspace = ColorSpace.RGB;
                 format.Interlaced = false;
                 format.DIStd = -1;
-                format.AspectRatio = (float)hActive/(float)vActive;
+                format.AspectRatio = hActive / (float)vActive;
             }
             return InputConfigFromFormat(format);
         }

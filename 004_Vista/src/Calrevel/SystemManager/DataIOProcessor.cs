@@ -216,8 +216,8 @@ namespace Vista.SystemManager
                 {
                     // Alpha layout: the first word holds B in the low byte and G in the high byte,
                     // the second holds R and A.
-                    pkt.SetData(index++, (ushort)((uint)c.B | ((uint)c.G << 8)));
-                    pkt.SetData(index++, (ushort)((uint)c.R | ((uint)c.A << 8)));
+                    pkt.SetData(index++, (ushort)(c.B | ((uint)c.G << 8)));
+                    pkt.SetData(index++, (ushort)(c.R | ((uint)c.A << 8)));
                 }
                 else
                 {
@@ -421,7 +421,7 @@ namespace Vista.SystemManager
                     progressString = string.Format("Capturing page {0} of {1}: {2}", i + 1, totalPages, Path.GetFileName(imageFileName));
                     // Striping progress runs from 50 up to just under 100. For example, page 2 of
                     // 4 shows 75.
-                    percentComplete = (byte)((float)50 + (((float)i / (float)totalPages) * 50));
+                    percentComplete = (byte)(50 + ((i / (float)totalPages) * 50));
 
                     // SET THE STILL SERVER TO THE PROPER BUFFER TO DISPLAY FOR STRIPING
                     if (stillManager.SetStripePage(i) == false)
@@ -702,7 +702,7 @@ namespace Vista.SystemManager
                         break;
                     }
 
-                    percentComplete = (byte)Math.Round(((float)i / (float)imageHeight) * 100);
+                    percentComplete = (byte)Math.Round((i / (float)imageHeight) * 100);
                     int currentColumn = 0;
 
                     // LOOP FOR THE NUMBER OF TRANSFER PACKETS NEEDED FOR THIS ROW
@@ -896,7 +896,7 @@ namespace Vista.SystemManager
             // MAINTAIN ASPECT RATIO
             if (maintainAR)
             {
-                float curAR = (float)sourceWidth / (float)sourceHeight;
+                float curAR = sourceWidth / (float)sourceHeight;
                 newWidth = maxWidth;
                 // Truncation by the int cast can make a dimension zero for very narrow or very
                 // flat sources.
@@ -1057,7 +1057,7 @@ namespace Vista.SystemManager
                     lsb = buffer[bufferIndex++];
                     msb = buffer[bufferIndex++];
 
-                    pkt.SetData(index++, (ushort)((uint)lsb | ((uint)msb << 8)));
+                    pkt.SetData(index++, (ushort)(lsb | ((uint)msb << 8)));
                 }
 
                 pkt.NumOfWords = (ushort)index;
@@ -1166,7 +1166,7 @@ namespace Vista.SystemManager
             {
                 if (fatalErrors > ERROR_LIMIT) break;
 
-                percentComplete = (byte)(((float)i / (float)result.Height) * 100);
+                percentComplete = (byte)((i / (float)result.Height) * 100);
                 int currentPixel = 0;
                 for (int j = 0; j < packetsPerImageRow; j++)
                 {
@@ -1316,7 +1316,7 @@ namespace Vista.SystemManager
                 lsb = data[bufferIndex++];
                 msb = data[bufferIndex++];
 
-                pkt.SetData(index++, (ushort)((uint)lsb | ((uint)msb << 8)));
+                pkt.SetData(index++, (ushort)(lsb | ((uint)msb << 8)));
             }
 
             pkt.NumOfWords = (ushort)index;
@@ -1496,9 +1496,9 @@ namespace Vista.SystemManager
                     else
                     {
                         if ((i % 2) == 0)
-                            testPixels.Add(new Pixel8Bit((byte)(255), (byte)(255), (byte)(255), 255));
+                            testPixels.Add(new Pixel8Bit(255, 255, 255, 255));
                         else
-                            testPixels.Add(new Pixel8Bit((byte)(0), (byte)(0), (byte)(0), 255));
+                            testPixels.Add(new Pixel8Bit(0, 0, 0, 255));
                     }
                 }
             }
@@ -1517,9 +1517,9 @@ namespace Vista.SystemManager
                     else
                     {
                         if ((i % 2) == 0)
-                            testPixels.Add(new Pixel10Bit((byte)(255), (byte)(255), (byte)(255)));
+                            testPixels.Add(new Pixel10Bit(255, 255, 255));
                         else
-                            testPixels.Add(new Pixel10Bit((byte)(0), (byte)(0), (byte)(0)));
+                            testPixels.Add(new Pixel10Bit(0, 0, 0));
                     }
                 }
             }
@@ -1563,8 +1563,8 @@ namespace Vista.SystemManager
                                             " PortID: " + channel.PortID +
                                             " Page: " + page +
                                             " at Row:" + row +
-                                            " Col:" + i + "(Expected: 0x" + Convert.ToString((Int64)expected, 16) +
-                                            " Read: 0x" + Convert.ToString((Int64)read, 16) + ")", TracingLevel.Error);
+                                            " Col:" + i + "(Expected: 0x" + Convert.ToString(expected, 16) +
+                                            " Read: 0x" + Convert.ToString(read, 16) + ")", TracingLevel.Error);
                         usb.ClearInPackets();
                         noErrors = false;
                         error++;
@@ -1724,7 +1724,7 @@ namespace Vista.SystemManager
             FBTestType type = FBTestType.OnOff;
             for (int j = 0; j < height; j++)
             {
-                percentComplete = (byte)(((float)j / (float)height) * 100);
+                percentComplete = (byte)((j / (float)height) * 100);
                 progressString = "Creating Reference Bitmap";
                 if (type == FBTestType.OnOff)
                 {
@@ -1809,7 +1809,7 @@ namespace Vista.SystemManager
 
                     for (int j = 0; j < Bitmap1.Height; j++)
                     {
-                        percentComplete = (byte)(((float)j / (float)Bitmap1.Height) * 100);
+                        percentComplete = (byte)((j / (float)Bitmap1.Height) * 100);
                         progressString = "Comparing Bitmaps (Tolerance " + colorTolerance + ")";
                         for (int i = 0; i < Bitmap1.Width; i++)
                         {
@@ -1842,7 +1842,7 @@ namespace Vista.SystemManager
 
                     int totalErrors = redErrors + greenErrors + blueErrors;
                     // For example, 300 errors out of 30000 comparisons reads 1%.
-                    float percentErrors = ((float)totalErrors / (float)total) * 100;
+                    float percentErrors = (totalErrors / (float)total) * 100;
                     message += "Total Errors: " + totalErrors + "  (" + Math.Round((double)percentErrors, 1) + "%)";
                 }
             }
@@ -1979,7 +1979,7 @@ namespace Vista.SystemManager
             {
                 if (fatalErrors > ERROR_LIMIT) break;
 
-                percentComplete = (byte)(((float)i / (float)imageData.Height) * 100);
+                percentComplete = (byte)((i / (float)imageData.Height) * 100);
                 int currentPixel = 0;
                 for (int j = 0; j < packetsPerImageRow; j++)
                 {
@@ -2112,7 +2112,7 @@ namespace Vista.SystemManager
             {
                 // CREATE BITMAP
                 // THIS IS THE X20 WIDTH WHERE IT SHOULD BE HEIGHT
-                int height = (int)Math.Round((float)256 * input.InputConfig.AspectRatio);
+                int height = (int)Math.Round(256 * input.InputConfig.AspectRatio);
 
                 using (Bitmap black = new Bitmap(height, 256))
                 {
@@ -2141,7 +2141,7 @@ namespace Vista.SystemManager
                     // the read and delete the partial file.
                     while (i < packetCount && failures < failureLimit)
                     {
-                        percentComplete = (byte)((float)i / (float)packetCount * 100.0f);
+                        percentComplete = (byte)(i / (float)packetCount * 100.0f);
                         int sizeToRead = 480;
                         if (i == packetCount - 1)
                         {
@@ -2158,7 +2158,7 @@ namespace Vista.SystemManager
                         packet.StartColAddr = (ushort)i;
                         // An odd tail byte count is rounded up to whole words, but only sizeToRead
                         // bytes are written to the file.
-                        packet.NumOfWords = (ushort)Math.Ceiling((float)sizeToRead / 2f);
+                        packet.NumOfWords = (ushort)Math.Ceiling(sizeToRead / 2f);
 
                         polls = input.ReadDataIOPacket(packet, Settings.ReadImageDelayBeforePoll, Settings.ReadImageDelayBetweenPolls, Settings.ReadImagePollCount);
                         if (polls < 0)
@@ -2534,7 +2534,7 @@ namespace Vista.SystemManager
 
                     if (bits8)
                     {
-                        Pixel8Bit pixel = new Pixel8Bit(word | (uint)0xFF000000);
+                        Pixel8Bit pixel = new Pixel8Bit(word | 0xFF000000);
 
                         responsePixels.Add(pixel);
                     }
@@ -2658,7 +2658,7 @@ namespace Vista.SystemManager
                                             int page, int rows, int vstart, int height, int width)
         {
             // Full-scale 1023 against 0 gives the largest contrast between stripes.
-            Pixel10Bit bright = new Pixel10Bit((ushort)1023, (ushort)1023, (ushort)1023);
+            Pixel10Bit bright = new Pixel10Bit(1023, 1023, 1023);
             Pixel10Bit dark = new Pixel10Bit(0u);
             
             output.SetFrameBuffer(page, true, false);
@@ -3087,7 +3087,7 @@ namespace Vista.SystemManager
                 }
                 else if (j < edge.BlcRampEnd)
                 {
-                    ratio = (float)(j - edge.BlcRampStart) / (float)size;
+                    ratio = (j - edge.BlcRampStart) / (float)size;
                     value = (float)Transforms.Velocity(ratio, edge.BlcRampRound1, edge.BlcRampRound2, 0, maxValue, size);
 
                     table[j] = (ushort)Math.Round(value);

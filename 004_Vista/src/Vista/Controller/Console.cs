@@ -445,11 +445,11 @@ namespace Vista.Controller
                 {
                     // control runs 0–15, one bit per button, and the update methods test the same
                     // bits.
-                    seg.Pressed |= (ushort)((ushort)1 << control);
+                    seg.Pressed |= (ushort)(1 << control);
                 }
                 else
                 {
-                    seg.Pressed &= (ushort)~((ushort)1 << control);
+                    seg.Pressed &= (ushort)~(1 << control);
                 }
 
                 if (this.ConfigMode)
@@ -506,11 +506,11 @@ namespace Vista.Controller
             {
                 if (pressed)
                 {
-                    seg.Pressed |= (ushort)((ushort)1 << control);
+                    seg.Pressed |= (ushort)(1 << control);
                 }
                 else
                 {
-                    seg.Pressed &= (ushort)~((ushort)1 << control);
+                    seg.Pressed &= (ushort)~(1 << control);
                 }
 
                 if (seg.PortID == DELEGATION_KEYPAD_PORT)
@@ -562,15 +562,15 @@ namespace Vista.Controller
                     {
                         // Positions move 1/1000 per step, so 5 steps add 0.005. They are not
                         // clamped.
-                        layer.KeyFrame.HPos += (float)(iVal / 1000.0f);
+                        layer.KeyFrame.HPos += iVal / 1000.0f;
                     }
                     else if (control == 226)
                     {
-                        layer.KeyFrame.VPos += (float)(iVal / 1000.0f);
+                        layer.KeyFrame.VPos += iVal / 1000.0f;
                     }
                     else if (control == 227)
                     {
-                        layer.KeyFrame.AspectRatioOffset += (float)(iVal / 1000.0f);
+                        layer.KeyFrame.AspectRatioOffset += iVal / 1000.0f;
                     }
 
                     // Applied after every control, including one outside 224–227, which leaves the
@@ -3338,11 +3338,11 @@ namespace Vista.Controller
                 {
                     // The shift is on int, so the bits are distinct only for 0–31, which means
                     // banks 0–3.
-                    this.LayersPressed = (uint)this.LayersPressed | (uint)(1 << actualId);
+                    this.LayersPressed = LayersPressed | (uint)(1 << actualId);
                 }
                 else
                 {
-                    this.LayersPressed = (uint)this.LayersPressed & (uint)~(1 << actualId);
+                    this.LayersPressed = LayersPressed & (uint)~(1 << actualId);
                 }
             }
             else
@@ -4610,7 +4610,7 @@ namespace Vista.Controller
                         }
                         else
                         {
-                            seg.ModesA |= (UInt32)(1 << 0);
+                            seg.ModesA |= 1 << 0;
                         }
                     }
                 }

@@ -69,8 +69,8 @@ namespace Vista.Controller
 			{
 				if(pvwbus == LayerBus.PVW)
 				{
-					sys.LiveShowLayer(MixerBus.Program, pvwLayer.LayerID, pgmSrcID, (KeyFrame)pvwLayer.KeyFrame);
-					sys.LiveShowLayer(MixerBus.Program, pgmLayer.LayerID, prvSrcID, (KeyFrame)pgmLayer.KeyFrame);
+					sys.LiveShowLayer(MixerBus.Program, pvwLayer.LayerID, pgmSrcID, pvwLayer.KeyFrame);
+					sys.LiveShowLayer(MixerBus.Program, pgmLayer.LayerID, prvSrcID, pgmLayer.KeyFrame);
 				}
 				else if(pvwbus == LayerBus.PGM)
 				{
@@ -87,7 +87,7 @@ namespace Vista.Controller
 				KeyFrame pgmKeyFrame = pgmLayer.KeyFrame.Clone() as KeyFrame;
 
 				sys.LiveShowLayer(MixerBus.Program, pgmLayer.LayerID, prvSrcID, pgmKeyFrame);
-				sys.LiveShowLayer(MixerBus.Program, pvwLayer.LayerID, pgmSrcID, (KeyFrame)pvwLayer.KeyFrame);
+				sys.LiveShowLayer(MixerBus.Program, pvwLayer.LayerID, pgmSrcID, pvwLayer.KeyFrame);
 
 				// The program layer is forced fully opaque, so a cut never leaves it part-way
 				// through a fade.
@@ -343,7 +343,7 @@ namespace Vista.Controller
 				// nothing; the duration entry stays until the next thru-black on this layer.
 				twoStageMixes.Remove(pgmLayer.LayerID);
 
-				LayerBase pvwLayer = (LayerBase)sysMgr.GetLayer(pvwID);
+				LayerBase pvwLayer = sysMgr.GetLayer(pvwID);
 				if(pvwLayer != null)
 				{
 					PixelSpace pixelSpace = sysMgr.PreviewPixelSpaces.GetPreviewPixelSpace(pgmLayer.PixelSpace.ID);

@@ -67,8 +67,8 @@ namespace Vista.Drawing
         public void SetBoundingRectangle(int hos, int vos, int hsize, int vsize, int destHStart, int destVStart, int destWidth, int destHeight)
         {
             //always leave 4 pixels around image//
-            float scale1 = ((float)destWidth - 8F) / (float)hsize;
-            float scale2 = ((float)destHeight - 8F) / (float)vsize;
+            float scale1 = (destWidth - 8F) / hsize;
+            float scale2 = (destHeight - 8F) / vsize;
 
             // Taking the smaller factor keeps the aspect ratio and keeps both axes inside the
             // area.
@@ -87,8 +87,8 @@ namespace Vista.Drawing
             vivoffset = -vos;
             // Centring uses the full destination size, not the size less 8, so the leftover space
             // is split evenly on both sides.
-            hoffset = ((destWidth - (int)((float)hsize * this.scale)) / 2) + destHStart;
-            voffset = ((destHeight - (int)((float)vsize * this.scale)) / 2) + destVStart;
+            hoffset = ((destWidth - (int)(hsize * this.scale)) / 2) + destHStart;
+            voffset = ((destHeight - (int)(vsize * this.scale)) / 2) + destVStart;
         }
 
         public void DrawBoundingRectangle(Graphics g, System.Drawing.Rectangle src, System.Drawing.Rectangle dest, Color color, int lineWidth)
@@ -126,11 +126,11 @@ namespace Vista.Drawing
                 if (fillColor != Color.Empty)
                     fillBrush = new SolidBrush(fillColor);
 
-                using (Pen pen = new Pen(lineColor, (float)linewidth))
+                using (Pen pen = new Pen(lineColor, linewidth))
                 {
                     // Each start is truncated to a whole pixel before the offset is added.
-                    int vstart = (int)((float)(vpos + vivoffset) * this.scale) + this.voffset;
-                    int hstart = (int)((float)(hpos + vihoffset) * this.scale) + this.hoffset;
+                    int vstart = (int)((vpos + vivoffset) * this.scale) + this.voffset;
+                    int hstart = (int)((hpos + vihoffset) * this.scale) + this.hoffset;
 
                     if (fillBrush != null)
                         g.FillRectangle(fillBrush, hstart, vstart, hsize * this.scale, vsize * this.scale);
@@ -152,7 +152,7 @@ namespace Vista.Drawing
         /// </summary>
         public void DrawBezier(Graphics g, Color color, int linewidth, float c1, float c2, bool invertV, bool invertH, int destWidth, int destHeight)
         {
-            using (Pen p = new Pen(color, (float)linewidth))
+            using (Pen p = new Pen(color, linewidth))
             {
                 // Integer division, so a width of 203 gives start 40 and points at 40, 80, 120 and
                 // 160.
@@ -171,15 +171,15 @@ namespace Vista.Drawing
                 if (invertV == true)
                 {
                     c1_y = destHeight;
-                    c2_y = destHeight - (int)((float)c1 * (float)destHeight);
-                    c3_y = destHeight - (int)((float)c2 * (float)destHeight);
+                    c2_y = destHeight - (int)((float)c1 * destHeight);
+                    c3_y = destHeight - (int)((float)c2 * destHeight);
                     c4_y = 0;
                 }
                 else
                 {
                     c4_y = destHeight;
-                    c3_y = destHeight - (int)((float)c1 * (float)destHeight);
-                    c2_y = destHeight - (int)((float)c2 * (float)destHeight);
+                    c3_y = destHeight - (int)((float)c1 * destHeight);
+                    c2_y = destHeight - (int)((float)c2 * destHeight);
                     c1_y = 0;
                 }
                 if (invertH == true)

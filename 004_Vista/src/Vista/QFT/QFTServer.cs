@@ -208,7 +208,7 @@ namespace Vista.QFT
 			TcpClient TcpClt = (TcpClient)State;
 
 			// Input/Output Client Stream
-			NetworkStream networkStream = TcpClt.GetStream() as NetworkStream;
+			NetworkStream networkStream = TcpClt.GetStream();
 			try
 			{
 				// Keep connection open until client sends command to shutdown
@@ -434,7 +434,7 @@ namespace Vista.QFT
 							networkStream.Write(cre9_buffer, 0, cre9_buffer.Length);
 							break;
 						case "CREA":	// Directory.Exists of root QFT Directory
-							networkStream.WriteByte((byte)1);
+							networkStream.WriteByte(1);
 							
 							break;
 						case "CREB":	// Directory.Exists
@@ -502,11 +502,11 @@ namespace Vista.QFT
 							networkStream.WriteByte(writeTimeSuccessful ? (byte)1 : (byte)0);
 							break;
 						case "CREF":	// Close the connection
-							networkStream.WriteByte((byte)1);
+							networkStream.WriteByte(1);
 							return;
 						case "CREG":	// Decompress files received from now on
 							decompress = true;
-							networkStream.WriteByte((byte)1);
+							networkStream.WriteByte(1);
 							break;
 						case "CREI":	//upload file, binary file size
 							TraceQueue.Trace(string.Format("Processing storage request from {0} requesting {1}", RemoteIPFromSocket(TcpClt), FileName),

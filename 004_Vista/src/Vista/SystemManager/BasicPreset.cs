@@ -190,7 +190,7 @@ namespace Vista.SystemManager
                 LayerBase l = sys.HAL.Layers[e.LayerID];
                 // Layers whose ID is 64 or higher wrap in the shift, so they test against a lower
                 // bit.
-                if (l != null && !l.IsBackground && ((ulong)mask & (1ul << l.LayerID)) != 0) // Only bother if the layer is a foreground layer and masked for application
+                if (l != null && !l.IsBackground && (mask & (1ul << l.LayerID)) != 0) // Only bother if the layer is a foreground layer and masked for application
                 {
                     l.ClearTransparencyHandlers(); // Preset applications is always a complete takeover.
 

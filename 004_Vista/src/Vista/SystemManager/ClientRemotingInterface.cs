@@ -372,7 +372,7 @@ namespace Vista.SystemManager
                     {                       
                         IPEndPoint server   = (IPEndPoint)state.RemoteEP;
                         ServerEventTypes evt= (ServerEventTypes)(ushort)(state.buffer[UDP_PING_TIMEOUT]
-                                                    | (((ushort)state.buffer[11])<<8));
+                                                    | (state.buffer[11] << 8));
 
                         string serverAddress=server.Address.ToString();
 
@@ -700,7 +700,7 @@ namespace Vista.SystemManager
                     if(remsys.sys == Remote)
                     {
                         ushort data   = (ushort)( state.buffer[12] 
-                                            | (((ushort)state.buffer[13]) << 8) );
+                                            | (state.buffer[13] << 8) );
                         
                         remsys.Event = Event;
                         remsys.Data = data;
@@ -726,15 +726,15 @@ namespace Vista.SystemManager
                         {
                             DataTypes dataType  = DataTypes.None;                            
                             dataType            |= (DataTypes)state.buffer[12];
-                            dataType            |= (DataTypes)( ((int)state.buffer[13]) << 8);
-                            dataType            |= (DataTypes)( ((int)state.buffer[14]) << 16);
-                            dataType            |= (DataTypes)( ((int)state.buffer[15]) << 24);
+                            dataType            |= (DataTypes)(state.buffer[13] << 8);
+                            dataType            |= (DataTypes)(state.buffer[14] << 16);
+                            dataType            |= (DataTypes)(state.buffer[15] << 24);
 
                             int index = 0;
                             index  |= state.buffer[16];
-                            index  |= (( (int)state.buffer[17] ) << 8);
-                            index  |= (( (int)state.buffer[18] ) << 16);
-                            index  |= (( (int)state.buffer[19] ) << 24);
+                            index  |= (state.buffer[17] << 8);
+                            index  |= (state.buffer[18] << 16);
+                            index  |= (state.buffer[19] << 24);
 
                             DataObjectChangedEventArgs e    = new DataObjectChangedEventArgs(dataType, index);
                             this.ServerDataObjectChangedEvent(this, e);
@@ -807,8 +807,8 @@ namespace Vista.SystemManager
                         {
                             remsys.LastPing = System.DateTime.Now;
 
-                            int index       = (int)state.buffer[12] | (int)((int)state.buffer[13] << 8);
-                            int state_num   = (int)state.buffer[14] | (int)((int)state.buffer[15] << 8);
+                            int index       = state.buffer[12] | state.buffer[13] << 8;
+                            int state_num   = state.buffer[14] | state.buffer[15] << 8;
 
                             bool recursive  = !(state.buffer[16] == 0);
                             ScriptExecutionHandler eh = this.ServerUDPScriptEvent;
@@ -840,8 +840,8 @@ namespace Vista.SystemManager
                     int index = 12;
 
                     FileChangeType changeType   = (FileChangeType)state.buffer[index++];
-                    int fileLength              = (int)state.buffer[index++];
-                    int folderLength            = (int)state.buffer[index++];
+                    int fileLength              = state.buffer[index++];
+                    int folderLength            = state.buffer[index++];
 
                     StringBuilder fileBuilder   = new StringBuilder(fileLength);
                     int i;

@@ -43,20 +43,20 @@ namespace Vista.SystemManager
             }
             set
             {
-                List[index] = (object)value;
+                List[index] = value;
             }
         }
         public virtual int IndexOf(CommandKey item)
         {
-            return List.IndexOf(((object)(item)));
+            return List.IndexOf(item);
         }
         public virtual int Add(CommandKey item)
         {
-            return List.Add(((object)(item)));
+            return List.Add(item);
         }
         public virtual void Remove(CommandKey item)
         {
-            List.Remove(((object)(item)));
+            List.Remove(item);
         }
         /// <summary>
         /// The target array must have room from index onward for Count entries.
@@ -72,19 +72,19 @@ namespace Vista.SystemManager
         /// </summary>
         public virtual void AddRange(CommandKeyCollection collection)
         {
-            InnerList.AddRange(((ICollection)(collection)));
+            InnerList.AddRange(collection);
         }
         public virtual void AddRange(CommandKey[] collection)
         {
-            InnerList.AddRange(((ICollection)(collection)));
+            InnerList.AddRange(collection);
         }
         public virtual bool Contains(CommandKey item)
         {
-            return List.Contains(((object)(item)));
+            return List.Contains(item);
         }
         public virtual void Insert(int index, CommandKey item)
         {
-            List.Insert(index, ((object)(item)));
+            List.Insert(index, item);
         }
     }
 }

@@ -75,7 +75,7 @@ namespace Vista.SystemManager
 		/// </summary>
 		public override object Clone()
 		{
-			return (object)this.MemberwiseClone();
+			return this.MemberwiseClone();
 		}
 
 	}

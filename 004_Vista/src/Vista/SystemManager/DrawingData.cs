@@ -1268,8 +1268,8 @@ namespace Vista.SystemManager
 
 
             //calculate data size
-            int dataSize = (int)Stream[index++];
-            dataSize += (int)Stream[index++] << 8;
+            int dataSize = Stream[index++];
+            dataSize += Stream[index++] << 8;
 
             //compression
             bool compressed = ((char)committedType == 'C');
@@ -1638,7 +1638,7 @@ namespace Vista.SystemManager
                 {
                     if (rm.Inputs >= 255)
                     {
-                        rm.Crosspoints[j] = (int)this.getShort(Stream, ref index);
+                        rm.Crosspoints[j] = this.getShort(Stream, ref index);
                     }
                     else
                     {
@@ -1727,7 +1727,7 @@ namespace Vista.SystemManager
                 outputModule.ScaledSource = this.getRectangle(Stream, ref index);
                 outputModule.ScaledDest = this.getRectangle(Stream, ref index);
 
-                int fullCount = (int)Stream[index++];
+                int fullCount = Stream[index++];
                 for (int j = 0; j < fullCount; j++)
                 {
                     outputModule.Rectangles.Add(this.getRectangle(Stream, ref index));
@@ -1991,7 +1991,7 @@ namespace Vista.SystemManager
                     this.txBuffer[index++] = (byte)(program & 255);
                     this.txBuffer[index++] = (byte)((program >> 8) & 255);
                     //extra
-                    short extra = (short)this.StereoPixelSpaceIDs[(int)program];
+                    short extra = (short)this.StereoPixelSpaceIDs[program];
                     this.txBuffer[index++] = (byte)(extra & 255);
                     this.txBuffer[index++] = (byte)((extra >> 8) & 255);
                 }
@@ -2314,8 +2314,8 @@ namespace Vista.SystemManager
                     foreach (RouterPatch patch in rm.Patch.Values)
                     {
                         this.txBuffer[index++] = (byte)(patch.RouterOutput);
-                        if (patch.DownstreamRouterID == -1) this.txBuffer[index++] = (byte)255;
-                        else if (patch.DownstreamRouterID == -2) this.txBuffer[index++] = (byte)254;
+                        if (patch.DownstreamRouterID == -1) this.txBuffer[index++] = 255;
+                        else if (patch.DownstreamRouterID == -2) this.txBuffer[index++] = 254;
                         else this.txBuffer[index++] = (byte)(patch.DownstreamRouterID);
                         this.txBuffer[index++] = (byte)(patch.DownstreamRouterInput);
                     }

@@ -190,15 +190,15 @@ namespace Vista.SystemManager
             }
             for (int i = 0; i < KeyFrames.Count; i++)
             {
-                if (!Equals(((SortedList)KeyFrames).GetKey(i), ((SortedList)e.KeyFrames).GetKey(i)) ||
-                    !Equals(((SortedList)KeyFrames).GetByIndex(i), ((SortedList)e.KeyFrames).GetByIndex(i)))
+                if (!Equals(KeyFrames.GetKey(i), e.KeyFrames.GetKey(i)) ||
+                    !Equals(KeyFrames.GetByIndex(i), e.KeyFrames.GetByIndex(i)))
                 {
                     return false;
                 }
             }
             for (int i = 0; i < Sources.Count; i++)
             {
-                if (!Equals(((SortedList)Sources).GetKey(i), ((SortedList)e.Sources).GetKey(i)) ||
+                if (!Equals(Sources.GetKey(i), e.Sources.GetKey(i)) ||
                     Sources.GetByIndex(i) != e.Sources.GetByIndex(i))
                 {
                     return false;
@@ -273,13 +273,13 @@ namespace Vista.SystemManager
                 int index = layer - StartLayer;
                 return KeyFrames.ContainsKey(index) ? index : -1;
             }
-            return getDrivingIndex((SortedList)KeyFrames, cue - StartCue + 1);
+            return getDrivingIndex(KeyFrames, cue - StartCue + 1);
         }
 
         /// <summary>The key frame in force at the cue offset, null when there is none.</summary>
         public KeyFrame GetDrivingKeyFrameAtCueOffset(int cueOffset)
         {
-            int index = getDrivingIndex((SortedList)KeyFrames, cueOffset);
+            int index = getDrivingIndex(KeyFrames, cueOffset);
             return index < 0 ? null : KeyFrames[index];
         }
 

@@ -160,7 +160,7 @@ namespace Vista.SystemManager
                     KeyFrame kf = new KeyFrame();
                     // A new key frame is given a horizontal size of 600 so the element is not
                     // zero-sized.
-                    kf.HSize = (ushort)600;
+                    kf.HSize = 600;
                     this.AddKeyFrame(0, kf);
                 }
             }

@@ -431,7 +431,7 @@ namespace Vista.SystemManager
 				Rectangle rect = layer.GetAbsoluteRectangle();
 
 				// convert the absolute position to the current pixel space
-				float absLeft = ((float) rect.Left - (float) pixelSpace.Rect.Left)/(pixelSpace.Rect.Width/2f) - 1;
+				float absLeft = (rect.Left - (float) pixelSpace.Rect.Left)/(pixelSpace.Rect.Width/2f) - 1;
 
 				//the first window is where the left edge of the rest of the windows should move to
 				if (!setDesisred)
@@ -512,7 +512,7 @@ namespace Vista.SystemManager
 				Rectangle rect = layer.GetAbsoluteRectangle();
 
 				// convert the absolute position to the current pixel space
-				float absRight = ((float) rect.Right - (float) pixelSpace.Rect.Left)/(pixelSpace.Rect.Width/2f) - 1;
+				float absRight = (rect.Right - (float) pixelSpace.Rect.Left)/(pixelSpace.Rect.Width/2f) - 1;
 
 				//the first window is where the right edge of the rest of the windows should move to
 				if (!setDesisred)
@@ -557,7 +557,7 @@ namespace Vista.SystemManager
 				Rectangle rect = layer.GetAbsoluteRectangle();
 
 				// convert the absolute position to the current pixel space
-				float absTop = ((float) rect.Top - (float) pixelSpace.Rect.Top)/(pixelSpace.Rect.Height/2f) - 1;
+				float absTop = (rect.Top - (float) pixelSpace.Rect.Top)/(pixelSpace.Rect.Height/2f) - 1;
 
 				//the first window is where the top edge of the rest of the windows should move to
 				if (!setDesisred)
@@ -633,7 +633,7 @@ namespace Vista.SystemManager
 				Rectangle rect = layer.GetAbsoluteRectangle();
 
 				// convert the absolute position to the current pixel space
-				float absBottom = ((float) rect.Bottom - (float) pixelSpace.Rect.Top)/(pixelSpace.Rect.Height/2f) - 1;
+				float absBottom = (rect.Bottom - (float) pixelSpace.Rect.Top)/(pixelSpace.Rect.Height/2f) - 1;
 
 				//the first window is where the bottom edge of the rest of the windows should move to
 				if (!setDesisred)
@@ -675,10 +675,10 @@ namespace Vista.SystemManager
 
 				// winRight is really the pixel-space center. Dividing by the half width maps the
 				// new center into relative units.
-				int winRight = (int) ((float) (pixelSpaceRect.Width/2f) + (float) pixelSpaceRect.Left);
+				int winRight = (int) ((float) (pixelSpaceRect.Width/2f) + pixelSpaceRect.Left);
 				// The new center is the right edge minus half the window width.
-				int newWinRight = (int) ((float) (layerRect.Width/2f) + (float) (pixelSpaceRect.Right - layerRect.Width));
-				keyFrame.HPos = (float) ((float) (newWinRight - winRight)/(float) (winRight - pixelSpaceRect.Left));
+				int newWinRight = (int) ((float) (layerRect.Width/2f) + (pixelSpaceRect.Right - layerRect.Width));
+				keyFrame.HPos = (newWinRight - winRight) / (float)(winRight - pixelSpaceRect.Left);
 
 				newFrames.Add(layerID, keyFrame);
 			}
@@ -705,9 +705,9 @@ namespace Vista.SystemManager
 				Rectangle layerRect = layer.GetAbsoluteRectangle();
 				Rectangle pixelSpaceRect = layer.PixelSpace.Rect;
 
-				int winRight = (int) ((float) (pixelSpaceRect.Width/2f) + (float) pixelSpaceRect.Left);
+				int winRight = (int) ((float) (pixelSpaceRect.Width/2f) + pixelSpaceRect.Left);
 				int newWinLeft = (int) (layerRect.Width/2f) + pixelSpaceRect.Left;
-				keyFrame.HPos = (float) ((float) (newWinLeft - winRight)/(float) (winRight - pixelSpaceRect.Left));
+				keyFrame.HPos = (newWinLeft - winRight) / (float)(winRight - pixelSpaceRect.Left);
 
 				newFrames.Add(layerID, keyFrame);
 			}
@@ -738,7 +738,7 @@ namespace Vista.SystemManager
 				// maps to h/H - 1.
 				float winTop = (pixelSpaceRect.Height/2f);
 				float newWinTop = (float) (layerRect.Height/2f);
-				keyFrame.VPos = (float) ((newWinTop)/winTop - 1);
+				keyFrame.VPos = (newWinTop) / winTop - 1;
 
 				newFrames.Add(layerID, keyFrame);
 			}
@@ -765,10 +765,10 @@ namespace Vista.SystemManager
 				Rectangle layerRect = layer.GetAbsoluteRectangle();
 				Rectangle pixelSpaceRect = layer.PixelSpace.Rect;
 
-				int winTop = (int) ((float) (pixelSpaceRect.Height/2f) + (float) pixelSpaceRect.Top);
+				int winTop = (int) ((float) (pixelSpaceRect.Height/2f) + pixelSpaceRect.Top);
 				// The new center sits half a window height above the pixel-space bottom.
-				int newWinTop = (int) (float) ((float) (layerRect.Height/2f) + (float) (pixelSpaceRect.Bottom - layerRect.Height));
-				keyFrame.VPos = (float) ((float) (newWinTop - winTop)/(float) (winTop - pixelSpaceRect.Top));
+				int newWinTop = (int) (float) ((float) (layerRect.Height/2f) + (pixelSpaceRect.Bottom - layerRect.Height));
+				keyFrame.VPos = (newWinTop - winTop) / (float)(winTop - pixelSpaceRect.Top);
 
 				newFrames.Add(layerID, keyFrame);
 			}
@@ -810,7 +810,7 @@ namespace Vista.SystemManager
 				// determine the needed hSize
 				float cropCorrection = keyFrame.LeftCrop + keyFrame.RightCrop;
 				// convert from pixels to the current pixel space
-				float conv = (float) (pixelSpaceRect.Width)/layer.PixelSpace.Scale;
+				float conv = pixelSpaceRect.Width / layer.PixelSpace.Scale;
 
 				if (cropCorrection > 0 && cropCorrection < 1)
 					keyFrame.HSize = (int) Math.Ceiling(conv/(1 - cropCorrection));
@@ -846,9 +846,9 @@ namespace Vista.SystemManager
 				keyFrame.VPos = 0;
 
 				// determine the needed to display vSize
-				float corVHSize = (float) keyFrame.HSize/(layer.AspectRatio + keyFrame.AspectRatioOffset);
+				float corVHSize = keyFrame.HSize / (layer.AspectRatio + keyFrame.AspectRatioOffset);
 				corVHSize = corVHSize*(1 - (keyFrame.TopCrop + keyFrame.BottomCrop));
-				float diff = (float) keyFrame.HSize/corVHSize;
+				float diff = keyFrame.HSize / corVHSize;
 				// convert from pixels to the current pixel space
 				keyFrame.HSize = (int) Math.Ceiling(((float) (pixelSpaceRect.Height*diff)/layer.PixelSpace.Scale)) + 1;
 
@@ -922,7 +922,7 @@ namespace Vista.SystemManager
 						// The first layer's height is HSize over its nominal aspect ratio,
 						// ignoring AspectRatioOffset. The others are widened to match that height
 						// by their own ratio.
-						desiredHSize = (float) keyFrame.HSize/layer.AspectRatio;
+						desiredHSize = keyFrame.HSize / layer.AspectRatio;
 						setDesiredHSize = true;
 					}
 					else
@@ -975,7 +975,7 @@ namespace Vista.SystemManager
 				int desiredLeft = previousRight + desiredGap;
 				int hOffset = desiredLeft - layerRect.Left;
 
-				float relativeHOffset = ((float) hOffset/(pixelSpaceRect.Width/2f));
+				float relativeHOffset = (hOffset / (pixelSpaceRect.Width/2f));
 
 				KeyFrame newFrame = new KeyFrame(layer.KeyFrame);
 				newFrame.HPos += relativeHOffset;
@@ -1082,7 +1082,7 @@ namespace Vista.SystemManager
 				Rectangle rect = layer.GetAbsoluteRectangle();
 
 				// convert the absolute position to the current pixel space
-				float absRight = ((float)rect.Right - (float)pixelSpace.Rect.Left) / (pixelSpace.Rect.Width / 2f) - 1;
+				float absRight = (rect.Right - (float)pixelSpace.Rect.Left) / (pixelSpace.Rect.Width / 2f) - 1;
 
 				//the right edge of the first window is where the left edge of the next window should move to
 				if (!setDesisred)
@@ -1243,7 +1243,7 @@ namespace Vista.SystemManager
 				Rectangle rect = layer.GetAbsoluteRectangle();
 
 				// convert the absolute position to the current pixel space
-				float absLeft = ((float)rect.Bottom - (float)pixelSpace.Rect.Top) / (pixelSpace.Rect.Height / 2f) - 1;
+				float absLeft = (rect.Bottom - (float)pixelSpace.Rect.Top) / (pixelSpace.Rect.Height / 2f) - 1;
 
 				//the bottom edge of the first window is where the top edge of the next window should move to
 				if (!setDesisred)
@@ -1661,8 +1661,8 @@ namespace Vista.SystemManager
 				Rectangle rect = layer.GetAbsoluteRectangle();
 
 				// convert the absolute position to the current pixel space
-				float absRight = ((float) rect.Right - (float) pixelSpace.Rect.Left)/(pixelSpace.Rect.Width/2f) - 1;
-				float absLeft = ((float) rect.Left - (float) pixelSpace.Rect.Left)/(pixelSpace.Rect.Width/2f) - 1;
+				float absRight = (rect.Right - (float) pixelSpace.Rect.Left)/(pixelSpace.Rect.Width/2f) - 1;
+				float absLeft = (rect.Left - (float) pixelSpace.Rect.Left)/(pixelSpace.Rect.Width/2f) - 1;
 
 				//the first window starts the bounding box
 				if (!setLeftRight)
@@ -1723,8 +1723,8 @@ namespace Vista.SystemManager
 				Rectangle rect = layer.GetAbsoluteRectangle();
 
 				// convert the absolute position to the current pixel space
-				float absBottom = ((float) rect.Bottom - (float) pixelSpace.Rect.Top)/(pixelSpace.Rect.Height/2f) - 1;
-				float absTop = ((float) rect.Top - (float) pixelSpace.Rect.Top)/(pixelSpace.Rect.Height/2f) - 1;
+				float absBottom = (rect.Bottom - (float) pixelSpace.Rect.Top)/(pixelSpace.Rect.Height/2f) - 1;
+				float absTop = (rect.Top - (float) pixelSpace.Rect.Top)/(pixelSpace.Rect.Height/2f) - 1;
 
 				//the first window starts the bounding box
 				if (!setBottomTop)
@@ -1762,7 +1762,7 @@ namespace Vista.SystemManager
 		{
 			// Converts pixels to relative units where the full span is 2. For example 96 pixels in
 			// a 1920 span gives 0.1.
-			return pixelOffset/(float) ((float) total/2f);
+			return pixelOffset/(float) (total / 2f);
 		}
 
 		/// <summary>

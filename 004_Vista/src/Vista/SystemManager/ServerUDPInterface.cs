@@ -280,7 +280,7 @@ namespace Vista.SystemManager
                     SendScriptEvent(0, 0, false);
                     break;
                 default:
-                    SendEvent(type, (ushort)0);
+                    SendEvent(type, 0);
                     break;
             }
         }

@@ -94,7 +94,7 @@ namespace Vista.SystemManager
             kf.HPos = slide.Position.X;
             kf.VPos = slide.Position.Y;
             // Calculate the aspect ratio offset.
-            float slideAR = (float)slide.Size.Width / (float)slide.Size.Height;
+            float slideAR = slide.Size.Width / (float)slide.Size.Height;
             // This stores how far the window shape is from the source shape. A 16:9 window (1.778)
             // on a 1.333 source gives 0.444.
             kf.AspectRatioOffset = slideAR - sourceAR;
@@ -207,7 +207,7 @@ namespace Vista.SystemManager
                     {
                         // The image is decoded only to read its size and is disposed at once, so
                         // the file is not kept locked.
-                        retVal = (float)img.Width / (float)img.Height;
+                        retVal = img.Width / (float)img.Height;
                     }
                 }
             }
@@ -273,7 +273,7 @@ namespace Vista.SystemManager
             float layerAR, finalWidth, incHeight;
 
             // A zero layer height would make layerAR infinite.
-            layerAR = (float)slide.LayerRect.Width / (float)slide.LayerRect.Height;
+            layerAR = slide.LayerRect.Width / (float)slide.LayerRect.Height;
 
             finalWidth = kf.HSize;
             incHeight = finalWidth / layerAR;
@@ -338,7 +338,7 @@ namespace Vista.SystemManager
 
             // Converts the layer's left edge into the -1..1 position range of the pixel space. A
             // layer at the left edge gives -1, and one at the centre gives 0.
-            float xAdj = ((float)slide.LayerRect.Left - (float)ps.Rect.Left) / (ps.Rect.Width / 2.0f) - 1;
+            float xAdj = (slide.LayerRect.Left - (float)ps.Rect.Left) / (ps.Rect.Width / 2.0f) - 1;
 
             Effect en = new Effect();
 
@@ -403,7 +403,7 @@ namespace Vista.SystemManager
             ((KeyFrame)retVal.KeyFrames[1]).HSize = (int)(newHSz * 0.75f);
 
             // Because of integer division, a duration of 1 gives a mix of 0.
-            slide.MixDuration = (int)(slide.TransitionDuration / 2);
+            slide.MixDuration = slide.TransitionDuration / 2;
 
             return retVal;
         }

@@ -805,7 +805,7 @@ namespace Vista.SystemManager
                         // The offset makes width over height hit the requested width while the
                         // height stays fixed. For example, HSize 800 over height 450 gives 1.778;
                         // with a native ratio of 1.333 the offset is 0.444.
-                        float newAspectRatio = (float)kf.HSize / (float)rect.Height;
+                        float newAspectRatio = kf.HSize / (float)rect.Height;
 
                         kf.AspectRatioOffset = newAspectRatio - frozenLayer.AspectRatio;
                     }
@@ -921,8 +921,8 @@ namespace Vista.SystemManager
                         Rectangle winRect = layer.PixelSpace.Rect;
                         // Dividing by the pixel space scale gives full-resolution window sizes, so
                         // positions are in unscaled pixels.
-                        float winWidth = (float)winRect.Width / (float)layer.PixelSpace.Scale;
-                        float winHeight = (float)winRect.Height / (float)layer.PixelSpace.Scale;
+                        float winWidth = winRect.Width / layer.PixelSpace.Scale;
+                        float winHeight = winRect.Height / layer.PixelSpace.Scale;
 
                         Rectangle absRect = layer.GetAbsoluteRectangle();
                         float layerX = xPos;
@@ -943,8 +943,8 @@ namespace Vista.SystemManager
                         // The keyframe stores the layer centre. Half the layer size, unscaled, is
                         // added to the left/top edge. For example, left 400 and width 800 at scale
                         // 1 in a 1920 window give centre 800, so HPos = 800*2/1920 - 1 ≈ -0.167.
-                        kf.VPos = convertAbsoluteToRelative((float)layerY + ((float)absRect.Height / (float)layer.PixelSpace.Scale / 2f), (int)winHeight);
-                        kf.HPos = convertAbsoluteToRelative((float)layerX + ((float)absRect.Width / (float)layer.PixelSpace.Scale / 2f), (int)winWidth);
+                        kf.VPos = convertAbsoluteToRelative((float)layerY + (absRect.Height / layer.PixelSpace.Scale / 2f), (int)winHeight);
+                        kf.HPos = convertAbsoluteToRelative((float)layerX + (absRect.Width / layer.PixelSpace.Scale / 2f), (int)winWidth);
                     }
                     else if (mode == 2 || mode == 3)
                     {
@@ -1347,8 +1347,8 @@ namespace Vista.SystemManager
                     LayerBase layer = sys.GetLayer(layerID);
                     if (layer != null && layer.PixelSpace != null)
                     {
-                        float width = (float)layer.PixelSpace.Rect.Width / (float)layer.PixelSpace.Scale;
-                        float height = (float)layer.PixelSpace.Rect.Height / (float)layer.PixelSpace.Scale;
+                        float width = layer.PixelSpace.Rect.Width / layer.PixelSpace.Scale;
+                        float height = layer.PixelSpace.Rect.Height / layer.PixelSpace.Scale;
 
                         KeyFrame kf = sys.GetKeyFrameFromLayer(MixerBus.Program, layerID);
                         if (kf != null)
@@ -3771,10 +3771,10 @@ namespace Vista.SystemManager
                         if (layer == null || layer.PixelSpace == null)
                             return StringCommandError.ArgValue;
 
-                        float fullWidth = (float)layer.PixelSpace.Rect.Width / (float)layer.PixelSpace.Scale;
+                        float fullWidth = layer.PixelSpace.Rect.Width / layer.PixelSpace.Scale;
                         // For example, offset 100 in a 1920-wide window gives (960 + 100) * 2 /
                         // 1920 - 1 ≈ 0.104.
-                        cloneOffset = convertAbsoluteToRelative((fullWidth / 2f) + (float)offsetInPixels, fullWidth);
+                        cloneOffset = convertAbsoluteToRelative((fullWidth / 2f) + offsetInPixels, fullWidth);
                         
                         calcOffset = true;
                     }
@@ -3823,8 +3823,8 @@ namespace Vista.SystemManager
                 	return StringCommandError.ArgValue;
                 // Layers of other types are always reported as having no signal.
                 ConnectionStatus conStatus = layer is LayerSpider 
-                	? (ConnectionStatus)((LayerSpider)layer).ConnectionStatus
-                	: ConnectionStatus.Disconnected;
+                	? ((LayerSpider)layer).ConnectionStatus
+                    : ConnectionStatus.Disconnected;
                 
                 StringBuilder sb = new StringBuilder();
                 // Construct response data string.
@@ -4016,7 +4016,7 @@ namespace Vista.SystemManager
                 // Codes 0 to 26 are the protocol's alignment numbers; renumbering them changes
                 // what clients' commands do.
                 if (alignmentEffectLookup.ContainsKey(alignmentCode))
-                    alignmentEffect = (AlignmentEffect)alignmentEffectLookup[alignmentCode];
+                    alignmentEffect = alignmentEffectLookup[alignmentCode];
                 else
                     return StringCommandError.ArgValue;
 

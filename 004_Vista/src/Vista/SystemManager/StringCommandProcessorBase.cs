@@ -128,7 +128,7 @@ namespace Vista.SystemManager
 				if (cmdHandlers.ContainsKey(command))
 				{
 					// Found The command, now call its delegate...
-					StringCommand stringCommand = cmdHandlers[command] as StringCommand;
+					StringCommand stringCommand = cmdHandlers[command];
 					if (stringCommand == null || stringCommand.CmdHandler == null)
 					{
 						return StringCommandError.Header;
@@ -376,13 +376,13 @@ namespace Vista.SystemManager
 								serialCommandBuilder.Remove(serialCommandBuilder.Length - 1, 1); // remove the last character
 							}
 							break;
-						case (byte)27: // Escape
+						case 27: // Escape
 						case (byte)'\r':
 							{
 								//  Restart the serial command builder on escape, and return an empty line...
 								//    This acts as an interrupt to any streaming that might be happening 
 								//    in the control software, returning the user to a clear response prompt.
-								if (b == (byte)27 || serialCommandBuilder.Length == 0)
+								if (b == 27 || serialCommandBuilder.Length == 0)
 								{
 									serialCommandBuilder = new StringBuilder();
 									response = new byte[] { (byte)'\r', (byte)'\n', (byte)'0', (byte)'>' };

@@ -2488,8 +2488,8 @@ namespace Vista.SystemManager
             // Maps the layer centre into the destination pixel space as -1..1, where -1 is the
             // left or top edge and 1 the right or bottom. Example: centre X 960 in a space at X 0
             // with width 1920 gives 2 * (960 / 1920) - 1 = 0, the middle.
-            keyFrame.HPos = (float)(2.0f * ((layerPoint.X - destPixelSpace.X) / destPixelSpace.Width) - 1.0f);
-            keyFrame.VPos = (float)(2.0f * ((layerPoint.Y - destPixelSpace.Y) / destPixelSpace.Height) - 1.0f);
+            keyFrame.HPos = 2.0f * ((layerPoint.X - destPixelSpace.X) / destPixelSpace.Width) - 1.0f;
+            keyFrame.VPos = 2.0f * ((layerPoint.Y - destPixelSpace.Y) / destPixelSpace.Height) - 1.0f;
 
             // Assign parent to new layer
             AssignLayerToPixelSpace(layerID, pixelSpaceID);
@@ -2984,7 +2984,7 @@ namespace Vista.SystemManager
             if (layer == null || layer.InputConfig == null)
                 return null;
             // A clone is returned, so callers must apply their changes back to the layer.
-            return (InputConfig)layer.InputConfig.Clone();
+            return layer.InputConfig.Clone();
         }
 
         /// <summary>
@@ -3142,7 +3142,7 @@ namespace Vista.SystemManager
             // ID is not caught by this check.
             if (hal == null || hal.Outputs.Count <= outputID)
                 return false;
-            OutputBase output = (OutputBase)hal.Outputs[outputID];
+            OutputBase output = hal.Outputs[outputID];
             if (output == null)
                 return false;
             return output.IsFrameLocked();
@@ -4818,7 +4818,7 @@ namespace Vista.SystemManager
                 return;
             }
             // Calculate the proper scale
-            ps.Scale = (float)ps.Rect.Width / (float)programPixelSpace.Rect.Width;
+            ps.Scale = ps.Rect.Width / (float)programPixelSpace.Rect.Width;
 
             // Swap the background still names - anti-key
             ps.LastBackgroundStill = programPixelSpace.NextBackgroundStill;
@@ -4894,7 +4894,7 @@ namespace Vista.SystemManager
         {
             int previewID = PreviewPixelSpaces[programID];
 
-            return PixelSpaces[previewID] as PixelSpace;
+            return PixelSpaces[previewID];
         }
 
         private void checkVIHeight()
@@ -5628,7 +5628,7 @@ namespace Vista.SystemManager
                         // Since treatment.ID was just set to treatmentID, both branches yield the
                         // same value.
                         int lookupID = treatmentID >= 0 ? treatmentID : treatment.ID;
-                        regDataMap.AddRegister(RegTypes.Treat, regID, new Register(RegTypes.Treat, (Int32)lookupID, treatment.Name));
+                        regDataMap.AddRegister(RegTypes.Treat, regID, new Register(RegTypes.Treat, lookupID, treatment.Name));
                     }
                 }
             }

@@ -44,7 +44,7 @@ namespace Vista.SystemManager
                 && buffer[3] == (byte)'d'
                 && buffer[4] == (byte)'e'
                 && buffer[5] == (byte)'r'
-                && buffer[6] == (byte)0
+                && buffer[6] == 0
                 )
                 return EnvironmentType.Spyder;
 

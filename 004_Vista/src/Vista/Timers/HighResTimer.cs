@@ -72,7 +72,7 @@ namespace Vista.Timers
 				// return the same value until Start is called again.
 				if (_stop == 0) Stop();
 
-				return (double)(_stop - _start) / (double)HighResTimer.Frequency;
+				return (_stop - _start) / (double)HighResTimer.Frequency;
 			}
 		}
 

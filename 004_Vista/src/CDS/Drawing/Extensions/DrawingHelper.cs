@@ -21,7 +21,7 @@ namespace CDS.Drawing.Extensions
             if (maximumHeight > 0)
                 scale = Math.Min(scale, (double)maximumHeight / height);
             if (maximumPixels > 0)
-                scale = Math.Min(scale, Math.Sqrt((double)maximumPixels / ((double)width * height)));
+                scale = Math.Min(scale, Math.Sqrt(maximumPixels / ((double)width * height)));
 
             double w = width * scale;
             double h = height * scale;

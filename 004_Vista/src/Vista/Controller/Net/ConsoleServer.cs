@@ -480,7 +480,7 @@ namespace Vista.Controller.Net
 					icp.BlinkRate = 0x05;
 					icp.DimLevel = 40;
 					icp.HWVersion = 0;
-					icp.ModuleType = (ushort)300;
+					icp.ModuleType = 300;
 					icp.SerialNum = 1;
 					icp.LCDBackLight = 24;
 					icp.LCDContrast = 64;
@@ -498,7 +498,7 @@ namespace Vista.Controller.Net
 						icp.SetBoardType(i, PortStatus.Disabled);
 
 					ColorPalette pel = new ColorPalette(true);
-					for (i = 0; i < (int)pel.Colors.Count; i++)
+					for (i = 0; i < pel.Colors.Count; i++)
 						icp.SetPaletteColor(i, pel.Colors[i]);
 
 					IPEndPoint iep = new IPEndPoint(

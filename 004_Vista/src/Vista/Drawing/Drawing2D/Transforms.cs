@@ -156,7 +156,7 @@ namespace Vista.Drawing.Drawing2D
 
             // t is rounded to a whole step, so the output moves in duration steps rather than
             // smoothly.
-            int cur = (int)Math.Round(t * (float)duration);
+            int cur = (int)Math.Round(t * duration);
 
             float cd;
             if (cur < ta)

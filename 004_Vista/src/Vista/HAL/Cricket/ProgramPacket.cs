@@ -17,7 +17,7 @@ namespace Vista.HAL.Cricket
         {
             // Row address fills the upper 16 bits and column address the lower 16, so row 0x0012
             // with column 0x0034 gives 0x00120034.
-            get { return (int)(StartColAddr | (RowAddr << 16)); }
+            get { return StartColAddr | (RowAddr << 16); }
             set {
                 StartColAddr = (ushort)(value);
                 RowAddr = (ushort)(value >> 16);

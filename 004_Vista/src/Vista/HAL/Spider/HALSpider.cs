@@ -132,19 +132,19 @@ namespace Vista.HAL.Spider
                     switch (ident.ModType)
                     {
                         case ModuleType.Input:
-                            LayerSpider layer = new LayerSpider(sys, layers.Count, frame.FrameID, (int)ident.PortID, usb);
+                            LayerSpider layer = new LayerSpider(sys, layers.Count, frame.FrameID, ident.PortID, usb);
                             layer.FrameConfig = frameConfig;
                             layer.Startup(formats, rate, viHeight, viWidth);
                             layers.Add(layer);
                             break;
                         case ModuleType.Output:
-                            OutputSpider output = new OutputSpider(outputs.Count, frame.FrameID, (int)ident.PortID, usb);
+                            OutputSpider output = new OutputSpider(outputs.Count, frame.FrameID, ident.PortID, usb);
                             output.FrameConfig = frameConfig;
                             output.Startup(rate, viHeight, viWidth);
                             outputs.Add(output);
                             break;
                         case ModuleType.OutputDX4:
-                            OutputDX4Spider dx4 = new OutputDX4Spider(outputs.Count, frame.FrameID, (int)ident.PortID, usb);
+                            OutputDX4Spider dx4 = new OutputDX4Spider(outputs.Count, frame.FrameID, ident.PortID, usb);
                             dx4.FrameConfig = frameConfig;
                             dx4.Startup(rate, viHeight, viWidth);
                             outputs.Add(dx4);

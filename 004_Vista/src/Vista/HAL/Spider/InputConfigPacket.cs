@@ -242,7 +242,7 @@ namespace Vista.HAL.Spider
             if (ic.KeyerMode == FenvoRix.KeyerMode.Cut || ic.KeyerMode == FenvoRix.KeyerMode.Fill)
             {
                 this[42] = (ic.KeyerMode == FenvoRix.KeyerMode.Cut) ? (ushort)1 : (ushort)2;
-                this[43] = (ushort)0;
+                this[43] = 0;
             }
             else
             {

@@ -91,7 +91,7 @@ namespace Vista.HAL.Spider
                     {
                         // Combines the inverted shadow and layer transparencies; for example 55
                         // and 155 give round(200*100/255) = 78.
-                        transp = (byte)Math.Round((float)((255 - kf.ShadowTransparency) * (255 - l.Transparency)) / 255.0f);
+                        transp = (byte)Math.Round((255 - kf.ShadowTransparency) * (255 - l.Transparency) / 255.0f);
                     }
                 }
             }

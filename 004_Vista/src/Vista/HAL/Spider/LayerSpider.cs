@@ -364,9 +364,9 @@ namespace Vista.HAL.Spider
                 }
                 // The raw horizontal frequency is scaled by 4. For example, a raw value of 15990
                 // gives 63960.
-                hfreq = (int)stat.HD15HFreq * 4;
-                vtotal = (int)stat.HD15VTotal;
-                vactive = (int)stat.HD15MeasuredVActive;
+                hfreq = stat.HD15HFreq * 4;
+                vtotal = stat.HD15VTotal;
+                vactive = stat.HD15MeasuredVActive;
                 interlaced = stat.HD15Interlaced;
                 TraceQueue.Trace("Connector:" + ic.Connector.ToString() + " VTotal:" + vtotal + " HFreq:" + hfreq, TracingLevel.Information, this);
                 return true;
@@ -395,8 +395,8 @@ namespace Vista.HAL.Spider
                     vActive = 0;
                     return true;
                 }
-                hActive = (int)stat.DigitalHActive;
-                vActive = (int)stat.DigitalVActive;
+                hActive = stat.DigitalHActive;
+                vActive = stat.DigitalVActive;
                 TraceQueue.Trace("Connector:" + ic.Connector.ToString() + " HActive:" + hActive + " VActive:" + vActive, TracingLevel.Information, this);
                 return true;
             }
@@ -424,7 +424,7 @@ namespace Vista.HAL.Spider
                     TraceQueue.Trace("No Status Packet... Connector:" + ic.Connector.ToString() + " Standard: " + code, TracingLevel.Information, this);
                     return true;
                 }
-                code = (int)stat.SDIStandard;
+                code = stat.SDIStandard;
                 TraceQueue.Trace("Connector:" + ic.Connector.ToString() + " Standard: " + code, TracingLevel.Information, this);
                 return true;
             }
@@ -487,7 +487,7 @@ namespace Vista.HAL.Spider
                     if (leftStereoMode == InputStereoMode.ActiveLeft || leftStereoMode == InputStereoMode.PassiveLeft)
                     {
                         //clone input config for next layer.
-                        InputConfig nextLayerConfig = (InputConfig)this.InputConfig.Clone();
+                        InputConfig nextLayerConfig = this.InputConfig.Clone();
 
                         //roll eyes
                         if (leftStereoMode == InputStereoMode.ActiveLeft) nextLayerConfig.StereoMode = InputStereoMode.ActiveRight;
@@ -697,7 +697,7 @@ namespace Vista.HAL.Spider
             if (usb == null) return -1;
             bool success = usb.GetPacket(stat, frameID, portID, PacketType.Status, 0, 0, 0);
             
-            if (success) return (int)stat.JTagErrors;
+            if (success) return stat.JTagErrors;
             else return -1;
 
         }
@@ -725,7 +725,7 @@ namespace Vista.HAL.Spider
         {
             ic.HActive = width;
             ic.VActive = height;
-            aspectRatio = (float)width / (float)height;
+            aspectRatio = width / (float)height;
             frameNeedsUpdate = true;
         }
 

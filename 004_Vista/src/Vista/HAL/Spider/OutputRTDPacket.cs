@@ -77,18 +77,18 @@ namespace Vista.HAL.Spider
 				this[5] = (ushort)dest.Top;
 				this[6] = (ushort)config.HActive;
 				this[7] = (ushort)config.VActive;
-				this[8] = (ushort)0;
-				this[9] = (ushort)0;
-				this[10] = (ushort)0;
-				this[11] = (ushort)0;
-				this[14] = (ushort)0;
-				this[15] = (ushort)0;
-				this[16] = (ushort)0;
-				this[17] = (ushort)0;
-				this[18] = (ushort)0;
-				this[19] = (ushort)0;
-				this[20] = (ushort)0;
-				this[21] = (ushort)0;
+				this[8] = 0;
+				this[9] = 0;
+				this[10] = 0;
+				this[11] = 0;
+				this[14] = 0;
+				this[15] = 0;
+				this[16] = 0;
+				this[17] = 0;
+				this[18] = 0;
+				this[19] = 0;
+				this[20] = 0;
+				this[21] = 0;
 				this[22] = 0;
 				this[23] = 0;
 				this[24] = 0;
@@ -123,22 +123,22 @@ namespace Vista.HAL.Spider
 				this[5] = (ushort)source.Top;
 				this[6] = (ushort)source.Width;
 				this[7] = (ushort)source.Height;
-				this[8] = (ushort)0;
-				this[9] = (ushort)0;
-				this[10] = (ushort)0;
-				this[11] = (ushort)0;
+				this[8] = 0;
+				this[9] = 0;
+				this[10] = 0;
+				this[11] = 0;
 				this[14] = (ushort)scaledDest.Left;
 				this[15] = (ushort)scaledDest.Top;
 				this[16] = (ushort)scaledDest.Width;
 				this[17] = (ushort)scaledDest.Height;
-				this[18] = (ushort)0;
-				this[19] = (ushort)0;
-				this[20] = (ushort)0;
-				this[21] = (ushort)0;
-				this[22] = (ushort)0;
-				this[23] = (ushort)0;
-				this[24] = (ushort)0;
-				this[25] = (ushort)0;
+				this[18] = 0;
+				this[19] = 0;
+				this[20] = 0;
+				this[21] = 0;
+				this[22] = 0;
+				this[23] = 0;
+				this[24] = 0;
+				this[25] = 0;
 				this[26] = 0;
 
 				// Clear the overlay registers and turn off overlays
@@ -274,11 +274,11 @@ namespace Vista.HAL.Spider
 		public void ClipAll()
 		{
 			// Clearing the mode word as well puts the port back in single-window layout.
-			this[26] = (ushort)0;
-			this[0] = (ushort)0;
-			this[1] = (ushort)0;
-			this[2] = (ushort)0;
-			this[3] = (ushort)0;
+			this[26] = 0;
+			this[0] = 0;
+			this[1] = 0;
+			this[2] = 0;
+			this[3] = 0;
 		}
 
 		/// <summary>

@@ -353,7 +353,7 @@ namespace Vista.HAL.Spider
 				for (int i = 0; i <= MaxPorts; i++)
 				{
 					Thread.Sleep(1);
-                    initializeModulePacketHeaders((int)localFrameID, i);				
+                    initializeModulePacketHeaders(localFrameID, i);				
 				}
 
                 // At the end the router is pointed back at frame 0.
@@ -864,8 +864,8 @@ namespace Vista.HAL.Spider
 			// Set Router in LocalFrame to ReceiveFrom:frameID
 			if (verbose) 
 				TraceQueue.Trace("Setting the router to FrameID: " + frameID);
-			GetPacket(new IdentPacket(), (byte)frameID, (byte)0, PacketType.Ident, 
-				(byte)0, (byte)0, (byte)0, (byte)ModuleFlags.Receiver, true);
+			GetPacket(new IdentPacket(), (byte)frameID, 0, PacketType.Ident,
+                0, 0, 0, (byte)ModuleFlags.Receiver, true);
 			
 			ClearInPackets();
 		}
@@ -890,7 +890,7 @@ namespace Vista.HAL.Spider
 			
 				IdentPacket pkt = new IdentPacket();
 				bool success = GetPacket(pkt, 
-					(byte)frameID, (byte)0, PacketType.Ident, 0, 0, 
+					(byte)frameID, 0, PacketType.Ident, 0, 0, 
 					0, (byte)ModuleFlags.Receiver, !verbose);
 				
 				if (!success)
@@ -1155,9 +1155,9 @@ namespace Vista.HAL.Spider
 							// Builds the count with data[0] as the low byte and data[1] as the
 							// high byte, and casts through ushort so it wraps at 65535. For
 							// example, bytes 0x2C,0x01 give 300.
-							interruptCount = (ulong)(ushort)((data[0] + (data[1] << 8)));
+							interruptCount = (ushort)((data[0] + (data[1] << 8)));
 							// missed interrupts (caused by lsb of interruptCount)
-							missedInterruptCount = (ulong)(ushort)(data[2] + (data[3] << 8));
+							missedInterruptCount = (ushort)(data[2] + (data[3] << 8));
 							
 							// Copies the delegate first so that an unsubscribe on another thread
 							// between the null check and the call cannot leave a null handler.

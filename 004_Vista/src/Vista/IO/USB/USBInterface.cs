@@ -178,7 +178,7 @@ namespace Vista.IO.USB
 				int bRead = RxVendorRequest(0xC2, ref data, 1, 0, 0); //0xc2;
 
 				if (bRead == 0)
-					return (byte)data[0];
+					return data[0];
 
 				TraceQueue.Trace("Error Getting FW Version", TracingLevel.Error,this);
 				return 0;

@@ -50,7 +50,7 @@ namespace Vista.Peripherals.Routers
             // output 0 sends "SL2O1T".
             string command = string.Format("SL{0}O{1}T", ControlLevel, Output + 1);
             byte[] rx_buffer = new byte[2048];
-            if (!Retrieve(GetByteArray(command), Peripherals.Transports.TerminationType.Value, (byte)41, RxTimeout, ref rx_buffer))
+            if (!Retrieve(GetByteArray(command), Peripherals.Transports.TerminationType.Value, 41, RxTimeout, ref rx_buffer))
             {
                 Diagnostics.TraceQueue.Trace("Retrieve failed on Autopatch router", Diagnostics.TracingLevel.Warning, this);
                 fireCommunicationFailure();

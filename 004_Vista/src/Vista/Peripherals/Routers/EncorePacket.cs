@@ -174,7 +174,7 @@ namespace Vista.Peripherals.Routers
             ushort csVal = 0;
 
             for (int i = startIndex; i < csStartIndex; i++)
-                csVal += (ushort)(array[i]);
+                csVal += array[i];
 
             csVal = (ushort)(csVal % 256);
 

@@ -136,7 +136,7 @@ namespace Vista.Peripherals.Routers
                         // The terminator byte itself is not stored; a Size match stops once
                         // RxTermVal bytes have been collected.
                         if ((RxTermType == TerminationType.Length && i == RxTermVal) ||
-                            (RxTermType == TerminationType.Value && (int)c == RxTermVal))
+                            (RxTermType == TerminationType.Value && c == RxTermVal))
                             return true;
 
                         RxData[i++] = (byte)c;

@@ -125,7 +125,7 @@ namespace Vista.Peripherals.Routers
             if (isStacking == false)
             {
                 Byte mtype = 15;
-                byte[] switchPacket = new byte [] {(byte)0x03, (byte)0x00, (byte)(Output +1), (byte)(Input + 1), mtype};
+                byte[] switchPacket = new byte [] { 0x03, 0x00, (byte)(Output +1), (byte)(Input + 1), mtype};
 
                 lock(transport.SyncRoot)
                 {

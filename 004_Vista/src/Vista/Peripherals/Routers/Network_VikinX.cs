@@ -143,7 +143,7 @@ namespace Vista.Peripherals.Routers
             command[2] = (byte)Input;
             byte[] response = new byte[100];
             // The reply is read until a 0xB0 byte arrives.
-            bool success = Retrieve(command, TerminationType.Value, (byte)0xB0, RxTimeout, ref response);
+            bool success = Retrieve(command, TerminationType.Value, 0xB0, RxTimeout, ref response);
             
             // The change notification is sent even when the command failed; the failure event
             // follows after it.

@@ -26,7 +26,7 @@ namespace Vista.Peripherals.Routers
             byte multiplier, dest, src;
             calcMultiplierDestSrcBytes(Output, Input, out multiplier, out dest, out src);
             //                                 [------------MESSAGE-------------]
-            byte[] command = new byte[]{0xFF, 0x02, multiplier, dest, src, (byte)0x00};
+            byte[] command = new byte[]{0xFF, 0x02, multiplier, dest, src, 0x00 };
             byte[] response = new byte[2048];
             // The checksum covers the command byte and the three message bytes, not the 0xFF lead
             // byte.
@@ -58,7 +58,7 @@ namespace Vista.Peripherals.Routers
             // The out arguments are swapped here, so src receives the destination byte, and that
             // byte is the one sent.
             calcMultiplierDestSrcBytes(Output, 0, out multi, out src, out dest);
-            byte[] command = new byte[] { 0xFF, 0x01, multi, src, (byte)0x00};
+            byte[] command = new byte[] { 0xFF, 0x01, multi, src, 0x00 };
             byte[] response = new byte[2048];
             command[command.Length - 1] = calcChecksum(command[1], command[2], command[3]);
 
@@ -106,7 +106,7 @@ namespace Vista.Peripherals.Routers
         {
             destination = (byte)((output) % 128);
             source = (byte)((input) % 128);
-            multiplier = (byte)0x00;
+            multiplier = 0x00;
             // High 3 bits set by output >> 7
             multiplier |= (byte)(((7 & output/128)) << 4);
             // Low 3 bits set by input >> 7

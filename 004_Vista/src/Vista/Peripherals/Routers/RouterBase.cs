@@ -71,7 +71,7 @@ namespace Vista.Peripherals.Routers
 			// sets the output.
 			for ( int i = 0 ; i < MaxRouterOutputs ; i++ )
 			{
-				stackList[i] = (short)( crosspoints[i] = -1);
+				stackList[i] = crosspoints[i] = -1;
 			}
 		}
 		#endregion
@@ -743,7 +743,7 @@ namespace Vista.Peripherals.Routers
 					lock ( outputListLock )
 					{
 						oldInput = crosspoints[i];
-						crosspoints[i] = (short)this.stackList[i];
+						crosspoints[i] = this.stackList[i];
 					}
 
 					// OutputChanged fires only for outputs whose input actually differs after the

@@ -16,21 +16,21 @@ namespace Vista.SystemManager.Cricket
 
 		public ModuleType FPGAType { get { return (ModuleType)this[0]; } }
 
-		public ushort FabricRevision { get { return (ushort)this[1]; } }
+		public ushort FabricRevision { get { return this[1]; } }
 
-		public ushort FabricBuild { get { return (ushort)this[2]; } }
+		public ushort FabricBuild { get { return this[2]; } }
 
-		public ushort FirmwareVersion { get { return (ushort)this[3]; } }
+		public ushort FirmwareVersion { get { return this[3]; } }
         
 		/// <summary>
 		/// FirmwareBuild and FPGADeviceID read the same word, so they always agree and are compared
 		/// twice in Equals.
 		/// </summary>
-		public ushort FirmwareBuild { get { return (ushort)this[4]; } }
+		public ushort FirmwareBuild { get { return this[4]; } }
 
-		public ushort FPGADeviceID { get { return (ushort)this[4]; } }
+		public ushort FPGADeviceID { get { return this[4]; } }
 
-		public ushort PortNumber { get { return (ushort)this[5]; } }
+		public ushort PortNumber { get { return this[5]; } }
 
         #endregion
 

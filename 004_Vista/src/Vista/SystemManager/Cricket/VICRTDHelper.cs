@@ -75,7 +75,7 @@ namespace Vista.SystemManager.Cricket
         {
             VICStatusPacket temp = GetStatusPacket(usb);
             if (temp == null) return false;
-            color = System.Drawing.Color.FromArgb((int)temp.LastPixelR, (int)temp.LastPixelG, (int)temp.LastPixelB);
+            color = System.Drawing.Color.FromArgb(temp.LastPixelR, temp.LastPixelG, temp.LastPixelB);
             return true;
         }
 

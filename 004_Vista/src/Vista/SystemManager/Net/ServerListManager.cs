@@ -148,7 +148,7 @@ namespace Vista.SystemManager.Net
                 // The callback relies on cleared buffers: bytes from a longer earlier packet must
                 // not be read as part of a shorter one.
                 Array.Clear(state.buffer, 0, state.buffer.Length);
-                sender = (EndPoint)(new IPEndPoint(IPAddress.Any, 0));
+                sender = new IPEndPoint(IPAddress.Any, 0);
                 socket.BeginReceiveFrom(state.buffer, 0, 2048, SocketFlags.None, ref sender, new AsyncCallback(ReceiveCallback), state);
             }
             catch(Exception e)

@@ -2422,14 +2422,14 @@ namespace Vista.SystemManager.Net
                     // The cast unboxes whatever the list holds under ID; an absent key or a
                     // non-Int32 value throws, which sends a remote failure to the local lookup
                     // below.
-                    return (Int32)this.remoteSystemMgr.PreviewPixelSpaces[ID];
+                    return this.remoteSystemMgr.PreviewPixelSpaces[ID];
                 } catch {
                     trace("SMC Exception 'GetPreviewPixelSpaceID' to Remote System Mgr", TracingLevel.Error, this);
                 }
             }
 
             // The local lookup has no try, so a missing ID or failed unbox throws to the caller.
-            return (Int32)this.localSystemMgr.PreviewPixelSpaces[ID];
+            return this.localSystemMgr.PreviewPixelSpaces[ID];
         }
 
         public void PreviewPixelSpacesClear(AccessType t) {
@@ -7250,7 +7250,7 @@ namespace Vista.SystemManager.Net
                 {
                     try
                     {
-                        outputID = (int)remoteSystemMgr.ConfigOutput;
+                        outputID = remoteSystemMgr.ConfigOutput;
                     }
                     catch (Exception e)
                     {
@@ -7264,7 +7264,7 @@ namespace Vista.SystemManager.Net
             {
                 try
                 {
-                    outputID = (int)localSystemMgr.ConfigOutput;
+                    outputID = localSystemMgr.ConfigOutput;
                 }
                 catch (Exception e)
                 {
@@ -8356,7 +8356,7 @@ namespace Vista.SystemManager.Net
             // The cache answers only for the access type it was filled from. Other types, or an
             // empty cache, go to the server.
             if ((t == CurrentAccessType) && (InputConfigs != null))
-                return InputConfigs[inputConfigID] as InputConfig;
+                return InputConfigs[inputConfigID];
             else
                 return base.GetInputConfig(t, inputConfigID);
         }
@@ -8388,7 +8388,7 @@ namespace Vista.SystemManager.Net
         public override Source GetSource(AccessType t, string name)
         {
             if ((t == CurrentAccessType) && (Sources != null))
-                return Sources[name] as Source;
+                return Sources[name];
             else
                 return base.GetSource(t, name);
         }
@@ -8445,7 +8445,7 @@ namespace Vista.SystemManager.Net
         public override FunctionKey GetFunctionKey(AccessType t, int id)
         {
             if ((t == CurrentAccessType) && (FunctionKeys != null))
-                return FunctionKeys[id] as FunctionKey;
+                return FunctionKeys[id];
             else
                 return base.GetFunctionKey(t, id);
         }

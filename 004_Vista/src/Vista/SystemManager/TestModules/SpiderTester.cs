@@ -237,12 +237,12 @@ namespace Vista.SystemManager.TestModules
             {
                 spyderIdentPkt = usb.GetSpyderIdent(0, module.PortID);
 
-                moduleInfoRow = ds.ModuleInfo.AddModuleInfoRow((int)spyderIdentPkt.PortID,//ModuleId
-                    (int)spyderIdentPkt.SerialNumber,
+                moduleInfoRow = ds.ModuleInfo.AddModuleInfoRow(spyderIdentPkt.PortID,//ModuleId
+                    spyderIdentPkt.SerialNumber,
                     spyderIdentPkt.ModType.ToString(),
-                    (int)spyderIdentPkt.HardwareVersion,
-                    (int)spyderIdentPkt.VirtualHardwareVersion,
-                    (int)spyderIdentPkt.FirmwareVersion,
+                    spyderIdentPkt.HardwareVersion,
+                    spyderIdentPkt.VirtualHardwareVersion,
+                    spyderIdentPkt.FirmwareVersion,
                     testInfoRow, true);                
 
                 foreach (TestElement element in module.Elements.Values)

@@ -159,14 +159,14 @@ namespace Vista.SystemManager.TestModules
 		{
 			ControlStatusPacket statusPkt = new ControlStatusPacket();
 
-			if (!USB.GetPacket((Packet)statusPkt, 0, 0, PacketType.Status, 0, 0, 0))
+			if (!USB.GetPacket(statusPkt, 0, 0, PacketType.Status, 0, 0, 0))
 				return false;
 
 			// Writing this control value starts the IC test. The board sets the field back to 0
 			// when the test is done.
 			statusPkt.ICTest_TestControl = 0xEC02;
 
-			if (!USB.WritePacket((Packet)statusPkt, 0, 0, PacketType.Status, 0, 0, 0))
+			if (!USB.WritePacket(statusPkt, 0, 0, PacketType.Status, 0, 0, 0))
 				return false;
 
 			// Up to 8 polls 100 ms apart, about 800 ms, before giving up.
@@ -174,7 +174,7 @@ namespace Vista.SystemManager.TestModules
 			bool success;
 			while (true)
 			{
-				success = USB.GetPacket((Packet)statusPkt, 0, 0, PacketType.Status, 0, 0, 0);
+				success = USB.GetPacket(statusPkt, 0, 0, PacketType.Status, 0, 0, 0);
 
 				if (!success)
 					return false;

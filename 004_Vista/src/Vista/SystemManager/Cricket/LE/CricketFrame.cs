@@ -334,7 +334,7 @@ namespace Vista.SystemManager.Cricket.LE
                 if (pkt.ModType == ModuleType.CricketCP)
                 {
                     cpPacket = new CPStatusPacket();
-                    if (!usb.GetPacket(cpPacket, (int)pkt.SlotID, (int)pkt.PortID, PacketType.Status, 0, 0, 0))
+                    if (!usb.GetPacket(cpPacket, pkt.SlotID, (int)pkt.PortID, PacketType.Status, 0, 0, 0))
                     {
                         TraceQueue.Trace("Failed to get CP Status packet.", TracingLevel.Warning, this);
                         continue;
@@ -347,7 +347,7 @@ namespace Vista.SystemManager.Cricket.LE
                 else if (pkt.ModType == ModuleType.CricketXP)
                 {
                     xpPacket = new XPStatusPacket();
-                    if (!usb.GetPacket(xpPacket, (int)pkt.SlotID, (int)pkt.PortID, PacketType.Status, 0, 0, 0))
+                    if (!usb.GetPacket(xpPacket, pkt.SlotID, (int)pkt.PortID, PacketType.Status, 0, 0, 0))
                     {
                         TraceQueue.Trace("Failed to get XP Status packet.", TracingLevel.Warning, this);
                         continue;
@@ -567,7 +567,7 @@ namespace Vista.SystemManager.Cricket.LE
         {
             if (VicConfig == null) return Size.Empty;
 
-            return new Size(VicConfig.ActualVI_HActive, (int)VicConfig.VI_VActive);
+            return new Size(VicConfig.ActualVI_HActive, VicConfig.VI_VActive);
         }
 
         // dummy implementations

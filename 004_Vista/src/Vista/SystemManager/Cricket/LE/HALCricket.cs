@@ -385,7 +385,7 @@ namespace Vista.SystemManager.Cricket.LE
                         
                         for (int i = 0; i < count; i++)
                         {
-                            LayerCricket i_layer = new LayerCricket(sys, channelID++, frameID, (int)ident.SlotID, (int)ident.PortID, usb);
+                            LayerCricket i_layer = new LayerCricket(sys, channelID++, frameID, ident.SlotID, ident.PortID, usb);
                             i_layer.Startup(formats, config.FieldRate, viHeight, viWidth);
                             i_layer.StillLoaded += new EventHandler(layer_StillLoaded);
                             i_layer.ImageCaptureStart += new EventHandler(layer_ImageCaptureReady);
@@ -512,7 +512,7 @@ namespace Vista.SystemManager.Cricket.LE
 
             if (portID == 0)
             {
-                return (IDataIOChannel)writerFrame;
+                return writerFrame;
             }
 
             foreach (LayerBase layer in layers)

@@ -339,7 +339,7 @@ namespace Vista.SystemManager.Cricket.LE
                 xpRtd = new XPRTDPacket()
                 {
                     FrameID = (byte)slotID,
-                    PortID = (byte)14,
+                    PortID = 14,
                 };
                 xpRTDPackets[usb.DeviceID].Add(xpRtd);
             }
@@ -1172,9 +1172,9 @@ namespace Vista.SystemManager.Cricket.LE
                 // If the still's size cannot be read, the aspect ratio falls back to the requested
                 // capture size. For example, 1920 x 1080 gives about 1.78.
                 if (stillSize == Size.Empty)
-                    this.aspectRatio = (float)width / (float)height;
+                    this.aspectRatio = width / (float)height;
                 else
-                    this.aspectRatio = (float)stillSize.Width / (float)stillSize.Height;
+                    this.aspectRatio = stillSize.Width / (float)stillSize.Height;
             }
             this.frameNeedsUpdate = true;
 

@@ -225,8 +225,8 @@ namespace Vista.SystemManager.Cricket.LE
             int hFirstActiveTimeInPixels = (int)Math.Round(frcStatus.Analog_HFirstActTime / frcStatus.Analog_HTotalTime * ic.HTotal, 0);
             int hActiveInPixels = (int)Math.Round((frcStatus.Analog_HLastActTime - frcStatus.Analog_HFirstActTime) / frcStatus.Analog_HTotalTime * ic.HTotal, 0);
 
-            float firstPixelPercentPassed = ic.HHoldOff == 0 ? 0 : (float)Math.Abs(hFirstActiveTimeInPixels - ic.HHoldOff) / (float)ic.HHoldOff;
-            float hActivePercentPassed = ic.HActive == 0 ? 0 : (float)Math.Abs(hActiveInPixels - ic.HActive) / (float)ic.HActive;
+            float firstPixelPercentPassed = ic.HHoldOff == 0 ? 0 : Math.Abs(hFirstActiveTimeInPixels - ic.HHoldOff) / (float)ic.HHoldOff;
+            float hActivePercentPassed = ic.HActive == 0 ? 0 : Math.Abs(hActiveInPixels - ic.HActive) / (float)ic.HActive;
 
             // make sure its within 20% to reduce the change its pick something really wrong
             if (firstPixelPercentPassed < 0.2f && hActivePercentPassed < 0.2f)
@@ -242,8 +242,8 @@ namespace Vista.SystemManager.Cricket.LE
             // 1080 lines.
             int activeLines = lastActiveLine - firstActiveLine + 1;
 
-            float vfirstActive = ic.VHoldOff == 0 ? 0 : (float)Math.Abs(firstActiveLine - ic.VHoldOff) / (float)ic.VHoldOff;
-            float vactivePass = ic.VActive == 0 ? 0 : (float)Math.Abs(activeLines - ic.VActive) / (float)ic.VActive;
+            float vfirstActive = ic.VHoldOff == 0 ? 0 : Math.Abs(firstActiveLine - ic.VHoldOff) / (float)ic.VHoldOff;
+            float vactivePass = ic.VActive == 0 ? 0 : Math.Abs(activeLines - ic.VActive) / (float)ic.VActive;
 
             if (vfirstActive < 0.20f && vactivePass < 0.20f)
             {

@@ -57,8 +57,8 @@ namespace Vista.SystemManager.Cricket.SharedPackets
 		/// </summary>
 		public UInt16 GlobalDimLevel
 		{
-            get { return (UInt16)this[4]; }
-            set { this[4] = (UInt16)value; }
+            get { return this[4]; }
+            set { this[4] = value; }
 		}
 
 		/// <summary>
@@ -67,8 +67,8 @@ namespace Vista.SystemManager.Cricket.SharedPackets
 		/// </summary>
 		public UInt16 BlinkInterval
 		{
-            get { return (UInt16)this[5]; }
-            set { this[5] = (UInt16)value; }
+            get { return this[5]; }
+            set { this[5] = value; }
         }
 
         /// <summary>
@@ -109,8 +109,8 @@ namespace Vista.SystemManager.Cricket.SharedPackets
 		{
             // Backlight and contrast sit at words 42 and 43, just past the palette, which fills
             // words 10 to 41.
-            get { return (UInt16)this[42]; }
-            set { this[42] = (UInt16)value; }
+            get { return this[42]; }
+            set { this[42] = value; }
 		}
 
 		/// <summary>
@@ -119,8 +119,8 @@ namespace Vista.SystemManager.Cricket.SharedPackets
 		/// </summary>
 		public UInt16 GlobalContrast
 		{
-            get { return (UInt16)this[43]; }
-            set { this[43] = (UInt16)value; }
+            get { return this[43]; }
+            set { this[43] = value; }
 		}
 
 		#endregion
@@ -156,13 +156,13 @@ namespace Vista.SystemManager.Cricket.SharedPackets
 		{
             // The write clears the high byte of the red word and drops the alpha channel; the read
             // back returns a fully opaque colour.
-            UInt16 redAndOffset = (UInt16)((UInt16)value.R);
-            UInt16 blueAndGreenOffset = (UInt16)((UInt16)value.B);
-            blueAndGreenOffset |= (UInt16)((UInt16)value.G << 8);
+            UInt16 redAndOffset = (UInt16)value.R;
+            UInt16 blueAndGreenOffset = (UInt16)value.B;
+            blueAndGreenOffset |= (UInt16)(value.G << 8);
 
             int streamStartIndex = getStreamStartIndex(paletteIndex);
-			this[streamStartIndex] = (UInt16)redAndOffset;
-            this[streamStartIndex + 1] = (UInt16)blueAndGreenOffset;
+			this[streamStartIndex] = redAndOffset;
+            this[streamStartIndex + 1] = blueAndGreenOffset;
 		}
 
         private int getStreamStartIndex(int colorPaletteIndex)

@@ -131,12 +131,12 @@ namespace Vista.SystemManager.Cricket.SharedPackets
 		/// </summary>
 		public float PowerSupply0Voltage
 		{
-			get { return ((float)this[34] / 1000.0f); }
+			get { return (this[34] / 1000.0f); }
 		}
 
 		public float PowerSupply0Current
 		{
-			get { return ((float)this[35] / 1000.0f); }
+			get { return (this[35] / 1000.0f); }
 		}
 
 		public bool PowerSupply1Present
@@ -146,12 +146,12 @@ namespace Vista.SystemManager.Cricket.SharedPackets
 
 		public float PowerSupply1Voltage
 		{
-			get { return ((float)this[37] / 1000.0f); }
+			get { return (this[37] / 1000.0f); }
 		}
 
 		public float PowerSupply1Current
 		{
-			get { return ((float)this[38] / 1000.0f); }
+			get { return (this[38] / 1000.0f); }
 		}
 
 		public bool LVDS_PLLs_Locked

@@ -13,20 +13,20 @@ namespace Vista.SystemManager.Cricket.SharedPackets
         {
             // Bits 4 and up give the revision and the low nibble gives the build; for example
             // 0x123 gives revision 0x12 and build 3.
-            get { return (ushort)(((UInt16)this[0 + 0] >> 4) & 0xFF); }
+            get { return (ushort)((this[0 + 0] >> 4) & 0xFF); }
         }
         public ushort CPLDBuild
         {
-            get { return (ushort)(((UInt16)this[0 + 0]) & 0x0F); }
+            get { return (ushort)(this[0 + 0] & 0x0F); }
         }
 
         public ushort ZM7308Revision
         {
-            get { return (ushort)(((UInt16)this[0 + 1] >> 4) & 0xFF); }
+            get { return (ushort)((this[0 + 1] >> 4) & 0xFF); }
         }
         public ushort ZM7308Build
         {
-            get { return (ushort)(((UInt16)this[0 + 1]) & 0x0F); }
+            get { return (ushort)(this[0 + 1] & 0x0F); }
         }
 
         public short LocalTemp

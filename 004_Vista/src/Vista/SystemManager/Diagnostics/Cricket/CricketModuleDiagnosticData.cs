@@ -195,10 +195,10 @@ namespace Vista.SystemManager.Diagnostics.Cricket
                     source.LastTestRunInfo.Add(statusString, status);
                 });
 
-                compareHandler("Fabric Build", identPacket.FabricBuild, (vInfo != null ? (int?)vInfo.FabricBuild : (int?)null));
-                compareHandler("Fabric Revision", identPacket.FabricRevision, (vInfo != null ? (int?)vInfo.FabricRevision : (int?)null));
-                compareHandler("Firmware Build", identPacket.FirmwareBuild, (vInfo != null ? (int?)vInfo.FirmwareBuild : (int?)null));
-                compareHandler("Firmware Version", identPacket.FirmwareVersion, (vInfo != null ? (int?)vInfo.FirmwareVersion : (int?)null));
+                compareHandler("Fabric Build", identPacket.FabricBuild, (vInfo != null ? vInfo.FabricBuild : null));
+                compareHandler("Fabric Revision", identPacket.FabricRevision, (vInfo != null ? vInfo.FabricRevision : null));
+                compareHandler("Firmware Build", identPacket.FirmwareBuild, (vInfo != null ? vInfo.FirmwareBuild : null));
+                compareHandler("Firmware Version", identPacket.FirmwareVersion, (vInfo != null ? vInfo.FirmwareVersion : null));
                 
                 //Report the CPLD version, if available
                 if (rawStatusPacket is Vista.SystemManager.Cricket.LE.Packets.CPStatusPacket)

@@ -37,8 +37,8 @@ namespace Vista.SystemManager.Diagnostics.Cricket
             // SortedList orders by key, so Local is always reported before Remote.
             var temps = new SortedList<String, int>();
 
-            temps.Add("Local", (int)statusPacket.LocalTemp);
-            temps.Add("Remote", (int)statusPacket.RemoteTemp);
+            temps.Add("Local", statusPacket.LocalTemp);
+            temps.Add("Remote", statusPacket.RemoteTemp);
 
             foreach (String tempKey in temps.Keys)
             {

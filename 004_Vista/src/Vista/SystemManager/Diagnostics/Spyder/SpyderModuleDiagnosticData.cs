@@ -154,11 +154,11 @@ namespace Vista.SystemManager.Diagnostics.Spyder
                 this.mgtRXError8 = this.statusPacket.MGT8RX_ErrorCount;
                 // The casts keep only the low 32 bits, so a very large hardware count would wrap
                 // here.
-                this.ppc0Boot = (int)this.statusPacket.PPC0_BootCount;
-                this.ppc1Boot = (int)this.statusPacket.PPC1_BootCount;
+                this.ppc0Boot = statusPacket.PPC0_BootCount;
+                this.ppc1Boot = statusPacket.PPC1_BootCount;
 
-                this.ppc0LoopCount = (int)this.statusPacket.PPC0_LoopCount;
-                this.ppc1LoopCount = (int)this.statusPacket.PPC1_LoopCount;
+                this.ppc0LoopCount = statusPacket.PPC0_LoopCount;
+                this.ppc1LoopCount = statusPacket.PPC1_LoopCount;
 
                 return true;
             }
@@ -348,8 +348,8 @@ namespace Vista.SystemManager.Diagnostics.Spyder
 
             // The loop baseline moves forward on every run so the next run can detect a stall. The
             // restart baseline is changed only by resetErrorCounters.
-            this.ppc0LoopCount = (int)this.statusPacket.PPC0_LoopCount;
-            this.ppc1LoopCount = (int)this.statusPacket.PPC1_LoopCount;
+            this.ppc0LoopCount = statusPacket.PPC0_LoopCount;
+            this.ppc1LoopCount = statusPacket.PPC1_LoopCount;
         }
 
         protected void sataLinkTestRun(TestDefinition source, object state)

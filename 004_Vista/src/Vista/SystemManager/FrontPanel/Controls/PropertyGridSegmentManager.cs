@@ -127,7 +127,7 @@ namespace Vista.SystemManager.FrontPanel.Controls
             if (PagingRequired)
             {
                 // For example, 15 properties at 7 per page give 3 pages.
-                int pageCount = (int)Math.Ceiling((float)propertyMappings.Count / (float)rowItemCount);
+                int pageCount = (int)Math.Ceiling(propertyMappings.Count / (float)rowItemCount);
                 BindableColorButton btn = segment.SetButton(pageUpButton, "-PRV", FrontPanelColors.PageScroll);
                 // The arrow is disabled at either end of the list, which keeps CurrentPage within
                 // range when it is changed in ProcessButtonPress.

@@ -198,7 +198,7 @@ namespace Vista.SystemManager.Net.Bindable
             get { return BaseObject.Rectangles; }
             set
             {
-                if ((System.Collections.Generic.List<System.Drawing.Rectangle>)BaseObject.Rectangles != value)
+                if (BaseObject.Rectangles != value)
                 {
                     BaseObject.Rectangles = value;
                     OnPropertyChanged("Rectangles");

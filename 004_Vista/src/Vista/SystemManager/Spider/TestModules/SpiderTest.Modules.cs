@@ -58,7 +58,7 @@ namespace Vista.SystemManager.Spider.TestModules
 
             foreach (SpyderIdentPacket ident in frame.ModuleIdents)
             {
-                int portID = (int)ident.PortID;
+                int portID = ident.PortID;
                 if (portID == 0 || testModules.ContainsKey(portID))
                 {
                     continue;
@@ -79,11 +79,11 @@ namespace Vista.SystemManager.Spider.TestModules
             testModules[module.PortID] = module;
 
             ModuleInfoRow moduleRow = ModuleInfo.AddModuleInfoRow(module.PortID,
-                ident == null ? 0 : (int)ident.SerialNumber,
+                ident == null ? 0 : ident.SerialNumber,
                 ident == null ? module.Name : ident.ModType.ToString(),
-                ident == null ? 0 : (int)ident.HardwareVersion,
-                ident == null ? 0 : (int)ident.VirtualHardwareVersion,
-                ident == null ? 0 : (int)ident.FirmwareVersion,
+                ident == null ? 0 : ident.HardwareVersion,
+                ident == null ? 0 : ident.VirtualHardwareVersion,
+                ident == null ? 0 : ident.FirmwareVersion,
                 info, false);
 
             foreach (TestElement element in module.Elements.Values)

@@ -215,7 +215,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
             get
             {
                 // Voltage is sent in thousandths, so a raw 12000 gives 12.0.
-                return (float)(this[34]) / 1000f;
+                return this[34] / 1000f;
             }
         }
 
@@ -232,7 +232,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
             get
             {
                 // Current uses the same thousandths scaling, so a raw 5500 gives 5.5 amps.
-                return (float)(this[35]) / 1000f;
+                return this[35] / 1000f;
             }
         }
 
@@ -254,7 +254,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
         {
             get
             {
-                return (float)(this[37]) / 1000f;
+                return this[37] / 1000f;
             }
         }
 
@@ -270,7 +270,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
         {
             get
             {
-                return (float)(this[38]) / 1000f;
+                return this[38] / 1000f;
             }
         }
 
@@ -353,7 +353,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
                 for (int i = 0; i < Length; i++)
                 {
                     // Queue words start at word 74, right after the length word.
-                    cmds[i] = (ushort)this[74 + i];
+                    cmds[i] = this[74 + i];
                 }
 
                 return cmds;

@@ -59,7 +59,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
         /// This is in units of the horizontal total time. If Analog_HTotalTime is 0, the result is
         /// infinity or NaN.
         /// </summary>
-        public float Analog_VSyncWidth { get { return ((float)Analog_VSyncTime) / Analog_HTotalTime; } }
+        public float Analog_VSyncWidth { get { return Analog_VSyncTime / Analog_HTotalTime; } }
 
         // Horizontal total and active times in micro-seconds, with 2 decimal precision
         public float Analog_HTotalTime { get { return ((float)this[9]) / 100; } }	    // rollover counter: Hsync is active
@@ -76,7 +76,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
         public UInt16 DVI_HActivePixels { get { return (UInt16)(this[14] & 0x0FFF); } }
         #endregion
 
-        public float DVI_DetectedFrequency { get { float rtn = 100000000.0f / ((((UInt16)this[25]) << 12) + this[26]); if (float.IsInfinity(rtn)) return 0; return rtn; } }
+        public float DVI_DetectedFrequency { get { float rtn = 100000000.0f / ((this[25] << 12) + this[26]); if (float.IsInfinity(rtn)) return 0; return rtn; } }
 
         #region SDI
         public bool SDI_Locked { get { return ((this[15] & 0x8000) > 0); } }            // [15]='1' = RX locked         
@@ -92,7 +92,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
         /// The low 14 bits are a period count against 229,090,880. A zero count gives infinity,
         /// since there is no guard here.
         /// </summary>
-        public float Component_HFreq { get { float rtn = (float)(this[16] & 0x3FFF); return (float)(229090880.0f / rtn); } }	// [4:0] + [7:0] = HFreq rollover counter
+        public float Component_HFreq { get { float rtn = this[16] & 0x3FFF; return (float)(229090880.0f / rtn); } }	// [4:0] + [7:0] = HFreq rollover counter
         public UInt16 Component_LineCountPerVSync { get { return (UInt16)((this[17] & 0xF800) >> 11); } }	        // [10:0] = Linecount portion of measurements rollover counter
         public UInt16 Component_LineCountPerField { get { return (UInt16)(this[17] & 0x07FF); } }	                // [10:0] = Linecount portion of measurements rollover counter
         public bool Component_FreeRunMode { get { return (this[18] & 0x8000) > 0; } }                                // [15]='1' - ignore external VSync in Freerun Mode.        

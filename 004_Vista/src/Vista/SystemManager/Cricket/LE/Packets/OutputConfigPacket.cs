@@ -152,7 +152,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 			if (output == null || sys == null)
 				return OutputUpdateFlags.None;
 
-			OutputConfigCricketLE cfig = output.Config as OutputConfigCricketLE;
+			OutputConfigCricketLE cfig = output.Config;
 			if (cfig == null)
 				return OutputUpdateFlags.None;
 

@@ -9,27 +9,27 @@ namespace Vista.SystemManager.Cricket.LE.Packets
     public class VICConfigPacket : Packet
     {
         public FieldRate Ref_VFreq { get { return PacketExtensions.GetCricketFieldRate(this[0]); } set { this[0] = PacketExtensions.GetCricketValue(value); } }
-        public ushort Ref_VTotal { get { return (ushort)this[1]; } set { this[1] = (ushort)value; } }
-        public ushort Ref_VActive { get { return (ushort)this[2]; } set { this[2] = (ushort)value; } }
-        public ushort Ref_VFPorch { get { return (ushort)this[3]; } set { this[3] = (ushort)value; } }
-        public ushort Ref_VSyncWidth { get { return (ushort)this[4]; } set { this[4] = (ushort)value; } }
-        public ushort Ref_HTotal { get { return (ushort)this[5]; } set { this[5] = (ushort)value; } }
-        public ushort Ref_HActive { get { return (ushort)this[6]; } set { this[6] = (ushort)value; } }
-        public ushort Ref_HFPorch { get { return (ushort)this[7]; } set { this[7] = (ushort)value; } }
-        public ushort Ref_HSyncWidth { get { return (ushort)this[8]; } set { this[8] = (ushort)value; } }
-        public ushort Ref_SyncType { get { return (ushort)this[9]; } set { this[9] = (ushort)value; } }
+        public ushort Ref_VTotal { get { return this[1]; } set { this[1] = value; } }
+        public ushort Ref_VActive { get { return this[2]; } set { this[2] = value; } }
+        public ushort Ref_VFPorch { get { return this[3]; } set { this[3] = value; } }
+        public ushort Ref_VSyncWidth { get { return this[4]; } set { this[4] = value; } }
+        public ushort Ref_HTotal { get { return this[5]; } set { this[5] = value; } }
+        public ushort Ref_HActive { get { return this[6]; } set { this[6] = value; } }
+        public ushort Ref_HFPorch { get { return this[7]; } set { this[7] = value; } }
+        public ushort Ref_HSyncWidth { get { return this[8]; } set { this[8] = value; } }
+        public ushort Ref_SyncType { get { return this[9]; } set { this[9] = value; } }
         /// <summary>
         /// Only a stored 1 reads as true; any other nonzero value reads as false.
         /// </summary>
         public bool Ref_FrameLockEna { get { return (this[10] == 1); } set { this[10] = (ushort)(value == true ? 1 : 0); } }
-        public ushort Ref_Interlaced { get { return (ushort)this[11]; } set { this[11] = (ushort)value; } }
-        public ushort Ref_RefFrameRate { get { return (ushort)this[12]; } set { this[12] = (ushort)value; } }
-        public ushort Ref_RefVTotal { get { return (ushort)this[13]; } set { this[13] = (ushort)value; } }
-        public ushort Ref_RefHTotal { get { return (ushort)this[14]; } set { this[14] = (ushort)value; } }
-        public ushort Ref_RefInterlaced { get { return (ushort)this[15]; } set { this[15] = (ushort)value; } }
-        public ushort VI_HTotal { get { return (ushort)this[24]; } set { this[24] = (ushort)value; } }
-        public ushort VI_HActive { get { return (ushort)this[25]; } set { this[25] = (ushort)value; } }
-        public ushort VI_VActive { get { return (ushort)this[26]; } set { this[26] = (ushort)value; } }
+        public ushort Ref_Interlaced { get { return this[11]; } set { this[11] = value; } }
+        public ushort Ref_RefFrameRate { get { return this[12]; } set { this[12] = value; } }
+        public ushort Ref_RefVTotal { get { return this[13]; } set { this[13] = value; } }
+        public ushort Ref_RefHTotal { get { return this[14]; } set { this[14] = value; } }
+        public ushort Ref_RefInterlaced { get { return this[15]; } set { this[15] = value; } }
+        public ushort VI_HTotal { get { return this[24]; } set { this[24] = value; } }
+        public ushort VI_HActive { get { return this[25]; } set { this[25] = value; } }
+        public ushort VI_VActive { get { return this[26]; } set { this[26] = value; } }
 
 
         /// <summary>
@@ -70,9 +70,9 @@ namespace Vista.SystemManager.Cricket.LE.Packets
         public VICConfigPacket() : base()
         {
             SrcMonBackground = Color.Black;
-            VI_HTotal = (ushort)2165;
-            VI_HActive = (ushort)(2048 / 8);
-            VI_VActive = (ushort)1202;
+            VI_HTotal = 2165;
+            VI_HActive = 2048 / 8;
+            VI_VActive = 1202;
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 
             // Clock cycles per field, minus 512, are spread over height plus 5 lines, capped at
             // 0x1FFF. At 60 Hz and a height of 1080 this gives about 143.
-            int estimatedTotal = (int)Math.Min((float)0x1fff, (clockSpeed / fieldRateInHz - 512f) / (height + 5));
+            int estimatedTotal = (int)Math.Min(0x1fff, (clockSpeed / fieldRateInHz - 512f) / (height + 5));
 
             return new CricketVIDimensions()
             {

@@ -65,7 +65,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 		{
 			// The 32-bit position is split into a low word here and a high word in the next index;
 			// 0x12345 stores 0x2345 and 0x0001.
-			get { return (int)(this[2] | (this[3] << 16)); }
+			get { return this[2] | (this[3] << 16); }
 			set
 			{
 				this[2] = (ushort)value;
@@ -81,7 +81,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 
 		public int Layer1ProgramLoadPosition
 		{
-			get { return (int)(this[6] | (this[7] << 16)); }
+			get { return this[6] | (this[7] << 16); }
 			set
 			{
 				this[6] = (ushort)value;

@@ -43,7 +43,7 @@ namespace Vista.SystemManager.Cricket.LE.Packets
         {
             UInt16 val = this[output];
 
-            return (int)(val & 0xFF);
+            return val & 0xFF;
         }
 
         public void SetVideoCutOutput(int output, int input)
@@ -138,9 +138,9 @@ namespace Vista.SystemManager.Cricket.LE.Packets
 			int index		=	getPacketStartIndex(indexInPacket);
 			// The colour components and mode are narrowed to a byte but stored in a full word.
 			this[index]		=	(byte)config.KeyerMode;
-			this[index+1]	=	(byte)config.KeyColor.R;
-			this[index+2]	=	(byte)config.KeyColor.G;
-			this[index+3]	=	(byte)config.KeyColor.B;
+			this[index+1]	= config.KeyColor.R;
+			this[index+2]	= config.KeyColor.G;
+			this[index+3]	= config.KeyColor.B;
 			this[index+4]	=	config.KeyerMode == Common.KeyerMode.Color ? config.KeyColorGain : config.KeyGain;
 			this[index+5]	=	config.KeyClip;
 			this[index+6]	=	config.KeyRedWindow;

@@ -413,19 +413,19 @@ namespace Vista.SystemManager.Cricket.LE.Packets
                     this[startIndex + 8] = (ushort)(256 - l.Transparency);      //Transparency
                     if (!kf.BorderOutsideSoftLeft)
                     {
-                        this[startIndex + 8] |= (ushort)(1 << 12);
+                        this[startIndex + 8] |= 1 << 12;
                     }
                     if (!kf.BorderOutsideSoftRight)
                     {
-                        this[startIndex + 8] |= (ushort)(1 << 13);
+                        this[startIndex + 8] |= 1 << 13;
                     }
                     if (!kf.BorderOutsideSoftTop)
                     {
-                        this[startIndex + 8] |= (ushort)(1 << 14);
+                        this[startIndex + 8] |= 1 << 14;
                     }
                     if (!kf.BorderOutsideSoftBottom)
                     {
-                        this[startIndex + 8] |= (ushort)(1 << 15);
+                        this[startIndex + 8] |= 1 << 15;
                     }
 
                     // The clone offset is 0 when the clone was suppressed above.
@@ -457,11 +457,11 @@ namespace Vista.SystemManager.Cricket.LE.Packets
                         this[startIndex + 15] = (ushort)((ushort)kf.BorderLumaOSRight << 0);
                         this[startIndex + 16] = (ushort)((borderWidth << 9) | ((ushort)kf.BorderLumaOSTop & 0x1ff));
                         this[startIndex + 17] = (ushort)((ushort)kf.BorderLumaOSBot << 0);
-                        this[startIndex + 18] = (ushort)((ushort)0 << 0); 	//Never draw the Horizontal Center Line.
+                        this[startIndex + 18] = 0 << 0; 	//Never draw the Horizontal Center Line.
                         // Outside softness takes the place of inside softness when it is set, and
                         // the same value fills both bytes.
                         byte insideSF = (byte)(kf.BorderOutsideSoftness > 0 ? kf.BorderOutsideSoftness : kf.BorderInsideSoftness);
-                        this[startIndex + 19] = (ushort)(((ushort)insideSF << 8) | (ushort)insideSF);
+                        this[startIndex + 19] = (ushort)((insideSF << 8) | insideSF);
                     }
 
                     //Overscan masks

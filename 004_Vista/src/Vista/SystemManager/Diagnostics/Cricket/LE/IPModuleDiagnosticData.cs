@@ -69,8 +69,8 @@ namespace Vista.SystemManager.Diagnostics.Cricket.LE
             // Results are reported in sorted key order, so Local comes before Remote. A repeated
             // label would throw.
             SortedList<string, int> tempList = new SortedList<string, int>();
-            tempList.Add("Local", (int)this.statusPacket.LocalTemp);
-            tempList.Add("Remote", (int)this.statusPacket.RemoteTemp);
+            tempList.Add("Local", statusPacket.LocalTemp);
+            tempList.Add("Remote", statusPacket.RemoteTemp);
 
             int temp;
             string desc;
