@@ -301,7 +301,7 @@ namespace Vista.Controls.Controller
 				ControlDevice device = _devices[bNum];
 
 				if (device != null)
-					button.SetButton(device.Name, (FrontPanelColors)PaletteColors.WHITE_BRIGHT, !selectedDevices.Contains(bNum));
+					button.SetButton(device.Name, PaletteColors.WHITE_BRIGHT, !selectedDevices.Contains(bNum));
 			}
 		}
 
@@ -341,17 +341,17 @@ namespace Vista.Controls.Controller
 				topThruBlack = firstSelectedDevice.ThruBlack;
 			}
 
-			seg.SetButton(4, "PROP", (FrontPanelColors)layoffColor, !topProp);
-			seg.SetButton(1, "", (FrontPanelColors)onColor, !topFrz);
-			seg.SetButton(2, "TBLK", (FrontPanelColors)onColor, !topThruBlack);
-			seg.SetButton(3, "", (FrontPanelColors)onColor, !topColocated);
+			seg.SetButton(4, "PROP", layoffColor, !topProp);
+			seg.SetButton(1, "", onColor, !topFrz);
+			seg.SetButton(2, "TBLK", onColor, !topThruBlack);
+			seg.SetButton(3, "", onColor, !topColocated);
 
 			botFrozen = firstSelectedDevice != null && isLayerFrozen(firstSelectedDevice.BotLayer);
 
-			seg.SetButton(12, "PROP", (FrontPanelColors)layoffColor, !botProp);
-			seg.SetButton(9, "FRZ", (FrontPanelColors)onColor, !botFrozen);
-			seg.SetButton(10, "MRPH", (FrontPanelColors)onColor, !topMorph);
-			seg.SetButton(11, "COLO", (FrontPanelColors)onColor, !topColocated);
+			seg.SetButton(12, "PROP", layoffColor, !botProp);
+			seg.SetButton(9, "FRZ", onColor, !botFrozen);
+			seg.SetButton(10, "MRPH", onColor, !topMorph);
+			seg.SetButton(11, "COLO", onColor, !topColocated);
 
 			// Walks indices of the full device list and looks each one up in the selected subset;
 			// unselected indices give null and are skipped.
@@ -415,30 +415,30 @@ namespace Vista.Controls.Controller
 						pgmColor = PaletteColors.RED;
 				}
 
-				seg.SetButton(5, "OFF", (FrontPanelColors)offColor, offColor == PaletteColors.WHITE_BRIGHT);
-				seg.SetButton(6, "PVW", (FrontPanelColors)pvwColor, pvwColor == PaletteColors.WHITE_BRIGHT);
-				seg.SetButton(7, "PGM", (FrontPanelColors)pgmColor, pgmColor == PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(5, "OFF", offColor, offColor == PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(6, "PVW", pvwColor, pvwColor == PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(7, "PGM", pgmColor, pgmColor == PaletteColors.WHITE_BRIGHT);
 			}
 			else
 			{
-				seg.SetButton(5, "OFF", (FrontPanelColors)offColor, offColor == PaletteColors.WHITE_BRIGHT);
-				seg.SetButton(6, "PVW", (FrontPanelColors)pvwColor, pvwColor == PaletteColors.WHITE_BRIGHT);
-				seg.SetButton(7, "PGM", (FrontPanelColors)pgmColor, pgmColor == PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(5, "OFF", offColor, offColor == PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(6, "PVW", pvwColor, pvwColor == PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(7, "PGM", pgmColor, pgmColor == PaletteColors.WHITE_BRIGHT);
 			}
 
 			// The bottom row depends on the device mix: CUT/AUTO for all mixers, hidden for blend
 			// layers, the bottom-layer bus for dual layers. A mixed selection leaves it unchanged.
 			if (allMixers)
 			{
-				seg.SetButton(13, string.Empty, (FrontPanelColors)PaletteColors.HIDDEN, true);
-				seg.SetButton(14, "CUT", (FrontPanelColors)PaletteColors.WHITE_BRIGHT);
-				seg.SetButton(15, "AUTO", (FrontPanelColors)PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(13, string.Empty, PaletteColors.HIDDEN, true);
+				seg.SetButton(14, "CUT", PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(15, "AUTO", PaletteColors.WHITE_BRIGHT);
 			}
 			else if (allLayers)
 			{
-				seg.SetButton(13, string.Empty, (FrontPanelColors)PaletteColors.HIDDEN, true);
-				seg.SetButton(14, "", (FrontPanelColors)PaletteColors.HIDDEN, true);
-				seg.SetButton(15, "", (FrontPanelColors)PaletteColors.HIDDEN, true);
+				seg.SetButton(13, string.Empty, PaletteColors.HIDDEN, true);
+				seg.SetButton(14, "", PaletteColors.HIDDEN, true);
+				seg.SetButton(15, "", PaletteColors.HIDDEN, true);
 			}
 			else if (allDualLayers)
 			{
@@ -457,9 +457,9 @@ namespace Vista.Controls.Controller
 						pgmColor = PaletteColors.RED;
 				}
 
-				seg.SetButton(13, "OFF", (FrontPanelColors)offColor, offColor == PaletteColors.WHITE_BRIGHT);
-				seg.SetButton(14, "PVW", (FrontPanelColors)pvwColor, pvwColor == PaletteColors.WHITE_BRIGHT);
-				seg.SetButton(15, "PGM", (FrontPanelColors)pgmColor, pgmColor == PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(13, "OFF", offColor, offColor == PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(14, "PVW", pvwColor, pvwColor == PaletteColors.WHITE_BRIGHT);
+				seg.SetButton(15, "PGM", pgmColor, pgmColor == PaletteColors.WHITE_BRIGHT);
 			}
 		}
 

@@ -622,12 +622,12 @@ public class DrawingGenerator : IDrawingGenerator
 				// Gives the largest thickness that fits. For example, a maximum of 2000, a width
 				// of 1920 and the external multiplier of 2 gives 40. Values below zero are clamped
 				// to 0.
-				settings.BorderThickness = (int) Math.Max(0, ((settings.MaximumSize.Width - settings.Size.Width) / (double) horMultiplier));
+				settings.BorderThickness = (int) Math.Max(0, ((settings.MaximumSize.Width - settings.Size.Width) / horMultiplier));
 				isModified = true;
 			}
 
 			if(settings.MaximumSize.Height > 0 && newHeight > settings.MaximumSize.Height) {
-				settings.BorderThickness = (int) Math.Max(0, ((settings.MaximumSize.Height - settings.Size.Height) / (double) verMultiplier));
+				settings.BorderThickness = (int) Math.Max(0, ((settings.MaximumSize.Height - settings.Size.Height) / verMultiplier));
 				isModified = true;
 			}
 

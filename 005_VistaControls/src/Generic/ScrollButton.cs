@@ -83,7 +83,7 @@ namespace Vista.Controls.Generic
             // The bitmap is created at the designer size set in InitializeComponent. SizeChanged
             // replaces it once the real size is known.
             bitmap = new Bitmap(this.Width, this.Height);
-            surface = Graphics.FromImage((Image)bitmap);
+            surface = Graphics.FromImage(bitmap);
             centerX = this.Width / 2;
             centerY = this.Height / 2;
         }
@@ -384,16 +384,16 @@ namespace Vista.Controls.Generic
                     // The cursor is clamped so it never goes past the negative button's inner
                     // edge. The denominator here depends on centerX being greater than that edge.
                     double val1 = (buttonRectNegative.Right < pt.X ? pt.X : buttonRectNegative.Right);
-                    double val2 = (double)centerX - (double)val1;
-                    pct = -val2 / ((double)centerX - (double)buttonRectNegative.Right);
+                    double val2 = centerX - (double)val1;
+                    pct = -val2 / (centerX - (double)buttonRectNegative.Right);
                 }
                 else
                 {
                     // The cursor is clamped at the positive button's inner edge, which mirrors the
                     // negative side.
                     double val1 = (pt.X > buttonRectPositive.X ? buttonRectPositive.X : pt.X);
-                    double val2 = (double)val1 - (double)centerX;
-                    pct = val2 / ((double)buttonRectPositive.X - (double)centerX);
+                    double val2 = (double)val1 - centerX;
+                    pct = val2 / (buttonRectPositive.X - (double)centerX);
                 }
             }
             else
@@ -401,14 +401,14 @@ namespace Vista.Controls.Generic
                 if (pt.Y < centerY)
                 {
                     double val1 = (buttonRectNegative.Bottom < pt.Y ? pt.Y : buttonRectNegative.Bottom);
-                    double val2 = (double)centerY - (double)val1;
-                    pct = -val2 / ((double)centerY - (double)buttonRectNegative.Bottom);
+                    double val2 = centerY - (double)val1;
+                    pct = -val2 / (centerY - (double)buttonRectNegative.Bottom);
                 }
                 else
                 {
                     double val1 = (pt.Y > buttonRectPositive.Y ? buttonRectPositive.Y : pt.Y);
-                    double val2 = (double)val1 - (double)centerY;
-                    pct = val2 / ((double)buttonRectPositive.Y - (double)centerY);
+                    double val2 = (double)val1 - centerY;
+                    pct = val2 / (buttonRectPositive.Y - (double)centerY);
                 }
             }
 
@@ -450,7 +450,7 @@ namespace Vista.Controls.Generic
             if (this.Height > 0 && this.Width > 0)
             {
                 bitmap = new Bitmap(this.Width, this.Height);
-                surface = Graphics.FromImage((Image)bitmap);
+                surface = Graphics.FromImage(bitmap);
             }
 
             Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
@@ -668,7 +668,7 @@ namespace Vista.Controls.Generic
             {
                 // The image is copied straight to a window Graphics rather than through the paint
                 // event's Graphics, so state changes outside Paint show up immediately.
-                graphics.DrawImage((Image)bitmap, 0, 0, this.Width - 1, this.Height - 1);
+                graphics.DrawImage(bitmap, 0, 0, this.Width - 1, this.Height - 1);
             }
         }
     }

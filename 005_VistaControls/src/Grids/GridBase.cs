@@ -438,7 +438,7 @@ namespace Vista.Controls.Grids
 				r = grid.RowsCount - 1 - row;
 			if ( r < grid.RowsCount && col < grid.ColumnsCount)
 			{
-				return (Cell)grid[r, col];
+				return grid[r, col];
 			}
 			else
 				return null;
@@ -460,7 +460,7 @@ namespace Vista.Controls.Grids
 			int c = col + headerCols;
 			if ( r < grid.RowsCount && c < grid.ColumnsCount )
 			{
-				return (Cell)grid[r, c];
+				return grid[r, c];
 			}
 			else
 				return null;

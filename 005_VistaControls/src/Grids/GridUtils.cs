@@ -356,8 +356,8 @@ namespace Vista.Controls.Grids
                 // Drops the first six characters of the enum name, which throws for a shorter name
                 // and so returns null.
                 fileInfo += " " + pixelFormat.Remove(0, 6);
-                float fWidth = (float)image.Width;
-                float fHeight = (float)image.Height;
+                float fWidth = image.Width;
+                float fHeight = image.Height;
                 float newAspectRatio = fWidth / fHeight;
 
                 thumb = new Bitmap(maxWidth, maxHeight);
@@ -432,7 +432,7 @@ namespace Vista.Controls.Grids
                 gp.AddArc(x, Y - ellipseHeight, ellipseWidth, ellipseHeight, 90, 90);
                 gp.AddArc(x, y, ellipseWidth, ellipseHeight, 180, 90);
                 // Closes the top edge between the top-left and top-right arcs.
-                gp.AddLine((int)(x + ellipseWidth), (int)y, (int)(X - ellipseWidth / 2), (int)y);
+                gp.AddLine(x + ellipseWidth, y, X - ellipseWidth / 2, y);
 
                 return gp;
             }
@@ -571,8 +571,8 @@ namespace Vista.Controls.Grids
                 page, 
                 maxCells, 
                 usedCells, 
-                count, 
-                ((GridVirtual)grid.Grid).Selection
+                count,
+                grid.Grid.Selection
                     .GetCellsPositions().Cast<Position>()
                     .Select(p => new PageCellId(page, grid.GetCellNumber(p))).ToList());
 

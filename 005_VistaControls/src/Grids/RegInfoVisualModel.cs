@@ -65,7 +65,7 @@ namespace Vista.Controls.Grids
 					this.AlignTextToImage,
 					this.Border,
 					Color.DarkGray,
-					(Font)p_Cell.Grid.Font);
+                    p_Cell.Grid.Font);
 
 
 
@@ -105,7 +105,7 @@ namespace Vista.Controls.Grids
 						    this.AlignTextToImage,
 						    this.Border,
 						    this.ForeColor,
-						    (Font)p_Cell.Grid.Font);
+                            p_Cell.Grid.Font);
                     }
 				}
 
@@ -128,7 +128,7 @@ namespace Vista.Controls.Grids
 					this.AlignTextToImage,
 					this.Border,
 					vo.ForeColor,
-					(Font)nameFont);
+                    nameFont);
 
 
 
@@ -153,7 +153,7 @@ namespace Vista.Controls.Grids
 					this.AlignTextToImage,
 					this.Border,
 					vo.SubTextColor,
-					(Font)infoFont);
+                    infoFont);
 
                 if (cell.TallyProgram)
                 { //if the file has the "Tally" flag then indicate it
@@ -173,7 +173,7 @@ namespace Vista.Controls.Grids
 					    this.AlignTextToImage,
 					    this.Border,
 					    vo.ForeColor,
-					    (Font)p_Cell.Grid.Font);
+                        p_Cell.Grid.Font);
                 }
                 if (cell.TallyPreview)
                 { //if the file for preview tally indicate it
@@ -194,7 +194,7 @@ namespace Vista.Controls.Grids
                         this.AlignTextToImage,
                         this.Border,
                         vo.ForeColor,
-                        (Font)p_Cell.Grid.Font);
+                        p_Cell.Grid.Font);
                 }
 
                 if (cell.ConfigMode)
@@ -216,7 +216,7 @@ namespace Vista.Controls.Grids
                         this.AlignTextToImage,
                         this.Border,
                         vo.ForeColor,
-                        (Font)p_Cell.Grid.Font);
+                        p_Cell.Grid.Font);
                 }
 			}
 			catch {}

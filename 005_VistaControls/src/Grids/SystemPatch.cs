@@ -665,7 +665,7 @@ using Vista.SystemManager.Net;
                     {
                         continue;
                     }
-                    psi = new PixelSpaceInfo((FenvoRix.PixelSpace)dps);
+                    psi = new PixelSpaceInfo(dps);
                     psc = new PixelSpaceCell(psi, psVisualModel);
                     SetDataCell(row++, 2, 1, psc);
                 }

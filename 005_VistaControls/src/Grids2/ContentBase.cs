@@ -578,7 +578,7 @@ namespace Vista.Controls.Grids2
                 // argument, so the two buses are queried differently.
                 DrawingKeyFrame dkf = data.GetDrawingKeyFrame(MixerBus.Program, i);
                 DrawingPixelSpace pixelSpace = (dkf != null && dkf.Visible) ? data.GetPixelSpace(dkf.PixelSpaceID) : null;
-                if (pixelSpace != null && ((PixelSpace)pixelSpace).IsProgram)
+                if (pixelSpace != null && pixelSpace.IsProgram)
                     pgmLayers.Add(dkf);
 
                 dkf = data.GetDrawingKeyFrame(MixerBus.Preview, i);

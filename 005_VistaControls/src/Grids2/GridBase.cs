@@ -156,7 +156,7 @@ namespace Vista.Controls.Grids2
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public PositionCollection SelectedPositions {
-			get { return ((SourceGrid3.RangeRegion)grid.Selection).GetCellsPositions(); }
+			get { return grid.Selection.GetCellsPositions(); }
 		}
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -410,7 +410,7 @@ namespace Vista.Controls.Grids2
 			if (row < grid.FixedRows || col < grid.FixedColumns)
 			{
 				if(row < grid.RowsCount && col < grid.ColumnsCount)
-					return grid[ row, col] as Cell;
+					return grid[ row, col];
 				else
 					return null;
 			}
@@ -432,7 +432,7 @@ namespace Vista.Controls.Grids2
 			
 			if (row < grid.RowsCount && col < grid.ColumnsCount)
 			{
-				return grid[ row, col] as Cell;
+				return grid[ row, col];
 			}
 			else
 			{

@@ -87,7 +87,7 @@ namespace Vista.Controls.Grids2
                 fileInfo = fileInfo + " " + info.Remove(0, 6);
 
                 // Now get the aspect ratio..
-                float aspectRatio = (float)image.Width / (float)image.Height;
+                float aspectRatio = image.Width / (float)image.Height;
 
                 // The thumbnail is always maxWidth by maxHeight; the scaled image is fitted inside
                 // and the rest stays transparent.

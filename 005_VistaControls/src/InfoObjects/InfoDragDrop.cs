@@ -258,7 +258,7 @@ namespace Vista.Controls.InfoObjects
                         if(oc.HActive==0 || oc.VActive==0)
                             oc.CopyFrom(smc.GetFactoryOutputFormats(smc.CurrentAccessType)?[FactoryOutputFormat.p1080_59  /*if current format is blank, auto set this one*/]);
                         
-                        IOutputConfigOpMon opMon = oc as IOutputConfigOpMon;
+                        IOutputConfigOpMon opMon = oc;
                         // If the config supports both, OpMon wins, because it is tried before
                         // Scaled.
                         if (opMon != null)
@@ -554,7 +554,7 @@ namespace Vista.Controls.InfoObjects
                                 ocTo.CopyFrom(smc.GetFactoryOutputFormats(smc.CurrentAccessType)?[FactoryOutputFormat.p1080_59  /*if current format is blank, auto set this one*/]);
 
 
-                            IOutputConfigOpMon opMon = ocTo as IOutputConfigOpMon;
+                            IOutputConfigOpMon opMon = ocTo;
                             if (opMon != null)
                             {
                                 opMon.SetAsOpMon(psTo, dd.GetPreviewPixelSpace(psTo.ID));

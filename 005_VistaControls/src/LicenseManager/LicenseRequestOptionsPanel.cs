@@ -25,7 +25,7 @@ namespace Vista.Controls.LicenseManager
             lstServers.Size = new Size(318, 100);
             lstServers.CheckOnClick = true;
             lstServers.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            lstServers.ItemCheck += (s, e) => BeginInvoke((Action)(() => OnButtonStateChanged(EventArgs.Empty)));
+            lstServers.ItemCheck += (s, e) => BeginInvoke(() => OnButtonStateChanged(EventArgs.Empty));
             pnlBody.Controls.Add(lstServers);
             pnlBody.Controls.Add(new ZenrolioRadLabel() { Text = "Save request in:", Location = new Point(22, 140) });
             txtPath.Location = new Point(22, 160);

@@ -541,7 +541,7 @@ namespace Vista.Controls.ParallelConfiguration
                                     // Configs are written to the frame only in a real run. The
                                     // slot is marked below in both modes, so the dry run counts it
                                     // the same way.
-                                    frame.OutputConfigs.Add(spyderOutputIndex, new OutputConfigCricketLE(outputConfig) { ID = spyderOutputIndex, Rotation = pixelSpace.Rotation } as OutputConfigBase);
+                                    frame.OutputConfigs.Add(spyderOutputIndex, new OutputConfigCricketLE(outputConfig) { ID = spyderOutputIndex, Rotation = pixelSpace.Rotation });
                                 }
                                 
                                 outputsUsedPerModule.Add(0);

@@ -446,7 +446,7 @@ namespace Vista.Controls.ParallelConfiguration
             OutputConfig previewFormat = new OutputConfig(outputList[spyderConfig.PreviewFormat]);
             // The preview scale maps the widest partition onto the preview's active width. For
             // example, a 1920 preview over a 3840-wide VI gives 0.5.
-            float previewModeScale = (float)previewFormat.HActive / (float)maxVIWidth;
+            float previewModeScale = previewFormat.HActive / (float)maxVIWidth;
 
             // Support preview pixels that are taller than the VI
             Rectangle boundaryRect = GetAllProgram(partitionID);
@@ -457,7 +457,7 @@ namespace Vista.Controls.ParallelConfiguration
             int maxPreviewVIHeight = (previewFormat.VActive) / 2 - 20;
             if (projectedPreviewViHeight > maxPreviewVIHeight)
             {
-                previewModeScale = (float)maxPreviewVIHeight / (float)boundaryRect.Height;
+                previewModeScale = maxPreviewVIHeight / (float)boundaryRect.Height;
             }
 
             // Preview canvases start one spacing to the right of this partition's program area, at

@@ -439,7 +439,7 @@ namespace Vista.Controls.ParallelConfiguration
             uiDisplay = new ParallelConfigurationDisplay();
             // The designer leaves the host without a child; the WPF layout display is attached
             // here.
-            this.elementHost1.Child = (System.Windows.UIElement) this.uiDisplay;
+            this.elementHost1.Child = uiDisplay;
 
             // Configuration is shared state; it is cleared here, before Startup attaches any
             // handlers to it.

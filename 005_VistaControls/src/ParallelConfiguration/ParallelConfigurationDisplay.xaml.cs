@@ -52,7 +52,7 @@ namespace Vista.Controls.ParallelConfiguration
             if (size.Width <= 0 || size.Height <= 0 || double.IsInfinity(size.Width) || double.IsInfinity(size.Height))
                 return;
 
-            double srcRatio = (double)outerRect.Width / (double)outerRect.Height;
+            double srcRatio = outerRect.Width / (double)outerRect.Height;
             double dstRatio = size.Width / size.Height;
 
             int xOffset = 0;

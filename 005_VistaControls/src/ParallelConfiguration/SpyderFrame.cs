@@ -70,7 +70,7 @@ namespace Vista.Controls.ParallelConfiguration {
                 // Each entry is cloned and wrapped in a new OutputConfig, so this frame shares no
                 // output settings with the source.
                 OutputConfigBase v = from.outputConfigs[k].Clone() as OutputConfigBase;
-                outputConfigs.Add(k, new OutputConfig(v) as OutputConfigBase);
+                outputConfigs.Add(k, new OutputConfig(v));
             }
         }
 

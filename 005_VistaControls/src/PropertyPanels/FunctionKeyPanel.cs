@@ -60,7 +60,7 @@ namespace Vista.Controls.PropertyPanels
 
                 // The first two freeze actions get friendlier labels. Any other value keeps its
                 // enum name. Both freeze lists share the same items.
-                if ((int)action == 0)
+                if (action == 0)
                     strAction = "Freeze";
 
                 if ((int)action == 1)

@@ -316,7 +316,7 @@ namespace Vista.Controls.PropertyPanels
         /// <param name="infoObject"></param>
         protected virtual void OnUserOptionsClicked(InfoBase infoObject)
         {
-            if (UserOptionsClicked != null) UserOptionsClicked(this, (InfoBase)infoObject);
+            if (UserOptionsClicked != null) UserOptionsClicked(this, infoObject);
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace Vista.Controls.PropertyPanels
         /// <param name="infoObject"></param>
         protected virtual void OnPropertyInfoClicked(InfoBase infoObject)
         {
-            if (PropertyInfoClicked != null) PropertyInfoClicked(this, (InfoBase)infoObject);
+            if (PropertyInfoClicked != null) PropertyInfoClicked(this, infoObject);
         }
 
         // worker function called when a new drawing has been calculated for the client

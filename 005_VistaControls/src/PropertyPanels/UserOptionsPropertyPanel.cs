@@ -87,7 +87,7 @@ namespace Vista.Controls.PropertyPanels
         /// </summary>
         private void Grid_ItemFormatting(object sender, Telerik.WinControls.UI.PropertyGridItemFormattingEventArgs e)
         {
-            PropertyGridItemElement element = e.VisualElement as PropertyGridItemElement;
+            PropertyGridItemElement element = e.VisualElement;
 
             if (element != null && element.IsModified)
             {

@@ -727,7 +727,7 @@ namespace Vista.Controls.Diagnostics.LLDiag
                     if (backgroundWorker.CancellationPending || state.Error)
                         return;
 
-                    int progress = (int)(((float)blockNum / totalBlocks) * 100.0f);
+                    int progress = (int)((blockNum / totalBlocks) * 100.0f);
                     updateStatus(progress, curListing.Name);
 
                     // The device takes word addresses, so the byte offset is halved. For example,

@@ -339,7 +339,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 			this.usb = usb;
 			// A null device leaves the state unknown, shown as yellow; otherwise green or red
 			// follows the device's connected flag.
-			IsUSBConnected = usb == null ? (bool?)null : usb.IsConnected;
+			IsUSBConnected = usb == null ? null : usb.IsConnected;
 
 			// kick off the usbLoopbackThread
 			usbLoopbackThread = new Thread(loopbackEntry);
@@ -1663,7 +1663,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                 entry = new ScriptLineEntry() {
                     Type = se.Type.ToString(),
                     Name = "PortAssign ",
-                    Port = (int)se.Value,
+                    Port = se.Value,
                     Value = se.Value
                 };
 			}
@@ -1671,7 +1671,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                 entry = new ScriptLineEntry() {
                     Type = se.ElementType.ToString(),
                     Name = "FrameAssign ",
-                    Frame = (int)se.Value,
+                    Frame = se.Value,
                     Value = se.Value
                 };
 			}
@@ -2546,7 +2546,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                 {
                     // Add all selected items.
                     foreach (ListViewItem item in sourceList.SelectedItems)
-                        myList.Add((ListViewItem)item);
+                        myList.Add(item);
 
                     foreach (ListViewItem item in myList)
                         addViewItem(list, new ViewElement((ViewElement)item.Tag));
@@ -2753,7 +2753,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                             // Writes are batched by frame, port and the same RegMap instance,
                             // compared by reference. Several pokes to one map become a single USB
                             // write at flush time.
-                            if (t.FrameID == frame && t.PortID == port && (object)t.RegMap == (object)regMap)
+                            if (t.FrameID == frame && t.PortID == port && t.RegMap == regMap)
                             {
                                 pt = t;
                                 break;
@@ -3248,7 +3248,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             // location menu applies to the next iteration without restarting the test.
             packet.Location = (ushort)config.LoopbackDataIOPort;
             packet.WriteFlag = DataIOWriteFlag.WRITE;
-            packet.NumOfWords = (ushort)246;
+            packet.NumOfWords = 246;
             //fill with random data
             byte[] data = new byte[246 * 2];
             random.NextBytes(data);
@@ -3666,14 +3666,14 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                     // Endpoint 2 sends the request and endpoint 3 receives the reply into the same
                     // raw buffer. size starts at 512 and is passed by ref, so the send may change
                     // it before the read uses it.
-                    bool resultTx = usb.EndPointXferData((byte)2, ref packet.Raw, ref size);
+                    bool resultTx = usb.EndPointXferData(2, ref packet.Raw, ref size);
                     if (!resultTx)
                     {
                         TraceQueue.Trace("Tx Failed", TracingLevel.Error, this);
                         return null;
                     }
 
-                    bool resultRx = usb.EndPointXferData((byte)3, ref packet.Raw, ref size);
+                    bool resultRx = usb.EndPointXferData(3, ref packet.Raw, ref size);
                     if (!resultRx)
                     {
                         TraceQueue.Trace("Rx Failed", TracingLevel.Error, this);
@@ -3713,7 +3713,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                 // thread's request and reply.
                 bool resultTx;
                 lock (usb.Lock)
-                    resultTx = usb.EndPointXferData((byte)2, ref packet.Raw, ref size);
+                    resultTx = usb.EndPointXferData(2, ref packet.Raw, ref size);
                 if (!resultTx)
                 {
                     TraceQueue.Trace("Tx Failed", TracingLevel.Error, this);
@@ -3737,12 +3737,12 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             TraceQueue.Trace("Setting USB Timeout to " + timeout, TracingLevel.Information, this);
 
             //update default timeouts
-            usb.EndPointSetTimeOut((byte)2, (ulong)timeout);
-            usb.EndPointSetTimeOut((byte)3, (ulong)timeout);
+            usb.EndPointSetTimeOut(2, (ulong)timeout);
+            usb.EndPointSetTimeOut(3, (ulong)timeout);
 
-            TraceQueue.Trace("Timeout Value Read EP1: " + usb.EndPointGetTimeOut((byte)1), TracingLevel.Information, this);
-            TraceQueue.Trace("Timeout Value Read EP2: " + usb.EndPointGetTimeOut((byte)2), TracingLevel.Information, this);
-            TraceQueue.Trace("Timeout Value Read EP3: " + usb.EndPointGetTimeOut((byte)3), TracingLevel.Information, this);
+            TraceQueue.Trace("Timeout Value Read EP1: " + usb.EndPointGetTimeOut(1), TracingLevel.Information, this);
+            TraceQueue.Trace("Timeout Value Read EP2: " + usb.EndPointGetTimeOut(2), TracingLevel.Information, this);
+            TraceQueue.Trace("Timeout Value Read EP3: " + usb.EndPointGetTimeOut(3), TracingLevel.Information, this);
         }
 
         private void setResponseTimeout(object sender, System.EventArgs e)
@@ -3757,7 +3757,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             entry.Text = "TimeOut Value";
             // The dialog starts from the current reply-endpoint timeout, cast from the ulong the
             // endpoint returns to an int.
-            entry.UserNumber = (int)usb.EndPointGetTimeOut((byte)3);
+            entry.UserNumber = (int)usb.EndPointGetTimeOut(3);
             entry.Hex = false;
             if (entry.ShowDialog() == DialogResult.OK)
             {
@@ -3791,7 +3791,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 
         private void usbConnected_Click(object sender, System.EventArgs e)
         {
-            this.IsUSBConnected = usb == null ? null : (bool?)usb.IsConnected;
+            this.IsUSBConnected = usb == null ? null : usb.IsConnected;
         }
 
         private void menuResetUSB_Click(object sender, System.EventArgs e)
@@ -4425,8 +4425,8 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             // Restarting means a full Shutdown followed by Startup on the same interface object.
             if (cricket != null)
             {
-                ((USBInterface)cricket).Shutdown();
-                ((USBInterface)cricket).Startup();
+                cricket.Shutdown();
+                cricket.Startup();
             }
         }
 

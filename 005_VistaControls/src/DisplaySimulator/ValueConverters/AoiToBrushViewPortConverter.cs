@@ -26,12 +26,12 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
                 // The result is in relative units (0..1 of the background), as a brush viewport
                 // with relative units expects. For example, a 1920x1080 background with an AOI at
                 // (480, 270) gives X = 0.25 and Y = 0.25.
-                Rect retVal = new Rect { X = (double)rect.X / (double)width, Y = (double)rect.Y / (double)height };
+                Rect retVal = new Rect { X = rect.X / (double)width, Y = rect.Y / (double)height };
                 // Width comes from Right minus X in relative terms, not Width / width. For the
                 // same AOI with Right = 1440 this gives 0.75 - 0.25 = 0.5. A zero width or height
                 // divides to infinity or NaN rather than throwing.
-                retVal.Width = (double)rect.Right / (double)width - retVal.X;
-                retVal.Height = (double)rect.Bottom / (double)height - retVal.Y;
+                retVal.Width = rect.Right / (double)width - retVal.X;
+                retVal.Height = rect.Bottom / (double)height - retVal.Y;
                 return retVal;
             } // end if
             // UnsetValue lets the binding fall back when any input is missing or mistyped.

@@ -76,7 +76,7 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
                         // dividing by zero. rectHeight is not guarded the same way.
                         if (rectWidth > 0)
                         {
-                            float offUnitX = (float)xOff / ((float)rectWidth);
+                            float offUnitX = xOff / ((float)rectWidth);
                             rectMarginLeft += offUnitX;
                             rectMarginRight += offUnitX;
                             // The window slides back inside 0..1 while keeping its size. For
@@ -92,7 +92,7 @@ namespace Vista.Controls.DisplaySimulator.ValueConverters
                                 rectMarginRight = 1.0d;
                             } // end if
 
-                            float offUnitY = (float)yOff / ((float)rectHeight);
+                            float offUnitY = yOff / ((float)rectHeight);
                             rectMarginTop += offUnitY;
                             rectMarginBottom += offUnitY;
                             if (rectMarginTop < 0D)

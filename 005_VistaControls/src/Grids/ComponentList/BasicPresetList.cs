@@ -71,8 +71,8 @@ namespace Vista.Controls.Grids.ComponentList
             // gets an EmptyCell, so every row up to MaxBasicPresets holds a cell.
             basicPresets = new BasicPresetSortedList();
             basicPresets.CopyFrom(smc.GetBasicPresets(smc.CurrentAccessType));
-            
-            ((GridVirtual)grid).Redim(GlobalSettings.User.MaxBasicPresets, 1);
+
+            grid.Redim(GlobalSettings.User.MaxBasicPresets, 1);
             resizeGrid();
 
             for (int i = 0; i < GlobalSettings.User.MaxBasicPresets; i++)
@@ -107,7 +107,7 @@ namespace Vista.Controls.Grids.ComponentList
 
         protected override void OnDragDrop(object sender, DragEventArgs e)
         {
-            Position position = ((GridVirtual)grid).PositionAtPoint(((Control)grid).PointToClient(new Point(e.X, e.Y)));
+            Position position = grid.PositionAtPoint(grid.PointToClient(new Point(e.X, e.Y)));
             // A drop onto the starting cell does nothing, and OnDragOver shows no effect there
             // either.
             if (position == dragStartPos)
@@ -121,7 +121,7 @@ namespace Vista.Controls.Grids.ComponentList
             if (bp == null)
                 return;
 
-            if (((GridVirtual)grid).GetCell(position) is InfoCell)
+            if (grid.GetCell(position) is InfoCell)
             {
                 // Dropping on an occupied row first opens a slot there by shifting that row and
                 // the ones after it down.
@@ -132,7 +132,7 @@ namespace Vista.Controls.Grids.ComponentList
                 if (bp == null)
                     return;
             }
-            else if (!(((GridVirtual)grid).GetCell(position) is EmptyCell))
+            else if (!(grid.GetCell(position) is EmptyCell))
                 return;
 
             // Only a move takes the source off its old key. A copy adds a clone, so the source
@@ -152,14 +152,14 @@ namespace Vista.Controls.Grids.ComponentList
             basicPresets.Add(bp.ID, bp);
             smc.ApplyBasicPresets(smc.CurrentAccessType, basicPresets);
             OnRefreshGrid();
-            ((GridVirtual)grid).Selection.Clear();
-            ((GridVirtual)grid).Selection.Add(position);
+            grid.Selection.Clear();
+            grid.Selection.Add(position);
         }
 
         protected override void OnDragOver(object sender, DragEventArgs e)
         {
             e.Effect = DragDropEffects.None;
-            Position position = ((GridVirtual)grid).PositionAtPoint(((Control)grid).PointToClient(new Point(e.X, e.Y)));
+            Position position = grid.PositionAtPoint(grid.PointToClient(new Point(e.X, e.Y)));
 
             if (position == dragStartPos)
                 return;
@@ -274,7 +274,7 @@ namespace Vista.Controls.Grids.ComponentList
 
         private void deleteSelectedBasicPresets()
         {
-            PositionCollection cellsPos = ((GridVirtual)grid).Selection.GetCellsPositions();
+            PositionCollection cellsPos = grid.Selection.GetCellsPositions();
 
             // While this flag is set, OnRefreshGrid returns early, so the partly renumbered list
             // cannot be replaced from the system manager mid-delete. The finally block clears it
@@ -285,7 +285,7 @@ namespace Vista.Controls.Grids.ComponentList
                 ArrayList list = new ArrayList(cellsPos.Count);
                 foreach (Position pos in cellsPos)
                 {
-                    BasicPresetInfo info = ((GridVirtual)grid).GetCell(pos).GetValue(pos) as BasicPresetInfo;
+                    BasicPresetInfo info = grid.GetCell(pos).GetValue(pos) as BasicPresetInfo;
                     if (info != null)
                     {
                         basicPresets.Remove(info.ID);
@@ -304,7 +304,7 @@ namespace Vista.Controls.Grids.ComponentList
                 
                 smc.ApplyBasicPresets(smc.CurrentAccessType, basicPresets);
                 OnRefreshGrid();
-                ((GridVirtual)grid).Selection.Clear();
+                grid.Selection.Clear();
             }
             catch (Exception ex)
             {
@@ -321,7 +321,7 @@ namespace Vista.Controls.Grids.ComponentList
 
         protected override void OnContextMenuPopup()
         {
-            InfoCell cell = ((GridVirtual)grid).GetCell(popupPos) as InfoCell;
+            InfoCell cell = grid.GetCell(popupPos) as InfoCell;
             // Re-learn is offered only on rows that hold a preset.
             bool isEmpty = (cell == null);
 
@@ -339,7 +339,7 @@ namespace Vista.Controls.Grids.ComponentList
             }
             else if (e.KeyCode == Keys.Escape)
             {
-                ((GridVirtual)grid).Selection.Clear();
+                grid.Selection.Clear();
             }
         }
 
@@ -362,8 +362,8 @@ namespace Vista.Controls.Grids.ComponentList
             else if (e.Clicks == 2)
             {
                 Point p = new Point(e.X, e.Y);
-                Position pos = ((GridVirtual)grid).PositionAtPoint(p);
-                SourceGrid2.Cells.Real.Cell cell = ((GridVirtual)grid).GetCell(pos) as SourceGrid2.Cells.Real.Cell;
+                Position pos = grid.PositionAtPoint(p);
+                SourceGrid2.Cells.Real.Cell cell = grid.GetCell(pos) as SourceGrid2.Cells.Real.Cell;
                 if (cell == null)
                     return;
 

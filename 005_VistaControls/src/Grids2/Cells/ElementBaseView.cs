@@ -79,8 +79,8 @@ namespace Vista.Controls.Grids2.Cells
                 {
                     Rectangle r = p_ClientRectangle;
                     r.Inflate(-2, -2);
-                    int height = ((RowsBase)ic.Grid.Rows).GetHeight(ic.Row);
-                    int width  = ((ColumnsBase)ic.Grid.Columns).GetWidth(ic.Column);
+                    int height = ic.Grid.Rows.GetHeight(ic.Row);
+                    int width  = ic.Grid.Columns.GetWidth(ic.Column);
 
                     ScriptElementBaseInfo param = ic.Value as ScriptElementBaseInfo;
                     if (param != null)

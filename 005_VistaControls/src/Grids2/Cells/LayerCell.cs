@@ -57,7 +57,7 @@ namespace Vista.Controls.Grids2.Cells
 				DrawingPixelSpace ps = data.GetPixelSpace(dkf.PixelSpaceID);
 				// Program tally is lit only when the layer is visible and its pixel space is a
 				// program PixelSpace.
-				bool pgm = dkf.Visible ? ( ps is PixelSpace ? ((PixelSpace)ps).IsProgram : false ) : false;
+				bool pgm = dkf.Visible ? ( ps is PixelSpace ? ps.IsProgram : false ) : false;
 
 				DrawingKeyFrame dkfpvw = data.GetDrawingKeyFrame( MixerBus.Preview, dkf.LayerID );
 				bool pvw = dkfpvw != null ? dkfpvw.Visible : false ;

@@ -95,7 +95,7 @@ namespace Vista.Controls.Grids2.ContentGrids
         {
             var pixelSpace = pixelSpaces.FirstOrDefault(ps => ps.ID == selectedPixelSpaceID);
 
-            cbPixelSpace.SelectedValue = pixelSpace != null ? (object)pixelSpace.Id : null;
+            cbPixelSpace.SelectedValue = pixelSpace != null ? pixelSpace.Id : null;
         }
 
         private void BackgroundStillAdd_Load(object sender, EventArgs e)

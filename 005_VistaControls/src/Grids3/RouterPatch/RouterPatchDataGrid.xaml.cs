@@ -196,7 +196,7 @@ namespace Vista.Controls.Grids3.RouterPatch
             if (e.EditAction == GridViewEditAction.Commit)
             {
                 var router = cbRouter.SelectedValue as RouterData;
-                var patch = ((GridViewCellBase)e.Cell).ParentRow.DataContext as Vista.Peripherals.Routers.RouterPatch;
+                var patch = e.Cell.ParentRow.DataContext as Vista.Peripherals.Routers.RouterPatch;
                 if (patch != null && router != null)
                 {
                     if (e.EditingElement is TextBox)

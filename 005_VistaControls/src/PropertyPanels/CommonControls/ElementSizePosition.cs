@@ -301,7 +301,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         return;
       for ( ushort i = 0; i < pixelSpaceList.Count; i ++ )
       {
-        PixelSpace ps = (PixelSpace)pixelSpaceList[i];
+        PixelSpace ps = pixelSpaceList[i];
         if ( ddata.PreviewPixelSpaceIDs.ContainsValue( ps.ID ) )
           continue; // Don't add preview pixel spaces
         lst.Add( new RadListDataItem( string.Format( "{0} - {1}", ps.ID, ps.Name ), ps.ID ) );
@@ -354,7 +354,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         // The value is clamped to the spinner range before it is assigned.
         if ( value < this.udStartCue.Minimum )
           udStartCue.Value = udStartCue.Minimum;
-        else if ( (decimal)value > this.udStartCue.Maximum )
+        else if (value > this.udStartCue.Maximum )
           this.udStartCue.Value = this.udStartCue.Maximum;
         else
           this.udStartCue.Value = value;

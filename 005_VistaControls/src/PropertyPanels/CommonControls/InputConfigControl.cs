@@ -2680,9 +2680,9 @@ namespace Vista.Controls.PropertyPanels.CommonControls
                 trkKeyLumaClip.Value = current.KeyClip;
                 trkKeyLumaGain.Value = current.KeyGain;
                 trkColorKeyGain.Value = current.KeyColorGain;
-                udKeyLumaClip.Value = (decimal)current.KeyClip;
-                udKeyLumaGain.Value = (decimal)current.KeyGain;
-                udColorKeyGain.Value = (decimal)current.KeyColorGain;
+                udKeyLumaClip.Value = current.KeyClip;
+                udKeyLumaGain.Value = current.KeyGain;
+                udColorKeyGain.Value = current.KeyColorGain;
 
                 // Stereo editing is enabled only by the stereoscopic license, whatever the config
                 // says.

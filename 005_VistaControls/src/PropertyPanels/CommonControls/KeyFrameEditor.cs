@@ -3315,7 +3315,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         /// </summary>
         private decimal ConvertAbsoluteToRelative(decimal position, decimal widthOrHeight, int offset)
         {
-            decimal relative = (((decimal) (offset/2) + position)*2)/widthOrHeight - 1.0M;
+            decimal relative = ((offset / 2 + position)*2)/widthOrHeight - 1.0M;
             return relative;
         }
 

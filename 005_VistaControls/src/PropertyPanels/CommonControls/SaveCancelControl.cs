@@ -33,8 +33,8 @@ namespace Vista.Controls.PropertyPanels.CommonControls
     {
       this.InitializeComponent();
       // Both buttons only reset this control's flag; it does no saving or discarding itself.
-      this.btnSave.Click += (EventHandler) ((c, d) => this.IsSaveRequired = false);
-      this.btnCancel.Click += (EventHandler) ((c, d) => this.IsSaveRequired = false);
+      this.btnSave.Click += (c, d) => this.IsSaveRequired = false;
+      this.btnCancel.Click += (c, d) => this.IsSaveRequired = false;
     }
 
     private void FormatControlForDisplay()

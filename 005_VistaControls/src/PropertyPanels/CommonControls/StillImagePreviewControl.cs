@@ -104,7 +104,7 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 		private void onFileDownloadProgress(long downloaded, long totalSize, string fileName)
 		{
 			// For example, 512 of 2048 bytes gives 25.
-			int percentComplete = (int)(((float)downloaded / (float)totalSize) * 100);
+			int percentComplete = (int)((downloaded / (float)totalSize) * 100);
       // Marshals to the UI thread through this control, since the hidden bar may have no handle
       // of its own yet. Updates that arrive before this control's handle exists are dropped.
       if( !IsHandleCreated )

@@ -216,7 +216,7 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
 				// so they do not show the rejected values. Editing is cleared first because
 				// pushToControls returns at once while it is set.
 				if (!moveResizeScriptElement(_script, element,
-					(int)sizePosition.StartCue, sizePosition.StartLayer,
+                    sizePosition.StartCue, sizePosition.StartLayer,
 					sizePosition.CueLength, (int) udLayerCount.Value, systemLayerCount))
 				{
 					Editing = false;

@@ -73,7 +73,7 @@ namespace Vista.Controls.PropertyPanels.ViewModels
         {
             // Runs asynchronously on the captured dispatcher, so callers on any thread return
             // before the lists change.
-            _ = _dispatcher.BeginInvoke((Action)(() =>
+            _ = _dispatcher.BeginInvoke(() =>
               {
                   // Iterates a copy because items are removed while looping, and unhooks each
                   // handler so discarded items no longer trigger pushes.
@@ -110,7 +110,7 @@ namespace Vista.Controls.PropertyPanels.ViewModels
                       }
                   }
                   ((DelegateCommand<CommandKeyListItem>)RemoveCommandKeyCommand).RaiseCanExecuteChanged();
-              }));
+              });
         }
 
         private void AddCommandKey(CommandKeyListItem commandKeyListItem)

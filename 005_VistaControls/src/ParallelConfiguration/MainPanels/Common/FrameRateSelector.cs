@@ -208,7 +208,7 @@ namespace Vista.Controls.ParallelConfiguration.MainPanels.Common
             int verticalPixelCount = Configuration.GetPixelCount(1024, rate, narrowPixelSpaceSetup);
             verticalPixelCount = (verticalPixelCount / 100000) * 100000;
             const float MillionPixels = 1000000.0f;
-            float milPixels = (float)verticalPixelCount / MillionPixels;
+            float milPixels = verticalPixelCount / MillionPixels;
             string toDisplay = " - " + milPixels + " Million Pixels";
 
             g.DrawString(toDisplay, this.Font, Brushes.DarkGray, 75, e.Bounds.Top);
