@@ -56,7 +56,7 @@ namespace Vista.Spyder.Server
                     {
                         MainForm llDiag = new MainForm();
 
-                        llDiag.Startup((IUSBInterface)slave.USB);
+                        llDiag.Startup(slave.USB);
                         // Shown modally, so the server window is blocked until diagnostics close.
                         llDiag.ShowDialog();
                     }
