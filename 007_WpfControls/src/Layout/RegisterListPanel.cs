@@ -64,7 +64,7 @@ namespace WpfControls.Layout
                 {
                     this.columns = 1;
                 }
-                this.rows = (int)Math.Ceiling((double)Children.Count / (double)this.columns);
+                this.rows = (int)Math.Ceiling(Children.Count / (double)this.columns);
                 this.itemWidth = Children[0].DesiredSize.Width;
                 this.itemHeight = Children[0].DesiredSize.Height;
             }
@@ -162,7 +162,7 @@ namespace WpfControls.Layout
 
             // Rows are set by the highest register ID, not the child count. Width 250, largest
             // child 60 wide and tall, and highest ID 9 give 4 columns, 3 rows and a 240×180 panel.
-            int rows = (int)Math.Ceiling((double)(maxRegisterId + 1) / (double)columns);
+            int rows = (int)Math.Ceiling((maxRegisterId + 1) / (double)columns);
             if (rows < 1)
             {
                 rows = 1;

@@ -131,7 +131,7 @@ namespace WpfControls.Diagnostics.LLDiag
 					return false;
 
 				// Handled as Guid? so that a module with no profile ID never matches.
-				var profileID = module.Profile as Guid?;
+				var profileID = module.Profile;
 				var currentProfileID = profile.ID as Guid?;
 
 				return (profileID.HasValue && profileID.Value == currentProfileID);

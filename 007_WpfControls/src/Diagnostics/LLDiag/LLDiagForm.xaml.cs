@@ -452,7 +452,7 @@ namespace WpfControls.Diagnostics.LLDiag
 
 			// The ports are refreshed first so that views following the selection are updated with
 			// the current slot and port rather than stale ones.
-			RefreshViewPorts.Execute(e.Parameter, (IInputElement)(sender as LLDiagForm));
+			RefreshViewPorts.Execute(e.Parameter, sender as LLDiagForm);
 
 			//Do the actual updating
 			USBManager.UpdateView(selectedView, USB);

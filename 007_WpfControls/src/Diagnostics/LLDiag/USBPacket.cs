@@ -35,11 +35,11 @@ namespace WpfControls.Diagnostics.LLDiag
 		{
 			// validate parameters
 			if ( item == null )
-				return (UInt16)0;
+				return 0;
 
 			Element element = DataManager.Global.Elements.FirstOrDefault(e => e.ID == item.Element);
 			if ( element == null )
-				return (UInt16)0;
+				return 0;
 
 			return GetValue( element.WordOffset, element.BitOffset, element.BitCount );
 		}
