@@ -3063,9 +3063,9 @@ namespace Vista.SystemManager
             if (output != null)
             {
                 // Replace this configuration if it already exists
-                if (OutputConfigs.ContainsKey(outputID))
-                    OutputConfigs.Remove(outputID);
-                OutputConfigs.Add(outputID, output.Config);
+                if (OutputConfigs.ContainsKey(configID))
+                    OutputConfigs.Remove(configID);
+                OutputConfigs.Add(configID, output.Config);
             }
             PerformDataObjectChanged(DataTypes.OutputConfigs);
         }
