@@ -3808,10 +3808,10 @@ namespace Vista.SystemManager
                         if (inputConfigCopy.StereoMode == InputStereoMode.ActiveLeft) {
                             #region Active Stereo
 
-                            // Unlike the Cricket branch, the paired layer here is not checked for
-                            // null before use.
+                            // The last layer of a bus has no paired layer (null): nothing is
+                            // applied to it, and SwitchToLayer refuses a null layer.
                             LayerBase pairedLayer = GetLayer(layer.Bus, layer.LayerID + 1);
-                            pairedLayer.ApplySource(src.Name);
+                            pairedLayer?.ApplySource(src.Name);
 
                             SwitchToLayer(src.RouterID, src.RouterInput, src.InputConfigID, pairedLayer);
 
