@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.Remoting.Lifetime;
+using System.Security;
 using System.Threading;
 using FenvoRix;
 using Vista.SystemManager;
@@ -94,6 +95,32 @@ namespace Tests
 			var run = (IdleServer)domain.CreateInstanceAndUnwrap(typeof(IdleServer).Assembly.FullName, typeof(IdleServer).FullName);
 			Assert.Equal(HardwareType.Virtual, run.AskAfterIdle());
 		}
+
+		[Fact]
+		public void The_published_system_manager_takes_no_event_handler_from_a_client()
+		{
+			// its clients hear its events by UDP; over remoting it reads data, not callbacks
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			var sys = new SystemMgr();
+			sys.ConfigFile.MarshallingPort = port;
+			var remoting = new ServerRemotingInterface(sys);
+			remoting.Startup();
+			try
+			{
+				var remote = (SystemMgr)Activator.GetObject(typeof(SystemMgr), "tcp://127.0.0.1:" + port + "/" + ServerRemotingInterface.ObjectUri);
+				Assert.Equal(HardwareType.Virtual, remote.HardwareType);
+				Assert.Throws<SecurityException>(() => remote.PixelSpacesChanged += pixelSpacesChanged);
+			}
+			finally
+			{
+				remoting.Shutdown();
+			}
+		}
+
+		static void pixelSpacesChanged(object sender, EventArgs e) { }
 
 		public class IdleServer : MarshalByRefObject
 		{

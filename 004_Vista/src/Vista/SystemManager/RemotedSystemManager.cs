@@ -132,7 +132,7 @@ namespace Vista.SystemManager
                     {
                         IDictionary ids = new Hashtable();
                         ids["name"] = Guid.NewGuid().ToString();
-                        ids["typeFilterLevel"] = TypeFilterLevel.Full;
+                        ids["typeFilterLevel"] = TypeFilterLevel.Low;
 
                         channel = new TcpChannel(
                             ids,

@@ -45,7 +45,7 @@ namespace Vista.SystemManager
             if (!string.IsNullOrEmpty(config.Address))
                 properties["bindTo"] = config.Address;
             BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-            serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+            serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
             channel = new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), serverProvider);
             ChannelServices.RegisterChannel(channel, false);
             published = RemotingServices.Marshal(sys, ObjectUri, typeof(SystemMgr));
