@@ -127,7 +127,7 @@ namespace FenvoRix
             AddFactory(FactoryOutputFormat.XGA_59, "XGA @59.94Hz", VerticalRefreshRate.FR_59_94, false, 819, 768, 3, 3, 1344, 1024, 48, 104, 0, OutputSyncType.negHV, OutputEq.OFF, 0, 0, OutputSerrations.OFF);
             AddFactory(FactoryOutputFormat.SXGA_59, "SXGA @59.94hz", VerticalRefreshRate.FR_59_94, false, 1050, 1024, 3, 3, 1688, 1280, 80, 136, 0, OutputSyncType.posHV, OutputEq.OFF, 0, 0, OutputSerrations.OFF);
             AddFactory(FactoryOutputFormat.UXGA_59, "UXGA @59.94Hz", VerticalRefreshRate.FR_59_94, false, 1287, 1200, 3, 3, 2130, 1600, 112, 168, 0, OutputSyncType.posHV, OutputEq.OFF, 0, 0, OutputSerrations.OFF);
-            AddFactory(FactoryOutputFormat.QXGA_59, "QXGA @59.94Hz", VerticalRefreshRate.FR_59_94, false, 1575, 1536, 3, 3, 2380, 2048, 152, 224, 0, OutputSyncType.posHV, OutputEq.OFF, 0, 0, OutputSerrations.OFF);
+            AddFactory(FactoryOutputFormat.QXGA_59, "QXGA @59.94Hz", VerticalRefreshRate.FR_59_94, false, 1575, 1536, 3, 3, 2800, 2048, 152, 224, 0, OutputSyncType.posHV, OutputEq.OFF, 0, 0, OutputSerrations.OFF);
 
             AddFactory(FactoryOutputFormat.p848x480_59, "848x480 @59.94Hz", VerticalRefreshRate.FR_59_94, false, 525, 480, 3, 5, 1056, 848, 24, 80, 0, OutputSyncType.posHV, OutputEq.OFF, 0, 0, OutputSerrations.OFF);
             AddFactory(FactoryOutputFormat.p856x484_59, "856x484 @59.94Hz", VerticalRefreshRate.FR_59_94, false, 525, 484, 3, 5, 1064, 856, 24, 80, 0, OutputSyncType.posHV, OutputEq.OFF, 0, 0, OutputSerrations.OFF);
@@ -202,7 +202,7 @@ namespace FenvoRix
             AddFactory(FactoryOutputFormat.p1080_23_98, "1080p @23.98Hz", VerticalRefreshRate.FR_23_98, false, 1125, 1080, 4, 5, 2750, 1920, 594, 44, 176, OutputSyncType.TriLevel, OutputEq.OFF, 0, 0, OutputSerrations.FullLine);
             AddFactory(FactoryOutputFormat.p2048x1080_23_98, "2048x1080 @23.98Hz", VerticalRefreshRate.FR_23_98, false, 1125, 1080, 4, 5, 2750, 2048, 466, 44, 176, OutputSyncType.TriLevel, OutputEq.OFF, 0, 0, OutputSerrations.FullLine);
 
-            AddFactory(FactoryOutputFormat.p1920x2160_59, "1920x2160 @59.94Hz", VerticalRefreshRate.FR_59_94, false, 2200, 2160, 3, 10, 2190, 1920, 140, 208, 0, OutputSyncType.posHV, OutputEq.OFF, 0, 0, OutputSerrations.OFF);
+            AddFactory(FactoryOutputFormat.p1920x2160_59, "1920x2160 @59.94Hz", VerticalRefreshRate.FR_59_94, false, 2200, 2160, 3, 10, 2656, 1920, 140, 208, 0, OutputSyncType.posHV, OutputEq.OFF, 0, 0, OutputSerrations.OFF);
         }
 
         /// <summary>
