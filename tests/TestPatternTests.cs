@@ -41,6 +41,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void The_8_bit_colour_gradient_sweeps_red_across_and_blue_along_the_diagonal()
+		{
+			var generator = new TestPatternGenerator { HSize = 512, VSize = 512, Mode = TestPatternMode.ColorGradient8Bit };
+
+			System.Drawing.Color pixel = generator.GetBitmap().GetPixel(255, 0);
+
+			Assert.Equal(255, pixel.R);
+			Assert.Equal(0, pixel.G);
+			Assert.Equal(127, pixel.B);
+		}
+
+		[Fact]
 		public void The_layer_panel_s_bitmap_test_pattern_control_offers_the_patterns_of_a_category()
 		{
 			using (var control = new Vista.Controls.PropertyPanels.TestPatternControl())

@@ -912,7 +912,7 @@ namespace FenvoRix
                     byte* pBase = (byte*)bitmapData.Scan0.ToPointer();
 
                     // For a 512x512 image with Format24bppRgb:
-                    // #pixels = 512 * 512 = 262144, each pixel is 3 bytes.
+                    // #pixels = 512 * 512 = 262144, each pixel is 3 bytes, stored blue, green, red.
                     int totalPixels = 262144;
 
                     // Parallel.For across all pixels
@@ -927,27 +927,27 @@ namespace FenvoRix
 
                         // 1) Horizontal
                         if (hSweepColor == Color.Red)
-                            pBase[offset] = (byte)col;
+                            pBase[offset + 2] = (byte)col;
                         else if (hSweepColor == Color.Green)
                             pBase[offset + 1] = (byte)col;
                         else if (hSweepColor == Color.Blue)
-                            pBase[offset + 2] = (byte)col;
+                            pBase[offset] = (byte)col;
 
                         // 2) Vertical
                         if (vSweepColor == Color.Red)
-                            pBase[offset] = (byte)row;
+                            pBase[offset + 2] = (byte)row;
                         else if (vSweepColor == Color.Green)
                             pBase[offset + 1] = (byte)row;
                         else if (vSweepColor == Color.Blue)
-                            pBase[offset + 2] = (byte)row;
+                            pBase[offset] = (byte)row;
 
                         // 3) Diagonal
                         if (diagSweepColor == Color.Red)
-                            pBase[offset] = (byte)((col + row) / 2);
+                            pBase[offset + 2] = (byte)((col + row) / 2);
                         else if (diagSweepColor == Color.Green)
                             pBase[offset + 1] = (byte)((col + row) / 2);
                         else if (diagSweepColor == Color.Blue)
-                            pBase[offset + 2] = (byte)((col + row) / 2);
+                            pBase[offset] = (byte)((col + row) / 2);
                     });
                 }
                 // The bits must be unlocked before the buffer is used as a brush image.
