@@ -678,9 +678,9 @@ namespace FenvoRix
 
                 case 23:
                 case 25:
-                // Values assigned in this switch are written to the entry returned by the indexer,
-                // which is the object held by the catalogue.
-                case 27:                format = this[VideoFormatType.VF_NTSC601_30]; format.VActive = 507; break;
+                // Values assigned in this switch are written to a clone of the catalogue's entry,
+                // so the catalogue itself keeps its timing.
+                case 27:                format = (VideoFormat)this[VideoFormatType.VF_NTSC601_30].Clone(); format.VActive = 507; break;
 
                 case 10:
                 case 21:                format = this[VideoFormatType.VF_1080i_30];  break;
@@ -710,19 +710,19 @@ namespace FenvoRix
                 // HTotal*rate stays at 99000. The pairs are 1650*60, 3300*30, 1980*50, 3960*25 and
                 // 4125*24, all with VTotal 750.
                 case 0:
-                case 1:                 format = this[VideoFormatType.VF_720p_60]; format.HTotal = 1650; format.VerticalFreq = 60; break;
+                case 1:                 format = (VideoFormat)this[VideoFormatType.VF_720p_60].Clone(); format.HTotal = 1650; format.VerticalFreq = 60; break;
 
                 case 2:
-                case 3:                 format = this[VideoFormatType.VF_720p_60]; format.HTotal = 3300; format.VerticalFreq = 30; break;
+                case 3:                 format = (VideoFormat)this[VideoFormatType.VF_720p_60].Clone(); format.HTotal = 3300; format.VerticalFreq = 30; break;
 
                 case 4:
-                case 5:                 format = this[VideoFormatType.VF_720p_60]; format.HTotal = 1980; format.VerticalFreq = 50; break;
+                case 5:                 format = (VideoFormat)this[VideoFormatType.VF_720p_60].Clone(); format.HTotal = 1980; format.VerticalFreq = 50; break;
 
                 case 6:
-                case 7:                 format = this[VideoFormatType.VF_720p_60]; format.HTotal = 3960; format.VerticalFreq = 25; break;
+                case 7:                 format = (VideoFormat)this[VideoFormatType.VF_720p_60].Clone(); format.HTotal = 3960; format.VerticalFreq = 25; break;
 
                 case 8:
-                case 9:                 format = this[VideoFormatType.VF_720p_60]; format.HTotal = 4125; format.VerticalFreq = 24; break;
+                case 9:                 format = (VideoFormat)this[VideoFormatType.VF_720p_60].Clone(); format.HTotal = 4125; format.VerticalFreq = 24; break;
             }
 
             if(format == null)
