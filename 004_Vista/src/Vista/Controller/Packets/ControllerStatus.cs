@@ -80,10 +80,11 @@ namespace Vista.Controller.Packets
 
         public void GetUICueCmd(int index, out byte port, out byte control, out UInt16 val)
         {
-            // Each queued UI command takes two words, at 2·index and 2·index+1. The high byte of
-            // the first word is the port and the low byte is the control.
-            UInt16 portctl = this[index * 2];
-            UInt16 intValue = this[index * 2 + 1];
+            // The queue follows its count (word 64). Each queued UI command takes two words, at
+            // 65+2·index and 66+2·index. The high byte of the first word is the port and the low
+            // byte is the control.
+            UInt16 portctl = this[65 + index * 2];
+            UInt16 intValue = this[65 + index * 2 + 1];
 
             port = (Byte)((portctl >> 8) & 0xff);
             control = (Byte)(portctl & 0xff);
