@@ -9,7 +9,8 @@ namespace Tests
 	/// <summary>
 	/// The command key grid's "Add Multi Script" command: the system makes a key of several
 	/// scripts on the given page and cell, which the grid then finds in that page's registers; Tools >
-	/// Remove Unused Scripts reads every command key, a multi key too, as a script key.
+	/// Remove Unused Scripts reads every command key, a multi key too, as a script key; a command
+	/// or function key that the grid moves to another page takes that page and a cell on it.
 	/// </summary>
 	[Collection("ServerPorts")]
 	public class CommandKeyModelTests
@@ -109,6 +110,58 @@ namespace Tests
 			finally
 			{
 				ok.Dispose();
+				grid.Dispose();
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void A_command_key_moved_to_another_page_takes_that_page_and_a_cell_on_it()
+		{
+			var smc = new SystemMgrClient();
+			var grid = new Vista.Controls.Grids.CommandKeyGrid.CommandKeyGrid();
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				CommandKeyScript key = smc.LearnCommandKey(AccessType.Local, "Key", 0, 3, false, false, false, false);
+				grid.Startup(smc);
+
+				var moved = grid.MoveItemsToPage(new System.Collections.Generic.List<CommandKey> { key }, 2).Single();
+
+				CommandKey back = smc.GetCommandKey(AccessType.Local, key.ID);
+				Assert.Equal(2, back.Page);
+				Assert.Equal(moved.Cell, back.KeyID);
+				Assert.Equal(key.ID, ((Register)smc.GetRegisterList(AccessType.Local, RegTypes.CmdKey, 2)[2000 + back.KeyID]).LookupID);
+			}
+			finally
+			{
+				grid.Dispose();
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void A_function_key_moved_to_another_page_takes_that_page_and_a_cell_on_it()
+		{
+			var smc = new SystemMgrClient();
+			var grid = new Vista.Controls.Grids.FunctionKeyGrid.FunctionKeyGrid(new Prism.Events.EventAggregator());
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				smc.AddFunctionKey(AccessType.Local, 7, new FreezeLayerKey { ID = 7, KeyID = 3, Name = "Freeze" });
+				smc.SetRegister(AccessType.Local, RegTypes.FuncKey, 3, new Register(RegTypes.FuncKey, 7, "Freeze"), RegisterSetOptions.Overwrite);
+				grid.Startup(smc);
+
+				var moved = grid.MoveItemsToPage(new System.Collections.Generic.List<FunctionKey> { smc.GetFunctionKey(AccessType.Local, 7) }, 2).Single();
+
+				FunctionKey back = smc.GetFunctionKey(AccessType.Local, 7);
+				Assert.Equal(2, back.Page);
+				Assert.Equal(moved.Cell, back.KeyID);
+			}
+			finally
+			{
 				grid.Dispose();
 				smc.Shutdown();
 			}

@@ -764,13 +764,14 @@ using Vista.SystemManager.Net;
             }
         }
 
-        private void RelocateRegister(CommandKey existingCommandKey, int newRegisterId)
+        private void RelocateRegister(CommandKey existingCommandKey, PageCellId newRegisterId)
         {
             // The old register ID is computed before KeyID is overwritten, because it has to come
             // from the key's current page and slot.
             _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.CmdKey, GetRegisterId(existingCommandKey),
                 newRegisterId, RegisterSetOptions.Overwrite);
-            existingCommandKey.KeyID = newRegisterId;
+            existingCommandKey.KeyID = newRegisterId.Cell;
+            existingCommandKey.Page = newRegisterId.Page;
         }
 
         /// <summary>

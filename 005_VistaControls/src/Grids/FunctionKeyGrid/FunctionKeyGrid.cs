@@ -793,12 +793,13 @@ namespace Vista.Controls.Grids.FunctionKeyGrid
             return 0;
         }
 
-        private void RelocateRegister(FunctionKey existingFunctionKey, int neweRegisterId)
+        private void RelocateRegister(FunctionKey existingFunctionKey, PageCellId neweRegisterId)
         {
-            // The server move happens first, then the local KeyID is updated to match. The old
+            // The server move happens first, then the local page and KeyID are updated to match. The old
             // register id must be computed before KeyID changes.
             _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.FuncKey, GetRegisterId(existingFunctionKey), neweRegisterId, RegisterSetOptions.Overwrite);
-            existingFunctionKey.KeyID = neweRegisterId;
+            existingFunctionKey.KeyID = neweRegisterId.Cell;
+            existingFunctionKey.Page = neweRegisterId.Page;
         }
 
         public IEnumerable<PageCellId> PasteMultipleItems(List<FunctionKey> itmes, Position pos, bool move)
