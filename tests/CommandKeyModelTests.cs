@@ -10,7 +10,8 @@ namespace Tests
 	/// The command key grid's "Add Multi Script" command: the system makes a key of several
 	/// scripts on the given page and cell, which the grid then finds in that page's registers; Tools >
 	/// Remove Unused Scripts reads every command key, a multi key too, as a script key; a command
-	/// or function key that the grid moves to another page takes that page and a cell on it.
+	/// or function key that the grid moves to another page takes that page and a cell on it, and a
+	/// key renamed there renames its own register.
 	/// </summary>
 	[Collection("ServerPorts")]
 	public class CommandKeyModelTests
@@ -133,6 +134,36 @@ namespace Tests
 				Assert.Equal(2, back.Page);
 				Assert.Equal(moved.Cell, back.KeyID);
 				Assert.Equal(key.ID, ((Register)smc.GetRegisterList(AccessType.Local, RegTypes.CmdKey, 2)[2000 + back.KeyID]).LookupID);
+			}
+			finally
+			{
+				grid.Dispose();
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void A_command_key_renamed_on_a_later_page_renames_its_own_register()
+		{
+			var smc = new SystemMgrClient();
+			var grid = new Vista.Controls.Grids.CommandKeyGrid.CommandKeyGrid();
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				smc.LearnCommandKey(AccessType.Local, "First", 0, 3, false, false, false, false);
+				CommandKeyScript key = smc.LearnCommandKey(AccessType.Local, "Second", 1, 3, false, false, false, false);
+				grid.Startup(smc);
+				grid.Page = 1;
+
+				// What the grid's cell editor does when the key's text is edited.
+				key.DisplayText = "Renamed";
+				typeof(Vista.Controls.Grids.CommandKeyGrid.CommandKeyGrid).GetMethod("commandKeyDataModel_NameChanged",
+					System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { key, System.EventArgs.Empty });
+
+				var registers = smc.GetRegisterList(AccessType.Local, RegTypes.CmdKey);
+				Assert.Equal("First", ((Register)registers[3]).Name);
+				Assert.Equal("Renamed", ((Register)registers[1003]).Name);
 			}
 			finally
 			{

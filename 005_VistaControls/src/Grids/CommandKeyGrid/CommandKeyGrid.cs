@@ -1299,7 +1299,7 @@ using Vista.SystemManager.Net;
                 // RegCopyNoVideo is used here, whereas new and moved keys use VideoRam.
                 PushCommandKeys();
                 SetScript(GetScript(key));
-                Register reg = (Register)_commandKeyRegisters[key.KeyID];
+                Register reg = (Register)_commandKeyRegisters[GetRegisterId(key)];
                 if (reg == null)
                 {
                     string msg = string.Format("Failed to get register for ScriptID {0} at KeyID {1}", key.ScriptID,
@@ -1309,7 +1309,7 @@ using Vista.SystemManager.Net;
                 else
                 {
                     reg.Name = key.DisplayText;
-                    SetCommandKeyRegister(key.KeyID, reg, RegisterSetOptions.Overwrite);
+                    SetCommandKeyRegister(GetRegisterId(key), reg, RegisterSetOptions.Overwrite);
                 }
             }
         }
