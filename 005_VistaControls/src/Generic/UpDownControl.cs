@@ -348,11 +348,13 @@ namespace Vista.Controls.Generic
                     {
                         if ((e.KeyCode < Keys.NumPad0 || e.KeyCode > Keys.NumPad9))
                         {
-                            if ((e.KeyCode != Keys.Back && e.KeyCode != Keys.OemPeriod && e.KeyCode != Keys.Subtract))
+                            // A minus, from either keyboard, is let through only as the first character.
+                            if ((e.KeyCode != Keys.Back && e.KeyCode != Keys.OemPeriod && e.KeyCode != Keys.Decimal && e.KeyCode != Keys.Subtract && e.KeyCode != Keys.OemMinus))
                             {
-                                if (e.KeyCode == Keys.Subtract && txtBox.Text.Length > 0)
-                                    nonNumberEntered = true;
+                                nonNumberEntered = true;
                             }
+                            else if ((e.KeyCode == Keys.Subtract || e.KeyCode == Keys.OemMinus) && txtBox.SelectionStart > 0)
+                                nonNumberEntered = true;
                         }
                     }
                     break;

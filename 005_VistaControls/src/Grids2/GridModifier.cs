@@ -35,6 +35,8 @@ namespace Vista.Controls.Grids2
 
         protected override void PanelPaint(GridSubPanel p_Panel, PaintEventArgs e)
         {
+            // The cells are painted first, so the lines are drawn over them.
+            base.PanelPaint(p_Panel, e);
             try
             {
                 // Lines are drawn only on the data cells panel; header and fixed panels are left
@@ -74,12 +76,6 @@ namespace Vista.Controls.Grids2
             {
                 // Try to get.. if fail, just leave..
                 Vista.Diagnostics.TraceQueue.Error(this, exc, "Exception in GridModifier PanelPaint: " + exc.Message);
-            }
-            finally
-            {
-                // Runs even when drawing the lines throws, so the cells are always painted after
-                // the lines.
-                base.PanelPaint(p_Panel, e);
             }
         }
 

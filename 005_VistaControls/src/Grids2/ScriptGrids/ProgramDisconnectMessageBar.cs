@@ -135,8 +135,12 @@ namespace Vista.Controls.Grids2.ScriptGrids
 
         private void ProgramDisconnectMessageBar_KeyDown(object sender, KeyEventArgs e)
         {
-            _smc?.RunViewScript(_smc.CurrentAccessType);        
-            e.Handled = true;
+            // Space runs the view script, as in the command key grid.
+            if (e.KeyCode == Keys.Space)
+            {
+                _smc?.RunViewScript(_smc.CurrentAccessType);
+                e.Handled = true;
+            }
         }
 
         protected override void Dispose(bool disposing)
