@@ -8,6 +8,7 @@ namespace Vista.Controls.Grids2.Cells
 		Name,
 		InfoString,
 		PgmTally,
+		PvwTally,
 		Register,
 		Thumbnail,
 		BottomEdge,

@@ -275,7 +275,7 @@ namespace Vista.Controls.Grids2.Cells
 				r.Height = 12;
 				r.X = size.Width-30;
 			}
-			else if( region == CellRegion.PgmTally )
+			else if( region == CellRegion.PvwTally )
 			{
 				r.Width = 12;
 				r.Height = 12;
