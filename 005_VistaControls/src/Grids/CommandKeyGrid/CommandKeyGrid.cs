@@ -764,13 +764,14 @@ using Vista.SystemManager.Net;
             }
         }
 
-        private void RelocateRegister(CommandKey existingCommandKey, int newRegisterId)
+        private void RelocateRegister(CommandKey existingCommandKey, PageCellId newRegisterId)
         {
             // The old register ID is computed before KeyID is overwritten, because it has to come
             // from the key's current page and slot.
             _smc.RelocateRegister(_smc.CurrentAccessType, RegTypes.CmdKey, GetRegisterId(existingCommandKey),
                 newRegisterId, RegisterSetOptions.Overwrite);
-            existingCommandKey.KeyID = newRegisterId;
+            existingCommandKey.KeyID = newRegisterId.Cell;
+            existingCommandKey.Page = newRegisterId.Page;
         }
 
         /// <summary>
@@ -1298,7 +1299,7 @@ using Vista.SystemManager.Net;
                 // RegCopyNoVideo is used here, whereas new and moved keys use VideoRam.
                 PushCommandKeys();
                 SetScript(GetScript(key));
-                Register reg = (Register)_commandKeyRegisters[key.KeyID];
+                Register reg = (Register)_commandKeyRegisters[GetRegisterId(key)];
                 if (reg == null)
                 {
                     string msg = string.Format("Failed to get register for ScriptID {0} at KeyID {1}", key.ScriptID,
@@ -1308,7 +1309,7 @@ using Vista.SystemManager.Net;
                 else
                 {
                     reg.Name = key.DisplayText;
-                    SetCommandKeyRegister(key.KeyID, reg, RegisterSetOptions.Overwrite);
+                    SetCommandKeyRegister(GetRegisterId(key), reg, RegisterSetOptions.Overwrite);
                 }
             }
         }
