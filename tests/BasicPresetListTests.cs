@@ -1,6 +1,8 @@
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using FenvoRix;
 using SourceGrid2;
 using Vista.Controls;
 using Vista.Controls.Grids.ComponentList;
@@ -10,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The client's basic preset list: a preset dragged onto a row that holds another preset.</summary>
+	/// <summary>The client's basic presets: a preset dragged onto a row that holds another preset, the list applied, an element removed.</summary>
 	[Collection("ServerPorts")]
 	public class BasicPresetListTests
 	{
@@ -49,6 +51,39 @@ namespace Tests
 			{
 				smc.Shutdown();
 			}
+		}
+
+		[Fact]
+		public void Presets_applied_to_both_systems_or_to_a_remote_one_while_disconnected_reach_the_local_system()
+		{
+			var smc = new SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				var presets = new BasicPresetSortedList();
+				presets.Add(0, new BasicPreset("Both", 0));
+				smc.ApplyBasicPresets(AccessType.Both, presets);
+				Assert.Equal("Both", smc.GetBasicPresets(AccessType.Local)[0]?.Name);
+
+				presets[0].Name = "Remote";
+				smc.ApplyBasicPresets(AccessType.Remote, presets);
+				Assert.Equal("Remote", smc.GetBasicPresets(AccessType.Local)[0]?.Name);
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void Removing_an_element_by_index_takes_it_out_of_the_list()
+		{
+			var list = new BasicPresetElementArrayList();
+			list.Add(new BasicPresetElement(1, true, new KeyFrame(), 0));
+			list.Add(new BasicPresetElement(2, true, new KeyFrame(), 0));
+			list.Remove(0);
+			Assert.Equal(new[] { 2 }, list.Cast<BasicPresetElement>().Select(e => e.LayerID).ToArray());
 		}
 	}
 }

@@ -15,9 +15,9 @@ namespace Vista.SystemManager
 			base.Add(element);
 		}
 
-		public void Remove(int presetID)
+		public void Remove(int index)
 		{
-			base.Remove(presetID);
+			base.RemoveAt(index);
 		}
 
 		/// <summary>

@@ -1117,7 +1117,7 @@ namespace Vista.SystemManager.Net
                 }
             }
 
-            if ((AccessType.Local == t))
+            if ((AccessType.Local == t) || (AccessType.Both == t) || (this.IsConnected == false))
             {
                 this.localSystemMgr.ApplyBasicPresets(presets);
             }
@@ -2953,12 +2953,11 @@ namespace Vista.SystemManager.Net
         }
 
         public void FrontPanelButtonAction(AccessType t, Int32 portID, Int32 buttonIndex, Boolean pressed) {
-            // Both is caught by this first branch, so the button action is sent only to the local
-            // manager and the else branch runs only for Remote.
             if ((t == AccessType.Local) || (t == AccessType.Both)) {
                 // The local call is not wrapped in try, so a local failure throws to the caller.
                 this.localSystemMgr.FrontPanelButtonAction(portID, buttonIndex, pressed);
-            } else if ((t == AccessType.Remote) || (t == AccessType.Both)) {
+            }
+            if ((t == AccessType.Remote) || (t == AccessType.Both)) {
                 if (IsConnected) {
                     try {
                         this.remoteSystemMgr.FrontPanelButtonAction(portID, buttonIndex, pressed);
@@ -3834,7 +3833,7 @@ namespace Vista.SystemManager.Net
                     }
                 }
             }
-            else if (t == AccessType.Local || t == AccessType.Both)
+            if (t == AccessType.Local || t == AccessType.Both)
             {
                 localSystemMgr.OpMonOverlay = enable;
             }
@@ -4809,9 +4808,8 @@ namespace Vista.SystemManager.Net
 					}
 				}
 			}
-			// The local removal runs for every access type, including Remote, after the remote
-			// attempt.
-			this.localSystemMgr.RemoveFunctionKey(id);
+			if (t == AccessType.Local || t == AccessType.Both)
+				this.localSystemMgr.RemoveFunctionKey(id);
 		}
 
 		public void ClearFunctionKeys(AccessType t) {
@@ -6547,7 +6545,7 @@ namespace Vista.SystemManager.Net
                                 // which copy is newer. Any difference, in either direction, causes
                                 // the local copy to be resent.
                                 DateTime remoteModifiedTime = qftClient.GetModifiedTime(remoteFile);
-                                DateTime fileLastModified = new FileInfo(fileName).LastWriteTime;
+                                DateTime fileLastModified = new FileInfo(localFile).LastWriteTime;
 
                                 if (remoteModifiedTime == fileLastModified)
                                 {
@@ -6555,7 +6553,7 @@ namespace Vista.SystemManager.Net
                                 }
                                 else
                                 {
-                                    return SendFile(fileName, remoteFile);
+                                    return SendFile(localFile, remoteFile);
                                 }
                             }
                         }
