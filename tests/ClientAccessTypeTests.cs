@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using FenvoRix;
+using Vista.Peripherals.Routers;
 using Vista.SystemManager;
 using Vista.SystemManager.FrontPanel;
 using Vista.SystemManager.Net;
@@ -87,6 +88,29 @@ namespace Tests
 				smc.RemoveFunctionKey(AccessType.Remote, 5);
 				Assert.False(remote.FunctionKeys.ContainsKey(5));
 				Assert.True(smc.localSystemMgr.FunctionKeys.ContainsKey(5));
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void A_router_switched_on_the_remote_system_stays_as_it_was_on_the_local_one()
+		{
+			var smc = new SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				var router = new RouterData { ID = 90, Name = "Local", RouterType = "Virtual", Inputs = 4, Outputs = 4 };
+				Assert.True(smc.AddRouters(AccessType.Local, new List<RouterData> { router }));
+				int before = smc.GetRouterOutput(AccessType.Local, 90, 1);
+				connect(smc, new SystemMgr());
+				smc.Switch(AccessType.Remote, 90, 1, 3);
+				var salvo = new RouterSalvo { RouterID = 90 };
+				salvo.AddSalvo(1, 2);
+				smc.Switch(AccessType.Remote, salvo);
+				Assert.Equal(before, smc.GetRouterOutput(AccessType.Local, 90, 1));
 			}
 			finally
 			{

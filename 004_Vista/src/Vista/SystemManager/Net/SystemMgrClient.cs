@@ -5053,9 +5053,8 @@ namespace Vista.SystemManager.Net
 					}
 				}
 			}
-			// The local router is always switched, whatever the access type and even after a
-			// remote switch.
-			localSystemMgr.Switch(routerID, output, input);
+			if (t == AccessType.Local || t == AccessType.Both)
+				localSystemMgr.Switch(routerID, output, input);
 		}
 
 		public void Switch(AccessType t, RouterSalvo salvo) {
@@ -5070,8 +5069,8 @@ namespace Vista.SystemManager.Net
 					}
 				}
 			}
-			// The salvo is likewise applied locally on every call.
-			localSystemMgr.Switch(salvo);
+			if (t == AccessType.Local || t == AccessType.Both)
+				localSystemMgr.Switch(salvo);
 		}
 
 		public bool QueryRouterOutputs(AccessType t, int routerID) {
@@ -5126,8 +5125,8 @@ namespace Vista.SystemManager.Net
 			if (t == AccessType.Remote || t == AccessType.Both) {
 				if (IsConnected == true) {
 					try {
-						// This sets the output through Switch. Unlike Switch, the local side is
-						// only touched for Local or Both.
+						// This sets the output through Switch. The local side is only touched
+						// for Local or Both.
 						remoteSystemMgr.Switch(RouterID, Output, Input);
 					}
 					catch {
