@@ -1513,6 +1513,8 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 				// the same name, which is then written back to disk.
 				MessageBox.Show("Exception Loading Script (will be created empty): " + ex.Message);
 				script.Name = name;
+				// Cached first, so that saving it does not come back here for the same file.
+				scripts[name] = script;
 				saveScript(name);
 				updateScriptList();
 				updateScriptTree();
@@ -1538,7 +1540,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 			if (!scripts.ContainsKey(name)) {
 				string fileName = Path.Combine(this.scriptPath, name + scriptExtension);
 				if (File.Exists(fileName))
-					scripts.Add(name, loadScript(name));
+					scripts[name] = loadScript(name);
 				else
 					addScript(name);
 			}
@@ -2042,10 +2044,13 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             node.Tag = s;
             foreach (ScriptElement se in s.ScriptElements)
             {
-                // An inline element that names its own script is skipped, which stops direct
-                // self-recursion. A longer cycle, such as A to B and back to A, is not caught here
-                // and would recurse without end.
-                if (se.ElementType == ScriptElementType.Inline && node.Text != se.FileName)
+                // An inline element that names its own script, or a script above it in the tree,
+                // is skipped, which stops the recursion through a cycle such as A to B and back
+                // to A.
+                TreeNode up = node;
+                while (up != null && up.Text != se.FileName)
+                    up = up.Parent;
+                if (se.ElementType == ScriptElementType.Inline && up == null)
                 {
                     TreeNode tn = node.Nodes.Add(se.FileName);
                     tn.Tag = getScript(se.FileName);
@@ -2634,30 +2639,39 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                     // wait for a request to process a script.
                     processScriptEvent.WaitOne();
 
-                    // This runs on a worker thread and touches ListView items directly. It starts
-                    // at the selected row and runs to the end, then selects row 0.
+                    // This runs on a worker thread, so the list is read and its selection moved on
+                    // the UI thread. It starts at the selected row and runs to the end of the rows
+                    // taken at the start, so edits to the list during the run do not shift it,
+                    // then selects row 0.
                     int index = 0;
-                    if (listScript.SelectedItems.Count > 0)
+                    ListViewItem[] items = null;
+                    Invoke(new MethodInvoker(() =>
                     {
-                        index = listScript.SelectedItems[0].Index;
-                    }
-                    // count is captured once, so the list must not shrink during the run or
-                    // Items[i] will throw.
-                    int count = listScript.Items.Count;
+                        if (listScript.SelectedItems.Count > 0)
+                        {
+                            index = listScript.SelectedItems[0].Index;
+                        }
+                        items = new ListViewItem[listScript.Items.Count];
+                        listScript.Items.CopyTo(items, 0);
+                    }));
+                    int count = items.Length;
                     for (int i = index; i < count; i++)
                     {
-                        ListViewItem item = listScript.Items[i];
+                        ListViewItem item = items[i];
                         runScriptElement((ScriptElement)item.Tag);
-                        item.Selected = false;
-                        item.Focused = false;
-                        if (i < (count - 1))
+                        Invoke(new MethodInvoker(() =>
                         {
-                            listScript.Items[i + 1].Selected = true;
-                        }
-                        else
-                        {
-                            listScript.Items[0].Selected = true;
-                        }
+                            item.Selected = false;
+                            item.Focused = false;
+                            if (i < (count - 1))
+                            {
+                                items[i + 1].Selected = true;
+                            }
+                            else
+                            {
+                                items[0].Selected = true;
+                            }
+                        }));
                         Thread.Sleep(10);
                     }
                 }
@@ -3459,10 +3473,10 @@ namespace Vista.Controls.Diagnostics.LLDiag {
         /// </summary>
         private void loopbackEntry()
         {
-            // lb is used without a null check for the FPGA and 8051 modes, so those modes assume
-            // the current usb implements IUSBLoopback.
+            // A device without the loopback interface has no loopback thread, as the Loopback
+            // menu is disabled for it.
             IUSBLoopback lb = usb as IUSBLoopback;
-            if (usb == null)
+            if (lb == null)
             {
                 return;
             }
@@ -4173,9 +4187,9 @@ namespace Vista.Controls.Diagnostics.LLDiag {
             }
 
             int newInterval;
-            // Text that does not parse leaves the old interval in force, but Enabled and the panel
-            // colour are still refreshed.
-            if (int.TryParse(txtViewInterval.Text, out newInterval))
+            // Text that does not parse, or a value below one, leaves the old interval in force, but
+            // Enabled and the panel colour are still refreshed.
+            if (int.TryParse(txtViewInterval.Text, out newInterval) && newInterval > 0)
                 viewIntervalTimer.Interval = newInterval;
 
             viewIntervalTimer.Enabled = btnIntervalEnabled.Checked;
