@@ -1777,7 +1777,7 @@ namespace Advanced
                     index++;
                     continue;
                 }
-                clearSubCommands(subCmd);
+                subCmd.Commands.Clear();
                 cmd.Commands.Remove(subCmd);
             }
 
