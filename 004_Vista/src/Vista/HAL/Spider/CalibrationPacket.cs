@@ -162,9 +162,11 @@ namespace Vista.HAL.Spider
 
         public object Clone()
         {
-            // MemberwiseClone copies fields by reference, so the clone shares the same Raw array,
-            // and writing a word through one packet changes the other.
-            return this.MemberwiseClone();
+            // MemberwiseClone copies fields by reference, so the clone gets its own copy of Raw,
+            // and writing a word through one packet leaves the other as it was.
+            CalibrationPacket packet = (CalibrationPacket)this.MemberwiseClone();
+            packet.Raw = (byte[])Raw.Clone();
+            return packet;
         }
     }
 

@@ -18,7 +18,7 @@ namespace Vista.Peripherals.Routers
                 return '\t';
             }
         }
-        public int SessionID = 0x3030;
+        public int SessionID = 0x30;
         public int MessageID = -1;
         public string Message = string.Empty;
 
