@@ -159,6 +159,10 @@ namespace WpfControls.Layout
             {
                 columns = (int)Math.Floor(availableSize.Width / maxChildWidth);
             }
+            if (columns < 1)
+            {
+                columns = 1;
+            }
 
             // Rows are set by the highest register ID, not the child count. Width 250, largest
             // child 60 wide and tall, and highest ID 9 give 4 columns, 3 rows and a 240×180 panel.
@@ -166,11 +170,6 @@ namespace WpfControls.Layout
             if (rows < 1)
             {
                 rows = 1;
-            }
-
-            if (columns < 1)
-            {
-                columns = 1;
             }
 
             Size size = new Size()

@@ -89,10 +89,10 @@ namespace Vista.Controls.Grids3.MixEffects
                             };
                             if (dlg.ShowDialog(win32parent) == DialogResult.OK)
                             {
-                                smc.SetMixEffectName(smc.CurrentAccessType, mixEffect.ID, dlg.UserInput);
+                                smc?.SetMixEffectName(smc.CurrentAccessType, mixEffect.ID, dlg.UserInput);
                             }
                         }
-                    });
+                    }, param => smc != null);
                 }
 
                 return renameCommand;
@@ -118,7 +118,7 @@ namespace Vista.Controls.Grids3.MixEffects
 
                             smc.SetMixEffectType(smc.CurrentAccessType, mixEffect.ID, targetType);
                         }
-                    }, param => param is MixEffectItemViewModel);
+                    }, param => param is MixEffectItemViewModel && smc != null);
                 }
 
                 return toggleAuxMode;
@@ -185,7 +185,7 @@ namespace Vista.Controls.Grids3.MixEffects
                         }
                     }, param =>
                     {
-                        return param is MixEffectContentSelectionParams ;
+                        return param is MixEffectContentSelectionParams && smc != null;
                     });
                 }
 

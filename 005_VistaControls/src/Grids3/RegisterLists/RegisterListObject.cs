@@ -25,8 +25,8 @@ namespace Vista.Controls.Grids3.RegisterLists
           register = value;
           OnPropertyChanged(nameof(Register));
           //Register IDs are allocated as 1000*pageIndex+baseRegisterID.
-          this.BaseRegisterID = register.RegisterID % 1000;
-          this.PageIndex = register.RegisterID / 1000;
+          this.BaseRegisterID = register == null ? 0 : register.RegisterID % 1000;
+          this.PageIndex = register == null ? 0 : register.RegisterID / 1000;
         }
       }
     }

@@ -202,7 +202,7 @@ namespace Vista.Controls.Grids3.RouterXY
         {
             // DialogResult is null when the window is closed without a choice, and that is treated
             // as a cancel.
-            if (e.DialogResult.HasValue && e.DialogResult.Value)
+            if (e.DialogResult.HasValue && e.DialogResult.Value && smc != null)
             {
                 smc.RemoveRouter(smc.CurrentAccessType, router.ID);
                 // Raises properties for whatever is selected after the removal. This call bypasses
@@ -243,7 +243,7 @@ namespace Vista.Controls.Grids3.RouterXY
                                                           arg =>
                                                           {
                                                               var router = SelectedRouter;
-                                                              if (router != null)
+                                                              if (router != null && smc != null)
                                                                   smc.QueryRouterOutputs(smc.CurrentAccessType, router.ID);
                                                           },
                                                           arg =>
