@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using FenvoRix;
+using Vista.Controls;
+using Vista.Controls.Grids3.MixEffects;
+using Vista.Controls.Grids3.RegisterLists;
 using Vista.SystemManager;
 using Xunit;
 
@@ -83,6 +86,33 @@ namespace Tests
 			{
 				sys.Shutdown();
 			}
+		}
+
+		/// <summary>Before Startup the panel has no client, so its server commands stay disabled.</summary>
+		[Fact]
+		public void Rename_is_disabled_without_a_client()
+		{
+			var vm = new MixEffectsPanelViewModel();
+			Assert.False(vm.RenameCommand.CanExecute(vm.MixEffects[0]));
+		}
+
+		[Fact]
+		public void Toggling_aux_mode_and_dropping_a_layer_are_disabled_without_a_client()
+		{
+			var vm = new MixEffectsPanelViewModel();
+			Assert.False(vm.ToggleAuxMode.CanExecute(vm.MixEffects[0]));
+			Assert.False(vm.SourceSelectionCommand.CanExecute(new MixEffectContentSelectionParams(0, new MixEffectInfo("1", 1, MixEffectType.Primary), MixEffectBus.Top)));
+		}
+
+		[Fact]
+		public void A_register_list_object_whose_register_is_cleared_goes_back_to_page_and_base_zero()
+		{
+			var item = new RegisterListObject<Source> { Register = new Register(RegTypes.Source, 4, "Cam") { RegisterID = 2003 } };
+			Assert.Equal((2, 3), (item.PageIndex, item.BaseRegisterID));
+
+			item.Register = null;
+
+			Assert.Equal((0, 0), (item.PageIndex, item.BaseRegisterID));
 		}
 	}
 }
