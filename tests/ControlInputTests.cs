@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using Vista.Controls.Diagnostics;
 using Vista.Controls.Generic;
 using Vista.Controls.Grids2;
 using Vista.Controls.Grids2.ScriptGrids;
@@ -9,7 +10,8 @@ namespace Tests
 {
 	/// <summary>
 	/// The client's small controls: what the number box lets a user type, the keys the
-	/// preview-only scripting bar answers, and the grid lines of the Grids2 grids.
+	/// preview-only scripting bar answers, the grid lines of the Grids2 grids, and a calibration
+	/// box's value read for a packet.
 	/// </summary>
 	public class ControlInputTests
 	{
@@ -79,6 +81,27 @@ namespace Tests
 				grid.DrawToBitmap(bmp, new Rectangle(0, 0, 100, 80));
 
 				Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(grid.Columns.GetLeft(0) + 10, grid.Rows.GetTop(1)).ToArgb());
+			}
+		}
+
+		class CalibrationForm { }
+
+		[Fact]
+		public void A_calibration_value_that_is_not_hex_is_not_read_as_zero()
+		{
+			// the user has ticked "don't show again" on the alert
+			var options = Vista.Controls.GlobalSettings.User;
+			if (options.DialogResponses == null)
+				options.DialogResponses = new System.Collections.Generic.SortedList<string, string>();
+			options.DialogResponses["CalibrationFormSetError"] = "OK";
+			try
+			{
+				using (var box = new TextBox { Text = "zz" })
+					Assert.Throws<System.FormatException>(() => CalibrationFormHelpers.FormatForPacket(new CalibrationForm(), box));
+			}
+			finally
+			{
+				options.DialogResponses.Remove("CalibrationFormSetError");
 			}
 		}
 	}

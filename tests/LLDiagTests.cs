@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The server's LL Diag window (005's LLDiag MainForm) with no device: its script tree, its script run and its view interval.</summary>
+	/// <summary>The server's LL Diag window (005's LLDiag MainForm) with no device: its script tree, its script run and single step, its view interval and its Port C menu.</summary>
 	public class LLDiagTests
 	{
 		const BindingFlags any = BindingFlags.NonPublic | BindingFlags.Instance;
@@ -110,6 +110,43 @@ namespace Tests
 				box.Text = "0";
 				call(form, "txtViewInterval_Leave", form, EventArgs.Empty);
 				Assert.Equal(250, timer.Interval);
+			}
+			finally
+			{
+				form.Dispose();
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void Stepping_a_port_element_beyond_the_port_box_range_leaves_the_box_as_it_was()
+		{
+			MainForm form = newForm(out string folder);
+			try
+			{
+				typeof(MainForm).GetField("curScript", any).SetValue(form, "S");
+				form.Show();
+				((Script)call(form, "getScript", "S")).ScriptElements.Add(new ScriptElement(ScriptElementType.InputPort) { Value = 500 });
+				call(form, "updateScriptList");
+				var box = (NumericUpDown)typeof(MainForm).GetField("udCricketInputPort", any).GetValue(form);
+				decimal before = box.Value;
+				call(form, "stepOneScriptElement");
+				Assert.Equal(before, box.Value);
+			}
+			finally
+			{
+				form.Dispose();
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void A_port_C_bit_clicked_with_no_device_does_nothing()
+		{
+			MainForm form = newForm(out string folder);
+			try
+			{
+				((MenuItem)typeof(MainForm).GetField("cricketPortCBit1", any).GetValue(form)).PerformClick();
 			}
 			finally
 			{

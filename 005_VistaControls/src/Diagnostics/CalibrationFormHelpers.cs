@@ -84,8 +84,8 @@ namespace Vista.Controls.Diagnostics
             else
                 SmartMessageBox.Show(message, "Failed to set packet value", RememberQuestion.DontShowAgain, MessageBoxIcon.Exclamation, MessageBoxButtons.OK, sender.GetType().Name + "SetError");
 
-            // don't omit: fall through in case we don't have an explicit case for this control
-            return 0;
+            // no value was read, so the caller must not write one into the packet
+            throw new FormatException(message);
         }
     }
 }

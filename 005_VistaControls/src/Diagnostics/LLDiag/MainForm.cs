@@ -2687,11 +2687,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
         {
             // This method trys to update the value of an updown control.  If the value is outside of the
             // valid range for this control, the value is not set and an error is traced. 
-            if (this.InvokeRequired)
-            {
-                // Out-of-range values are traced only on the cross-thread path. On the UI thread,
-                // setting Value out of range throws ArgumentOutOfRangeException.
-                this.Invoke(new MethodInvoker(() =>
+            MethodInvoker setValue = new MethodInvoker(() =>
                 {
                     if (newValue < control.Minimum)
                     {
@@ -2707,12 +2703,14 @@ namespace Vista.Controls.Diagnostics.LLDiag {
                     {
                         control.Value = newValue;
                     }
-                }
-                ));
+                });
+            if (this.InvokeRequired)
+            {
+                this.Invoke(setValue);
             }
             else
             {
-                control.Value = newValue;
+                setValue();
             }
         }
 
@@ -4259,7 +4257,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
         private void portCMenuItem_Clicked(object sender, EventArgs e)
         {
             MenuItem item = sender as MenuItem;
-            if (item == null || item.Tag == null)
+            if (item == null || item.Tag == null || usb == null)
                 return;
 
             byte val;

@@ -164,8 +164,6 @@ namespace Calrevel.Spyder.Server
             TraceQueue.Trace("Parsing command line options (if present)...", TracingLevel.Information, this);
             parseCommandLineArguments();
 
-            debugMode = false;
-
             // Initialize the system...
             if (!init.IsBusy)
             {
