@@ -68,6 +68,86 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Resetting_the_motion_values_sets_the_ease_boxes_the_key_frame_is_read_from()
+		{
+			using (var editor = new KeyFrameEditor())
+			{
+				editor.PushToControls(new KeyFrame { EaseIn = 0.3f, EaseOut = 0.4f, UseDefaultMotionValues = false }, 1.5f, null, InputStereoMode.Off);
+				typeof(KeyFrameEditor).GetMethod("btnResetMotion_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(editor, new object[] { null, EventArgs.Empty });
+
+				Assert.Equal(0f, editor.KeyFrame.EaseIn);
+				Assert.Equal(0f, editor.KeyFrame.EaseOut);
+			}
+		}
+
+		[Fact]
+		public void An_unlocked_width_whose_ratio_is_beyond_the_offset_range_is_not_kept()
+		{
+			using (var editor = new KeyFrameEditor())
+			{
+				editor.PushToControls(new KeyFrame { HSize = 800, AspectRatioOffset = 0.1f }, 1.5f, null, InputStereoMode.Off);
+				var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+				((Telerik.WinControls.UI.RadToggleButton)typeof(KeyFrameEditor).GetField("tbArLock", flags).GetValue(editor)).ToggleState = Telerik.WinControls.Enumerations.ToggleState.Off;
+
+				// 16000 by 500 would need an offset of 30.5; the offset box stops at 20.
+				((Vista.Controls.ControlBaseClasses.ZenrolioSpinEditorValueWrapper)typeof(KeyFrameEditor).GetField("udWidth", flags).GetValue(editor)).Value = 16000;
+				Assert.Equal(800, editor.KeyFrame.HSize);
+				Assert.Equal(0.1f, editor.KeyFrame.AspectRatioOffset);
+			}
+		}
+
+		[Fact]
+		public void The_blend_control_loads_and_edits_a_plain_output()
+		{
+			var dx4 = new OutputConfigDX4();
+			dx4.BlendsA.Right.BlendSize = 300;
+			var plain = new OutputConfig();
+			plain.Blends.Right.BlendSize = 400;
+			using (var control = new OutputBlendControl())
+			{
+				var size = (Vista.Controls.Generic.UpDownControl)typeof(OutputBlendControl).GetField("udSize", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+				control.SetBlendToControls(null, dx4, null, 0);
+				Assert.Equal(300, size.Value);
+
+				control.SetBlendToControls(null, plain, null);
+				Assert.Equal(400, size.Value);
+				size.Value = 500;
+				Assert.Equal(500, plain.Blends.Right.BlendSize);
+				Assert.Equal(300, dx4.BlendsA.Right.BlendSize);
+			}
+		}
+
+		[Fact]
+		public void A_router_salvo_key_without_a_salvo_keeps_its_new_name()
+		{
+			var smc = new SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				smc.DisconnectFromServer();
+				var key = new RouterSalvoKey { ID = 5, Salvo = null };
+				smc.AddFunctionKey(smc.CurrentAccessType, key);
+				using (var panel = new Vista.Controls.PropertyPanels.FunctionKeyPanel())
+				{
+					panel.Startup(smc);
+					panel.InfoObject = new Vista.Controls.FunctionKeyInfo(key);
+					var type = typeof(Vista.Controls.PropertyPanels.FunctionKeyPanel);
+					((Control)type.GetField("txtName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).Text = "Renamed";
+					type.GetMethod("setFromControls", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, null);
+
+					var stored = (RouterSalvoKey)smc.GetFunctionKey(smc.CurrentAccessType, 5);
+					Assert.Equal("Renamed", stored.Name);
+					Assert.Equal("Renamed", stored.Salvo.Name);
+				}
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
 		public void Edits_made_after_inserting_a_key_frame_in_the_effect_panel_are_saved()
 		{
 			var smc = new Vista.SystemManager.Net.SystemMgrClient();

@@ -467,10 +467,10 @@ namespace Vista.Controls.PropertyPanels
                     if (multiKey.Preset != null)
                     {
                         // check for running multiviewers
-                        cboMultiviewerOutputList.SelectedItem = cboMultiviewerOutputList.Items.FirstOrDefault(x => x.Value is MultiviewerConfigData data && data.ID == multiKey.Preset.InactiveMultiviewerId);
+                        cboMultiviewerOutputList.SelectedItem = cboMultiviewerOutputList.Items.FirstOrDefault(x => x.Value is MultiviewerConfigData data && data.ID == multiKey.Preset.ActiveMultiviewerId);
                         
                         // check for PIP presets
-                        var preset = cboPresetList.Items.FirstOrDefault(x => x.Value is MultiViewerPreset data && data.Tag == multiKey.Preset.Tag && data.InputId == multiKey.Preset.InputId);
+                        var preset = cboPresetList.Items.FirstOrDefault(x => x.Value is MultiViewerPreset data && data.InactiveMultiviewerId == multiKey.Preset.InactiveMultiviewerId && data.PresetType == multiKey.Preset.PresetType && data.Tag == multiKey.Preset.Tag && data.InputId == multiKey.Preset.InputId);
                         
                         // check for opmon/input config presets (wants the preset name set to be empty, and ids to be -1)
                         if (preset == null &&
@@ -1014,7 +1014,7 @@ namespace Vista.Controls.PropertyPanels
         {
             if (smc == null || key == null) return;
 
-            var salvo = key.Salvo;
+            var salvo = key.Salvo ?? (key.Salvo = new RouterSalvo());
             salvo.Name = txtName.Text;
             salvo.RouterID = cbSalvoRouter.CurrentRouterID;
             // The salvo is rebuilt from the visible rows, so any mapping without a row is dropped.

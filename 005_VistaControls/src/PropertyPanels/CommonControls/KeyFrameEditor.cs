@@ -3275,13 +3275,13 @@ namespace Vista.Controls.PropertyPanels.CommonControls
         }
 
         /// <summary>
-        /// This writes the track bars directly. The boxes follow only through the handlers attached
-        /// to those sliders.
+        /// This writes the boxes. The track bars follow through the handlers attached to those
+        /// boxes.
         /// </summary>
         private void btnResetMotion_Click(object sender, EventArgs e)
         {
-            trkEaseIn.Value = (int)_defaultKf.EaseIn;
-            trkEaseOut.Value = (int)_defaultKf.EaseOut;
+            udEaseIn.Value = (decimal)_defaultKf.EaseIn;
+            udEaseOut.Value = (decimal)_defaultKf.EaseOut;
 
             keyframe_changed(null, EventArgs.Empty);
         }
@@ -3329,8 +3329,14 @@ namespace Vista.Controls.PropertyPanels.CommonControls
             if (!tbArLock.IsChecked && _aspectRatio > 0 && udWidth.Value > 0 && udHeight.Value > 0)
             {
                 float ar = Math.Max((float)Math.Round(udWidth.Value / udHeight.Value, 4), 0.05f);
+                decimal correctingOffset = (decimal)(ar - _aspectRatio);
                 updating = true;
-                udAROffset.Value = (decimal)(ar - _aspectRatio);
+                // As for the height, an offset outside the offset box range is not applied; the
+                // width reverts to the value implied by the height and the total ratio.
+                if (correctingOffset == correctingOffset.Constrain(udAROffset.Minimum, udAROffset.Maximum))
+                    udAROffset.Value = correctingOffset;
+                else
+                    udWidth.Value = (int) Math.Round(((int)udHeight.Value*TotalAspectRatio));
                 updating = false;
             }
             else

@@ -177,15 +177,15 @@ namespace Vista.Controls.PropertyPanels.CommonControls
 			this.currentOutput = currentOutput;
 			this.nextOutput = nextOutput;
 
-			// Only a DX4 config is loaded; any other type leaves the previous blend and outputs in
-			// the controls.
-			if( currentOutput is OutputConfigDX4 )
+			// Only a DX4 or plain config is loaded; any other type leaves the previous blend and
+			// outputs in the controls.
+			if( currentOutput is OutputConfigDX4 || currentOutput is OutputConfig )
 			{
 				adjustingNextPhysicalOutput = false;
 				adjustingPreviousPhysicalOutput = false;
-				OutputConfigDX4 ccd = (OutputConfigDX4)currentOutput;
+				OutputConfigDX4 ccd = currentOutput as OutputConfigDX4;
 
-				DX4RotationEnabled = (ccd.RotationMode != RotationMode.Off);
+				DX4RotationEnabled = (ccd != null && ccd.RotationMode != RotationMode.Off);
 
 				bool isDX4;
 
