@@ -1573,9 +1573,8 @@ namespace Vista.SystemManager.Net
         public void SelectSources(AccessType t, string name, MixerBus bus, int layerID, bool updateElement, bool clearConfigMode)
         {
             trace("SMC Call to 'SelectSources'.", TracingLevel.Information, this);
-            // This is an if/else. When the remote branch is taken, including in Both mode while
-            // connected, the local selection is skipped, even if the remote call fails. Both only
-            // falls back to local when disconnected.
+            // Both selects the source on the remote manager while connected and on the local one
+            // as well. A Remote request while disconnected selects nothing.
             if ((t == AccessType.Remote || t == AccessType.Both) && IsConnected)
             {
                 try
@@ -1587,7 +1586,7 @@ namespace Vista.SystemManager.Net
                     trace("SMC Exception 'SelectSources' from Remote System Manager", TracingLevel.Error, this);
                 }
             }
-            else if (t == AccessType.Local || t == AccessType.Both)
+            if (t == AccessType.Local || t == AccessType.Both)
             {
                 localSystemMgr.SelectSource(name, bus, layerID, updateElement, clearConfigMode);
             }
@@ -1716,9 +1715,8 @@ namespace Vista.SystemManager.Net
             }
             if (t == AccessType.Local || t == AccessType.Both)
                 localSystemMgr.BumpWindows(LayerIDs, resizeOptions);
-            // Only Remote sends the resize to the remote manager, and it does so without an
-            // IsConnected check. Both updates the local side only.
-            if (t == AccessType.Remote)
+            // Remote and Both send the resize to the remote manager, without an IsConnected check.
+            if (t == AccessType.Remote || t == AccessType.Both)
             {
                 try
                 {
@@ -1745,9 +1743,9 @@ namespace Vista.SystemManager.Net
 
             if (t == AccessType.Local || t == AccessType.Both)
                 localSystemMgr.BumpWindows(layerIDs, options);
-            // Only Remote sends the reposition to the remote manager, and it does so without an
-            // IsConnected check. Both updates the local side only.
-            if (t == AccessType.Remote)
+            // Remote and Both send the reposition to the remote manager, without an IsConnected
+            // check.
+            if (t == AccessType.Remote || t == AccessType.Both)
             {
                 try
                 {
@@ -2984,9 +2982,9 @@ namespace Vista.SystemManager.Net
         /// </summary>
         public Boolean RestartSystemMgr(AccessType t) {
             trace("SMC Call to 'RestartSystemMgr'.", TracingLevel.Information, this);
-            // Both returns from inside this local block on success or failure, so for Local, Both,
-            // or any call while disconnected the remote block below is not reached and the result
-            // reflects the local restart alone.
+            // Local, or any call while disconnected, returns from inside this local block and the
+            // result reflects the local restart alone. Both goes on to the remote block below after
+            // a successful local restart; a failed one returns false from here.
             if ((t == AccessType.Local) || (t == AccessType.Both) || (!IsConnected)) {
                 try {
 
@@ -2997,7 +2995,8 @@ namespace Vista.SystemManager.Net
                     this.localSystemMgr.Post(true);
                     this.localSystemMgr.AppInit();
 
-                    return true;
+                    if ((t != AccessType.Both) || (!IsConnected))
+                        return true;
                 } catch (Exception e) {
                     trace("Exception in local call to RestartSystemMgr: " + e.Message, TracingLevel.Error, this);
                     return false;
@@ -3318,7 +3317,7 @@ namespace Vista.SystemManager.Net
         public void AutoSync(AccessType t, MixerBus bus, int layerID)
         {
             trace("SMC Call to 'AutoSync'.", TracingLevel.Information, this);
-            if (t == AccessType.Local || !IsConnected)
+            if (t == AccessType.Local || t == AccessType.Both || !IsConnected)
             {
                 localSystemMgr.AutoSync(bus, layerID);
             }
@@ -5286,23 +5285,24 @@ namespace Vista.SystemManager.Net
 				trace("SMC Call to 'AddRouters' was passed a null RouterDataArray.", TracingLevel.Information, this);
 				return false;
 			}
+			bool added = false;
 			if (t == AccessType.Remote || t == AccessType.Both) {
 				if (IsConnected == true) {
 					try {
-						// For Both the remote result is returned directly. The local add runs only
-						// for Local, so Both, or Remote without a link or after a remote
-						// exception, returns false here.
-						return remoteSystemMgr.AddRouters(RouterDataArray);
+						// For Both the routers are added locally as well, and true is returned only
+						// when every add that ran succeeded. Remote without a link or after a
+						// remote exception returns false.
+						added = remoteSystemMgr.AddRouters(RouterDataArray);
 					}
 					catch (Exception e) {
 						trace("SMC Exception 'AddRouters' to Remote System Mgr:" + e.Message, TracingLevel.Error, this);
 					}
 				}
 			}
-			if (t == AccessType.Local) {
-				return localSystemMgr.AddRouters(RouterDataArray);
+			if (t == AccessType.Local || t == AccessType.Both) {
+				return localSystemMgr.AddRouters(RouterDataArray) && (added || t == AccessType.Local || !IsConnected);
 			}
-			return false;
+			return added;
 		}
 
 		public List<RouterData> GetRouters(AccessType t) {
@@ -8340,7 +8340,6 @@ namespace Vista.SystemManager.Net
             if ((Scripts != null) && (CurrentAccessType == AccessType.Remote))
                 Scripts.Add(scriptID, base.GetScript(AccessType.Remote, scriptID));
 
-            base.OnLocalScriptModified(scriptID);
             base.OnRemoteScriptModified(scriptID);
         }
 
