@@ -33,6 +33,21 @@ namespace Tests
 			protected override InteractiveFrontPanel createFrontPanel(SystemConfigFile config) { return new Panel(); }
 		}
 
+		class Recorder : SystemMgr
+		{
+			public readonly List<string> Calls = new List<string>();
+			public override void Shutdown(bool shutdownRemoting) { Calls.Add("Shutdown"); }
+			public override int Post(bool loadData) { Calls.Add("Post"); return 0; }
+			public override int AppInit() { Calls.Add("AppInit"); return 0; }
+			public override void AutoSync(MixerBus bus, int layerID) { Calls.Add("AutoSync"); }
+			public override void BumpWindows(List<int> layerIDs, LayerResizeOptions resizeOptions) { Calls.Add("BumpWindows"); }
+			public override SourceSelectionResult SelectSource(string name, MixerBus bus, int layerID, bool updateElement, bool clearConfigMode)
+			{
+				Calls.Add("SelectSource");
+				return SourceSelectionResult.Success;
+			}
+		}
+
 		static void connect(SystemMgrClient smc, SystemMgr remote)
 		{
 			typeof(SystemMgrClient).GetField("remoteSystemMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(smc, remote);
@@ -116,6 +131,77 @@ namespace Tests
 			{
 				smc.Shutdown();
 			}
+		}
+
+		[Fact]
+		public void Routers_added_for_both_systems_while_disconnected_reach_the_local_one()
+		{
+			var smc = new SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				var router = new RouterData { ID = 91, Name = "Both", RouterType = "Virtual", Inputs = 4, Outputs = 4 };
+				Assert.True(smc.AddRouters(AccessType.Both, new List<RouterData> { router }));
+				Assert.Contains(smc.GetRouters(AccessType.Local), r => r.ID == 91);
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void The_system_manager_restarted_for_both_systems_restarts_the_remote_one()
+		{
+			var smc = new SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				var remote = new Recorder();
+				connect(smc, remote);
+				Assert.True(smc.RestartSystemMgr(AccessType.Both));
+				Assert.Equal(new[] { "Shutdown", "Post", "AppInit" }, remote.Calls);
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void A_layer_synced_for_both_systems_is_synced_on_the_local_one()
+		{
+			var local = new Recorder();
+			var smc = new SystemMgrClient { localSystemMgr = local };
+			connect(smc, new Recorder());
+			smc.AutoSync(AccessType.Both, MixerBus.Program, 0);
+			Assert.Equal(new[] { "AutoSync" }, local.Calls);
+		}
+
+		[Fact]
+		public void A_source_selected_and_windows_bumped_for_both_systems_reach_both_of_them()
+		{
+			var local = new Recorder();
+			var remote = new Recorder();
+			var smc = new SystemMgrClient { localSystemMgr = local };
+			connect(smc, remote);
+			smc.SelectSources(AccessType.Both, "Source", MixerBus.Program, 0);
+			smc.BumpWindows(AccessType.Both, new List<int> { 0 }, new LayerResizeOptions());
+			Assert.Equal(new[] { "SelectSource", "BumpWindows" }, local.Calls);
+			Assert.Equal(new[] { "SelectSource", "BumpWindows" }, remote.Calls);
+		}
+
+		[Fact]
+		public void A_remote_script_change_is_not_announced_as_a_local_one()
+		{
+			var smc = new CachingSystemMgrClient();
+			var local = new List<int>();
+			var remote = new List<int>();
+			smc.LocalScriptModified += (sender, scriptID) => local.Add(scriptID);
+			smc.RemoteScriptModified += (sender, scriptID) => remote.Add(scriptID);
+			smc.FireRemoteScriptModified(4);
+			Assert.Empty(local);
+			Assert.Equal(new[] { 4 }, remote);
 		}
 
 		[Fact]
