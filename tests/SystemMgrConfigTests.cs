@@ -1,3 +1,4 @@
+using System.Linq;
 using FenvoRix;
 using Vista.SystemManager;
 using Xunit;
@@ -5,8 +6,9 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Saving output configurations and selecting stereo sources, through SystemMgr on the
-	/// Virtual hardware.
+	/// Saving output configurations, selecting stereo sources, layer gamma after start-up and
+	/// source edits without a register map, through SystemMgr on the Virtual hardware; a slave's
+	/// start-up with no USB device attached.
 	/// </summary>
 	public class SystemMgrConfigTests
 	{
@@ -49,6 +51,74 @@ namespace Tests
 				Assert.Equal(SourceSelectionResult.Success, sys.SelectSource("Stereo", MixerBus.Program, last.LayerID));
 				Assert.Equal("Stereo", last.CurSource);
 			});
+		}
+
+		[Fact]
+		public void After_start_up_every_layer_has_its_configured_gamma()
+		{
+			run(sys =>
+			{
+				foreach (LayerBase layer in sys.HAL.Layers.Cast<LayerBase>().Where(l => !l.IsBackground))
+					Assert.Equal(1f, layer.InputConfig.Gamma, 4);
+			});
+		}
+
+		[Fact]
+		public void A_source_is_edited_without_a_register_map()
+		{
+			run(sys =>
+			{
+				sys.AddSource(new Source("Old", 0, -1, 0));
+				RegisterDataMap map = sys.RegDataMap;
+				sys.RegDataMap = null;
+				try
+				{
+					sys.EditSource("Old", new Source("New", 0, -1, 0));
+					Assert.True(sys.Sources.ContainsKey("New"));
+					Assert.Equal(DataTypes.Sources | DataTypes.SourcePropertyModified, sys.DataObjectLastChangeType);
+				}
+				finally
+				{
+					sys.RegDataMap = map;
+				}
+			});
+		}
+
+		[Fact]
+		public void Sources_are_cleared_without_a_register_map()
+		{
+			run(sys =>
+			{
+				sys.AddSource(new Source("Old", 0, -1, 0));
+				RegisterDataMap map = sys.RegDataMap;
+				sys.RegDataMap = null;
+				try
+				{
+					bool raised = false;
+					sys.DataObjectChanged += (s, e) => raised = true;
+					sys.ClearSources();
+					Assert.Equal(0, sys.Sources.Count);
+					Assert.True(raised);
+				}
+				finally
+				{
+					sys.RegDataMap = map;
+				}
+			});
+		}
+
+		[Fact]
+		public void A_slave_start_up_without_a_control_board_reports_failure()
+		{
+			var slave = new SystemMgrSlave();
+			try
+			{
+				Assert.False(slave.Startup(null, 1, false, false, false));
+			}
+			finally
+			{
+				slave.Shutdown();
+			}
 		}
 	}
 }

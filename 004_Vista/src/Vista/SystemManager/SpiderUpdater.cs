@@ -83,12 +83,11 @@ namespace Vista.SystemManager
         public SpiderUpdaterError ProgramProms(ArrayList channels)
         {
 
-            // The busy state is only logged. The call goes on and replaces the channel list of a
-            // run that may still be going.
+            // A run still going keeps its channel list; the new request is refused.
             if (isBusy)
             {
                 TraceQueue.Trace("Spyder Updater is Busy, can't perform new actions until done ", TracingLevel.Error, this);
-
+                return SpiderUpdaterError.ProgrammingError;
             }
 
 
@@ -118,6 +117,7 @@ namespace Vista.SystemManager
             if (isBusy)
             {
                 TraceQueue.Trace("Spyder Updater is Busy, can't perform new actions until done ", TracingLevel.Error, this);
+                return SpiderUpdaterError.EraseError;
             }
 
             if (channels == null || channels.Count == 0)
@@ -214,14 +214,15 @@ namespace Vista.SystemManager
             if (isBusy)
             {
                 TraceQueue.Trace("Spyder Updater is Busy, can't perform new actions until done ", TracingLevel.Error, this);
+                return;
             }
 
             ArrayList chanList = GetAllChannels();
 
             foreach (IDataIOChannel chan in chanList)
             {
-                // Re-reads the packets of every channel. Like the other entry points, it only logs
-                // a warning when a run is in progress.
+                // Re-reads the packets of every channel. Like the other entry points, it does
+                // nothing while a run is in progress.
                 chan.ReadAllPackets();
             }
         }
@@ -234,6 +235,7 @@ namespace Vista.SystemManager
             if (isBusy)
             {
                 TraceQueue.Trace("Spyder Updater is Busy, can't perform new actions until done ", TracingLevel.Error, this);
+                return;
             }
 
             TraceQueue.Trace("Jumping All Modules into Main Proms");
@@ -498,15 +500,19 @@ namespace Vista.SystemManager
                 bool ret = getPromInfo(chan, out promCount, out ident);
 
                 // A skipped channel must still be removed from chanList, otherwise the list never
-                // empties and the run never completes.
+                // empties and the run never completes. If it is the last one, it goes on with no
+                // prom to write and finishes the run below.
                 if ( ret == false )
                 {
                     lock (chanLock)
                     if ( chanList.Contains(chan) )
                     {
+                        done = chanList.Count == 1;
                         chanList.Remove(chan);            
                     }
-                    return;
+                    if (!done)
+                        return;
+                    promCount = 0;
                 }
 
                 // Prom IDs run from 100 to 100 + promCount - 1 and are passed to getDataIOMessage

@@ -1340,12 +1340,12 @@ namespace Vista.SystemManager
 
 			// Jump gamma back to normal now
 			InputConfig ic;
-			foreach(LayerBase layer in hal.Layers)
+			foreach(LayerBase layer in hal.GetPgmAndPvwLayers())
 			{
 				if(!layer.IsBackground)
 				{
 					ic = new InputConfig(layer.InputConfig);
-					ic.Gamma += .01f;
+					ic.Gamma -= .1f;
 					layer.ApplyInputConfig(ic);
 				}
 			}
@@ -3937,8 +3937,9 @@ namespace Vista.SystemManager
         public virtual void ClearSources() {
             Sources.Clear();
             // Register slots are cleared with the sources so later adds allocate from an empty
-            // map.
-            RegDataMap.SourceRegs.Clear();
+            // map; an absent register map is skipped.
+            if (RegDataMap != null)
+                RegDataMap.SourceRegs.Clear();
             PerformDataObjectChanged(DataTypes.Sources);
         }
 
@@ -3984,11 +3985,13 @@ namespace Vista.SystemManager
                 }
             }
 
-            // The register is renamed under the map's lock; this step does not check regDataMap
-            // for null, unlike RemoveSource.
-            lock (regDataMap.SyncRoot) {
-                string newName = editedSource.Name;
-                regDataMap.EditSource(origName, newName);
+            // The register is renamed under the map's lock; an absent register map is skipped, as
+            // in RemoveSource.
+            if (regDataMap != null) {
+                lock (regDataMap.SyncRoot) {
+                    string newName = editedSource.Name;
+                    regDataMap.EditSource(origName, newName);
+                }
             }
 
             // An edited source (its name or settings) is told apart from sources added or removed.

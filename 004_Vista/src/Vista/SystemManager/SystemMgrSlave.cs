@@ -142,7 +142,7 @@ namespace Vista.SystemManager
       else
       {
         // A failed USB startup does not stop the sequence: QFT and UDP still start, and the method
-        // still returns true.
+        // returns false at the end.
         this.frontPanelMessageForever( "Initilizing... ", "Comm - ERROR" );
         this.trace( "USB Initialization Error ", TracingLevel.Failure );
       }
@@ -165,7 +165,7 @@ namespace Vista.SystemManager
       string msg2 = "IP:" + IP;
 
       this.frontPanelMessage( msg1, msg2 );
-      return true;
+      return usbStartupSuccess;
     }
 
     /// <summary>
