@@ -102,8 +102,8 @@ namespace FenvoRix
         }
 
         /// <summary>
-        /// The width is the furthest right edge. The height is the tallest single region, not its
-        /// bottom edge. An empty list gives a 0x0 rectangle at the origin.
+        /// The width is the furthest right edge and the height the furthest bottom edge, so the
+        /// rectangle contains every region. An empty list gives a 0x0 rectangle at the origin.
         /// </summary>
         public virtual Rectangle GetOutBoundryRect()
         {
@@ -117,9 +117,9 @@ namespace FenvoRix
                     imgWidth = ps.Rect.Right;
                 }
 
-                if (ps.Rect.Height > imgHeight)
+                if (ps.Rect.Bottom > imgHeight)
                 {
-                    imgHeight = ps.Rect.Height;
+                    imgHeight = ps.Rect.Bottom;
                 }
             }
 

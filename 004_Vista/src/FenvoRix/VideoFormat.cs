@@ -597,8 +597,9 @@ namespace FenvoRix
                 formats.Add(this[VideoFormatType.VF_720x400_85]);
             }
 
-            // This is reached only if no branch added anything. Every branch adds at least one
-            // entry, but that entry may be null if it was removed from the catalogue.
+            // Entries removed from the catalogue come back null and are dropped, so with no
+            // candidate left the result is null.
+            while(formats.Contains(null)) formats.Remove(null);
             if(formats.Count == 0) return null;
 
             format = (VideoFormat)formats[0];
@@ -740,13 +741,13 @@ namespace FenvoRix
     {
         /// <summary>
         /// Derives the number from the enum member's name, so FR_59_94 becomes "59.94" and parses
-        /// to 59.94. A member renamed away from the FR_ and underscore pattern makes Single.Parse
-        /// throw FormatException.
+        /// to 59.94 under any culture. A member renamed away from the FR_ and underscore pattern
+        /// makes Single.Parse throw FormatException.
         /// </summary>
         public static float ToFloat(this VerticalRefreshRate refreshRate)
         {
             string temp = refreshRate.ToString().Replace("FR_", String.Empty).Replace('_', '.');
-            return Single.Parse(temp);
+            return Single.Parse(temp, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }
