@@ -39,6 +39,7 @@ namespace Tests
 			public override void Shutdown(bool shutdownRemoting) { Calls.Add("Shutdown"); }
 			public override int Post(bool loadData) { Calls.Add("Post"); return 0; }
 			public override int AppInit() { Calls.Add("AppInit"); return 0; }
+			public override bool Save() { Calls.Add("Save"); return false; }
 			public override void AutoSync(MixerBus bus, int layerID) { Calls.Add("AutoSync"); }
 			public override void BumpWindows(List<int> layerIDs, LayerResizeOptions resizeOptions) { Calls.Add("BumpWindows"); }
 			public override SourceSelectionResult SelectSource(string name, MixerBus bus, int layerID, bool updateElement, bool clearConfigMode)
@@ -83,6 +84,24 @@ namespace Tests
 				smc.SetOpMonOverlay(AccessType.Both, false);
 				Assert.False(remote.OpMonOverlay);
 				Assert.False(smc.localSystemMgr.OpMonOverlay);
+			}
+			finally
+			{
+				smc.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void A_failed_save_of_a_system_reached_by_address_is_reported()
+		{
+			var smc = new SystemMgrClient();
+			try
+			{
+				smc.Startup();
+				var remote = new Recorder();
+				smc.RemotingClient.ServerList["192.0.2.9"] = new RemotedSystemManager { Active = true, sys = remote };
+				Assert.False(smc.Save(System.Net.IPAddress.Parse("192.0.2.9")));
+				Assert.Equal(new[] { "Save" }, remote.Calls);
 			}
 			finally
 			{

@@ -141,6 +141,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void A_selected_view_row_that_is_read_shows_the_value_read()
+		{
+			MainForm form = newForm(out string folder);
+			try
+			{
+				form.Show();
+				var config = new LLDiagConfig();
+				typeof(MainForm).GetField("config", any).SetValue(form, config);
+				// The low byte is written into the packet after the whole word, so reading the word gives 0x1256.
+				var word = new DataElement("Word", 0, 0, 16, "") { LastValue = 0x1234 };
+				var map = new RegMap();
+				map.DataElements.Add(0, word);
+				map.DataElements.Add(1, new DataElement("Low", 0, 0, 8, "") { LastValue = 0x56 });
+				config.ControlRegMaps.Add(0, map);
+				var view = (ListView)typeof(MainForm).GetField("listViewElements", any).GetValue(form);
+				call(form, "addViewItem", view, new ViewElement(Vista.HAL.ModuleType.Control8x, 0, 0, 0, 0));
+				view.Items[0].Selected = true;
+				call(form, "readSelectedViewElements", view, EventArgs.Empty);
+				Assert.Equal(0x1256, word.LastValue);
+				Assert.Equal(word.ValueString(!config.DisplayValuesInHex), view.Items[0].SubItems[5].Text);
+			}
+			finally
+			{
+				form.Dispose();
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
 		public void A_port_C_bit_clicked_with_no_device_does_nothing()
 		{
 			MainForm form = newForm(out string folder);

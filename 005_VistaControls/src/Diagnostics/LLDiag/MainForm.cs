@@ -1479,6 +1479,7 @@ namespace Vista.Controls.Diagnostics.LLDiag {
 				// Without a USB connection the packet still holds only the register map's own
 				// contents, and the element value is taken from that.
 				de.UpdateValue(ref pkt);
+				lvi.SubItems[5].Text = de.ValueString(!config.DisplayValuesInHex);
 			}
 		}
 

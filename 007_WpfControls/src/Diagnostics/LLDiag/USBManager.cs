@@ -149,7 +149,7 @@ namespace WpfControls.Diagnostics.LLDiag
             finally
             {
                 // read the packet back to update local value
-                UpdateViewItem(packet, usb);
+                UpdateViewItem(item, usb);
             }
 		}
 

@@ -613,8 +613,7 @@ namespace Vista.SystemManager.Net
                     return false;
                 }
 
-                externalSystemMgr.Save();
-                return true;
+                return externalSystemMgr.Save();
             }
             catch
             {
