@@ -40,6 +40,7 @@ namespace Tests
 			public override int Post(bool loadData) { Calls.Add("Post"); return 0; }
 			public override int AppInit() { Calls.Add("AppInit"); return 0; }
 			public override bool Save() { Calls.Add("Save"); return false; }
+			public override bool ConfigHelperParallelConfiguration(ParallelConfiguration configuration, out string result) { result = "failed"; return false; }
 			public override void AutoSync(MixerBus bus, int layerID) { Calls.Add("AutoSync"); }
 			public override void BumpWindows(List<int> layerIDs, LayerResizeOptions resizeOptions) { Calls.Add("BumpWindows"); }
 			public override SourceSelectionResult SelectSource(string name, MixerBus bus, int layerID, bool updateElement, bool clearConfigMode)
@@ -92,7 +93,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void A_failed_save_of_a_system_reached_by_address_is_reported()
+		public void A_failed_save_or_configuration_of_a_system_reached_by_address_is_reported()
 		{
 			var smc = new SystemMgrClient();
 			try
@@ -102,6 +103,8 @@ namespace Tests
 				smc.RemotingClient.ServerList["192.0.2.9"] = new RemotedSystemManager { Active = true, sys = remote };
 				Assert.False(smc.Save(System.Net.IPAddress.Parse("192.0.2.9")));
 				Assert.Equal(new[] { "Save" }, remote.Calls);
+				Assert.False(smc.ConfigHelperParallelConfiguration(System.Net.IPAddress.Parse("192.0.2.9"), new ParallelConfiguration(), out string result));
+				Assert.Equal("failed", result);
 			}
 			finally
 			{

@@ -7095,11 +7095,7 @@ namespace Vista.SystemManager.Net
                 if (sysmgr == null)
                     return false;
 
-                sysmgr.ConfigHelperParallelConfiguration(configuration, out result);
-
-                // Returns true once the call comes back, whatever it reported through result.
-                // Callers must inspect result for errors.
-                return true;
+                return sysmgr.ConfigHelperParallelConfiguration(configuration, out result);
             }
             catch
             {
