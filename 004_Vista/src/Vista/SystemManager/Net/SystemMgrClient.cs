@@ -613,8 +613,7 @@ namespace Vista.SystemManager.Net
                     return false;
                 }
 
-                externalSystemMgr.Save();
-                return true;
+                return externalSystemMgr.Save();
             }
             catch
             {
@@ -7096,11 +7095,7 @@ namespace Vista.SystemManager.Net
                 if (sysmgr == null)
                     return false;
 
-                sysmgr.ConfigHelperParallelConfiguration(configuration, out result);
-
-                // Returns true once the call comes back, whatever it reported through result.
-                // Callers must inspect result for errors.
-                return true;
+                return sysmgr.ConfigHelperParallelConfiguration(configuration, out result);
             }
             catch
             {
