@@ -237,10 +237,13 @@ namespace Vista.Peripherals.Routers
 				// single exchange.
 				cmdStack = cmdStack.Insert( 0, "**" );
 				cmdStack.Append( "!!" );
-				SendStack(
+				if ( !SendStack(
 					TERM_EXCLAMATION_MARK, // termination value
 					TerminationType.Value, // termination type (value, # of chars, timeout of bytes
-					200 ); // timeout after stack execution, // timeout for each command
+					200 ) ) // timeout after stack execution, // timeout for each command
+				{
+					this.fireCommunicationFailure();
+				}
 			}
 		}
 

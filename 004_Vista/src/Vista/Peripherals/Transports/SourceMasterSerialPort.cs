@@ -105,8 +105,8 @@ namespace Vista.Peripherals.Transports
             // serialized, not concurrent.
             lock (SyncRoot)
             {
-                // The Options passed in are ignored; only this instance's port number is sent.
-                if (SourceMaster.Create().Transmit(txBuf, port.ToString())) return true;
+                // Options name the ports to send to; with none, this instance's port is used.
+                if (SourceMaster.Create().Transmit(txBuf, Options != null && Options.Length > 0 ? Options : new[] { port.ToString() })) return true;
 
                 // The error is read while still under the lock, so another thread cannot replace
                 // it first.
@@ -125,7 +125,7 @@ namespace Vista.Peripherals.Transports
             {
                 // The termination type is not forwarded; only the termination value and timeout
                 // reach SourceMaster.
-                if (SourceMaster.Create().Retrieve(txData, rxData, terminationValue, timeout, port.ToString())) return true;
+                if (SourceMaster.Create().Retrieve(txData, rxData, terminationValue, timeout, Options != null && Options.Length > 0 ? Options : new[] { port.ToString() })) return true;
 
                 string err = SourceMaster.Create().LastErrorMessage;
                 if (!string.IsNullOrEmpty(err)) TraceQueue.Trace(err, TracingLevel.Warning, this);
@@ -153,7 +153,7 @@ namespace Vista.Peripherals.Transports
 
         /// <summary>
         /// Every transport in the list must be a SourceMasterSerialPort or the cast throws. The
-        /// ports are sent as Options, which the single-port overload does not forward.
+        /// ports are passed as Options, which the single-port overload forwards to SourceMaster.
         /// </summary>
         public bool Transmit(byte[] transmitBuffer, IEnumerable<IMulticastTransport> transports)
         {
