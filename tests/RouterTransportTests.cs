@@ -1,3 +1,4 @@
+using System.Net;
 using System.Reflection;
 using Vista.Peripherals.Routers;
 using Vista.Peripherals.Transports;
@@ -7,8 +8,8 @@ namespace Tests
 {
 	/// <summary>
 	/// Routers and transports with no device: a Sierra router's batched switch over a link whose
-	/// every exchange fails, and the SourceMaster serial ports' multicast sends, which fail on the
-	/// private network with the unit and port they were meant for.
+	/// every exchange fails, and the SourceMaster serial ports' multicast sends, which fail with
+	/// the unit and port they were meant for.
 	/// </summary>
 	public class RouterTransportTests
 	{
@@ -43,11 +44,21 @@ namespace Tests
 			var own = new SourceMasterSerialPort(0);
 			var listed = new IMulticastTransport[] { new SourceMasterSerialPort(6) };
 			SourceMaster device = SourceMaster.Create();
-
-			Assert.False(own.Transmit(new byte[] { 1 }, listed));
-			Assert.Equal("SourceMaster transmit to " + device.SlaveIP + " failed.", device.LastErrorMessage);
-			Assert.False(own.Retrieve(new byte[] { 1 }, new byte[4], TerminationType.Length, 4, 10, listed));
-			Assert.Equal("SourceMaster retrieve from " + device.SlaveIP + " port 6 failed.", device.LastErrorMessage);
+			// Both units are addresses of this machine, where nothing answers.
+			device.MasterIP = IPAddress.Loopback;
+			device.SlaveIP = IPAddress.Parse("127.0.0.2");
+			try
+			{
+				Assert.False(own.Transmit(new byte[] { 1 }, listed));
+				Assert.Equal("SourceMaster transmit to 127.0.0.2 failed.", device.LastErrorMessage);
+				Assert.False(own.Retrieve(new byte[] { 1 }, new byte[4], TerminationType.Length, 4, 10, listed));
+				Assert.Equal("SourceMaster retrieve from 127.0.0.2 port 6 failed.", device.LastErrorMessage);
+			}
+			finally
+			{
+				device.MasterIP = null;
+				device.SlaveIP = null;
+			}
 		}
 	}
 }
