@@ -308,9 +308,10 @@ namespace Vista.Controls.Grids2
                         }
 
                         // The new name adds the target size to the original name, e.g. "logo.png"
-                        // at 1920x1080 becomes "logo_1920x1080.png"; the extension is kept.
-                        string updated = $"{Path.GetFileNameWithoutExtension(file)}_{expectedSize.Width}x{expectedSize.Height}{Path.GetExtension(file)}";
-                        scaled.Save(updated);
+                        // at 1920x1080 becomes "logo_1920x1080.png"; the extension is kept, and the
+                        // copy is written in the source's own format into the temp folder.
+                        string updated = Path.Combine(Path.GetTempPath(), $"{Path.GetFileNameWithoutExtension(file)}_{expectedSize.Width}x{expectedSize.Height}{Path.GetExtension(file)}");
+                        scaled.Save(updated, image.RawFormat);
                         return updated;
                     }
                 }

@@ -178,9 +178,10 @@ namespace Vista.Controls.Grids2
 
             // get the next available Still slot
             bool foundError = false;
-            // Slots start at the row that was right-clicked and rise by one for each register
-            // actually created. Skipped duplicates and failed files do not use up a slot, so three
-            // files with one duplicate fill the start row and the next row.
+            // Slots start at the row that was right-clicked, skip slots that already hold a
+            // register, and rise by one for each register actually created. Skipped duplicates and
+            // failed files do not use up a slot, so three files with one duplicate fill the first
+            // two free slots from the start row on.
             int nextSlot = this.rClickPos.Row;
 
             // This list is read once before the loop. Registers created in this loop are not in
@@ -205,6 +206,7 @@ namespace Vista.Controls.Grids2
                         // don't create a new register if it already exists in the list
                         if (registers.Any(s => stillName != null && stillName.Equals(s.Name, StringComparison.InvariantCultureIgnoreCase))) continue;
 
+                        while (registers.Any(r => r.RegisterID == nextSlot)) nextSlot++;
                         Register reg = new Register(RegTypes.Still, nextSlot, stillName);
                         // The register is only written here. Pushing it elsewhere is left to sync
                         // or automap.

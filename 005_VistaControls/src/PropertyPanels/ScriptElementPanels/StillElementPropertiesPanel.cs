@@ -167,11 +167,14 @@ namespace Vista.Controls.PropertyPanels.ScriptElementPanels
           foreach (Register rec in iLogo.Values) cbFileName.Items.Add(new RadListDataItem(rec.Name, rec.Name));
         }
 
-        // Element.FileName may hold a full path while the list values are register names, so only the
-        // file-name part is matched; an unmatched non-empty name is shown as typed text so it is
-        // not lost.
+        // The list values are register names, and a picked entry is stored in Element.FileName as
+        // that whole name, folder part included, so the whole name is matched first. Element.FileName
+        // may also hold a full path, so the file-name part is matched next; an unmatched non-empty
+        // name is shown as typed text so it is not lost.
         string fileName = System.IO.Path.GetFileName(element.FileName);
-        if (cbFileName.Items.Any((x => x.Value.ToString() == fileName)))
+        if (cbFileName.Items.Any(x => x.Value.ToString() == element.FileName))
+          cbFileName.SelectedItem = cbFileName.Items.First(x => x.Value.ToString() == element.FileName);
+        else if (cbFileName.Items.Any((x => x.Value.ToString() == fileName)))
           cbFileName.SelectedItem = cbFileName.Items.FirstOrDefault(x => x.Value.ToString() == fileName);
         else if (!String.IsNullOrEmpty(fileName))
           cbFileName.Text = fileName;
